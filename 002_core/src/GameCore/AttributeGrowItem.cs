@@ -1,0 +1,15 @@
+namespace GameCore
+{
+    /// <summary>
+    /// Per-role growth values, indexed by the int value of EAttribute.
+    /// </summary>
+    public class AttributeGrowItem
+    {
+        public uint RoleID;
+        public int[] AttributeGrowValue;
+
+        public AttributeGrowItem()
+        {
+        }
+    }
+}

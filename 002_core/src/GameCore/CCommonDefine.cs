@@ -1,0 +1,9 @@
+namespace GameCore
+{
+    /// <summary>
+    /// Empty shared-definition holder.
+    /// </summary>
+    public class CCommonDefine
+    {
+    }
+}

@@ -1,0 +1,15 @@
+#region
+using OBBENOR;
+#endregion
+namespace GameCore
+{
+    public class CCrossProcessingTimer : CTimer
+    {
+        public CCore m_pCore;
+        public override void OnTimer()
+        {
+            // m_pCore must be assigned before the timer fires.
+            m_pCore.OnCrossProcessingTimeout();
+        }
+    }
+}

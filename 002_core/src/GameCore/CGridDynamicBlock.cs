@@ -1,0 +1,15 @@
+namespace GameCore
+{
+    /// <summary>
+    /// Record of one dynamic obstacle: the grid cell it occupies, copied so later caller edits do
+    /// not move it.
+    /// </summary>
+    public class CGridDynamicBlock : IDeepCopy
+    {
+        public CBlockIndex m_pBlockIndex;
+        public object DeepCopy()
+        {
+            return new CGridDynamicBlock() { m_pBlockIndex = (CBlockIndex)m_pBlockIndex.DeepCopy() };
+        }
+    }
+}

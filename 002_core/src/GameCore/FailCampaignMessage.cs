@@ -1,0 +1,18 @@
+using core.message;
+using errorcode;
+
+namespace GameCore
+{
+    /// <summary>
+    /// Carries no payload; the message type alone reports that the campaign failed.
+    /// </summary>
+    public class FailCampaignMessage : Message
+    {
+        public FailCampaignMessage()
+            : base(MessageType.FailCampaign)
+        {
+
+        }
+
+    }
+}

@@ -1,0 +1,16 @@
+using core.message;
+using DataCore;
+
+namespace GameCore
+{    
+    //领取邮件附件资源
+    public class GetMailAttachmentMessage : CliRetCodeMessage
+    {
+        /// <summary>
+        /// Reports the result code of a request to collect a mail's attachments.
+        /// </summary>
+        public GetMailAttachmentMessage(ECliRetCode nCode) : base(MessageType.GetMailAttachment, nCode)
+        {
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using OBBENOR;
+using GameCore;
+
+
+/// <summary>
+/// Script action that returns the X coordinate of the unit with the configured id.
+/// </summary>
+public class GetUnitPosX : CUserAction
+{
+    private uint m_dwTargerUnitID = 0;
+
+    protected override bool _Execute(IAiUnit pAiUnit)
+    {
+        // pAiUnit must be a CUnit, otherwise the call below throws.
+        CUnit pUnit = pAiUnit as CUnit;
+
+        m_dReturn = pUnit.UnitAiMgr.GetUnitPosX(m_dwTargerUnitID);
+
+        return true;
+    }
+
+    public GetUnitPosX()
+    {
+    }
+
+    public override CActionBase CreateCopy()
+    {
+        return new GetUnitPosX();
+    }
+
+    public override string GetActionName()
+    {
+        return "GetUnitPosX";
+    }
+
+    protected override bool _DefineParam(CStringTable roStringTable)
+    {
+        // A failed read of the target id rejects the whole definition.
+        if ( !this.DEFINE_NUMBER_PARAM(ref m_dwTargerUnitID) )
+        {
+            return false;
+        }
+
+        return true;
+    }
+
+}

@@ -1,0 +1,92 @@
+using OBBENOR;
+
+/// <summary>
+/// Client request to drop the hero picked in a match, keyed by match id and account id.
+/// </summary>
+public class PtcC2BReq_Deselect2V2Hero : CProtocol
+{
+    public const uint PROTOCOL_TYPE = 1471;
+    public uint m_dwMatchID;
+    public ulong m_qwAccountID;
+
+    /// <summary>
+    /// The type id is handed to the base class, so it must stay unique across all protocols.
+    /// </summary>
+    public PtcC2BReq_Deselect2V2Hero() : base((uint)PROTOCOL_TYPE)
+    {
+        m_dwMatchID = 0;
+        m_qwAccountID = 0;
+    }
+
+    public override string GetName()
+    {
+        return "PtcC2BReq_Deselect2V2Hero";
+    }
+
+    public override ushort GetProfileLevel()
+    {
+        return (ushort)0;
+    }
+
+    public override void Clear()
+    {
+        m_dwMatchID = 0;
+        m_qwAccountID = 0;
+    }
+
+    /// <summary>
+    /// Returning true marks instances of this message as cacheable.
+    /// </summary>
+    public override bool IsCanCache()
+    {
+        return true;
+    }
+
+    public override CData CreateData()
+    {
+        return new PtcC2BReq_Deselect2V2Hero();
+    }
+
+    /// <summary>
+    /// The copy is made through a stream round trip, so it holds exactly what Marshal writes.
+    /// </summary>
+    public override CData Clone()
+    {
+        OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+        OBBENOR.CData msg = this.CreateData();
+        os.Marshal(this);
+        os.UnMarshal(msg);
+
+        return msg;
+    }
+
+    // 序列化
+    public override IOctetsStream Marshal(IOctetsStream os)
+    {
+        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        key.Marshal(m_dwMatchID);
+        key.Marshal(m_qwAccountID);
+        return os;
+    }
+
+    // 反序列化
+    public override IOctetsStream UnMarshal(IOctetsStream os)
+    {
+        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        key.UnMarshal(ref m_dwMatchID);
+        key.UnMarshal(ref m_qwAccountID);
+        return os;
+    }
+
+    public override IStringBuilder MarshalString(IStringBuilder sb)
+    {
+        OBBENOR.CStringBuilder key = (OBBENOR.CStringBuilder)sb;
+        key.Marshal("PtcC2BReq_Deselect2V2Hero{");
+        key.Marshal("m_dwMatchID = ");
+        key.Marshal(m_dwMatchID);
+        key.Marshal(", m_qwAccountID = ");
+        key.Marshal(m_qwAccountID);
+        key.Marshal("}");
+        return sb;
+    }
+}

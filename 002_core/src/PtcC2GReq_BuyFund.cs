@@ -1,0 +1,75 @@
+using OBBENOR;
+
+public class PtcC2GReq_BuyFund : CProtocol
+{
+    /// <summary>
+    /// Type number of this message; it must equal the value passed to the base constructor.
+    /// </summary>
+    public const uint PROTOCOL_TYPE = 560;
+
+    public PtcC2GReq_BuyFund() : base(560)
+    {
+    }
+
+    public override string GetName()
+    {
+        return "PtcC2GReq_BuyFund";
+    }
+
+    public override ushort GetProfileLevel()
+    {
+        return 0;
+    }
+
+    public override void Clear()
+    {
+    }
+
+    public override bool IsCanCache()
+    {
+        return true;
+    }
+
+    public override CData CreateData()
+    {
+        return new PtcC2GReq_BuyFund();
+    }
+
+    /// <summary>
+    /// Copies through a stream round trip; only what Marshal writes is copied.
+    /// </summary>
+    public override CData Clone()
+    {
+        COctetsStream os = new COctetsStream();
+        CData data = CreateData();
+        ((IOctetsStream)os).Marshal(this);
+        ((IOctetsStream)os).UnMarshal(data);
+        return data;
+    }
+
+    /// <summary>
+    /// Writes no bytes; the type number alone is the request.
+    /// </summary>
+    public override IOctetsStream Marshal(IOctetsStream os)
+    {
+        COctetsStream real_os = (COctetsStream)os;
+        return os;
+    }
+
+    /// <summary>
+    /// Reads nothing, matching Marshal so the stream position is unchanged.
+    /// </summary>
+    public override IOctetsStream UnMarshal(IOctetsStream os)
+    {
+        COctetsStream real_os = (COctetsStream)os;
+        return os;
+    }
+
+    public override IStringBuilder MarshalString(IStringBuilder sb)
+    {
+        CStringBuilder real_sb = (CStringBuilder)sb;
+        ((IStringBuilder)real_sb).Marshal("PtcC2GReq_BuyFund{");
+        ((IStringBuilder)real_sb).Marshal("}");
+        return sb;
+    }
+}

@@ -1,0 +1,63 @@
+using OBBENOR;
+#pragma warning disable CS0219
+
+public class RenameGuildRes : CData
+{
+	// 成员变量
+	 public ECliRetCode m_eResult = ECliRetCode.ECRC_SUCCESS; // 错误码
+
+	// 构造函数
+	public RenameGuildRes()
+	{
+	}
+
+	public override void Clear()
+	{
+			// A cleared or new response reports ECRC_SUCCESS until a result is read into it.
+			m_eResult = ECliRetCode.ECRC_SUCCESS;
+	}
+
+	// 创建该类对象
+	public override CData CreateData() 
+	{
+		return new RenameGuildRes();
+	}
+
+	// 克隆
+	public override CData Clone() 
+	{
+		COctetsStream os = new COctetsStream();
+		CData targetData = CreateData();
+		os.Marshal(this);
+		os.UnMarshal(targetData);
+		return targetData;
+	}
+
+	// 序列化
+	public override IOctetsStream Marshal(IOctetsStream os)
+	{
+		COctetsStream o = (COctetsStream)os;
+		// The enum is written through the stream's enum overload; both ends must keep the same
+		// ECliRetCode values for the result to decode.
+		o.Marshal(m_eResult);
+		return os;
+	}
+
+	// 反序列化
+	public override IOctetsStream UnMarshal(IOctetsStream os)
+	{
+		COctetsStream o = (COctetsStream)os;
+		o.UnMarshal(ref m_eResult);
+		return os;
+	}
+
+	public override IStringBuilder MarshalString(IStringBuilder sb)
+	{
+		CStringBuilder o = (CStringBuilder)sb;
+		o.Marshal("RenameGuildRes{");
+		o.Marshal("m_eResult = ");
+		o.Marshal(m_eResult.ToString());
+		o.Marshal("}");
+		return sb;
+	}
+}

@@ -1,0 +1,106 @@
+using OBBENOR;
+
+using GameCore;
+using GameMessage;
+
+public class RpcC2GReq_WeaponCompound : CRpc
+{
+    public const uint PROTOCOL_TYPE = 1004;
+    
+public void OnReply(INetworkCallBack pNetworkCallBack
+    , uint dwTcpLinkID
+    , WeaponIDArg roArg
+    , WeaponResultRes roRes )
+{
+    CCore gameCore = (CCore)pNetworkCallBack;
+    // Zero is the only result treated as success.
+    if (roRes.m_eResult == 0)
+    {
+        WeaponInfo info = core.item.WeaponMgr.GetWeaponInfo(roArg.m_dwWeaponID);
+
+        // A weapon not yet held is added instead of having its star raised, and the method returns
+        // so the new entry is not also incremented.
+        if (info == null)
+        {
+            core.item.WeaponMgr.AddNewWeaponInfo(roArg.m_dwWeaponID);
+            return;
+        }
+        // Raises the star count by one per successful reply, so a repeated or duplicated reply
+        // would raise it twice.
+        info.m_wStarCount += 1;
+    }
+}
+
+public void OnTimeOut(INetworkCallBack pNetworkCallBack
+    , uint dwTcpLinkID
+    , WeaponIDArg roArg )
+{
+    CCore core = (CCore)pNetworkCallBack;
+}
+
+public void OnCall(INetworkCallBack pNetworkCallBack
+    , uint dwTcpLinkID
+    , WeaponIDArg roArg
+    , WeaponResultRes roRes )
+{
+}
+
+ /// <summary>
+ /// Reply wait in milliseconds, 5000 = 5 s, shared by all instances.
+ /// </summary>
+ public static uint sm_dwTimeout = 5000;
+ 
+/// <summary>
+/// The constructor of class
+/// </summary>
+public RpcC2GReq_WeaponCompound():base(1004 , new WeaponIDArg() , new WeaponResultRes())
+{
+}
+
+override public  bool IsCanCache()
+{
+    return true;
+}
+    
+override public string GetName()
+{
+	return "RpcC2GReq_WeaponCompound";
+}
+
+override public ushort GetProfileLevel()
+{
+	return 0;
+}
+
+override public uint GetTimeOut()
+{
+    return sm_dwTimeout;
+}
+
+public override CRpc Create()
+{
+    return new RpcC2GReq_WeaponCompound();
+}
+
+public override void OnTimeOut(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, CData roArg) 
+{
+    OnTimeOut(pNetworkCallBack, dwTcpLinkID, roArg as WeaponIDArg);
+}            
+
+public override void OnCall(INetworkCallBack pNetworkCallBack
+    , uint dwTcpLinkID
+    , CData roArg
+    , CData roRes) 
+{
+    OnCall(pNetworkCallBack, dwTcpLinkID, roArg as WeaponIDArg, roRes as WeaponResultRes);
+}            
+
+public override void OnReply(INetworkCallBack pNetworkCallBack
+    , uint dwTcpLinkID
+    , CData roArg
+    , CData roRes) 
+{
+    OnReply(pNetworkCallBack, dwTcpLinkID, roArg as WeaponIDArg, roRes as WeaponResultRes);
+}            
+
+};

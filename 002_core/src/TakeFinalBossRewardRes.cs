@@ -1,0 +1,65 @@
+using OBBENOR;
+
+/// <summary>
+/// Reply to the final boss reward claim, carrying only the result code.
+/// </summary>
+public class TakeFinalBossRewardRes : CData
+{
+	public TakeFinalBossRewardRes()
+	{
+		// The default result is success, so an instance that is never read from a stream reports
+		// success.
+		m_eResult = ECliRetCode.ECRC_SUCCESS;
+	}
+
+	//清理函数
+	public override void Clear()
+	{
+		m_eResult = ECliRetCode.ECRC_SUCCESS;
+	}
+
+	//创建对象函数
+	public override CData CreateData()
+	{
+		return new TakeFinalBossRewardRes();
+	}
+
+	//对象克隆函数
+	public override CData Clone()
+	{
+		COctetsStream os = new COctetsStream();
+		CData pkNew = CreateData();
+		os.Marshal(this);
+		os.UnMarshal(pkNew);
+		return pkNew;
+	}
+	//序列化函数
+	public override IOctetsStream Marshal( IOctetsStream os )
+	{
+		COctetsStream note = (COctetsStream)os;
+		// The result code is the only field on the wire, so both sides must agree on how this enum
+		// is encoded.
+		note.Marshal(m_eResult);
+		return os;
+	}
+	//反序列化函数
+	public override IOctetsStream UnMarshal( IOctetsStream os )
+	{
+		COctetsStream note = (COctetsStream)os;
+		note.UnMarshal(ref m_eResult);
+		return os;
+	}
+
+	//将当前对象序列化到字符串
+	public override IStringBuilder MarshalString( IStringBuilder sb )
+	{
+		CStringBuilder pkStringBuilder = (CStringBuilder)sb;
+		pkStringBuilder.Marshal("TakeFinalBossRewardRes{");
+		pkStringBuilder.Marshal("m_eResult = ");
+		pkStringBuilder.Marshal(m_eResult.ToString());
+		pkStringBuilder.Marshal("}");
+		return sb;
+	}
+
+	public ECliRetCode m_eResult;
+}

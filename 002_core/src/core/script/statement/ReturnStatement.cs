@@ -1,0 +1,32 @@
+using core.script.expression;
+
+namespace core.script.statement
+{
+    /** 返回语句
+     */
+    public class ReturnStatement : IStatement
+    {
+        private IExpression result;
+
+        public ReturnStatement(IExpression result)
+        {
+            this.result = result;
+        }
+
+        public void Execute(Runtime rt)
+        {
+            if (result != null)
+            {
+                result.Execute(rt);
+                rt.ReturnValue = result.Value;
+            }
+            else
+            {
+                rt.ReturnValue = null;
+            }
+            // Break is set so that enclosing loops stop after a return; a missing result
+            // expression yields a null return value.
+            rt.Break = true;
+        }
+    }
+}

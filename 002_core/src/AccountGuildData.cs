@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using OBBENOR;
-using XXXXStruct;
 
 using GameCore;
 

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using OBBENOR;
-using OBBENOR.Iid;
-using System.Runtime.Remoting.Contexts;
-using System.Runtime.Remoting.Channels;
 using System.Net.Sockets;
 using Proxy = OBBENOR;
 

@@ -5,7 +5,6 @@ using int8 = System.SByte;		using int16 = System.Int16;     using int32 = System
 using compkey = System.UInt64;  using ulsize_t = System.UInt64; using ldsize_t = System.Int64;
  using real = System.Double;	using str = System.String;  	using time = System.DateTime;  
 using VecVec2 = System.Collections.Generic.List<System.Collections.Generic.List<int>>;
-using MapStrStr = OBBENOR.SortedDictionary<string, string>;
 using VecBool = System.Collections.Generic.List<bool>;                      using VecUint8 = System.Collections.Generic.List<byte>;     using VecInt8 = System.Collections.Generic.List<sbyte>;
  using VecUint16 = System.Collections.Generic.List<ushort>;				using VecInt16 = System.Collections.Generic.List<short>;
 using VecUint32 = System.Collections.Generic.List<uint>;                    using VecInt32 = System.Collections.Generic.List<int>;

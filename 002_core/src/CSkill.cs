@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Diagnostics;
-using PETool;
 using OBBENOR;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using OBBENOR;
-using ProtoBuf;
 
 
 public partial class CTableMgr

@@ -1,4 +1,3 @@
-using GEUnit;
 using OBBENOR;
 
 public partial class CTableMgr

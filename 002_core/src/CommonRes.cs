@@ -1,7 +1,4 @@
 using OBBENOR;
-using OBBENOR.Iid;
-using System.Runtime.Remoting.Contexts;
-using System.Runtime.Remoting.Channels;
 using System.Net.Sockets;
 using Proxy = OBBENOR;
 

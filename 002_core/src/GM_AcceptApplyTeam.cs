@@ -1,7 +1,5 @@
 using System;
-using XXXXEngine;
 using OBBENOR;
-using XXXXGam;
 
 /// <summary>
 /// Console command that accepts a team application from the role with the given 64-bit ID.

@@ -1,7 +1,5 @@
 using System;
-using XXXXEngine;
 using OBBENOR;
-using XXXXGam;
 
 /// <summary>
 /// Console command that accepts entry into a match scene, given the scene ID and a cross-server

@@ -1,7 +1,5 @@
 using System;
-using XXXXEngine;
 using OBBENOR;
-using XXXXGam;
 
 /// <summary>
 /// Console command that answers a team invitation, given the inviter's role ID and a numeric

@@ -1,7 +1,5 @@
 using System;
-using XXXXEngine;
 using OBBENOR;
-using XXXXGam;
 
 /// <summary>
 /// Console command for a guild's minimum member level; takes one UInt32 argument.

@@ -1,7 +1,5 @@
 using System;
-using XXXXEngine;
 using OBBENOR;
-using XXXXGam;
 
 /// <summary>
 /// Console command that rejects one team application, named by the applicant's role ID.

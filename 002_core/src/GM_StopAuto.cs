@@ -1,8 +1,6 @@
 using OBBENOR;
 using GameCore;
 using core.unit;
-using core.ai.baseAi;
-using core.ai.unitai;
 
 
 /// <summary>

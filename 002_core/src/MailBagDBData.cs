@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using OBBENOR;
-using OBBENORSharp;
 
 // data = MailBagDBData
       

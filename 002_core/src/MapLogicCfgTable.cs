@@ -1,5 +1,4 @@
 using OBBENOR;
-using CSActionSequence;
 using System;
 using System.IO;
 using System.Text;

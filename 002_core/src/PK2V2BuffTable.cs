@@ -1,4 +1,3 @@
-using GE.ByteStream;
 using System;
 using System.Collections.Generic;
 using System.IO;

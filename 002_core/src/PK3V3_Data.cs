@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Logger;
 using OBBENOR;
 
 public class PingArg : CData

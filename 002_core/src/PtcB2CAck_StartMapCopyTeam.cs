@@ -2,7 +2,6 @@ using System;
 using OBBENOR;
 using GameCore;
 
-using StorageContext = OBBENOR.IntNOctetsMapStorage;
 
 /// <summary>
 /// Result of a request to start a team dungeon run; the four fields travel in declaration order and

@@ -2,7 +2,6 @@ using System;
 using OBBENOR;
 using GameCore;
 
-using StorageContext = OBBENOR.IntNOctetsMapStorage;
 
 /// <summary>
 /// Invitation to join a team dungeon run, naming the inviter, the team and the queue config id.

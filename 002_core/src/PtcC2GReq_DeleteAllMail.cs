@@ -1,7 +1,6 @@
 /// protocol = PtcC2GReq_DeleteAllMail
 
 using OBBENOR;
-using OBBENORSharp;
       
 /// <summary>
 /// C -> G 邮件 删除所有邮件

@@ -2,7 +2,6 @@
 
 using System.Collections.Generic;
 using OBBENOR;
-using OBBENORSharp;
       
 /// <summary>
 /// C -> G 邮件 领取附件

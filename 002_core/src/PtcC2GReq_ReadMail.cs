@@ -1,7 +1,6 @@
 /// protocol = PtcC2GReq_ReadMail
 
 using OBBENOR;
-using OBBENORSharp;
       
 /// <summary>
 /// C -> G 邮件 阅读邮件

@@ -6,7 +6,6 @@ using OBBENOR;
 using EMessageIdType = System.UInt16;
 using UINT = System.UInt32;
 using ULONG = System.UInt32;
-using VOID = System.Void;
 
 /// <summary>
 /// 协议名称：PtcC2MReq_RejectApply

@@ -2,7 +2,6 @@ using System;
 using OBBENOR;
 using GameCore;
 
-using StorageContext = OBBENOR.IntNOctetsMapStorage;
 
 /// <summary>
 /// Reply to buying an extra reward count, carrying only a result code.

@@ -1,6 +1,4 @@
 using GameCore;
-using GameCore.ErrorCode;
-using Games.GlobalDefine;
 using OBBENOR;
 
 // 重置论剑次数

@@ -1,5 +1,4 @@
 using GameCore;
-using Games.GlobalDefine;
 using OBBENOR;
 
 // 启动押镖

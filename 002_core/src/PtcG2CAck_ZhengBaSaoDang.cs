@@ -1,7 +1,6 @@
 using System;
 
 using OBBENOR;
-using XXXXStruct;
 
 using GameCore;
 

@@ -1,9 +1,7 @@
 using System;
 using GameCore;
 using core.skill;
-using core.action;
 using core.unit;
-using core.misc;
 using OBBENOR;
 
 using UINT8 = System.Byte;

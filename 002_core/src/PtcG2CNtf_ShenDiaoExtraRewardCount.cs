@@ -2,7 +2,6 @@ using System;
 using OBBENOR;
 using GameCore;
 
-using StorageContext = OBBENOR.IntNOctetsMapStorage;
 
 /// <summary>
 /// Pushes the extra reward counters, which overwrite the values held in the account's main data.

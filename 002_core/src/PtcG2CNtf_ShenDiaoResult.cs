@@ -2,7 +2,6 @@ using System;
 using OBBENOR;
 using GameCore;
 
-using StorageContext = OBBENOR.IntNOctetsMapStorage;
 
 /// <summary>
 /// Outcome of the challenge: win flag, grade, and an optional extra reward.

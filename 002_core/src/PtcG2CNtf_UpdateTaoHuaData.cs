@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ASGS;
-using ASGS.DataTable;
-using ASGS.Message;
-using ASGS.Network;
 using GameCore;
 using OBBENOR;
 

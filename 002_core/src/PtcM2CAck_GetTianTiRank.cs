@@ -1,5 +1,4 @@
 using OBBENOR;
-using XXXXCFG;
 using GameCore;
 
 /*

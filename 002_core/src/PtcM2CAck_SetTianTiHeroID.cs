@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 
 using OBBENOR;
-using XXXXCFG;
 using GameCore;
 
 /*

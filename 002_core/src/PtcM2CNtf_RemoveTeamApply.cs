@@ -1,7 +1,6 @@
 using System;
 using OBBENOR;
 
-using StorageContext = OBBENOR.IntNOctetsMapStorage;
 
 /// <summary>
 /// Notice that one role's team application was removed; the role id is the only payload.

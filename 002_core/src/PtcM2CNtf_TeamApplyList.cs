@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using OBBENOR;
 
-using StorageContext = OBBENOR.IntNOctetsMapStorage;
 
 /// <summary>
 /// Full list of team applications, sent as a single serialized list.

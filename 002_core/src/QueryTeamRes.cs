@@ -6,7 +6,6 @@ using OBBENOR;
 using EMessageIdType = System.UInt16;
 using UINT = System.UInt32;
 using ULONG = System.UInt32;
-using VOID = System.Void;
 
 /// <summary>
 /// 数据段名称：QueryTeamRes

@@ -1,7 +1,6 @@
 using OBBENOR;
 
 using GameCore;
-using GameMessage;
 
 /// <summary>
 /// Request for what decomposing a weapon would yield; its reply handler changes no local weapon

@@ -1,7 +1,6 @@
 using OBBENOR;
 
 using GameCore;
-using GameMessage;
 
 public class RpcC2GReq_WeaponLevelup : CRpc
 {

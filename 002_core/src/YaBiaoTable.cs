@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using System.Linq;
 using System.Data;
-using XXXX;
 using OBBENOR;
 
 /// <summary>

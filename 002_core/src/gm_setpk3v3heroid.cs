@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using XXXXEngine;
 using OBBENOR;
-using XXXXGam;
 using GameCore;
 
 /// <summary>

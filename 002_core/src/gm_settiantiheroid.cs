@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using XXXXEngine;
 using OBBENOR;
-using XXXXGam;
 
 /// <summary>
 /// Console command that sets TianTi heroes from a space-separated list of hero IDs.

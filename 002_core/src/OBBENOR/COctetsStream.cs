@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using OBBENOR;
 
-namespace OBBENOR
-{
     public partial class COctetsStream : IOctetsStream
     {
 
@@ -1221,4 +1220,3 @@ namespace OBBENOR
         }
         #endregion
     }
-}

@@ -71,12 +71,12 @@ public class AccountTeamSetting : CData
 	{
 		COctetsStream oCOctetsStream = (COctetsStream)os;
 		oCOctetsStream.UnMarshal(m_oVecHeroQueueData);
-		oCOctetsStream.UnMarshal(out m_bIsReady);
-		oCOctetsStream.UnMarshal(out m_bIsInBattle);
-		oCOctetsStream.UnMarshal(out m_wMaxQueueCfgID);
+		oCOctetsStream.UnMarshal(ref m_bIsReady);
+		oCOctetsStream.UnMarshal(ref m_bIsInBattle);
+		oCOctetsStream.UnMarshal(ref m_wMaxQueueCfgID);
 		// Deserializes into the existing member object, which therefore must not be null.
 		oCOctetsStream.UnMarshal((CData)m_oCollectionClientMember);
-		oCOctetsStream.UnMarshal(out m_bIsPK2V2Ready);
+		oCOctetsStream.UnMarshal(ref m_bIsPK2V2Ready);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb)

@@ -20,7 +20,7 @@ public class ActivateStaticNpc : CUserAction
 
     protected override bool _DefineParam(CStringTable roStringTable)
     {
-        if (!DEFINE_NUMBER_PARAM(ref m_nRegionIndex))
+        if (!DEFINE_NUMBER_PARAM(out m_nRegionIndex))
         {
             return false;
         }

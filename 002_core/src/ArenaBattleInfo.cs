@@ -49,7 +49,7 @@ public class ArenaBattleInfo : OBBENOR.CData
 
     public override OBBENOR.CData Clone() 
     { 
-        OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+        COctetsStream os = new COctetsStream();
 
         OBBENOR.CData data = CreateData();
         os.Marshal(this);
@@ -60,7 +60,7 @@ public class ArenaBattleInfo : OBBENOR.CData
 
     public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream ios) 
     { 
-        OBBENOR.COctetsStream os = (OBBENOR.COctetsStream)ios;
+        COctetsStream os = (COctetsStream)ios;
 
         os.Marshal(m_dwHeadImageID);
         os.Marshal(m_wLevel);
@@ -77,7 +77,7 @@ public class ArenaBattleInfo : OBBENOR.CData
 
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream ios)
     { 
-        OBBENOR.COctetsStream os = (OBBENOR.COctetsStream)ios;
+        COctetsStream os = (COctetsStream)ios;
 
         os.UnMarshal(ref m_dwHeadImageID);
         os.UnMarshal(ref m_wLevel);
@@ -94,7 +94,7 @@ public class ArenaBattleInfo : OBBENOR.CData
 
     public override OBBENOR.IStringBuilder MarshalString(OBBENOR.IStringBuilder isb) 
     { 
-        OBBENOR.CStringBuilder sb = (OBBENOR.CStringBuilder)isb;
+        CStringBuilder sb = (CStringBuilder)isb;
 
         sb.Marshal("ArenaBattleInfo{");
         sb.Marshal("m_dwHeadImageID = ");      sb.Marshal(m_dwHeadImageID);

@@ -38,7 +38,7 @@ public class ArenaBonusConf : OBBENOR.CData
 
     public override OBBENOR.CData Clone() 
     { 
-        OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+        COctetsStream os = new COctetsStream();
 
         OBBENOR.CData data = CreateData();
         os.Marshal(this);
@@ -49,7 +49,7 @@ public class ArenaBonusConf : OBBENOR.CData
 
     public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream ios) 
     { 
-        OBBENOR.COctetsStream os = (OBBENOR.COctetsStream)ios;
+        COctetsStream os = (COctetsStream)ios;
 
         os.Marshal(m_dwBonusID);
         os.Marshal(m_dwMinRank);
@@ -62,7 +62,7 @@ public class ArenaBonusConf : OBBENOR.CData
 
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream ios)
     { 
-        OBBENOR.COctetsStream os = (OBBENOR.COctetsStream)ios;
+        COctetsStream os = (COctetsStream)ios;
 
         os.UnMarshal(ref m_dwBonusID);
         os.UnMarshal(ref m_dwMinRank);
@@ -75,7 +75,7 @@ public class ArenaBonusConf : OBBENOR.CData
 
     public override OBBENOR.IStringBuilder MarshalString(OBBENOR.IStringBuilder isb) 
     { 
-        OBBENOR.CStringBuilder sb = (OBBENOR.CStringBuilder)isb;
+        CStringBuilder sb = (CStringBuilder)isb;
 
         sb.Marshal("ArenaBonusConf{");
         sb.Marshal("m_dwBonusID = ");      sb.Marshal(m_dwBonusID);

@@ -41,7 +41,7 @@ public class ArenaDBData : OBBENOR.CData
 
     public override OBBENOR.CData Clone() 
     { 
-        OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+        COctetsStream os = new COctetsStream();
 
         OBBENOR.CData data = CreateData();
         os.Marshal(this);
@@ -52,7 +52,7 @@ public class ArenaDBData : OBBENOR.CData
 
     public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream ios) 
     { 
-        OBBENOR.COctetsStream os = (OBBENOR.COctetsStream)ios;
+        COctetsStream os = (COctetsStream)ios;
 
         os.Marshal(m_dwArenaWinCount);
         os.Marshal(m_dwArenaRank);
@@ -66,7 +66,7 @@ public class ArenaDBData : OBBENOR.CData
 
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream ios)
     { 
-        OBBENOR.COctetsStream os = (OBBENOR.COctetsStream)ios;
+        COctetsStream os = (COctetsStream)ios;
 
         os.UnMarshal(ref m_dwArenaWinCount);
         os.UnMarshal(ref m_dwArenaRank);
@@ -80,7 +80,7 @@ public class ArenaDBData : OBBENOR.CData
 
     public override OBBENOR.IStringBuilder MarshalString(OBBENOR.IStringBuilder isb) 
     { 
-        OBBENOR.CStringBuilder sb = (OBBENOR.CStringBuilder)isb;
+        CStringBuilder sb = (CStringBuilder)isb;
 
         sb.Marshal("ArenaDBData{");
         sb.Marshal("m_dwArenaWinCount = ");      sb.Marshal(m_dwArenaWinCount);

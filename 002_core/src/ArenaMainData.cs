@@ -40,7 +40,7 @@ public class ArenaMainData : OBBENOR.CData
 
     public override OBBENOR.CData Clone() 
     { 
-        OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+        COctetsStream os = new COctetsStream();
 
         OBBENOR.CData data = CreateData();
         os.Marshal(this);
@@ -51,7 +51,7 @@ public class ArenaMainData : OBBENOR.CData
 
     public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream ios) 
     { 
-        OBBENOR.COctetsStream os = (OBBENOR.COctetsStream)ios;
+        COctetsStream os = (COctetsStream)ios;
 
         os.Marshal(m_dwArenaFightTimes);
         os.Marshal(m_dwLastFightTime);
@@ -65,7 +65,7 @@ public class ArenaMainData : OBBENOR.CData
 
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream ios)
     { 
-        OBBENOR.COctetsStream os = (OBBENOR.COctetsStream)ios;
+        COctetsStream os = (COctetsStream)ios;
 
         os.UnMarshal(ref m_dwArenaFightTimes);
         os.UnMarshal(ref m_dwLastFightTime);
@@ -79,7 +79,7 @@ public class ArenaMainData : OBBENOR.CData
 
     public override OBBENOR.IStringBuilder MarshalString(OBBENOR.IStringBuilder isb) 
     { 
-        OBBENOR.CStringBuilder sb = (OBBENOR.CStringBuilder)isb;
+        CStringBuilder sb = (CStringBuilder)isb;
 
         sb.Marshal("ArenaMainData{");
         sb.Marshal("m_dwArenaFightTimes = ");      sb.Marshal(m_dwArenaFightTimes);

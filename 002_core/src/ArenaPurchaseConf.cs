@@ -31,7 +31,7 @@ public class ArenaPurchaseConf : OBBENOR.CData
 
     public override OBBENOR.CData Clone() 
     { 
-        OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+        COctetsStream os = new COctetsStream();
 
         OBBENOR.CData data = CreateData();
         os.Marshal(this);
@@ -42,7 +42,7 @@ public class ArenaPurchaseConf : OBBENOR.CData
 
     public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream ios) 
     { 
-        OBBENOR.COctetsStream os = (OBBENOR.COctetsStream)ios;
+        COctetsStream os = (COctetsStream)ios;
 
         os.Marshal(m_dwPurchaseID);
         os.Marshal(m_dwDayArenaTimes);
@@ -53,7 +53,7 @@ public class ArenaPurchaseConf : OBBENOR.CData
 
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream ios)
     { 
-        OBBENOR.COctetsStream os = (OBBENOR.COctetsStream)ios;
+        COctetsStream os = (COctetsStream)ios;
 
         os.UnMarshal(ref m_dwPurchaseID);
         os.UnMarshal(ref m_dwDayArenaTimes);
@@ -64,7 +64,7 @@ public class ArenaPurchaseConf : OBBENOR.CData
 
     public override OBBENOR.IStringBuilder MarshalString(OBBENOR.IStringBuilder isb) 
     { 
-        OBBENOR.CStringBuilder sb = (OBBENOR.CStringBuilder)isb;
+        CStringBuilder sb = (CStringBuilder)isb;
 
         sb.Marshal("ArenaPurchaseConf{");
         sb.Marshal("m_dwPurchaseID = ");      sb.Marshal(m_dwPurchaseID);

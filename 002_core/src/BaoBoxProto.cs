@@ -33,7 +33,7 @@ public class PtcC2GReq_CheckBaoBox : CProtocol
 	}
 	public override IOctetsStream UnMarshal(IOctetsStream os){
 		COctetsStream octets=(COctetsStream)os;
-		octets.UnMarshal(out m_btBaoBoxIndex);
+		octets.UnMarshal(ref m_btBaoBoxIndex);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb){
@@ -78,7 +78,7 @@ public class PtcC2GReq_CheckBigBaoBox : CProtocol
 	}
 	public override IOctetsStream UnMarshal(IOctetsStream os){
 		COctetsStream octets=(COctetsStream)os;
-		octets.UnMarshal(out m_btBaoBoxIndex);
+		octets.UnMarshal(ref m_btBaoBoxIndex);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb){

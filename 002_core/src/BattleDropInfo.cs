@@ -62,13 +62,13 @@ public class BattleDropInfo : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream real_os = (COctetsStream)os;
-		real_os.UnMarshal(out m_nGold);
-		real_os.UnMarshal(out m_wYuanBao);
+		real_os.UnMarshal(ref m_nGold);
+		real_os.UnMarshal(ref m_wYuanBao);
 		// The item list is filled in place, so it must already exist, which the constructor
 		// guarantees.
 		real_os.UnMarshal(m_oItems);
-		real_os.UnMarshal(out m_dwGuildContribution);
-		real_os.UnMarshal(out m_dwTili);
+		real_os.UnMarshal(ref m_dwGuildContribution);
+		real_os.UnMarshal(ref m_dwTili);
 		return os;
 	}
 	// marshal string

@@ -49,8 +49,8 @@ public class BattleFieldHeroReviveCfg : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream real_os = (COctetsStream)os;
-		real_os.UnMarshal(out m_wReviveCount);
-		real_os.UnMarshal(out m_dwReviveSeconds);
+		real_os.UnMarshal(ref m_wReviveCount);
+		real_os.UnMarshal(ref m_dwReviveSeconds);
 		return os;
 	}
 	// marshal string

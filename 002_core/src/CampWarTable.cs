@@ -249,7 +249,7 @@ public class CampWarTable
                     {
                         uint oKey = 0;
                         CampWarCfg oValue = new CampWarCfg();
-                        oContent.UnMarshal(out oKey);
+                        oContent.UnMarshal(ref oKey);
 
 
                         oContent.UnMarshal(oValue);
@@ -542,7 +542,7 @@ public class CampWarTable
             CampWarCfg kValue = new CampWarCfg();
             // The stored key overwrites oKey, so the entry is added under the key found in the
             // file.
-            os.UnMarshal(out oKey);
+            os.UnMarshal(ref oKey);
             os.UnMarshal(kValue);
             m_oMapCfg.Add(oKey, kValue);
         }
@@ -606,7 +606,7 @@ public class CampWarTable
                 uint nTotalSize = 0;
                 // The first 4 bytes hold the length of the index block that follows; the file must
                 // be at least that long or the load fails.
-                os.UnMarshal(out nTotalSize);
+                os.UnMarshal(ref nTotalSize);
 
                 os.Clear();
                 os.Resize(nTotalSize);
@@ -622,14 +622,14 @@ public class CampWarTable
 
             // The index block begins with the data offset, then repeats key, offset and size
             // triples until the block ends.
-            os.UnMarshal(out pTableAbstract.m_dwBeginDataOffset);
+            os.UnMarshal(ref pTableAbstract.m_dwBeginDataOffset);
             while (!os.eos())
             {
                 uint oKey = 0;
                 TableAbstractOffsetInfo offset_info = new TableAbstractOffsetInfo();
-                os.UnMarshal(out oKey);
-                os.UnMarshal(out offset_info.m_dwOffset);
-                os.UnMarshal(out offset_info.m_dwSize);
+                os.UnMarshal(ref oKey);
+                os.UnMarshal(ref offset_info.m_dwOffset);
+                os.UnMarshal(ref offset_info.m_dwSize);
 
                 // A key repeated in the index throws and the whole index load fails.
                 pTableAbstract.m_oMapKey2OffsetInfo.Add(oKey, offset_info);

@@ -20,7 +20,7 @@ public class ChangeIsStartRegion : CUserAction
 
     protected override bool _DefineParam(CStringTable roStringTable)
     {
-        if (!DEFINE_NUMBER_PARAM(ref m_nTag))
+        if (!DEFINE_NUMBER_PARAM(out m_nTag))
         {
             return false;
         }

@@ -20,7 +20,7 @@ public class CheckDistance : CConditionBase
 
     protected override bool _DefineParam(CStringTable roStringTable)
     {
-        if (!DEFINE_NUMBER_PARAM(ref m_dwTargerUnitID))
+        if (!DEFINE_NUMBER_PARAM(out m_dwTargerUnitID))
         {
             return false;
         }

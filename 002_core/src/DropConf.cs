@@ -86,18 +86,18 @@ public class DropConf : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream real_os = (COctetsStream)os;
-		real_os.UnMarshal(out m_wDropID);
-		real_os.UnMarshal(out m_nGold);
-		real_os.UnMarshal(out m_wGoldOffset);
-		real_os.UnMarshal(out m_wYuanBao);
-		real_os.UnMarshal(out m_wYuanBaoOffset);
-		real_os.UnMarshal(out m_dwTili);
-		real_os.UnMarshal(out m_btLoopLowerLimit);
-		real_os.UnMarshal(out m_btLoopUpperLimit);
-		real_os.UnMarshal(out m_dLossParam);
+		real_os.UnMarshal(ref m_wDropID);
+		real_os.UnMarshal(ref m_nGold);
+		real_os.UnMarshal(ref m_wGoldOffset);
+		real_os.UnMarshal(ref m_wYuanBao);
+		real_os.UnMarshal(ref m_wYuanBaoOffset);
+		real_os.UnMarshal(ref m_dwTili);
+		real_os.UnMarshal(ref m_btLoopLowerLimit);
+		real_os.UnMarshal(ref m_btLoopUpperLimit);
+		real_os.UnMarshal(ref m_dLossParam);
 		real_os.UnMarshal(m_oVecDropsItem);
-		real_os.UnMarshal(out m_dwGuildContribution);
-		real_os.UnMarshal(out m_eRandMode);
+		real_os.UnMarshal(ref m_dwGuildContribution);
+		real_os.UnMarshal(ref m_eRandMode);
 		return os;
 	}
 	// marshal string

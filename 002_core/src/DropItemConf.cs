@@ -72,15 +72,15 @@ public class DropItemConf : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream real_os = (COctetsStream)os;
-		real_os.UnMarshal(out m_dwItemID);
-		real_os.UnMarshal(out m_wItemNumRand1);
-		real_os.UnMarshal(out m_wItemNumRand2);
-		real_os.UnMarshal(out m_wItemProb1);
-		real_os.UnMarshal(out m_wItemProb2);
-		real_os.UnMarshal(out m_btNType);
-		real_os.UnMarshal(out m_wFakeK);
-		real_os.UnMarshal(out m_wFakeRand1);
-		real_os.UnMarshal(out m_wFakeRand2);
+		real_os.UnMarshal(ref m_dwItemID);
+		real_os.UnMarshal(ref m_wItemNumRand1);
+		real_os.UnMarshal(ref m_wItemNumRand2);
+		real_os.UnMarshal(ref m_wItemProb1);
+		real_os.UnMarshal(ref m_wItemProb2);
+		real_os.UnMarshal(ref m_btNType);
+		real_os.UnMarshal(ref m_wFakeK);
+		real_os.UnMarshal(ref m_wFakeRand1);
+		real_os.UnMarshal(ref m_wFakeRand2);
 		return os;
 	}
 	// marshal string

@@ -58,8 +58,8 @@ public class EliteMatchHeroInfo : CData
 	{
 		COctetsStream oct = (COctetsStream)os;
 		oct.UnMarshal(m_oHeroInfo);
-		os.UnMarshal(out m_qwSceneID);
-		os.UnMarshal(out m_btGameRound);
+		os.UnMarshal(ref m_qwSceneID);
+		os.UnMarshal(ref m_btGameRound);
 		return os;
 	}
 

@@ -52,9 +52,9 @@ public class EliteMatchHistory : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream oct = (COctetsStream)os;
-		os.UnMarshal(out m_dwDateTime);
-		os.UnMarshal(out m_wFirst);
-		os.UnMarshal(out m_wSecond);
+		os.UnMarshal(ref m_dwDateTime);
+		os.UnMarshal(ref m_wFirst);
+		os.UnMarshal(ref m_wSecond);
 		return os;
 	}
 

@@ -43,7 +43,7 @@ public class EliteMatchHistoryArg : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream oct = (COctetsStream)os;
-		os.UnMarshal(out m_wDivision);
+		os.UnMarshal(ref m_wDivision);
 		return os;
 	}
 

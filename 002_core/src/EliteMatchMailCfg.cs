@@ -59,10 +59,10 @@ public class EliteMatchMailCfg : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream oct = (COctetsStream)os;
-		os.UnMarshal(out m_strMailTitle);
-		os.UnMarshal(out m_strMailTemplate);
-		os.UnMarshal(out m_strMailSender);
-		os.UnMarshal(out m_dwDropID);
+		os.UnMarshal(ref m_strMailTitle);
+		os.UnMarshal(ref m_strMailTemplate);
+		os.UnMarshal(ref m_strMailSender);
+		os.UnMarshal(ref m_dwDropID);
 		return os;
 	}
 

@@ -64,12 +64,12 @@ public class EliteMatchPlayerInfo : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream oct = (COctetsStream)os;
-		os.UnMarshal(out m_qwAccountID);
-		os.UnMarshal(out m_strName);
-		os.UnMarshal(out m_wLevel);
-		os.UnMarshal(out m_dwHeadImageID);
-		os.UnMarshal(out m_dwHeadFrameID);
-		os.UnMarshal(out m_dwFightingGrade);
+		os.UnMarshal(ref m_qwAccountID);
+		os.UnMarshal(ref m_strName);
+		os.UnMarshal(ref m_wLevel);
+		os.UnMarshal(ref m_dwHeadImageID);
+		os.UnMarshal(ref m_dwHeadFrameID);
+		os.UnMarshal(ref m_dwFightingGrade);
 		return os;
 	}
 

@@ -56,9 +56,9 @@ public class EliteMatchPlayersArg : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream oct = (COctetsStream)os;
-		os.UnMarshal(out m_wDivisionID);
-		oct.UnMarshal(out m_eMatchType);
-		os.UnMarshal(out m_btGameIndex);
+		os.UnMarshal(ref m_wDivisionID);
+		oct.UnMarshal(ref m_eMatchType);
+		os.UnMarshal(ref m_btGameIndex);
 		return os;
 	}
 

@@ -71,13 +71,13 @@ public class EliteMatchQualifierInfo : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream oct = (COctetsStream)os;
-		os.UnMarshal(out m_qwAccountID);
-		os.UnMarshal(out m_strAccountName);
-		os.UnMarshal(out m_wTitleID);
-		os.UnMarshal(out m_dwRespect);
-		os.UnMarshal(out m_dwHeroID);
-		os.UnMarshal(out m_dwFashionID);
-		os.UnMarshal(out m_wLevel);
+		os.UnMarshal(ref m_qwAccountID);
+		os.UnMarshal(ref m_strAccountName);
+		os.UnMarshal(ref m_wTitleID);
+		os.UnMarshal(ref m_dwRespect);
+		os.UnMarshal(ref m_dwHeroID);
+		os.UnMarshal(ref m_dwFashionID);
+		os.UnMarshal(ref m_wLevel);
 		return os;
 	}
 

@@ -65,10 +65,10 @@ public class EliteMatchRankReward : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream oct = (COctetsStream)os;
-		oct.UnMarshal(out m_eMatchType);
-		os.UnMarshal(out m_strMailTitle);
-		os.UnMarshal(out m_strMailTemplate);
-		os.UnMarshal(out m_strMailSender);
+		oct.UnMarshal(ref m_eMatchType);
+		os.UnMarshal(ref m_strMailTitle);
+		os.UnMarshal(ref m_strMailTemplate);
+		os.UnMarshal(ref m_strMailSender);
 		oct.UnMarshal(m_oRewards);
 		return os;
 	}

@@ -60,11 +60,11 @@ public class EliteMatchRegisterInfo : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream oct = (COctetsStream)os;
-		os.UnMarshal(out m_qwAccountID);
-		os.UnMarshal(out m_strAccountName);
-		os.UnMarshal(out m_dwScore);
-		os.UnMarshal(out m_dwHeadImageID);
-		os.UnMarshal(out m_dwHeadFrameID);
+		os.UnMarshal(ref m_qwAccountID);
+		os.UnMarshal(ref m_strAccountName);
+		os.UnMarshal(ref m_dwScore);
+		os.UnMarshal(ref m_dwHeadImageID);
+		os.UnMarshal(ref m_dwHeadFrameID);
 		return os;
 	}
 

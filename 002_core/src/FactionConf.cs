@@ -55,7 +55,7 @@ public class FactionConf : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream real_os = (COctetsStream)os;
-		real_os.UnMarshal(out m_wFactionID);
+		real_os.UnMarshal(ref m_wFactionID);
 		real_os.UnMarshal(m_oOppositeFactions);
 		real_os.UnMarshal(m_oAmicableFactions);
 		return os;

@@ -22,7 +22,7 @@ public class GM_AddEliteMatchPlayer : CGMFunc
     public override string GetGMFuncName() { return "AddEliteMatchPlayer"; }
     protected override bool _ParseParam()
     {
-        PARSE_PARAM(ref m_btIndex);
+        PARSE_PARAM(out m_btIndex);
         PARSE_PARAM(out m_strHeros);
         return true;
     }

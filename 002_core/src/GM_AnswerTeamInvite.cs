@@ -32,7 +32,7 @@ public class GM_AnswerTeamInvite : CGMFunc
 	{
 		// Reads inviter ID and then result, in the order _DefineParam declares them.
 		PARSE_PARAM(out m_qwInviterRoleID);
-		PARSE_PARAM(ref m_nResult);
+		PARSE_PARAM(out m_nResult);
 		return true;
 	}
 	

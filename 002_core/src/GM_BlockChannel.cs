@@ -30,7 +30,7 @@ public class GM_BlockChannel : CGMFunc
 	
 	protected override bool _ParseParam()
 	{
-		PARSE_PARAM(ref m_nChannel);
+		PARSE_PARAM(out m_nChannel);
 		PARSE_PARAM(out m_bBlock);
 		return true;
 	}

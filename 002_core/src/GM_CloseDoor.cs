@@ -66,11 +66,11 @@ public class GM_CloseDoor : CGMFunc
 	/// </summary>
 	protected override bool _ParseParam()
 	{
-		PARSE_PARAM( ref m_dX );
-		PARSE_PARAM( ref m_dY );
-		PARSE_PARAM( ref m_dWidth );
-		PARSE_PARAM( ref m_dHeight );
-		PARSE_PARAM( ref m_dAngle );
+		PARSE_PARAM( out m_dX );
+		PARSE_PARAM( out m_dY );
+		PARSE_PARAM( out m_dWidth );
+		PARSE_PARAM( out m_dHeight );
+		PARSE_PARAM( out m_dAngle );
 
 		return true;
 	}

@@ -33,7 +33,7 @@ public class GM_GetChatList : CGMFunc
 
     protected override bool _ParseParam()
     {
-        PARSE_PARAM(ref m_nChannel);
+        PARSE_PARAM(out m_nChannel);
 
         return true;
     }

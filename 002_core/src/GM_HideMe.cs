@@ -40,7 +40,7 @@ public class GM_HideMe : CGMFunc
 
 	protected override bool _ParseParam()
 	{
-		PARSE_PARAM( ref m_nIdx );
+		PARSE_PARAM( out m_nIdx );
 
 		return true;
 	}

@@ -65,9 +65,9 @@ public class GM_MoveTo : CGMFunc
     protected override bool _ParseParam()
 	{
 		PARSE_PARAM( out m_dwUnitID );
-		PARSE_PARAM( ref m_fX );
-		PARSE_PARAM( ref m_fZ );
-		PARSE_PARAM( ref m_nState );
+		PARSE_PARAM( out m_fX );
+		PARSE_PARAM( out m_fZ );
+		PARSE_PARAM( out m_nState );
 
 		return true;
 	}

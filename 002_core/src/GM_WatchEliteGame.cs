@@ -30,7 +30,7 @@ public class GM_WatchEliteGame : CGMFunc
     {
         PARSE_PARAM(out m_wDivision);
         PARSE_PARAM(out m_wType);
-        PARSE_PARAM(ref m_btIndex);
+        PARSE_PARAM(out m_btIndex);
         return true;
     }
     protected override void _DefineParam()

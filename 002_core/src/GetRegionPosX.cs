@@ -37,7 +37,7 @@ public class GetRegionPosX : CUserAction
     {
         // Reads the region index from the script parameters; a failed read rejects the whole
         // definition.
-        if ( !this.DEFINE_NUMBER_PARAM(ref m_nRegionIndex) )
+        if ( !this.DEFINE_NUMBER_PARAM(out m_nRegionIndex) )
         {
             return false;
         }

@@ -38,7 +38,7 @@ public class GetRegionPosY : CUserAction
     protected override bool _DefineParam(CStringTable roStringTable)
     {
         // A failed read of the region index rejects the whole definition.
-        if ( !this.DEFINE_NUMBER_PARAM(ref m_nRegionIndex) )
+        if ( !this.DEFINE_NUMBER_PARAM(out m_nRegionIndex) )
         {
             return false;
         }

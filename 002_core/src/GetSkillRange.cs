@@ -39,7 +39,7 @@ public class GetSkillRange : CUserAction
 
     protected override bool _DefineParam(CStringTable roStringTable)
     {
-        if ( !this.DEFINE_NUMBER_PARAM(ref m_nSkillID) )
+        if ( !this.DEFINE_NUMBER_PARAM(out m_nSkillID) )
         {
             return false;
         }

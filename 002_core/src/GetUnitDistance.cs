@@ -38,7 +38,7 @@ public class GetUnitDistance : CUserAction
 
     protected override bool _DefineParam(CStringTable roStringTable)
     {
-        if ( !this.DEFINE_NUMBER_PARAM(ref m_dwTargerUnitID) )
+        if ( !this.DEFINE_NUMBER_PARAM(out m_dwTargerUnitID) )
         {
             return false;
         }

@@ -35,7 +35,7 @@ public class GetUnitPosZ : CUserAction
     protected override bool _DefineParam(CStringTable roStringTable)
     {
         // A failed read of the target id rejects the whole definition.
-        if ( !this.DEFINE_NUMBER_PARAM(ref m_dwTargerUnitID) )
+        if ( !this.DEFINE_NUMBER_PARAM(out m_dwTargerUnitID) )
         {
             return false;
         }

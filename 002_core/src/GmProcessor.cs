@@ -824,7 +824,7 @@ public class GM_Stfree : OBBENOR.CGMFunc
 	override protected bool _ParseParam()
 	{
 		// Float and Int32 parameters are read with ref, while the other types use out.
-		PARSE_PARAM(ref m_flen);
+		PARSE_PARAM(out m_flen);
 		return true;
 	}
 
@@ -907,8 +907,8 @@ public class GM_StPW : OBBENOR.CGMFunc
 	override protected bool _ParseParam()
 	{
 		PARSE_PARAM(out m_dwUnitID);
-		PARSE_PARAM(ref m_fPX);
-		PARSE_PARAM(ref m_fPY);
+		PARSE_PARAM(out m_fPX);
+		PARSE_PARAM(out m_fPY);
 		return true;
 	}
 
@@ -944,7 +944,7 @@ public class GM_thBaoBox : OBBENOR.CGMFunc
 
 	override protected bool _ParseParam()
 	{
-		PARSE_PARAM(ref m_nlevel);
+		PARSE_PARAM(out m_nlevel);
 		return true;
 	}
 
@@ -979,7 +979,7 @@ public class GM_thBigBaoBox : OBBENOR.CGMFunc
 
 	override protected bool _ParseParam()
 	{
-		PARSE_PARAM(ref m_nlevel);
+		PARSE_PARAM(out m_nlevel);
 		return true;
 	}
 
@@ -1053,8 +1053,8 @@ public class GM_thfight : OBBENOR.CGMFunc
 
 	override protected bool _ParseParam()
 	{
-		PARSE_PARAM(ref m_nlevel);
-		PARSE_PARAM(ref m_nindex);
+		PARSE_PARAM(out m_nlevel);
+		PARSE_PARAM(out m_nindex);
 		// Parameters are parsed in the same order they are defined in _DefineParam; the two lists
 		// must stay aligned.
 		return true;
@@ -1227,9 +1227,9 @@ public class GM_wssaodang : OBBENOR.CGMFunc
 
 	override protected bool _ParseParam()
 	{
-		PARSE_PARAM(ref m_nWSType);
-		PARSE_PARAM(ref m_nLevel);
-		PARSE_PARAM(ref m_nTimes);
+		PARSE_PARAM(out m_nWSType);
+		PARSE_PARAM(out m_nLevel);
+		PARSE_PARAM(out m_nTimes);
 		return true;
 	}
 
@@ -1334,7 +1334,7 @@ public class GM_ChangeGuildAccessType : OBBENOR.CGMFunc
 
 	override protected bool _ParseParam()
 	{
-		PARSE_PARAM(ref m_nNewType);
+		PARSE_PARAM(out m_nNewType);
 		return true;
 	}
 

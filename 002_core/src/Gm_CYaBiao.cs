@@ -21,7 +21,7 @@ public class GM_CYaBiao : OBBENOR.CGMFunc
     //解析参数
     protected override bool _ParseParam()
     {
-        PARSE_PARAM(ref m_btslot);
+        PARSE_PARAM(out m_btslot);
         return true;
     }
     //动态定义的参数
@@ -68,8 +68,8 @@ public class GM_Gfuchou : OBBENOR.CGMFunc
     //解析参数
     protected override bool _ParseParam()
     {
-        PARSE_PARAM(ref m_nslot);
-        PARSE_PARAM(ref m_nrobslot);
+        PARSE_PARAM(out m_nslot);
+        PARSE_PARAM(out m_nrobslot);
         return true;
     }
     //动态定义的参数
@@ -114,8 +114,8 @@ public class GM_Ghubiao : OBBENOR.CGMFunc
     //解析参数
     protected override bool _ParseParam()
     {
-        PARSE_PARAM(ref m_nslot);
-        PARSE_PARAM(ref m_neventslot);
+        PARSE_PARAM(out m_nslot);
+        PARSE_PARAM(out m_neventslot);
         return true;
     }
     //动态定义的参数
@@ -238,10 +238,10 @@ public class GM_SetYaBiaoteam : OBBENOR.CGMFunc
     //解析参数
     protected override bool _ParseParam()
     {
-        PARSE_PARAM(ref m_nhero1);
-        PARSE_PARAM(ref m_nhero2);
-        PARSE_PARAM(ref m_nhero3);
-        PARSE_PARAM(ref m_nhero4);
+        PARSE_PARAM(out m_nhero1);
+        PARSE_PARAM(out m_nhero2);
+        PARSE_PARAM(out m_nhero3);
+        PARSE_PARAM(out m_nhero4);
         return true;
     }
     //动态定义的参数
@@ -312,8 +312,8 @@ public class GM_Sfuchou : OBBENOR.CGMFunc
     //解析参数
     protected override bool _ParseParam()
     {
-        PARSE_PARAM(ref m_nslot);
-        PARSE_PARAM(ref m_nrobslot);
+        PARSE_PARAM(out m_nslot);
+        PARSE_PARAM(out m_nrobslot);
         return true;
     }
     //动态定义的参数
@@ -357,8 +357,8 @@ public class GM_Shubiao : OBBENOR.CGMFunc
     //解析参数
     protected override bool _ParseParam()
     {
-        PARSE_PARAM(ref m_nslot);
-        PARSE_PARAM(ref m_neventslot);
+        PARSE_PARAM(out m_nslot);
+        PARSE_PARAM(out m_neventslot);
         return true;
     }
     //动态定义的参数
@@ -451,13 +451,13 @@ public class GM_SYaBiao : OBBENOR.CGMFunc
     //解析参数
     protected override bool _ParseParam()
     {
-        PARSE_PARAM(ref m_btslot);
-        PARSE_PARAM(ref m_ntimelevel);
+        PARSE_PARAM(out m_btslot);
+        PARSE_PARAM(out m_ntimelevel);
         PARSE_PARAM(out m_bselgold);
-        PARSE_PARAM(ref m_nhero1);
-        PARSE_PARAM(ref m_nhero2);
-        PARSE_PARAM(ref m_nhero3);
-        PARSE_PARAM(ref m_nhero4);
+        PARSE_PARAM(out m_nhero1);
+        PARSE_PARAM(out m_nhero2);
+        PARSE_PARAM(out m_nhero3);
+        PARSE_PARAM(out m_nhero4);
         return true;
     }
     //动态定义的参数

@@ -121,7 +121,7 @@ public class HeroEquipTable
         {
             if (!HasTableAbstract)
             {
-                OBBENOR.COctetsStream os = m_oTableMgr.os;
+                COctetsStream os = m_oTableMgr.os;
                 os.Clear();
                 if (!m_pFileReader.ReadOctetsFile(strFileName, os))
                     return false;
@@ -141,7 +141,7 @@ public class HeroEquipTable
                 {
                     if (!_RealLoadTableAbstract(strFileName))
                         return false;
-                    OBBENOR.COctetsStream os = m_oTableMgr.os;
+                    COctetsStream os = m_oTableMgr.os;
                     os.Clear();
                     // All records from the data offset to the end of the file are read in one go.
                     // Keys already present from per-key loads are kept, not replaced.
@@ -298,7 +298,7 @@ public class HeroEquipTable
             return false;
         if (!HasTableAbstract)
         {
-            OBBENOR.COctetsStream os = m_oTableMgr.os;
+            COctetsStream os = m_oTableMgr.os;
             os.Clear();
             os.Marshal(m_oMapCfg);
             System.IO.FileStream pFileStream = new System.IO.FileStream(m_strRealFileName + ".bytes", System.IO.FileMode.Create, System.IO.FileAccess.Write);
@@ -309,7 +309,7 @@ public class HeroEquipTable
         else
         {
             HeroEquipTable.HeroEquipTableAbstract pTableAbstract = new HeroEquipTable.HeroEquipTableAbstract();
-            OBBENOR.COctetsStream os = m_oTableMgr.os;
+            COctetsStream os = m_oTableMgr.os;
             os.Clear();
             System.IO.FileStream pFileStream = null;
             foreach (var pair in m_oMapCfg)
@@ -327,7 +327,7 @@ public class HeroEquipTable
                 pTableAbstract.m_oMapKey2OffsetInfo[pair.Key] = oInfo;
             }
             {
-                OBBENOR.COctetsStream os1 = new OBBENOR.COctetsStream();
+                COctetsStream os1 = new COctetsStream();
 		        {
 			        uint dwAbstractLen = 0;
 			        os1.Marshal(dwAbstractLen);
@@ -471,7 +471,7 @@ public class HeroEquipTable
             return false;
         try
         {
-            OBBENOR.COctetsStream os = m_oTableMgr.os;
+            COctetsStream os = m_oTableMgr.os;
             os.Clear();
             os.Resize(oInfo.m_dwSize);
             if (m_pFileReader.ReadFile(m_oFileStream, (int)(m_oTableAbstract.m_dwBeginDataOffset + oInfo.m_dwOffset), os.Data(), 0, (int)oInfo.m_dwSize) != oInfo.m_dwSize)
@@ -510,7 +510,7 @@ public class HeroEquipTable
             return false;
         try
         {
-            OBBENOR.COctetsStream os = m_oTableMgr.os;
+            COctetsStream os = m_oTableMgr.os;
             os.Clear();
             m_oFileStream = m_pFileReader.OpenFile(strFilePath);
             if (m_oFileStream == null)

@@ -20,12 +20,12 @@ public class IsFinishThishRegion : CConditionBase
 
     protected override bool _DefineParam(CStringTable roStringTable)
     {
-        if (!DEFINE_NUMBER_PARAM(ref m_nRegionIndex))
+        if (!DEFINE_NUMBER_PARAM(out m_nRegionIndex))
         {
             return false;
         }
 
-        if (!DEFINE_NUMBER_PARAM(ref m_nGroupIndex))
+        if (!DEFINE_NUMBER_PARAM(out m_nGroupIndex))
         {
             return false;
         }

@@ -37,12 +37,12 @@ public class IsGroupClear : CConditionBase
     {
         // Parameters are read in order, region index first and group index second, so scripts must
         // list them in that order.
-        if (!this.DEFINE_NUMBER_PARAM(ref m_nRegionIndex))
+        if (!this.DEFINE_NUMBER_PARAM(out m_nRegionIndex))
         {
             return false;
         }
 
-        if (!this.DEFINE_NUMBER_PARAM(ref m_nGroupIndex))
+        if (!this.DEFINE_NUMBER_PARAM(out m_nGroupIndex))
         {
             return false;
         }

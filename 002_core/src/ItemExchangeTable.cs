@@ -170,7 +170,7 @@ public class ItemExchangeTable
                     {
                         uint nKey = 0;
                         ItemExchangeCfg pCfg = new ItemExchangeCfg();
-                        pOs.UnMarshal(out nKey);
+                        pOs.UnMarshal(ref nKey);
                         pOs.UnMarshal(pCfg);
                         // A key that is already cached, for example one read earlier through
                         // GetItemExchangeCfg, keeps its cached entry.
@@ -463,7 +463,7 @@ public class ItemExchangeTable
 
             ItemExchangeCfg Temp = new ItemExchangeCfg();
             // The key that is stored comes from the record bytes, not from the argument.
-            pOs.UnMarshal(out oKey);
+            pOs.UnMarshal(ref oKey);
             pOs.UnMarshal(Temp);
             m_oMapCfg.Add(oKey, Temp);
         }
@@ -516,7 +516,7 @@ public class ItemExchangeTable
                 OBBENOR.CLogProcessor.Instance().LOG_CRI("ItemExchangeTable::_LoadTableAbstract4, Load file '{0}' fail", strFilePath);
                 return false;
             }
-            pOs.UnMarshal(out dwTmpLen);
+            pOs.UnMarshal(ref dwTmpLen);
 
 
             pOs.Clear();
@@ -528,15 +528,15 @@ public class ItemExchangeTable
                 return false;
             }
 
-            pOs.UnMarshal(out Temp.m_dwBeginDataOffset);
+            pOs.UnMarshal(ref Temp.m_dwBeginDataOffset);
             while (!pOs.eos())
             {
 
                 uint oKey = 0;
                 TableAbstractOffsetInfo pInfo = new TableAbstractOffsetInfo();
-                pOs.UnMarshal(out oKey);
-                pOs.UnMarshal(out pInfo.m_dwOffset);
-                pOs.UnMarshal(out pInfo.m_dwSize);
+                pOs.UnMarshal(ref oKey);
+                pOs.UnMarshal(ref pInfo.m_dwOffset);
+                pOs.UnMarshal(ref pInfo.m_dwSize);
                 // Add throws on a duplicate key. The catch then reports the header as failed, and
                 // no partial index is kept.
                 Temp.m_oMapKey2OffsetInfo.Add(oKey, pInfo);

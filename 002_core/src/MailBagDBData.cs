@@ -77,7 +77,7 @@ public class MailBagDBData : CData
       // The collections are passed as existing instances rather than with out, so they must be
       // non-null before reading.
       real_os.UnMarshal(m_oMailList);
-      real_os.UnMarshal(out m_dwMaxMailID);
+      real_os.UnMarshal(ref m_dwMaxMailID);
       real_os.UnMarshal(m_oRewardSerialNo);
       return os;
     }

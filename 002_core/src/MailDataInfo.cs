@@ -143,24 +143,24 @@ public class MailDataInfo : CData
       // fields at their places.
       COctetsStream real_os = (COctetsStream) (os);
 
-      real_os.UnMarshal(out m_dwMailID);
-      real_os.UnMarshal(out m_strMailName);
-      real_os.UnMarshal(out m_strSenderName);
-      real_os.UnMarshal(out m_strMailContent);
-      real_os.UnMarshal(out m_dwSendTime);
-      real_os.UnMarshal(out m_btIsRead);
-      real_os.UnMarshal(out m_btCanDelete);
+      real_os.UnMarshal(ref m_dwMailID);
+      real_os.UnMarshal(ref m_strMailName);
+      real_os.UnMarshal(ref m_strSenderName);
+      real_os.UnMarshal(ref m_strMailContent);
+      real_os.UnMarshal(ref m_dwSendTime);
+      real_os.UnMarshal(ref m_btIsRead);
+      real_os.UnMarshal(ref m_btCanDelete);
       // The attachment map is filled in place rather than assigned, so it must already exist,
       // which the constructor and Clear keep true.
       real_os.UnMarshal(m_oAttachment);
-      real_os.UnMarshal(out m_nGold);
-      real_os.UnMarshal(out m_qwYuanBao);
-      real_os.UnMarshal(out m_dwTili);
-      real_os.UnMarshal(out m_wZhengBaTimes);
-      real_os.UnMarshal(out m_btAutoReceive);
-      real_os.UnMarshal(out m_btNotAdd);
-      real_os.UnMarshal(out m_dwGlobalMailIndex);
-      real_os.UnMarshal(out m_dwGuildContribution);
+      real_os.UnMarshal(ref m_nGold);
+      real_os.UnMarshal(ref m_qwYuanBao);
+      real_os.UnMarshal(ref m_dwTili);
+      real_os.UnMarshal(ref m_wZhengBaTimes);
+      real_os.UnMarshal(ref m_btAutoReceive);
+      real_os.UnMarshal(ref m_btNotAdd);
+      real_os.UnMarshal(ref m_dwGlobalMailIndex);
+      real_os.UnMarshal(ref m_dwGuildContribution);
       return os;
     }
 

@@ -58,8 +58,8 @@ public class MeridianUpReqArg : CData
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream _os_ = (COctetsStream) os;
-        _os_.UnMarshal(out m_dwRoleID);
-        _os_.UnMarshal(out m_wCostMeridianAirNumber);
+        _os_.UnMarshal(ref m_dwRoleID);
+        _os_.UnMarshal(ref m_wCostMeridianAirNumber);
         return os;
     }
 

@@ -70,7 +70,7 @@ public class MeridianUpReqRes : CData
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream _os_ = (COctetsStream) os;
-        _os_.UnMarshal(out m_wRealCostMeridianAirNumber);
+        _os_.UnMarshal(ref m_wRealCostMeridianAirNumber);
         // The enum is read by ref, unlike the other fields read by out.
         _os_.UnMarshal(ref m_eErrCode);
         // This fills the existing dictionary rather than assigning a new one, so it relies on the

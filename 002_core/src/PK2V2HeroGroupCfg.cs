@@ -63,7 +63,7 @@ public class PK2V2HeroGroupCfg : CData
     /// </summary>
     public override CData Clone()
     {
-        OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+        COctetsStream os = new COctetsStream();
         OBBENOR.CData msg = this.CreateData();
         os.Marshal(this);
         os.UnMarshal(msg);
@@ -77,7 +77,7 @@ public class PK2V2HeroGroupCfg : CData
     /// </summary>
     public override IOctetsStream Marshal(IOctetsStream os)
     {
-        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        COctetsStream key = (COctetsStream)os;
         key.Marshal(m_dwID);
         key.Marshal(m_dwVisibleHeroCountS);
         key.Marshal(m_dwHideHeroCountS);
@@ -94,7 +94,7 @@ public class PK2V2HeroGroupCfg : CData
 
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
-        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        COctetsStream key = (COctetsStream)os;
         key.UnMarshal(ref m_dwID);
         key.UnMarshal(ref m_dwVisibleHeroCountS);
         key.UnMarshal(ref m_dwHideHeroCountS);
@@ -114,7 +114,7 @@ public class PK2V2HeroGroupCfg : CData
     /// </summary>
     public override IStringBuilder MarshalString(IStringBuilder sb)
     {
-        OBBENOR.CStringBuilder key = (OBBENOR.CStringBuilder)sb;
+        CStringBuilder key = (CStringBuilder)sb;
         key.Marshal("PK2V2HeroGroupCfg{");
         key.Marshal("m_dwID = ");
         key.Marshal(m_dwID);

@@ -32,7 +32,7 @@ public class PK2V2HeroListCfg : CData
 
     public override CData Clone()
     {
-        OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+        COctetsStream os = new COctetsStream();
         OBBENOR.CData msg = this.CreateData();
         os.Marshal(this);
         os.UnMarshal(msg);
@@ -46,7 +46,7 @@ public class PK2V2HeroListCfg : CData
     /// </summary>
     public override IOctetsStream Marshal(IOctetsStream os)
     {
-        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        COctetsStream key = (COctetsStream)os;
         key.Marshal(m_dwHeroID);
         key.Marshal(m_eHeroQuality);
         key.Marshal(m_dwProbability);
@@ -55,7 +55,7 @@ public class PK2V2HeroListCfg : CData
 
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
-        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        COctetsStream key = (COctetsStream)os;
         key.UnMarshal(ref m_dwHeroID);
         key.UnMarshal(ref m_eHeroQuality);
         key.UnMarshal(ref m_dwProbability);
@@ -64,7 +64,7 @@ public class PK2V2HeroListCfg : CData
 
     public override IStringBuilder MarshalString(IStringBuilder sb)
     {
-        OBBENOR.CStringBuilder key = (OBBENOR.CStringBuilder)sb;
+        CStringBuilder key = (CStringBuilder)sb;
         key.Marshal("PK2V2HeroListCfg{");
         key.Marshal("m_dwHeroID = ");
         key.Marshal(m_dwHeroID);

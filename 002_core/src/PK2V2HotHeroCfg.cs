@@ -44,7 +44,7 @@ public class PK2V2HotHeroCfg : CData
 
     public override CData Clone()
     {
-        OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+        COctetsStream os = new COctetsStream();
         OBBENOR.CData msg = this.CreateData();
         os.Marshal(this);
         os.UnMarshal(msg);
@@ -57,7 +57,7 @@ public class PK2V2HotHeroCfg : CData
     /// </summary>
     public override IOctetsStream Marshal(IOctetsStream os)
     {
-        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        COctetsStream key = (COctetsStream)os;
         key.Marshal(m_wKeyID);
         key.Marshal(m_wSeasonID);
         key.Marshal(m_wHeroID);
@@ -69,7 +69,7 @@ public class PK2V2HotHeroCfg : CData
 
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
-        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        COctetsStream key = (COctetsStream)os;
         key.UnMarshal(ref m_wKeyID);
         key.UnMarshal(ref m_wSeasonID);
         key.UnMarshal(ref m_wHeroID);
@@ -83,7 +83,7 @@ public class PK2V2HotHeroCfg : CData
 
     public override IStringBuilder MarshalString(IStringBuilder sb)
     {
-        OBBENOR.CStringBuilder key = (OBBENOR.CStringBuilder)sb;
+        CStringBuilder key = (CStringBuilder)sb;
         key.Marshal("PK2V2HotHeroCfg{");
         key.Marshal("m_wKeyID = ");
         key.Marshal(m_wKeyID);

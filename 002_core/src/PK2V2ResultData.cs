@@ -70,7 +70,7 @@ public class PK2V2ResultData : CData
 
     public override CData Clone()
     {
-        OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+        COctetsStream os = new COctetsStream();
         OBBENOR.CData msg = this.CreateData();
         os.Marshal(this);
         os.UnMarshal(msg);
@@ -84,7 +84,7 @@ public class PK2V2ResultData : CData
     /// </summary>
     public override IOctetsStream Marshal(IOctetsStream os)
     {
-        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        COctetsStream key = (COctetsStream)os;
         key.Marshal(m_wSeasonAllCount);
         key.Marshal(m_wSeasonWinCount);
         key.Marshal(m_wRoundAllCount);
@@ -103,7 +103,7 @@ public class PK2V2ResultData : CData
 
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
-        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        COctetsStream key = (COctetsStream)os;
         key.UnMarshal(ref m_wSeasonAllCount);
         key.UnMarshal(ref m_wSeasonWinCount);
         key.UnMarshal(ref m_wRoundAllCount);
@@ -124,7 +124,7 @@ public class PK2V2ResultData : CData
 
     public override IStringBuilder MarshalString(IStringBuilder sb)
     {
-        OBBENOR.CStringBuilder key = (OBBENOR.CStringBuilder)sb;
+        CStringBuilder key = (CStringBuilder)sb;
         key.Marshal("PK2V2ResultData{");
         key.Marshal("m_wSeasonAllCount = ");
         key.Marshal(m_wSeasonAllCount);

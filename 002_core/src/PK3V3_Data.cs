@@ -57,7 +57,7 @@ public class PingArg : CData
 		// Fields must be read in exactly the order Marshal writes them, with the same types; there
 		// is no tag or length per field, so a mismatch shifts every later value.
 		COctetsStream ostream = (COctetsStream)os;
-		ostream.UnMarshal(out m_qwSendTimeMS);
+		ostream.UnMarshal(ref m_qwSendTimeMS);
 		return os;
 	}
 
@@ -185,9 +185,9 @@ public class PK2V2BaoBox : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream ostream = (COctetsStream)os;
-		ostream.UnMarshal(out m_wKeyID);
-		ostream.UnMarshal(out m_dwDropID);
-		ostream.UnMarshal(out m_strdesc);
+		ostream.UnMarshal(ref m_wKeyID);
+		ostream.UnMarshal(ref m_dwDropID);
+		ostream.UnMarshal(ref m_strdesc);
 		return os;
 	}
 
@@ -306,19 +306,19 @@ public class PK2V2ScoreLevelCfg : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream ostream = (COctetsStream)os;
-		ostream.UnMarshal(out m_dwMinScore);
-		ostream.UnMarshal(out m_dwLevelName);
-		ostream.UnMarshal(out m_dwLevelType);
-		ostream.UnMarshal(out m_strLevelDesc);
-		ostream.UnMarshal(out m_dwIconID);
-		ostream.UnMarshal(out m_dwLevelUpRewardDropID);
-		ostream.UnMarshal(out m_dwWinRewardDropID);
-		ostream.UnMarshal(out m_dwFailRewardDropID);
-		ostream.UnMarshal(out m_nDamageResist);
-		ostream.UnMarshal(out m_nDamageStrike);
-		ostream.UnMarshal(out m_nWinScore);
-		ostream.UnMarshal(out m_nFailScore);
-		ostream.UnMarshal(out m_dwScoreRewardDropID);
+		ostream.UnMarshal(ref m_dwMinScore);
+		ostream.UnMarshal(ref m_dwLevelName);
+		ostream.UnMarshal(ref m_dwLevelType);
+		ostream.UnMarshal(ref m_strLevelDesc);
+		ostream.UnMarshal(ref m_dwIconID);
+		ostream.UnMarshal(ref m_dwLevelUpRewardDropID);
+		ostream.UnMarshal(ref m_dwWinRewardDropID);
+		ostream.UnMarshal(ref m_dwFailRewardDropID);
+		ostream.UnMarshal(ref m_nDamageResist);
+		ostream.UnMarshal(ref m_nDamageStrike);
+		ostream.UnMarshal(ref m_nWinScore);
+		ostream.UnMarshal(ref m_nFailScore);
+		ostream.UnMarshal(ref m_dwScoreRewardDropID);
 		return os;
 	}
 
@@ -452,11 +452,11 @@ public class PK2V2Season : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream ostream = (COctetsStream)os;
-		ostream.UnMarshal(out m_dwSeasonID);
-		ostream.UnMarshal(out m_strSeasonName);
-		ostream.UnMarshal(out m_strStartDay);
-		ostream.UnMarshal(out m_strEndDay);
-		ostream.UnMarshal(out m_strhotHeroDesc);
+		ostream.UnMarshal(ref m_dwSeasonID);
+		ostream.UnMarshal(ref m_strSeasonName);
+		ostream.UnMarshal(ref m_strStartDay);
+		ostream.UnMarshal(ref m_strEndDay);
+		ostream.UnMarshal(ref m_strhotHeroDesc);
 		// The five maps are filled in place, not assigned, which is why the constructor must
 		// create them and Clear only empties them; setting one to null would break this read and
 		// the matching write.
@@ -661,18 +661,18 @@ public class PK3V3RankAccountData : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream ostream = (COctetsStream)os;
-		ostream.UnMarshal(out m_qwAccountID);
-		ostream.UnMarshal(out m_dwPK3V3Score);
-		ostream.UnMarshal(out m_dwWinGameCount);
-		ostream.UnMarshal(out m_dwTotalGameCount);
-		ostream.UnMarshal(out m_dwRank);
-		ostream.UnMarshal(out m_wSrcZoneID);
-		ostream.UnMarshal(out m_wBirthZoneID);
-		ostream.UnMarshal(out m_strAccountName);
-		ostream.UnMarshal(out m_dwHeadImageID);
-		ostream.UnMarshal(out m_wLevel);
-		ostream.UnMarshal(out m_btVipLevel);
-		ostream.UnMarshal(out m_dwHeadFrameID);
+		ostream.UnMarshal(ref m_qwAccountID);
+		ostream.UnMarshal(ref m_dwPK3V3Score);
+		ostream.UnMarshal(ref m_dwWinGameCount);
+		ostream.UnMarshal(ref m_dwTotalGameCount);
+		ostream.UnMarshal(ref m_dwRank);
+		ostream.UnMarshal(ref m_wSrcZoneID);
+		ostream.UnMarshal(ref m_wBirthZoneID);
+		ostream.UnMarshal(ref m_strAccountName);
+		ostream.UnMarshal(ref m_dwHeadImageID);
+		ostream.UnMarshal(ref m_wLevel);
+		ostream.UnMarshal(ref m_btVipLevel);
+		ostream.UnMarshal(ref m_dwHeadFrameID);
 		return os;
 	}
 

@@ -37,7 +37,7 @@ public class PlayCutScene: CUserAction
 
     protected override bool _DefineParam(OBBENOR.CStringTable roStringTable)
     {
-        if (!DEFINE_NUMBER_PARAM(ref m_nRegionIndex))
+        if (!DEFINE_NUMBER_PARAM(out m_nRegionIndex))
             return false;
         return true;
     }

@@ -131,11 +131,11 @@ public class PtcB2CNtf_EliteMatchPlayerChanged : OBBENOR.CProtocol
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-		stream.UnMarshal(out this.m_wDivisionID);
+		stream.UnMarshal(ref this.m_wDivisionID);
 		// The enum is read by ref, so the field keeps its current value as the starting point of
 		// the read.
 		stream.UnMarshal(ref this.m_eMatchType);
-		stream.UnMarshal(out this.m_btGameIndex);
+		stream.UnMarshal(ref this.m_btGameIndex);
 		stream.UnMarshal(m_oPlayers);
 
         return os;

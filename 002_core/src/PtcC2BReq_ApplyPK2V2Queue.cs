@@ -50,7 +50,7 @@ public class PtcC2BReq_ApplyPK2V2Queue : CProtocol
 	
 	public override CData Clone()
 	{
-        OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+        COctetsStream os = new COctetsStream();
         OBBENOR.CData msg = this.CreateData();		
         os.Marshal(this);
         os.UnMarshal(msg);
@@ -61,7 +61,7 @@ public class PtcC2BReq_ApplyPK2V2Queue : CProtocol
 	// 序列化
     public override IOctetsStream Marshal(IOctetsStream os)
     {
-        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        COctetsStream key = (COctetsStream)os;
 		key.Marshal(m_wQueueCfgID);
 		key.Marshal(m_qwAccountID);
 		return os;		
@@ -70,7 +70,7 @@ public class PtcC2BReq_ApplyPK2V2Queue : CProtocol
     // 反序列化
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
-        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        COctetsStream key = (COctetsStream)os;
 		key.UnMarshal(ref m_wQueueCfgID);
 		key.UnMarshal(ref m_qwAccountID);
 		return os;		
@@ -78,7 +78,7 @@ public class PtcC2BReq_ApplyPK2V2Queue : CProtocol
 
     public override IStringBuilder MarshalString(IStringBuilder sb)
     {
-        OBBENOR.CStringBuilder key = (OBBENOR.CStringBuilder)sb;
+        CStringBuilder key = (CStringBuilder)sb;
         key.Marshal("PtcC2BReq_ApplyPK2V2Queue{");
         key.Marshal("m_wQueueCfgID = ");
         key.Marshal(m_wQueueCfgID);

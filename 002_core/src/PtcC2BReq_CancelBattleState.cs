@@ -64,7 +64,7 @@ public class PtcC2BReq_CancelBattleState : CProtocol
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream oCOctetsStream = (COctetsStream)os;
-		oCOctetsStream.UnMarshal(out m_qwAccountID);
+		oCOctetsStream.UnMarshal(ref m_qwAccountID);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb)

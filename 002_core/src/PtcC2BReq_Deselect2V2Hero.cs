@@ -52,7 +52,7 @@ public class PtcC2BReq_Deselect2V2Hero : CProtocol
     /// </summary>
     public override CData Clone()
     {
-        OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+        COctetsStream os = new COctetsStream();
         OBBENOR.CData msg = this.CreateData();
         os.Marshal(this);
         os.UnMarshal(msg);
@@ -63,7 +63,7 @@ public class PtcC2BReq_Deselect2V2Hero : CProtocol
     // 序列化
     public override IOctetsStream Marshal(IOctetsStream os)
     {
-        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        COctetsStream key = (COctetsStream)os;
         key.Marshal(m_dwMatchID);
         key.Marshal(m_qwAccountID);
         return os;
@@ -72,7 +72,7 @@ public class PtcC2BReq_Deselect2V2Hero : CProtocol
     // 反序列化
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
-        OBBENOR.COctetsStream key = (OBBENOR.COctetsStream)os;
+        COctetsStream key = (COctetsStream)os;
         key.UnMarshal(ref m_dwMatchID);
         key.UnMarshal(ref m_qwAccountID);
         return os;
@@ -80,7 +80,7 @@ public class PtcC2BReq_Deselect2V2Hero : CProtocol
 
     public override IStringBuilder MarshalString(IStringBuilder sb)
     {
-        OBBENOR.CStringBuilder key = (OBBENOR.CStringBuilder)sb;
+        CStringBuilder key = (CStringBuilder)sb;
         key.Marshal("PtcC2BReq_Deselect2V2Hero{");
         key.Marshal("m_dwMatchID = ");
         key.Marshal(m_dwMatchID);

@@ -67,8 +67,8 @@ public class PtcC2BReq_FindMapCopyTeam : CProtocol
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream oCOctetsStream = (COctetsStream)os;
-		oCOctetsStream.UnMarshal(out m_wQueueCfgID);
-		oCOctetsStream.UnMarshal(out m_qwAccountID);
+		oCOctetsStream.UnMarshal(ref m_wQueueCfgID);
+		oCOctetsStream.UnMarshal(ref m_qwAccountID);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb)

@@ -65,8 +65,8 @@ public class PtcC2BReq_GetFullTeamData : CProtocol
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream oCOctetsStream = (COctetsStream)os;
-		oCOctetsStream.UnMarshal(out m_qwAccountID);
-		oCOctetsStream.UnMarshal(out m_eTeamType);
+		oCOctetsStream.UnMarshal(ref m_qwAccountID);
+		oCOctetsStream.UnMarshal(ref m_eTeamType);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb)

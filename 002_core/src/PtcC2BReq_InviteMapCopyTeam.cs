@@ -67,8 +67,8 @@ public class PtcC2BReq_InviteMapCopyTeam : CProtocol
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream oCOctetsStream = (COctetsStream)os;
-		oCOctetsStream.UnMarshal(out m_qwAccountID);
-		oCOctetsStream.UnMarshal(out m_qwInviteeID);
+		oCOctetsStream.UnMarshal(ref m_qwAccountID);
+		oCOctetsStream.UnMarshal(ref m_qwInviteeID);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb)

@@ -73,7 +73,7 @@ public class PtcC2GNtf_StartServerAI : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream _os_ = (COctetsStream) os;
-        _os_.UnMarshal(out m_dwUnitID);
+        _os_.UnMarshal(ref m_dwUnitID);
         return os;
     }
 

@@ -71,7 +71,7 @@ public class PtcC2GReq_AutoAddKungfu : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream _os_ = (COctetsStream) os;
-        _os_.UnMarshal(out m_dwTemplateID);
+        _os_.UnMarshal(ref m_dwTemplateID);
         return os;
     }
 

@@ -75,8 +75,8 @@ public class PtcC2GReq_AutoSkillLevelup : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream _os_ = (COctetsStream) os;
-        _os_.UnMarshal(out m_dwTemplateID);
-        _os_.UnMarshal(out m_bAwake);
+        _os_.UnMarshal(ref m_dwTemplateID);
+        _os_.UnMarshal(ref m_bAwake);
         return os;
     }
 

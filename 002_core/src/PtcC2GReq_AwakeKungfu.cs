@@ -67,7 +67,7 @@ public class PtcC2GReq_AwakeKungfu : CProtocol
     public override IOctetsStream UnMarshal(IOctetsStream os)
     {
         COctetsStream _os_ = (COctetsStream) os;
-        _os_.UnMarshal(out m_dwHeroID);
+        _os_.UnMarshal(ref m_dwHeroID);
         return os;
     }
 

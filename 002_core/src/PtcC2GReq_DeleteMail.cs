@@ -76,7 +76,7 @@ public class PtcC2GReq_DeleteMail : CProtocol
       COctetsStream real_os = (COctetsStream)(os);
 
       // Reads the one uint written by Marshal.
-      real_os.UnMarshal(out m_dwMailID);
+      real_os.UnMarshal(ref m_dwMailID);
       return os;
     }
     public override IStringBuilder MarshalString(IStringBuilder sb)

@@ -39,7 +39,7 @@ public class PtcC2GReq_FinishRevenge : OBBENOR.CProtocol
 
     public override OBBENOR.CData Clone() 
     { 
-        OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+        COctetsStream os = new COctetsStream();
 
         OBBENOR.CData data = CreateData();
         os.Marshal(this);
@@ -50,7 +50,7 @@ public class PtcC2GReq_FinishRevenge : OBBENOR.CProtocol
 
     public override OBBENOR.IOctetsStream Marshal(OBBENOR.IOctetsStream ios) 
     { 
-        OBBENOR.COctetsStream os = (OBBENOR.COctetsStream)ios;
+        COctetsStream os = (COctetsStream)ios;
 
         os.Marshal(m_bResult);
         return ios;
@@ -58,7 +58,7 @@ public class PtcC2GReq_FinishRevenge : OBBENOR.CProtocol
 
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream ios)
     { 
-        OBBENOR.COctetsStream os = (OBBENOR.COctetsStream)ios;
+        COctetsStream os = (COctetsStream)ios;
 
         os.UnMarshal(ref m_bResult);
         return ios;
@@ -66,7 +66,7 @@ public class PtcC2GReq_FinishRevenge : OBBENOR.CProtocol
 
     public override OBBENOR.IStringBuilder MarshalString(OBBENOR.IStringBuilder isb) 
     { 
-        OBBENOR.CStringBuilder sb = (OBBENOR.CStringBuilder)isb;
+        CStringBuilder sb = (CStringBuilder)isb;
 
         sb.Marshal("PtcC2GReq_FinishRevenge{");
         sb.Marshal("m_bResult = ");      sb.Marshal(m_bResult);

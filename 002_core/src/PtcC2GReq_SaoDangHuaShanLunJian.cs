@@ -65,8 +65,8 @@ public class PtcC2GReq_SaoDangHuaShanLunJian : CProtocol
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream real_os = (COctetsStream)os;
-		real_os.UnMarshal(out m_wMapID);
-		real_os.UnMarshal(out m_dwTimes);
+		real_os.UnMarshal(ref m_wMapID);
+		real_os.UnMarshal(ref m_dwTimes);
 		return os;
 	}
 	// marshal string

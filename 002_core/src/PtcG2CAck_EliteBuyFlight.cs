@@ -130,8 +130,8 @@ public class PtcG2CAck_EliteBuyFlight : OBBENOR.CProtocol
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-		stream.UnMarshal(out this.m_qwSupporter);
-		stream.UnMarshal(out this.m_qwBeSupporter);
+		stream.UnMarshal(ref this.m_qwSupporter);
+		stream.UnMarshal(ref this.m_qwBeSupporter);
 		// The result enum is read by ref, matching how the other enum fields in these messages are
 		// read.
 		stream.UnMarshal(ref this.m_eResult);

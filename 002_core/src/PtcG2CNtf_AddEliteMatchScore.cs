@@ -139,11 +139,11 @@ public class PtcG2CNtf_AddEliteMatchScore : OBBENOR.CProtocol
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-		stream.UnMarshal(out this.m_dwUnitID);
+		stream.UnMarshal(ref this.m_dwUnitID);
 		// The score is read as a signed int, matching the type written by Marshal.
-		stream.UnMarshal(out this.m_nScore);
-		stream.UnMarshal(out this.m_dwTeamID);
-		stream.UnMarshal(out this.m_nTotalScore);
+		stream.UnMarshal(ref this.m_nScore);
+		stream.UnMarshal(ref this.m_dwTeamID);
+		stream.UnMarshal(ref this.m_nTotalScore);
 
         return os;
     }

@@ -130,8 +130,8 @@ public class PtcG2CNtf_EliteBuyFlight : OBBENOR.CProtocol
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-		stream.UnMarshal(out this.m_qwSupporter);
-		stream.UnMarshal(out this.m_qwBeSupporter);
+		stream.UnMarshal(ref this.m_qwSupporter);
+		stream.UnMarshal(ref this.m_qwBeSupporter);
 		stream.UnMarshal(ref this.m_eResult);
 
         return os;

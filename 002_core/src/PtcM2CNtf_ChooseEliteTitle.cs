@@ -129,10 +129,10 @@ public class PtcM2CNtf_ChooseEliteTitle : OBBENOR.CProtocol
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-		stream.UnMarshal(out this.m_qwAccountID);
+		stream.UnMarshal(ref this.m_qwAccountID);
 		// The name is read with out, which replaces the previous string.
-		stream.UnMarshal(out this.m_strAccountName);
-		stream.UnMarshal(out this.m_wTitleID);
+		stream.UnMarshal(ref this.m_strAccountName);
+		stream.UnMarshal(ref this.m_wTitleID);
 
         return os;
     }

@@ -122,7 +122,7 @@ public class PtcM2CNtf_EliteMatchSeason : OBBENOR.CProtocol
     public override OBBENOR.IOctetsStream UnMarshal(OBBENOR.IOctetsStream os)
     {
         COctetsStream stream = (COctetsStream)os;
-		stream.UnMarshal(out this.m_dwSeason);
+		stream.UnMarshal(ref this.m_dwSeason);
 
         return os;
     }

@@ -61,7 +61,7 @@ public class PtcM2CNtf_HasGuild : CProtocol
  public override IOctetsStream UnMarshal(IOctetsStream os)
  {
   COctetsStream _os_ = (COctetsStream)os;
-  _os_.UnMarshal(out m_bHasGuild);
+  _os_.UnMarshal(ref m_bHasGuild);
   return os;
  }
  public override IStringBuilder MarshalString(IStringBuilder sb)

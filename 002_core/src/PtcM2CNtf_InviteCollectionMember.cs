@@ -68,9 +68,9 @@ public class PtcM2CNtf_InviteCollectionMember : CProtocol
  public override IOctetsStream UnMarshal(IOctetsStream os)
  {
   COctetsStream _os_ = (COctetsStream)os;
-  _os_.UnMarshal(out m_qwCollectionID);
-  _os_.UnMarshal(out m_eCollectionType);
-  _os_.UnMarshal(out m_strLeaderName);
+  _os_.UnMarshal(ref m_qwCollectionID);
+  _os_.UnMarshal(ref m_eCollectionType);
+  _os_.UnMarshal(ref m_strLeaderName);
   return os;
  }
  public override IStringBuilder MarshalString(IStringBuilder sb)

@@ -72,8 +72,8 @@ public class PtcM2CNtf_MyCollection : CProtocol
  public override IOctetsStream UnMarshal(IOctetsStream os)
  {
   COctetsStream _os_ = (COctetsStream)os;
-  _os_.UnMarshal(out m_qwLeaderID);
-  _os_.UnMarshal(out m_strCollectionName);
+  _os_.UnMarshal(ref m_qwLeaderID);
+  _os_.UnMarshal(ref m_strCollectionName);
   // The member list is filled in place, so the list created in the constructor is always the one
   // in use.
   _os_.UnMarshal(m_oMembers);

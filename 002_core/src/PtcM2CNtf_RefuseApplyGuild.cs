@@ -56,7 +56,7 @@ public class PtcM2CNtf_RefuseApplyGuild : CProtocol
  public override IOctetsStream UnMarshal(IOctetsStream os)
  {
   COctetsStream _os_ = (COctetsStream)os;
-  _os_.UnMarshal(out m_strGuildName);
+  _os_.UnMarshal(ref m_strGuildName);
   return os;
  }
  public override IStringBuilder MarshalString(IStringBuilder sb)

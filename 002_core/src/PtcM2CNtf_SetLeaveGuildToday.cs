@@ -58,7 +58,7 @@ public class PtcM2CNtf_SetLeaveGuildToday : CProtocol
  public override IOctetsStream UnMarshal(IOctetsStream os)
  {
   COctetsStream _os_ = (COctetsStream)os;
-  _os_.UnMarshal(out m_bLeaveGuildToday);
+  _os_.UnMarshal(ref m_bLeaveGuildToday);
   return os;
  }
  public override IStringBuilder MarshalString(IStringBuilder sb)

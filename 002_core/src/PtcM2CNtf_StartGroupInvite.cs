@@ -63,8 +63,8 @@ public class PtcM2CNtf_StartGroupInvite : CProtocol
  public override IOctetsStream UnMarshal(IOctetsStream os)
  {
   COctetsStream _os_ = (COctetsStream)os;
-  _os_.UnMarshal(out m_qwGroupID);
-  _os_.UnMarshal(out m_strLeaderName);
+  _os_.UnMarshal(ref m_qwGroupID);
+  _os_.UnMarshal(ref m_strLeaderName);
   return os;
  }
  public override IStringBuilder MarshalString(IStringBuilder sb)

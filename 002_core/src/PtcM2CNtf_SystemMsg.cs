@@ -107,9 +107,9 @@ public class PtcM2CNtf_SystemMsg : CProtocol
 		COctetsStream los = (COctetsStream)os;
 		
 		// Reads in the same order Marshal writes: text, then urgent flag, then admin flag.
-		los.UnMarshal(out this.m_strText); // 文本内容
-		los.UnMarshal(out this.m_bIsUrgent); // 紧急消息，可以立即弹出
-		los.UnMarshal(out this.m_bIsSentByGM); // GM消息
+		los.UnMarshal(ref this.m_strText); // 文本内容
+		los.UnMarshal(ref this.m_bIsUrgent); // 紧急消息，可以立即弹出
+		los.UnMarshal(ref this.m_bIsSentByGM); // GM消息
 		
 		return os;
 	}

@@ -20,7 +20,7 @@ public class RegionStaticNpcClear : CConditionBase
 
     protected override bool _DefineParam(CStringTable roStringTable)
     {
-        if (!DEFINE_NUMBER_PARAM(ref m_nRegionID))
+        if (!DEFINE_NUMBER_PARAM(out m_nRegionID))
         {
             return false;
         }

@@ -38,7 +38,7 @@ public class SetUnitState : CUserAction
 	{		
 		// Reads the state name as a string parameter from the string table. A failed read makes
 		// the whole definition fail.
-		if(!DEFINE_STRING_PARAM(ref m_strUnitState, roStringTable)) return false;
+		if(!DEFINE_STRING_PARAM(out m_strUnitState, roStringTable)) return false;
 		
 		return true;
 	}

@@ -41,9 +41,9 @@ public class StartMove : CUserAction
 	{		
 		// Parameters are read in this order: X, then Z, then the target ID. Script data must list
 		// them in the same order.
-		if(!DEFINE_NUMBER_PARAM(ref m_fMoveDestX)) return false;
-		if(!DEFINE_NUMBER_PARAM(ref m_fMoveDestZ)) return false;
-		if(!DEFINE_NUMBER_PARAM(ref m_dwTargerUnitID)) return false;
+		if(!DEFINE_NUMBER_PARAM(out m_fMoveDestX)) return false;
+		if(!DEFINE_NUMBER_PARAM(out m_fMoveDestZ)) return false;
+		if(!DEFINE_NUMBER_PARAM(out m_dwTargerUnitID)) return false;
 
 
 		return true;

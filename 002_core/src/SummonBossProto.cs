@@ -48,7 +48,7 @@ public class PtcC2GReq_TakeStartSummonBossReward : CProtocol
 	}
 	public override IOctetsStream UnMarshal(IOctetsStream os){
 		COctetsStream octets=(COctetsStream)os;
-		octets.UnMarshal(out m_qwMissionID);
+		octets.UnMarshal(ref m_qwMissionID);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb){
@@ -208,7 +208,7 @@ public class PtcC2MReq_ReadSummonBossInvite : CProtocol
 	}
 	public override IOctetsStream UnMarshal(IOctetsStream os){
 		COctetsStream octets=(COctetsStream)os;
-		octets.UnMarshal(out m_qwMissionID);
+		octets.UnMarshal(ref m_qwMissionID);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb){
@@ -272,12 +272,12 @@ public class SummonBossCfg : CData
 	}
 	public override IOctetsStream UnMarshal(IOctetsStream os){
 		COctetsStream octets=(COctetsStream)os;
-		octets.UnMarshal(out m_wMapID);
-		octets.UnMarshal(out m_dwBossID);
-		octets.UnMarshal(out m_eDifficulty);
-		octets.UnMarshal(out m_dwCostItemID);
-		octets.UnMarshal(out m_dwStartMilitaryExp);
-		octets.UnMarshal(out m_dwEnterMilitaryExp);
+		octets.UnMarshal(ref m_wMapID);
+		octets.UnMarshal(ref m_dwBossID);
+		octets.UnMarshal(ref m_eDifficulty);
+		octets.UnMarshal(ref m_dwCostItemID);
+		octets.UnMarshal(ref m_dwStartMilitaryExp);
+		octets.UnMarshal(ref m_dwEnterMilitaryExp);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb){
@@ -346,8 +346,8 @@ public class SummonBossInvite : CData
 	}
 	public override IOctetsStream UnMarshal(IOctetsStream os){
 		COctetsStream octets=(COctetsStream)os;
-		octets.UnMarshal(out m_dwStartTime);
-		octets.UnMarshal(out m_bIsRead);
+		octets.UnMarshal(ref m_dwStartTime);
+		octets.UnMarshal(ref m_bIsRead);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb){
@@ -412,12 +412,12 @@ public class SummonBossRecomend : CData
 	}
 	public override IOctetsStream UnMarshal(IOctetsStream os){
 		COctetsStream octets=(COctetsStream)os;
-		octets.UnMarshal(out m_qwAccountID);
-		octets.UnMarshal(out m_strAccountName);
-		octets.UnMarshal(out m_wLevel);
-		octets.UnMarshal(out m_wVipLevel);
-		octets.UnMarshal(out m_dwHeadImageID);
-		octets.UnMarshal(out m_dwLastLogoutTime);
+		octets.UnMarshal(ref m_qwAccountID);
+		octets.UnMarshal(ref m_strAccountName);
+		octets.UnMarshal(ref m_wLevel);
+		octets.UnMarshal(ref m_wVipLevel);
+		octets.UnMarshal(ref m_dwHeadImageID);
+		octets.UnMarshal(ref m_dwLastLogoutTime);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb){

@@ -150,20 +150,20 @@ public class SwordTombConf : CData
 
       // Mirrors Marshal step for step; reordering either side alone corrupts all fields after the
       // change.
-      real_os.UnMarshal(out m_wID);
-      real_os.UnMarshal(out m_wCycleCount);
-      real_os.UnMarshal(out m_dwNormalLibID);
-      real_os.UnMarshal(out m_dwCycleLibID);
-      real_os.UnMarshal(out m_dwCycleLibID2);
-      real_os.UnMarshal(out m_dwOnceCost);
-      real_os.UnMarshal(out m_dwTenCost);
-      real_os.UnMarshal(out m_dwFiftyCost);
-      real_os.UnMarshal(out m_dwFreeRefresh);
-      real_os.UnMarshal(out m_dwSwordTombOnceItemID);
-      real_os.UnMarshal(out m_dwDropItemID);
-      real_os.UnMarshal(out m_wDropItemCount);
-      real_os.UnMarshal(out m_wNeedVipLevel);
-      real_os.UnMarshal(out m_dwShowLibID);
+      real_os.UnMarshal(ref m_wID);
+      real_os.UnMarshal(ref m_wCycleCount);
+      real_os.UnMarshal(ref m_dwNormalLibID);
+      real_os.UnMarshal(ref m_dwCycleLibID);
+      real_os.UnMarshal(ref m_dwCycleLibID2);
+      real_os.UnMarshal(ref m_dwOnceCost);
+      real_os.UnMarshal(ref m_dwTenCost);
+      real_os.UnMarshal(ref m_dwFiftyCost);
+      real_os.UnMarshal(ref m_dwFreeRefresh);
+      real_os.UnMarshal(ref m_dwSwordTombOnceItemID);
+      real_os.UnMarshal(ref m_dwDropItemID);
+      real_os.UnMarshal(ref m_wDropItemCount);
+      real_os.UnMarshal(ref m_wNeedVipLevel);
+      real_os.UnMarshal(ref m_dwShowLibID);
       return os;
     }
 

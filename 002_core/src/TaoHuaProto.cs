@@ -107,7 +107,7 @@ public class PtcC2GReq_RequestRefreshTaohua : CProtocol
 	}
 	public override IOctetsStream UnMarshal(IOctetsStream os){
 		COctetsStream octets=(COctetsStream)os;
-		octets.UnMarshal(out m_bSaoDang);
+		octets.UnMarshal(ref m_bSaoDang);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb){
@@ -152,7 +152,7 @@ public class PtcC2GReq_SaoDangTaoHua : CProtocol
 	}
 	public override IOctetsStream UnMarshal(IOctetsStream os){
 		COctetsStream octets=(COctetsStream)os;
-		octets.UnMarshal(out m_dwTimes);
+		octets.UnMarshal(ref m_dwTimes);
 		return os;
 	}
 	public override IStringBuilder MarshalString(IStringBuilder sb){

@@ -192,40 +192,40 @@ public class TaskTableCfg : CData
 	public override IOctetsStream UnMarshal(IOctetsStream os)
 	{
 		COctetsStream oCOctetsStream = (COctetsStream)os;
-		oCOctetsStream.UnMarshal(out m_wTaskID);
-		oCOctetsStream.UnMarshal(out m_strTaskName);
-		oCOctetsStream.UnMarshal(out m_eTaskType);
-		oCOctetsStream.UnMarshal(out m_wLevelReq);
-		oCOctetsStream.UnMarshal(out m_wLevelMax);
-		oCOctetsStream.UnMarshal(out m_dwHeroIDReq);
-		oCOctetsStream.UnMarshal(out m_wHeroLevelReq);
-		oCOctetsStream.UnMarshal(out m_wCampaignID);
+		oCOctetsStream.UnMarshal(ref m_wTaskID);
+		oCOctetsStream.UnMarshal(ref m_strTaskName);
+		oCOctetsStream.UnMarshal(ref m_eTaskType);
+		oCOctetsStream.UnMarshal(ref m_wLevelReq);
+		oCOctetsStream.UnMarshal(ref m_wLevelMax);
+		oCOctetsStream.UnMarshal(ref m_dwHeroIDReq);
+		oCOctetsStream.UnMarshal(ref m_wHeroLevelReq);
+		oCOctetsStream.UnMarshal(ref m_wCampaignID);
 		// Fills the list created in the constructor instead of assigning a new one, so the list
 		// must never be null here.
 		oCOctetsStream.UnMarshal(m_oPreTasks);
-		oCOctetsStream.UnMarshal(out m_eFinishCondition);
-		oCOctetsStream.UnMarshal(out m_dwFinishParam1);
-		oCOctetsStream.UnMarshal(out m_dwFinishParam2);
-		oCOctetsStream.UnMarshal(out m_strTimeToComplete);
-		oCOctetsStream.UnMarshal(out m_wMapIDToShow);
-		oCOctetsStream.UnMarshal(out m_wMapIDToFight);
-		oCOctetsStream.UnMarshal(out m_dwGateModel);
-		oCOctetsStream.UnMarshal(out m_dwGateIconID);
-		oCOctetsStream.UnMarshal(out m_dwExp);
-		oCOctetsStream.UnMarshal(out m_dwShenExp);
-		oCOctetsStream.UnMarshal(out m_dwMilitaryExp);
-		oCOctetsStream.UnMarshal(out m_nGold);
-		oCOctetsStream.UnMarshal(out m_nYuanBao);
-		oCOctetsStream.UnMarshal(out m_wTiLi);
-		oCOctetsStream.UnMarshal(out m_dwItemID);
-		oCOctetsStream.UnMarshal(out m_wItemCount);
-		oCOctetsStream.UnMarshal(out m_dwRefreshID);
-		oCOctetsStream.UnMarshal(out m_dwTaskIconID);
-		oCOctetsStream.UnMarshal(out m_strDescription);
-		oCOctetsStream.UnMarshal(out m_eTaskLinkType);
-		oCOctetsStream.UnMarshal(out m_dwTaskLinkPara1);
-		oCOctetsStream.UnMarshal(out m_dwTaskLinkPara2);
-		oCOctetsStream.UnMarshal(out m_wActivity);
+		oCOctetsStream.UnMarshal(ref m_eFinishCondition);
+		oCOctetsStream.UnMarshal(ref m_dwFinishParam1);
+		oCOctetsStream.UnMarshal(ref m_dwFinishParam2);
+		oCOctetsStream.UnMarshal(ref m_strTimeToComplete);
+		oCOctetsStream.UnMarshal(ref m_wMapIDToShow);
+		oCOctetsStream.UnMarshal(ref m_wMapIDToFight);
+		oCOctetsStream.UnMarshal(ref m_dwGateModel);
+		oCOctetsStream.UnMarshal(ref m_dwGateIconID);
+		oCOctetsStream.UnMarshal(ref m_dwExp);
+		oCOctetsStream.UnMarshal(ref m_dwShenExp);
+		oCOctetsStream.UnMarshal(ref m_dwMilitaryExp);
+		oCOctetsStream.UnMarshal(ref m_nGold);
+		oCOctetsStream.UnMarshal(ref m_nYuanBao);
+		oCOctetsStream.UnMarshal(ref m_wTiLi);
+		oCOctetsStream.UnMarshal(ref m_dwItemID);
+		oCOctetsStream.UnMarshal(ref m_wItemCount);
+		oCOctetsStream.UnMarshal(ref m_dwRefreshID);
+		oCOctetsStream.UnMarshal(ref m_dwTaskIconID);
+		oCOctetsStream.UnMarshal(ref m_strDescription);
+		oCOctetsStream.UnMarshal(ref m_eTaskLinkType);
+		oCOctetsStream.UnMarshal(ref m_dwTaskLinkPara1);
+		oCOctetsStream.UnMarshal(ref m_dwTaskLinkPara2);
+		oCOctetsStream.UnMarshal(ref m_wActivity);
 		return os;
 	}
 	/// <summary>

@@ -38,7 +38,7 @@ public class WanderMove : CUserAction
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{		
 		// The wander range is the only parameter and keeps 0 until it is read.
-		if(!DEFINE_NUMBER_PARAM(ref m_fWanderRange)) return false;
+		if(!DEFINE_NUMBER_PARAM(out m_fWanderRange)) return false;
 
 		return true;
 	}

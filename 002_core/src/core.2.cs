@@ -72,8 +72,8 @@ public class PtcC2BReq_KickOutTeam : CProtocol
 	public override IOctetsStream UnMarshal( IOctetsStream os )
 	{
 		COctetsStream cos = (COctetsStream)os;
-		cos.UnMarshal( out m_qwAccountID );
-		cos.UnMarshal( out m_qwKickOutAccountID );
+		cos.UnMarshal( ref m_qwAccountID );
+		cos.UnMarshal( ref m_qwKickOutAccountID );
 		return os;
 	}
 	public override IStringBuilder MarshalString( IStringBuilder sb )
@@ -134,7 +134,7 @@ public class PtcC2BReq_LeaveTeam : CProtocol
 	public override IOctetsStream UnMarshal( IOctetsStream os )
 	{
 		COctetsStream cos = (COctetsStream)os;
-		cos.UnMarshal( out m_qwAccountID );
+		cos.UnMarshal( ref m_qwAccountID );
 		return os;
 	}
 	public override IStringBuilder MarshalString( IStringBuilder sb )
@@ -200,8 +200,8 @@ public class PtcC2BReq_ReadyMapCopyTeam : CProtocol
 	public override IOctetsStream UnMarshal( IOctetsStream os )
 	{
 		COctetsStream cos = (COctetsStream)os;
-		cos.UnMarshal( out m_qwAccountID );
-		cos.UnMarshal( out m_bReady );
+		cos.UnMarshal( ref m_qwAccountID );
+		cos.UnMarshal( ref m_bReady );
 		return os;
 	}
 	public override IStringBuilder MarshalString( IStringBuilder sb )
@@ -268,8 +268,8 @@ public class PtcC2BReq_SelectTeamMapCopyMapID : CProtocol
 	public override IOctetsStream UnMarshal( IOctetsStream os )
 	{
 		COctetsStream cos = (COctetsStream)os;
-		cos.UnMarshal( out m_qwAccountID );
-		cos.UnMarshal( out m_wQueueCfgID );
+		cos.UnMarshal( ref m_qwAccountID );
+		cos.UnMarshal( ref m_wQueueCfgID );
 		return os;
 	}
 	public override IStringBuilder MarshalString( IStringBuilder sb )
@@ -339,8 +339,8 @@ public class PtcC2BReq_StartMapCopyTeam : CProtocol
 	public override IOctetsStream UnMarshal( IOctetsStream os )
 	{
 		COctetsStream cos = (COctetsStream)os;
-		cos.UnMarshal( out m_bByQueueMatch );
-		cos.UnMarshal( out m_qwAccountID );
+		cos.UnMarshal( ref m_bByQueueMatch );
+		cos.UnMarshal( ref m_qwAccountID );
 		return os;
 	}
 	public override IStringBuilder MarshalString( IStringBuilder sb )
@@ -462,7 +462,7 @@ public class PtcC2GReq_CreateMapCopyTeam : CProtocol
 	public override IOctetsStream UnMarshal( IOctetsStream os )
 	{
 		COctetsStream cos = (COctetsStream)os;
-		cos.UnMarshal( out m_wQueueCfgID );
+		cos.UnMarshal( ref m_wQueueCfgID );
 		return os;
 	}
 	public override IStringBuilder MarshalString( IStringBuilder sb )
@@ -528,8 +528,8 @@ public class PtcC2GReq_JoinMapCopyTeam : CProtocol
 	public override IOctetsStream UnMarshal( IOctetsStream os )
 	{
 		COctetsStream cos = (COctetsStream)os;
-		cos.UnMarshal( out m_wQueueCfgID );
-		cos.UnMarshal( out m_dwTeamID );
+		cos.UnMarshal( ref m_wQueueCfgID );
+		cos.UnMarshal( ref m_dwTeamID );
 		return os;
 	}
 	public override IStringBuilder MarshalString( IStringBuilder sb )
@@ -670,8 +670,8 @@ public class PtcC2MNtf_AnswerInvite : CProtocol
 	public override IOctetsStream UnMarshal( IOctetsStream os )
 	{
 		COctetsStream cos = (COctetsStream)os;
-		cos.UnMarshal( out m_qwInviterRoleID );
-		cos.UnMarshal( out m_eResult );
+		cos.UnMarshal( ref m_qwInviterRoleID );
+		cos.UnMarshal( ref m_eResult );
 		return os;
 	}
 	public override IStringBuilder MarshalString( IStringBuilder sb )
@@ -733,7 +733,7 @@ public class PtcC2MReq_AcceptApply : CProtocol
 	public override IOctetsStream UnMarshal( IOctetsStream os )
 	{
 		COctetsStream cos = (COctetsStream)os;
-		cos.UnMarshal( out m_qwRoleID );
+		cos.UnMarshal( ref m_qwRoleID );
 		return os;
 	}
 	public override IStringBuilder MarshalString( IStringBuilder sb )
@@ -791,7 +791,7 @@ public class PtcC2MReq_ChangeTeamLeader : CProtocol
 	public override IOctetsStream UnMarshal( IOctetsStream os )
 	{
 		COctetsStream cos = (COctetsStream)os;
-		cos.UnMarshal( out m_qwRoleID );
+		cos.UnMarshal( ref m_qwRoleID );
 		return os;
 	}
 	public override IStringBuilder MarshalString( IStringBuilder sb )

@@ -35,7 +35,7 @@ public class GM_ChangeGuildMemberTitle : CGMFunc
 		// Reads the arguments in the same order as _DefineParam declares them: member ID first,
 		// then title.
 		PARSE_PARAM(out m_qwMemberID);
-		PARSE_PARAM(ref m_nTitle);
+		PARSE_PARAM(out m_nTitle);
 		return true;
 	}
 	

@@ -26,7 +26,7 @@ public class CloseDoor:CUserAction
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
 		// The region index is the only parameter the script supplies, and it is read as a number.
-		if(!DEFINE_NUMBER_PARAM(ref m_nRegionIndex))
+		if(!DEFINE_NUMBER_PARAM(out m_nRegionIndex))
 		{
 			return false; 
 		}
@@ -62,11 +62,11 @@ public class CreateNpcGroup:CUserAction
 	{
 		// Parameters are read in declaration order: region index first, then group index. Script
 		// calls must pass them in that same order.
-		if(!DEFINE_NUMBER_PARAM(ref m_nRegionIndex))
+		if(!DEFINE_NUMBER_PARAM(out m_nRegionIndex))
 		{
 			return false; 
 		}
-		if(!DEFINE_NUMBER_PARAM(ref m_nGroupIndex))
+		if(!DEFINE_NUMBER_PARAM(out m_nGroupIndex))
 		{
 			return false; 
 		}
@@ -99,7 +99,7 @@ public class CreateStaticNpc:CUserAction
 	}
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if(!DEFINE_NUMBER_PARAM(ref m_nRegionIndex))
+		if(!DEFINE_NUMBER_PARAM(out m_nRegionIndex))
 		{
 			return false; 
 		}
@@ -134,7 +134,7 @@ public class GetNpcGroupCount:CUserAction
 	}
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if(!DEFINE_NUMBER_PARAM(ref m_nRegionIndex))
+		if(!DEFINE_NUMBER_PARAM(out m_nRegionIndex))
 		{
 			return false; 
 		}
@@ -194,7 +194,7 @@ public class HasPlayer:CConditionBase
 	}
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if(!DEFINE_NUMBER_PARAM(ref m_nRegionIndex))
+		if(!DEFINE_NUMBER_PARAM(out m_nRegionIndex))
 		{
 			return false; 
 		}
@@ -257,7 +257,7 @@ public class OnFinishRoomSceneGroup:CUserAction
 	}
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if(!DEFINE_NUMBER_PARAM(ref m_nTotalFinishGroupCount))
+		if(!DEFINE_NUMBER_PARAM(out m_nTotalFinishGroupCount))
 		{
 			return false; 
 		}
@@ -291,7 +291,7 @@ public class OnFinishRoomSceneRegion:CUserAction
 	}
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if(!DEFINE_NUMBER_PARAM(ref m_nRegionID))
+		if(!DEFINE_NUMBER_PARAM(out m_nRegionID))
 		{
 			return false; 
 		}
@@ -324,7 +324,7 @@ public class OpenDoor:CUserAction
 	}
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if(!DEFINE_NUMBER_PARAM(ref m_nRegionIndex))
+		if(!DEFINE_NUMBER_PARAM(out m_nRegionIndex))
 		{
 			return false; 
 		}
@@ -358,11 +358,11 @@ public class RegionClear:CConditionBase
 	}
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if(!DEFINE_NUMBER_PARAM(ref m_nRegionIndex))
+		if(!DEFINE_NUMBER_PARAM(out m_nRegionIndex))
 		{
 			return false; 
 		}
-		if(!DEFINE_NUMBER_PARAM(ref m_nGroupIndex))
+		if(!DEFINE_NUMBER_PARAM(out m_nGroupIndex))
 		{
 			return false; 
 		}
@@ -400,11 +400,11 @@ public class AICastSkill:CUserAction
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
 		// The skill ID comes first and the target unit ID second.
-		if(!DEFINE_NUMBER_PARAM(ref m_nSkillID))
+		if(!DEFINE_NUMBER_PARAM(out m_nSkillID))
 		{
 			return false; 
 		}
-		if(!DEFINE_NUMBER_PARAM(ref m_dwTargerUnitID))
+		if(!DEFINE_NUMBER_PARAM(out m_dwTargerUnitID))
 		{
 			return false; 
 		}
@@ -440,7 +440,7 @@ public class CanCastSkill:CConditionBase
 	}
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if(!DEFINE_NUMBER_PARAM(ref m_wSkillID))
+		if(!DEFINE_NUMBER_PARAM(out m_wSkillID))
 		{
 			return false; 
 		}
@@ -501,11 +501,11 @@ public class CheckCastSkillDistance:CConditionBase
 	}
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if(!DEFINE_NUMBER_PARAM(ref m_nSkillID))
+		if(!DEFINE_NUMBER_PARAM(out m_nSkillID))
 		{
 			return false; 
 		}
-		if(!DEFINE_NUMBER_PARAM(ref m_dwTargerUnitID))
+		if(!DEFINE_NUMBER_PARAM(out m_dwTargerUnitID))
 		{
 			return false; 
 		}
@@ -794,7 +794,7 @@ public class HasBattleNpcInArea:CConditionBase
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
 		// The range is read as a float, so fractional distances in the script are kept.
-		if(!DEFINE_NUMBER_PARAM(ref m_fBattleAreaRange))
+		if(!DEFINE_NUMBER_PARAM(out m_fBattleAreaRange))
 		{
 			return false; 
 		}
@@ -827,7 +827,7 @@ public class HasPlayerInArea:CConditionBase
 	}
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if(!DEFINE_NUMBER_PARAM(ref m_fHuntRange))
+		if(!DEFINE_NUMBER_PARAM(out m_fHuntRange))
 		{
 			return false; 
 		}
@@ -945,11 +945,11 @@ public class IsLastPointWalkable:CConditionBase
 	}
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if(!DEFINE_NUMBER_PARAM(ref m_nSkillID))
+		if(!DEFINE_NUMBER_PARAM(out m_nSkillID))
 		{
 			return false; 
 		}
-		if(!DEFINE_NUMBER_PARAM(ref m_dwTargerUnitID))
+		if(!DEFINE_NUMBER_PARAM(out m_dwTargerUnitID))
 		{
 			return false; 
 		}
@@ -1061,11 +1061,11 @@ public class MoveTo:CUserAction
 	}
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if(!DEFINE_NUMBER_PARAM(ref m_fMoveDestX))
+		if(!DEFINE_NUMBER_PARAM(out m_fMoveDestX))
 		{
 			return false; 
 		}
-		if(!DEFINE_NUMBER_PARAM(ref m_fMoveDestZ))
+		if(!DEFINE_NUMBER_PARAM(out m_fMoveDestZ))
 		{
 			return false; 
 		}

@@ -1,13 +1,8 @@
 using core.buff;
-using core.map;
 using core.process;
 using core.message;
 using core.unit;
-using core.message.unit;
-using core.quest;
 using System.Collections.Generic;
-using network;
-using core.message.common;
 namespace GameCore
 {
     // rand?(a):RandCheck

@@ -1,16 +1,12 @@
 using core;
 using core.buff;
 using core.message;
-using core.message.common;
-using core.message.unit;
 using core.skill;
 using core.unit;
 using core.process;
 using System;
 using System.Collections.Generic;
 using OBBENOR;
-using core.map;
-using network;
 
 namespace GameCore
 {

@@ -3,13 +3,9 @@ using OBBENOR;
 using System.Collections.Generic;
 using GameCore;
 using core.unit;
-using core.npc;
 using core.buff;
 using core.skill;
-using core.room;
-using core.task;
 using core.scene;
-using core.ai;
 
 
 namespace GameCore

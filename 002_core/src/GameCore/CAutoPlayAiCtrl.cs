@@ -1,37 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GameCore.Skill;
-using core.skill.config;
-using core.skill.effect;
 using core.skill;
-using core.skill.listener;
-using core.skill.process;
-using core.skill.zone;
-using core.state;
-using core.skill.target;
-using core.state.move;
 using core.unit;
-using core.unit.resource;
-using core.unit.process;
-using core.math;
-using core.unit.listener;
 using core;
 using core.scene;
-using core.scene.grid;
 using core.process;
 using core.message;
-using core.util;
 using core.item;
-using core.item.ach;
-using core.path;
-using core.unit.stat;
-using core.unit.group;
-using core.unit.buff;
-using core.unit.ai;
-using Math = core.math.Math;
 using Message = core.message.Message;
-using Item = core.item.Item;
 using OBBENOR;
 
 namespace GameCore

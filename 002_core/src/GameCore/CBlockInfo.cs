@@ -2,7 +2,6 @@ using GameCore;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using obbenor;
 
 namespace GameCore
 {

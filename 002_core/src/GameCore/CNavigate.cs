@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBENOR;
-using CPoint = CGeometry2D.CPoint;
+using CPoint = GameCore.CGeometry2D.CPoint;
 
 namespace GameCore
 {

@@ -1,10 +1,8 @@
-using core.attribute;
 using System;
 using System.Collections.Generic;
 using OBBENOR;
 using core;
 using core.unit;
-using core.path;
 
 namespace GameCore
 {

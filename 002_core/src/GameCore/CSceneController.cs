@@ -1,6 +1,5 @@
 using System;
 using OBBENOR;
-using errorcode;
 using core.message;
 namespace GameCore
 {

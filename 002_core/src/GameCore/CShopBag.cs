@@ -1,16 +1,12 @@
 using System;
 using System.Net.Sockets;
-using MKNetwork;
-using fun.Protocol;
 using System.Collections.Generic;
 using System.Linq;
 using OBBENOR;
 using core.unit;
 using core.skill;
 using core.script;
-using core.effect;
 using core;
-using fun.Protocol.DBEntity;
 using GameCore;
 
 

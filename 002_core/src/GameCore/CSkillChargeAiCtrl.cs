@@ -3,11 +3,6 @@ using core;
 using core.unit;
 using core.skill;
 using core.process;
-using core.task;
-using core.storyDialog;
-using core.path;
-using core.map;
-using GameMain.Common;
 
 namespace GameCore
 {

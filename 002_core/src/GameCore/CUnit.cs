@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using core.message;
-using core.mission;
 using core.skill;
 using core.unit;
 using OBBENOR;

@@ -3,23 +3,10 @@ using System.Collections.Generic;
 using OBBENOR;
 using core.chat;
 using core.message;
-using link;
-using core.battle;
-using core.pvp;
-using core.npc;
-using core.map;
 using core.skill;
-using core.status;
-using core.attribute;
 using core.unit;
-using core.obbenor.collision;
 using core.process;
-using core.login;
-using core.socket;
 
-using Geometry;
-using CGeometry2D = OBBENOR.CGeometry2D;
-using CGeometry3D = OBBENOR.CGeometry3D;
 
 namespace GameCore
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBENOR;
-using MarsDataTable;
 
 namespace GameCore
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using GameCore;
-using MarsDataTable;
 
 namespace GameCore
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using core.sceneconfig;
 
 namespace GameCore
 {

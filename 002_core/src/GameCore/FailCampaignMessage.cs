@@ -1,5 +1,4 @@
 using core.message;
-using errorcode;
 
 namespace GameCore
 {

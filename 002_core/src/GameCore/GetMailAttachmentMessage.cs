@@ -1,5 +1,4 @@
 using core.message;
-using DataCore;
 
 namespace GameCore
 {    

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using NetProtocol;
-using GameCore.Script;
 
 namespace GameCore
 {

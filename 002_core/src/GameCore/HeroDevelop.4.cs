@@ -3,12 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using core.role;
-using core.user;
-using core.table;
 using core.item;
-using core.develop;
-using core.appearance;
 using OBBENOR;
 
 

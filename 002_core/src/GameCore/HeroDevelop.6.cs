@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using core.item;
-using XXXXEngine;
 using OBBENOR;
 
 namespace GameCore

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using OBBENOR;
-using OBBENOR.Object;
 using GameCore;
 
 namespace GameCore

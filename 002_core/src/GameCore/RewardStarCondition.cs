@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using OBBENOR;
 using core;
 using GameCore;
-using core.map;
-using g_message;
 
 namespace GameCore
 {

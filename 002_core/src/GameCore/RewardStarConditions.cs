@@ -1,7 +1,6 @@
 using System;
 using core;
 using core.unit;
-using core.camp;
 
 namespace GameCore
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using core.script.statement;
 using core.area;
-using core.config.csv;
 namespace GameCore
 {
     /// <summary>

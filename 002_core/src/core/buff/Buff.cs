@@ -1,5 +1,4 @@
 using core;
-using core.world;
 using core.unit;
 using GameCore;
 using core.script.function;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using core.world;
 using core.unit;
 using GameCore;
 using OBBENOR;

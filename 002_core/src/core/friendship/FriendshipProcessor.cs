@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using core.unit.develop;
 using GameCore;
-using GameCore.Account.Avatar;
-using BinaryData;
-using MarsDataTable;
 
 namespace core.friendship
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using XXXXGam;
 using GameCore;
 
 namespace core.guild

@@ -5,7 +5,6 @@ using OBBENOR;
 using GameCore;
 using core.unit;
 using core.buff;
-using core.effect;
 using core.message;
 
 namespace core.skill

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using core.machine;
 using core.script.statement;
 
 namespace core.script.expression

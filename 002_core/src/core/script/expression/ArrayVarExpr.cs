@@ -1,4 +1,3 @@
-using core.machine;
 using core.script.statement;
 
 namespace core.script.expression

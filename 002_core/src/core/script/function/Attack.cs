@@ -1,4 +1,3 @@
-using core.effect;
 using core.process;
 using core.script.expression;
 using core.skill;

@@ -1,5 +1,5 @@
 using core.script.expression;
-using GameCore.CGeometry2D;
+using static GameCore.CGeometry2D;
 using core.area;
 using core.unit;
 using GameCore;

@@ -3,11 +3,9 @@ using core.message;
 using core.buff;
 using System;
 using core.unit;
-using core.validate;
 using core.script.expression;
 using core.script.statement;
 using core.process;
-using core.script.message;
 using core.skill;
 
 namespace core.script.function

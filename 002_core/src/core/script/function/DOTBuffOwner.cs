@@ -4,11 +4,9 @@ using core.buff;
 using System;
 using System.Collections.Generic;
 using core.unit;
-using core.validate;
 using core.script.expression;
 using core.script.statement;
 using core.process;
-using core.script.message;
 using core.skill;
 
 namespace core.script.function

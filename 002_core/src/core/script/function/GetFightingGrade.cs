@@ -4,9 +4,6 @@ using core.skill;
 using GameCore;
 using core.unit;
 using core.unit.develop;
-using core.process.material;
-using core.material;
-using core.data;
 
 namespace core.script.function
 {

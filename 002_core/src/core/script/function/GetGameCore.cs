@@ -1,6 +1,5 @@
 using System;
 using core.script.expression;
-using core.validate;
 using GameCore;
 using OBBENOR;
 

@@ -2,7 +2,6 @@ using System;
 using core.script.expression;
 using core.buff;
 using GameCore;
-using core.data;
 
 namespace core.script.function
 {

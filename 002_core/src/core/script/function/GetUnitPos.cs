@@ -1,7 +1,7 @@
 using core.script.expression;
 using core.unit;
 using core.skill;
-using GameCore.CGeometry2D;
+using static GameCore.CGeometry2D;
 using GameCore;
 
 namespace core.script.function

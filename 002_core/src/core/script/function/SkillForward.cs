@@ -3,7 +3,7 @@ using core.script.expression;
 using core.unit;
 using core.skill;
 using GameCore;
-using GameCore.CGeometry2D;
+using static GameCore.CGeometry2D;
 using core.process;
 
 namespace core.script.function

@@ -5,7 +5,6 @@ using core.skill;
 using core.process;
 using core.unit;
 using OBBENOR;
-using core.dataTable;
 
 namespace core.script.function
 {

@@ -3,7 +3,6 @@ using GameCore;
 using core.process;
 using core.unit;
 using OBBENOR;
-using core.battleonline;
 
 namespace core.script.function
 {

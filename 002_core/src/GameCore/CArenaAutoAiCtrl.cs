@@ -38,7 +38,7 @@ namespace GameCore
             for (int i = 0; i < skillIDList.Count; ++i)
             {
                 ushort id = skillIDList[i];
-                Skill.Skill s = m_pUnit.GetRealSkill(id);
+                Skill s = m_pUnit.GetRealSkill(id);
                 if (null != s && !s.IsRegular)
                 {
                     m_oSKillList.Add(id);
@@ -47,7 +47,7 @@ namespace GameCore
             for (int i = 0; i < skillIDList.Count; ++i)
             {
                 ushort id = skillIDList[i];
-                Skill.Skill s = m_pUnit.GetRealSkill(id);
+                Skill s = m_pUnit.GetRealSkill(id);
                 if (null != s && s.IsRegular)
                 {
                     m_oSKillList.Add(id);

@@ -70,7 +70,7 @@ namespace GameCore
                 for (int i = 0; i < skillIDList.Count; ++i)
                 {
                     ushort id = skillIDList[i];
-                    Skill.Skill s = pUnit.GetRealSkill(id);
+                    Skill s = pUnit.GetRealSkill(id);
                     if (null != s && !s.IsRegular)
                     {
                         m_oSKillList.Add(id);
@@ -81,7 +81,7 @@ namespace GameCore
             for (int i = 0; i < skillIDList.Count; ++i)
             {
                 ushort id = skillIDList[i];
-                Skill.Skill s = pUnit.GetRealSkill(id);
+                Skill s = pUnit.GetRealSkill(id);
                 if (null != s && s.IsRegular)
                 {
                     m_oSKillList.Add(id);
@@ -115,7 +115,7 @@ namespace GameCore
                 for (int i = 0; i < skillIDList.Count; ++i)
                 {
                     ushort id = skillIDList[i];
-                    Skill.Skill s = pUnit.GetRealSkill(id);
+                    Skill s = pUnit.GetRealSkill(id);
                     if (null != s && !s.IsRegular)
                     {
                         m_oSKillList.Add(id);
@@ -125,7 +125,7 @@ namespace GameCore
             for (int i = 0; i < skillIDList.Count; ++i)
             {
                 ushort id = skillIDList[i];
-                Skill.Skill s = pUnit.GetRealSkill(id);
+                Skill s = pUnit.GetRealSkill(id);
                 if (null != s && s.IsRegular)
                 {
                     m_oSKillList.Add(id);

@@ -1,15 +1,5 @@
 namespace GameCore
 {
-    /// <summary>
-    /// Movement state of a unit; MOVE_STATE_BLOCK marks movement stopped by an obstacle.
-    /// </summary>
-    public enum EMoveState
-    {
-        MOVE_STATE_STAND,
-        MOVE_STATE_RUN,
-        MOVE_STATE_BLOCK,
-    };
-
     public class CMoveState
     {
         public EMoveState m_nState;

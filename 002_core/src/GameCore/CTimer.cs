@@ -174,7 +174,7 @@ namespace GameCore
                     m_pUnitAiMgr.Unit,
                     m_pUnitAiMgr.Unit.Position.Coordinate,
                     oPos,
-                    GameCore.EMoveState.MOVE_STATE_WALK,
+                    EMoveState.MOVE_STATE_WALK,
                     false,
                     1f,
                     true,

@@ -176,15 +176,6 @@ namespace GameCore
             return null;
         }
         
-        /// <summary>
-        /// Selects whether awakening is taken into account.
-        /// </summary>
-        public enum EIgnoreAwake
-        {
-            Yes,    //忽略觉醒
-            No     //相反
-        }
-
         public class DetailAttribute
         {
             public DetailAttribute()

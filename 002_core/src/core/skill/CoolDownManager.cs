@@ -5,13 +5,6 @@ using core.utility;
 
 namespace core.skill
 {
-    public enum CoolDownType
-    {
-        SkillInstant = 0,
-        DrugInstant = 1,
-        ActionCommon = 2,
-    }
-
     /// <summary>
     /// This is the static cooldown config. ListSpeed is copied on construction, so clones never
     /// share one list.

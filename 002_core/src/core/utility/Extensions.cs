@@ -2,7 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBENOR;
-using LZ4;
+using K4os.Compression.LZ4;
+using GameCore;
 
 namespace core.utility
 {
@@ -40,7 +41,8 @@ namespace core.utility
 
         public static byte[] EncryptedString(this COctetsStream os, byte[] key)
         {
-            byte[] compressed = LZ4.LZ4Codec.Encode(os.Data(), 0, (int)os.Size());
+            byte[] compressed = new byte[LZ4Codec.MaximumOutputSize((int)os.Size())];
+            Array.Resize(ref compressed, LZ4Codec.Encode(os.Data(), 0, (int)os.Size(), compressed, 0, compressed.Length));
             ARCFourSecurity security = new ARCFourSecurity();
             security.SetParameter(new COctets(key));
             security.Update(compressed, (uint)compressed.Length);
@@ -62,7 +64,8 @@ namespace core.utility
             encrypted.SetParameter(new COctets(key));
             encrypted.Update(tmp, (uint)tmp.Length);
 
-            byte[] binRes = LZ4.LZ4Codec.Decode(tmp, 0, tmp.Length, (int)origLen);
+            byte[] binRes = new byte[origLen];
+            LZ4Codec.Decode(tmp, 0, tmp.Length, binRes, 0, binRes.Length);
 
             os.Clear();
             os.PushBack(binRes);

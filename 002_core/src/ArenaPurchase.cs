@@ -2,35 +2,6 @@ using System;
 using System.Collections.Generic;
 using OBBENOR;
 
-public class ArenaPurchaseConf : OBBENOR.CData
-{
-	public uint m_dwPurchaseID = new uint();
-	public uint m_dwDayArenaTimes = new uint();
-	public uint m_dwArenaFightTime = new uint();
-	public uint m_dwArenaRevengeCost = new uint();
-	
-	public override void UnMarshal(OBBENOR.IOctetsStream os)
-	{
-		// Field order must match Marshal exactly, since the stream carries no field names.
-		os.UnMarshal(ref m_dwPurchaseID);
-		os.UnMarshal(ref m_dwDayArenaTimes);
-		os.UnMarshal(ref m_dwArenaFightTime);
-		os.UnMarshal(ref m_dwArenaRevengeCost);
-	}
-	
-	public override void Marshal(OBBENOR.IOctetsStream os)
-	{
-		os.Marshal(m_dwPurchaseID);
-		os.Marshal(m_dwDayArenaTimes);
-		os.Marshal(m_dwArenaFightTime);
-		os.Marshal(m_dwArenaRevengeCost);
-	}
-	
-	public ArenaPurchaseConf()
-	{
-	}
-};
-
 public class ArenaPurchaseTable
 {
 	public class ArenaPurchaseTableAbstract

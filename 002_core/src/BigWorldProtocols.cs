@@ -1,38 +1,6 @@
 using OBBENOR;
 
 /// <summary>
-/// Members take implicit values in declaration order (PK1V1 = 0, PK2V2 = 1). Inserting or
-/// reordering members changes the numbers that Marshal writes.
-/// </summary>
-public enum EPKType
-{
-
-    PK1V1,
-
-    PK2V2,
-}
-
-/// <summary>
-/// Values follow declaration order starting at ETLEAVE_NORMAL = 0. A new reason belongs at the end
-/// so existing values keep their numbers.
-/// </summary>
-public enum ELeaveTeamReason
-{
-
-    ETLEAVE_NORMAL,
-
-    ETLEAVE_KICKOUT,
-
-    ETLEAVE_DISCONNECT,
-
-    ETLEAVE_INVOKER_DISCONNECT,
-
-    ETLEAVE_OFFLINE,
-
-    ETLEAVE_SWITCHPK,
-}
-
-/// <summary>
 /// Ranked record for one account. Counts are unsigned 32-bit and zone IDs and level are 16-bit, so
 /// values outside those ranges cannot be carried.
 /// </summary>

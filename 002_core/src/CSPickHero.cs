@@ -4,17 +4,6 @@ using System.Collections.Generic;
 using OBBENOR;
 
 /// <summary>
-/// The numeric values are what goes into the stream, so renumbering them changes the meaning of
-/// already-encoded data.
-/// </summary>
-public enum E2V2HeroStatus
-{
-	EVHS_NORMAL = 0x00000000,
-	EVHS_OPEN   = 0x00000001,
-	EVHS_CLOSE  = 0x00000002,
-};
-
-/// <summary>
 /// These are buff picks for one player. The Temp sets hold the temporary picks and the other sets
 /// hold the kept ones. The counters are UInt16, so they wrap past 65535.
 /// </summary>

@@ -4,36 +4,6 @@ using System.IO;
 using System.Collections.Generic;
 using OBBENOR;
 
-public class ExclusiveEquipAttrCfg :CData, IComparable<ExclusiveEquipAttrCfg>
-{
-    public ushort m_wExclusiveEquipNumber;                              //专属装备组编号
-    public SortedDictionary<ushort, ExclusiveEquipData> m_oEquipData = new SortedDictionary<ushort, ExclusiveEquipData>();  //装备数据
-
-    protected override void MarshalImp(IOctetsStream xos)
-    {
-        // The field order must match UnMarshalImp exactly, because the packed files are read back
-        // in this same sequence.
-        xos.Marshal( WhenMarshaling );
-        xos.Marshal( m_wExclusiveEquipNumber );
-        xos.Marshal( m_oEquipData );
-    }
-
-    protected override void UnMarshalImp(IOctetsStream xos)
-    {
-        xos.UnMarshal( WhenMarshaling );
-        xos.UnMarshal( ref m_wExclusiveEquipNumber );
-        xos.UnMarshal( m_oEquipData );
-    }
-
-    public int CompareTo(ExclusiveEquipAttrCfg oTarget)
-    {
-        // A null target sorts before this one. Otherwise the order follows the group number alone.
-        if (object.ReferenceEquals(oTarget, null)) return 1;
-        if (this == oTarget) return 0;
-        return this.m_wExclusiveEquipNumber.CompareTo(oTarget.m_wExclusiveEquipNumber);
-    }
-}
-
 public class ExclusiveEquipAttrTable
 {
     private CTableMgr m_oTableMgr;

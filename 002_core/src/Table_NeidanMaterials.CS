@@ -5,31 +5,6 @@ using System.Collections.Generic;
 using System.Text;
 using OBBENOR;
 
-public class NeidanMaterialsCfg : CData
-{
-	public uint		m_dwItemID;
-	public string		m_strName;
-	public ushort		m_wShopID;
-	public ushort		m_wGoodID;
-
-	public void Marshal( COctetsStream os ) 
-	{
-		os.Marshal(m_dwItemID);
-		os.Marshal(m_strName);
-		os.Marshal(m_wShopID);
-		os.Marshal(m_wGoodID);
-	}
-
-	public void Unmarshal( COctetsStream os ) 
-	{
-		os.UnMarshal(ref m_dwItemID);
-		os.UnMarshal(ref m_strName);
-		os.UnMarshal(ref m_wShopID);
-		os.UnMarshal(ref m_wGoodID);
-	}
-
-};
-
 public partial class NeidanMaterialsTable
 {
 	private System.Collections.Generic.SortedDictionary< uint, NeidanMaterialsCfg > m_oMapCfg = new System.Collections.Generic.SortedDictionary<uint, NeidanMaterialsCfg>();

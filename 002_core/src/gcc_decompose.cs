@@ -5,19 +5,6 @@ using System.Collections.Generic;
 using OBBENOR;
 
 /// <summary>
-/// One decomposition entry: the gem grade it applies to, the item ID it yields and how many of that
-/// item.
-/// </summary>
-public class GemstoneDecomposeCfg : CData
-{
-//<GeneratorCode>
-	public byte m_btSrcItemQuality;
-	public uint m_dwDstItemID;
-	public ushort m_wDstItemCount;
-//</GeneratorCode>
-}
-
-/// <summary>
 /// Holds every GemstoneDecomposeCfg keyed by source grade. Data comes from a tab sheet, a plain
 /// binary file or an indexed binary file whose entries can be read one key at a time.
 /// </summary>

@@ -70,7 +70,7 @@ namespace BRAVANIA.UI
         void DetachHUD(GameObject go);
 
         /// Error Code Occurred
-        void ShowErrorCodeTip(ECliRetCode code, float totalShowTime);
+        void ShowErrorCodeTip(ECliRetCode code, float totalShowTime = 3f);
         string GetErrorCodeString(ECliRetCode code);
 
         void PlayAnimation(GameObject obj, string animName, System.Object luaFunc, float callbackDelayTime);
@@ -160,7 +160,7 @@ namespace BRAVANIA.UI
         void SetToggleOptionCanBeNone(GameObject go, bool optionCanBeNone);
         bool IsToggleSelected(GameObject go);
 
-        void ShowTip(string strTip, float showTimeInSecond);
+        void ShowTip(string strTip, float showTimeInSecond = 3f);
         List<string> NewStringList();
         void ShowManyTips(List<string> strTips, float timeDelta);
 
@@ -343,4 +343,15 @@ namespace BRAVANIA.UI
     public delegate void ObjectDelegate(GameObject go, GameObject obj);
 
     public delegate void KeyCodeDelegate(GameObject go, KeyCode key);
+    public delegate void BoolDelegate(GameObject go, bool state);
+    public delegate void FloatDelegate(GameObject go, float delta);
+
+    public enum Edge
+    {
+        Left,
+        Right,
+        Top,
+        Bottom,
+        Center,
+    }
 }

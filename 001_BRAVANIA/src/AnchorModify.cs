@@ -1,6 +1,5 @@
 using UnityEngine;
 using BRAVANIA;
-using BRAVANIA.Client;
 
 public class AnchorModify : MonoBehaviour
 {
@@ -11,7 +10,7 @@ public class AnchorModify : MonoBehaviour
     private void Awake()
     {
         mWidget = GetComponent<UIWidget>();
-        mIsIPhoneX = UIProxy.IsIphoneX();
+        mIsIPhoneX = Client.UIProxy.IsIphoneX();
         if (mIsIPhoneX)
         {
             // The inset is 5.4% of the screen width, e.g. 2436 px wide gives 132 px; both anchors

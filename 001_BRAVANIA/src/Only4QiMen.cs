@@ -5,7 +5,6 @@ using BRAVANIA.Data;
 using System;
 using System.Collections.Generic;
 using GameCore;
-using BRAVANIA.Client;
 
 public class Only4QiMen : MonoBehaviour
 {
@@ -74,7 +73,7 @@ public class Only4QiMen : MonoBehaviour
             if (cfg != null)
             {
                 GameObject label = go.transform.FindChild("UI_Tag/Label").gameObject;
-                UIProxy.SetLabelText(label, cfg.m_strTag);
+                Client.UIProxy.SetLabelText(label, cfg.m_strTag);
                 // The tag is highlighted only when the gem belongs to the selected hero; 0 means
                 // no hero is selected.
                 label.GetComponent<UILabel>().applyGradient = data.m_dwExclusiveHeroID == SelectedHeroID;
@@ -87,15 +86,15 @@ public class Only4QiMen : MonoBehaviour
             // The item widget is attached once per cell and reused on later refreshes.
             if (itemGo == null)
             {
-                itemGo = UIProxy.AttachtUI("UI/Widget/Item", item).transform;
+                itemGo = Client.UIProxy.AttachtUI("UI/Widget/Item", item).transform;
             }
-            UIProxy.SetItemInfoWithoutAttachPoint(itemGo.gameObject, itemconf, 0, 0, false, item);
+            Client.UIProxy.SetItemInfoWithoutAttachPoint(itemGo.gameObject, itemconf, 0, 0, false, item);
             GameObject bg = itemGo.FindChild("bg").gameObject;
             // Quality icons are looked up at quality + 3000, e.g. quality 2 gives icon 3002.
             IconItem bgIcon = IconTable.Instance.GetIcon(data.m_btQuality+3000);
             if (bg != null && bgIcon != null)
             {
-                UIProxy.SetTexture(bg, bgIcon.Name);
+                Client.UIProxy.SetTexture(bg, bgIcon.Name);
             }
             UIEventListener event0 = go.GetComponent<UIEventListener>();
             if (null == event0)

@@ -5,7 +5,6 @@ using BRAVANIA.UI;
 using GameCore;
 using System;
 using core.unit;
-using Client;
 
 namespace BRAVANIA
 {
@@ -32,29 +31,29 @@ namespace BRAVANIA
             var core = CoreProxy.GetGameCore();
             heroinfos = core.Account.AccountInfo.m_oAccountMainData.m_oGuildBossHeroList;
             m_timeReviveSec = REVIVE_SEC;
-            m_reviveUI = UIProxy.AttachtUI("UI/Guild/Boss/UI_pause02", transform.gameObject);
-            UIProxy.RegisterClickEvent(m_reviveUI.transform.FindChild("Return_bn").gameObject, ReviveInPlace);
+            m_reviveUI = Client.UIProxy.AttachtUI("UI/Guild/Boss/UI_pause02", transform.gameObject);
+            Client.UIProxy.RegisterClickEvent(m_reviveUI.transform.FindChild("Return_bn").gameObject, ReviveInPlace);
             SetCostToRevive();
             // With a single hero the main button leaves the fight instead of switching heroes.
             if (unitTeam.Count == 1)
             {
-                UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/YDFH").gameObject, MultiLang.GetText("退出战斗"));
-                UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/Info").gameObject, MultiLang.GetText("退出战斗倒计时："));
+                Client.UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/YDFH").gameObject, MultiLang.GetText("退出战斗"));
+                Client.UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/Info").gameObject, MultiLang.GetText("退出战斗倒计时："));
             }
-            UIProxy.RegisterClickEvent(m_reviveUI.transform.FindChild("Main_bn").gameObject, ChangeToNextHero);
+            Client.UIProxy.RegisterClickEvent(m_reviveUI.transform.FindChild("Main_bn").gameObject, ChangeToNextHero);
             m_timeReviveUI = m_reviveUI.transform.FindChild("Main_bn/Number").gameObject;
             m_reviveUI.SetActive(false);
 
             core.AddProtocolHandlerDelegate(775u, OnUnitRevive);
 
             m_timeRfreshTopRankSec = REFRESH_TOPRANK_SEC;
-            m_topRankUI = UIProxy.AttachtUI("UI/Guild/Boss/UI_Guild_Boss_TopRank", transform.gameObject);
+            m_topRankUI = Client.UIProxy.AttachtUI("UI/Guild/Boss/UI_Guild_Boss_TopRank", transform.gameObject);
             m_myRankUI = m_topRankUI.transform.FindChild("Ranking/Number").gameObject;
             m_myDamageUI = m_topRankUI.transform.FindChild("Hurt/Number").gameObject;
-            UIProxy.SetLabelText(m_myRankUI, "0");
-            UIProxy.SetLabelText(m_myDamageUI, "0");
+            Client.UIProxy.SetLabelText(m_myRankUI, "0");
+            Client.UIProxy.SetLabelText(m_myDamageUI, "0");
             m_rankGrid = m_topRankUI.transform.FindChild("Hurt_Ranking/Grid").gameObject;
-            UIProxy.SetAllChildrenVisible(m_rankGrid, false);
+            Client.UIProxy.SetAllChildrenVisible(m_rankGrid, false);
             core.AddRpcHandlerDelegate(740, OnTopRankReceive);
         }
 
@@ -130,7 +129,7 @@ namespace BRAVANIA
             if(reviveCount >= reviveTable.GetAllGuildBossHeroReviveCfg().Count)
                 nextId = (ushort)(reviveTable.GetAllGuildBossHeroReviveCfg().Count);
             currentReviveCost = reviveTable.GetGuildBossHeroReviveCfg(nextId).m_dwCostYuanbao;
-            UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Return_bn/Number").gameObject, currentReviveCost.ToString());
+            Client.UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Return_bn/Number").gameObject, currentReviveCost.ToString());
         }
         public void ReviveInPlace(GameObject reviveInPlaceBtn)
         {
@@ -146,7 +145,7 @@ namespace BRAVANIA
             // tip even with no dead unit.
             if (core.Account.GetYuanBao() < currentReviveCost)
             {
-                UIProxy.ShowTip(MultiLang.GetText("钻石不足"), 3.0f);
+                Client.UIProxy.ShowTip(MultiLang.GetText("钻石不足"), 3.0f);
                 return;
             }
             if (m_currentDeadUnit != null)
@@ -177,8 +176,8 @@ namespace BRAVANIA
                 // fight.
                 if (m_currentHeroIndex == m_unitTeam.Count - 1)
                 {
-                    UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/YDFH").gameObject, MultiLang.GetText("退出战斗"));
-                    UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/Info").gameObject, MultiLang.GetText("退出战斗倒计时："));
+                    Client.UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/YDFH").gameObject, MultiLang.GetText("退出战斗"));
+                    Client.UIProxy.SetLabelText(m_reviveUI.transform.FindChild("Main_bn/Info").gameObject, MultiLang.GetText("退出战斗倒计时："));
                 }
                 HideReviveUI();
             }
@@ -203,9 +202,9 @@ namespace BRAVANIA
         }
         void UpdateTopRank(GetGuildBossTopRankRes data)
         {
-            UIProxy.SetLabelText(m_myRankUI, data.m_btRank.ToString());
-            UIProxy.SetLabelText(m_myDamageUI, data.m_qwDamage.ToString());
-            UIProxy.SetAllChildrenVisible(m_rankGrid, false);
+            Client.UIProxy.SetLabelText(m_myRankUI, data.m_btRank.ToString());
+            Client.UIProxy.SetLabelText(m_myDamageUI, data.m_qwDamage.ToString());
+            Client.UIProxy.SetAllChildrenVisible(m_rankGrid, false);
             // Assumes the grid has at least as many children as the returned ranking entries.
             for (int i = 0; i < data.m_oGuildBossTopRankList.Count; i++)
             {
@@ -214,11 +213,11 @@ namespace BRAVANIA
                 // Zero padded names such as "00" or "07" keep the grid's name order equal to rank
                 // order, up to 100 rows.
                 t.name = string.Format("{0}", i).PadLeft(2, '0');
-                UIProxy.SetLabelText(t.FindChild("Name").gameObject, string.Empty + (i + 1) + ". " + one.m_strAccountName);
-                UIProxy.SetLabelText(t.FindChild("Number").gameObject, one.m_qwDamage.ToString());
+                Client.UIProxy.SetLabelText(t.FindChild("Name").gameObject, string.Empty + (i + 1) + ". " + one.m_strAccountName);
+                Client.UIProxy.SetLabelText(t.FindChild("Number").gameObject, one.m_qwDamage.ToString());
                 t.gameObject.SetActive(true);
             }
-            UIProxy.GridRepositionNow(m_rankGrid);
+            Client.UIProxy.GridRepositionNow(m_rankGrid);
         }
 
         #region Revive
@@ -312,7 +311,7 @@ namespace BRAVANIA
 
         void UpdateTime()
         {
-            UIProxy.SetLabelText(m_timeReviveUI, FormatTime(m_timeReviveSec));
+            Client.UIProxy.SetLabelText(m_timeReviveUI, FormatTime(m_timeReviveSec));
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using Client;
 using GameCore;
 using UnityEngine;
 
@@ -19,7 +18,7 @@ namespace BRAVANIA
             GameObject findComboRoot = transform.Find("Combo").gameObject;
             if (findComboRoot != null)
             {
-                m_rootUI = UIProxy.AttachtUI("UI/Battle/UI_Combo", findComboRoot);
+                m_rootUI = Client.UIProxy.AttachtUI("UI/Battle/UI_Combo", findComboRoot);
                 m_numberUI = m_rootUI.transform.Find("Combo_N").gameObject;
                 m_numberAnimation = m_numberUI.GetComponent<Animation>();
 
@@ -66,7 +65,7 @@ namespace BRAVANIA
                 m_showTime = ShowTime;
                 m_rootUI.SetActive(true);
 
-                UIProxy.SetLabelText(m_numberUI, iCombo.ToString());
+                Client.UIProxy.SetLabelText(m_numberUI, iCombo.ToString());
 
                 if (!m_numberAnimation.isPlaying)
                 {

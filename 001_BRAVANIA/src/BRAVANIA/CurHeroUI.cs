@@ -1,7 +1,6 @@
 using UnityEngine;
 using core.unit;
 using GameCore;
-using Client;
 
 namespace BRAVANIA
 {
@@ -112,10 +111,10 @@ namespace BRAVANIA
             hero.GreyHead(dead);
             if (attr.IsDead)
             {
-                UIProxy.SetFillAmount(m_UIHP, 0);
+                Client.UIProxy.SetFillAmount(m_UIHP, 0);
                 if (m_UIHPText != null)
                 {
-                    UIProxy.SetLabelText(m_UIHPText, string.Empty);
+                    Client.UIProxy.SetLabelText(m_UIHPText, string.Empty);
                 }
             }
             if (dead)
@@ -134,11 +133,11 @@ namespace BRAVANIA
             float hpMax = attr[EAttribute.HP];
             // If hpMax is 0 this divides to NaN or infinity, which goes to the fill amount
             // unchanged.
-            UIProxy.SetFillAmount(m_UIHP, hp / hpMax);
+            Client.UIProxy.SetFillAmount(m_UIHP, hp / hpMax);
             if (m_UIHPText != null)
             {
                 // Current HP is clamped at 0 so overkill damage never shows a negative number.
-                UIProxy.SetLabelText(m_UIHPText, string.Format("{0}/{1}", NumberToString(Mathf.Max(0, hp)), NumberToString(hpMax)));
+                Client.UIProxy.SetLabelText(m_UIHPText, string.Format("{0}/{1}", NumberToString(Mathf.Max(0, hp)), NumberToString(hpMax)));
             }
 
             int currentSeg = attr.GetCurrentSegment(EAttribute.SP);
@@ -147,9 +146,9 @@ namespace BRAVANIA
             if (currentSeg == MaxMPSeg && !m_UIMPNode2.activeInHierarchy)
             {
                 m_UIMPNode2.SetActive(true);
-                UIProxy.SetProgressValue(m_UIMP2, 1.0f);
+                Client.UIProxy.SetProgressValue(m_UIMP2, 1.0f);
                 m_UIMPFx2.SetActive(false);
-                UIProxy.SetProgressValue(m_UIMP1, 1.0f);
+                Client.UIProxy.SetProgressValue(m_UIMP1, 1.0f);
                 m_UIMPFx1.SetActive(false);
                 m_recoveryMP = 0;
             }
@@ -157,7 +156,7 @@ namespace BRAVANIA
             {
                 float per = attr.GetCurrentSegmentPercent(EAttribute.SP);
                 m_UIMPFx2.SetActive(per > 0 && per < 1);
-                UIProxy.SetProgressValue(m_UIMP2, per);
+                Client.UIProxy.SetProgressValue(m_UIMP2, per);
                 // While energy is at the top segment, any pending refill countdown is dropped.
                 m_recoveryMP = 0;
             }
@@ -177,8 +176,8 @@ namespace BRAVANIA
                     float per = 1 - (m_recoveryMP - Time.time) / m_recoveryMPTime;
                     per = Mathf.Max(0, per);
                     m_UIMPFx1.SetActive(per > 0 && per < 1);
-                    UIProxy.SetSpriteColor(m_UIMPFg1, MPColors[2]);
-                    UIProxy.SetProgressValue(m_UIMP1, per);
+                    Client.UIProxy.SetSpriteColor(m_UIMPFg1, MPColors[2]);
+                    Client.UIProxy.SetProgressValue(m_UIMP1, per);
                 }
                 else
                 {
@@ -186,7 +185,7 @@ namespace BRAVANIA
                     float temp2 = attribute.Fences[1] - attribute.Fences[0];
                     // Moves the divider mark to where the first segment ends; for example fences
                     // 0, 40, 100 give 40/100 = 0.4.
-                    UIProxy.SetProgressValue(m_UIMP3, temp2 / (temp2 + temp1));
+                    Client.UIProxy.SetProgressValue(m_UIMP3, temp2 / (temp2 + temp1));
                     if (currentSeg == MaxMPSeg - 1)
                     {
                         float per = attr.GetCurrentSegmentPercent(EAttribute.SP);
@@ -194,8 +193,8 @@ namespace BRAVANIA
                         // above, half way gives (0.5*60+40)/100 = 0.7.
                         per = (per * temp1 + temp2) / (temp2 + temp1);
                         m_UIMPFx1.SetActive(per > 0 && per < 1);
-                        UIProxy.SetSpriteColor(m_UIMPFg1, MPColors[1]);
-                        UIProxy.SetProgressValue(m_UIMP1,per);
+                        Client.UIProxy.SetSpriteColor(m_UIMPFg1, MPColors[1]);
+                        Client.UIProxy.SetProgressValue(m_UIMP1,per);
                     }
                     else if (currentSeg < MaxMPSeg - 1)
                     {
@@ -204,8 +203,8 @@ namespace BRAVANIA
                         // the bar.
                         per = per * temp2 / (temp2 + temp1);
                         m_UIMPFx1.SetActive(per > 0 && per < 1);
-                        UIProxy.SetSpriteColor(m_UIMPFg1, MPColors[0]);
-                        UIProxy.SetProgressValue(m_UIMP1,per);
+                        Client.UIProxy.SetSpriteColor(m_UIMPFg1, MPColors[0]);
+                        Client.UIProxy.SetProgressValue(m_UIMP1,per);
                         // The bar has hit empty, so a refill countdown starts; later frames take
                         // the countdown branch until it ends.
                         if (per == 0)
@@ -219,7 +218,7 @@ namespace BRAVANIA
             else
             {
                 m_UIMPFx1.SetActive(false);
-                UIProxy.SetProgressValue(m_UIMP1, 0);
+                Client.UIProxy.SetProgressValue(m_UIMP1, 0);
             }
         }
         #endregion

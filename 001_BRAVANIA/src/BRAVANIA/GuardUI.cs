@@ -1,6 +1,5 @@
 namespace BRAVANIA
 {
-    using Client;
     using GameCore;
     using System.Collections.Generic;
     using UnityEngine;
@@ -49,18 +48,18 @@ namespace BRAVANIA
         {
             GetDefendKaiFengDamageRes res = oRes as GetDefendKaiFengDamageRes;
             List<KeyValuePair<string, uint>> sorted = this.GetSorted(res.m_oDamageList);
-            UIProxy.SetAllChildrenVisible(this.m_rankGrid, false);
+            Client.UIProxy.SetAllChildrenVisible(this.m_rankGrid, false);
             // Assumes the grid has a child for every entry in the list.
             for (int i = 0; i < sorted.Count; i++)
             {
                 GameObject go = this.m_rankGrid.transform.GetChild(i).gameObject;
                 go.name = string.Format("{0}", i).PadLeft(2, '0');
                 KeyValuePair<string, uint> pair = sorted[i];
-                UIProxy.SetLabelText(go.transform.FindChild("Name").gameObject, string.Empty + (i + 1) + "." + pair.Key);
-                UIProxy.SetLabelText(go.transform.FindChild("Number").gameObject, pair.Value.ToString());
+                Client.UIProxy.SetLabelText(go.transform.FindChild("Name").gameObject, string.Empty + (i + 1) + "." + pair.Key);
+                Client.UIProxy.SetLabelText(go.transform.FindChild("Number").gameObject, pair.Value.ToString());
                 go.SetActive(true);
             }
-            UIProxy.GridRepositionNow(this.m_rankGrid);
+            Client.UIProxy.GridRepositionNow(this.m_rankGrid);
         }
 
         private void RequestDamageRank()
@@ -71,7 +70,7 @@ namespace BRAVANIA
         private void Start()
         {
             this.core = CoreProxy.GetGameCore();
-            GameObject obj2 = UIProxy.AttachtUI("UI/Guild/Boss/UI_Guild_Boss_TopRank", base.transform.gameObject);
+            GameObject obj2 = Client.UIProxy.AttachtUI("UI/Guild/Boss/UI_Guild_Boss_TopRank", base.transform.gameObject);
             // Only the list is used, so the personal rank and damage panels are hidden.
             obj2.transform.FindChild("Hurt").gameObject.SetActive(false);
             obj2.transform.FindChild("Ranking").gameObject.SetActive(false);

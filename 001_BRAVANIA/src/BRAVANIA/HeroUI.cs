@@ -1,7 +1,6 @@
 using LuaInterface;
 using UnityEngine;
 using core.unit;
-using Client;
 
 namespace BRAVANIA
 {
@@ -81,7 +80,7 @@ namespace BRAVANIA
                 m_isGrey = setGrey;
                 if (m_headImage != null)
                 {
-                    UIProxy.SetTextureGrey(m_headImage.gameObject, setGrey);
+                    Client.UIProxy.SetTextureGrey(m_headImage.gameObject, setGrey);
                 }
                 TransparentHead(false);
             }
@@ -89,14 +88,14 @@ namespace BRAVANIA
 
         public void TransparentHead(bool enable)
         {
-            UIProxy.SetWidgetAlpha(m_headAttach, enable? 0.7f : 1.0f);
+            Client.UIProxy.SetWidgetAlpha(m_headAttach, enable? 0.7f : 1.0f);
         }
 
         public void FlipHorizontal()
         {
             if (m_headImage != null)
             {
-                UIProxy.FlipTextureHorizontal(m_headImage.gameObject);
+                Client.UIProxy.FlipTextureHorizontal(m_headImage.gameObject);
             }
         }
 	}

@@ -1,5 +1,4 @@
 using BRAVANIA.UI;
-using Client;
 using GameCore;
 using System.Collections.Generic;
 using UnityEngine;
@@ -61,7 +60,7 @@ namespace BRAVANIA
             }
 
             m_remind = transform.Find("AP_Control/Control/Remind_bn").gameObject;
-            UIProxy.RegisterClickEvent(m_remind, ShowRemind);
+            Client.UIProxy.RegisterClickEvent(m_remind, ShowRemind);
 
             // The panel starts hidden. The button is shown only for mission types that have goals
             // worth listing.
@@ -108,7 +107,7 @@ namespace BRAVANIA
                 BRAVANIA.Utility.MCCondition.Instance.SetExpression(PVEState.Instance.CurrentMapCfg.m_oVecRewardStarCondition[i]);
 
                 GameObject conditionCount = line.transform.Find("Kill").gameObject;
-                UIProxy.SetLabelText(conditionCount, BRAVANIA.Utility.MCCondition.Instance.Key + BRAVANIA.Utility.MCCondition.Instance.Value);
+                Client.UIProxy.SetLabelText(conditionCount, BRAVANIA.Utility.MCCondition.Instance.Key + BRAVANIA.Utility.MCCondition.Instance.Value);
 
                 GameObject rewardStar = line.transform.Find("Star/Star").gameObject;
                 rewardStar.SetActive(false);
@@ -125,8 +124,8 @@ namespace BRAVANIA
             firstLine.SetActive(true);
 
             var conditionCount = firstLine.transform.FindChild("Kill").gameObject;
-            UIProxy.SetLabelText(conditionCount, desc);
-            UIProxy.SetLabelColor(conditionCount, m_successColor);
+            Client.UIProxy.SetLabelText(conditionCount, desc);
+            Client.UIProxy.SetLabelColor(conditionCount, m_successColor);
 
             var rewardStar = firstLine.transform.FindChild("Star").gameObject;
             rewardStar.SetActive(false);
@@ -171,7 +170,7 @@ namespace BRAVANIA
 
                             GameObject rewardStar = line.transform.Find("Star/Star").gameObject;
                             GameObject killCount = line.transform.Find("Kill").gameObject;
-                            UIProxy.SetLabelColor(killCount, m_successColor);
+                            Client.UIProxy.SetLabelColor(killCount, m_successColor);
                             rewardStar.SetActive(true);
                         }
                         else
@@ -180,7 +179,7 @@ namespace BRAVANIA
 
                             GameObject rewardStar = line.transform.Find("Star/Star").gameObject;
                             GameObject killCount = line.transform.Find("Kill").gameObject;
-                            UIProxy.SetLabelColor(killCount, m_notSuccessColor);
+                            Client.UIProxy.SetLabelColor(killCount, m_notSuccessColor);
                             rewardStar.SetActive(false);
                         }
                     }

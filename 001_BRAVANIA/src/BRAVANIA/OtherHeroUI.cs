@@ -2,7 +2,6 @@ using UnityEngine;
 using core.unit;
 using core.skill;
 using GameCore;
-using Client;
 using BRAVANIA;
 
 namespace BRAVANIA
@@ -99,7 +98,7 @@ namespace BRAVANIA
             hero.GreyHead(dead);
             if (attr.IsDead)
             {
-                UIProxy.SetFillAmount(m_UIHP, 0);
+                Client.UIProxy.SetFillAmount(m_UIHP, 0);
                 return;
             }
             if (dead)
@@ -110,7 +109,7 @@ namespace BRAVANIA
 
             float hp = attr[EAttribute.CurHP];
             float hpMax = attr[EAttribute.HP];
-            UIProxy.SetFillAmount(m_UIHP, hp / hpMax);
+            Client.UIProxy.SetFillAmount(m_UIHP, hp / hpMax);
 
             if (m_UISP != null)
             {
@@ -158,7 +157,7 @@ namespace BRAVANIA
                     float total = learnedSkill.TotalSP(skillID);
                     // A skill with zero total charge counts as full, avoiding a division by zero.
                     float percent = total == 0 ? 1.0f : cur / total;
-                    UIProxy.SetFillAmount(m_UISP[i], percent);
+                    Client.UIProxy.SetFillAmount(m_UISP[i], percent);
                     m_UISPFull[i].SetActive(percent == 1.0f);
                 }
             }
@@ -220,7 +219,7 @@ namespace BRAVANIA
                         // Seconds remaining, rounded up; for example rate 0.3 with a 4 s cooldown
                         // gives ceil(2.8) = 3.
                         curCd = Mathf.CeilToInt((1 - remainRate) * maxCd);
-                        UIProxy.SetLabelText(m_CDNum, curCd.ToString());
+                        Client.UIProxy.SetLabelText(m_CDNum, curCd.ToString());
                         m_goFx.SetActive(false);
                         if (ShowChangeHeroTip)
                         {

@@ -9,7 +9,6 @@ using System;
 using System.Collections;
 using suProtocol;
 using System.Collections.Generic;
-using Client;
 using core;
 using BRAVANIA.Demo;
 
@@ -202,12 +201,12 @@ namespace BRAVANIA
                 {
                     GameObject bn04 = transform.Find("Loot_Item/Loot/bn04").gameObject;
                     bn04.SetActive(true);
-                    UIProxy.RegisterClickEvent(bn04, ShowStatistic);
+                    Client.UIProxy.RegisterClickEvent(bn04, ShowStatistic);
                 }
 
                 m_btnExit = transform.Find("Loot_Item/Loot/bn").gameObject;
                 m_btnExit.SetActive(true);
-                UIProxy.RegisterClickEvent(m_btnExit, Exit);
+                Client.UIProxy.RegisterClickEvent(m_btnExit, Exit);
                 // While a win is showing, the back key does nothing until ShowStarAndRequirement
                 // turns on the default exit at its end.
                 m_defaultBackHandler = null;
@@ -251,8 +250,8 @@ namespace BRAVANIA
                         }
                     }
 
-                    UIProxy.RegisterClickEvent(bn02, this.RestartMission);
-                    UIProxy.RegisterClickEvent(bn03, this.StartNextMission);
+                    Client.UIProxy.RegisterClickEvent(bn02, this.RestartMission);
+                    Client.UIProxy.RegisterClickEvent(bn03, this.StartNextMission);
                 }
                 else
                 {
@@ -337,16 +336,16 @@ namespace BRAVANIA
                 }
                 m_luaGotoMenu = LuaScriptMgr.Instance.GetLuaFunction("gCacheGotoMenu");
                 GameObject btn_back = transform.Find("bn").gameObject;
-                UIProxy.RegisterClickEvent(btn_back, Exit);
+                Client.UIProxy.RegisterClickEvent(btn_back, Exit);
                 m_defaultBackHandler = Exit;
 
                 GameObject grid = transform.Find("BattleFailure/Grid").gameObject;
                 GameObject info0_bn_skill = grid.transform.Find("Info0/Requests_bn").gameObject;
                 GameObject info1_bn_wuxue = grid.transform.Find("Info1/Requests_bn").gameObject;
                 GameObject info2_bn_equip = grid.transform.Find("Info2/Requests_bn").gameObject;
-                UIProxy.RegisterClickEvent(info0_bn_skill, GotoSkill);
-                UIProxy.RegisterClickEvent(info1_bn_wuxue, GotoWuxue);
-                UIProxy.RegisterClickEvent(info2_bn_equip, GotoEquip);
+                Client.UIProxy.RegisterClickEvent(info0_bn_skill, GotoSkill);
+                Client.UIProxy.RegisterClickEvent(info1_bn_wuxue, GotoWuxue);
+                Client.UIProxy.RegisterClickEvent(info2_bn_equip, GotoEquip);
             }
         }
 
@@ -356,11 +355,11 @@ namespace BRAVANIA
         /// </summary>
         void SetItemInfo2v2UI(GameObject go, uint itemId, ushort delta)
         {
-            UIProxy.SetLabelText(go.transform.Find("number_have").gameObject, delta.ToString());
+            Client.UIProxy.SetLabelText(go.transform.Find("number_have").gameObject, delta.ToString());
             ItemConf itemCfg = Player.Instance.GetItemMgr().GetItem(itemId);
             string str_icon = IconTable.Instance.GetIcon((int)itemCfg.m_dwIconID).Name;
             str_icon = str_icon.Replace("Item_", "Coin_");
-            UIProxy.SetTexture(go.transform.Find("Icon").gameObject, str_icon);
+            Client.UIProxy.SetTexture(go.transform.Find("Icon").gameObject, str_icon);
         }
 
         /// <summary>
@@ -372,18 +371,18 @@ namespace BRAVANIA
 
             m_btnExit = transform.Find("2v2/Hero_Info/bn").gameObject;
             m_btnExit.SetActive(true);
-            UIProxy.RegisterClickEvent(m_btnExit, Exit);
+            Client.UIProxy.RegisterClickEvent(m_btnExit, Exit);
             m_defaultBackHandler = Exit;
 
             GameObject bn02 = transform.Find("2v2/Hero_Info/bn02").gameObject;
             bn02.SetActive(true);
-            UIProxy.RegisterClickEvent(bn02, Show2V2Statistic);
+            Client.UIProxy.RegisterClickEvent(bn02, Show2V2Statistic);
 
             if (CoreProxy.GetGameCore().PK2V2Processor.result != null)
             {
                 transform.Find("2v2/Loot/Number/Up").gameObject.SetActive(CoreProxy.GetGameCore().PK2V2Processor.result.m_bIsWin);
                 transform.Find("2v2/Loot/Number/Down").gameObject.SetActive(!CoreProxy.GetGameCore().PK2V2Processor.result.m_bIsWin);
-                UIProxy.SetLabelText(transform.Find("2v2/Loot/Number/number_have").gameObject, CoreProxy.GetGameCore().PK2V2Processor.result.m_nScore.ToString());
+                Client.UIProxy.SetLabelText(transform.Find("2v2/Loot/Number/number_have").gameObject, CoreProxy.GetGameCore().PK2V2Processor.result.m_nScore.ToString());
 
                 GameObject go_loot = transform.Find("2v2/Loot").gameObject;
                 GameObject itemTemplate = go_loot.transform.GetChild(0).gameObject;
@@ -400,7 +399,7 @@ namespace BRAVANIA
                 // message is shown in place of the items.
                 if (expNum == 0)
                 {
-                    UIProxy.SetLabelText(transform.Find("2v2/Loot/Gem/number_have").gameObject, MultiLang.GetText("今日获得已满"));
+                    Client.UIProxy.SetLabelText(transform.Find("2v2/Loot/Gem/number_have").gameObject, MultiLang.GetText("今日获得已满"));
                     transform.Find("2v2/Loot/Gem/Icon").gameObject.SetActive(false);
                 }
                 else
@@ -425,7 +424,7 @@ namespace BRAVANIA
                         SetItemInfo2v2UI(itemObj, item.m_dwItemID, item.m_wItemDelta);
                     }
                 }
-                UIProxy.GridRepositionNow(go_loot);
+                Client.UIProxy.GridRepositionNow(go_loot);
             }
             else
             {
@@ -473,8 +472,8 @@ namespace BRAVANIA
                 {
                     GameObject go_hero = transform.Find(string.Format("2v2/Hero_Info/Hero0{0}", index1)).gameObject;
                     go_hero.SetActive(true);
-                    UIProxy.SetLabelText(go_hero.transform.Find("Number/Number").gameObject, damageData.m_dwAccountDamage.ToString());
-                    UIProxy.SetLabelText(go_hero.transform.Find("Name").gameObject, damageData.m_strName);
+                    Client.UIProxy.SetLabelText(go_hero.transform.Find("Number/Number").gameObject, damageData.m_dwAccountDamage.ToString());
+                    Client.UIProxy.SetLabelText(go_hero.transform.Find("Name").gameObject, damageData.m_strName);
 
                     m_luaSetPlayerInfoByPlaceHolder.Call(go_hero.transform.FindChild("Hero_Head").gameObject, damageData.m_qwHeadImageID, damageData.m_dwHeadFrameID, damageData.m_wLevel, false, false, damageData.m_btVipLevel);
                     index1++;
@@ -483,8 +482,8 @@ namespace BRAVANIA
                 {
                     GameObject go_hero = transform.Find(string.Format("2v2/Hero_Info/Hero0{0}", index2)).gameObject;
                     go_hero.SetActive(true);
-                    UIProxy.SetLabelText(go_hero.transform.Find("Number/Number").gameObject, damageData.m_dwAccountDamage.ToString());
-                    UIProxy.SetLabelText(go_hero.transform.Find("Name").gameObject, damageData.m_strName);
+                    Client.UIProxy.SetLabelText(go_hero.transform.Find("Number/Number").gameObject, damageData.m_dwAccountDamage.ToString());
+                    Client.UIProxy.SetLabelText(go_hero.transform.Find("Name").gameObject, damageData.m_strName);
 
                     m_luaSetPlayerInfoByPlaceHolder.Call(go_hero.transform.FindChild("Hero_Head").gameObject, damageData.m_qwHeadImageID, damageData.m_dwHeadFrameID, damageData.m_wLevel, false, false, damageData.m_btVipLevel);
                     index2++;
@@ -506,7 +505,7 @@ namespace BRAVANIA
 
             // team
             GameObject teamLevelObj = transform.Find("Hero_Info/Grid/Team_Title/Team_Level/number").gameObject;
-            UIProxy.SetLabelText(teamLevelObj, core.Account.GetLevel().ToString());
+            Client.UIProxy.SetLabelText(teamLevelObj, core.Account.GetLevel().ToString());
 
             GameObject heros = transform.Find("Hero_Info/Hero_Grid").gameObject;
             // The hero grid has four fixed slots; any slot past the team size is hidden.
@@ -566,7 +565,7 @@ namespace BRAVANIA
             if (rewardStarStates != null)
             {
                 uiMapName.SetActive(true);
-                UIProxy.SetLabelText(uiMapName.transform.Find("Text").gameObject, mapCfg.MapName);
+                Client.UIProxy.SetLabelText(uiMapName.transform.Find("Text").gameObject, mapCfg.MapName);
 
                 // Stars
                 int starIndex = 0;
@@ -592,7 +591,7 @@ namespace BRAVANIA
                         reqObj.transform.parent = reqGrid.transform;
                         reqObj.transform.localPosition = Vector3.zero;
                         reqObj.transform.localScale = reqGrid.transform.localScale;
-                        UIProxy.GridRepositionNow(reqGrid);
+                        Client.UIProxy.GridRepositionNow(reqGrid);
                     }
                     GameObject completeObj = reqObj.transform.Find("Complete").gameObject;
                     GameObject normalObj = reqObj.transform.Find("Normal").gameObject;
@@ -601,7 +600,7 @@ namespace BRAVANIA
                     {
                         completeObj.SetActive(true);
                         GameObject textObj = completeObj.transform.Find("Info").gameObject;
-                        UIProxy.SetLabelText(textObj, requirement);
+                        Client.UIProxy.SetLabelText(textObj, requirement);
                         normalObj.SetActive(false);
 
                         // No more than three stars are lit, however many conditions succeed.
@@ -617,7 +616,7 @@ namespace BRAVANIA
                         completeObj.SetActive(false);
                         normalObj.SetActive(true);
                         GameObject textObj = normalObj.transform.Find("Info").gameObject;
-                        UIProxy.SetLabelText(textObj, requirement);
+                        Client.UIProxy.SetLabelText(textObj, requirement);
                     }
                     if (mapCfg.MapType == EMapType.PVE_HUNDREDSTOWERS
                   || mapCfg.MapType == EMapType.PVE_HUNDREDSTOWERS_HARD)
@@ -675,9 +674,9 @@ namespace BRAVANIA
             // was finished. Closing the popup then leads on to the hero gift check.
             if (IsSuccessed && m_cmStatus == null && mapCfg.m_dwFirstRewardYuanBao > 0)
             {
-                GameObject ybFx = UIProxy.AttachtUI("UI/Widget/UI_GetGem");
+                GameObject ybFx = Client.UIProxy.AttachtUI("UI/Widget/UI_GetGem");
                 GameObject ybNum = ybFx.transform.Find("GetGem/Number/Number").gameObject;
-                UIProxy.SetLabelText(ybNum, mapCfg.m_dwFirstRewardYuanBao.ToString());
+                Client.UIProxy.SetLabelText(ybNum, mapCfg.m_dwFirstRewardYuanBao.ToString());
 
                 GameObject btnBG = ybFx.transform.Find("black_bg").gameObject;
                 m_curBackHandler = delegate(GameObject obj)
@@ -686,7 +685,7 @@ namespace BRAVANIA
                     Destroy(ybFx);
                     ShowGiftUI(mapCfg);
                 };
-                UIProxy.RegisterClickEvent(btnBG, m_curBackHandler);
+                Client.UIProxy.RegisterClickEvent(btnBG, m_curBackHandler);
 
                 // Toggling across one frame restarts the popup's animations.
                 ybFx.SetActive(false);
@@ -718,7 +717,7 @@ namespace BRAVANIA
 
             goldObj.SetActive(dropInfo.m_nGold > 0);
             // On a loss the gold count shows 0 but stays visible when there was a drop.
-            UIProxy.SetLabelText(goldObj.transform.Find("number_have").gameObject, IsSuccessed ? dropInfo.m_nGold.ToString() : "0");
+            Client.UIProxy.SetLabelText(goldObj.transform.Find("number_have").gameObject, IsSuccessed ? dropInfo.m_nGold.ToString() : "0");
 
             GameObject diamondObj = lootItem.transform.Find("Grid/Gem").gameObject;
             diamondObj.SetActive(false);
@@ -726,7 +725,7 @@ namespace BRAVANIA
             GameObject currencyObj = lootItem.transform.Find("Grid/Currency").gameObject;
             currencyObj.SetActive(false);
 
-            UIProxy.GridRepositionNow(gridNode);
+            Client.UIProxy.GridRepositionNow(gridNode);
             GameObject itemGrid = lootItem.transform.Find("Item_ScrollView/Item_Grid").gameObject;
 
             if (mapCfg.MapType == EMapType.PVP || mapCfg.MapType == EMapType.PVP3)
@@ -741,7 +740,7 @@ namespace BRAVANIA
                         GameObject labelNode = lootItem.transform.Find("HSLJ").gameObject;
                         labelNode.SetActive(true);
                         GameObject label = labelNode.transform.Find("Number").gameObject;
-                        UIProxy.SetLabelText(label, core.Account.ArenaMgr.GetRankChanged().ToString());
+                        Client.UIProxy.SetLabelText(label, core.Account.ArenaMgr.GetRankChanged().ToString());
                     }
                 }
             }
@@ -757,12 +756,12 @@ namespace BRAVANIA
                     creditsNode.SetActive(true);
 
                     goldObj.SetActive(tianTiBattleResult.m_oBattleRewardDropInfo.m_nGold > 0);
-                    UIProxy.SetLabelText(goldObj.transform.Find("number_have").gameObject, tianTiBattleResult.m_oBattleRewardDropInfo.m_nGold.ToString());
+                    Client.UIProxy.SetLabelText(goldObj.transform.Find("number_have").gameObject, tianTiBattleResult.m_oBattleRewardDropInfo.m_nGold.ToString());
 
                     diamondObj.SetActive(tianTiBattleResult.m_oBattleRewardDropInfo.m_wYuanBao > 0);
-                    UIProxy.SetLabelText(diamondObj.transform.Find("number_have").gameObject, tianTiBattleResult.m_oBattleRewardDropInfo.m_wYuanBao.ToString());
+                    Client.UIProxy.SetLabelText(diamondObj.transform.Find("number_have").gameObject, tianTiBattleResult.m_oBattleRewardDropInfo.m_wYuanBao.ToString());
 
-                    UIProxy.GridRepositionNow(gridNode);
+                    Client.UIProxy.GridRepositionNow(gridNode);
 
                     GameObject itemTemplate = itemGrid.transform.GetChild(0).gameObject;
                     List<ItemChangeInfo> items = tianTiBattleResult.m_oBattleRewardDropInfo.m_oItems;
@@ -783,7 +782,7 @@ namespace BRAVANIA
                         ItemChangeInfo item = items[i];
                         SetItemInfo(itemObj, item.m_dwItemID, item.m_wItemDelta);
                     }
-                    UIProxy.GridRepositionNow(itemGrid);
+                    Client.UIProxy.GridRepositionNow(itemGrid);
 
                     int creditsDelta = tianTiBattleResult.m_nRewardScore;
                     // A zero change counts as an increase and shows the up arrow.
@@ -792,14 +791,14 @@ namespace BRAVANIA
                         creditsNode.transform.Find("UP").gameObject.SetActive(true);
                         GameObject labelNum = creditsNode.transform.Find("Number").gameObject;
                         labelNum.SetActive(true);
-                        UIProxy.SetLabelText(labelNum, creditsDelta.ToString());
+                        Client.UIProxy.SetLabelText(labelNum, creditsDelta.ToString());
                     }
                     else
                     {
                         creditsNode.transform.Find("Down").gameObject.SetActive(true);
                         GameObject labelNum = creditsNode.transform.Find("Number02").gameObject;
                         labelNum.SetActive(true);
-                        UIProxy.SetLabelText(labelNum, creditsDelta.ToString());
+                        Client.UIProxy.SetLabelText(labelNum, creditsDelta.ToString());
                     }
                 }
             }
@@ -812,12 +811,12 @@ namespace BRAVANIA
                 creditsNode.SetActive(true);
 
                 goldObj.SetActive(PK3V3BattleResult.m_oBattleRewardDropInfo.m_nGold > 0);
-                UIProxy.SetLabelText(goldObj.transform.Find("number_have").gameObject, PK3V3BattleResult.m_oBattleRewardDropInfo.m_nGold.ToString());
+                Client.UIProxy.SetLabelText(goldObj.transform.Find("number_have").gameObject, PK3V3BattleResult.m_oBattleRewardDropInfo.m_nGold.ToString());
 
                 diamondObj.SetActive(PK3V3BattleResult.m_oBattleRewardDropInfo.m_wYuanBao > 0);
-                UIProxy.SetLabelText(diamondObj.transform.Find("number_have").gameObject, PK3V3BattleResult.m_oBattleRewardDropInfo.m_wYuanBao.ToString());
+                Client.UIProxy.SetLabelText(diamondObj.transform.Find("number_have").gameObject, PK3V3BattleResult.m_oBattleRewardDropInfo.m_wYuanBao.ToString());
 
-                UIProxy.GridRepositionNow(gridNode);
+                Client.UIProxy.GridRepositionNow(gridNode);
 
                 GameObject itemTemplate = itemGrid.transform.GetChild(0).gameObject;
                 List<ItemChangeInfo> items = PK3V3BattleResult.m_oBattleRewardDropInfo.m_oItems;
@@ -838,7 +837,7 @@ namespace BRAVANIA
                     ItemChangeInfo item = items[i];
                     SetItemInfo(itemObj, item.m_dwItemID, item.m_wItemDelta);
                 }
-                UIProxy.GridRepositionNow(itemGrid);
+                Client.UIProxy.GridRepositionNow(itemGrid);
 
                 int creditsDelta = PK3V3BattleResult.m_nRewardScore;
                 if (creditsDelta >= 0)
@@ -846,14 +845,14 @@ namespace BRAVANIA
                     creditsNode.transform.Find("UP").gameObject.SetActive(true);
                     GameObject labelNum = creditsNode.transform.Find("Number").gameObject;
                     labelNum.SetActive(true);
-                    UIProxy.SetLabelText(labelNum, creditsDelta.ToString());
+                    Client.UIProxy.SetLabelText(labelNum, creditsDelta.ToString());
                 }
                 else
                 {
                     creditsNode.transform.Find("Down").gameObject.SetActive(true);
                     GameObject labelNum = creditsNode.transform.Find("Number02").gameObject;
                     labelNum.SetActive(true);
-                    UIProxy.SetLabelText(labelNum, creditsDelta.ToString());
+                    Client.UIProxy.SetLabelText(labelNum, creditsDelta.ToString());
                 }
             }
             else if (mapCfg.MapType == EMapType.DIVINE1 || mapCfg.MapType == EMapType.PVP2)
@@ -870,14 +869,14 @@ namespace BRAVANIA
                 GameObject labelNode = lootItem.transform.Find("QXZB").gameObject;
                 labelNode.SetActive(true);
                 GameObject label = labelNode.transform.Find("Number").gameObject;
-                UIProxy.SetLabelText(label, sceneCtrl.AllDamage.ToString());
+                Client.UIProxy.SetLabelText(label, sceneCtrl.AllDamage.ToString());
             }
             else if (mapCfg.MapType == EMapType.GUILD_KUNGFU || mapCfg.MapType == EMapType.GUARD)
             {
                 uint guildContribution = Player.Instance.GetGuardProcessor().GetChallengedGuildContribution();
                 // Guild contribution uses currency item 107.
                 SetCurrencyItem(currencyObj, 107, guildContribution);
-                UIProxy.GridRepositionNow(gridNode);
+                Client.UIProxy.GridRepositionNow(gridNode);
             }
             else if (mapCfg.MapType == EMapType.PVE_GRABTREASURE)
             {
@@ -928,7 +927,7 @@ namespace BRAVANIA
                 return;
             }
 
-            GameObject uiGift = UIProxy.AttachtUI("UI/Widget/UI_Herogift");
+            GameObject uiGift = Client.UIProxy.AttachtUI("UI/Widget/UI_Herogift");
             GameObject number01 = uiGift.transform.Find("Herogift/Number/01").gameObject;
             GameObject spFill = uiGift.transform.Find("Herogift/pr/pr_f").gameObject;
             GameObject bnGift = uiGift.transform.Find("Black_bg").gameObject;
@@ -938,10 +937,10 @@ namespace BRAVANIA
                 m_curBackHandler = null;
                 Destroy(uiGift);
             };
-            UIProxy.RegisterClickEvent(bnGift, m_curBackHandler);
+            Client.UIProxy.RegisterClickEvent(bnGift, m_curBackHandler);
            
-            UIProxy.SetLabelText(number01, haveSoul.ToString());
-            UIProxy.SetFillAmount(spFill, (float)haveSoul / needSoul);
+            Client.UIProxy.SetLabelText(number01, haveSoul.ToString());
+            Client.UIProxy.SetFillAmount(spFill, (float)haveSoul / needSoul);
         }
 
         // 显示战斗获得道具
@@ -967,7 +966,7 @@ namespace BRAVANIA
                 ItemChangeInfo item = items[i];
                 SetItemInfo(itemObj, item.m_dwItemID, item.m_wItemDelta);
             }
-            UIProxy.GridRepositionNow(itemGrid);
+            Client.UIProxy.GridRepositionNow(itemGrid);
         }
 
         // 显示货币
@@ -977,8 +976,8 @@ namespace BRAVANIA
             ItemConf itemCfg = Player.Instance.GetItemMgr().GetItem(itemID);
             string str_icon = IconTable.Instance.GetIcon((int)itemCfg.m_dwIconID).Name;
             str_icon = str_icon.Replace("Item_", "Coin_");
-            UIProxy.SetTexture(uiItem.transform.Find("Icon").gameObject, str_icon);
-            UIProxy.SetLabelText(uiItem.transform.Find("number_have").gameObject, count.ToString());
+            Client.UIProxy.SetTexture(uiItem.transform.Find("Icon").gameObject, str_icon);
+            Client.UIProxy.SetLabelText(uiItem.transform.Find("number_have").gameObject, count.ToString());
         }
 
         /// <summary>
@@ -1032,7 +1031,7 @@ namespace BRAVANIA
             }
             else
             {
-                UIProxy.ShowTip(result.hintTip);
+                Client.UIProxy.ShowTip(result.hintTip);
             }
         }
 
@@ -1045,7 +1044,7 @@ namespace BRAVANIA
             }
             else
             {
-                UIProxy.ShowTip(result.hintTip);
+                Client.UIProxy.ShowTip(result.hintTip);
             }
         }
 
@@ -1058,7 +1057,7 @@ namespace BRAVANIA
             }
             else
             {
-                UIProxy.ShowTip(result.hintTip);
+                Client.UIProxy.ShowTip(result.hintTip);
             }
         }
 
@@ -1166,8 +1165,8 @@ namespace BRAVANIA
             if (core.Account.IsFeatureOpened(EOpenFeature.SHEN_FUNCTION).isOpened && _shenExpSum > 0)
             {
                 GameObject gridShen = transform.Find("Hero_Info/Grid").gameObject;
-                UIProxy.SetAllChildrenVisible(gridShen, true);
-                UIProxy.GridRepositionNow(gridShen);
+                Client.UIProxy.SetAllChildrenVisible(gridShen, true);
+                Client.UIProxy.GridRepositionNow(gridShen);
 
                 // Shen experience from before the battle is rebuilt by taking the gain away from
                 // the current experience. If the result is negative, a level was crossed, so the
@@ -1198,7 +1197,7 @@ namespace BRAVANIA
 
             // The shen level label starts at the pre-battle level. PlayExpAmiamation moves it
             // forward as the bar wraps.
-            UIProxy.SetLabelText(m_progressChange[1].LevelLabel, m_progressChange[1].PreLevel.ToString());
+            Client.UIProxy.SetLabelText(m_progressChange[1].LevelLabel, m_progressChange[1].PreLevel.ToString());
 
             // role progress
             GameObject heroGrid = transform.Find("Hero_Info/Hero_Grid").gameObject;
@@ -1240,7 +1239,7 @@ namespace BRAVANIA
                 GameObject heroObj = heroGrid.transform.GetChild(i).gameObject;
                 Destroy(heroObj);
             }
-            UIProxy.GridRepositionNow(heroGrid);
+            Client.UIProxy.GridRepositionNow(heroGrid);
 
             StartCoroutine(PlayExpAmiamation());
         }
@@ -1273,13 +1272,13 @@ namespace BRAVANIA
                     if (param.CurLevel == param.PreLevel
                         && param.CurPercent == param.PrePercent)
                     {
-                        UIProxy.SetProgressValue(param.ProgressBar, param.CurPercent);
-                        UIProxy.SetLabelText(param.LevelLabel, param.CurLevel.ToString());
+                        Client.UIProxy.SetProgressValue(param.ProgressBar, param.CurPercent);
+                        Client.UIProxy.SetLabelText(param.LevelLabel, param.CurLevel.ToString());
                         continue;
                     }
                     // The "+N" text counts up from 0 to AddExp over the same Duration as the bars.
                     int expAdd = (int)(param.AddExp * percent);
-                    UIProxy.SetLabelText(param.ExpLabel, string.Format("+{0}", expAdd.ToString()));
+                    Client.UIProxy.SetLabelText(param.ExpLabel, string.Format("+{0}", expAdd.ToString()));
 
                     // Total distance the bar travels, measured in bars: whole levels gained plus
                     // the end fraction minus the start fraction. From level 3 at 0.8 to level 5 at
@@ -1307,14 +1306,14 @@ namespace BRAVANIA
                         }
                     }
 
-                    UIProxy.SetProgressValue(param.ProgressBar, value);
+                    Client.UIProxy.SetProgressValue(param.ProgressBar, value);
 
                     // The level label changes only when the bar has wrapped back below where it
                     // was in the last frame. This keeps the label in step with the bar instead of
                     // rewriting it every frame.
                     if (value <= param.CurProgress)
                     {
-                        UIProxy.SetLabelText(param.LevelLabel, (param.PreLevel + levelUpCount).ToString());
+                        Client.UIProxy.SetLabelText(param.LevelLabel, (param.PreLevel + levelUpCount).ToString());
                     }
                     param.CurProgress = value;
                 }
@@ -1356,7 +1355,7 @@ namespace BRAVANIA
         {
             GameObject grid = root.transform.Find("Grid").gameObject;
             //隐藏全部
-            UIProxy.SetAllChildrenVisible(grid, false);
+            Client.UIProxy.SetAllChildrenVisible(grid, false);
             if (damageData0 == null || damageData1 == null || damageData2 == null || damageData3 == null)
             {
                 return;
@@ -1374,13 +1373,13 @@ namespace BRAVANIA
             GameObject number01 = root.transform.Find("Info/number/Number01").gameObject;
             GameObject number02 = root.transform.Find("Info/number/Number02").gameObject;
 
-            UIProxy.SetLabelText(number01, blueTeamDamage.ToString());
-            UIProxy.SetLabelText(number02, redTeamDamage.ToString());
+            Client.UIProxy.SetLabelText(number01, blueTeamDamage.ToString());
+            Client.UIProxy.SetLabelText(number02, redTeamDamage.ToString());
 
             // Blue's share of all the damage drives the bar, and a turn with no damage shows 0
             // instead of dividing by zero. Blue 300 and red 100 give 0.75.
             float value = (blueTeamDamage + redTeamDamage == 0) ? 0 : (float)blueTeamDamage / ((float)blueTeamDamage + (float)redTeamDamage);
-            UIProxy.SetProgressValue(root.transform.Find("Info/pr/pr_bg").gameObject, value);
+            Client.UIProxy.SetProgressValue(root.transform.Find("Info/pr/pr_bg").gameObject, value);
 
             if ((blueTeamDamage + redTeamDamage == 0))
             {
@@ -1401,13 +1400,13 @@ namespace BRAVANIA
                 uint teamID = damageData0.m_oWinTeamSort[turn];
                 if (teamID == blueTeamId)
                 {
-                    UIProxy.SetTexture(root.transform.Find("Info/Win01").gameObject, "Win");
-                    UIProxy.SetTexture(root.transform.Find("Info/Win02").gameObject, "Lose");
+                    Client.UIProxy.SetTexture(root.transform.Find("Info/Win01").gameObject, "Win");
+                    Client.UIProxy.SetTexture(root.transform.Find("Info/Win02").gameObject, "Lose");
                 }
                 else
                 {
-                    UIProxy.SetTexture(root.transform.Find("Info/Win01").gameObject, "Lose");
-                    UIProxy.SetTexture(root.transform.Find("Info/Win02").gameObject, "Win");
+                    Client.UIProxy.SetTexture(root.transform.Find("Info/Win01").gameObject, "Lose");
+                    Client.UIProxy.SetTexture(root.transform.Find("Info/Win02").gameObject, "Win");
                 }
             }
 
@@ -1430,7 +1429,7 @@ namespace BRAVANIA
                 Transform trHead = go.transform.Find("Hero_head/Hero_Head2(Clone)");
                 if (trHead == null)
                 {
-                    goHead = UIProxy.AttachtUI("UI/Widget/Hero_Head2", go.transform.Find("Hero_head").gameObject);
+                    goHead = Client.UIProxy.AttachtUI("UI/Widget/Hero_Head2", go.transform.Find("Hero_head").gameObject);
                 }
                 else
                 {
@@ -1455,25 +1454,25 @@ namespace BRAVANIA
                 BRAVANIA.Data.IconItem iconInfo = BRAVANIA.Data.IconTable.Instance.GetIcon((int)icon);
                 if (iconInfo != null)
                 {
-                    UIProxy.SetTexture(goHead, iconInfo.Name);
+                    Client.UIProxy.SetTexture(goHead, iconInfo.Name);
                 }
-                UIProxy.SetLabelText(go.transform.Find("Name/text").gameObject, data.m_strName);
+                Client.UIProxy.SetLabelText(go.transform.Find("Name/text").gameObject, data.m_strName);
 
 
                 uint totalDamage = data.m_dwTeamID == blueTeamId ? blueTeamDamage : redTeamDamage;
 
                 // Each hero's share is measured against its own team's total for that turn.
                 float heroPercent = totalDamage == 0 ? 0 : (float)heroDamage / (float)totalDamage;
-                UIProxy.SetLabelText(go.transform.Find("Info/number/Number01").gameObject, string.Format("{0:F2}%", heroPercent * 100.0f));
-                UIProxy.SetLabelText(go.transform.Find("Info/number/Number02").gameObject, heroDamage.ToString());
+                Client.UIProxy.SetLabelText(go.transform.Find("Info/number/Number01").gameObject, string.Format("{0:F2}%", heroPercent * 100.0f));
+                Client.UIProxy.SetLabelText(go.transform.Find("Info/number/Number02").gameObject, heroDamage.ToString());
 
-                UIProxy.SetProgressValue(go.transform.Find("Info/pr/pr_bg").gameObject, heroPercent);
+                Client.UIProxy.SetProgressValue(go.transform.Find("Info/pr/pr_bg").gameObject, heroPercent);
 
                 // Bars are blue for the blue team and red for any other team.
                 Color color = new Color(96f / 255f, 189 / 255f, 1f);
                 color = data.m_dwTeamID == blueTeamId ? new Color(96f / 255f, 189 / 255f, 1f) : new Color(1f, 96 / 255f, 96 / 255f);
 
-                UIProxy.SetSpriteColor(go.transform.Find("Info/pr/pr_f").gameObject, color);
+                Client.UIProxy.SetSpriteColor(go.transform.Find("Info/pr/pr_f").gameObject, color);
 
 
             }
@@ -1543,13 +1542,13 @@ namespace BRAVANIA
                 }
             }
 
-            GameObject root = UIProxy.AttachtUI("UI/PK2/UI_PK2_Hurt");
+            GameObject root = Client.UIProxy.AttachtUI("UI/PK2/UI_PK2_Hurt");
 
             GameObject goBG = root.transform.Find("black_bg").gameObject;
             GameObject goClose = root.transform.Find("Close_bn").gameObject;
 
-            UIProxy.RegisterClickEvent(goBG, CloseStatisticUI);
-            UIProxy.RegisterClickEvent(goClose, CloseStatisticUI);
+            Client.UIProxy.RegisterClickEvent(goBG, CloseStatisticUI);
+            Client.UIProxy.RegisterClickEvent(goClose, CloseStatisticUI);
 
             GameObject goTabs = root.transform.Find("Tabs").gameObject;
             goTabs.SetActive(true);
@@ -1560,9 +1559,9 @@ namespace BRAVANIA
 
             // The lambdas capture the four records chosen now, so switching tabs does not search
             // again.
-            UIProxy.RegisterClickEvent(btn0, (obj) => Show2V2StatisticTab(root, myDamage, friendDamage, enemyDamage1, enemyDamage2, 0));
-            UIProxy.RegisterClickEvent(btn1, (obj) => Show2V2StatisticTab(root, myDamage, friendDamage, enemyDamage1, enemyDamage2, 1));
-            UIProxy.RegisterClickEvent(btn2, (obj) => Show2V2StatisticTab(root, myDamage, friendDamage, enemyDamage1, enemyDamage2, 2));
+            Client.UIProxy.RegisterClickEvent(btn0, (obj) => Show2V2StatisticTab(root, myDamage, friendDamage, enemyDamage1, enemyDamage2, 0));
+            Client.UIProxy.RegisterClickEvent(btn1, (obj) => Show2V2StatisticTab(root, myDamage, friendDamage, enemyDamage1, enemyDamage2, 1));
+            Client.UIProxy.RegisterClickEvent(btn2, (obj) => Show2V2StatisticTab(root, myDamage, friendDamage, enemyDamage1, enemyDamage2, 2));
 
             Show2V2StatisticTab(root, myDamage, friendDamage, enemyDamage1, enemyDamage2, 0);
 
@@ -1615,13 +1614,13 @@ namespace BRAVANIA
                     totalDamage += damageInfo.m_dwDPS;
                 }
             }
-            GameObject uiDamage = UIProxy.AttachtUI("UI/Battle/UI_Loot_DamageStatistics");
+            GameObject uiDamage = Client.UIProxy.AttachtUI("UI/Battle/UI_Loot_DamageStatistics");
 
             GameObject goBG = uiDamage.transform.Find("black_bg").gameObject;
             GameObject bnClose = uiDamage.transform.Find("Close_bn").gameObject;
 
-            UIProxy.RegisterClickEvent(goBG, CloseStatisticUI);
-            UIProxy.RegisterClickEvent(bnClose, CloseStatisticUI);
+            Client.UIProxy.RegisterClickEvent(goBG, CloseStatisticUI);
+            Client.UIProxy.RegisterClickEvent(bnClose, CloseStatisticUI);
 
             GameObject grid = uiDamage.transform.Find("Grid").gameObject;
 
@@ -1644,11 +1643,11 @@ namespace BRAVANIA
                         GameObject name = rankItem.transform.Find("Name/text").gameObject;
                         if (core.Scene.MapCfg.m_eMapType == EMapType.GUILD_KUNGFU || core.Scene.MapCfg.m_eMapType == EMapType.DIVINE9)
                         {
-                            UIProxy.SetLabelText(name, unit.AccountName);
+                            Client.UIProxy.SetLabelText(name, unit.AccountName);
                         }
                         else
                         {
-                            UIProxy.SetLabelText(name, roleItemInfo.Name);
+                            Client.UIProxy.SetLabelText(name, roleItemInfo.Name);
                         }
 
                         GameObject attackPercent = rankItem.transform.Find("Info/number/Number01").gameObject;
@@ -1656,11 +1655,11 @@ namespace BRAVANIA
                         // A total of zero shows 0% instead of dividing by zero.
                         double percent = totalDamage == 0 ? 0.0 : (double)info.m_dwDPS / (double)totalDamage;
 
-                        UIProxy.SetLabelText(attackPercent, string.Format("{0:F2}%", percent * 100.0));
-                        UIProxy.SetLabelText(attackValue, info.m_dwDPS.ToString());
+                        Client.UIProxy.SetLabelText(attackPercent, string.Format("{0:F2}%", percent * 100.0));
+                        Client.UIProxy.SetLabelText(attackValue, info.m_dwDPS.ToString());
 
                         GameObject progressBar = rankItem.transform.Find("Info/pr/pr_bg").gameObject;
-                        UIProxy.SetProgressValue(progressBar, (float)percent);
+                        Client.UIProxy.SetProgressValue(progressBar, (float)percent);
 
                         continue;
                     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ASGS;
-using Client;
 using GameCore;
 
 namespace BRAVANIA
@@ -64,7 +63,7 @@ namespace BRAVANIA
             GameObject uiRoot = transform.Find("AP_Topmenu").gameObject;
             uiRoot.SetActive(true);
 
-            GameObject topmenuUi = UIProxy.AttachtUI("UI/Battle/UI_Battle_Top", uiRoot);
+            GameObject topmenuUi = Client.UIProxy.AttachtUI("UI/Battle/UI_Battle_Top", uiRoot);
             topmenuUi.name = "Topmenu";
             topmenuUi.SetActive(true);
 
@@ -96,8 +95,8 @@ namespace BRAVANIA
 
             CCore core = CSingletonCore.Instance().Core;
             CAccount account = core.GetAccount();
-            UIProxy.SetLabelText(m_playerName, account.GetPlayerName());
-            UIProxy.SetLabelText(m_playerLevel, "LV." + account.GetLevel().ToString());
+            Client.UIProxy.SetLabelText(m_playerName, account.GetPlayerName());
+            Client.UIProxy.SetLabelText(m_playerLevel, "LV." + account.GetLevel().ToString());
 
             // Mode branches are mutually exclusive and checked in this order; a mode that matches
             // an earlier test never reaches a later one.
@@ -105,15 +104,15 @@ namespace BRAVANIA
             {
                 CArenaMgr mgr = CoreProxy.GetArenaMgr();
 
-                UIProxy.SetLabelText(m_playerScoreDesc, MultiLang.GetText("战力"));
-                UIProxy.SetLabelText(m_enemyScoreDesc, MultiLang.GetText("战力"));
+                Client.UIProxy.SetLabelText(m_playerScoreDesc, MultiLang.GetText("战力"));
+                Client.UIProxy.SetLabelText(m_enemyScoreDesc, MultiLang.GetText("战力"));
 
                 RankInfo ri = mgr.EnemyInfo;
                 if (ri != null)
                 {
-                    UIProxy.SetLabelText(m_enemyLevel, "LV." + ri.m_wLevel.ToString());
-                    UIProxy.SetLabelText(m_enemyName, ri.m_strName);
-                    UIProxy.SetLabelText(m_enemyScore, ri.m_dwFightingGrade.ToString());
+                    Client.UIProxy.SetLabelText(m_enemyLevel, "LV." + ri.m_wLevel.ToString());
+                    Client.UIProxy.SetLabelText(m_enemyName, ri.m_strName);
+                    Client.UIProxy.SetLabelText(m_enemyScore, ri.m_dwFightingGrade.ToString());
                 }
                 else
                 {
@@ -124,7 +123,7 @@ namespace BRAVANIA
                     m_enemyScore.SetActive(false);
                 }
 
-                UIProxy.SetLabelText(m_playerScore, mgr.MyCapacity.ToString());
+                Client.UIProxy.SetLabelText(m_playerScore, mgr.MyCapacity.ToString());
             }
             else if (PVEState.Instance.IsOnlineArena())
             {
@@ -133,8 +132,8 @@ namespace BRAVANIA
                 // Both sides fight at the level fixed by the mode's table entry, so that level
                 // replaces the account level set above.
                 ushort level = core.TableMgr.TianTiHeroAttrTable.GetTianTiHeroAttrCfg(EMapType.TianTiGe).m_wHeroLevel;
-                UIProxy.SetLabelText(m_playerLevel, "LV." + level.ToString());
-                UIProxy.SetLabelText(m_enemyLevel, "LV." + level.ToString());
+                Client.UIProxy.SetLabelText(m_playerLevel, "LV." + level.ToString());
+                Client.UIProxy.SetLabelText(m_enemyLevel, "LV." + level.ToString());
 
                 m_playerServer.SetActive(false);
                 m_enemyServer.SetActive(false);
@@ -149,7 +148,7 @@ namespace BRAVANIA
 
                     if (processor.EnemyInfo != null)
                     {
-                        UIProxy.SetLabelText(m_enemyName, processor.EnemyInfo.m_strName);
+                        Client.UIProxy.SetLabelText(m_enemyName, processor.EnemyInfo.m_strName);
                     }
                     else
                     {
@@ -158,13 +157,13 @@ namespace BRAVANIA
                 }
                 else
                 {
-                    UIProxy.SetLabelText(m_playerScoreDesc, MultiLang.GetText("积分"));
-                    UIProxy.SetLabelText(m_enemyScoreDesc, MultiLang.GetText("积分"));
+                    Client.UIProxy.SetLabelText(m_playerScoreDesc, MultiLang.GetText("积分"));
+                    Client.UIProxy.SetLabelText(m_enemyScoreDesc, MultiLang.GetText("积分"));
 
                     if (processor.EnemyInfo != null)
                     {
-                        UIProxy.SetLabelText(m_enemyScore, processor.EnemyInfo.m_dwTianTiScore.ToString());
-                        UIProxy.SetLabelText(m_enemyName, processor.EnemyInfo.m_strName);
+                        Client.UIProxy.SetLabelText(m_enemyScore, processor.EnemyInfo.m_dwTianTiScore.ToString());
+                        Client.UIProxy.SetLabelText(m_enemyName, processor.EnemyInfo.m_strName);
                     }
                     else
                     {
@@ -174,7 +173,7 @@ namespace BRAVANIA
 
                     if (processor.MyInfo != null)
                     {
-                        UIProxy.SetLabelText(m_playerScore, processor.MyInfo.m_dwTianTiScore.ToString());
+                        Client.UIProxy.SetLabelText(m_playerScore, processor.MyInfo.m_dwTianTiScore.ToString());
                     }
                     else
                     {
@@ -185,21 +184,21 @@ namespace BRAVANIA
             else if (PVEState.Instance.IsChampion())
             {
                 ushort level = core.TableMgr.TianTiHeroAttrTable.GetTianTiHeroAttrCfg(EMapType.Champion).m_wHeroLevel;
-                UIProxy.SetLabelText(m_playerLevel, "LV." + level.ToString());
-                UIProxy.SetLabelText(m_enemyLevel, "LV." + level.ToString());
+                Client.UIProxy.SetLabelText(m_playerLevel, "LV." + level.ToString());
+                Client.UIProxy.SetLabelText(m_enemyLevel, "LV." + level.ToString());
 
                 m_playerServer.SetActive(false);
                 m_enemyServer.SetActive(false);
 
                 if (GameCore.online1v1Processor.showScore)
                 {
-                    UIProxy.SetLabelText(m_playerScoreDesc, MultiLang.GetText("比分"));
-                    UIProxy.SetLabelText(m_enemyScoreDesc, MultiLang.GetText("比分"));
+                    Client.UIProxy.SetLabelText(m_playerScoreDesc, MultiLang.GetText("比分"));
+                    Client.UIProxy.SetLabelText(m_enemyScoreDesc, MultiLang.GetText("比分"));
                 }
                 else
                 {
-                    UIProxy.SetLabelText(m_playerScoreDesc, string.Empty);
-                    UIProxy.SetLabelText(m_enemyScoreDesc, string.Empty);
+                    Client.UIProxy.SetLabelText(m_playerScoreDesc, string.Empty);
+                    Client.UIProxy.SetLabelText(m_enemyScoreDesc, string.Empty);
                 }
 
                 // A spectator has no own side. Names and scores stay blank until the server
@@ -208,11 +207,11 @@ namespace BRAVANIA
                 if (PVEState.Instance.IsChampionSpectator)
                 {
                     // 观察者
-                    UIProxy.SetLabelText(m_playerName, string.Empty);
-                    UIProxy.SetLabelText(m_playerScore, string.Empty);
+                    Client.UIProxy.SetLabelText(m_playerName, string.Empty);
+                    Client.UIProxy.SetLabelText(m_playerScore, string.Empty);
 
-                    UIProxy.SetLabelText(m_enemyName, string.Empty);
-                    UIProxy.SetLabelText(m_enemyScore, string.Empty);
+                    Client.UIProxy.SetLabelText(m_enemyName, string.Empty);
+                    Client.UIProxy.SetLabelText(m_enemyScore, string.Empty);
 
                     // The handler is registered before the request is sent so that a fast reply is
                     // not missed.
@@ -233,16 +232,16 @@ namespace BRAVANIA
                     {
                         if (GameCore.online1v1Processor.showScore)
                         {
-                            UIProxy.SetLabelText(m_playerScore, statusRes.m_wRedScore.ToString());
-                            UIProxy.SetLabelText(m_enemyScore, statusRes.m_wBlueScore.ToString());
+                            Client.UIProxy.SetLabelText(m_playerScore, statusRes.m_wRedScore.ToString());
+                            Client.UIProxy.SetLabelText(m_enemyScore, statusRes.m_wBlueScore.ToString());
                         }
                         else
                         {
-                            UIProxy.SetLabelText(m_playerScore, string.Empty);
-                            UIProxy.SetLabelText(m_enemyScore, string.Empty);
+                            Client.UIProxy.SetLabelText(m_playerScore, string.Empty);
+                            Client.UIProxy.SetLabelText(m_enemyScore, string.Empty);
                         }
 
-                        UIProxy.SetLabelText(m_enemyName, statusRes.m_strBlueAccountName);
+                        Client.UIProxy.SetLabelText(m_enemyName, statusRes.m_strBlueAccountName);
 
                         SwitchBlueRed();
                     }
@@ -250,16 +249,16 @@ namespace BRAVANIA
                     {
                         if (GameCore.online1v1Processor.showScore)
                         {
-                            UIProxy.SetLabelText(m_playerScore, statusRes.m_wBlueScore.ToString());
-                            UIProxy.SetLabelText(m_enemyScore, statusRes.m_wRedScore.ToString());
+                            Client.UIProxy.SetLabelText(m_playerScore, statusRes.m_wBlueScore.ToString());
+                            Client.UIProxy.SetLabelText(m_enemyScore, statusRes.m_wRedScore.ToString());
                         }
                         else
                         {
-                            UIProxy.SetLabelText(m_playerScore, string.Empty);
-                            UIProxy.SetLabelText(m_enemyScore, string.Empty);
+                            Client.UIProxy.SetLabelText(m_playerScore, string.Empty);
+                            Client.UIProxy.SetLabelText(m_enemyScore, string.Empty);
                         }
 
-                        UIProxy.SetLabelText(m_enemyName, statusRes.m_strRedAccountName);
+                        Client.UIProxy.SetLabelText(m_enemyName, statusRes.m_strRedAccountName);
                     }
                     else
                     {
@@ -282,14 +281,14 @@ namespace BRAVANIA
 
                 m_enemyLevel.SetActive(false);
 
-                UIProxy.SetLabelText(m_playerName, MultiLang.GetText("马车数  0"));
-                UIProxy.SetLabelText(m_enemyName, MultiLang.GetText("马车数  0"));
+                Client.UIProxy.SetLabelText(m_playerName, MultiLang.GetText("马车数  0"));
+                Client.UIProxy.SetLabelText(m_enemyName, MultiLang.GetText("马车数  0"));
 
-                UIProxy.SetLabelText(m_playerScoreDesc, MultiLang.GetText("击杀"));
-                UIProxy.SetLabelText(m_enemyScoreDesc, MultiLang.GetText("击杀"));
+                Client.UIProxy.SetLabelText(m_playerScoreDesc, MultiLang.GetText("击杀"));
+                Client.UIProxy.SetLabelText(m_enemyScoreDesc, MultiLang.GetText("击杀"));
 
-                UIProxy.SetLabelText(m_playerScore, "0");
-                UIProxy.SetLabelText(m_enemyScore, "0");
+                Client.UIProxy.SetLabelText(m_playerScore, "0");
+                Client.UIProxy.SetLabelText(m_enemyScore, "0");
 
                 // The kill-info component updates these labels later: the name labels show cart
                 // counts and the score labels show kill counts.
@@ -310,8 +309,8 @@ namespace BRAVANIA
                 {
                     GameObject findbg_r = topmenuUi.transform.Find("bg_R").gameObject;
                     GameObject findbg_l = topmenuUi.transform.Find("bg_L").gameObject;
-                    UIProxy.SetSpriteColor(findbg_r, new Color(0f, 149f / 255f, 210f / 255f));
-                    UIProxy.SetSpriteColor(findbg_l, new Color(176f / 255f, 0f, 0f));
+                    Client.UIProxy.SetSpriteColor(findbg_r, new Color(0f, 149f / 255f, 210f / 255f));
+                    Client.UIProxy.SetSpriteColor(findbg_l, new Color(176f / 255f, 0f, 0f));
                 }
             }
             else if (PVEState.Instance.CurrentMapCfg.MapType == EMapType.TaoHua)
@@ -327,8 +326,8 @@ namespace BRAVANIA
                 TaoHuaEnemyInfo info = processor.EnemyInfo;
                 if (info != null)
                 {
-                    UIProxy.SetLabelText(m_enemyLevel, "LV." + info.m_wLevel.ToString());
-                    UIProxy.SetLabelText(m_enemyName, info.m_strName);
+                    Client.UIProxy.SetLabelText(m_enemyLevel, "LV." + info.m_wLevel.ToString());
+                    Client.UIProxy.SetLabelText(m_enemyName, info.m_strName);
                 }
             }
             else if (PVEState.Instance.IsPK2V2())
@@ -338,8 +337,8 @@ namespace BRAVANIA
             }
             else if (PVEState.Instance.IsNewPK2V2())
             {
-                UIProxy.SetLabelText(m_playerScoreDesc, MultiLang.GetText("比分"));
-                UIProxy.SetLabelText(m_enemyScoreDesc, MultiLang.GetText("比分"));
+                Client.UIProxy.SetLabelText(m_playerScoreDesc, MultiLang.GetText("比分"));
+                Client.UIProxy.SetLabelText(m_enemyScoreDesc, MultiLang.GetText("比分"));
                 m_playerLevel.SetActive(false);
                 m_playerName.SetActive(false);
                 m_enemyLevel.SetActive(false);
@@ -357,12 +356,12 @@ namespace BRAVANIA
             {
                 m_playerName.SetActive(false);
                 m_playerLevel.SetActive(false);
-                UIProxy.SetLabelText(m_playerScoreDesc, MultiLang.GetText("积分: "));
-                UIProxy.SetLabelText(m_playerScore, "0");
+                Client.UIProxy.SetLabelText(m_playerScoreDesc, MultiLang.GetText("积分: "));
+                Client.UIProxy.SetLabelText(m_playerScore, "0");
                 m_enemyName.SetActive(false);
                 m_enemyLevel.SetActive(false);
-                UIProxy.SetLabelText(m_enemyScoreDesc, MultiLang.GetText("积分: "));
-                UIProxy.SetLabelText(m_enemyScore, "0");
+                Client.UIProxy.SetLabelText(m_enemyScoreDesc, MultiLang.GetText("积分: "));
+                Client.UIProxy.SetLabelText(m_enemyScore, "0");
                 CoreProxy.GetGameCore().AddProtocolHandlerDelegate((uint)ProtocolID.G2C_AddEliteMatchScore, OnAddEliteMatchScore);
             }
         }
@@ -402,13 +401,13 @@ namespace BRAVANIA
 
             if (GameCore.online1v1Processor.showScore)
             {
-                UIProxy.SetLabelText(m_playerScore, ptc.m_wBlueScore.ToString());
-                UIProxy.SetLabelText(m_enemyScore, ptc.m_wRedScore.ToString());
+                Client.UIProxy.SetLabelText(m_playerScore, ptc.m_wBlueScore.ToString());
+                Client.UIProxy.SetLabelText(m_enemyScore, ptc.m_wRedScore.ToString());
             }
             else
             {
-                UIProxy.SetLabelText(m_playerScore, string.Empty);
-                UIProxy.SetLabelText(m_enemyScore, string.Empty);
+                Client.UIProxy.SetLabelText(m_playerScore, string.Empty);
+                Client.UIProxy.SetLabelText(m_enemyScore, string.Empty);
             }
 
             string blueNmae = string.Empty;
@@ -428,8 +427,8 @@ namespace BRAVANIA
                 }
             }
 
-            UIProxy.SetLabelText(m_playerName, blueNmae);
-            UIProxy.SetLabelText(m_enemyName, redName);
+            Client.UIProxy.SetLabelText(m_playerName, blueNmae);
+            Client.UIProxy.SetLabelText(m_enemyName, redName);
 
             CoreProxy.GetGameCore().RemoveProtocolHandlerDelegate((uint)GameCore.ProtocolID.G2C_WatchingChampionInfo, OnWatchingChampionInfo);
         }
@@ -444,11 +443,11 @@ namespace BRAVANIA
             {
                 if (ptc.m_dwTeamID == SpectatorUI.BlueTeamId)
                 {
-                    UIProxy.SetLabelText(m_playerScore, ptc.m_nTotalScore.ToString());
+                    Client.UIProxy.SetLabelText(m_playerScore, ptc.m_nTotalScore.ToString());
                 }
                 else
                 {
-                    UIProxy.SetLabelText(m_enemyScore, ptc.m_nTotalScore.ToString());
+                    Client.UIProxy.SetLabelText(m_enemyScore, ptc.m_nTotalScore.ToString());
                 }
 
                 GameCore.CUnit unit = CoreProxy.GetGameCore().Scene.GetUnit(ptc.m_dwUnitID);
@@ -467,7 +466,7 @@ namespace BRAVANIA
                 // update just the right-hand total.
                 if (ptc.m_dwTeamID == PVEState.Instance.MyTeamId)
                 {
-                    UIProxy.SetLabelText(m_playerScore, ptc.m_nTotalScore.ToString());
+                    Client.UIProxy.SetLabelText(m_playerScore, ptc.m_nTotalScore.ToString());
 
                     GameCore.CUnit unit = CoreProxy.GetGameCore().Scene.GetUnit(ptc.m_dwUnitID);
                     if (unit != null)
@@ -481,7 +480,7 @@ namespace BRAVANIA
                 }
                 else
                 {
-                    UIProxy.SetLabelText(m_enemyScore, ptc.m_nTotalScore.ToString());
+                    Client.UIProxy.SetLabelText(m_enemyScore, ptc.m_nTotalScore.ToString());
                 }
             }
         }
@@ -558,10 +557,10 @@ namespace BRAVANIA
         /// </summary>
         private void ShowTipFx(string text)
         {
-            GameObject sessionUI = UIProxy.AttachtUI("UI/Battle/UI_PK2_Session");
+            GameObject sessionUI = Client.UIProxy.AttachtUI("UI/Battle/UI_PK2_Session");
             GameObject.Destroy(sessionUI, 5f);
-            UIProxy.SetLabelText(sessionUI.transform.Find("Logo/bg01/Session").gameObject, text);
-            UIProxy.SetLabelText(sessionUI.transform.Find("Logo/bg01/Session02").gameObject, text);
+            Client.UIProxy.SetLabelText(sessionUI.transform.Find("Logo/bg01/Session").gameObject, text);
+            Client.UIProxy.SetLabelText(sessionUI.transform.Find("Logo/bg01/Session02").gameObject, text);
         }
 
         /// <summary>
@@ -578,18 +577,18 @@ namespace BRAVANIA
 
             if (scene.m_dwMyTeamSeq == 1)
             {
-                UIProxy.SetLabelText(m_playerScore, scene.m_dwFirstTeamWinGameCount.ToString());
-                UIProxy.SetLabelText(m_enemyScore, scene.m_dwSecondTeamWinGameCount.ToString());
+                Client.UIProxy.SetLabelText(m_playerScore, scene.m_dwFirstTeamWinGameCount.ToString());
+                Client.UIProxy.SetLabelText(m_enemyScore, scene.m_dwSecondTeamWinGameCount.ToString());
             }
             else if (scene.m_dwMyTeamSeq == 2)
             {
-                UIProxy.SetLabelText(m_playerScore, scene.m_dwSecondTeamWinGameCount.ToString());
-                UIProxy.SetLabelText(m_enemyScore, scene.m_dwFirstTeamWinGameCount.ToString());
+                Client.UIProxy.SetLabelText(m_playerScore, scene.m_dwSecondTeamWinGameCount.ToString());
+                Client.UIProxy.SetLabelText(m_enemyScore, scene.m_dwFirstTeamWinGameCount.ToString());
             }
             else
             {
-                UIProxy.SetLabelText(m_playerScore, "0");
-                UIProxy.SetLabelText(m_enemyScore, "0");
+                Client.UIProxy.SetLabelText(m_playerScore, "0");
+                Client.UIProxy.SetLabelText(m_enemyScore, "0");
             }
 
             if (MyTeamId == 0)
@@ -606,8 +605,8 @@ namespace BRAVANIA
                         {
                             GameObject findbg_r = m_root.transform.Find("bg_R").gameObject;
                             GameObject findbg_l = m_root.transform.Find("bg_L").gameObject;
-                            UIProxy.SetSpriteColor(findbg_r, new Color(0f, 149f / 255f, 210f / 255f));
-                            UIProxy.SetSpriteColor(findbg_l, new Color(176f / 255f, 0f, 0f));
+                            Client.UIProxy.SetSpriteColor(findbg_r, new Color(0f, 149f / 255f, 210f / 255f));
+                            Client.UIProxy.SetSpriteColor(findbg_l, new Color(176f / 255f, 0f, 0f));
                         }
                         break;
                     }
@@ -623,8 +622,8 @@ namespace BRAVANIA
         {
             GameObject findbg_r = m_root.transform.Find("bg_R").gameObject;
             GameObject findbg_l = m_root.transform.Find("bg_L").gameObject;
-            UIProxy.SetSpriteColor(findbg_r, new Color(0f, 149f / 255f, 210f / 255f));
-            UIProxy.SetSpriteColor(findbg_l, new Color(176f / 255f, 0f, 0f));
+            Client.UIProxy.SetSpriteColor(findbg_r, new Color(0f, 149f / 255f, 210f / 255f));
+            Client.UIProxy.SetSpriteColor(findbg_l, new Color(176f / 255f, 0f, 0f));
         }
     }
 }

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using BRAVANIA;
-using BRAVANIA.Client;
 using BRAVANIA.Data;
 
 namespace BRAVANIA
@@ -84,18 +83,18 @@ namespace BRAVANIA
                 // The second image name has every '1' replaced by '2', so names must differ only
                 // in those digits.
                 string img2 = img1.Replace('1', '2');
-                UIProxy.SetTexture(bg1, img1);
-                UIProxy.SetTexture(bg2, img2);
+                Client.UIProxy.SetTexture(bg1, img1);
+                Client.UIProxy.SetTexture(bg2, img2);
             }
             if (BgTips.Count > 0)
             {
                 GameObject go = transform.Find("Tips").gameObject;
                 int idx = UnityEngine.Random.Range(0, BgTips.Count);
                 string tip = BgTips[idx];
-                UIProxy.SetLabelText(go, tip);
+                Client.UIProxy.SetLabelText(go, tip);
             }
             // Starts fully transparent so the first frame does not flash before the fade begins.
-            UIProxy.SetPanelAlpha(transform.gameObject, 0);
+            Client.UIProxy.SetPanelAlpha(transform.gameObject, 0);
             Transform tfProgressBar = transform.Find("Background/ProgressBar");
             if (tfProgressBar != null)
             {
@@ -106,10 +105,10 @@ namespace BRAVANIA
 
         void Update()
         {
-            UIProxy.SetPanelAlpha(transform.gameObject, m_progress);
+            Client.UIProxy.SetPanelAlpha(transform.gameObject, m_progress);
             if (m_progressBar != null && m_state == TransitionState.Hold)
             {
-                UIProxy.SetProgressValue(m_progressBar, GetLoadingProgress());
+                Client.UIProxy.SetProgressValue(m_progressBar, GetLoadingProgress());
             }
         }
 

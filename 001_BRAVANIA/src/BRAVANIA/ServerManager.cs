@@ -4,7 +4,6 @@ using UnityEngine;
 using BRAVANIA.UI;
 using BRAVANIA.Data;
 using GameCore;
-using Client;
 
 
 
@@ -288,30 +287,30 @@ namespace BRAVANIA
 		{
 			// Any state above 2 uses the green icon at index 2.
 			state = (UInt16)Mathf.Min(2, state);
-			UIProxy.SetSprite(stateIcon, STATE_ICON[state]);
+			Client.UIProxy.SetSprite(stateIcon, STATE_ICON[state]);
 		}
 
 		List<AccountBriefInfo> m_accountBriefInfo; //角色信息
 		public void ShowServer(string root, List<AccountBriefInfo> accountBriefInfo, LuaInterface.LuaFunction onSelectServer)
 		{
-			m_uiRoot = UIProxy.AttachtUI(root);
+			m_uiRoot = Client.UIProxy.AttachtUI(root);
 			m_onSelectServer = onSelectServer;
 			m_accountBriefInfo = accountBriefInfo;
 
 			//close button
 			GameObject close_btn = m_uiRoot.transform.Find("Title/Close_bn").gameObject;
-			UIProxy.RegisterClickEvent(close_btn, CloseUI);
+			Client.UIProxy.RegisterClickEvent(close_btn, CloseUI);
 
 			//my servicer
 			GameObject recommend = m_uiRoot.transform.Find("Servicer_Final/Servicer").gameObject;
 			GameObject recommendText = recommend.transform.Find("Text").gameObject;
 			if (m_lastLoginServer == null)
 			{
-				UIProxy.SetLabelText(recommendText, string.Empty);
+				Client.UIProxy.SetLabelText(recommendText, string.Empty);
 			}
 			else
 			{
-				UIProxy.SetLabelText(recommendText, MultiLang.GetTextF("{0:D3}服 {1}",
+				Client.UIProxy.SetLabelText(recommendText, MultiLang.GetTextF("{0:D3}服 {1}",
 				GetDisplayZoneID(m_lastLoginServer.m_wZoneID),
 				m_lastLoginServer.m_strName));
 				//ui state
@@ -320,7 +319,7 @@ namespace BRAVANIA
 
 				// Zone ID goes in the object's name so OnServerClick can read it back.
 				recommend.name = m_lastLoginServer.m_wZoneID.ToString();
-				UIProxy.RegisterClickEvent(recommend, OnServerClick);
+				Client.UIProxy.RegisterClickEvent(recommend, OnServerClick);
 			}
 
 			GameObject group = m_uiRoot.transform.Find("Servicer_List/Scroll View/Grid").gameObject;
@@ -332,7 +331,7 @@ namespace BRAVANIA
 				// The group buttons are named "my", "promotion" or a group index, and
 				// OnServerGroupClick branches on that name.
 				myGroup.name = "my";
-				UIProxy.RegisterClickEvent(myGroup, OnServerGroupClick);
+				Client.UIProxy.RegisterClickEvent(myGroup, OnServerGroupClick);
 			}
 			else
 			{
@@ -342,7 +341,7 @@ namespace BRAVANIA
 			//promotion serv
 			GameObject promotionGroup = group.transform.Find("Servicer_Group").gameObject;
 			promotionGroup.name = "promotion";
-			UIProxy.RegisterClickEvent(promotionGroup, OnServerGroupClick);
+			Client.UIProxy.RegisterClickEvent(promotionGroup, OnServerGroupClick);
 
 			for (int i = GetServerGroupCount(); i > 0; i--)
 			{
@@ -352,9 +351,9 @@ namespace BRAVANIA
 					// The clone copies promotionGroup after its rename and is renamed straight
 					// away, so it is not handled as the promotion page.
 					GameObject o = UnityEngine.Object.Instantiate(promotionGroup) as GameObject;
-					UIProxy.AddItemToGrid(o, group);
+					Client.UIProxy.AddItemToGrid(o, group);
 					o.name = i.ToString();
-					UIProxy.RegisterClickEvent(o, OnServerGroupClick);
+					Client.UIProxy.RegisterClickEvent(o, OnServerGroupClick);
 
 					GameObject txt = o.transform.Find("Text").gameObject;
 					{
@@ -362,26 +361,26 @@ namespace BRAVANIA
 						{
 							if (serverGroup[0].m_wZoneID > ANDROID_XIAOMI_ID)
 							{
-								UIProxy.SetLabelText(txt, MultiLang.GetTextF("小米{0:D3}-{1:D3}",
+								Client.UIProxy.SetLabelText(txt, MultiLang.GetTextF("小米{0:D3}-{1:D3}",
 								GetDisplayZoneID(serverGroup[0].m_wZoneID),
 								GetDisplayZoneID(serverGroup[serverGroup.Count - 1].m_wZoneID)));
 							}
 							else if (serverGroup[0].m_wZoneID > ANDROID_TENCENT_ID)
 							{
-								UIProxy.SetLabelText(txt, MultiLang.GetTextF("腾讯{0:D3}-{1:D3}",
+								Client.UIProxy.SetLabelText(txt, MultiLang.GetTextF("腾讯{0:D3}-{1:D3}",
 								GetDisplayZoneID(serverGroup[0].m_wZoneID),
 								GetDisplayZoneID(serverGroup[serverGroup.Count - 1].m_wZoneID)));
 							}
 							else
 							{
-								UIProxy.SetLabelText(txt, MultiLang.GetTextF("{0:D3}--{1:D3}服",
+								Client.UIProxy.SetLabelText(txt, MultiLang.GetTextF("{0:D3}--{1:D3}服",
 								GetDisplayZoneID(serverGroup[0].m_wZoneID),
 								GetDisplayZoneID(serverGroup[serverGroup.Count - 1].m_wZoneID)));
 							}
 						}
 						else
 						{
-							UIProxy.SetLabelText(txt, MultiLang.GetTextF("{0:D3}--{1:D3}服",
+							Client.UIProxy.SetLabelText(txt, MultiLang.GetTextF("{0:D3}--{1:D3}服",
 							GetDisplayZoneID(serverGroup[0].m_wZoneID),
 							GetDisplayZoneID(serverGroup[serverGroup.Count - 1].m_wZoneID)));
 						}
@@ -392,16 +391,16 @@ namespace BRAVANIA
 			//set first page
 			if (myGroup.activeInHierarchy)
 			{
-				UIProxy.SetToggleSelected(myGroup, true);
+				Client.UIProxy.SetToggleSelected(myGroup, true);
 				OnServerGroupClick(myGroup);
 			}
 			else
 			{
-				UIProxy.SetToggleSelected(promotionGroup, true);
+				Client.UIProxy.SetToggleSelected(promotionGroup, true);
 				OnServerGroupClick(promotionGroup);
 			}
 
-			UIProxy.GridRepositionNow(group);
+			Client.UIProxy.GridRepositionNow(group);
 		}
 
 		void ShowAccountInfo(List<AccountBriefInfo> accountInfo, GameObject root)
@@ -437,19 +436,19 @@ namespace BRAVANIA
 				else
 				{	
 					go = UnityEngine.Object.Instantiate(template) as GameObject;
-					UIProxy.AddItemToGrid(go, group);
+					Client.UIProxy.AddItemToGrid(go, group);
 				}
 				
 				go.SetActive(true);
 
 				GameObject acountName = go.transform.Find("Title/Player_Name").gameObject;
-				UIProxy.SetLabelText(acountName, info.m_strAccountName);
+				Client.UIProxy.SetLabelText(acountName, info.m_strAccountName);
 				GameObject head = go.transform.Find("Player_Head").gameObject;
 				GameObject headRoot = null;
 				//head
 				if (head.transform.childCount == 0)
 				{
-					headRoot = UIProxy.AttachtUI("UI/Widget/Player_Head", head);
+					headRoot = Client.UIProxy.AttachtUI("UI/Widget/Player_Head", head);
 				}
 				else
 				{
@@ -475,17 +474,17 @@ namespace BRAVANIA
 				if (icon != String.Empty)
 				{
 					GameObject ho = headRoot.transform.Find("Head").gameObject;
-					UIProxy.SetTexture(ho, icon);
+					Client.UIProxy.SetTexture(ho, icon);
 				}
 
 				//level
 				GameObject lvObj = headRoot.transform.Find("Level/Number").gameObject;
-				UIProxy.SetLabelText(lvObj, info.m_wLevel.ToString());
+				Client.UIProxy.SetLabelText(lvObj, info.m_wLevel.ToString());
 
 				//title
 				GameObject txt = go.transform.Find("Text").gameObject;
 				{
-					UIProxy.SetLabelText(txt, MultiLang.GetTextF("{0:D3}服 {1}", GetDisplayZoneID(cfg.m_wZoneID), cfg.m_strName));
+					Client.UIProxy.SetLabelText(txt, MultiLang.GetTextF("{0:D3}服 {1}", GetDisplayZoneID(cfg.m_wZoneID), cfg.m_strName));
 				}
 
 				//ui state
@@ -493,7 +492,7 @@ namespace BRAVANIA
 				ShowServerState(state, cfg.m_wState);
 
 				go.name = info.m_wBirthZoneID.ToString();
-				UIProxy.RegisterClickEvent(go, OnServerClick);
+				Client.UIProxy.RegisterClickEvent(go, OnServerClick);
 
 				++index;
 			}	
@@ -505,14 +504,14 @@ namespace BRAVANIA
 				UnityEngine.Object.Destroy(group.transform.GetChild(i).gameObject);
 			}
 
-			UIProxy.GridRepositionNow(group);
+			Client.UIProxy.GridRepositionNow(group);
 		}
 
 		void ShowServerGroup(List<CServerCfg> serverList, string title, GameObject root)
 		{
 			root.SetActive(true);
 			GameObject titleText = root.transform.Find("Title/Text").gameObject;
-			UIProxy.SetLabelText(titleText, title);
+			Client.UIProxy.SetLabelText(titleText, title);
 			GameObject group = root.transform.Find("Grid").gameObject;
 			int poolSize = group.transform.childCount;
 			if (poolSize == 0)
@@ -533,13 +532,13 @@ namespace BRAVANIA
 				else
 				{
 					go = UnityEngine.Object.Instantiate(template) as GameObject;
-					UIProxy.AddItemToGrid(go, group);
+					Client.UIProxy.AddItemToGrid(go, group);
 				}
 				go.SetActive(true);
 
 				GameObject txt = go.transform.Find("Text").gameObject;
 				{
-					UIProxy.SetLabelText(txt, MultiLang.GetTextF("{0:D3}服 {1}", GetDisplayZoneID(server.m_wZoneID), server.m_strName));
+					Client.UIProxy.SetLabelText(txt, MultiLang.GetTextF("{0:D3}服 {1}", GetDisplayZoneID(server.m_wZoneID), server.m_strName));
 				}
 
 				//ui state
@@ -551,7 +550,7 @@ namespace BRAVANIA
 				newFlag.SetActive(server.m_bNewServer);
 
 				go.name = server.m_wZoneID.ToString();
-				UIProxy.RegisterClickEvent(go, OnServerClick);
+				Client.UIProxy.RegisterClickEvent(go, OnServerClick);
 				++index;
 			}
 
@@ -565,7 +564,7 @@ namespace BRAVANIA
 				 template.SetActive(false);
 			}
 
-			UIProxy.GridRepositionNow(group);
+			Client.UIProxy.GridRepositionNow(group);
 		}
 		
 		/// <summary>

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using GameCore;
 using core.unit;
-using Client;
 using BRAVANIA.UI;
 
 namespace BRAVANIA
@@ -102,7 +101,7 @@ namespace BRAVANIA
             m_gSetHeroInfo = LuaScriptMgr.Instance.GetLuaFunction("gSetHeroInfo2");
             m_core = GameCore.CSingletonCore.Instance().Core;
 
-            m_root = UIProxy.AttachtUI(uiPath).transform;
+            m_root = Client.UIProxy.AttachtUI(uiPath).transform;
 
             Transform head_l = m_root.Find("AP_Head_SL/Head_SL/Grid");
             for (int i = 0; i < 4; ++i)
@@ -111,7 +110,7 @@ namespace BRAVANIA
                 JYHeadUI headUI = new JYHeadUI();
                 headUI.Root = child.gameObject;
                 headUI.Head = child.Find("Hero_Head").gameObject;
-                UIProxy.RegisterClickEvent(headUI.Head, SelectHeroClick);
+                Client.UIProxy.RegisterClickEvent(headUI.Head, SelectHeroClick);
                 headUI.Name = child.Find("Name").gameObject;
                 headUI.HP = child.Find("HP/pr_bg").gameObject;
                 m_uiHeadList[i] = headUI;
@@ -124,7 +123,7 @@ namespace BRAVANIA
                 JYHeadUI headUI = new JYHeadUI();
                 headUI.Root = child.gameObject;
                 headUI.Head = child.Find("Hero_Head").gameObject;
-                UIProxy.RegisterClickEvent(headUI.Head, SelectHeroClick);
+                Client.UIProxy.RegisterClickEvent(headUI.Head, SelectHeroClick);
                 headUI.Name = child.Find("Name").gameObject;
                 headUI.HP = child.Find("HP/pr_bg").gameObject;
                 m_uiHeadList[i + 4] = headUI;
@@ -144,9 +143,9 @@ namespace BRAVANIA
                 support.Progress = m_root.Find("Support01/LV_bn/CD").gameObject;
                 support.CDFx = m_root.Find("Support01/LV_bn/FX").gameObject;
                 support.BuffTip = m_root.Find("Support01/LV_Tip").gameObject;
-                UIProxy.SetLabelText(support.BuffTip, buffTip);
+                Client.UIProxy.SetLabelText(support.BuffTip, buffTip);
                 support.BuffBtn = m_root.Find("Support01/LV_bn").gameObject;
-                UIProxy.RegistePressEvent(support.BuffBtn, OnBuffBtnPress);
+                Client.UIProxy.RegistePressEvent(support.BuffBtn, OnBuffBtnPress);
                 m_uiSupportList[0] = support;
 
                 support = new JYSupport();
@@ -155,9 +154,9 @@ namespace BRAVANIA
                 support.Progress = m_root.Find("Support02/LV_bn/CD").gameObject;
                 support.CDFx = m_root.Find("Support02/LV_bn/FX").gameObject;
                 support.BuffTip = m_root.Find("Support02/LV_Tip").gameObject;
-                UIProxy.SetLabelText(support.BuffTip, buffTip);
+                Client.UIProxy.SetLabelText(support.BuffTip, buffTip);
                 support.BuffBtn = m_root.Find("Support02/LV_bn").gameObject;
-                UIProxy.RegistePressEvent(support.BuffBtn, OnBuffBtnPress);
+                Client.UIProxy.RegistePressEvent(support.BuffBtn, OnBuffBtnPress);
                 m_uiSupportList[1] = support;
 
                 Transform rank = m_root.Find("Ranking/Grid");
@@ -228,9 +227,9 @@ namespace BRAVANIA
 
             m_uiExit = m_root.Find("Quit_bn").gameObject;
 
-            UIProxy.RegisterClickEvent(m_uiGiveFlower, SendFlowerClick);
-            UIProxy.RegisterClickEvent(m_uiGivePlane, SendPlaneClick);
-            UIProxy.RegisterClickEvent(m_uiExit, ExitClick);
+            Client.UIProxy.RegisterClickEvent(m_uiGiveFlower, SendFlowerClick);
+            Client.UIProxy.RegisterClickEvent(m_uiGivePlane, SendPlaneClick);
+            Client.UIProxy.RegisterClickEvent(m_uiExit, ExitClick);
             
             m_btnVideo = m_root.Find("Video").gameObject;
             // Video needs both the game setting and platform replay support. When it is off,
@@ -242,7 +241,7 @@ namespace BRAVANIA
                 m_btnVideo.SetActive(true);
                 m_videoTips = m_root.Find("Video/Time").gameObject;
                 m_videoTipsText = m_root.Find("Video/Time/Number").gameObject;
-                UIProxy.RegisterClickEvent(m_btnVideo, VideoClick);
+                Client.UIProxy.RegisterClickEvent(m_btnVideo, VideoClick);
             }
             else
             {
@@ -308,35 +307,35 @@ namespace BRAVANIA
 
             // Support panel 0 shows the blue team and panel 1 the red team. A max of zero means no
             // next level exists, so "MAX" is shown instead of dividing by zero.
-            UIProxy.SetLabelText(m_uiSupportList[0].SupportNum, fanganNextBuffId.ToString());
+            Client.UIProxy.SetLabelText(m_uiSupportList[0].SupportNum, fanganNextBuffId.ToString());
             if (fanganSupportMax > 0)
             {
-                UIProxy.SetLabelText(m_uiSupportList[0].NextNum, string.Format("{0}/{1}", fanganSupportCurrent, fanganSupportMax));
+                Client.UIProxy.SetLabelText(m_uiSupportList[0].NextNum, string.Format("{0}/{1}", fanganSupportCurrent, fanganSupportMax));
                 float fillAmount = (float)fanganSupportCurrent / fanganSupportMax;
-                UIProxy.SetFillAmount(m_uiSupportList[0].Progress, fillAmount);
+                Client.UIProxy.SetFillAmount(m_uiSupportList[0].Progress, fillAmount);
                 // The effect plays only once the bar is full, for example 30/30 gives 1.0.
                 m_uiSupportList[0].CDFx.SetActive(fillAmount >= 1);
             }
             else
             {
-                UIProxy.SetLabelText(m_uiSupportList[0].NextNum, MultiLang.GetText("MAX"));
-                UIProxy.SetFillAmount(m_uiSupportList[0].Progress, 0f);
+                Client.UIProxy.SetLabelText(m_uiSupportList[0].NextNum, MultiLang.GetText("MAX"));
+                Client.UIProxy.SetFillAmount(m_uiSupportList[0].Progress, 0f);
                 m_uiSupportList[0].CDFx.SetActive(false);
             }
 
-            UIProxy.SetLabelText(m_uiSupportList[1].SupportNum, indangerNextBuffId.ToString());
+            Client.UIProxy.SetLabelText(m_uiSupportList[1].SupportNum, indangerNextBuffId.ToString());
 
             if (indangerSupportMax > 0)
             {
-                UIProxy.SetLabelText(m_uiSupportList[1].NextNum, string.Format("{0}/{1}", indangerSupportCurrent, indangerSupportMax));
+                Client.UIProxy.SetLabelText(m_uiSupportList[1].NextNum, string.Format("{0}/{1}", indangerSupportCurrent, indangerSupportMax));
                 float filledAmount = (float)indangerSupportCurrent / indangerSupportMax;
-                UIProxy.SetFillAmount(m_uiSupportList[1].Progress, filledAmount);
+                Client.UIProxy.SetFillAmount(m_uiSupportList[1].Progress, filledAmount);
                 m_uiSupportList[1].CDFx.SetActive(filledAmount >= 1);
             }
             else
             {
-                UIProxy.SetLabelText(m_uiSupportList[1].NextNum, MultiLang.GetText("MAX"));
-                UIProxy.SetFillAmount(m_uiSupportList[1].Progress, 0f);
+                Client.UIProxy.SetLabelText(m_uiSupportList[1].NextNum, MultiLang.GetText("MAX"));
+                Client.UIProxy.SetFillAmount(m_uiSupportList[1].Progress, 0f);
                 m_uiSupportList[1].CDFx.SetActive(false);
             }
 
@@ -345,7 +344,7 @@ namespace BRAVANIA
             {
                 m_flowerCount = m_EliteWatchingMgr.m_pInfo.m_oFlowerCanBuy[accountId];
                 string text = MultiLang.GetTextF("送花 x{0}", m_flowerCount);
-                UIProxy.SetLabelText(m_uiFlowerNum, text);
+                Client.UIProxy.SetLabelText(m_uiFlowerNum, text);
             }
 
             if(m_EliteWatchingMgr.m_pInfo.m_oBaoBoxGot.ContainsKey(accountId))
@@ -357,10 +356,10 @@ namespace BRAVANIA
                 // flipped to open; earlier boxes are not touched here.
                 if(m_boxCount < boxCount)
                 {
-                    UIProxy.ShowTip(MultiLang.GetText("恭喜您获得宝箱奖励，请在邮件中领取！") , 1);
+                    Client.UIProxy.ShowTip(MultiLang.GetText("恭喜您获得宝箱奖励，请在邮件中领取！") , 1);
                     m_boxCount = boxCount;
                     float filledAmount = (float)boxCount / MaxBoxCount;
-                    UIProxy.SetFillAmount(m_uiBoxProgress, filledAmount);
+                    Client.UIProxy.SetFillAmount(m_uiBoxProgress, filledAmount);
                     if (m_boxCount > 0 && m_boxCount <= m_uiBox.Length)
                     {
                         m_uiBox[m_boxCount - 1].Close.SetActive(false);
@@ -389,8 +388,8 @@ namespace BRAVANIA
                 string accountName = string.Empty;
                 // When no name is found, TryGetValue sets accountName to null.
                 m_EliteWatchingMgr.m_pInfo.m_oNameInfo.TryGetValue(m_supportRank[index].Key, out accountName);
-                UIProxy.SetLabelText(rank.Name, accountName);
-                UIProxy.SetLabelText(rank.Number, MultiLang.GetTextF("窜天猴X{0}", m_supportRank[index].Value));
+                Client.UIProxy.SetLabelText(rank.Name, accountName);
+                Client.UIProxy.SetLabelText(rank.Number, MultiLang.GetTextF("窜天猴X{0}", m_supportRank[index].Value));
             }
         }
 
@@ -429,7 +428,7 @@ namespace BRAVANIA
                             if (head.AccountId == 0)
                             {
                                 head.AccountId = info.m_qwAccountID;
-                                UIProxy.SetLabelText(head.Name, info.m_strAccountName);
+                                Client.UIProxy.SetLabelText(head.Name, info.m_strAccountName);
                                 head.Root.SetActive(true);
                                 break;
                             }
@@ -456,7 +455,7 @@ namespace BRAVANIA
                             if (head.AccountId == 0)
                             {
                                 head.AccountId = info.m_qwAccountID;
-                                UIProxy.SetLabelText(head.Name, info.m_strAccountName);
+                                Client.UIProxy.SetLabelText(head.Name, info.m_strAccountName);
                                 head.Root.SetActive(true);
                                 break;
                             }
@@ -486,7 +485,7 @@ namespace BRAVANIA
                     {
                         JYHeadUI head = m_uiHeadList[idx1];
                         head.AccountId = info.m_qwAccountID;
-                        UIProxy.SetLabelText(head.Name, info.m_strAccountName);
+                        Client.UIProxy.SetLabelText(head.Name, info.m_strAccountName);
                         idx1++;
                     }
                     else
@@ -500,7 +499,7 @@ namespace BRAVANIA
                     {
                         JYHeadUI head = m_uiHeadList[idx2];
                         head.AccountId = info.m_qwAccountID;
-                        UIProxy.SetLabelText(head.Name, info.m_strAccountName);
+                        Client.UIProxy.SetLabelText(head.Name, info.m_strAccountName);
                         idx2++;
                     }
                     else
@@ -531,7 +530,7 @@ namespace BRAVANIA
                 JYHeadUI head = m_uiHeadList[i];
                 if (head.AccountId > 0 && head.Head.transform.childCount == 0)
                 {
-                    UIProxy.AttachtUI("UI/Widget/Hero_DeadHead", head.Head);
+                    Client.UIProxy.AttachtUI("UI/Widget/Hero_DeadHead", head.Head);
                 }
             }
         }
@@ -568,7 +567,7 @@ namespace BRAVANIA
                 // only when a unit is bound.
                 head.AccountId = blueTeamInfo.m_qwAccountID;
                 head.Unit = null;
-                UIProxy.SetLabelText(head.Name, string.Empty);
+                Client.UIProxy.SetLabelText(head.Name, string.Empty);
                 m_uiHeadList[i].Root.SetActive(false);
             }
             for (int i = 4; i < 8; ++i)
@@ -576,7 +575,7 @@ namespace BRAVANIA
                 JYHeadUI head = m_uiHeadList[i];
                 head.AccountId = redTeamInfo.m_qwAccountID;
                 head.Unit = null;
-                UIProxy.SetLabelText(head.Name, string.Empty);
+                Client.UIProxy.SetLabelText(head.Name, string.Empty);
                 m_uiHeadList[i].Root.SetActive(false);
             }
             // A value of 0 enables UpdateHead's binding pass. From then on it holds the hero count
@@ -631,7 +630,7 @@ namespace BRAVANIA
             PtcG2CAck_BuyFlower pNtf = oProtocol as PtcG2CAck_BuyFlower;
             if (pNtf.m_eResult == ECliRetCode.CliRetOK)
             {
-                UIProxy.ShowTip(MultiLang.GetText("您送出了一朵桃花！"), 1);
+                Client.UIProxy.ShowTip(MultiLang.GetText("您送出了一朵桃花！"), 1);
             }
         }
 
@@ -640,11 +639,11 @@ namespace BRAVANIA
             PtcG2CAck_BuyFlight pNtf = oProtocol as PtcG2CAck_BuyFlight;
             if (pNtf.m_eResult == ECliRetCode.CliRetOK)
             {
-                UIProxy.ShowTip(MultiLang.GetText("您送出了一个窜天猴！"), 1);
+                Client.UIProxy.ShowTip(MultiLang.GetText("您送出了一个窜天猴！"), 1);
             }
             else if (pNtf.m_eResult == ECliRetCode.CliRetMoneyNotEnough)
             {
-                UIProxy.ShowTip(MultiLang.GetText("对不起， 您的钻石不足！"), 1);
+                Client.UIProxy.ShowTip(MultiLang.GetText("对不起， 您的钻石不足！"), 1);
             }
         }
 
@@ -653,7 +652,7 @@ namespace BRAVANIA
             PtcG2CAck_EliteBuyFlower pNtf = oProtocol as PtcG2CAck_EliteBuyFlower;
             if (pNtf.m_eResult == ECliRetCode.CliRetOK)
             {
-                UIProxy.ShowTip(MultiLang.GetText("您送出了一朵桃花！"), 1);
+                Client.UIProxy.ShowTip(MultiLang.GetText("您送出了一朵桃花！"), 1);
             }
         }
 
@@ -662,11 +661,11 @@ namespace BRAVANIA
             PtcG2CAck_EliteBuyFlight pNtf = oProtocol as PtcG2CAck_EliteBuyFlight;
             if (pNtf.m_eResult == ECliRetCode.CliRetOK)
             {
-                UIProxy.ShowTip(MultiLang.GetText("您送出了一个窜天猴！"), 1);
+                Client.UIProxy.ShowTip(MultiLang.GetText("您送出了一个窜天猴！"), 1);
             }
             else if (pNtf.m_eResult == ECliRetCode.CliRetMoneyNotEnough)
             {
-                UIProxy.ShowTip(MultiLang.GetText("对不起， 您的钻石不足！"), 1);
+                Client.UIProxy.ShowTip(MultiLang.GetText("对不起， 您的钻石不足！"), 1);
             }
         }
 
@@ -675,7 +674,7 @@ namespace BRAVANIA
             PtcG2CAck_EliteGetBaoBox pNtf = oProtocol as PtcG2CAck_EliteGetBaoBox;
             if (pNtf.m_eResult == ECliRetCode.CliRetOK)
             {
-                UIProxy.ShowTip(MultiLang.GetText("恭喜您获得宝箱，请在邮件中查收！"), 1);
+                Client.UIProxy.ShowTip(MultiLang.GetText("恭喜您获得宝箱，请在邮件中查收！"), 1);
             }
         }
 
@@ -797,7 +796,7 @@ namespace BRAVANIA
                     }
                     if (newIndex >= 0 && newIndex != index)
                     {
-                        UIProxy.ShowTip(MultiLang.GetText("只能观看在场上的英雄"), 1);
+                        Client.UIProxy.ShowTip(MultiLang.GetText("只能观看在场上的英雄"), 1);
                     }
                 }
             }
@@ -812,7 +811,7 @@ namespace BRAVANIA
         {
             if (m_uiMsg == null)
             {
-                m_uiMsg = UIProxy.AttachtUI("UI/Battle/UI_Msg", m_root.gameObject);
+                m_uiMsg = Client.UIProxy.AttachtUI("UI/Battle/UI_Msg", m_root.gameObject);
                 Transform root =  m_uiMsg.transform;
                 m_uiMsgOK = root.Find("OK").gameObject;
                 m_uiMsgTitle = root.Find("Title/Name").gameObject;
@@ -821,7 +820,7 @@ namespace BRAVANIA
                 m_uiMsgItemTH = root.Find("Content/ItemAP/TH").gameObject;
                 m_uiMsgCost = root.Find("Content/Cost").gameObject;
                 GameObject back = root.Find("Cancel").gameObject;
-                UIProxy.RegisterClickEvent(back, delegate(GameObject go)
+                Client.UIProxy.RegisterClickEvent(back, delegate(GameObject go)
                                                      {
                                                          m_uiMsg.SetActive(false);
                                                      });
@@ -829,14 +828,14 @@ namespace BRAVANIA
             m_uiMsg.SetActive(true);
             // The OK handler is registered again on every show, so the box can serve both flower
             // and plane. This assumes RegisterClickEvent replaces the previous handler.
-            UIProxy.RegisterClickEvent(m_uiMsgOK, onOK);
-            UIProxy.SetLabelText(m_uiMsgTitle, title);
-            UIProxy.SetLabelText(m_uiMsgContent, content);
+            Client.UIProxy.RegisterClickEvent(m_uiMsgOK, onOK);
+            Client.UIProxy.SetLabelText(m_uiMsgTitle, title);
+            Client.UIProxy.SetLabelText(m_uiMsgContent, content);
             if (showCost)
             {
                 // The cost label and firework icon appear only for the plane. The flower shows its
                 // own icon and no cost.
-                UIProxy.SetLabelText(m_uiMsgCost, StrPlaneCost);
+                Client.UIProxy.SetLabelText(m_uiMsgCost, StrPlaneCost);
                 m_uiMsgCost.SetActive(true);
                 m_uiMsgItemCTH.SetActive(true);
                 m_uiMsgItemTH.SetActive(false);
@@ -872,7 +871,7 @@ namespace BRAVANIA
                 // stays 0.
                 if(m_flowerCount == 0)
                 {
-                    UIProxy.ShowTip(MultiLang.GetText("您当前桃花数量为0，请等待..."), 1);
+                    Client.UIProxy.ShowTip(MultiLang.GetText("您当前桃花数量为0，请等待..."), 1);
                     return;
                 }
                 ShowMessageBox(head.Unit.AccountName, MultiLang.GetText("一朵桃花"), SendFlower, false);
@@ -981,7 +980,7 @@ namespace BRAVANIA
             // The duration starts at -1 and the first tick fires at 0 s, so the first label shows
             // 00:00. At 75 ticks later it shows 01:15.
             m_videoDuration++;
-            UIProxy.SetLabelText(m_videoTipsText, string.Format("{0:D2}:{1:D2}", m_videoDuration / 60, m_videoDuration % 60));
+            Client.UIProxy.SetLabelText(m_videoTipsText, string.Format("{0:D2}:{1:D2}", m_videoDuration / 60, m_videoDuration % 60));
         }
         #endregion
 
@@ -990,12 +989,12 @@ namespace BRAVANIA
         private void SendTextMessage(GameObject go)
         {
             GameObject input = m_root.FindChild("Message_bn01/TextMessage/Inputbox").gameObject;
-            string text = UIProxy.GetInputboxText(input);
+            string text = Client.UIProxy.GetInputboxText(input);
             // validate
-            if (UIProxy.GameStringValid(text, MultiLang.GetText("发言"), 1, 20, true))
+            if (Client.UIProxy.GameStringValid(text, MultiLang.GetText("发言"), 1, 20, true))
             {
                 m_core.ChatProcessor.SendMessage((int) channel, text, null, 0, 0);
-                UIProxy.SetInputboxText(input, string.Empty);
+                Client.UIProxy.SetInputboxText(input, string.Empty);
             }
         }
 
@@ -1007,7 +1006,7 @@ namespace BRAVANIA
             m_messageTextUI.SetActive(false);
             m_messageVoiceUI = m_messageTableUI.transform.FindChild("Pleyer").gameObject;
             m_messageVoiceUI.SetActive(false);
-            messageUIHeight = UIProxy.GetWidgetHeight(m_messageVoiceUI);
+            messageUIHeight = Client.UIProxy.GetWidgetHeight(m_messageVoiceUI);
             List<core.chat.ChatMessage> list = m_core.ChatProcessor.GetMessages((int) channel);
             if (list != null && list.Count > 0)
             {
@@ -1019,19 +1018,19 @@ namespace BRAVANIA
                     AddMessage(list[i]);
                 }
                 messageCount = list.Count - total;
-                UIProxy.TableRepositionNow(m_messageTableUI);
+                Client.UIProxy.TableRepositionNow(m_messageTableUI);
                 // The scroll target is set one frame later so the table reposition has settled
                 // first. Four rows are assumed to fit without scrolling. With 10 messages and rows
                 // 40 high, the panel moves 6 * 40 = 240.
-                UIProxy.CallFunctionAfterFrames(delegate(GameObject go) { UIProxy.SpringPanelToTargetPostion(m_messageScrollUI, 0, (messageCount > 4 ? messageCount - 4 : 0) * messageUIHeight); }, 1);
+                Client.UIProxy.CallFunctionAfterFrames(delegate(GameObject go) { Client.UIProxy.SpringPanelToTargetPostion(m_messageScrollUI, 0, (messageCount > 4 ? messageCount - 4 : 0) * messageUIHeight); }, 1);
             }
 
             GameObject btnSpeech = m_root.FindChild("Message_bn01/TextMessage/SM_bn").gameObject;
-            UIProxy.EnsureUISpeechButton(btnSpeech);
-            UIProxy.SetUISpeechButtonChannel(btnSpeech, (uint)channel, 0);
+            Client.UIProxy.EnsureUISpeechButton(btnSpeech);
+            Client.UIProxy.SetUISpeechButtonChannel(btnSpeech, (uint)channel, 0);
 
             GameObject btnSend = m_root.FindChild("Message_bn01/TextMessage/Send_bn").gameObject;
-            UIProxy.RegisterClickEvent(btnSend, SendTextMessage);
+            Client.UIProxy.RegisterClickEvent(btnSend, SendTextMessage);
         }
 
         void OnMessageReceived(core.message.Message msg)
@@ -1045,8 +1044,8 @@ namespace BRAVANIA
             // messageCount is capped to match the number of clones AddMessage keeps, so the scroll
             // offset stops growing once old rows are being recycled.
             messageCount = Mathf.Min(MaxMessageCount, messageCount + 1);
-            UIProxy.TableRepositionNow(m_messageTableUI);
-            UIProxy.SpringPanelToTargetPostion(m_messageScrollUI, 0, (messageCount > 4 ? messageCount - 4 : 0) * messageUIHeight);
+            Client.UIProxy.TableRepositionNow(m_messageTableUI);
+            Client.UIProxy.SpringPanelToTargetPostion(m_messageScrollUI, 0, (messageCount > 4 ? messageCount - 4 : 0) * messageUIHeight);
         }
 
         void AddMessage(core.chat.ChatMessage msg)
@@ -1075,16 +1074,16 @@ namespace BRAVANIA
             newMsg.transform.localScale = originalMsg.transform.localScale;
             if (hasVoice)
             {
-                UIProxy.SaveAudioFile(msg);
-                UIProxy.SetLabelText(newMsg.transform.FindChild("SM_bn/Time").gameObject, MultiLang.GetTextF("{0}秒", msg.VoiceLen));
-                UIProxy.RegisterClickEvent(newMsg.transform.FindChild("SM_bn").gameObject, delegate(GameObject go)
+                Client.UIProxy.SaveAudioFile(msg);
+                Client.UIProxy.SetLabelText(newMsg.transform.FindChild("SM_bn/Time").gameObject, MultiLang.GetTextF("{0}秒", msg.VoiceLen));
+                Client.UIProxy.RegisterClickEvent(newMsg.transform.FindChild("SM_bn").gameObject, delegate(GameObject go)
                 {
-                    UIProxy.PlayAudio(msg);
+                    Client.UIProxy.PlayAudio(msg);
                 });
             }
 
-            UIProxy.SetLabelText(newMsg.transform.FindChild("Name").gameObject, msg.SourceName + ":");
-            UIProxy.SetLabelText(newMsg.transform.FindChild("Text").gameObject, msg.Text);
+            Client.UIProxy.SetLabelText(newMsg.transform.FindChild("Name").gameObject, msg.SourceName + ":");
+            Client.UIProxy.SetLabelText(newMsg.transform.FindChild("Text").gameObject, msg.Text);
         }
 
         #endregion

@@ -1,6 +1,5 @@
 using LuaInterface;
 using UnityEngine;
-using Client;
 using core.unit;
 
 namespace BRAVANIA
@@ -54,7 +53,7 @@ namespace BRAVANIA
             // the first name and flip only that first portrait.
             if (m_isFirstInit)
             {
-                UIProxy.SetLabelText(m_UIName, unit.AccountName);
+                Client.UIProxy.SetLabelText(m_UIName, unit.AccountName);
                 FlipHorizontal();
             }
             m_isFirstInit = false;
@@ -73,7 +72,7 @@ namespace BRAVANIA
             GreyHead(dead);
             if (Attr.IsDead)
             {
-                UIProxy.SetFillAmount(m_UIHP, 0);
+                Client.UIProxy.SetFillAmount(m_UIHP, 0);
                 return;
             }
             if (dead)
@@ -84,7 +83,7 @@ namespace BRAVANIA
 
             float hp = Attr[EAttribute.CurHP];
             float hpMax = Attr[EAttribute.HP];
-            UIProxy.SetFillAmount(m_UIHP, hp / hpMax);
+            Client.UIProxy.SetFillAmount(m_UIHP, hp / hpMax);
         }
 
         public void GreyHead(bool setGrey)
@@ -94,7 +93,7 @@ namespace BRAVANIA
                 m_isGrey = setGrey;
                 if (m_headImage != null)
                 {
-                    UIProxy.SetTextureGrey(m_headImage.gameObject, setGrey);
+                    Client.UIProxy.SetTextureGrey(m_headImage.gameObject, setGrey);
                 }
                 TransparentHead(false);
             }
@@ -102,14 +101,14 @@ namespace BRAVANIA
 
         public void TransparentHead(bool enable)
         {
-            UIProxy.SetWidgetAlpha(m_headAttach, enable ? 0.7f : 1.0f);
+            Client.UIProxy.SetWidgetAlpha(m_headAttach, enable ? 0.7f : 1.0f);
         }
 
         public void FlipHorizontal()
         {
             if (m_headImage != null)
             {
-                UIProxy.FlipTextureHorizontal(m_headImage.gameObject);
+                Client.UIProxy.FlipTextureHorizontal(m_headImage.gameObject);
             }
         }
     }

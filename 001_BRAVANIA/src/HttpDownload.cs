@@ -133,7 +133,6 @@ public class HttpDownload
                 {
                     if (m_thread != null)
                     {
-                        m_thread.Abort();
                         m_thread = null;
                     }
                 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using BRAVANIA;
+using Event = UnityEngine.Event;
 
 public class StatisticManager : MonoBehaviour
 {

@@ -8,6 +8,7 @@ using BRAVANIA.UI;
 using core;
 using core.message;
 using core.chat;
+using ChatMessage = core.chat.ChatMessage;
 using core.guild;
 using core.tablemgr;
 

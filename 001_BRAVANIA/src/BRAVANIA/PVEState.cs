@@ -9,6 +9,7 @@ namespace BRAVANIA
 	using core;
 	using core.buff;
 	using core.chat;
+	using ChatMessage = core.chat.ChatMessage;
 	using core.message;
 	using core.scene;
 	using core.skill;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using BRAVANIA;
-using BRAVANIA.Player;
 using GameCore;
 
 namespace BRAVANIA
@@ -177,7 +176,7 @@ namespace BRAVANIA
         /// </summary>
         public void UpdateArrow()
         {
-            if (null == BRAVANIA.Player.UserControl.Instance.CurrentHero)
+            if (null == UserControl.Instance.CurrentHero)
             {
                 return;
             }
@@ -201,7 +200,7 @@ namespace BRAVANIA
 
         void UpdateForNormal()
         {
-            uint uiAiTarget = BRAVANIA.Player.UserControl.Instance.CurrentHero.CoreUnit.UnitAiMgr.GetAiTarget();
+            uint uiAiTarget = UserControl.Instance.CurrentHero.CoreUnit.UnitAiMgr.GetAiTarget();
 
             foreach (var npc in BRAVANIA.PVEState.Instance.NPCList)
             {

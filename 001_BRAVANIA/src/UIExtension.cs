@@ -1,6 +1,5 @@
 using UnityEngine;
 using BRAVANIA;
-using Assets.Scripts.UI.UIExtension;
 
 public class UIExtension : MonoBehaviour
 {

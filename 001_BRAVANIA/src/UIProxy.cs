@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using BRAVANIA.Chapter;
 using GameCore;
 using System;
 using core;
@@ -8,8 +7,6 @@ using System.Collections.Generic;
 using BRAVANIA;
 using BRAVANIA.UI;
 using LuaInterface;
-using BRAVANIA.Handler;
-using CSPVPResp;
 using Object = UnityEngine.Object;
 
 public class UIProxy : MonoBehaviour, BRAVANIA.UI.IUIProxy

@@ -7,7 +7,6 @@ using GameCore;
 using LuaInterface;
 using OBBENOR;
 using BRAVANIA.UI;
-using core.network;
 using BRAVANIA.Data;
 
 namespace BRAVANIA {

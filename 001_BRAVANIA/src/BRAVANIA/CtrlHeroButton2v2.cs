@@ -263,7 +263,7 @@ namespace BRAVANIA
         //刷新英雄头像UI
         private void ResetHeroHead()
         {
-            CCore core = AppCore.CoreProxy.GetGameCore();
+            CCore core = CoreProxy.GetGameCore();
             if (core.GuildProcessor.IsEnemyUnitUpdated())
             {
                 core.GuildProcessor.ClearUpdateFlag(false);
@@ -330,7 +330,7 @@ namespace BRAVANIA
                 // In these arena modes only the enemy panel adds late arrivals.
                 if (m_isEnemy)
                 {
-                    CCore core = AppCore.CoreProxy.GetGameCore();
+                    CCore core = CoreProxy.GetGameCore();
                     if (m_heroUI.Count < core.Account.EnemyHeros.Count)
                     {
                         TryInitHeroHead(null, core.Account.EnemyHeros);

@@ -6,16 +6,12 @@ using UnityEngine;
 using LuaInterface;
 
 using BRAVANIA;
-using AppClient;
-using AppUtility;
 using core;
 
 using GameCore;
 
 using BRAVANIA.UI;
-using Logger = Common.Logger;
 
-using AppCore;
 
 namespace BRAVANIA
 {

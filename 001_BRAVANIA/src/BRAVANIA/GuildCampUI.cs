@@ -10,7 +10,6 @@ using core.message;
 using core.chat;
 using ChatMessage = core.chat.ChatMessage;
 using core.guild;
-using core.tablemgr;
 
 namespace BRAVANIA
 {

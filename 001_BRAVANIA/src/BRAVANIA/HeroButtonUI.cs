@@ -191,7 +191,7 @@ namespace BRAVANIA
         /// </summary>
         public void ResetHeroHead()
         {
-            CCore core = AppCore.CoreProxy.GetGameCore();
+            CCore core = CoreProxy.GetGameCore();
             if (core.GuildProcessor.IsMyUnitUpdated())
             {
                 core.GuildProcessor.ClearUpdateFlag(true);
@@ -419,7 +419,7 @@ namespace BRAVANIA
             }
             else if (PVEState.Instance.IsOnlineCampaign() || PVEState.Instance.IsShenDiaoMap())
             {
-                var team = AppCore.CoreProxy.GetGameCore().Account.TeamHeros;
+                var team = CoreProxy.GetGameCore().Account.TeamHeros;
                 if (m_heroUI.Count < team.Count)
                 {
                     TryInitHeroHead(null, team);
@@ -427,7 +427,7 @@ namespace BRAVANIA
             }
             else if (PVEState.Instance.IsPK2V2())
             {
-                var team = AppCore.CoreProxy.GetGameCore().Account.BattleHeros;
+                var team = CoreProxy.GetGameCore().Account.BattleHeros;
                 if (m_heroUI.Count < team.Count)
                 {
                     TryInitHeroHead(null, team);
@@ -435,7 +435,7 @@ namespace BRAVANIA
             }
             else if (PVEState.Instance.IsNewPK2V2())
             {
-                var team = AppCore.CoreProxy.GetGameCore().Account.BattleHeros;
+                var team = CoreProxy.GetGameCore().Account.BattleHeros;
                 if (m_heroUI.Count < team.Count)
                 {
                     TryInitHeroHead(null, team);
@@ -452,7 +452,7 @@ namespace BRAVANIA
             {
                 if (PVEState.Instance.CurrentMapCfg.MapType == EMapType.emMap_CampWar)
                 {
-                    CCore core = AppCore.CoreProxy.GetGameCore();
+                    CCore core = CoreProxy.GetGameCore();
                     TryInitHeroHead(null, core.Account.EnemyHeros);
                     if (m_heroUI.Count == 0)
                     {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using XeSys.Gva.NGUIExtention;
 using GameCore;
 using OBBENOR;
 

@@ -15,8 +15,6 @@ namespace BRAVANIA
 	using core.skill;
 	using core.unit;
 	using LuaInterface;
-	using Message;
-	using Message.Protocol;
 
 	public class PVEState
 	{

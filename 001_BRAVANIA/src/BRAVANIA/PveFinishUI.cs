@@ -7,10 +7,8 @@ using BRAVANIA.Utility;
 using BRAVANIA.Data;
 using System;
 using System.Collections;
-using suProtocol;
 using System.Collections.Generic;
 using core;
-using BRAVANIA.Demo;
 
 namespace BRAVANIA
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ASGS;
 using GameCore;
 
 namespace BRAVANIA

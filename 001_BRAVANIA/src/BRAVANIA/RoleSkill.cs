@@ -1,8 +1,5 @@
 using GameCore;
-using GameCore.AI;
-using GameCore.Battle;
 using core.process;
-using GameCore.MessageEvent;
 using BRAVANIA.Data;
 using System.Collections.Generic;
 using UnityEngine;

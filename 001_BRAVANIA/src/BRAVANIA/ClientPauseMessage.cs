@@ -5,11 +5,10 @@ namespace BRAVANIA
     public class ClientPauseMessage : core.message.Message
     {
         /// <summary>
-        /// The message type comes from MsgType, cast to the base MessageType; the payload is one
-        /// pause flag.
+        /// The message type is MessageType.ClientPause; the payload is one pause flag.
         /// </summary>
         public ClientPauseMessage(bool _pause)
-            : base((core.message.MessageType)MsgType.ClientPauseMessage)
+            : base(core.message.MessageType.ClientPause)
         {
             pause = _pause;
         }

@@ -13,6 +13,16 @@ namespace BRAVANIA
     /// </summary>
     public class Logger
     {
+        // The bits of OBBENOR.ELogLevel.
+        [Flags]
+        public enum LogType : uint
+        {
+            DBG = 0x1,
+            INF = 0x2,
+            WRN = 0x4,
+            CRI = 0x8,
+        }
+
         private static CFileLogActor m_fileActor = null;
         /// <summary>
         /// UploadLog writes every entry of this list, in order, ahead of the crash condition and

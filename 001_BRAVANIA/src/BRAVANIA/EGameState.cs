@@ -1,0 +1,10 @@
+namespace BRAVANIA
+{
+    /// <summary>
+    /// State of Player.gameState.
+    /// </summary>
+    public enum EGameState
+    {
+        Login,
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRAVANIA
+{
+    /// <summary>
+    /// CUnit.GetCanOperate() values: ERS_NONE means nothing blocks the role's operation.
+    /// </summary>
+    public enum ERoleState
+    {
+        ERS_NONE = 0,
+    }
+}

@@ -1,0 +1,13 @@
+namespace BRAVANIA
+{
+    /// <summary>
+    /// Result of AutoPatch.CheckFileStatus.
+    /// </summary>
+    public enum FileStatus
+    {
+        OK,
+        NotExist,
+        NotComplete,
+        Md5Error,
+    }
+}

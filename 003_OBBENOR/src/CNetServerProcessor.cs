@@ -137,7 +137,7 @@ namespace OBBENOR
             m_oVecFreeRpcArg.Clear();
             m_pNetworkCallBack = null;
         }
-        public uint ProcessMessage(uint dwCount)
+        public uint ProcessMessage(uint dwCount = uint.MaxValue)
         {
             if (m_pTcpProcessor != null)
             {

@@ -111,7 +111,7 @@ namespace OBBENOR
             return true;
         }
 
-        public bool SetTimer(CTimer pTimer, string strTimerName, uint dwIntervalMsec, uint dwCount, uint dwOffsetMsec)
+        public bool SetTimer(CTimer pTimer, string strTimerName, uint dwIntervalMsec, uint dwCount = uint.MaxValue, uint dwOffsetMsec = 0)
         {
             if (null == pTimer)
             {

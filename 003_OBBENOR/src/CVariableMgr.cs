@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Utils;
 
 namespace OBBENOR
 {
@@ -49,7 +48,7 @@ namespace OBBENOR
             }
             CVariable pVariable = new CVariable(pVariableDeclare);
             double dValue = 0;
-            if (pVariableDeclare.GetVariableType() == EVariableType.EVT_INT)
+            if (pVariableDeclare.GetVariableType() == EVariableType.EVT_NUMBER)
             {
                 if (pVariableDeclare.GetIsConst())
                 {

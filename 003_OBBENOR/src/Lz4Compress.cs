@@ -1,5 +1,5 @@
 using System;
-using LZ4;
+using K4os.Compression.LZ4;
 
 namespace OBBENOR
 {
@@ -27,7 +27,7 @@ namespace OBBENOR
 				return 0;
 			}
 			int dwOutCount = LZ4Codec.Encode(input, dwBegin, dwCount, output, dwOutPutBegin, output.Length - dwOutPutBegin);
-			if (dwOutCount == 0)
+			if (dwOutCount <= 0)
 			{
 				return -1;
 			}
@@ -55,7 +55,7 @@ namespace OBBENOR
 			int dwOutCount = 0;
 			try
 			{
-				dwOutCount = LZ4Codec.Decode(input, dwBegin, dwCount, output, dwOutputBegin, output.Length - dwOutputBegin, false);
+				dwOutCount = LZ4Codec.Decode(input, dwBegin, dwCount, output, dwOutputBegin, output.Length - dwOutputBegin);
 			}
 			catch (Exception)
 			{

@@ -1,0 +1,4 @@
+namespace OBBENOR
+{
+    public delegate void ProtocolHandlerDelegate(uint dwProtocolID, object oProtocol, object oExtendProtocol);
+}

@@ -1,0 +1,4 @@
+namespace OBBENOR
+{
+    public delegate void SendProtocolHandlerDelegate(uint dwProtocolID, object oProtocol);
+}

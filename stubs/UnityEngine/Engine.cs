@@ -1,0 +1,232 @@
+// Stand-in for the Unity engine's player loop. The host (the example program and the tests) drives it:
+//   Engine.Step(deltaTime)   runs one frame: advances Time, then FixedUpdate, Start (before a behaviour's first
+//                            Update), Update, coroutines and Invokes, LateUpdate, OnGUI, end-of-frame coroutines,
+//                            and last the Destroys asked for during the frame.
+//   Engine.Pause(paused)     sends OnApplicationPause(paused) to every live behaviour.
+//   Engine.Reset()           destroys every object and sets Time back to zero (PlayerPrefs keep their values).
+//   Engine.ResourcesFolder   the folder Resources.Load serves files from ("" serves only blank placeholders).
+// Exceptions thrown by messages are logged (Debug.LogException) and the frame goes on, as in the engine;
+// Engine.LastException keeps the last one for the host.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Engine
+    {
+        public static string ResourcesFolder = "";
+        public static Exception LastException;
+
+        internal static readonly List<GameObject> s_objects = new List<GameObject>();
+        internal static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
+        internal static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
+        internal static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
+        internal static readonly List<Object> s_pendingDestroy = new List<Object>();
+        internal static bool s_inFrame;
+        internal static bool s_endOfFrame;
+
+        private static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
+
+        public static void Step(float deltaTime)
+        {
+            s_inFrame = true;
+            try
+            {
+                Time.Advance(deltaTime);
+
+                while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
+                {
+                    Time.fixedTime += Time.fixedDeltaTime;
+                    foreach (MonoBehaviour mb in Live())
+                    {
+                        if (mb.isActiveAndEnabled && mb.m_started)
+                            Send(mb, "FixedUpdate");
+                    }
+                }
+
+                foreach (MonoBehaviour mb in Live())
+                {
+                    if (!mb.m_started && mb.m_awoken && mb.isActiveAndEnabled)
+                        RunStart(mb);
+                }
+                foreach (MonoBehaviour mb in Live())
+                {
+                    if (mb.m_started && mb.isActiveAndEnabled && !mb.m_destroyed)
+                        Send(mb, "Update");
+                }
+
+                RunCoroutines(false);
+                RunInvokes();
+
+                foreach (MonoBehaviour mb in Live())
+                {
+                    if (mb.m_started && mb.isActiveAndEnabled && !mb.m_destroyed)
+                        Send(mb, "LateUpdate");
+                }
+                foreach (MonoBehaviour mb in Live())
+                {
+                    if (mb.m_started && mb.isActiveAndEnabled && !mb.m_destroyed)
+                        Send(mb, "OnGUI");
+                }
+
+                s_endOfFrame = true;
+                RunCoroutines(true);
+            }
+            finally
+            {
+                s_endOfFrame = false;
+                s_inFrame = false;
+            }
+            FlushDestroy();
+        }
+
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour mb in Live())
+            {
+                if (!mb.m_destroyed && mb.m_awoken)
+                    Send(mb, "OnApplicationPause", paused);
+            }
+        }
+
+        public static void Reset()
+        {
+            foreach (GameObject go in s_objects.ToArray())
+            {
+                if (go.transform.parent == null)
+                    Object.DestroyNow(go);
+            }
+            s_objects.Clear();
+            s_behaviours.Clear();
+            s_coroutines.Clear();
+            s_invokes.Clear();
+            s_pendingDestroy.Clear();
+            Resources.ClearCache();
+            Time.Reset();
+            LastException = null;
+        }
+
+        internal static MonoBehaviour[] Live()
+        {
+            return s_behaviours.ToArray();
+        }
+
+        internal static void RunStart(MonoBehaviour mb)
+        {
+            mb.m_started = true;
+            object result = Send(mb, "Start");
+            IEnumerator routine = result as IEnumerator;
+            if (routine != null)
+                mb.StartCoroutine(routine);
+        }
+
+        internal static void FlushDestroy()
+        {
+            while (s_pendingDestroy.Count > 0)
+            {
+                Object[] pending = s_pendingDestroy.ToArray();
+                s_pendingDestroy.Clear();
+                foreach (Object o in pending)
+                    Object.DestroyNow(o);
+            }
+        }
+
+        // Finds a message method by name on the type or its bases, public or not, taking argc arguments.
+        internal static MethodInfo FindMethod(Type type, string name, int argc)
+        {
+            string key = type.FullName + ":" + name + ":" + argc;
+            MethodInfo found;
+            if (s_methods.TryGetValue(key, out found))
+                return found;
+            for (Type t = type; t != null && found == null; t = t.BaseType)
+            {
+                foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (mi.Name == name && mi.GetParameters().Length == argc && !mi.ContainsGenericParameters)
+                    {
+                        found = mi;
+                        break;
+                    }
+                }
+            }
+            s_methods[key] = found;
+            return found;
+        }
+
+        // Calls a message if the target declares it; returns what it returned. The engine logs an exception and goes on.
+        internal static object Send(object target, string name, params object[] args)
+        {
+            MethodInfo mi = FindMethod(target.GetType(), name, args.Length);
+            if (mi == null && args.Length == 1)
+            {
+                mi = FindMethod(target.GetType(), name, 0);
+                args = new object[0];
+            }
+            if (mi == null)
+                return null;
+            try
+            {
+                return mi.Invoke(target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                Report(e.InnerException ?? e);
+            }
+            catch (Exception e)
+            {
+                Report(e);
+            }
+            return null;
+        }
+
+        internal static void Report(Exception e)
+        {
+            LastException = e;
+            Debug.LogException(e);
+        }
+
+        internal static void RunCoroutines(bool endOfFrame)
+        {
+            foreach (Coroutine co in s_coroutines.ToArray())
+            {
+                if (co.m_done || co.m_endOfFrame != endOfFrame || co.m_frame == Time.frameCount && !endOfFrame)
+                    continue;
+                if (co.IsWaiting())
+                    continue;
+                co.MoveNext();
+            }
+            s_coroutines.RemoveAll(c => c.m_done);
+        }
+
+        internal static void RunInvokes()
+        {
+            foreach (InvokeEntry entry in s_invokes.ToArray())
+            {
+                if (entry.m_cancelled || entry.m_due > Time.time)
+                    continue;
+                if (entry.m_owner.m_destroyed)
+                {
+                    entry.m_cancelled = true;
+                    continue;
+                }
+                if (entry.m_rate > 0)
+                    entry.m_due += entry.m_rate;
+                else
+                    entry.m_cancelled = true;
+                Send(entry.m_owner, entry.m_method);
+            }
+            s_invokes.RemoveAll(e => e.m_cancelled);
+        }
+    }
+
+    internal class InvokeEntry
+    {
+        public MonoBehaviour m_owner;
+        public string m_method;
+        public float m_due;
+        public float m_rate;
+        public bool m_cancelled;
+    }
+}

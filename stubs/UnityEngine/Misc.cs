@@ -1,0 +1,495 @@
+// Stand-in for Unity's small services: Debug (to the console), Random, Input (no input device: no touches, no
+// buttons), the immediate-mode GUI (draws nothing; a button is never pressed), RenderSettings, UnityException,
+// the attributes and the enums the code names.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message)
+        {
+            Console.WriteLine(message);
+        }
+
+        public static void LogWarning(object message)
+        {
+            Console.WriteLine("Warning: " + message);
+        }
+
+        public static void LogError(object message)
+        {
+            Console.Error.WriteLine("Error: " + message);
+        }
+
+        public static void LogException(Exception exception)
+        {
+            Console.Error.WriteLine("Exception: " + exception);
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color)
+        {
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
+        {
+        }
+    }
+
+    public static class Random
+    {
+        private static int s_seed = Environment.TickCount;
+        private static System.Random s_random = new System.Random(s_seed);
+
+        public static int seed
+        {
+            get { return s_seed; }
+            set
+            {
+                s_seed = value;
+                s_random = new System.Random(value);
+            }
+        }
+
+        public static float value
+        {
+            get { return (float)s_random.NextDouble(); }
+        }
+
+        // Both ends included for floats; max excluded for ints, as in the engine.
+        public static float Range(float min, float max)
+        {
+            return min + (float)s_random.NextDouble() * (max - min);
+        }
+
+        public static int Range(int min, int max)
+        {
+            return max <= min ? min : s_random.Next(min, max);
+        }
+    }
+
+    public struct Touch
+    {
+        public int fingerId;
+        public Vector2 position;
+        public Vector2 deltaPosition;
+        public TouchPhase phase;
+        public int tapCount;
+    }
+
+    // No input device: the host may set mousePosition; nothing is ever pressed or touched.
+    public static class Input
+    {
+        public static Vector3 mousePosition = Vector3.zero;
+        public static bool multiTouchEnabled = true;
+
+        public static int touchCount
+        {
+            get { return 0; }
+        }
+
+        public static Touch GetTouch(int index)
+        {
+            throw new ArgumentException("Index out of bounds.");
+        }
+
+        public static bool GetMouseButton(int button)
+        {
+            return false;
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return false;
+        }
+
+        public static bool GetMouseButtonUp(int button)
+        {
+            return false;
+        }
+
+        public static float GetAxis(string axisName)
+        {
+            return 0f;
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return false;
+        }
+
+        public static bool GetKey(KeyCode key)
+        {
+            return false;
+        }
+    }
+
+    public class GUIStyleState
+    {
+        public Color textColor = Color.white;
+    }
+
+    public class GUIStyle
+    {
+        public int fontSize;
+        public FontStyle fontStyle;
+        public TextAnchor alignment;
+        public bool wordWrap;
+        public GUIStyleState normal = new GUIStyleState();
+
+        public GUIStyle()
+        {
+        }
+
+        public GUIStyle(GUIStyle other)
+        {
+            fontSize = other.fontSize;
+            fontStyle = other.fontStyle;
+            alignment = other.alignment;
+            wordWrap = other.wordWrap;
+            normal.textColor = other.normal.textColor;
+        }
+    }
+
+    public class GUISkin
+    {
+        public GUIStyle label = new GUIStyle();
+        public GUIStyle button = new GUIStyle();
+        public GUIStyle textField = new GUIStyle();
+        public GUIStyle box = new GUIStyle();
+    }
+
+    public sealed class GUILayoutOption
+    {
+    }
+
+    // The current GUI event: a layout pass (no key is pressed).
+    public class Event
+    {
+        private static readonly Event s_layout = new Event();
+
+        public EventType type = EventType.Layout;
+        public KeyCode keyCode = KeyCode.None;
+        public Vector2 mousePosition;
+
+        public static Event current
+        {
+            get { return s_layout; }
+        }
+
+        public void Use()
+        {
+        }
+    }
+
+    public static class GUI
+    {
+        private static string s_nextControlName = "";
+        private static string s_focused = "";
+
+        public static GUISkin skin = new GUISkin();
+        public static Color color = Color.white;
+        public static Color backgroundColor = Color.white;
+        public static bool enabled = true;
+        public static int depth;
+
+        public static void Label(Rect position, string text)
+        {
+        }
+
+        public static void Label(Rect position, string text, GUIStyle style)
+        {
+        }
+
+        public static void Box(Rect position, string text)
+        {
+        }
+
+        public static bool Button(Rect position, string text)
+        {
+            return false;
+        }
+
+        public static void SetNextControlName(string name)
+        {
+            s_nextControlName = name;
+        }
+
+        public static void FocusControl(string name)
+        {
+            s_focused = name;
+        }
+
+        public static string GetNameOfFocusedControl()
+        {
+            return s_focused;
+        }
+    }
+
+    public static class GUILayout
+    {
+        public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
+        public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
+        public static GUILayoutOption MaxWidth(float maxWidth) { return new GUILayoutOption(); }
+        public static GUILayoutOption MaxHeight(float maxHeight) { return new GUILayoutOption(); }
+
+        public static void BeginArea(Rect screenRect) { }
+        public static void EndArea() { }
+        public static void BeginVertical(params GUILayoutOption[] options) { }
+        public static void EndVertical() { }
+        public static void BeginHorizontal(params GUILayoutOption[] options) { }
+        public static void EndHorizontal() { }
+        public static void FlexibleSpace() { }
+        public static void Space(float pixels) { }
+        public static void Label(string text, params GUILayoutOption[] options) { }
+
+        public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
+        {
+            return scrollPosition;
+        }
+
+        public static void EndScrollView() { }
+
+        public static string TextField(string text, params GUILayoutOption[] options)
+        {
+            return text;
+        }
+
+        public static bool Button(string text, params GUILayoutOption[] options)
+        {
+            return false;
+        }
+    }
+
+    public static class RenderSettings
+    {
+        public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
+        public static bool fog;
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException(string message)
+            : base(message)
+        {
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0;
+
+        public RequireComponent(Type requiredComponent)
+        {
+            m_Type0 = requiredComponent;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class AddComponentMenu : Attribute
+    {
+        public AddComponentMenu(string menuName)
+        {
+        }
+
+        public AddComponentMenu(string menuName, int order)
+        {
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
+
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13,
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork,
+    }
+
+    public enum ScreenOrientation
+    {
+        Unknown,
+        Portrait,
+        PortraitUpsideDown,
+        LandscapeLeft,
+        LandscapeRight,
+        AutoRotation,
+    }
+
+    public enum LogType
+    {
+        Error,
+        Assert,
+        Warning,
+        Log,
+        Exception,
+    }
+
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver,
+    }
+
+    public enum Space
+    {
+        World,
+        Self,
+    }
+
+    public enum PlayMode
+    {
+        StopSameLayer = 0,
+        StopAll = 4,
+    }
+
+    public enum QueueMode
+    {
+        CompleteOthers = 0,
+        PlayNow = 2,
+    }
+
+    public enum WrapMode
+    {
+        Default = 0,
+        Once = 1,
+        Clamp = 1,
+        Loop = 2,
+        PingPong = 4,
+        ClampForever = 8,
+    }
+
+    public enum AnimationBlendMode
+    {
+        Blend,
+        Additive,
+    }
+
+    public enum CameraClearFlags
+    {
+        Skybox = 1,
+        SolidColor = 2,
+        Depth = 3,
+        Nothing = 4,
+    }
+
+    public enum TextureFormat
+    {
+        Alpha8 = 1,
+        RGB24 = 3,
+        RGBA32 = 4,
+        ARGB32 = 5,
+    }
+
+    public enum FilterMode
+    {
+        Point,
+        Bilinear,
+        Trilinear,
+    }
+
+    public enum TextureWrapMode
+    {
+        Repeat,
+        Clamp,
+    }
+
+    public enum FontStyle
+    {
+        Normal,
+        Bold,
+        Italic,
+        BoldAndItalic,
+    }
+
+    public enum TextAnchor
+    {
+        UpperLeft,
+        UpperCenter,
+        UpperRight,
+        MiddleLeft,
+        MiddleCenter,
+        MiddleRight,
+        LowerLeft,
+        LowerCenter,
+        LowerRight,
+    }
+
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled,
+    }
+
+    public enum EventType
+    {
+        MouseDown = 0,
+        MouseUp = 1,
+        KeyDown = 4,
+        KeyUp = 5,
+        Repaint = 7,
+        Layout = 8,
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        Return = 13,
+        Escape = 27,
+        UpArrow = 273,
+        DownArrow = 274,
+    }
+
+    public enum CollisionFlags
+    {
+        None = 0,
+        Sides = 1,
+        Above = 2,
+        Below = 4,
+    }
+
+    public enum FullScreenMovieControlMode
+    {
+        Full,
+        Minimal,
+        CancelOnInput,
+        Hidden,
+    }
+
+    public enum FullScreenMovieScalingMode
+    {
+        None,
+        AspectFit,
+        AspectFill,
+        Fill,
+    }
+}

@@ -53,7 +53,7 @@ public class PtcG2CNtf_ShopListChange : CProtocol
 	//获取协议调试级别
 	public override ushort GetProfileLevel()
 	{
-		return EPRO_PROFILE_DEFINE.PPD_PROTO_0;
+		return ProfileLevel.Level_0;
 	}
 
 	//清空该对象的内容

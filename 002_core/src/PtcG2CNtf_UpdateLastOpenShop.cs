@@ -43,7 +43,7 @@ public class PtcG2CNtf_UpdateLastOpenShop : CProtocol
 	//获取协议调试级别
 	public override ushort GetProfileLevel()
 	{
-		return EPRO_PROFILE_DEFINE.PPD_PROTO_3;
+		return ProfileLevel.Level_3;
 	}
 
 	//清空该对象的内容

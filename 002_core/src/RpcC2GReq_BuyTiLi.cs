@@ -37,7 +37,7 @@ public class RpcC2GReq_BuyTiLi : OBBENOR.CRpc
 		// The server's current buy count is applied on both success and failure, so the local
 		// count follows the server either way. Only the last argument differs: 1 on success and 0
 		// on failure.
-		if (roRes.m_eErrCode == (ushort)EErrorCode.EEC_Success)
+		if (roRes.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
         {
             account.OnAccountValuesChange(EAccountValuesType.VALUESTYPE_BUYTILICOUNT, (ulong)roRes.m_wCurBuyCount, 1);
         }

@@ -10,7 +10,7 @@ public class RpcC2GReq_CollateralsUp : OBBENOR.CRpc
         CCore a_Core = (CCore)pNetworkCallBack;
         // A "current full" result also carries companion data that must be stored, not just a
         // success result.
-        if (roRes.m_eResult == ECliRetCode.ECRC_COLLATERALS_CURRENT_FULL || roRes.m_eResult == ECliRetCode.ECRC_SUCCEED)
+        if (roRes.m_eResult == ECliRetCode.ECRC_COLLATERALS_CURRENT_FULL || roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
         {
             HeroInfo a_Hero = CSingletonCore.Instance().Core.GetAccount().GetSingleHero(roArg.m_dwRoleID);
             // If the hero is unknown, the method returns early and CollateralsUpMessage is never

@@ -27,7 +27,7 @@ using OBBENOR;
         public void OnReply(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, DianJinArg roArg, DianJinRes roRes)
         {
             List<DianJinRes> record = ((CCore)pNetworkCallBack).DianJinProcessor.DianJinrRecord;
-            if (roRes.m_eResult == (ushort)EErrorCode.EEC_Success)
+            if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 // Only successful results are kept, in a bounded history. The oldest entries are
                 // dropped from the front until there is room for one more. For example, with a

@@ -8,7 +8,7 @@ public class RpcC2GReq_DoEnchant : OBBENOR.CRpc
     public void OnReply(OBBENOR.INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, EnchantReqArg roArg, EnchantReqRes roRes)
     {
         // Only a success changes local state. A failure posts no UI message at all.
-        if (roRes.m_eErrCode == EEquipOperateResult.EEOR_SUSSCESS)
+        if (roRes.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
         {
             HeroInfo a_Hero = CSingletonCore.Instance().Core.GetAccount().GetSingleHero(roArg.m_dwRoleID);
             if (a_Hero == null)

@@ -33,7 +33,7 @@ public class RpcC2GReq_ExtractGemstone : CRpc
         CCore oCore = (CCore)pNetworkCallBack;
         // Non-success replies leave local state untouched; timeout and local errors do nothing
         // either.
-        if (ECliRetCode.RET_SUCCEED == roRes.m_eResult)
+        if (ECliRetCode.ECRC_SUCCESS == roRes.m_eResult)
         {
             // The gemstone is looked up through the acupoint before the acupoint's GUID is zeroed,
             // since afterwards the link to it would be gone.

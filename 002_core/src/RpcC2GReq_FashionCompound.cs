@@ -26,7 +26,7 @@ public class RpcC2GReq_FashionCompound : CRpc
         FashionIDArg roArg, FashionResultRes roRes)
     {
         CCore oCore = (CCore)pNetworkCallBack;
-        if (ECliRetCode.RET_SUCCEED == roRes.m_eResult)
+        if (ECliRetCode.ECRC_SUCCESS == roRes.m_eResult)
         {
             // A missing entry means the fashion was not owned, so success creates it; an existing
             // one gains one star.

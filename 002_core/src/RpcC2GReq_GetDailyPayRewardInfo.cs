@@ -34,7 +34,7 @@ public class RpcC2GReq_GetDailyPayRewardInfo : OBBENOR.CRpc
 
         // Only a successful reply replaces the processor's info, so a failed request keeps the
         // earlier data.
-        if (roRes.m_eResult == (ushort)EErrorCode.EEC_Success)
+        if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
         {
             core.GetDailyPayRewardProcessor().UpdateInfo(roRes);
         }

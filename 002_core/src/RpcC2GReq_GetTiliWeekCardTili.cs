@@ -74,7 +74,7 @@ public class RpcC2GReq_GetTiliWeekCardTili : CRpc
         {
             // Any result other than Success leaves the stored time as it was and shows no error
             // message.
-            if (roRes.m_eResult != eGetTiliWeekCardRet.eGetTiliWeekCardRet_Success)
+            if (roRes.m_eResult != ECliRetCode.ECRC_SUCCESS)
             {
                 break;
             }

@@ -25,7 +25,7 @@ public class RpcC2GReq_Godbless : CRpc
     {
         CCore oCore = (CCore)pNetworkCallBack;
         // This reply uses m_eErrCode, not m_eResult as in the gemstone replies.
-        if (ECliRetCode.RET_SUCCEED != roRes.m_eErrCode)
+        if (ECliRetCode.ECRC_SUCCESS != roRes.m_eErrCode)
         {
             return;
         }

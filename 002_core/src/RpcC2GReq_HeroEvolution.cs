@@ -10,7 +10,7 @@ public class RpcC2GReq_HeroEvolution : OBBENOR.CRpc
 		CCore a_Core = (CCore)pNetworkCallBack;
 
 		// The star level is copied only on success. On failure the UI still gets the error code.
-		if (roRes.m_eErrCode == EHeroEvolutionResult.EHER_SUCCESS)
+		if (roRes.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
 		{
 			HeroInfo a_Hero = a_Core.GetAccount ().GetSingleHero (roArg.m_dwRoleID);
 			// An unknown hero returns before the message is posted, so the UI gets no reply in

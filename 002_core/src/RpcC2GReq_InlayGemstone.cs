@@ -27,7 +27,7 @@ public class RpcC2GReq_InlayGemstone : CRpc
         InlayGemstoneArg roArg, ECliRetCodeRes roRes)
     {
         CCore oCore = (CCore)pNetworkCallBack;
-        if (ECliRetCode.RET_SUCCEED == roRes.m_eResult)
+        if (ECliRetCode.ECRC_SUCCESS == roRes.m_eResult)
         {
             GemstoneData oData = core.item.Gemstone.GetGemstone(roArg.m_dwGUID);
             // If the gemstone is not known locally, the acupoint is left alone, keeping both sides

@@ -24,7 +24,7 @@ public class RpcC2GReq_ItemBag : CRpc
     {
         // Failed replies return before the core is touched, so the bag keeps its previous
         // contents.
-        if (ECliRetCode.RET_SUCCEED != roRes.m_eErrCode)
+        if (ECliRetCode.ECRC_SUCCESS != roRes.m_eErrCode)
         {
             return;
         }

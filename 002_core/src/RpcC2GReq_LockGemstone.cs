@@ -28,7 +28,7 @@ public class RpcC2GReq_LockGemstone : CRpc
         CCore oCore = (CCore)pNetworkCallBack;
         // Only on success does the local flag flip; a failure or timeout leaves the previous lock
         // state.
-        if (ECliRetCode.RET_SUCCEED == roRes.m_eResult)
+        if (ECliRetCode.ECRC_SUCCESS == roRes.m_eResult)
         {
             GemstoneData oGemstoneData = core.item.Gemstone.GetGemstone(roArg.m_dwGUID);
             // A GUID unknown to the client is skipped silently.

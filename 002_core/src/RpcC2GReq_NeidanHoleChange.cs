@@ -74,7 +74,7 @@ public class RpcC2GReq_NeidanHoleChange : CRpc
         {
             // On success the local core is updated from the argument values, because the reply
             // carries only the result.
-            if (roRes.m_eResult == eNeidanHoleChangeRet.eNeidanHoleChangeRet_Success)
+            if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 // m_bSave is passed through unchanged, so the local update follows the same save
                 // choice that was sent to the server.

@@ -68,7 +68,7 @@ public class RpcC2GReq_NeidanHoleRefine : CRpc
         {
             // On failure the local core is left untouched, so the shown attributes keep their
             // values from before the refine.
-            if (roRes.m_eResult == eNeidanHoleRefineRet.eNeidanHoleRefineRet_Success)
+            if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 // Position comes from the argument and the attribute change from the reply. Both
                 // must describe the same hole for the local data to match the server.

@@ -73,7 +73,7 @@ public class RpcC2GReq_NeidanLevelUp : CRpc
         {
             // Only Success changes local data. Each successful reply calls OnLevelUp once, so a
             // repeated reply applies the level up twice.
-            if (roRes.m_eResult == eNeidanLevelUpRet.eNeidanLevelUpRet_Success)
+            if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 pCore.Account.HeroDevelop.Neidan.OnLevelUp(roArg.m_dwNeidanID);
                 break;

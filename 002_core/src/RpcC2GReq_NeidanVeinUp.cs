@@ -72,7 +72,7 @@ public class RpcC2GReq_NeidanVeinUp : CRpc
         {
             // The update relies on the argument being kept with the pending call, so the IDs that
             // were sent are still available when the reply arrives.
-            if (roRes.m_eResult == eNeidanVeinUpRet.eNeidanVeinUpRet_Success)
+            if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 pCore.Account.HeroDevelop.Neidan.OnVeinUp(roArg.m_dwNeidanID, roArg.m_dwVeinID);
                 break;

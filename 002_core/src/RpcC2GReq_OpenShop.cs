@@ -68,7 +68,7 @@ public class RpcC2GReq_OpenShop : CRpc
 	//获取调试级别
 	public override ushort GetProfileLevel()
 	{
-		return EPRO_PROFILE_DEFINE.PPD_PROTO_0;
+		return ProfileLevel.Level_0;
 	}
 	// 超时时间
 	public override uint GetTimeOut()

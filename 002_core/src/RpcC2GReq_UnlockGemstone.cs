@@ -24,7 +24,7 @@ public class RpcC2GReq_UnlockGemstone : CRpc
     {
         CCore oCore = (CCore)pNetworkCallBack;
         // Success alone clears the flag; otherwise the gemstone stays locked locally.
-        if (ECliRetCode.RET_SUCCEED == roRes.m_eResult)
+        if (ECliRetCode.ECRC_SUCCESS == roRes.m_eResult)
         {
             GemstoneData oGemstoneData = core.item.Gemstone.GetGemstone(roArg.m_dwGUID);
             // An unknown GUID is ignored rather than added.

@@ -38,7 +38,7 @@ public class RpcC2MReq_ChangeGuildSetting : CRpc
 
         // Local guild state changes only on success, and it takes its values from the sent
         // arguments because the reply holds only the result code.
-        if (roRes.m_eResult == ChangeGuildSettingRes.RESULT.RESULT_SUCCEED)
+        if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
         {
             core.GuildProcessor.OnSettingChange(roArg.m_dwIconID, roArg.m_eAccessType, roArg.m_dwMinMemberLevel, roArg.m_strAd);
         }

@@ -34,7 +34,7 @@ public class RpcC2MReq_CreateGuild : CRpc
 
         // On success the client refetches its guild through UpdateMyGuild, since the reply carries
         // only the result.
-        if (roRes.m_eResult == CreateGuildRes.RESULT.RESULT_SUCCEED)
+        if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
         {
             core.GuildProcessor.UpdateMyGuild();
         }

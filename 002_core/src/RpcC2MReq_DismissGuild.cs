@@ -35,7 +35,7 @@ public class RpcC2MReq_DismissGuild : CRpc
         CCore core = pNetworkCallBack as CCore;
 
         // Local guild membership is cleared only when the server reports success.
-        if (roRes.m_eResult == DismissGuildRes.RESULT.RESULT_SUCCEED)
+        if (roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
         {
             core.GuildProcessor.SetNoGuild();
         }

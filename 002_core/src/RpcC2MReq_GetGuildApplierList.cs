@@ -28,7 +28,7 @@ public class RpcC2MReq_GetGuildApplierList : CRpc
     {
         // The result is checked before the cast, so on failure the callback is never touched and
         // the stored list stays as it was.
-        if (roRes.m_eResult != GetGuildApplierListRes.RESULT.RESULT_SUCCEED)
+        if (roRes.m_eResult != ECliRetCode.ECRC_SUCCESS)
         {
             return;
         }

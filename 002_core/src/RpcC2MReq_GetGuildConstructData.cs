@@ -14,7 +14,7 @@ public class RpcC2MReq_GetGuildConstructData : OBBENOR.CRpc
 		{
 			// Only a successful result touches guild state; any other result is dropped without
 			// notice.
-			if(roRes.m_eResult == (byte)(SCRESULT_SUCCESS))
+			if(roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 			{
 				CCore cCore = (CCore)pNetworkCallBack;		
 				cCore.GuildProcessor.ProcessConstructData(roRes.m_oData);

@@ -22,7 +22,7 @@ public class RpcC2MReq_GetGuildForApplyDataByName : OBBENOR.CRpc
 		    core.guild.CGuildForApplyByNameReturnMessage m = null;
 		    
 			// Listeners get exactly one message per reply, so they can stop waiting either way.
-			if(roRes.m_eResult == (byte)(SCRESULT_SUCCESS))
+			if(roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 			{
 				m = new core.guild.CGuildForApplyByNameReturnMessage(roRes.m_oData);
 			    

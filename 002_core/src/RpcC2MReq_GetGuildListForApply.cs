@@ -15,7 +15,7 @@ public class RpcC2MReq_GetGuildListForApply : OBBENOR.CRpc
 		public void OnReply(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, GetGuildListForApplyArg roArg, GetGuildListForApplyRes roRes)
 		{
 			// On failure the previously loaded list stays as it was.
-			if(roRes.m_eResult == (byte)(SCRESULT_SUCCESS))
+			if(roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 			{
 				CCore cCore = (CCore)pNetworkCallBack;
 				// The guild list and the applied guild ID are passed together, so both come from

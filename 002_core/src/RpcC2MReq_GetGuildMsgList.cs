@@ -15,7 +15,7 @@ public class RpcC2MReq_GetGuildMsgList : OBBENOR.CRpc
 		public void OnReply(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, GetGuildMsgListArg roArg, GetGuildMsgListRes roRes)
 		{
 			// Any result other than success leaves the loaded message list unchanged.
-			if(roRes.m_eResult == (byte)(SCRESULT_SUCCESS))
+			if(roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 			{
 				CCore cCore = (CCore)pNetworkCallBack;
 				// Hands over the whole list from the reply in a single call.

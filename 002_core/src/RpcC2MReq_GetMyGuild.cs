@@ -15,7 +15,7 @@ public class RpcC2MReq_GetMyGuild : OBBENOR.CRpc
 		public void OnReply(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, GetMyGuildArg roArg, GetMyGuildRes roRes)
 		{
 		    // On success, LoadMyGuild takes the guild data.
-		    if(roRes.m_eResult == (byte)(SCRESULT_SUCCESS))
+		    if(roRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
 		    {
 		        CCore cCore = (CCore)pNetworkCallBack;
 		        cCore.GuildProcessor.LoadMyGuild(roRes.m_oData);

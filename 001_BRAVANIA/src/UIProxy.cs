@@ -3236,7 +3236,7 @@ public class UIProxy : MonoBehaviour, BRAVANIA.UI.IUIProxy
         // The background is hidden only when both the level and the stars are hidden.
         bg.SetActive(false == hideLevel || false == hideStar);                // 如若等级和星级都隐藏则不显示背景，否则显示背景
 
-        CRoleTableMgr roleTableMgr = ChapterInfo.Instance.GetRoleTableMgr();
+        GameCore.RoleTable roleTableMgr = ChapterInfo.Instance.GetRoleTableMgr();
         RoleItem role = roleTableMgr.GetRole(heroInfo.m_dwTemplateID);
 
         if (null != role)

@@ -6,10 +6,10 @@ namespace GameCore
     /// </summary>
     public class CGridDynamicBlock : IDeepCopy
     {
-        public CBlockIndex m_pBlockIndex;
+        public CIndex m_pBlockIndex;
         public object DeepCopy()
         {
-            return new CGridDynamicBlock() { m_pBlockIndex = (CBlockIndex)m_pBlockIndex.DeepCopy() };
+            return new CGridDynamicBlock() { m_pBlockIndex = (CIndex)m_pBlockIndex.DeepCopy() };
         }
     }
 }

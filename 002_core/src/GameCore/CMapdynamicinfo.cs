@@ -162,7 +162,7 @@ namespace GameCore
         /// Returns the new obstacle id, or 0 if the map is not initialised or the cell lies outside
         /// the grid.
         /// </summary>
-        public UInt64 AddDynamicBlock(CBlockIndex roIndex)
+        public UInt64 AddDynamicBlock(CIndex roIndex)
         {
             if (m_poBlockinfo == null)
             {
@@ -196,7 +196,7 @@ namespace GameCore
             {
                 return 0;
             }
-            pGridDynamicBlock.m_pBlockIndex = (CBlockIndex)roIndex.DeepCopy();
+            pGridDynamicBlock.m_pBlockIndex = (CIndex)roIndex.DeepCopy();
 
             UInt32 old_value = 0;
             // Cells hold counts, not flags, so overlapping obstacles on one cell stack and each
@@ -228,7 +228,7 @@ namespace GameCore
             {
                 return  false;
             }
-            CBlockIndex oBlockIndex = pGridDynamicBlock.m_pBlockIndex;
+            CIndex oBlockIndex = pGridDynamicBlock.m_pBlockIndex;
             UInt32 dwChunkIndex = 0;
             if (!GetChunkIndex(oBlockIndex.x, oBlockIndex.y, ref dwChunkIndex))
             {
@@ -262,7 +262,7 @@ namespace GameCore
         /// <summary>
         /// Cells outside the grid and cells in chunks never created report as not blocked.
         /// </summary>
-        public bool IsBlocked(CBlockIndex roIndex)
+        public bool IsBlocked(CIndex roIndex)
         {
             if (m_poBlockinfo == null)
             {

@@ -1009,7 +1009,7 @@ namespace GameCore
             CMouldBlock oMouldBlock = m_poDynamicblockproxy.CreateBoundBoxMouldBlock(dPosX, dPosY, dWidth, dHeight, dAngle);
             // The block index is the shifted position scaled by CoordXiShu and cut to short, so
             // positions far from the ground origin can overflow the index.
-            uint unBlockID = m_poDynamicblockproxy.AddMouldBlock(oMouldBlock, 4, 4, new CBlockIndex(
+            uint unBlockID = m_poDynamicblockproxy.AddMouldBlock(oMouldBlock, 4, 4, new CIndex(
                     (short)(dPosX * m_poBlockInfo.CoordXiShu),
                     (short)(dPosY * m_poBlockInfo.CoordXiShu)));
 

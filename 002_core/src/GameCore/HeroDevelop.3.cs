@@ -117,7 +117,7 @@ namespace GameCore
             oArg.m_eEquipPart = eEquipPart;
             oArg.m_bOnce = bOnce;
 
-            if (!m_poCore.CallRpc((ushort)ERpcFunctionID.RPC_EQUIP_LEVELUP, oArg))
+            if (!m_poCore.CallRpc((ushort)ERPCFunctionID.RPC_EQUIP_LEVELUP, oArg))
                 return false;
 
             return true;
@@ -166,7 +166,7 @@ namespace GameCore
             oArg.m_eEquipPart = eEquipPart;
             oArg.m_oEquipIDMap = oEquipIDMap;
 
-            if (!m_poCore.CallRpc((ushort)ERpcFunctionID.RPC_EQUIP_REFINING, oArg))
+            if (!m_poCore.CallRpc((ushort)ERPCFunctionID.RPC_EQUIP_REFINING, oArg))
                 return false;
 
             return true;
@@ -217,7 +217,7 @@ namespace GameCore
             HeroEvolutionReqArg oArg = new HeroEvolutionReqArg();
             oArg.m_dwRoleID = dwTemplateID;
 
-            if (!m_poCore.CallRpc((ushort)ERpcFunctionID.RPC_HERO_EVOLUTION, oArg))
+            if (!m_poCore.CallRpc((ushort)ERPCFunctionID.RPC_HERO_EVOLUTION, oArg))
                 return false;
 
             return true;
@@ -398,7 +398,7 @@ namespace GameCore
             oArg.m_dwRoleID = dwTemplateID;
             oArg.m_wSkillGroupID = wSkillGroupID;
 
-            if (!m_poCore.CallRpc((ushort)ERpcFunctionID.RPC_SKILL_LEVELUP, oArg))
+            if (!m_poCore.CallRpc((ushort)ERPCFunctionID.RPC_SKILL_LEVELUP, oArg))
                 return false;
 
             return true;

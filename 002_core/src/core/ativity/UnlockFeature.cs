@@ -78,7 +78,7 @@ namespace core.ativity
 
             GetUnlockFeatureRewardsArg arg = new GetUnlockFeatureRewardsArg();
             arg.m_dwID = id;
-            return core.CallRpc((ushort) ERPCFunctionID.EMT_RFID_GetUnlockFeatureRewards, arg);
+            return core.CallRpc((ushort) GameCore.ERPCFunctionID.EMT_RFID_GetUnlockFeatureRewards, arg);
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ namespace core.unit
 {
     using core.buff;
     using core.script;
-    using core.script.expression.console;
     using core.script.statement;
     using OBBENOR;
 

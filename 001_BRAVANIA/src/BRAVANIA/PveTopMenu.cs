@@ -214,7 +214,7 @@ namespace BRAVANIA
 
                     // The handler is registered before the request is sent so that a fast reply is
                     // not missed.
-                    core.AddProtocolHandlerDelegate((uint)GameCore.ProtocolID.G2C_WatchingChampionInfo, OnWatchingChampionInfo);
+                    core.AddProtocolHandlerDelegate((uint)ProtocolID.G2C_WatchingChampionInfo, OnWatchingChampionInfo);
                     PtcC2GReq_WatchingChampionInfo ptc = new PtcC2GReq_WatchingChampionInfo();
                     core.SendProtocol(ptc, false);
                 }
@@ -429,7 +429,7 @@ namespace BRAVANIA
             Client.UIProxy.SetLabelText(m_playerName, blueNmae);
             Client.UIProxy.SetLabelText(m_enemyName, redName);
 
-            CoreProxy.GetGameCore().RemoveProtocolHandlerDelegate((uint)GameCore.ProtocolID.G2C_WatchingChampionInfo, OnWatchingChampionInfo);
+            CoreProxy.GetGameCore().RemoveProtocolHandlerDelegate((uint)ProtocolID.G2C_WatchingChampionInfo, OnWatchingChampionInfo);
         }
 
         void OnAddEliteMatchScore(uint dwProtocolID, object oProtocol, object oExtendProtoco)

@@ -250,7 +250,7 @@ namespace BRAVANIA
                 m_videoTipsText = null;
             }
 
-            m_core.MessageDispatcher.AddHandler((core.message.MessageType)MessageID.MSG_CHAT_COMING, OnMessageReceived);
+            m_core.MessageDispatcher.AddHandler(core.message.MessageType.ChatMsgComing, OnMessageReceived);
         }
 
         void Start()
@@ -292,7 +292,7 @@ namespace BRAVANIA
                 m_core.RemoveProtocolHandlerDelegate(1387u, OnBuyPlane);
             }
 
-            m_core.MessageDispatcher.RemoveHandler((core.message.MessageType)MessageID.MSG_CHAT_COMING, OnMessageReceived);
+            m_core.MessageDispatcher.RemoveHandler(core.message.MessageType.ChatMsgComing, OnMessageReceived);
         }
 
         void OnUpdateWatchingBattleInfo(uint dwProtocolID, object oProtocol, object oExtendProtocol)

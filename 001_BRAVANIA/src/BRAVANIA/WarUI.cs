@@ -74,7 +74,7 @@ namespace BRAVANIA
             m_fCurrentCountDown = 0;
 
             // The configured value is in milliseconds and is converted to seconds here.
-            m_fGuildWarDeadCountDown = (float)core.TableMgr.GlobalTable.GetGlobalCfg((ushort)EGlobalCfg.h_dwGuildWarDeadCountDown).m_dwGuildWarDeadCountDown / 1000;
+            m_fGuildWarDeadCountDown = (float)core.TableMgr.GlobalTable.GetGlobalCfg(1).m_dwGuildWarDeadCountDown / 1000;
 
             Client.UIProxy.SetLabelText(warUI.transform.FindChild("Name").gameObject,core.Scene.MapCfg.m_strMapName);
 
@@ -87,7 +87,7 @@ namespace BRAVANIA
             m_warHeroInfo = core.Account.AccountInfo.m_oAccountMainData.m_oGuildWarHeroList;
 
             setHeroInfoFunc = LuaScriptMgr.Instance.GetLuaFunction("gSetHeroInfo2");
-            cfg = core.TableMgr.GlobalTable.GetGlobalCfg((ushort)EGlobalCfg.h_dwGuildWarMaxReviveCount);
+            cfg = core.TableMgr.GlobalTable.GetGlobalCfg(1);
 
 
             missionTeamUI = Client.UIProxy.AttachtUI(MISSION_TEAM_UI_NAME ,gameObject);
@@ -118,7 +118,7 @@ namespace BRAVANIA
 
 
             core.message.Dispatcher dispatcher = core.MessageDispatcher;
-            dispatcher.AddHandler((core.message.MessageType)EMessage.eUnitKilled, OnUnitKill);
+            dispatcher.AddHandler(core.message.MessageType.KillUnit, OnUnitKill);
 
             if( EnablePeroidGC > 0 )
             {
@@ -137,7 +137,7 @@ namespace BRAVANIA
             core.RemoveProtocolHandlerDelegate((uint)EPtc.eGtoC_AddGuildWarScore, OnAddGuildWarScore);
 
             core.message.Dispatcher dispatcher = core.MessageDispatcher;
-            dispatcher.RemoveHandler((core.message.MessageType)EMessage.eUnitKilled, OnUnitKill);
+            dispatcher.RemoveHandler(core.message.MessageType.KillUnit, OnUnitKill);
         }
 
         void ReqGetReport()
@@ -152,7 +152,7 @@ namespace BRAVANIA
         /// </summary>
         private void SetHeroUI(CUnit unit, GameObject item)
         {
-            core.unit.IAttributes attr = unit.GetComponent((core.unit.EUnitComponentType)EComponentType.eAttributes) as core.unit.IAttributes;
+            core.unit.IAttributes attr = unit.GetComponent(core.unit.EUnitComponentType.Attribute) as core.unit.IAttributes;
 
             bool isDead = attr.IsDead;
 
@@ -320,7 +320,7 @@ namespace BRAVANIA
                     {
                         if (msg.Killer == units[i])
                         {
-                            core.skill.DamageRecorder recoder = msg.Killer.GetComponent((core.unit.EUnitComponentType)EComponentType.eDamageRecorder) as core.skill.DamageRecorder;
+                            core.skill.DamageRecorder recoder = msg.Killer.GetComponent(core.unit.EUnitComponentType.DamageRecorder) as core.skill.DamageRecorder;
 
                             Client.UIProxy.SetLabelText(m_goKillList[i],recoder.TotalKilledHero.ToString());
                             m_goKillList[i].SetActive(true);

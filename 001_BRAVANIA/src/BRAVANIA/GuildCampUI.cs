@@ -161,7 +161,7 @@ namespace BRAVANIA
             m_messageUI = Client.UIProxy.AttachtUI(messagePanel_name, guildAP.Find("MessageAP").gameObject);
 
             InitMessages();
-            core.MessageDispatcher.AddHandler(MessageType.MT_CHAT_MSGCOMING, OnMessageReceived);
+            core.MessageDispatcher.AddHandler(MessageType.ChatMsgComing, OnMessageReceived);
             var speechBtn = m_messageUI.transform.FindChild("Message_bn01/TextMessage/SM_bn").gameObject;
             Client.UIProxy.EnsureUISpeechButton(speechBtn);
             // Passing 0 is fine because the guild ID is picked up automatically.
@@ -220,7 +220,7 @@ namespace BRAVANIA
             core.RemoveRpcHandlerDelegate((uint)ERpcId.S2C_GUILD_ANSWER_QUESTION_ANSWER, OnAnswerQuestion);
             core.RemoveProtocolHandlerDelegate((uint)EProtocolId.S2C_NTF_NEW_QUESTION, OnNewQuestionReceived);
             core.RemoveRpcHandlerDelegate((uint)ERpcId.S2C_GUILD_DATAGET, OnGetGuildData);
-            core.MessageDispatcher.RemoveHandler(MessageType.MT_CHAT_MSGCOMING, OnMessageReceived);
+            core.MessageDispatcher.RemoveHandler(MessageType.ChatMsgComing, OnMessageReceived);
             core.RemoveProtocolHandlerDelegate((uint)EProtocolId.S2C_NTF_GUILD_ANSWER_QUESTION_FINISH, OnFinishQuestion);
             core.RemoveProtocolHandlerDelegate((uint)EProtocolId.S2C_NTF_OTHER_ANSWERING, OnOtherResult);
 		}

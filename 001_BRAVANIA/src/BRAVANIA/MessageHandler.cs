@@ -48,76 +48,76 @@ namespace BRAVANIA
 			m_luaRpcHandler = new Dictionary<uint, object>();
 
 			this.dispather = core.MessageDispatcher;
-			this.dispather.AddHandler(global::core.message.MessageType.PLAY_CUT_SCENE, PlayCutScene);
-			this.dispather.AddHandler(global::core.message.MessageType.PLAY_CHAT, PlayChat);
+			this.dispather.AddHandler(global::core.message.MessageType.CutScene, PlayCutScene);
+			this.dispather.AddHandler(global::core.message.MessageType.Chat, PlayChat);
 			
 			// skill related messages
-			this.dispather.AddHandler(global::core.message.MessageType.SKILL_BEGIN, SkillBegin);
-			this.dispather.AddHandler(global::core.message.MessageType.SKILL_END, SkillEnd);
-			this.dispather.AddHandler(global::core.message.MessageType.SKILL_STATE_CHANGED, SkillStateChanged);
-			this.dispather.AddHandler(global::core.message.MessageType.SKILL_ABSORB, SkillAbsort);
-			this.dispather.AddHandler(global::core.message.MessageType.CASTER_INVINCIBLE, SkillInvincible);
-			this.dispather.AddHandler(global::core.message.MessageType.SKILL_HIT, SkillHit);
-			this.dispather.AddHandler(global::core.message.MessageType.SKILL_HURT, SkillHurt);
-			this.dispather.AddHandler(global::core.message.MessageType.SCALE_SKILL_TIME, ScaleSkillTime);
-			this.dispather.AddHandler(global::core.message.MessageType.SKILL_HEAL, SkillHeal);
-			this.dispather.AddHandler(global::core.message.MessageType.SKILL_HIT_COMBO, SkillHitCombo);
-			this.dispather.AddHandler(global::core.message.MessageType.CASTING_BEGIN, OnSkillCasting);
-			this.dispather.AddHandler(global::core.message.MessageType.CASTING_END, OnSkillCasting);
-			this.dispather.AddHandler(global::core.message.MessageType.CASTING_CANCELLED, OnSkillCasting);
-			this.dispather.AddHandler(global::core.message.MessageType.CASTING_INTERRUPTED, OnSkillCasting);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillBegin, SkillBegin);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillEnd, SkillEnd);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillStateChanged, SkillStateChanged);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillAbsort, SkillAbsort);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillInvincible, SkillInvincible);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillHit, SkillHit);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillHurt, SkillHurt);
+			this.dispather.AddHandler(global::core.message.MessageType.ScaleSkillTime, ScaleSkillTime);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillHeal, SkillHeal);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillHitCombo, SkillHitCombo);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillCastingBegin, OnSkillCasting);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillCastingEnd, OnSkillCasting);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillCastingCancelled, OnSkillCasting);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillCastingInterrupted, OnSkillCasting);
 			
 			// buff related messages
-			this.dispather.AddHandler(global::core.message.MessageType.BUFF_START, BuffStart);
-			this.dispather.AddHandler(global::core.message.MessageType.BUFF_STOP, BuffStop);
-			this.dispather.AddHandler(global::core.message.MessageType.BUFF_DOT, BuffDOT);
-			this.dispather.AddHandler(global::core.message.MessageType.BUFF_RESET, BuffReset);
+			this.dispather.AddHandler(global::core.message.MessageType.BuffStart, BuffStart);
+			this.dispather.AddHandler(global::core.message.MessageType.BuffStop, BuffStop);
+			this.dispather.AddHandler(global::core.message.MessageType.BuffDOT, BuffDOT);
+			this.dispather.AddHandler(global::core.message.MessageType.BuffReset, BuffReset);
 			
 			// unit related messages
-			this.dispather.AddHandler(global::core.message.MessageType.SCALE_UNIT, ScaleUnit);
-			this.dispather.AddHandler(global::core.message.MessageType.ATTRIBUTE_CHANGED, AttributeChanged);
-			this.dispather.AddHandler(global::core.message.MessageType.UNIT_DIED, UnitDied);
-			this.dispather.AddHandler(global::core.message.MessageType.FLYING_BODY, FlyingBody);
+			this.dispather.AddHandler(global::core.message.MessageType.ScaleUnit, ScaleUnit);
+			this.dispather.AddHandler(global::core.message.MessageType.AttributeChanged, AttributeChanged);
+			this.dispather.AddHandler(global::core.message.MessageType.UnitDied, UnitDied);
+			this.dispather.AddHandler(global::core.message.MessageType.FlyingBody, FlyingBody);
 			
 			// player related messages
-			this.dispather.AddHandler(global::core.message.MessageType.LEARN_KUNGFU, Player.OnLearnKungFu);
-			this.dispather.AddHandler(global::core.message.MessageType.LEVELUP_KUNGFU, Player.OnKungfuLevelup);
-			this.dispather.AddHandler(global::core.message.MessageType.COMPOUND_KUNGFU, Player.OnKungfuCompound);
-			this.dispather.AddHandler(global::core.message.MessageType.LEVELUP_HERO, Player.OnHeroLevelup);
-			this.dispather.AddHandler(global::core.message.MessageType.CHANGE_COMBINATION, Player.OnEquipRefresh);
-			this.dispather.AddHandler(global::core.message.MessageType.ADD_EQUIP, Player.OnEquipRefresh);
-			this.dispather.AddHandler(global::core.message.MessageType.REMOVE_EQUIP, Player.OnEquipRefresh);
-			this.dispather.AddHandler(global::core.message.MessageType.GET_HERO, Player.OnHeroCalling);
-			this.dispather.AddHandler(global::core.message.MessageType.LEVELUP_SKILL, Player.OnSkillLevelup);
-			this.dispather.AddHandler(global::core.message.MessageType.BUY_SKILLPOINT_RESULT, Player.OnBuySkillPoint);
+			this.dispather.AddHandler(global::core.message.MessageType.LearnKungfu, Player.OnKungfuLevelup);
+			this.dispather.AddHandler(global::core.message.MessageType.KungfuLevelup, Player.OnKungfuLevelup);
+			this.dispather.AddHandler(global::core.message.MessageType.KungfuCompound, Player.OnKungfuCompound);
+			this.dispather.AddHandler(global::core.message.MessageType.HeroLevelup, Player.OnHeroLevelup);
+			this.dispather.AddHandler(global::core.message.MessageType.SuitAttrChanged, Player.OnEquipRefresh);
+			this.dispather.AddHandler(global::core.message.MessageType.EquipLevelup, Player.OnEquipRefresh);
+			this.dispather.AddHandler(global::core.message.MessageType.EquipRefining, Player.OnEquipRefresh);
+			this.dispather.AddHandler(global::core.message.MessageType.HeroCalling, Player.OnHeroCalling);
+			this.dispather.AddHandler(global::core.message.MessageType.SkillLevelup, Player.OnSkillLevelup);
+			this.dispather.AddHandler(global::core.message.MessageType.BuySkillPoint, Player.OnBuySkillPoint);
 			
 			// campaign result messages
-			this.dispather.AddHandler(global::core.message.MessageType.SUCCESS_CAMPAIGN, SuccessCampaign);
-			this.dispather.AddHandler(global::core.message.MessageType.FAIL_CAMPAIGN, FailCampaign);
+			this.dispather.AddHandler(global::core.message.MessageType.SuccessCampaign, SuccessCampaign);
+			this.dispather.AddHandler(global::core.message.MessageType.FailCampaign, FailCampaign);
 			
 			// task related messages
-			this.dispather.AddHandler(global::core.message.MessageType.TASK_LIST, TaskList);
-			this.dispather.AddHandler(global::core.message.MessageType.TASK_STATE_CHANGE, TaskStateChange);
-			this.dispather.AddHandler(global::core.message.MessageType.TASK_DATA_CHANGE, TaskDataChange);
-			this.dispather.AddHandler(global::core.message.MessageType.TASK_DRAWPRIZE_RESULT, TaskDrawPrizeResult);
+			this.dispather.AddHandler(global::core.message.MessageType.TaskList, TaskList);
+			this.dispather.AddHandler(global::core.message.MessageType.TaskStateChange, TaskStateChange);
+			this.dispather.AddHandler(global::core.message.MessageType.TaskDataChange, TaskDataChange);
+			this.dispather.AddHandler(global::core.message.MessageType.TaskDrawPrizeResult, TaskDrawPrizeResult);
 			
 			// hero related messages
-			this.dispather.AddHandler(global::core.message.MessageType.CHANGE_HERO, HeroChange);
-			this.dispather.AddHandler(global::core.message.MessageType.PRIOR_HERO, PriorHero);
+			this.dispather.AddHandler(global::core.message.MessageType.HeroChange, HeroChange);
+			this.dispather.AddHandler(global::core.message.MessageType.PriorHero, PriorHero);
 			
-			this.dispather.AddHandler(global::core.message.MessageType.BUY_TILI_RESULT, Player.OnBuyTiLiResult);
-			this.dispather.AddHandler(global::core.message.MessageType.AI_TEXT, AiText);
+			this.dispather.AddHandler(global::core.message.MessageType.BuyTiLiResult, Player.OnBuyTiLiResult);
+			this.dispather.AddHandler(global::core.message.MessageType.AiText, AiText);
 			
 			// group message
-			this.dispather.AddHandler(global::core.message.MessageType.NEXT_GROUP, NextGroup);
-			this.dispather.AddHandler(global::core.message.MessageType.NEXT_REGION, NextRegion);
+			this.dispather.AddHandler(global::core.message.MessageType.NextGroup, NextGroup);
+			this.dispather.AddHandler(global::core.message.MessageType.NextRegion, NextRegion);
 			
 			// shop message
-			this.dispather.AddHandler(global::core.message.MessageType.LIMIT_LEVEL_GOODS_BOUGHT, LimitLevelGoosBought);
-			this.dispather.AddHandler(global::core.message.MessageType.SHEN_LEVEL_GOODS_BOUGHT, ShenLevelGoosBought);
+			this.dispather.AddHandler(global::core.message.MessageType.LevelGoodsBought, LimitLevelGoosBought);
+			this.dispather.AddHandler(global::core.message.MessageType.ShenLevelGoodsBought, ShenLevelGoosBought);
 			
 			// error code
-			this.dispather.AddHandler(global::core.message.MessageType.PRINT_ERROR_CODE, PrintErrCode);
+			this.dispather.AddHandler(global::core.message.MessageType.PrintErrCode, PrintErrCode);
 		}
 
 		/// <summary>

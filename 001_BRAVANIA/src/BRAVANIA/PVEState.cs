@@ -1197,7 +1197,7 @@ namespace BRAVANIA
 			m_webPingObj = null;
 
 			GameCore.CSingletonCore.Instance().Core.RemoveRpcHandlerDelegate(645U, new RpcHandlerDelegate(OnPing));
-			GameCore.CSingletonCore.Instance().Core.MessageDispatcher.RemoveHandler(MessageType.eChatMsgComing, OnChatMsgComing);
+			GameCore.CSingletonCore.Instance().Core.MessageDispatcher.RemoveHandler(MessageType.ChatMsgComing, OnChatMsgComing);
 		}
 
 		public void InitRenderTexture(float baseHeight, int depth)
@@ -1743,7 +1743,7 @@ namespace BRAVANIA
 
 					Transform saveTransform = viewObject.transform;
 					saveTransform.gameObject.SetActive(!IsGuildCamp());
-					core.MessageDispatcher.AddHandler(MessageType.eChatMsgComing, OnChatMsgComing);
+					core.MessageDispatcher.AddHandler(MessageType.ChatMsgComing, OnChatMsgComing);
 					// The colour map is only seeded once, since the instance persists across
 					// battles.
 					if (0 == channelMessageNGUIColorTags.Count)

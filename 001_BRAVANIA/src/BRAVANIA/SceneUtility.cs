@@ -50,6 +50,29 @@ namespace BRAVANIA
         }
 
         /// <summary>
+        /// The ground point (x, z) under a screen point: where the ray hits the Scene layer, else
+        /// where it meets the plane at GroundLevelY. False when the ray does not go down.
+        /// </summary>
+        public bool GetScreenPointRaycast(Vector3 screenPoint, out Vector2 groundPoint)
+        {
+            groundPoint = Vector2.zero;
+            Ray ray = Camera.main.ScreenPointToRay(screenPoint);
+            RaycastHit hit;
+            if (Physics.Raycast(ray, out hit, float.PositiveInfinity, 1 << LayerMask.NameToLayer("Scene")))
+            {
+                groundPoint = new Vector2(hit.point.x, hit.point.z);
+                return true;
+            }
+            if (ray.direction.y >= 0.0f)
+            {
+                return false;
+            }
+            Vector3 point = ray.origin + ray.direction * ((GroundLevelY - ray.origin.y) / ray.direction.y);
+            groundPoint = new Vector2(point.x, point.z);
+            return true;
+        }
+
+        /// <summary>
         /// 校验技能释放
         /// </summary>
         public bool IsMoveable(float rateX, float rateZ)

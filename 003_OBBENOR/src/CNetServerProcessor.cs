@@ -385,6 +385,10 @@ namespace OBBENOR
             {
                 pPeerLink.GetProtocolProcessor().RpcTimerMgr = oRpcTimerMgr;
                 pPeerLink.GetProtocolProcessor().CurMaxRpcTimerID = dwCurMaxRpcTimerID;
+                foreach (CRpcTimer pRpcTimer in oRpcTimerMgr.Values)
+                {
+                    pRpcTimer.ProtocolProcessor = pPeerLink.GetProtocolProcessor();
+                }
             }
             NetworkCallBack.OnSessionReConnect(dwTcpLinkID, oConnectReqInfo.m_dwIP, oConnectReqInfo.m_wPort);
             // The timer entry is removed only after a successful dial. A failed dial returns above

@@ -890,6 +890,13 @@ namespace OBBENOR
 						// flushes anything buffered before it.
 						if ( !m_bConnected )
 						{
+							// A refused connect polls writable too; it also shows in the error
+							// set, and then the link closes instead of connecting.
+							if ( m_oSocket.Poll( 0, System.Net.Sockets.SelectMode.SelectError ) )
+							{
+								_Dispose();
+								return;
+							}
 							_OnConnect();
 						}
 

@@ -1,0 +1,320 @@
+// Stand-in for NGUI's controls and event source: UIInput (with the project's onDeselectEventCallback), UIToggle,
+// UIButtonColor, UIButton, UIPlaySound, UIPlayTween, UIFollowTarget, UISpriteAnimation, and UICamera, whose
+// Notify is how a host or test delivers a click or press to an object.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIInput : MonoBehaviour
+{
+    public enum Validation
+    {
+        None,
+        Integer,
+        Float,
+        Alphanumeric,
+        Username,
+        Name,
+        Filename,
+    }
+
+    public delegate void OnDeselectEvent();
+
+    public static UIInput current;
+
+    private string mValue = "";
+    private int mCursor;
+
+    public UILabel label;
+    public Validation validation = Validation.None;
+    public int characterLimit;
+    public List<EventDelegate> onSubmit = new List<EventDelegate>();
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    public OnDeselectEvent onDeselectEventCallback;
+
+    public string value
+    {
+        get { return mValue; }
+        set
+        {
+            value = value ?? "";
+            if (characterLimit > 0 && value.Length > characterLimit)
+                value = value.Substring(0, characterLimit);
+            if (mValue == value)
+                return;
+            mValue = value;
+            mCursor = value.Length;
+            if (label != null)
+                label.text = value;
+            Fire(onChange);
+        }
+    }
+
+    public int cursorPosition
+    {
+        get { return mCursor; }
+        set { mCursor = Mathf.Clamp(value, 0, mValue.Length); }
+    }
+
+    public void Submit()
+    {
+        Fire(onSubmit);
+    }
+
+    private void Fire(List<EventDelegate> list)
+    {
+        UIInput before = current;
+        current = this;
+        try
+        {
+            EventDelegate.Execute(list);
+        }
+        finally
+        {
+            current = before;
+        }
+    }
+
+    void OnSelect(bool isSelected)
+    {
+        if (!isSelected && onDeselectEventCallback != null)
+            onDeselectEventCallback();
+    }
+}
+
+public class UIToggle : UIWidgetContainer
+{
+    public static UIToggle current;
+
+    private bool mIsActive = true;
+    private bool mStarted;
+
+    public int group;
+    public bool startsActive;
+    public bool optionCanBeNone;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+
+    public bool value
+    {
+        get { return mStarted ? mIsActive : startsActive; }
+        set { Set(value); }
+    }
+
+    void Start()
+    {
+        if (!mStarted)
+        {
+            mStarted = true;
+            mIsActive = startsActive;
+        }
+    }
+
+    void OnClick()
+    {
+        if (enabled)
+            value = !value;
+    }
+
+    // Turning one toggle of a group on turns the others of the group off.
+    public void Set(bool state)
+    {
+        if (!mStarted)
+        {
+            mStarted = true;
+            mIsActive = startsActive;
+        }
+        if (!state && !optionCanBeNone && group != 0 && mIsActive)
+            return;
+        if (mIsActive == state)
+            return;
+        if (state && group != 0)
+        {
+            foreach (UIToggle other in Object.FindObjectsOfType<UIToggle>())
+            {
+                if (other != this && other.group == group && other.value)
+                {
+                    other.mIsActive = false;
+                    other.Notify();
+                }
+            }
+        }
+        mIsActive = state;
+        Notify();
+    }
+
+    private void Notify()
+    {
+        UIToggle before = current;
+        current = this;
+        try
+        {
+            EventDelegate.Execute(onChange);
+        }
+        finally
+        {
+            current = before;
+        }
+    }
+}
+
+public class UIButtonColor : UIWidgetContainer
+{
+    public GameObject tweenTarget;
+    public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
+    public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
+    public Color disabledColor = Color.grey;
+    public float duration = 0.2f;
+    private Color mDefaultColor = Color.white;
+
+    public Color defaultColor
+    {
+        get { return mDefaultColor; }
+        set { mDefaultColor = value; }
+    }
+}
+
+public class UIButton : UIButtonColor
+{
+    public static UIButton current;
+
+    public string normalSprite;
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+    private bool mEnabled = true;
+
+    public bool isEnabled
+    {
+        get { return mEnabled && enabled; }
+        set { mEnabled = value; }
+    }
+
+    void OnClick()
+    {
+        if (!isEnabled)
+            return;
+        current = this;
+        try
+        {
+            EventDelegate.Execute(onClick);
+        }
+        finally
+        {
+            current = null;
+        }
+    }
+}
+
+public class UIPlaySound : MonoBehaviour
+{
+    public AudioClip audioClip;
+    public float volume = 1f;
+    public float pitch = 1f;
+}
+
+public class UIPlayTween : MonoBehaviour
+{
+    public GameObject tweenTarget;
+    public int tweenGroup;
+    public bool includeChildren;
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
+
+    // Plays the target's tweens of the group forward or back.
+    public void Play(bool forward)
+    {
+        GameObject go = tweenTarget == null ? gameObject : tweenTarget;
+        UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
+        foreach (UITweener tw in tweens)
+        {
+            if (tw.tweenGroup == tweenGroup)
+                tw.Play(forward);
+        }
+        EventDelegate.Execute(onFinished);
+    }
+}
+
+// Keeps a UI object over a world object: the target's viewport point in the game camera, placed through the UI camera.
+public class UIFollowTarget : MonoBehaviour
+{
+    public Transform target;
+    public Camera gameCamera;
+    public Camera uiCamera;
+    public bool disableIfInvisible = true;
+
+    void Update()
+    {
+        if (target == null || gameCamera == null || uiCamera == null)
+            return;
+        Vector3 pos = gameCamera.WorldToViewportPoint(target.position);
+        bool isVisible = pos.z > 0f && pos.x > 0f && pos.x < 1f && pos.y > 0f && pos.y < 1f;
+        if (disableIfInvisible)
+        {
+            for (int i = 0; i < transform.childCount; i++)
+                transform.GetChild(i).gameObject.SetActive(isVisible);
+        }
+        if (isVisible)
+        {
+            Vector3 world = uiCamera.ViewportToWorldPoint(pos);
+            transform.position = new Vector3(world.x, world.y, transform.position.z);
+        }
+    }
+}
+
+public class UISpriteAnimation : MonoBehaviour
+{
+    public int framesPerSecond = 30;
+    public string namePrefix = "";
+    public bool loop = true;
+    private bool mActive = true;
+
+    public bool isPlaying
+    {
+        get { return mActive; }
+    }
+
+    public void Play()
+    {
+        mActive = true;
+    }
+
+    public void Pause()
+    {
+        mActive = false;
+    }
+
+    public void ResetToBeginning()
+    {
+        mActive = true;
+    }
+}
+
+public class UICamera : MonoBehaviour
+{
+    public class MouseOrTouch
+    {
+        public Vector2 pos;
+        public Vector2 delta;
+        public GameObject current;
+        public GameObject pressed;
+        public GameObject dragged;
+        public float clickTime;
+    }
+
+    public static MouseOrTouch currentTouch = new MouseOrTouch();
+    public static Camera currentCamera;
+    public static UICamera current;
+    public static GameObject hoveredObject;
+
+    public bool allowMultiTouch = true;
+
+    public Camera cachedCamera
+    {
+        get { return GetComponent<Camera>(); }
+    }
+
+    // Sends an NGUI event (OnClick, OnPress, OnDrop...) to the object, as NGUI does on a touch.
+    public static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (go == null || !go.activeInHierarchy)
+            return;
+        currentTouch.current = go;
+        go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+    }
+}

@@ -1,0 +1,289 @@
+// Stand-in for NGUI's layout and scrolling: UIGrid and UITable (lay out their active children), UIScrollView,
+// UIDragScrollView, UICenterOnChild, SpringPanel, and the value bars UIProgressBar, UIScrollBar and UISlider.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIGrid : MonoBehaviour
+{
+    public enum Arrangement
+    {
+        Horizontal,
+        Vertical,
+    }
+
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public int maxPerLine;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    public bool hideInactive = true;
+    public bool repositionNow;
+    public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
+
+    public List<Transform> GetChildList()
+    {
+        List<Transform> list = new List<Transform>();
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            Transform t = transform.GetChild(i);
+            if (!hideInactive || t.gameObject.activeSelf)
+                list.Add(t);
+        }
+        return list;
+    }
+
+    // Places the children cell by cell, rows (or columns) of maxPerLine.
+    public void Reposition()
+    {
+        repositionNow = false;
+        int x = 0, y = 0;
+        foreach (Transform t in GetChildList())
+        {
+            float depth = t.localPosition.z;
+            t.localPosition = arrangement == Arrangement.Horizontal
+                ? new Vector3(cellWidth * x, -cellHeight * y, depth)
+                : new Vector3(cellWidth * y, -cellHeight * x, depth);
+            if (++x >= maxPerLine && maxPerLine > 0)
+            {
+                x = 0;
+                ++y;
+            }
+        }
+    }
+
+    void Update()
+    {
+        if (repositionNow)
+            Reposition();
+    }
+}
+
+public class UITable : MonoBehaviour
+{
+    public int columns;
+    public Vector2 padding = Vector2.zero;
+    public bool hideInactive = true;
+    public bool repositionNow;
+
+    // Stacks the active children in columns; each cell takes its widget's size and the padding.
+    public void Reposition()
+    {
+        repositionNow = false;
+        float x = 0f, y = 0f, rowHeight = 0f;
+        int column = 0;
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            Transform t = transform.GetChild(i);
+            if (hideInactive && !t.gameObject.activeSelf)
+                continue;
+            UIWidget w = t.GetComponent<UIWidget>();
+            Vector2 size = w != null ? w.localSize : Vector2.zero;
+            t.localPosition = new Vector3(x + padding.x, -(y + padding.y), t.localPosition.z);
+            x += size.x + padding.x * 2f;
+            rowHeight = Mathf.Max(rowHeight, size.y + padding.y * 2f);
+            if (++column >= columns && columns > 0)
+            {
+                column = 0;
+                x = 0f;
+                y += rowHeight;
+                rowHeight = 0f;
+            }
+            else if (columns <= 0)
+            {
+                x = 0f;
+                y += rowHeight;
+                rowHeight = 0f;
+            }
+        }
+    }
+
+    void Update()
+    {
+        if (repositionNow)
+            Reposition();
+    }
+}
+
+public class UIScrollView : MonoBehaviour
+{
+    public enum Movement
+    {
+        Horizontal,
+        Vertical,
+        Unrestricted,
+        Custom,
+    }
+
+    public Movement movement = Movement.Horizontal;
+    public bool disableDragIfFits;
+    public UIProgressBar horizontalScrollBar;
+    public UIProgressBar verticalScrollBar;
+    public List<EventDelegate> onDragFinished = new List<EventDelegate>();
+
+    public UIPanel panel
+    {
+        get { return GetComponent<UIPanel>(); }
+    }
+
+    // Moves the content back to its start.
+    public void ResetPosition()
+    {
+        SetDragAmount(0f, 0f, false);
+    }
+
+    // Drag amounts 0..1 put the scrollbars at those values.
+    public void SetDragAmount(float x, float y, bool updateScrollbars)
+    {
+        if (updateScrollbars)
+        {
+            if (horizontalScrollBar != null)
+                horizontalScrollBar.value = x;
+            if (verticalScrollBar != null)
+                verticalScrollBar.value = y;
+        }
+    }
+
+    public void UpdateScrollbars(bool recalculateBounds)
+    {
+    }
+
+    public void Scroll(float delta)
+    {
+    }
+
+    public void MoveRelative(Vector3 relative)
+    {
+        transform.localPosition = transform.localPosition + relative;
+        UIPanel p = panel;
+        if (p != null)
+            p.clipOffset = p.clipOffset - new Vector2(relative.x, relative.y);
+    }
+}
+
+public class UIDragScrollView : MonoBehaviour
+{
+    public UIScrollView scrollView;
+}
+
+public class UICenterOnChild : MonoBehaviour
+{
+    public float springStrength = 8f;
+    public SpringPanel.OnFinished onFinished;
+    private GameObject mCenteredObject;
+
+    public GameObject centeredObject
+    {
+        get { return mCenteredObject; }
+    }
+
+    public void CenterOn(Transform target)
+    {
+        if (target == null)
+            return;
+        mCenteredObject = target.gameObject;
+        UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
+        if (sv != null)
+            SpringPanel.Begin(sv.gameObject, -target.localPosition, springStrength).onFinished = onFinished;
+        else if (onFinished != null)
+            onFinished();
+    }
+
+    public void Recenter()
+    {
+        if (transform.childCount > 0)
+            CenterOn(transform.GetChild(0));
+    }
+}
+
+// Moves a panel's content to a target; the move is done at once, and onFinished is called.
+public class SpringPanel : MonoBehaviour
+{
+    public delegate void OnFinished();
+
+    public Vector3 target = Vector3.zero;
+    public float strength = 10f;
+    public OnFinished onFinished;
+
+    public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
+    {
+        SpringPanel sp = go.GetComponent<SpringPanel>();
+        if (sp == null)
+            sp = go.AddComponent<SpringPanel>();
+        sp.target = pos;
+        sp.strength = strength;
+        sp.onFinished = null;
+        sp.enabled = true;
+        return sp;
+    }
+
+    void Update()
+    {
+        Vector3 before = transform.localPosition;
+        transform.localPosition = target;
+        UIPanel panel = GetComponent<UIPanel>();
+        if (panel != null)
+            panel.clipOffset = panel.clipOffset - new Vector2(target.x - before.x, target.y - before.y);
+        enabled = false;
+        if (onFinished != null)
+            onFinished();
+    }
+}
+
+public class UIProgressBar : UIWidgetContainer
+{
+    public static UIProgressBar current;
+
+    protected float mValue = 1f;
+
+    public Transform thumb;
+    public UIWidget foregroundWidget;
+    public UIWidget backgroundWidget;
+    public int numberOfSteps;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+
+    public float value
+    {
+        get { return numberOfSteps > 1 ? Mathf.Round(mValue * (numberOfSteps - 1)) / (numberOfSteps - 1) : mValue; }
+        set
+        {
+            float before = this.value;
+            mValue = Mathf.Clamp01(value);
+            if (before != this.value && current == null)
+            {
+                current = this;
+                try
+                {
+                    EventDelegate.Execute(onChange);
+                }
+                finally
+                {
+                    current = null;
+                }
+            }
+        }
+    }
+
+    public virtual void ForceUpdate()
+    {
+        UIBasicSprite sprite = foregroundWidget as UIBasicSprite;
+        if (sprite != null && sprite.type == UIBasicSprite.Type.Filled)
+            sprite.fillAmount = value;
+    }
+}
+
+public class UIScrollBar : UISlider
+{
+    public float barSize = 1f;
+}
+
+public class UISlider : UIProgressBar
+{
+    public float sliderValue
+    {
+        get { return value; }
+        set { this.value = value; }
+    }
+}
+
+public class UIWidgetContainer : MonoBehaviour
+{
+}

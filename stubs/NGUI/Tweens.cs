@@ -1,0 +1,310 @@
+// Stand-in for NGUI's tweens: UITweener (the time base the project's own tweens derive from: OnUpdate(factor,
+// isFinished) each frame, played forward or back, once, looped or ping-pong) and TweenAlpha, TweenPosition,
+// TweenScale, TweenColor.
+using System.Collections.Generic;
+using UnityEngine;
+
+public abstract class UITweener : MonoBehaviour
+{
+    public enum Style
+    {
+        Once,
+        Loop,
+        PingPong,
+    }
+
+    public enum Method
+    {
+        Linear,
+        EaseIn,
+        EaseOut,
+        EaseInOut,
+    }
+
+    public static UITweener current;
+
+    public Style style = Style.Once;
+    public Method method = Method.Linear;
+    public float delay;
+    public float duration = 1f;
+    public bool ignoreTimeScale = true;
+    public int tweenGroup;
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
+
+    private bool mStarted;
+    private float mStartTime;
+    private float mDuration;
+    private float mAmountPerDelta = 1000f;
+    private float mFactor;
+
+    public float amountPerDelta
+    {
+        get
+        {
+            if (mDuration != duration)
+            {
+                mDuration = duration;
+                mAmountPerDelta = Mathf.Abs(duration > 0f ? 1f / duration : 1000f) * Mathf.Sign(mAmountPerDelta);
+            }
+            return mAmountPerDelta;
+        }
+    }
+
+    public float tweenFactor
+    {
+        get { return mFactor; }
+        set { mFactor = Mathf.Clamp01(value); }
+    }
+
+    protected virtual void Start()
+    {
+        Update();
+    }
+
+    void Update()
+    {
+        float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+        float time = ignoreTimeScale ? Time.unscaledTime : Time.time;
+        if (!mStarted)
+        {
+            mStarted = true;
+            mStartTime = time + delay;
+        }
+        if (time < mStartTime)
+            return;
+        mFactor += amountPerDelta * delta;
+        if (style == Style.Loop)
+        {
+            if (mFactor > 1f)
+                mFactor -= Mathf.Floor(mFactor);
+        }
+        else if (style == Style.PingPong)
+        {
+            if (mFactor > 1f)
+            {
+                mFactor = 1f - (mFactor - Mathf.Floor(mFactor));
+                mAmountPerDelta = -mAmountPerDelta;
+            }
+            else if (mFactor < 0f)
+            {
+                mFactor = -mFactor;
+                mFactor -= Mathf.Floor(mFactor);
+                mAmountPerDelta = -mAmountPerDelta;
+            }
+        }
+        if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
+        {
+            mFactor = Mathf.Clamp01(mFactor);
+            Sample(mFactor, true);
+            enabled = false;
+            if (current == null)
+            {
+                current = this;
+                try
+                {
+                    EventDelegate.Execute(onFinished);
+                }
+                finally
+                {
+                    current = null;
+                }
+            }
+        }
+        else
+        {
+            Sample(mFactor, false);
+        }
+    }
+
+    public void SetOnFinished(EventDelegate.Callback del)
+    {
+        EventDelegate.Set(onFinished, del);
+    }
+
+    public void AddOnFinished(EventDelegate.Callback del)
+    {
+        EventDelegate.Add(onFinished, del);
+    }
+
+    public void Sample(float factor, bool isFinished)
+    {
+        float val = Mathf.Clamp01(factor);
+        if (method == Method.EaseIn)
+            val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
+        else if (method == Method.EaseOut)
+            val = Mathf.Sin(0.5f * Mathf.PI * val);
+        else if (method == Method.EaseInOut)
+            val = val - Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI);
+        OnUpdate(val, isFinished);
+    }
+
+    public void PlayForward()
+    {
+        Play(true);
+    }
+
+    public void PlayReverse()
+    {
+        Play(false);
+    }
+
+    public void Play(bool forward)
+    {
+        mAmountPerDelta = Mathf.Abs(amountPerDelta);
+        if (!forward)
+            mAmountPerDelta = -mAmountPerDelta;
+        enabled = true;
+        Update();
+    }
+
+    public void ResetToBeginning()
+    {
+        mStarted = false;
+        mFactor = amountPerDelta < 0f ? 1f : 0f;
+        Sample(mFactor, false);
+    }
+
+    public void Toggle()
+    {
+        if (mFactor > 0f)
+            mAmountPerDelta = -amountPerDelta;
+        else
+            mAmountPerDelta = Mathf.Abs(amountPerDelta);
+        enabled = true;
+    }
+
+    protected abstract void OnUpdate(float factor, bool isFinished);
+
+    public static T Begin<T>(GameObject go, float duration) where T : UITweener
+    {
+        T comp = go.GetComponent<T>();
+        if (comp == null)
+            comp = go.AddComponent<T>();
+        comp.mStarted = false;
+        comp.duration = duration;
+        comp.mFactor = 0f;
+        comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
+        comp.style = Style.Once;
+        comp.enabled = true;
+        return comp;
+    }
+}
+
+public class TweenAlpha : UITweener
+{
+    public float from = 1f;
+    public float to = 1f;
+
+    public float value
+    {
+        get
+        {
+            UIRect rect = GetComponent<UIRect>();
+            return rect != null ? rect.alpha : 1f;
+        }
+        set
+        {
+            UIRect rect = GetComponent<UIRect>();
+            if (rect != null)
+                rect.alpha = value;
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = Mathf.Lerp(from, to, factor);
+    }
+
+    public static TweenAlpha Begin(GameObject go, float duration, float alpha)
+    {
+        TweenAlpha comp = Begin<TweenAlpha>(go, duration);
+        comp.from = comp.value;
+        comp.to = alpha;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+}
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+    public bool worldSpace;
+
+    public Vector3 value
+    {
+        get { return worldSpace ? transform.position : transform.localPosition; }
+        set
+        {
+            if (worldSpace)
+                transform.position = value;
+            else
+                transform.localPosition = value;
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = from * (1f - factor) + to * factor;
+    }
+
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+    {
+        TweenPosition comp = Begin<TweenPosition>(go, duration);
+        comp.from = comp.value;
+        comp.to = pos;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+}
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
+
+    public Vector3 value
+    {
+        get { return transform.localScale; }
+        set { transform.localScale = value; }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = from * (1f - factor) + to * factor;
+    }
+}
+
+public class TweenColor : UITweener
+{
+    public Color from = Color.white;
+    public Color to = Color.white;
+
+    public Color value
+    {
+        get
+        {
+            UIWidget w = GetComponent<UIWidget>();
+            return w != null ? w.color : Color.white;
+        }
+        set
+        {
+            UIWidget w = GetComponent<UIWidget>();
+            if (w != null)
+                w.color = value;
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = Color.Lerp(from, to, factor);
+    }
+}

@@ -1,0 +1,382 @@
+// Stand-in for NGUI's drawable widgets and their roots: UIRect (anchors), UIWidget, UIBasicSprite, UISprite,
+// UITexture, UILabel, UIAtlas, UIPanel, UIRoot. Nothing is drawn; each keeps the state the code sets and reads.
+using System.Collections.Generic;
+using UnityEngine;
+
+public abstract class UIRect : MonoBehaviour
+{
+    [System.Serializable]
+    public class AnchorPoint
+    {
+        public Transform target;
+        public float relative;
+        public int absolute;
+
+        public AnchorPoint()
+        {
+        }
+
+        public AnchorPoint(float relative)
+        {
+            this.relative = relative;
+        }
+
+        public void Set(float relative, float absolute)
+        {
+            this.relative = relative;
+            this.absolute = Mathf.FloorToInt(absolute + 0.5f);
+        }
+
+        public void Set(Transform target, float relative, float absolute)
+        {
+            this.target = target;
+            Set(relative, absolute);
+        }
+    }
+
+    public AnchorPoint leftAnchor = new AnchorPoint();
+    public AnchorPoint rightAnchor = new AnchorPoint(1f);
+    public AnchorPoint bottomAnchor = new AnchorPoint();
+    public AnchorPoint topAnchor = new AnchorPoint(1f);
+
+    public abstract float alpha { get; set; }
+
+    public bool isAnchored
+    {
+        get { return leftAnchor.target || rightAnchor.target || topAnchor.target || bottomAnchor.target; }
+    }
+
+    public void SetAnchor(GameObject go)
+    {
+        Transform t = go == null ? null : go.transform;
+        leftAnchor.target = rightAnchor.target = topAnchor.target = bottomAnchor.target = t;
+    }
+
+    public void SetAnchor(GameObject go, int left, int bottom, int right, int top)
+    {
+        SetAnchor(go);
+        leftAnchor.Set(0f, left);
+        rightAnchor.Set(1f, right);
+        bottomAnchor.Set(0f, bottom);
+        topAnchor.Set(1f, top);
+    }
+
+    public void ResetAnchors()
+    {
+    }
+
+    public void UpdateAnchors()
+    {
+    }
+}
+
+public class UIWidget : UIRect
+{
+    public enum Pivot
+    {
+        TopLeft,
+        Top,
+        TopRight,
+        Left,
+        Center,
+        Right,
+        BottomLeft,
+        Bottom,
+        BottomRight,
+    }
+
+    protected Color mColor = Color.white;
+    protected Pivot mPivot = Pivot.Center;
+    protected int mWidth = 100;
+    protected int mHeight = 100;
+    protected int mDepth;
+
+    public Color color
+    {
+        get { return mColor; }
+        set { mColor = value; }
+    }
+
+    public override float alpha
+    {
+        get { return mColor.a; }
+        set { mColor.a = value; }
+    }
+
+    public virtual int width
+    {
+        get { return mWidth; }
+        set { mWidth = value; }
+    }
+
+    public virtual int height
+    {
+        get { return mHeight; }
+        set { mHeight = value; }
+    }
+
+    public int depth
+    {
+        get { return mDepth; }
+        set { mDepth = value; }
+    }
+
+    public Pivot pivot
+    {
+        get { return mPivot; }
+        set { mPivot = value; }
+    }
+
+    public Vector2 localSize
+    {
+        get { return new Vector2(mWidth, mHeight); }
+    }
+
+    public void SetDimensions(int w, int h)
+    {
+        mWidth = w;
+        mHeight = h;
+    }
+
+    public virtual void MarkAsChanged()
+    {
+    }
+
+    public virtual void MakePixelPerfect()
+    {
+    }
+}
+
+public abstract class UIBasicSprite : UIWidget
+{
+    public enum Type
+    {
+        Simple,
+        Sliced,
+        Tiled,
+        Filled,
+        Advanced,
+    }
+
+    public enum Flip
+    {
+        Nothing,
+        Horizontally,
+        Vertically,
+        Both,
+    }
+
+    public enum FillDirection
+    {
+        Horizontal,
+        Vertical,
+        Radial90,
+        Radial180,
+        Radial360,
+    }
+
+    protected float mFillAmount = 1f;
+
+    public Type type = Type.Simple;
+    public Flip flip = Flip.Nothing;
+    public FillDirection fillDirection = FillDirection.Radial360;
+    public bool invert;
+
+    public float fillAmount
+    {
+        get { return mFillAmount; }
+        set { mFillAmount = Mathf.Clamp01(value); }
+    }
+}
+
+public class UISprite : UIBasicSprite
+{
+    private string mSpriteName;
+    private UIAtlas mAtlas;
+
+    public string spriteName
+    {
+        get { return mSpriteName; }
+        set { mSpriteName = value; }
+    }
+
+    public UIAtlas atlas
+    {
+        get { return mAtlas; }
+        set { mAtlas = value; }
+    }
+}
+
+public class UITexture : UIBasicSprite
+{
+    private Texture mTexture;
+    private Shader mShader;
+
+    public Texture mainTexture
+    {
+        get { return mTexture; }
+        set { mTexture = value; }
+    }
+
+    public Shader shader
+    {
+        get { return mShader; }
+        set { mShader = value; }
+    }
+
+    public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
+}
+
+public class UILabel : UIWidget
+{
+    public enum Overflow
+    {
+        ShrinkContent,
+        ClampContent,
+        ResizeFreely,
+        ResizeHeight,
+    }
+
+    public enum Effect
+    {
+        None,
+        Shadow,
+        Outline,
+    }
+
+    private string mText = "";
+
+    public int fontSize = 16;
+    public Overflow overflowMethod = Overflow.ShrinkContent;
+    public Effect effectStyle = Effect.None;
+    public Color effectColor = Color.black;
+    public bool applyGradient;
+    public Color gradientTop = Color.white;
+    public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f);
+    public bool supportEncoding = true;
+    public int maxLineCount;
+    public Font trueTypeFont;
+
+    public string text
+    {
+        get { return mText; }
+        set { mText = value ?? ""; }
+    }
+
+    public string processedText
+    {
+        get { return mText; }
+    }
+
+    public void ProcessText()
+    {
+    }
+
+    // No font to measure with: the whole text is taken to fit.
+    public bool Wrap(string text, out string final, int height)
+    {
+        final = text;
+        return true;
+    }
+}
+
+public class UIAtlas : MonoBehaviour
+{
+    public Material spriteMaterial;
+}
+
+public class UIPanel : UIRect
+{
+    public enum Clipping
+    {
+        None,
+        TextureMask,
+        SoftClip,
+        ConstrainButDontClip,
+    }
+
+    private float mAlpha = 1f;
+    private int mDepth;
+    private Vector2 mClipOffset = Vector2.zero;
+    private Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
+
+    public Clipping clipping = Clipping.None;
+    public int sortingOrder;
+    public int startingRenderQueue = 3000;
+
+    public override float alpha
+    {
+        get { return mAlpha; }
+        set { mAlpha = Mathf.Clamp01(value); }
+    }
+
+    public int depth
+    {
+        get { return mDepth; }
+        set { mDepth = value; }
+    }
+
+    public Vector2 clipOffset
+    {
+        get { return mClipOffset; }
+        set { mClipOffset = value; }
+    }
+
+    public Vector4 baseClipRegion
+    {
+        get { return mClipRange; }
+        set { mClipRange = value; }
+    }
+
+    public float width
+    {
+        get { return mClipRange.z; }
+    }
+
+    public float height
+    {
+        get { return mClipRange.w; }
+    }
+
+    public void Refresh()
+    {
+    }
+}
+
+public class UIRoot : MonoBehaviour
+{
+    public enum Scaling
+    {
+        Flexible,
+        Constrained,
+        ConstrainedOnMobiles,
+    }
+
+    public Scaling scalingStyle = Scaling.Flexible;
+    public int manualWidth = 1280;
+    public int manualHeight = 720;
+    public int minimumHeight = 320;
+    public int maximumHeight = 1536;
+    public bool fitWidth;
+    public bool fitHeight = true;
+
+    // The virtual screen height the UI is laid out in, as NGUI works it out from the fit settings.
+    public int activeHeight
+    {
+        get
+        {
+            if (scalingStyle == Scaling.Flexible)
+                return Mathf.Clamp(Screen.height, minimumHeight, maximumHeight);
+            float aspect = (float)Screen.width / Mathf.Max(1, Screen.height);
+            float initialAspect = (float)manualWidth / manualHeight;
+            if (fitWidth && (!fitHeight || aspect < initialAspect))
+                return Mathf.RoundToInt(manualWidth / aspect);
+            return manualHeight;
+        }
+    }
+
+    public float pixelSizeAdjustment
+    {
+        get { return (float)activeHeight / Mathf.Max(1, Screen.height); }
+    }
+}

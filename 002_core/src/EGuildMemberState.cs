@@ -15,4 +15,6 @@ public enum EGuildMemberState
     EGMS_ONLINE,
     [Description("跨服")]
     EGMS_CROSS,
+    [Description("待审批")]
+    EGMS_WAIT_APPROVAL,
 }

@@ -83,7 +83,7 @@ namespace GameCore
         {
             if (pUnit.UnitAiMgr == null ||
                 pUnit.UnitAiMgr.NpcAiCtrl == null ||
-                pUnit.UnitAiMgr.AiType != EUnitAiType.NPC)
+                pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -138,7 +138,7 @@ namespace GameCore
         {
             if (pUnit.UnitAiMgr == null ||
                 pUnit.UnitAiMgr.NpcAiCtrl == null ||
-                pUnit.UnitAiMgr.AiType != EUnitAiType.NPC)
+                pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -753,7 +753,7 @@ namespace GameCore
             }
             else
             {
-                List<CUnit> oVecUnit = CSingletonCore.Instance().Core.Scene.GetAllUnits();
+                List<CUnit> oVecUnit = new List<CUnit>(CSingletonCore.Instance().Core.Scene.GetAllUnits());
                 for (int i = 0; i < oVecUnit.Count; i++)
                 {
                     CUnit pOtherUnit = oVecUnit[i];
@@ -830,7 +830,7 @@ namespace GameCore
             }
             else
             {
-                List<CUnit> oVecUnit = CSingletonCore.Instance().Core.Scene.GetAllUnits();
+                List<CUnit> oVecUnit = new List<CUnit>(CSingletonCore.Instance().Core.Scene.GetAllUnits());
                 for (int i = 0; i < oVecUnit.Count; i++)
                 {
                     CUnit pOtherUnit = oVecUnit[i];
@@ -904,7 +904,7 @@ namespace GameCore
             }
             else
             {
-                List<CUnit> oVecUnit = CSingletonCore.Instance().Core.Scene.GetAllUnits();
+                List<CUnit> oVecUnit = new List<CUnit>(CSingletonCore.Instance().Core.Scene.GetAllUnits());
                 for (int i = 0; i < oVecUnit.Count; i++)
                 {
                     CUnit pOtherUnit = oVecUnit[i];
@@ -979,7 +979,7 @@ namespace GameCore
             }
             else
             {
-                List<CUnit> oVecUnit = CSingletonCore.Instance().Core.Scene.GetAllUnits();
+                List<CUnit> oVecUnit = new List<CUnit>(CSingletonCore.Instance().Core.Scene.GetAllUnits());
                 for (int i = 0; i < oVecUnit.Count; i++)
                 {
                     CUnit pOtherUnit = oVecUnit[i];

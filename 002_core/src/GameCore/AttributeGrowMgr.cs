@@ -25,9 +25,9 @@ namespace GameCore
             foreach (KeyValuePair<uint, AttributeGrowCfg> kv in pAttributeGrowMap)
             {
                 AttributeGrowItem pAttributeGrowItem = new AttributeGrowItem();
-                // Sized ATTR_COUNT so any EAttribute index is valid. Stats not filled in below
+                // Sized ATTR_END so any EAttribute index is valid. Stats not filled in below
                 // grow by 0.
-                pAttributeGrowItem.AttributeGrowValue = new int[(int)EAttribute.ATTR_COUNT];
+                pAttributeGrowItem.AttributeGrowValue = new int[(int)EAttribute.ATTR_END];
                 for (int i = 0; i < pAttributeGrowItem.AttributeGrowValue.Length; ++i)
                 {
                     pAttributeGrowItem.AttributeGrowValue[i] = 0;

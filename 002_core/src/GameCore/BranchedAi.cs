@@ -120,7 +120,7 @@ namespace GameCore
         {
             if (pUnit.UnitAiMgr == null ||
                 pUnit.UnitAiMgr.NpcAiCtrl == null ||
-                pUnit.UnitAiMgr.AiType != EUnitAiType.NPC)
+                pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -160,7 +160,7 @@ namespace GameCore
         {
             if (pUnit.UnitAiMgr == null ||
                 pUnit.UnitAiMgr.NpcAiCtrl == null ||
-                pUnit.UnitAiMgr.AiType != EUnitAiType.NPC)
+                pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -256,7 +256,7 @@ namespace GameCore
         {
             if (pUnit.UnitAiMgr == null ||
                 pUnit.UnitAiMgr.NpcAiCtrl == null ||
-                pUnit.UnitAiMgr.AiType != EUnitAiType.NPC)
+                pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -295,7 +295,7 @@ namespace GameCore
         {
             if (pUnit.UnitAiMgr == null ||
                 pUnit.UnitAiMgr.NpcAiCtrl == null ||
-                pUnit.UnitAiMgr.AiType != EUnitAiType.NPC)
+                pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -334,7 +334,7 @@ namespace GameCore
         {
             if (pUnit.UnitAiMgr == null ||
                 pUnit.UnitAiMgr.NpcAiCtrl == null ||
-                pUnit.UnitAiMgr.AiType != EUnitAiType.NPC)
+                pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }
@@ -373,7 +373,7 @@ namespace GameCore
         {
             if (pUnit.UnitAiMgr == null ||
                 pUnit.UnitAiMgr.NpcAiCtrl == null ||
-                pUnit.UnitAiMgr.AiType != EUnitAiType.NPC)
+                pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }

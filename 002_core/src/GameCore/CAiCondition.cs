@@ -50,7 +50,7 @@ namespace GameCore
         {
             if (pUnit.UnitAiMgr == null ||
                 pUnit.UnitAiMgr.NpcAiCtrl == null ||
-                pUnit.UnitAiMgr.AiType != EAiType.EAT_BATTLE)
+                pUnit.UnitAiMgr.AiType != EAiType.EAT_NPC)
             {
                 return false;
             }

@@ -298,7 +298,7 @@ public class CAiEffectAddNpcWave : GameCore.CAiEffect
 
 		if (pUnit.Core.Scene.SceneController is CRoomSceneController)
 		{
-			core.room.CRoomSceneController roomSceneCtrl = pUnit.Core.Scene.SceneController as CRoomSceneController;
+			CRoomSceneController roomSceneCtrl = pUnit.Core.Scene.SceneController as CRoomSceneController;
 			if (roomSceneCtrl == null)
 			{
 				return false;
@@ -1356,7 +1356,7 @@ public class RotateToAttackTarget : CUserAction
 
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if (!this.DEFINE_NUMBER_PARAM(ref this.m_dwTargetUnitID)) return false;
+		if (!this.DEFINE_NUMBER_PARAM(out this.m_dwTargetUnitID)) return false;
 
 		return true;
 	}
@@ -1430,9 +1430,9 @@ public class SelectMoveDestPosBySkill : CUserAction
 
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if (!this.DEFINE_NUMBER_PARAM(ref this.m_nSkillID)) return false;
+		if (!this.DEFINE_NUMBER_PARAM(out this.m_nSkillID)) return false;
 
-		if (!this.DEFINE_NUMBER_PARAM(ref this.m_dwTargerUnitID)) return false;
+		if (!this.DEFINE_NUMBER_PARAM(out this.m_dwTargerUnitID)) return false;
 
 		return true;
 	}
@@ -1483,7 +1483,7 @@ public class SetHasAttacked : CUserAction
 
 	protected override bool _DefineParam(CStringTable roStringTable)
 	{
-		if (!this.DEFINE_NUMBER_PARAM(ref this.m_dwTargerUnitID)) return false;
+		if (!this.DEFINE_NUMBER_PARAM(out this.m_dwTargerUnitID)) return false;
 
 		return true;
 	}

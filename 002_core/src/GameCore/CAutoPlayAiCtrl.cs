@@ -41,7 +41,7 @@ namespace GameCore
             }
 
             // 在站立状态下，请求移动到起点
-            m_pAutoPlayAiCtrl.Core.PathMgr.RequestStartMove(m_pAutoPlayAiCtrl.Unit, m_pAutoPlayAiCtrl.StartMovePoint.x, m_pAutoPlayAiCtrl.StartMovePoint.y, EMoveState.MOVE_STATE_WALK, null, false);
+            m_pAutoPlayAiCtrl.Core.PathMgr.RequestStartMove(m_pAutoPlayAiCtrl.Unit, (float)m_pAutoPlayAiCtrl.StartMovePoint.x, (float)m_pAutoPlayAiCtrl.StartMovePoint.y, EMoveState.MOVE_STATE_WALK, null, false);
             // debug: 摇杆
             m_pAutoPlayAiCtrl.OnPlayerOperate(EMoveState.MOVE_STATE_WALK);
         }

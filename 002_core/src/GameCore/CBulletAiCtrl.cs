@@ -277,7 +277,7 @@ namespace GameCore
 
             m_bStartCast = true;
             LearnedSkill pSkill = m_pUnit.GetComponent(EUnitComponentType.LearnedSkill) as LearnedSkill;
-            CastSkillProcess pProcess = pSkill.CastSkill((int)m_wSkillID);
+            CastSkillProcess pProcess = pSkill.CastSkill(m_wSkillID);
             if (pProcess == null)
             {
                 return false;
@@ -295,7 +295,7 @@ namespace GameCore
                 return false;
             }
             LearnedSkill pSkill = m_pUnit.GetComponent(EUnitComponentType.LearnedSkill) as LearnedSkill;
-            CastSkillProcess pProcess = pSkill.CastSkill((int)m_wFirstSkill);
+            CastSkillProcess pProcess = pSkill.CastSkill(m_wFirstSkill);
             if (pProcess == null)
             {
                 return false;

@@ -152,7 +152,7 @@ namespace GameCore
 
             // The request template is cast to the upgrade argument type for protocol 1512; the
             // result reported is only that the request was sent, not the server's answer.
-            GameCore.CollateralsUpArg oArg = (GameCore.CollateralsUpArg)m_poCore.GetSendProtocolTemplate(1512u);
+            CollateralsUpArg oArg = (CollateralsUpArg)m_poCore.GetSendProtocolTemplate(1512u);
             oArg.m_dwRoleID = dwRoleID;
             m_poCore.CallRpc(1512u, oArg, false);
 
@@ -199,7 +199,7 @@ namespace GameCore
                 return eRetCode;
             }
 
-            GameCore.CollateralsExChangeItemArg oArg = (GameCore.CollateralsExChangeItemArg)m_poCore.GetSendProtocolTemplate(1513u);
+            CollateralsExChangeItemArg oArg = (CollateralsExChangeItemArg)m_poCore.GetSendProtocolTemplate(1513u);
             oArg.m_dwItemCount = dwExchangeCount;
             m_poCore.CallRpc(1513u, oArg, false);
 

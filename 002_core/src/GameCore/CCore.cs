@@ -615,7 +615,7 @@ namespace GameCore
                 // The ack timer repeats forever (uint.MaxValue ticks) every
                 // m_dwAckSendDataTimerInterval.
                 m_pTimerMgr.SetTimer(m_oAckSendDataTimer, "m_oAckSendDataTimer", m_dwAckSendDataTimerInterval, uint.MaxValue);
-                m_oRelationProcessor.Init(this);
+                m_oRelationProcessor.Init(this, null);
                 m_pAiController = AI.CreateAiController();
                 m_pAiController.SetFileReader(oClientCallBack);
                 if (!CAiRegisterMgr.RegisterAllAi(m_pAiController))
@@ -2054,7 +2054,7 @@ namespace GameCore
             
             if (dwLocation == 0)
             {
-                GMProcessorFuncDelegateRef oDelegate = m_oGmProcessor.GmMgr.GetGMFunc(oParam[0]);
+                CGMFunc oDelegate = m_oGmProcessor.GmMgr.GetGMFunc(oParam[0]);
                 if (oDelegate != null)
                 {
                     string strRes;

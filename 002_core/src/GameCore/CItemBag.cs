@@ -27,7 +27,7 @@ namespace GameCore
                 return true;
             }
             EItemType type = this.m_pCore.ItemTableMgr.GetItemTypeByItemID(dwItemID);
-            if (type == EItemType.EIT_NONE)
+            if (type == EItemType.ITEMTYPE_NONE)
             {
                 return false;
             }
@@ -80,7 +80,7 @@ namespace GameCore
                 return true;
             }
             EItemType type = this.m_pCore.ItemTableMgr.GetItemTypeByItemID(dwItemID);
-            if (type == EItemType.EIT_NONE)
+            if (type == EItemType.ITEMTYPE_NONE)
             {
                 return false;
             }

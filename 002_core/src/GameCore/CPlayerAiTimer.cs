@@ -43,7 +43,7 @@ namespace GameCore
                 return;
             }
 
-            if (m_pCore.Scene.MapCfg.MapType == EMapType.EMT_HALL)
+            if (m_pCore.Scene.MapCfg.MapType == EMapType.EMT_HOME)
             {
                 return;
             }
@@ -101,7 +101,7 @@ namespace GameCore
                 return;
             }
 
-            if (m_pCore.Scene.MapCfg.MapType == EMapType.EMT_HALL)
+            if (m_pCore.Scene.MapCfg.MapType == EMapType.EMT_HOME)
             {
                 return;
             }
@@ -158,7 +158,7 @@ namespace GameCore
                 return;
             }
 
-            if (m_pCore.Scene.MapCfg != null && m_pCore.Scene.MapCfg.MapType == EMapType.EMT_HALL && m_dwCount == 10)
+            if (m_pCore.Scene.MapCfg != null && m_pCore.Scene.MapCfg.MapType == EMapType.EMT_HOME && m_dwCount == 10)
             {
                 LastTimer();
                 return;

@@ -66,7 +66,7 @@ namespace GameCore
         public void UpdateRankList(ERankType eRankType, List<RankInfo> oRankList, uint dwRank, uint dwLastRank)
         {
             // Stores the list reference as passed, with no bounds check on eRankType. A value
-            // outside 0 to ERT_MAX - 1 throws here.
+            // outside 0 to ERT_RANK_END - 1 throws here.
             m_oRankList[(int)eRankType] = oRankList;
             // For the arena, both ranks come from the account's arena data and the dwRank and
             // dwLastRank arguments are ignored.
@@ -108,7 +108,7 @@ namespace GameCore
         {
             // An out-of-range type returns null. A valid type that has never been filled also
             // returns null, since the array slots start empty.
-            if (eRankType <= ERankType.ERT_INVILID || eRankType >= ERankType.ERT_MAX)
+            if (eRankType <= ERankType.ERT_RANK_NONE || eRankType >= ERankType.ERT_RANK_END)
             {
                 return null;
             }
@@ -117,7 +117,7 @@ namespace GameCore
 
         public uint GetMyRank(ERankType eRankType)
         {
-            if (eRankType <= ERankType.ERT_INVILID || eRankType >= ERankType.ERT_MAX)
+            if (eRankType <= ERankType.ERT_RANK_NONE || eRankType >= ERankType.ERT_RANK_END)
             {
                 // 0xFFFFFFFF means an invalid type. A valid type that has never been updated
                 // returns 0.
@@ -128,7 +128,7 @@ namespace GameCore
 
         public uint GetMyLastRank(ERankType eRankType)
         {
-            if (eRankType <= ERankType.ERT_INVILID || eRankType >= ERankType.ERT_MAX)
+            if (eRankType <= ERankType.ERT_RANK_NONE || eRankType >= ERankType.ERT_RANK_END)
             {
                 return 0xFFFFFFFF;
             }
@@ -162,9 +162,9 @@ namespace GameCore
         }
 
         private CCore m_pCore;
-        private List<RankInfo>[] m_oRankList = new List<RankInfo>[(int)ERankType.ERT_MAX];
-        private uint[] m_dwRank = new uint[(int)ERankType.ERT_MAX];
-        private uint[] m_dwLastRank = new uint[(int)ERankType.ERT_MAX];
+        private List<RankInfo>[] m_oRankList = new List<RankInfo>[(int)ERankType.ERT_RANK_END];
+        private uint[] m_dwRank = new uint[(int)ERankType.ERT_RANK_END];
+        private uint[] m_dwLastRank = new uint[(int)ERankType.ERT_RANK_END];
 
         private Dictionary<ERankType, RankInfo> m_oTheFirstRank = new Dictionary<ERankType, RankInfo>();
     }

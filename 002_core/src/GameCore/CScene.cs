@@ -440,7 +440,7 @@ namespace GameCore
                     // Keep time is in seconds and the timer takes milliseconds, so a keep time of
                     // 90 gives a 90000 ms period firing once; the last argument adds the fight
                     // start time, e.g. 5 + 90 seconds gives 95000.
-                    Core.TimerMgr.SetTimer(m_oSceneKeepTimer, "m_oSceneKeepTimer", m_pMapCfg.m_dwKeepTime * 1000, 1, MapCfg.m_wFightStartTime * 1000 + m_pMapCfg.m_dwKeepTime * 1000);
+                    Core.TimerMgr.SetTimer(m_oSceneKeepTimer, "m_oSceneKeepTimer", m_pMapCfg.m_dwKeepTime * 1000, 1, (uint)(MapCfg.m_wFightStartTime * 1000 + m_pMapCfg.m_dwKeepTime * 1000));
                 }
             }
 

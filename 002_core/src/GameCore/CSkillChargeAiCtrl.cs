@@ -94,7 +94,7 @@ namespace GameCore
             // Any skill in progress is cancelled first, so the charge skill is not blocked by it.
             pSkill.CancelSkill();
 
-            CastSkillProcess pProcess = pSkill.CastSkill((int)m_wSkillID);
+            CastSkillProcess pProcess = pSkill.CastSkill(m_wSkillID);
             if (pProcess == null)
             {
                 // A failed cast goes through the normal end path; because m_bStartCast is already
@@ -151,7 +151,7 @@ namespace GameCore
                 }
             }
             LearnedSkill pSkill = m_pUnit.GetComponent(EUnitComponentType.LearnedSkill) as LearnedSkill;
-            bool bCanCast = pSkill.CanCast((int)skillID);
+            bool bCanCast = pSkill.CanCast(skillID);
 
             if (bCanCast == false)
             {
@@ -250,7 +250,7 @@ namespace GameCore
             m_wSkillID = skillID;
             m_bCloseBound = closeBound;
 
-            if (type == ESkillChargeType.ESCT_NORMAL)
+            if (type == ESkillChargeType.ESCT_SPEED)
             {
                 // parameter表示的是速度
                 m_fSpeed = parameter / m_pUnit.GetRunSpeed();

@@ -248,7 +248,7 @@ namespace GameCore
         {
             List<uint> oHistoryList = new List<uint>();
 
-            if (type == EPKType.SINGLE)
+            if (type == EPKType.PK1V1)
             {
                 for (uint i = 0; i < 10; i++)
                 {

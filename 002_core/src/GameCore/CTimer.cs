@@ -37,7 +37,7 @@ namespace GameCore
                 return;
             }
 
-            if (EMapType.MAP_SITE == m_pUnitAiMgr.Core.Scene.MapCfg.MapType)
+            if (EMapType.EMT_HOME == m_pUnitAiMgr.Core.Scene.MapCfg.MapType)
             {
                 return;
             }
@@ -67,7 +67,7 @@ namespace GameCore
                 return;
             }
 
-            if (EAiType.EAT_SIMPLENPCAI == m_pUnitAiMgr.AiType && m_pUnitAiMgr.NpcAiCtrl == null)
+            if (EAiType.EAT_NPC == m_pUnitAiMgr.AiType && m_pUnitAiMgr.NpcAiCtrl == null)
             {
                 return;
             }

@@ -586,7 +586,7 @@ namespace GameCore
                     unit.Core.Scene._OnNpcDie(unit);
             }
 
-            if (unit.UnitAiMgr.AiType == EAiMgrType.EMT_ENMEY_AI)
+            if (unit.UnitAiMgr.AiType == EAiType.EAT_NPC)
             {
                 if (unit.UnitAiMgr.NpcAiCtrl != null)
                 {

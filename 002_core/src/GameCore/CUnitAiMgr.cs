@@ -1313,7 +1313,7 @@ namespace GameCore
             }
             else if (m_nAiType == EAiType.EAT_BULLET && m_pBulletAiCtrl != null)
             {
-                if (BulletAiCtrl.ActionType == CBulletAiCtrl.EActionType.EAT_MOVEPOINT)
+                if (BulletAiCtrl.ActionType == EBulletActionType.EBAT_POINTDIR)
                 {
                     return false;
                 }
@@ -3484,7 +3484,7 @@ namespace GameCore
             //当前的控制器是可能继续剩余的时间
             if (val)
             {
-                if (EUnitStatus.Battle == status
+                if (EUnitStatus.Stun == status
                     || EUnitStatus.Sleep == status
                     || EUnitStatus.Freeze == status)
                 {
@@ -3515,7 +3515,7 @@ namespace GameCore
             }
             else
             {
-                if (EUnitStatus.Battle == status
+                if (EUnitStatus.Stun == status
                      || EUnitStatus.Sleep == status
                      || EUnitStatus.Freeze == status)
                 {
@@ -3581,7 +3581,7 @@ namespace GameCore
             StopSkillImmediately();
 
             EChangeHeroResult res = Core.Account.ChangeHero(m_dwNextChangeHero, m_bNextChangeIsSystem, false);
-            if (EChangeHeroResult.Ok == res || EChangeHeroResult.Wait == res)
+            if (EChangeHeroResult.Success == res || EChangeHeroResult.Wait == res)
             {
                 m_dwNextChangeHero = 0;
             }
@@ -3932,7 +3932,7 @@ namespace GameCore
                 return;
             }
 
-            uint targetId = hitMsg.Target.AccountID;
+            ulong targetId = hitMsg.Target.AccountID;
             if (hitMsg.Caster.UnitType == EUnitType.EUT_NPC && targetId == pUnit.Core.Account.GetAccountID())
             {
                 if (pUnit.Scene.HitByNpcCount.ContainsKey(hitMsg.Caster.UnitTemplate.ID))

@@ -230,7 +230,7 @@ namespace GameCore
             }
             uint ownerUnitID = (owner == null) ? 0 : owner.UnitID;
             CUnit unit = null;
-            unit = new CUnit(m_pCore, EUnitType.EUT_NPC, pItem.RoleTableCfg.m_eNpcType, dwUnitID, pItem, null, ownerUnitID);
+            unit = new CUnit(m_pCore, EUnitType.EUT_NPC, pItem.RoleTableCfg.m_eNpcType, dwUnitID, pItem, null, ownerUnitID, 0);
             // The unit is registered before components are added, so GetUnit already finds it
             // while the components initialise.
             m_oMapID2Unit[unit.UnitID] = unit;
@@ -351,7 +351,7 @@ namespace GameCore
             {
                 return null;
             }
-            var unit = new CUnit(m_pCore, pItem.nUnitType, ENpcType.ENT_BULLET, dwUnitID, pItem, null, owner.UnitID);
+            var unit = new CUnit(m_pCore, pItem.nUnitType, ENpcType.ENT_BULLET, dwUnitID, pItem, null, owner.UnitID, owner.AccountID);
             m_oMapID2Unit[unit.UnitID] = unit;
             // Attributes always derive from the caster here, whatever value of from was passed in.
             AddAttributes(unit, pItem, owner.GetComponent(EUnitComponentType.Attribute) as IAttributes, EAttributeFrom.CopyFromCaster);

@@ -968,7 +968,7 @@ namespace GameCore
         /// </summary>
         public void OnOpenStarBaoBox(ushort wChapterID, ushort wDifficult, uint dwIndex, OpenStarBaoBoxRes oOpenStarBaoBoxRes)
         {
-            if (oOpenStarBaoBoxRes.m_eResult == ENET_CLIENT_CODE.ENCC_SUCC)
+            if (oOpenStarBaoBoxRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 List<StarBaoBoxInfo> oSIInfo = GetStarBaoBoxInfo(wChapterID, wDifficult);
                 if (oSIInfo != null && dwIndex < oSIInfo.Count)

@@ -83,7 +83,7 @@ namespace GameCore
 
         public void UpdateAccountInfo(GetCrazyOpenBoxAccountInfoRes oRes)
         {
-            if( oRes.m_eResult == ECliRetCode.ECR_OK)
+            if( oRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 m_dwSeasonID = oRes.m_dwSeasonID;
                 m_dwTodayID = oRes.m_dwDailyID;
@@ -127,7 +127,7 @@ namespace GameCore
         public void UpdateOpenBoxInfo(CrazyOpenBoxOpenBoxRes oRes)
         {
             LastOpenBoxResult = oRes.m_eResult;
-            if(oRes.m_eResult == ECliRetCode.ECR_OK)
+            if(oRes.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 LastOpenBoxDropInfo = oRes.m_oDropInfo;
             }
@@ -184,7 +184,7 @@ namespace GameCore
         public void UpdateGlobalRewardInfo(ECliRetCode oResult, UInt32 dwSeasonID, OBBENOR.SortedSet<UInt32> oHasGotOpenBoxGlobalRewardSet)
         {
             LastGetGlobalResult = oResult;
-            if (oResult == ECliRetCode.ECR_OK)
+            if (oResult == ECliRetCode.ECRC_SUCCESS)
             {
                 // A successful claim reply can switch the current season, without changing the day
                 // ID.

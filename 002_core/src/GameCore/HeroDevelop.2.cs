@@ -25,7 +25,7 @@ namespace GameCore
 
             // 武学格子是从1开始的
             List<KeyValuePair<uint, bool>> KungfuStates = new List<KeyValuePair<uint, bool>>();
-            for (ushort nGridIndex = (ushort)EKungfuPos.KUNGFU_POS_1; nGridIndex < (ushort)EKungfuPos.KUNGFU_POS_NUM; nGridIndex++)
+            for (ushort nGridIndex = (ushort)EKungfuPos.KUNGFU_POS1; nGridIndex < (ushort)EKungfuPos.KUNGFU_POS_END; nGridIndex++)
             {
                 // Slot numbers start at 1 but the per-level ID list is zero-based, so slot 1 reads
                 // element 0 and slot 4 reads element 3.
@@ -74,7 +74,7 @@ namespace GameCore
                 return null;
 
             // 首先确定武学是否被装备
-            for (ushort nGridIndex = (ushort)EKungfuPos.KUNGFU_POS_1; nGridIndex < (ushort)EKungfuPos.KUNGFU_POS_NUM; nGridIndex++)
+            for (ushort nGridIndex = (ushort)EKungfuPos.KUNGFU_POS1; nGridIndex < (ushort)EKungfuPos.KUNGFU_POS_END; nGridIndex++)
             {
                 // 当前等级该孔对应的武学
                 uint dwKungfuID = kungfuGrowCfg.m_oKungfuIDMap[(EQuality)hero.m_wKungfuLevel][nGridIndex - 1];
@@ -137,7 +137,7 @@ namespace GameCore
             }
 
             // 将顺序按武学的下标递增存储
-            for (int i = (int)EKungfuPos.KUNGFU_POS_1; i < (int)EKungfuPos.KUNGFU_POS_NUM; i++)
+            for (int i = (int)EKungfuPos.KUNGFU_POS1; i < (int)EKungfuPos.KUNGFU_POS_END; i++)
             {
                 // The first loop already adds slots in ascending order, so this pass keeps that
                 // order. It only matters if the first loop ever adds slots out of order. Slots
@@ -254,13 +254,13 @@ namespace GameCore
             if (null == oRoleInfo)
                 return false;
 
-            // The dictionary passed in is cleared and every EAttribute up to ATTR_NUM is seeded
+            // The dictionary passed in is cleared and every EAttribute up to ATTR_END is seeded
             // with 0. Callers therefore lose old contents, and the indexer writes below never hit
             // a missing key. When the role is missing, the method returns false before clearing,
             // so the old contents stay.
             oAttrDict.Clear();
 
-            for (int nIndex = 0; nIndex < (int)EAttribute.ATTR_NUM; nIndex++)
+            for (int nIndex = 0; nIndex < (int)EAttribute.ATTR_END; nIndex++)
             {
                 oAttrDict.Add((EAttribute)nIndex, 0);
             }
@@ -283,17 +283,8 @@ namespace GameCore
             }
 
             // 计算加成属性部分--初始化基础属性
-            for (int nIndex = 0; nIndex < (int)EAttribute.ATTR_NUM; nIndex++)
+            for (int nIndex = 0; nIndex < (int)EAttribute.ATTR_END; nIndex++)
             {
-                // These five attributes are not produced by the level formula. They keep 0 unless
-                // the unlock bonuses below add to them.
-                if ((int)EAttribute.ATTR_MAGICAL_ASSAULT == nIndex ||
-                    (int)EAttribute.ATTR_PHYSICS_ASSAULT == nIndex ||
-                    (int)EAttribute.ATTR_MAGICAL_TENACITY == nIndex ||
-                    (int)EAttribute.ATTR_PHYSICS_TENACITY == nIndex ||
-                    (int)EAttribute.ATTR_FOCUS == nIndex)
-                    continue;
-
                 oAttrDict[(EAttribute)nIndex] = AttributeCalcFormula.CalcAttribute((EAttribute)nIndex, nLevel, nFactor, oRoleInfo, oAttributeGrowTmp, wStarLevel);
             }
 
@@ -695,7 +686,7 @@ namespace GameCore
             if (!oKungfuGrowCfg.m_oKungfuIDMap.ContainsKey((EQuality)oHeroInfo.m_wKungfuLevel))
                 return false;
 
-            for (uint index = (uint)EKungfuPos.KUNGFU_POS_1; index < (uint)EKungfuPos.KUNGFU_POS_NUM; index++)
+            for (uint index = (uint)EKungfuPos.KUNGFU_POS1; index < (uint)EKungfuPos.KUNGFU_POS_END; index++)
             {
                 ECliRetCode eRetCode = CanLearnKungfu(dwTemplateID, index);
                 if (ECliRetCode.ECRC_SUCCESS == eRetCode)
@@ -783,7 +774,7 @@ namespace GameCore
             // Level-up is allowed only once every slot from 1 up to KUNGFU_POS_NUM - 1 holds an
             // entry. Slots start at 1, so with KUNGFU_POS_NUM = 5 the hero needs exactly 4 learned
             // slots.
-            if (oHeroInfo.m_oKungfuInfo.Count != (int)EKungfuPos.KUNGFU_POS_NUM - 1)   // 武学从1开始
+            if (oHeroInfo.m_oKungfuInfo.Count != (int)EKungfuPos.KUNGFU_POS_END - 1)   // 武学从1开始
                 return ECliRetCode.ECRC_KUNGFU_CANNOT_LEVEL_UP;
 
             return ECliRetCode.ECRC_SUCCESS;
@@ -837,7 +828,7 @@ namespace GameCore
 
             // Parts are scanned from WEAPON up to EQUIP_PART_NUM, and the first part that can be
             // levelled up or refined ends the scan.
-            for (ushort nIndex = (ushort)EEquipPart.EQUIP_PART_WEAPON; nIndex < (ushort)EEquipPart.EQUIP_PART_NUM; nIndex++)
+            for (ushort nIndex = (ushort)EEquipPart.EQUIP_PART_WEAPON; nIndex < (ushort)EEquipPart.EQUIP_PART_END; nIndex++)
             {
                 if (ECliRetCode.ECRC_SUCCESS == CanEquipLevelup(dwTemplateID, (EEquipPart)nIndex))
                 {

@@ -23,7 +23,7 @@ namespace GameCore
                 return false;
             EquipCfg stEquipCfg = m_poCore.TableMgr.EquipTable.GetEquipCfg(oHeroInfo.m_oEquipInfo[eEquipPart].m_dwEquipID);
             // 品质已到达上限
-            if (null == stEquipCfg || stEquipCfg.m_eEquipQuality >= EQuality.QUALITY_MAX)
+            if (null == stEquipCfg || stEquipCfg.m_eEquipQuality >= EQuality.QUALITY_END)
                 return false;
             EquipGrowCfg stEquipGrowCfg = m_poCore.TableMgr.EquipGrowTable.GetEquipGrowCfg((ushort)stEquipCfg.m_eEquipQuality);
             if (null == stEquipGrowCfg)
@@ -69,7 +69,7 @@ namespace GameCore
                 return ECliRetCode.ECRC_HERO_NOT_EXIST;
             ushort wHeroLevelNotEnoughCount = 0;
             // Returns success as soon as any one part can be upgraded.
-            for (ushort i = 1; i < (ushort)EEquipPart.EQUIP_PART_MAX; i ++)
+            for (ushort i = 1; i < (ushort)EEquipPart.EQUIP_PART_END; i ++)
             {
                 ECliRetCode eIsOk = CanEquipLevelup(dwTemplateID, (EEquipPart)i);
                 if (ECliRetCode.ECRC_SUCCESS == eIsOk)
@@ -80,7 +80,7 @@ namespace GameCore
             // Parts are numbered from 1 to EQUIP_PART_MAX - 1, so there are MAX - 1 parts. The
             // level-limit code is returned only if every part failed on hero level; any other mix
             // of failures is reported as not enough gold.
-            return ((wHeroLevelNotEnoughCount + 1) == (ushort)EEquipPart.EQUIP_PART_MAX) ? ECliRetCode.ECRC_HERO_LEVEL_NOT_ENOUGH : ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
+            return ((wHeroLevelNotEnoughCount + 1) == (ushort)EEquipPart.EQUIP_PART_END) ? ECliRetCode.ECRC_HERO_LEVEL_NOT_ENOUGH : ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
         }
 
         public ECliRetCode CanEquipLevelup(uint dwTemplateID, EEquipPart eEquipPart)
@@ -663,7 +663,7 @@ namespace GameCore
             // serves as the unset marker, so a minimum of 1 can be replaced by a later higher
             // value.
             ushort wEnchantLevel = 1;
-            if (oHeroInfo.m_oEnchantInfo.Count == (ushort)EKungfuPos.KUNGFU_POS_MAX)
+            if (oHeroInfo.m_oEnchantInfo.Count == (ushort)EKungfuPos.KUNGFU_POS_END - 1)
             {
                 foreach (KeyValuePair<EKungfuPos, uint> kp in oHeroInfo.m_oEnchantInfo)
                 {

@@ -776,7 +776,7 @@ namespace GameCore
         /// </summary>
         public ECliRetCode CanEnchant(UInt32 dwTemplateID, EKungfuPos eKungfuPos)
         {
-            if (eKungfuPos <= EKungfuPos.NONE || eKungfuPos >= EKungfuPos.MAX)
+            if (eKungfuPos <= EKungfuPos.KUNGFU_POS_NONE || eKungfuPos >= EKungfuPos.KUNGFU_POS_END)
             {
                 return ECliRetCode.ECRC_TABLE_ERROR;
             }
@@ -1015,7 +1015,7 @@ namespace GameCore
         /// </summary>
         public bool CanAddEnchantMaterialsForU3D(UInt32 dwTemplateID, EKungfuPos eKungfuPos, List<ItemChangeInfo> oCostItems)
         {
-            if (eKungfuPos <= EKungfuPos.NONE || eKungfuPos >= EKungfuPos.MAX)
+            if (eKungfuPos <= EKungfuPos.KUNGFU_POS_NONE || eKungfuPos >= EKungfuPos.KUNGFU_POS_END)
             {
                 return false;
             }

@@ -344,7 +344,7 @@ namespace GameCore
                     {
                         if (current2.Value >= 0)
                         {
-                            this._AddAttr(dictionary, this.GetAttrType(current2.Key), 0u);
+                            this._AddAttr(dictionary, this.GetAttrType(current2.Key), 0);
                         }
                     }
                 }

@@ -427,7 +427,7 @@ namespace GameCore
                 }
 
                 // 判断当前的武功是不是绝学
-                HeroKungfuCfg cfg = m_poCore.KungfuMgr.FindHeroGrowItem(kungfuID);
+                KungfuItem cfg = m_poCore.KungfuMgr.FindHeroGrowItem(kungfuID);
                 // cfg is read without a null check, so every material ID needs an entry from
                 // FindHeroGrowItem.
                 if (cfg.nKungfuType == 3)

@@ -54,7 +54,7 @@ namespace GameCore
          uint dwMinNeededEnchantValue = 0;
 
          //css的功夫是慢慢开启的，要判断是否开启
-         for (uint dwPos = (uint)EKungfuPos.KUNGFU_POS_FIRST; dwPos <= (uint)EKungfuPos.KUNGFU_POS_SIXTH; dwPos++)
+         for (uint dwPos = (uint)EKungfuPos.KUNGFU_POS1; dwPos <= (uint)EKungfuPos.KUNGFU_POS6; dwPos++)
          {
             EnchantInfo oEnchantInfo = GetEnchantInfo(oHeroInfo, (EKungfuPos)dwPos);
             if (null == oEnchantInfo)
@@ -411,7 +411,7 @@ namespace GameCore
 
 
          //当前强化等级，6个功夫位全部达到下一等级
-         for (ushort i = (ushort)EKungfuPos.KUNGFU_POS_FIRST; i < (ushort)EKungfuPos.KUNGFU_POS_NUMBER; ++i)
+         for (ushort i = (ushort)EKungfuPos.KUNGFU_POS1; i < (ushort)EKungfuPos.KUNGFU_POS_END; ++i)
          {
             EQuality eCalcLevel = CalcEnchantLevel(oHeroInfo, (EKungfuPos)i);
             if ((ushort)eCalcLevel < wNewSublimate)
@@ -549,7 +549,7 @@ namespace GameCore
       /// <returns></returns>
       public bool CheckEqualityForSublimate(uint dwTemplateID, EKungfuPos eKungfuPos)
       {
-         if (eKungfuPos <= EKungfuPos.KUNGFU_POS_INVALID || eKungfuPos >= EKungfuPos.KUNGFU_POS_NUMBER)
+         if (eKungfuPos <= EKungfuPos.KUNGFU_POS_NONE || eKungfuPos >= EKungfuPos.KUNGFU_POS_END)
          {
             return false;
          }
@@ -716,7 +716,7 @@ namespace GameCore
       public EQuality GetRealEnchantLevel(HeroInfo heroInfo, EKungfuPos eKungfuPos)
       {
          EQuality eLevel = EQuality.QUALITY_NONE;
-         if (eKungfuPos <= EKungfuPos.KUNGFU_POS_INVALID || eKungfuPos >= EKungfuPos.KUNGFU_POS_NUMBER)
+         if (eKungfuPos <= EKungfuPos.KUNGFU_POS_NONE || eKungfuPos >= EKungfuPos.KUNGFU_POS_END)
          {
             return eLevel;
          }
@@ -744,7 +744,7 @@ namespace GameCore
          // and the next level needs 10. A value of 12 passes white, leaving 7, which falls short
          // of 10, so the result is one above white. Levels without a detail entry are skipped and
          // eLevel is left unchanged.
-         for (int iLevel = (int)EQuality.QUALITY_WHITE; iLevel < (int)EQuality.QUALITY_MAX; ++iLevel)
+         for (int iLevel = (int)EQuality.QUALITY_WHITE; iLevel < (int)EQuality.QUALITY_END; ++iLevel)
          {
             // The walk never goes past QUALITY_58.
             if (iLevel == (int)EQuality.QUALITY_58)
@@ -858,7 +858,7 @@ namespace GameCore
             oNewHeroInfo.m_oSkillLevel.Add(oInfoPassive);
          }
 
-         for (int i = (int)EEquipPart.EQUIP_PART_WEAPON; i < (int)EEquipPart.EQUIP_PART_NUMBER; i++)
+         for (int i = (int)EEquipPart.EQUIP_PART_WEAPON; i < (int)EEquipPart.EQUIP_PART_END; i++)
          {
             EquipData poEquipData = new EquipData();
             poEquipData.m_dwEquipID = GetHeroPartEquipID(oldHeroInfo.m_dwTemplateID, oCfg.m_eEquipQuality, (EEquipPart)i);

@@ -56,7 +56,7 @@ namespace GameCore
             this.hundredsTowersInfo = hundredsTowersInfo;
             // The base map ID comes from the global config, so the 20000 default holds only until
             // the constructor runs.
-            TowerMapBaseID = core.TableMgr.GlobalTable.GetGlobalCfg((int)EGlobalKey.EGK_VIP_FREE_CD).m_wHundredsTowersBaseMap;
+            TowerMapBaseID = core.TableMgr.GlobalTable.GetGlobalCfg(1).m_wHundredsTowersBaseMap;
             curLayer = hundredsTowersInfo.m_dwLastLayer;
             NeedOpenBoxLayer = 0;
             LayerDropInfo = null;

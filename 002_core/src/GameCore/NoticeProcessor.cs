@@ -392,7 +392,7 @@ namespace GameCore
             // Update Hole.
             if (dwHoleBit > 0)
             {
-                if (oNeidan.CanNeidanHoleRefineForNotice(dwHeroBit, dwVeinBit, dwHoleBit, 1, true) == eErrorCode.NONE)
+                if (oNeidan.CanNeidanHoleRefineForNotice(dwHeroBit, dwVeinBit, dwHoleBit, 1, true) == ECliRetCode.ECRC_SUCCESS)
                 {
                     SetNotice(ENoticeType.NOTICE_TYPE_NEIDAN_DEVELOP, dwBitNumber);
                     return true;
@@ -424,7 +424,7 @@ namespace GameCore
                     }
                     dwHoleBit++;
                 }
-                if (oNeidan.CanNeidanVeinUp(dwHeroBit, dwVeinBit) == eErrorCode.NONE)
+                if (oNeidan.CanNeidanVeinUp(dwHeroBit, dwVeinBit) == ECliRetCode.ECRC_SUCCESS)
                 {
                     SetNotice(ENoticeType.NOTICE_TYPE_NEIDAN_DEVELOP, dwBitNumber);
                     return true;
@@ -462,7 +462,7 @@ namespace GameCore
                     }
                     dwVeinBit++;
                 }
-                if (oNeidan.CanNeidanLevelUp(dwHeroBit) == eErrorCode.NONE)
+                if (oNeidan.CanNeidanLevelUp(dwHeroBit) == ECliRetCode.ECRC_SUCCESS)
                 {
                     // Hero升级.
                     SetNotice(ENoticeType.NOTICE_TYPE_NEIDAN_DEVELOP, dwBitNumber);

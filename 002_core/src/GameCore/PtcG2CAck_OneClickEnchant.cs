@@ -38,7 +38,7 @@ namespace GameCore
             {
                 // The account comes from the core singleton rather than pCore, so both must point
                 // at the same core.
-                Account account = CSingletonCore.Instance().Core.GetAccount();
+                CAccount account = CSingletonCore.Instance().Core.GetAccount();
                 HeroInfo heroInfo = account.GetSingleHero(m_dwRoleID);
                 // A hero not held locally is skipped, and no notice is refreshed for it.
                 if (null == heroInfo)

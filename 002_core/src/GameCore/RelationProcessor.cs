@@ -19,7 +19,7 @@ namespace GameCore
             if (pTeamCallback != null)
             {
                 uint i = 0;
-                for (i = 0; i < (uint)ETeamType.ETT_MAX; ++i)
+                for (i = 0; i < (uint)ETeamType.ETT_COUNT; ++i)
                 {               
                     m_aTeamInfoMgr[i].RegisterTeamCallBack(pTeamCallback);
            
@@ -37,9 +37,9 @@ namespace GameCore
 
         public CTeamInfoMgr GetTeamInfoMgr(ETeamType nTeamType)
         {
-            // Rejects any type outside 0 to ETT_MAX - 1 with null, so callers must check the
+            // Rejects any type outside 0 to ETT_COUNT - 1 with null, so callers must check the
             // result.
-            if (nTeamType < 0 || nTeamType >= ETeamType.ETT_MAX)
+            if (nTeamType < 0 || nTeamType >= ETeamType.ETT_COUNT)
             {
                 return null;
             }
@@ -51,7 +51,7 @@ namespace GameCore
         public void Clear()
         {
             int i = 0;
-            for( i = 0 ; i <(int)ETeamType.ETT_MAX ; ++i )
+            for( i = 0 ; i <(int)ETeamType.ETT_COUNT ; ++i )
             {
                 m_aTeamInfoMgr[i].Clear();
             }
@@ -181,31 +181,29 @@ namespace GameCore
         public void Print()
         {
             Console.Write("******************Normal Team Info*******************\n");
-            m_aTeamInfoMgr[ (int)(ETeamType.ETT_NORMAL)].Print();
+            m_aTeamInfoMgr[ (int)(ETeamType.ETT_NORMAL_TEAM)].Print();
 
 
             Console.Write("\n\n******************System Team Info*******************\n");
-            m_aTeamInfoMgr[ (int)(ETeamType.ETT_SYSTEM)].Print();
+            m_aTeamInfoMgr[ (int)(ETeamType.ETT_SYSTEM_TEAM)].Print();
 
             Console.Write("\n\n******************Map Copy Team Info*******************\n");
-            m_aTeamInfoMgr[(int)(ETeamType.ETT_MAPCOPY)].Print();
+            m_aTeamInfoMgr[(int)(ETeamType.ETT_MAP_COPY_TEAM)].Print();
 
             Console.Write("\n\n******************PK2V2 Team Info*******************\n");
-            // Prints the ETT_1V1 manager under a "PK2V2" header. Team types not listed here are
-            // not printed.
-            m_aTeamInfoMgr[(int)(ETeamType.ETT_1V1)].Print();
+            m_aTeamInfoMgr[(int)(ETeamType.ETT_PK2V2_TEAM)].Print();
 
             Console.Write("\n\n******************COLLECTION Team Info*******************\n");
-            m_aTeamInfoMgr[(int)(ETeamType.ETT_COLLECTION)].Print();
+            m_aTeamInfoMgr[(int)(ETeamType.ETT_COLLECTION_TEAM)].Print();
         }
 
         public CRelationProcessor()
         {
             // One manager per team type, indexed by the enum value, with its own type set to
             // match.
-            m_aTeamInfoMgr = new CTeamInfoMgr[(int)(ETeamType.ETT_MAX)];
+            m_aTeamInfoMgr = new CTeamInfoMgr[(int)(ETeamType.ETT_COUNT)];
             uint i = 0;
-            for (i = 0; i < (uint)(ETeamType.ETT_MAX); ++i)
+            for (i = 0; i < (uint)(ETeamType.ETT_COUNT); ++i)
             {
                 m_aTeamInfoMgr[i] = new CTeamInfoMgr();
                 m_aTeamInfoMgr[i].SetTeamType( (ETeamType)i);

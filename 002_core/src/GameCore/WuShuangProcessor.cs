@@ -478,7 +478,7 @@ namespace GameCore
 		/// </summary>
 		public EWuShuangType GetWSTypeByMap(UInt16 mapID)
 		{
-			for (int ewst = 0; ewst < (int)EWuShuangType.EWST_MAX; ++ewst)
+			for (int ewst = 0; ewst < (int)EWuShuangType.EWST_COUNT; ++ewst)
 			{
 				for (int nLevel = 0; nLevel < m_nLevelCount; ++nLevel)
 				{

@@ -55,7 +55,7 @@ namespace GameCore
             {
                 m_oBiaoCheCfgMgr[i] = new Dictionary<uint, BiaoCheCfg>();
             }
-            Dictionary<uint, BiaoCheCfg>.Enumerator iter = m_pCore.TableMgr.BiaoCheTable.GetAllBiaoCheCfg().GetEnumerator();
+            SortedDictionary<uint, BiaoCheCfg>.Enumerator iter = m_pCore.TableMgr.BiaoCheTable.GetAllBiaoCheCfg().GetEnumerator();
             while (iter.MoveNext())
             {
                 BiaoCheCfg cfg = iter.Current.Value;

@@ -131,6 +131,7 @@ namespace GameCore
 	{
 		[Description("朝一个点发射")]
 		EBAT_POINTDIR,
+		EBAT_DIRECT = EBAT_POINTDIR,
 		[Description("回到发射者")]
 		EBAT_BACK,
 		[Description("多次反射")]

@@ -106,7 +106,7 @@ namespace core
             }
             public List<string> GetOpenTimes()
             {
-                GlobalTableCfg glbCfg = core.TableMgr.GlobalTable.GetGlobalCfg(1);
+                GlobalCfg glbCfg = core.TableMgr.GlobalTable.GetGlobalCfg(1);
                 return glbCfg.m_oDefendKaiFengOpenTime;
             }
             
@@ -163,13 +163,13 @@ namespace core
                 // inverted here.
                 arg.m_bIsPublic = !isPrivate;
                 arg.m_strCollectionName = name;
-                arg.m_eCollectionType = GameCore.ECollectionType.COLLECTION_DEFEND_KAIFENG;
+                arg.m_eCollectionType = ECollectionType.COLLECTION_DEFEND_KAIFENG;
                 return core.CallRpc((uint)EMiddleProtocol.EPM_REQ_CREATECOLLECTION, arg);
             }
             public bool RequestGroupList()
             {
                 GetCollectionListArg req = new GetCollectionListArg();
-                req.m_eCollectionType = GameCore.ECollectionType.COLLECTION_DEFEND_KAIFENG;
+                req.m_eCollectionType = ECollectionType.COLLECTION_DEFEND_KAIFENG;
                 return core.CallRpc((uint)EMiddleProtocol.EPM_GET_COLLECTION_LIST, req);
             }
             public bool RequestJoinGroup(ulong groupID)
@@ -235,7 +235,7 @@ namespace core
             public bool CancelMatch()
             {
                 PtcC2MReq_QueueCancel req = (PtcC2MReq_QueueCancel)core.GetSendProtocolTemplate((uint)EMiddleProtocol.EPM_C2M_QUEUE_CANCEL);
-                req.m_eQueueType = GameCore.EQueueType.EQT_GUILD_TEAM;
+                req.m_eQueueType = EQueueType.EQT_GUILD_TEAM;
                 bool ret = core.SendProtocol(req);
                 if (ret)
                 {
@@ -265,7 +265,7 @@ namespace core
             {
                 SetDefendHeroArg arg = new SetDefendHeroArg();
                 arg.m_dwHeroID = heroID;
-                arg.m_eCollectionType = GameCore.ECollectionType.COLLECTION_DEFEND_KAIFENG;
+                arg.m_eCollectionType = ECollectionType.COLLECTION_DEFEND_KAIFENG;
                 return core.CallRpc((uint)EMiddleProtocol.EPM_SET_DEFEND_HERO, arg);
             }
             public bool GetMyGroup()
@@ -295,8 +295,8 @@ namespace core
             public bool GetInviteList()
             {
                 GetInviteListArg arg = new GetInviteListArg();
-                arg.m_eCollectionType = GameCore.ECollectionType.COLLECTION_DEFEND_KAIFENG;
-                arg.m_eTeamType = GameCore.ETeamType.ETT_COLLECTION_TEAM;
+                arg.m_eCollectionType = ECollectionType.COLLECTION_DEFEND_KAIFENG;
+                arg.m_eTeamType = ETeamType.ETT_COLLECTION_TEAM;
                 return core.CallRpc((uint)EMiddleProtocol.EPM_GET_INVITE_LIST, arg);
             }
             public bool Invite(ulong inviteeID)
@@ -325,7 +325,7 @@ namespace core
             {
                 // Failed responses are ignored, so the previous group info and guild numbers stay
                 // in place.
-                if (groupInfo.m_eResult == EErrorCode.EEC_Success)
+                if (groupInfo.m_eResult == ECliRetCode.ECRC_SUCCESS)
                 {
                     myGroupInfo = groupInfo;
                     m_dwGuildExp = myGroupInfo.m_dwGuildExp;

@@ -127,7 +127,7 @@ namespace core.ativity
         {
             LastGetRewardResult = roRes.m_eResult;
             DailyPayRewardData oRewardData;
-            if((LastGetRewardResult == ECliRetCode.eRetCode_Success) && (m_pRewardInfo.TryGetValue(m_dwSeasonID, out oRewardData)))
+            if((LastGetRewardResult == ECliRetCode.ECRC_SUCCESS) && (m_pRewardInfo.TryGetValue(m_dwSeasonID, out oRewardData)))
             {
                 oRewardData.m_bHasGotReward     = true;
                 IsOpen                          = false;

@@ -61,7 +61,7 @@ namespace core.buff
         /// wrapper is dropped. Returns null if the definition is missing, the Type is immune, or a
         /// same-Type buff has more time left.
         /// </summary>
-        public IBuffWrapper AddBuff(ushort id, ushort level, uint addByUnitID, EBuffSource source, uint sourceID)
+        public IBuffWrapper AddBuff(ushort id, ushort level, uint addByUnitID, EBuffSource source, uint sourceID = 0)
         {
             var b = Owner.Core.BuffManager.GetBuff(id);
             if (b == null)

@@ -75,7 +75,7 @@ namespace core.process
         {
             this.currentProcess = process;
             uint delta = elapsedMS;
-            if (process.State == ProcessState.Uninitialized)
+            if (process.State == ProcessState.Ready)
             {
                 process.Init();
                 // The init frame gets zero delta, so a process never advances in the frame it

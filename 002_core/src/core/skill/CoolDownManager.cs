@@ -62,7 +62,7 @@ namespace core.skill
         {
             // The type occupies the high bits, just enough of them to hold the largest
             // CoolDownType value, and MaxID masks the remaining low bits for the custom ID.
-            MaxID = BitInfo.Mask(32 - BitInfo.Length((uint)System.Enum.GetValues(typeof(CoolDownType)).Length - 1));
+            MaxID = BitInfo.Mask(32 - BitInfo.Length(System.Enum.GetValues(typeof(CoolDownType)).Length - 1));
         }
 
         private Dictionary<int, CoolDownInfo> cdInfos = new Dictionary<int, CoolDownInfo>();
@@ -92,7 +92,7 @@ namespace core.skill
                 return InvalidID; 
             }
 
-            int shift = 32 - BitInfo.Length((uint)System.Enum.GetValues(typeof(CoolDownType)).Length - 1);
+            int shift = 32 - BitInfo.Length(System.Enum.GetValues(typeof(CoolDownType)).Length - 1);
             // The type is shifted into the high bits, so type 0 with customID 0 produces
             // InvalidID.
             int id = ((int)type << shift) | (customID & MaxID);

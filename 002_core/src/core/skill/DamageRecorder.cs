@@ -269,7 +269,7 @@ namespace core.skill
                 FirstAttackerID = attackerID;
             }
 
-            core.unit.UnitFactory factory = Owner.Core.UnitFactory;
+            GameCore.CUnitFactory factory = Owner.Core.UnitFactory;
             GameCore.CUnit attacker = factory.GetUnit(attackerID);
             if (attacker != null)
             {

@@ -798,7 +798,7 @@ namespace core.skill
             {
                 // Processes enter the active slots only when they actually start running. Chained
                 // children therefore take over ExclusiveSkill only at that point.
-                if (e.OldState == core.process.ProcessState.Uninited && e.NewState == core.process.ProcessState.Running)
+                if (e.OldState == core.process.ProcessState.Ready && e.NewState == core.process.ProcessState.Running)
                 {    
                     if(skill.Exclusive)
                     {                    

@@ -58,7 +58,7 @@ namespace core.skill
                 || !object.ReferenceEquals(Owner, sbm.Caster)
                 || sbm.Caster.Scene == null
                 || sbm.Caster.Scene.IsOfflineScene
-                || sbm.Stage == SkillStage.Default)
+                || sbm.Stage == SkillSource.Server)
                 return;
 
             // Begin goes through CallRpc. Cancel and section end use SendProtocol.
@@ -74,7 +74,7 @@ namespace core.skill
                 || !object.ReferenceEquals(Owner, scm.Caster) 
                 || scm.Caster.Scene == null
                 || scm.Caster.Scene.IsOfflineScene
-                || scm.Stage == SkillStage.Default)
+                || scm.Stage == SkillSource.Server)
                 return;
             // Of all state changes, only a change to Failed is reported, as a cancel.
             if (scm.NewState == core.process.ProcessState.Failed)

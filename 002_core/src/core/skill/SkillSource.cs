@@ -7,5 +7,6 @@ namespace core.skill
 		/// Tells whether a skill was started locally or by the server.
 		/// </summary>
 		Server,
+		ClientOffline,
 	}
 }

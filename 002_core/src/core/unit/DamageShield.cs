@@ -301,11 +301,11 @@ namespace core.unit
 
             // index is reset so the All-type list is walked from its start.
             index = 0;
-            if (shields[(int)EDamageType.All] != null)
+            if (shields[(int)EShieldType.Both] != null)
             {
-                while (left > 0 && index < shields[(int)EDamageType.All].Count)
+                while (left > 0 && index < shields[(int)EShieldType.Both].Count)
                 {
-                    Shield it = shields[(int)EDamageType.All][index++];
+                    Shield it = shields[(int)EShieldType.Both][index++];
 
                     left = it.Absorb(left);
 
@@ -326,7 +326,7 @@ namespace core.unit
                     }
                 }
 
-                shields[(int)EDamageType.All].RemoveAll(s => { return s.Empty; });
+                shields[(int)EShieldType.Both].RemoveAll(s => { return s.Empty; });
             }
 
             return rs;

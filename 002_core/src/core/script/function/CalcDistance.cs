@@ -32,11 +32,11 @@ namespace core.script.function
 
         public void Execute(Runtime rt)
         {
-            MapData.FloatVector3 pos1;
-            rt.GetParam<MapData.FloatVector3>(parameters[0], out pos1);
+            FloatVector3 pos1;
+            rt.GetParam<FloatVector3>(parameters[0], out pos1);
 
-            MapData.FloatVector3 pos2;
-            rt.GetParam<MapData.FloatVector3>(parameters[1], out pos2);
+            FloatVector3 pos2;
+            rt.GetParam<FloatVector3>(parameters[1], out pos2);
 
             distance = GameCore.CGeometry2D.Distance(pos1, pos2);
         }

@@ -68,7 +68,7 @@ namespace core.script.function
 					{
 						if (unit != null && unit.Scene != null)
 						{
-							unit.Scene.RemoveUnit(unit.UnitID, EDisappearReason.Dismiss);
+							unit.Scene.RemoveUnit(unit.UnitID);
 						}
 					});
 					currProcess.Succeed();
@@ -86,7 +86,7 @@ namespace core.script.function
 							// the unit may already have left it.
 							if (unit != null && unit.Scene != null)
 							{
-								unit.Scene.RemoveUnit(unit.UnitID, EDisappearReason.Dismiss);
+								unit.Scene.RemoveUnit(unit.UnitID);
 							}
 						}
 						);
@@ -94,7 +94,7 @@ namespace core.script.function
 					}
 					else
 					{
-						unit.Scene.RemoveUnit(unit.UnitID, EDisappearReason.Dismiss);
+						unit.Scene.RemoveUnit(unit.UnitID);
 					}
 				}
 			}

@@ -121,7 +121,7 @@ namespace core.unit.develop
 
                 ushort nQuality = 0;
                 // An invalid quality is logged but still used as an index below.
-                if (!table.GetValue(i, "Quality", (ushort)0, out nQuality) || nQuality >= (ushort)EHeroQuality.HEROQUALITY_COUNT)
+                if (!table.GetValue(i, "Quality", (ushort)0, out nQuality) || nQuality >= (ushort)EQuality.QUALITY_END)
                 {
                     CLogProcessor.Instance().LOG_CRI("Quality Level {0} at line {1}", nQuality, i + 3);
                     ++errorCount;

@@ -38,7 +38,7 @@ namespace OBBENOR
             DateTime datetime = DateTime.Now; //UTC+8
             datetime = System.TimeZone.CurrentTimeZone.ToUniversalTime(datetime);
             datetime = datetime.AddSeconds(m_nUtcOffsetSecond);
-            _ = (datetime - m_oStartDataTime).TotalSeconds;
+            m_dwStartTime = (uint)(datetime - m_oStartDataTime).TotalSeconds;
 
             m_qwStartTickCount = (ulong)Environment.TickCount; //没有任何时区关系。一个微不足道的代表着系统启动时间的时间戳，单位毫秒
         }

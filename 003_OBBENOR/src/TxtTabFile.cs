@@ -156,6 +156,12 @@ namespace OBBENOR
 
                 if (cChar == cSplitChar || cChar == '\0' || cChar == '\r' || cChar == '\n')
                 {
+                    // Inside quotes a tab is data, like a line break.
+                    if (bQuote)
+                    {
+                        continue;
+                    }
+
                     if (cChar == '\r')
                     {
                         if (bQuote)

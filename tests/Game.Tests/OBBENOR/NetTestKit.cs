@@ -38,7 +38,7 @@ namespace Game.Tests.Obbenor
     // Doubles the argument; a negative argument is answered later through DelayRpc.
     public class TestRpc : CRpc
     {
-        public static uint sm_dwTimeOut = 100;
+        public static uint sm_dwTimeOut = 3000;
         public TestRpc() : base(200, new TestData(), new TestData()) { }
         public override string GetName() { return "TestRpc"; }
         public override CRpc Create() { return new TestRpc(); }

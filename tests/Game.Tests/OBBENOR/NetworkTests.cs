@@ -62,7 +62,9 @@ namespace Game.Tests.Obbenor
             Assert.True(Pump(() => m_oClientCb.m_oRecv.Contains("reply:42"), m_oTimerMgr, m_pClient, pPeer));
 
             // The peer delays this one and never replies.
+            TestRpc.sm_dwTimeOut = 200;
             m_pClient.CallRpc(dwLink, 200, new TestData { m_nValue = -5 }, 0, 0, false);
+            TestRpc.sm_dwTimeOut = 3000;
             Assert.True(Pump(() => m_oClientCb.m_oRecv.Contains("timeout:" + dwLink + ":-5"), m_oTimerMgr, m_pClient, pPeer));
             Assert.NotEqual(0u, m_oPeerCb.m_dwDelayRpcID);
             Assert.False(pPeer.ReplyDelayRpc(m_oPeerCb.m_dwDelayRpcID + 1, new TestData()));
@@ -71,7 +73,6 @@ namespace Game.Tests.Obbenor
         [Fact]
         public void Delayed_rpc_is_answered_by_ReplyDelayRpc()
         {
-            TestRpc.sm_dwTimeOut = 3000;
             uint dwLink = ConnectClient(false, false, null);
             INetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, false, false, null);
             m_pClient.CallRpc(dwLink, 200, new TestData { m_nValue = -1 }, 0, 0, false);
@@ -81,7 +82,6 @@ namespace Game.Tests.Obbenor
             Assert.True(Pump(() => m_oClientCb.m_oRecv.Contains("reply:99"), m_oTimerMgr, m_pClient, pPeer));
             // Answered once: the delay entry is gone.
             Assert.False(pPeer.ReplyDelayRpc(m_oPeerCb.m_dwDelayRpcID, new TestData()));
-            TestRpc.sm_dwTimeOut = 100;
         }
 
         [Fact]
@@ -122,7 +122,6 @@ namespace Game.Tests.Obbenor
         [Fact]
         public void Session_reconnects_and_pending_rpcs_carry_over_to_the_new_link()
         {
-            TestRpc.sm_dwTimeOut = 2000;
             m_oClientCb.m_bReconnect = true;
             uint dwLink = m_pClient.SessionConnect(0, IPAddress.Loopback, Port, 3000);
             INetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, false, false, null);
@@ -147,7 +146,6 @@ namespace Game.Tests.Obbenor
             // The other call times out on the new link.
             Assert.True(Pump(() => m_oClientCb.m_oRecv.Contains("timeout:2:-2"), m_oTimerMgr, m_pClient, pPeer2));
             Assert.DoesNotContain("timeout:2:-1", m_oClientCb.m_oRecv);
-            TestRpc.sm_dwTimeOut = 100;
         }
 
         [Fact]

@@ -438,16 +438,14 @@ public class AccountSummaryInfo : CData {
 		// a different width, such as UInt16 instead of UInt32, misaligns everything that follows.
 		COctetsStream so = (COctetsStream)(os);
 		so.UnMarshal(ref m_qwSaveSeq);
-		// The extra argument is an upper bound passed to the stream when reading this string. Both
-		// string fields use a limit of 1048576.
-		so.UnMarshal(ref m_strName, 1048576);
+		so.UnMarshal(ref m_strName);
 		so.UnMarshal(ref m_dwCreateTime);
 		so.UnMarshal(ref m_dwLoginTime);
 		so.UnMarshal(ref m_bHasPrintLogoutLog);
 		so.UnMarshal(ref m_dwLastLogoutTime);
 		so.UnMarshal(ref m_dwLastSaveTime);
 		so.UnMarshal(ref m_dwLastLeaveGuildTime);
-		so.UnMarshal(ref m_strUniqueID, 1048576);
+		so.UnMarshal(ref m_strUniqueID);
 		so.UnMarshal(ref m_wSrcZoneID);
 		so.UnMarshal(ref m_wBirthZoneID);
 		so.UnMarshal(ref m_dwHeadImageID);
@@ -467,9 +465,7 @@ public class AccountSummaryInfo : CData {
 		so.UnMarshal(m_oTutorialInfo);
 		so.UnMarshal(m_oAccountGMInfo);
 		so.UnMarshal(m_oLoginInfo);
-		// The set is read with a bound of 65536 passed to the stream. The month-card dictionary
-		// below uses the same bound.
-		so.UnMarshal(m_oOpenFeature, 65536);
+		so.UnMarshal(m_oOpenFeature);
 		so.UnMarshal(ref m_dwLastLevelUpTime);
 		so.UnMarshal(ref m_dwOnlineTime);
 		so.UnMarshal(ref m_bIsNeedReInit);
@@ -478,9 +474,7 @@ public class AccountSummaryInfo : CData {
 		so.UnMarshal(ref m_dwAbsoluteDayFromCreate);
 		so.UnMarshal(ref m_dwAddChargeTiLi);
 		so.UnMarshal(ref m_dwLastChargeTiliTime);
-		// The custom-variable dictionary is read with two bounds, 256 and 1048576. These sit
-		// alongside the 1048576 limit used for the single strings above.
-		so.UnMarshal(m_oCustomVariable, 256, 1048576);
+		so.UnMarshal(m_oCustomVariable);
 		so.UnMarshal(ref m_dwTotalEnemyHead);
 		so.UnMarshal(ref m_dwDefendHeroID);
 		so.UnMarshal(m_oTianTiInfo);
@@ -509,15 +503,13 @@ public class AccountSummaryInfo : CData {
 		so.UnMarshal(ref m_dwShenExp);
 		so.UnMarshal(ref m_qwSubChargeFen);
 		so.UnMarshal(m_oEliteMatchInfo);
-		so.UnMarshal(m_oMoneyGift, 65536);
+		so.UnMarshal(m_oMoneyGift);
 		so.UnMarshal(ref m_dwMoneyGiftResetTime);
 		so.UnMarshal(ref m_dwLastShenLevelUpTime);
 		so.UnMarshal(ref m_wMilitaryLevel);
 		so.UnMarshal(ref m_dwMilitaryExp);
-		// Both hero-ID lists are read with the same four bounds: 256, 0, 255, 0. Any change to
-		// these lists' element type must be matched in Marshal, which writes them without bounds.
-		so.UnMarshal(m_oVecPK2V2HeroID, 256, 0, 255, 0);
-		so.UnMarshal(m_oVecTianTiHeroID, 256, 0, 255, 0);
+		so.UnMarshal(m_oVecPK2V2HeroID);
+		so.UnMarshal(m_oVecTianTiHeroID);
 		return os;
 	}
 

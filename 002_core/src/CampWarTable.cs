@@ -154,9 +154,9 @@ public class CampWarTable
             for (int i = 0; i < oTabFile.GetRowCount(); i++)
             {
                 string strTmp;
-                oTabFile.GetUtf16StringWithoutEmpty(i, 0, "", out strTmp);
+                oTabFile.FastGetValue(i, 0, "", out strTmp);
                 uint oKey = 0;
-                oTabFile.GetUInt32(i, 0, 0, out oKey);
+                oTabFile.FastGetValue(i, 0, 0u, out oKey);
 
                 // An empty first cell on the first row means the table has no entries; this counts
                 // as a successful load.
@@ -184,18 +184,18 @@ public class CampWarTable
                     oValue.m_dwCampWarID = oKey;
 
                     String strTmp1;
-                    oTabFile.GetUtf16StringWithoutEmpty(i, 1, "", out strTmp1);
+                    oTabFile.FastGetValue(i, 1, "", out strTmp1);
 
-                    // Column 1 fills both the blue and red zone lists; a value it rejects stops
-                    // the load.
-                    if (!CampWarCfg.GetZoneList(strTmp1, ref oValue.m_blueZoneIDVec, ref oValue.m_redZoneIDVec))
+                    // Column 1 holds the zone IDs separated by '|'; a value it rejects stops the
+                    // load.
+                    if (!StringUtility.ToArray(strTmp1, '|', oValue.m_oZoneIDList))
                     {
                         CLogProcessor.Instance().LOG_CRI("CampWarTable::Load, Column name  is error in Row {0}!", i + 3);
                         return false;
                     }
 
 
-                    oTabFile.GetUtf16String(i, 2, "", out oValue.m_strDescription);
+                    oTabFile.FastGetValue(i, 2, "", out oValue.m_strDescription);
 
 
 

@@ -134,15 +134,15 @@ public class CrazyOpenBoxTable
             {
                 // The table manager's stream is a shared scratch buffer. It must be cleared before
                 // each use, and its contents are not valid after another table uses it.
-                COctetsStream oFile = m_oTableMgr.os;
-                oFile.Clear();
-                if (!m_pFileReader.ReadOctetsFile(strFileName, (IOctetsStream)oFile))
+                COctetsStream oOs = m_oTableMgr.os;
+                oOs.Clear();
+                if (!m_pFileReader.ReadOctetsFile(strFileName, (IOctetsStream)oOs))
                 {
                     return false;
                 }
                 try
                 {
-                    oFile.UnMarshal(m_oMapCfg);
+                    oOs.UnMarshal(m_oMapCfg);
                 }
                 catch (System.Exception)
                 {

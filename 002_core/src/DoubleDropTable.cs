@@ -288,7 +288,7 @@ public class DoubleDropTable
 
 				string strSetItemID;
 				tabFile.GetUtf16StringWithoutEmpty( i, "SetItemID", "", out strSetItemID );
-				if( !strSetItemID.ToArray( '|', oItem.m_oSetItemID ) )
+				if( !StringUtility.ToArray( strSetItemID, '|', oItem.m_oSetItemID ) )
 				{
 					CLogProcessor.Instance().LOG_CRI( "DoubleDropTable::Load, Column name 'SetItemID' is error in Row {0}!", ( i + 3 ) );
 					return false;

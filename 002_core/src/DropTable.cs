@@ -223,8 +223,8 @@ public class DropTable {
                 oTabFile.GetUInt16(i, "YuanBao", 0, out pConf.m_wYuanBao);
                 oTabFile.GetUInt16(i, "YuanBaoOffset", 0, out pConf.m_wYuanBaoOffset);
                 oTabFile.GetUInt32(i, "Tili", 0, out pConf.m_dwTili);
-                oTabFile.GetUInt8(i, "LoopLowerLimit", 0, out pConf.m_btLoopLowerLimit);
-                oTabFile.GetUInt8(i, "LoopUpperLimit", 0, out pConf.m_btLoopUpperLimit);
+                oTabFile.Getbyte(i, "LoopLowerLimit", 0, out pConf.m_btLoopLowerLimit);
+                oTabFile.Getbyte(i, "LoopUpperLimit", 0, out pConf.m_btLoopUpperLimit);
                 oTabFile.GetDouble(i, "LossParam", 0.0, out pConf.m_dLossParam);
                 oTabFile.GetUInt32(i, "GuildContribution", 0, out pConf.m_dwGuildContribution);
 
@@ -259,7 +259,7 @@ public class DropTable {
                 oTabFile.GetUInt16(i, "ItemNumRand2", 0, out stDropItemTmp.m_wItemNumRand2);
                 oTabFile.GetUInt16(i, "ItemProb1", 0, out stDropItemTmp.m_wItemProb1);
                 oTabFile.GetUInt16(i, "ItemProb2", 0, out stDropItemTmp.m_wItemProb2);
-                oTabFile.GetUInt8(i, "NType", 0, out stDropItemTmp.m_btNType);
+                oTabFile.Getbyte(i, "NType", 0, out stDropItemTmp.m_btNType);
                 oTabFile.GetUInt16(i, "FakeK", 0, out stDropItemTmp.m_wFakeK);
                 oTabFile.GetUInt16(i, "FakeRand1", 0, out stDropItemTmp.m_wFakeRand1);
                 oTabFile.GetUInt16(i, "FakeRand2", 0, out stDropItemTmp.m_wFakeRand2);

@@ -168,7 +168,7 @@ public class EliteMatchReward
 
             EEliteMatchType neMatchType = EEliteMatchType.Group1;
             string stMatchType;
-            for (UInt32 i = 0; i < pTabFile.GetRowCount(); i++)
+            for (int i = 0; i < pTabFile.GetRowCount(); i++)
             {
                 pTabFile.GetUtf16StringWithoutEmpty(i, "MatchType", "", out stMatchType);
                 EEliteMatchType eMatchType = EEliteMatchType.Group1;

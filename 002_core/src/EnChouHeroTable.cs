@@ -312,14 +312,14 @@ public class EnChouHeroTable
             COctetsStream oTableAbstractOs = new COctetsStream();
             // Placeholder for the first field; the reader takes this slot as the byte count to
             // read after it, so it is overwritten below.
-            const uint dwCheckCode = 0;
+            uint dwCheckCode = 0;
             {
                 oTableAbstractOs.Marshal(dwCheckCode);
                 uint pos = oTableAbstractOs.Size();
 
                 // Placeholder for the offset where the record data starts; it is overwritten below
                 // once the index size is known.
-                const uint dwBeginDataOffSet = 0;
+                uint dwBeginDataOffSet = 0;
                 oTableAbstractOs.Marshal(dwBeginDataOffSet);
                 foreach (KeyValuePair<byte, TableAbstractOffsetInfo> pair in oTableAbstract.m_oMapKey2OffsetInfo)
                     {

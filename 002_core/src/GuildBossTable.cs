@@ -124,8 +124,8 @@ public class GuildBossTable
                     return false;
                 try
                 {
-                    os.UnMarshal(ref m_oVecKeySortByLine);
-                    os.UnMarshal(ref m_oMapCfg);
+                    os.UnMarshal(m_oVecKeySortByLine);
+                    os.UnMarshal(m_oMapCfg);
                 }
                 catch (System.Exception)
                 {
@@ -515,7 +515,7 @@ public class GuildBossTable
                 return false;
             }
             os.UnMarshal(ref outTableAbstract.m_dwBeginDataOffset);
-            os.UnMarshal(ref m_oVecKeySortByLine);
+            os.UnMarshal(m_oVecKeySortByLine);
             // The abstract ends with (key, offset, size) triples up to the end of the size block.
             // A duplicate key throws in Add and lands in the catch.
             while (!os.eos())

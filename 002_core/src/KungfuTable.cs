@@ -242,7 +242,7 @@ public class KungfuTable
 				}
 				string m_strKungfuCount;
 				oFile.GetUtf16StringWithoutEmpty(dwRow, "KungfuCount", "", out m_strKungfuCount);
-				if (!StringUtility.ToArray<uint>(m_strKungfuCount, '|', pCfg.m_oKungfuCount))
+				if (!StringUtility.ToArray<ushort>(m_strKungfuCount, '|', pCfg.m_oKungfuCount))
 				{
 					CLogProcessor.Instance().LOG_CRI("KungfuTable::Load, Column name 'KungfuCount' is error in Row {0}!", dwRow + 3);
 					return false;

@@ -202,7 +202,7 @@ public class GuildWarCfg
         oOs.UnMarshal(ref m_dwGuildWarID);
         // Passed by ref, so UnMarshal may replace the list instance; code holding the old
         // reference should not assume it still sees the decoded zones.
-        oOs.UnMarshal(ref m_oZoneIDList);
+        oOs.UnMarshal(m_oZoneIDList);
         oOs.UnMarshal(ref m_strDescription);
         return os;
     }
@@ -708,7 +708,7 @@ public class GuildWarWinRewardCfg
         oOs.UnMarshal(ref m_dwMatchCount);
         oOs.UnMarshal(ref m_dwGold);
         oOs.UnMarshal(ref m_dwYuanBao);
-        oOs.UnMarshal(ref m_oItems);
+        oOs.UnMarshal(m_oItems);
         return os;
     }
     

@@ -327,7 +327,7 @@ public class SignTable
 						// This assumes the uint written just above takes exactly 4 bytes, because
 						// coffset - 4 has to point back at that length slot.
 						uint coffset = osAbsOct.Size();
-						osAbsOct.Marshal((uint)0);
+						((IOctetsStream)osAbsOct).Marshal((uint)0);
 						foreach(KeyValuePair<ushort, TableAbstractOffsetInfo> jj in oTableAbstract.m_oMapKey2OffsetInfo) {
 							osAbsOct.Marshal(jj.Key);
 							osAbsOct.Marshal(jj.Value.m_dwOffset);

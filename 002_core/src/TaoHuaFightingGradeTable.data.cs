@@ -231,14 +231,14 @@ public class TaoHuaFightingGradeTable
                 val.m_nLevel = _Level_int32;
                 string _AddPoint;
                 txtFile.GetUtf16StringWithoutEmpty(i, "AddPoint", "", out _AddPoint);
-                if (!_AddPoint.ToArray('|', val.m_oAddPoint))
+                if (!StringUtility.ToArray(_AddPoint, '|', val.m_oAddPoint))
                 {
                     CLogProcessor.Instance().LOG_CRI("TaoHuaFightingGradeTable::Load, Column name 'AddPoint' is error in Row {0}!", i + 3);
                     return false;
                 }
                 string _PiPeiRate;
                 txtFile.GetUtf16StringWithoutEmpty(i, "PiPeiRate", "", out _PiPeiRate);
-                if (!_PiPeiRate.ToArray('|', val.m_oPiPeiRate))
+                if (!StringUtility.ToArray(_PiPeiRate, '|', val.m_oPiPeiRate))
                 {
                     CLogProcessor.Instance().LOG_CRI("TaoHuaFightingGradeTable::Load, Column name 'PiPeiRate' is error in Row {0}!", i + 3);
                     return false;

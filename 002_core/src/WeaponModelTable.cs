@@ -148,12 +148,12 @@ public class WeaponModelTable
 					while (!os.eos())
 					{
 						uint key = 0;
-						WeaponModelCfg obj = new WeaponModelCfg();
+						WeaponModelCfg oCfg = new WeaponModelCfg();
 						os.UnMarshal(ref key);
-						os.UnMarshal(obj);
+						os.UnMarshal(oCfg);
 						// If a key appears more than once, the first record wins.
 						if (!m_oMapCfg.ContainsKey(key))
-							m_oMapCfg.Add(key, obj);
+							m_oMapCfg.Add(key, oCfg);
 					}
 				}
 				catch (System.Exception /*e*/)

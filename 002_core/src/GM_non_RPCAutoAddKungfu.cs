@@ -124,9 +124,9 @@ public class GM_ChangeAI : OBBENOR.CGMFunc
             return true;
         switch ((EAutoPlayState)m_nState)
         {
-            // The wait state stops auto play. The no-skill state starts it with true, and every
+            // The no-AI state stops auto play. The no-skill state starts it with true, and every
             // other state starts it with false. Each branch records the new state afterwards.
-            case EAutoPlayState.EAPS_WAIT:
+            case EAutoPlayState.EAPS_NOAI:
                 hero.UnitAiMgr.StopAutoPlay();
                 pCore.SetCurAiState((EAutoPlayState)m_nState);
                 break;

@@ -250,7 +250,7 @@ public class MapCfg : CData
 		m_dwBossID = 0;
 		m_wFightStartType = 0;
 		m_wFightStartTime = 0;
-		m_oVecSaoDangReward = new List<GameCore.ItemChangeInfo>();
+		m_oVecSaoDangReward = new List<ItemChangeInfo>();
 		m_strBackgoundMusic = "";
 		m_strBossMusic = "";
 		m_wLoadingBGIndex = 0;
@@ -778,7 +778,7 @@ public class MapCfg : CData
 
 	public ushort m_wFightStartTime;
 
-	public List<GameCore.ItemChangeInfo> m_oVecSaoDangReward;
+	public List<ItemChangeInfo> m_oVecSaoDangReward;
 
 	public string m_strBackgoundMusic;
 

@@ -7,7 +7,7 @@ public class PtcG2CAck_DemoteFriendship : OBBENOR.CProtocol
 {
     public const uint PROTOCOL_TYPE = 1199;//协议唯一id 
 
-    public GameCore.ECliRetCode m_eErrCode;
+    public ECliRetCode m_eErrCode;
     public uint m_dwHeroID;
 
     public override void Process( OBBENOR.INetworkCallBack pNetworkCallBack, uint dwTcpLinkID )
@@ -16,13 +16,13 @@ public class PtcG2CAck_DemoteFriendship : OBBENOR.CProtocol
 
         // Any non-success code leaves the hero untouched, so a failed downgrade keeps its current
         // buffs.
-        if( GameCore.ECliRetCode.ECRC_SUCCESS != m_eErrCode )
+        if( ECliRetCode.ECRC_SUCCESS != m_eErrCode )
         {
             return;
         }
 
         // 库中有该英雄
-        GameCore.HeroInfo oHeroInfo = oCore.Account.GetSingleHero( m_dwHeroID );
+        HeroInfo oHeroInfo = oCore.Account.GetSingleHero( m_dwHeroID );
         if( oHeroInfo == null )
         {
             return;
@@ -37,7 +37,7 @@ public class PtcG2CAck_DemoteFriendship : OBBENOR.CProtocol
     public PtcG2CAck_DemoteFriendship()
         : base( PROTOCOL_TYPE )
     {
-        m_eErrCode = GameCore.ECliRetCode.ECRC_SUCCESS;
+        m_eErrCode = ECliRetCode.ECRC_SUCCESS;
         m_dwHeroID = 0;
     }
 
@@ -51,7 +51,7 @@ public class PtcG2CAck_DemoteFriendship : OBBENOR.CProtocol
 
     public override void Clear()
     {
-        m_eErrCode = GameCore.ECliRetCode.ECRC_SUCCESS;
+        m_eErrCode = ECliRetCode.ECRC_SUCCESS;
         m_dwHeroID = 0;
     }
 

@@ -15,9 +15,9 @@ public class PtcG2CNtf_SetStarBaoBoxCanOpen : CProtocol
 	public override void Process(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID)
 	{
 		GameCore.CCore ccore = (GameCore.CCore)pNetworkCallBack;
-		// Boxes are looked up by chapter and difficulty, then picked by index within that array.
-		SStarBaoBoxInfo[] starBaoBoxInfo = ccore.GetCampaign().GetStarBaoBoxInfo(this.m_wChapterID, this.m_wDifficult);
-		// No bounds check: an index past the array end, or a null array, throws here. Only this
+		// Boxes are looked up by chapter and difficulty, then picked by index within that list.
+		System.Collections.Generic.List<StarBaoBoxInfo> starBaoBoxInfo = ccore.GetCampaign().GetStarBaoBoxInfo(this.m_wChapterID, this.m_wDifficult);
+		// No bounds check: an index past the list end, or a null list, throws here. Only this
 		// box's state is changed.
 		starBaoBoxInfo[(int)this.m_wIndex].m_eStarBaoBoxState = EStarBaoBoxState.ESBBS_CAN_OPEN;
 	}

@@ -214,7 +214,7 @@ public class PtcG2CNtf_SyncUnitPosition : CProtocol
 	{
 		CStringBuilder _sb_ = (CStringBuilder) sb;
 		_sb_.Marshal("PtcG2CNtf_SyncUnitPosition{");
-		_sb_.Marshal("m_oMapPositionInfo = ").Marshal(m_oMapPositionInfo);
+		_sb_.Marshal("m_oMapPositionInfo = "); _sb_.Marshal(m_oMapPositionInfo);
 		_sb_.Marshal("}");
 		return sb;
 	}

@@ -65,7 +65,7 @@ public class RpcC2GReq_GetUnlockFeatureRewards : CRpc
     {
         // The reply's result is not read here. The ID is added whenever a reply arrives.
         CCore pCore = (CCore)pNetworkCallBack;
-        Account pAccount = pCore.Account;
+        CAccount pAccount = pCore.Account;
 
         do
         {

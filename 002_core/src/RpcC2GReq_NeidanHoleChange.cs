@@ -83,7 +83,7 @@ public class RpcC2GReq_NeidanHoleChange : CRpc
             }
             // Reached only when the result is not Success. The result code itself is posted, and
             // the message is shown on a later dispatch.
-            PrintErrCodeMessage msg = new PrintErrCodeMessage(roRes.m_eResult);
+            PrintErrCodeMessage msg = new PrintErrCodeMessage(roRes.m_eResult, "");
             pCore.MessageDispatcher.PostMessage(msg);
         } while (false);
     }

@@ -76,7 +76,7 @@ public class RpcC2GReq_NeidanHoleRefine : CRpc
                 break;
             }
             // Shows the error for any result that is not Success.
-            PrintErrCodeMessage msg = new PrintErrCodeMessage(roRes.m_eResult);
+            PrintErrCodeMessage msg = new PrintErrCodeMessage(roRes.m_eResult, "");
             pCore.MessageDispatcher.PostMessage(msg);
         } while (false);
     }

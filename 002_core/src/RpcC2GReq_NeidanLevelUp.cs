@@ -80,7 +80,7 @@ public class RpcC2GReq_NeidanLevelUp : CRpc
             }
             // The error message is posted, not shown at once, so it appears after the current
             // dispatch finishes.
-            PrintErrCodeMessage msg = new PrintErrCodeMessage(roRes.m_eResult);
+            PrintErrCodeMessage msg = new PrintErrCodeMessage(roRes.m_eResult, "");
             pCore.MessageDispatcher.PostMessage(msg);
         } while (false);
     }

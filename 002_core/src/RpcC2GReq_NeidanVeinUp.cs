@@ -78,7 +78,7 @@ public class RpcC2GReq_NeidanVeinUp : CRpc
                 break;
             }
             // Posts the error for any result other than Success. Local vein data is not changed.
-            PrintErrCodeMessage msg = new PrintErrCodeMessage(roRes.m_eResult);
+            PrintErrCodeMessage msg = new PrintErrCodeMessage(roRes.m_eResult, "");
             pCore.MessageDispatcher.PostMessage(msg);
         } while (false);
     }

@@ -19,7 +19,7 @@ public class RpcC2GReq_OpenStarBaoBox : CRpc
 	public void OnReply(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, OpenStarBaoBoxArg roArg, OpenStarBaoBoxRes roRes)
     {
         CCore ccore = (CCore)pNetworkCallBack;
-        CCampaignMgr mgr = ccore.GetCampaign();
+        CampaignProcessor mgr = ccore.GetCampaign();
 
         // Chapter, difficulty and index are taken from the sent argument, because the reply is
         // matched to its box by these.

@@ -33,7 +33,7 @@ public class PtcR2CNtf_EnterScene : CProtocol
         CCore ccore = (CCore)pNetworkCallBack;
         
 		// The map row is looked up but not used in this method.
-		MapTableItem mtRow = ccore.MapTableMgr.GetMapResource(m_wMapID);
+		string mtRow = ccore.MapTableMgr.GetMapResource(m_wMapID);
 		ccore.OnEnterScene(m_qwSceneID, m_wMapID, m_oNtfEnterSceneInfo);
 	}
 	

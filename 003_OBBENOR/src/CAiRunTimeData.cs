@@ -703,8 +703,7 @@ namespace OBBENOR
 			
 			CStartedPollInfo pStartedPollInfo = new CStartedPollInfo( pPoll, this );
 			pStartedPollInfo.m_oPollTimer.Bind( pStartedPollInfo );
-			// A poll timer starts after dwIntervalTime with an interval of uint.MaxValue and a
-			// count of 0.
+			// The poll timer fires every dwIntervalTime ms until StopPoll kills it.
 			m_pTimerMgr.SetTimer( pStartedPollInfo.m_oPollTimer, "CAiRunTimeData::StartPoll, poll timer", dwIntervalTime, uint.MaxValue, 0);
 			m_oMapStartedPollInfo[ strPollName] = pStartedPollInfo;
 					

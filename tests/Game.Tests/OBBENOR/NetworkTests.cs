@@ -149,6 +149,21 @@ namespace Game.Tests.Obbenor
         }
 
         [Fact]
+        public void Keep_alive_holds_an_answered_link_and_drops_a_silent_one()
+        {
+            m_pClient.SetKeepLiveTime(200);
+            m_pClient.SetSendKeepLiveTime(50);
+            uint dwLink = ConnectClient(false, false, null);
+            INetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, false, false, null);
+            System.Diagnostics.Stopwatch oWatch = System.Diagnostics.Stopwatch.StartNew();
+            Pump(() => oWatch.ElapsedMilliseconds > 700, m_oTimerMgr, m_pClient, pPeer);
+            Assert.DoesNotContain("close:" + dwLink + ":0", m_oClientCb.m_oEvents);
+
+            // The peer stops answering.
+            Assert.True(Pump(() => m_oClientCb.m_oEvents.Contains("close:" + dwLink + ":0"), m_oTimerMgr, m_pClient));
+        }
+
+        [Fact]
         public void Connect_to_a_closed_port_reports_close_not_connect()
         {
             m_oListener.Stop();

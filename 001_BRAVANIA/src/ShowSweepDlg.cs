@@ -357,7 +357,7 @@ public class ShowSweepDlg : MonoBehaviour {
                 // shenHouExp
                 else if (i == kDropInfo.m_oItems.Count + 1)
                 {
-                    if (shenExp > 0 && GameCore.CSingletonCore.Instance().Core.Account.IsFeatureOpened(EOpenFeature.OPEN_FEATURE_BELL).isOpened)
+                    if (shenExp > 0 && GameCore.CSingletonCore.Instance().Core.Account.IsFeatureOpened(EOpenFeature.FEATURE_SHEN_DIAO).isOpened)
                     {
                         m_luaSetItemInfo.Call(item, 132, shenExp, false);
                     }

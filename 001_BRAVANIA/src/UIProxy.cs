@@ -3289,11 +3289,11 @@ public class UIProxy : MonoBehaviour, BRAVANIA.UI.IUIProxy
         if (false == hideType && null != role)
         {
             heroType.SetActive(true);
-            if (role.nHeroType == EHeroType.EHeroType_Attack)
+            if (role.nHeroType == EHeroType.EHERO_TYPE_PHYSICS)
                 SetSprite(heroType, "HS_Icon01");
-            else if (role.nHeroType == EHeroType.EHeroType_Defense)
+            else if (role.nHeroType == EHeroType.EHERO_TYPE_AGILITY)
                 SetSprite(heroType, "HS_Icon02");
-            else if (role.nHeroType == EHeroType.EHeroType_Assist)
+            else if (role.nHeroType == EHeroType.EHERO_TYPE_CONTROL)
                 SetSprite(heroType, "HS_Icon03");
             else
                 heroType.SetActive(false);
@@ -3449,10 +3449,10 @@ public class UIProxy : MonoBehaviour, BRAVANIA.UI.IUIProxy
 
         // 如果需要装备者属性种族满足确定则展示否则不展示。
         GameObject AttType = FindChild(uiItem, "Att");
-        AttType.SetActive(EHeroType.EHeroType_None != itemInfo.m_eHeroType);
-        FindChild(AttType, "Text01").SetActive(EHeroType.EHeroType_Attack == itemInfo.m_eHeroType);
-        FindChild(AttType, "Text02").SetActive(EHeroType.EHeroType_Defense == itemInfo.m_eHeroType);
-        FindChild(AttType, "Text03").SetActive(EHeroType.EHeroType_Assist == itemInfo.m_eHeroType);
+        AttType.SetActive(EHeroType.EHERO_TYPE_INVALIDE != itemInfo.m_eHeroType);
+        FindChild(AttType, "Text01").SetActive(EHeroType.EHERO_TYPE_PHYSICS == itemInfo.m_eHeroType);
+        FindChild(AttType, "Text02").SetActive(EHeroType.EHERO_TYPE_AGILITY == itemInfo.m_eHeroType);
+        FindChild(AttType, "Text03").SetActive(EHeroType.EHERO_TYPE_CONTROL == itemInfo.m_eHeroType);
 
         //显示物品名称
         GameObject tag = FindChild(uiItem, "tag");
@@ -3461,13 +3461,13 @@ public class UIProxy : MonoBehaviour, BRAVANIA.UI.IUIProxy
 
         // 如果是碎片，显示碎片标志
         GameObject fragmentIcon = FindChild(uiItem, "Fragment_Icon");
-        if (itemInfo.m_eItemType == EItemType.EItemType_CropExp
-            || itemInfo.m_eItemType == EItemType.EItemType_CropGrow
-            || itemInfo.m_eItemType == EItemType.EItemType_WeaponFragment)
+        if (itemInfo.m_eItemType == EItemType.ITEMTYPE_HERO_FRAGMENT
+            || itemInfo.m_eItemType == EItemType.ITEMTYPE_AWAKE_FRAGMENT
+            || itemInfo.m_eItemType == EItemType.ITEMTYPE_WEAPON_FRAGMENT)
         {
             fragmentIcon.SetActive(true);
         }
-        else if (itemInfo.m_eItemType == EItemType.EItemType_CombatGrowUpRandomItem)
+        else if (itemInfo.m_eItemType == EItemType.ITEMTYPE_WUXUE)
         {
             GameCore.KungfuItem kungfuItem = Player.Instance.GetKungfuMgr().FindHeroGrowItem(itemInfo.m_dwItemID);
             if (kungfuItem != null)

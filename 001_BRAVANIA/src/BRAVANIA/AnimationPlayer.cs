@@ -98,7 +98,7 @@ namespace BRAVANIA
             }
             else if (m_role.CoreUnit != null)
             {
-                if (m_role.CoreUnit.NpcType == ENpcType.ENpcType_Normal || m_role.CoreUnit.NpcType == ENpcType.ENpcType_Boss)
+                if (m_role.CoreUnit.NpcType == ENpcType.ENT_NORMAL_NPC || m_role.CoreUnit.NpcType == ENpcType.ENT_BOSS)
                 {
                     return true;
                 }

@@ -81,7 +81,7 @@ namespace BRAVANIA
             // running.
             if (m_currentHeroIndex < m_unitTeam.Count)
             {
-                var attr = m_unitTeam[m_currentHeroIndex].GetComponent(EUnitComponentType.Attributes) as IAttributes;
+                var attr = m_unitTeam[m_currentHeroIndex].GetComponent(EUnitComponentType.Attribute) as IAttributes;
                 m_isAlive = !attr.IsDead;
             }
             else
@@ -137,7 +137,7 @@ namespace BRAVANIA
             // Falls back to the current hero when no death message was received for it.
             if (m_currentDeadUnit == null)
             {
-                var attr = m_unitTeam[m_currentHeroIndex].GetComponent(EUnitComponentType.Attributes) as IAttributes;
+                var attr = m_unitTeam[m_currentHeroIndex].GetComponent(EUnitComponentType.Attribute) as IAttributes;
                 if (attr.IsDead)
                     m_currentDeadUnit = m_unitTeam[m_currentHeroIndex];
             }

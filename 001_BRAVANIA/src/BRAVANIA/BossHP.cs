@@ -94,7 +94,7 @@ namespace BRAVANIA
         {
             // A NormalBoss that already owns the panel is never replaced. Any other current unit
             // has its panel torn down first so that only one unit drives it.
-            if (CurUnit != null && CurUnit.NpcType == ENpcType.NormalBoss)
+            if (CurUnit != null && CurUnit.NpcType == ENpcType.ENT_BOSS)
             {
                 return false;
             }
@@ -111,7 +111,7 @@ namespace BRAVANIA
 
             CurUnit = unit;
             m_unit = unit;
-            m_attr = m_unit.GetComponent(core.unit.EUnitComponentType.Attributes) as core.unit.IAttributes;
+            m_attr = m_unit.GetComponent(core.unit.EUnitComponentType.Attribute) as core.unit.IAttributes;
 
             // Clamped to 1..10 so that Update never indexes past Colors and never divides by zero
             // segments.
@@ -152,7 +152,7 @@ namespace BRAVANIA
             LuaInterface.LuaFunction luaFunc = LuaScriptMgr.Instance.GetLuaFunction("gSetHeroInfo2");
             HeroInfo heroInfo = new HeroInfo();
             heroInfo.m_dwTemplateID = m_unit.RoleItem.ID;
-            heroInfo.m_wLevel = (ushort)m_attr[EAttribute.Level];
+            heroInfo.m_wLevel = (ushort)m_attr[EAttribute.ATTR_LEVEL];
             heroInfo.m_wStarLevel = m_unit.RoleItem.StarLevel;
             object[] args = luaFunc.Call(m_head, heroInfo, false);
             // The returned head object is expected to carry an "HS" child that shows the monster's
@@ -181,7 +181,7 @@ namespace BRAVANIA
                 }
             }
 
-            if (unit.NpcType == ENpcType.NormalBoss)
+            if (unit.NpcType == ENpcType.ENT_BOSS)
             {
                 Transform enterTransform = battle.Find("Boss_Enter");
                 if (enterTransform != null)
@@ -232,8 +232,8 @@ namespace BRAVANIA
                 return;
             }
 
-            float hp = m_attr[EAttribute.HP];
-            float maxHp = m_attr[EAttribute.MaxHP];
+            float hp = m_attr[EAttribute.ATTR_HP];
+            float maxHp = m_attr[EAttribute.ATTR_MAX_HP];
 
             // Fraction of HP in segment units. With 5 segments and hp/maxHp = 0.46, d = 2.3: three
             // segments are shown by the counter, and 2 of them are full.
@@ -263,7 +263,7 @@ namespace BRAVANIA
 
             // Toughness segments count upward. Segment MaxMPSeg means the top stage, shown on the
             // second node. Lower segments are merged into the first bar.
-            int segment = m_attr.GetCurrentSegment(EAttribute.MP);
+            int segment = m_attr.GetCurrentSegment(EAttribute.ATTR_TOLERANCE);
             // This runs only on the frame the top stage is first reached: both bars are filled and
             // any pending refill timer is cancelled.
             if (segment == MaxMPSeg && !m_mpNode2.activeInHierarchy)
@@ -277,7 +277,7 @@ namespace BRAVANIA
             }
             else if (segment == MaxMPSeg)
             {
-                float p = m_attr.GetCurrentSegmentPercent(EAttribute.MP);
+                float p = m_attr.GetCurrentSegmentPercent(EAttribute.ATTR_TOLERANCE);
                 m_mpFx2.SetActive(p > 0f && p < 1f);
                 Client.UIProxy.SetProgressValue(m_mp2, p);
                 m_recoveryMP = 0;
@@ -287,7 +287,7 @@ namespace BRAVANIA
                 m_mpNode2.SetActive(false);
             }
 
-            core.unit.SegmentalAttribute seg = m_attr.GetSegmentalAttribute(EAttribute.MP);
+            core.unit.SegmentalAttribute seg = m_attr.GetSegmentalAttribute(EAttribute.ATTR_TOLERANCE);
             // The split bar needs at least three fences to define the two lower stages. With
             // fewer, the first bar is shown empty.
             if (seg != null && seg.Fences != null && seg.Fences.Count > 2)
@@ -315,7 +315,7 @@ namespace BRAVANIA
 
                     if (segment == MaxMPSeg - 1)
                     {
-                        float p = m_attr.GetCurrentSegmentPercent(EAttribute.MP);
+                        float p = m_attr.GetCurrentSegmentPercent(EAttribute.ATTR_TOLERANCE);
                         // The second stage sits after the first stage on the shared bar. With
                         // remainder 40, total 60 and p = 0.5, the bar reads (30 + 40) / 100 = 0.7.
                         p = ((p * total) + remainder) / (remainder + total);
@@ -325,7 +325,7 @@ namespace BRAVANIA
                     }
                     else if (segment < MaxMPSeg - 1)
                     {
-                        float p = m_attr.GetCurrentSegmentPercent(EAttribute.MP);
+                        float p = m_attr.GetCurrentSegmentPercent(EAttribute.ATTR_TOLERANCE);
                         // The first stage occupies the bar's start. With remainder 40, total 60
                         // and p = 0.5, the bar reads 20 / 100 = 0.2.
                         p = (p * remainder) / (remainder + total);

@@ -354,7 +354,7 @@ namespace BRAVANIA
         //开启所有英雄状态
         public bool OnAddAllHero(string[] parameters)
         {
-            Player.Instance.RefreshUncalledHeroData(EHeroType.Player);
+            Player.Instance.RefreshUncalledHeroData(EHeroType.EHERO_TYPE_END);
             List<KeyValuePair<GameCore.RoleItem, KeyValuePair<uint, uint>>> list = Player.Instance.GetUncalledHeroList(false);
             foreach (KeyValuePair<GameCore.RoleItem, KeyValuePair<uint, uint>> each in list)
             {
@@ -371,7 +371,7 @@ namespace BRAVANIA
             if (null != map)
             {
                 EMapType type = map.MapType;
-                if (type == EMapType.EMT_1v1)
+                if (type == EMapType.EMT_ONLINE_ARENA)
                 {
                     GameCore.CSingletonCore.Instance().Core.SendGMCmd("openpk 2");
                 }

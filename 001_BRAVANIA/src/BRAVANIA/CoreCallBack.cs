@@ -122,7 +122,7 @@ namespace BRAVANIA
 
             // The script callback always runs first; the payment plugin is then told of a
             // successful login, or asked to log in again on any other return code.
-            if (ECliRetCode.CRC_SUCCESS == nRetCode)
+            if (ECliRetCode.ECRC_SUCCESS == nRetCode)
             {
                 PaymentPlugin.OnLoginAccount();
             }

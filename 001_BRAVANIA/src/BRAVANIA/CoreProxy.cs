@@ -133,7 +133,7 @@ namespace BRAVANIA
             bool mustPass = true;
             if(unit != null && unit.Core.Account.CurHero != null)
             {
-                mustPass = unit.Core.Account.CurHero.GetRelation(unit) != EBattleRelation.EBattleRelation_Friendly;
+                mustPass = unit.Core.Account.CurHero.GetRelation(unit) != EBattleRelation.BATTLE_RELATION_AMICABLE;
 
                 if(unit.Core.Account.CurHero.UnitID == unit.UnitID)
                 {
@@ -289,7 +289,7 @@ namespace BRAVANIA
             bool mustPass = true;
             if (oUnit != null && core.Account.CurHero != null)
             {
-                mustPass = core.Account.CurHero.GetRelation(oUnit) != EBattleRelation.EBattleRelation_Friendly;
+                mustPass = core.Account.CurHero.GetRelation(oUnit) != EBattleRelation.BATTLE_RELATION_AMICABLE;
 
                 if (core.Account.CurHero.UnitID == oUnit.UnitID)
                 {
@@ -440,7 +440,7 @@ namespace BRAVANIA
         public static void UnlockUnitMove(uint unitID)
         {
             CCore core = CSingletonCore.Instance().Core;
-            core.PathMgr.UnlockUnitMove(unitID, ELockReason.ELockReason_ShowHeroOther);
+            core.PathMgr.UnlockUnitMove(unitID, ELockReason.ELR_OTHER);
         }
 
         public static void OnPlayerOperate(Int32 unitID, EMoveState ems, bool isJoyOrClick = false)
@@ -473,7 +473,7 @@ namespace BRAVANIA
 
             // The flag is cleared only for a unit that is currently under auto-attack AI and has a
             // controller.
-            if (unit.UnitAiMgr.AiType != EAiType.EAiType_AutoAttack || unit.UnitAiMgr.AutoAttackAiCtrl == null)
+            if (unit.UnitAiMgr.AiType != EAiType.EAT_AUTOATTACK || unit.UnitAiMgr.AutoAttackAiCtrl == null)
                 return;
 
             unit.UnitAiMgr.AutoAttackAiCtrl.IsCastByAI = false;
@@ -750,7 +750,7 @@ namespace BRAVANIA
             unit.UnitAiMgr.IsJoyStickNow = true;
             unit.UnitAiMgr.JoyStickAngle = fAngle;
 
-            if (unit.GetMoveState() == EMoveState.EMoveState_Run)
+            if (unit.GetMoveState() == EMoveState.MOVE_STATE_WALK)
             {
                 core.PathMgr.StopMove(unit, true);
             }
@@ -769,15 +769,15 @@ namespace BRAVANIA
 
             // During a skill charge only the stored state changes; autoplay is neither started nor
             // stopped.
-            if (unit.UnitAiMgr.AiType == EAiType.EAiType_SkillCharge && unit.UnitAiMgr.SkillChargeAiCtrl != null)
+            if (unit.UnitAiMgr.AiType == EAiType.EAT_SKILLCHARGE && unit.UnitAiMgr.SkillChargeAiCtrl != null)
             {
                 core.SetCurAiState(aiStates);
                 return;
             }
 
-            if (aiStates != EAutoPlayState.EAutoPlayState_Stop)
+            if (aiStates != EAutoPlayState.EAPS_NOAI)
             {
-				if (aiStates == EAutoPlayState.EAutoPlayState_Auto)
+				if (aiStates == EAutoPlayState.EAPS_WITHSKILL)
 				{
 					unit.UnitAiMgr.StartAutoPlay(true);
 					core.SetCurAiState(aiStates);
@@ -989,7 +989,7 @@ namespace BRAVANIA
                 return;
 
             // The failure is sent only while inside a guild boss map.
-            if (core.Scene.MapCfg.MapType != EMapType.MAP_GUILDBOSS)
+            if (core.Scene.MapCfg.MapType != EMapType.EMT_GUILD_BOSS)
                 return;
 
             PtcC2GReq_GuildBossFail oPtc = new PtcC2GReq_GuildBossFail();

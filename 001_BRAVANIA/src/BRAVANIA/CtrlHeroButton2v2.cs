@@ -43,7 +43,7 @@ namespace BRAVANIA
             this.HeroInfo = heroInfo;
            
             Unit = unit;
-            Attr = unit.GetComponent(EUnitComponentType.Attributes) as IAttributes;
+            Attr = unit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
 
             m_headAttach = ap.gameObject;
 
@@ -109,8 +109,8 @@ namespace BRAVANIA
                 return;
             }
 
-            float curHP = attr[EAttribute.Health];
-            float maxHP = attr[EAttribute.MaxHealth];
+            float curHP = attr[EAttribute.ATTR_HP];
+            float maxHP = attr[EAttribute.ATTR_MAX_HP];
             // If MaxHealth is zero, this divides by zero.
             Client.UIProxy.SetFillAmount(m_UIHP, curHP / maxHP);
         }
@@ -248,7 +248,7 @@ namespace BRAVANIA
                     {
                         sb.AppendFormat("account={0}, uid={1}, role={2}, isOpp={3}\n", 
                             m_heroUI[i].Unit.AccountID, m_heroUI[i].Unit.UnitID, m_heroUI[i].Unit.RoleItem.ID,
-                            PVEState.Instance.CurUnitCache.GetOriginalRelation(m_heroUI[i].Unit) == EBattleRelation.Opposite);
+                            PVEState.Instance.CurUnitCache.GetOriginalRelation(m_heroUI[i].Unit) == EBattleRelation.BATTLE_RELATION_OPPOSITE);
                     }
 
                     Logger.LogError(sb.ToString());

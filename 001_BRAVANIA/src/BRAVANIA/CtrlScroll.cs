@@ -89,7 +89,7 @@ namespace BRAVANIA
             }
 
             PtcG2CNtf_EliteBuyFlight msg = (oProtocol as PtcG2CNtf_EliteBuyFlight);
-            if (msg.m_eResult != ECliRetCode.emCliRetCode_Success)
+            if (msg.m_eResult != ECliRetCode.ECRC_SUCCESS)
             {
                 return;
             }
@@ -114,7 +114,7 @@ namespace BRAVANIA
             }
 
             PtcG2CNtf_BuyFlight msg = (oProtocol as PtcG2CNtf_BuyFlight);
-            if (msg.m_eResult != ECliRetCode.emCliRetCode_Success)
+            if (msg.m_eResult != ECliRetCode.ECRC_SUCCESS)
             {
                 return;
             }

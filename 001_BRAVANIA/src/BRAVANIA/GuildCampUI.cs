@@ -43,7 +43,7 @@ namespace BRAVANIA
         #region Private 的变量
         private CCore core;
         private GlobalCfg gCfg;
-        private EChatChannel channel = EChatChannel.CHAT_GUILD;
+        private EChatChannel channel = EChatChannel.CC_GUILD;
         private bool isDoubleScore = false;
         private byte doubleTimes;
         private float t = 5f;
@@ -295,7 +295,7 @@ namespace BRAVANIA
         private void OnStartAnswerQuestion(uint rpcID, object oArg, object oRes, object oExtendRes)
         {
             StartAnswerQuestionRes res = oRes as StartAnswerQuestionRes;
-            if (res.m_eResult.Equals(ECliRetCode.CliRetCode_Success))
+            if (res.m_eResult.Equals(ECliRetCode.ECRC_SUCCESS))
             {
                 ShowStartAnswerQuestion();                
             }
@@ -867,7 +867,7 @@ namespace BRAVANIA
         private void OnMessageReceived(Message msg)
         {
             var chatmsg = msg as CChatMsgComingMessage;
-            if (chatmsg.Channel != EChatChannel.CHAT_GUILD) return;
+            if (chatmsg.Channel != EChatChannel.CC_GUILD) return;
 
             AddMessage(chatmsg.Msg);
             // The count is capped to match the trimming done in AddMessage.

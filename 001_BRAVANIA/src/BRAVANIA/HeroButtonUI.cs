@@ -450,7 +450,7 @@ namespace BRAVANIA
             // any other mode with no portraits stops.
             if (m_heroUI.Count == 0)
             {
-                if (PVEState.Instance.CurrentMapCfg.MapType == EMapType.emMap_CampWar)
+                if (PVEState.Instance.CurrentMapCfg.MapType == EMapType.EMT_CAMP_WAR)
                 {
                     CCore core = CoreProxy.GetGameCore();
                     TryInitHeroHead(null, core.Account.EnemyHeros);

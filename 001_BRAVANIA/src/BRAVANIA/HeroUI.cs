@@ -31,7 +31,7 @@ namespace BRAVANIA
 			this.HeroInfo = heroInfo;
 			Unit = unit;
 			// Attr is cast without a check; the Update methods index it directly.
-			Attr = unit.GetComponent(EUnitComponentType.Attributes) as IAttributes;
+			Attr = unit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
 
             m_headAttach = parent.gameObject;
 			TransparentHead(false);

@@ -275,7 +275,7 @@ namespace BRAVANIA
                 {
                     JYHeadUI ui = m_uiHeadList[i];
                     ui.Unit = unit;
-                    ui.Attr = unit.GetComponent(core.unit.EUnitComponentType.eUnitComponentType_Attributes) as core.unit.IAttributes;
+                    ui.Attr = unit.GetComponent(core.unit.EUnitComponentType.Attribute) as core.unit.IAttributes;
                     // The placeholder may sit as child 0. It is only removed when its name
                     // matches, so an existing portrait is left to the Lua call.
                     if (ui.Head.transform.childCount > 0)

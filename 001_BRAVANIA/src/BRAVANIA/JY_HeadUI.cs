@@ -45,8 +45,8 @@ namespace BRAVANIA
 
             if (isGrey) return;
 
-            float hp = Attr[EAttribute.eAttr_Hp_Current];
-            float hpMax = Attr[EAttribute.eAttr_Hp_Max];                        
+            float hp = Attr[EAttribute.ATTR_HP];
+            float hpMax = Attr[EAttribute.ATTR_MAX_HP];                        
 
             // If hpMax is zero this divides by zero and hands NaN or infinity to the bar.
             Client.UIProxy.SetProgressValue(HP, hp / hpMax);

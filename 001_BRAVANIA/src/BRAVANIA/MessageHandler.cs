@@ -427,9 +427,9 @@ namespace BRAVANIA
 			
 			// A unit that is already being hit, flying or knocked down keeps that state, and a new
 			// hurt does not restart the hit reaction.
-			if(r.CoreUnit.GetMoveState() == EMoveState.EMOVESTATE_BEHIT ||
-			   r.CoreUnit.GetMoveState() == EMoveState.EMOVESTATE_FLY ||
-			   r.CoreUnit.GetMoveState() == EMoveState.EMOVESTATE_DOWN)
+			if(r.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITBACK ||
+			   r.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITFLY ||
+			   r.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITDOWN)
 			{
 				return;
 			}
@@ -604,7 +604,7 @@ namespace BRAVANIA
 
 			r.Dead();
 
-			if (udm.Unit.NpcType == ENpcType.ENpcType_Boss)
+			if (udm.Unit.NpcType == ENpcType.ENT_BOSS)
 			{
 				// 如果死亡的单位是boss，则触发全局慢镜头
 				TimeManager.Instance.Reset();
@@ -617,7 +617,7 @@ namespace BRAVANIA
 			{
 				// In guild boss and guild war modes, non-boss deaths are reported to PVEState. The
 				// boss's own death is not reported here.
-				if (udm.Unit.NpcType != ENpcType.ENpcType_Boss)
+				if (udm.Unit.NpcType != ENpcType.ENT_BOSS)
 				{
 					PVEState.Instance.NotifyUnitDead(udm);
 				}
@@ -840,7 +840,7 @@ namespace BRAVANIA
 				TaskDrawPrizeResultMsg m = msg as TaskDrawPrizeResultMsg;
 				// The failure tip, like the reward callback, appears only when a Lua handler is
 				// registered. On success with no config for the task, nothing is called at all.
-				if(m.ErrCode == ECliRetCode.SUCCESS) 
+				if(m.ErrCode == ECliRetCode.ECRC_SUCCESS) 
 				{
 					TaskTableCfg cfg = CoreProxy.GetGameCore().TableMgr.TaskTable.GetTaskTableCfg(m.TaskID);
 					if(cfg != null)

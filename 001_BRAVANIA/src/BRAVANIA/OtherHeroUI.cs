@@ -107,8 +107,8 @@ namespace BRAVANIA
             }
 
 
-            float hp = attr[EAttribute.CurHP];
-            float hpMax = attr[EAttribute.HP];
+            float hp = attr[EAttribute.ATTR_HP];
+            float hpMax = attr[EAttribute.ATTR_MAX_HP];
             Client.UIProxy.SetFillAmount(m_UIHP, hp / hpMax);
 
             if (m_UISP != null)
@@ -193,7 +193,7 @@ namespace BRAVANIA
                         m_CD.SetActive(false);
                         // The go cue shows only for the prior hero, outside operate maps, and is
                         // hidden again below when that hero is already the one being controlled.
-                        bool useFx = PVEState.Instance.CurrentPriorHero != EHeroType.TYPE_INVALIDHERO
+                        bool useFx = PVEState.Instance.CurrentPriorHero != EHeroType.EHERO_TYPE_INVALIDE
                                     && PVEState.Instance.CurrentPriorHero == hero.Unit.HeroType
                                     && !PVEState.Instance.IsOperateMap();
                         if (useFx && UserControl.Instance.CurrentHero != null)

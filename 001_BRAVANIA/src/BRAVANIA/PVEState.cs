@@ -87,7 +87,7 @@ namespace BRAVANIA
 		public GameObject BattleUI = null;
 		public object LeaveSceneCallback = null;
 
-		public EHeroType CurrentPriorHero = EHeroType.None;
+		public EHeroType CurrentPriorHero = EHeroType.EHERO_TYPE_INVALIDE;
 		public bool ToLeave = true;
 
 		public List<int> speechChannels = new List<int>();
@@ -192,7 +192,7 @@ namespace BRAVANIA
 			}
 
 			#region battle field hero
-			if (IsBattleField() && unit.UnitType == EUnitType.eUT_Role)
+			if (IsBattleField() && unit.UnitType == EUnitType.EUT_HERO)
 			{
 				// Team 1 is capped at three and ordered so the local hero comes first. Allies that
 				// arrive before the hero are parked in m_Pk3v3TempTeam1 and appended after the
@@ -221,7 +221,7 @@ namespace BRAVANIA
 					Pk3v3Team2.Add(unit);
 				}
 			}
-			else if (IsBattleField() && unit.UnitType == EUnitType.eUT_NPC && unit.UnitTemplate.ID == HorseRoleID)
+			else if (IsBattleField() && unit.UnitType == EUnitType.EUT_NPC && unit.UnitTemplate.ID == HorseRoleID)
 			{
 				HorseUnit = unit;
 			}
@@ -229,7 +229,7 @@ namespace BRAVANIA
 
 			if (IsPK2V2() || IsNewPK2V2())
 			{
-				if (unit.UnitType == EUnitType.eUT_Role
+				if (unit.UnitType == EUnitType.EUT_HERO
 					&& unit.AccountID != CoreProxy.GetGameCore().Account.AccountInfo.m_qwAccountID)
 				{
 					// Until the local hero has arrived, the relation to other players cannot be
@@ -261,7 +261,7 @@ namespace BRAVANIA
 
 			if (IsJYZ())
 			{
-				if (unit.UnitType == EUnitType.eUT_Role)
+				if (unit.UnitType == EUnitType.EUT_HERO)
 				{
 					if (IsSpectator)
 					{
@@ -336,7 +336,7 @@ namespace BRAVANIA
 			if (null == curHero)
 				return;
 
-			if (unit.UnitType == EUnitType.eUT_Role)
+			if (unit.UnitType == EUnitType.EUT_HERO)
 			{
 				if (unit.UnitID == curHero.UnitID)
 				{
@@ -356,9 +356,9 @@ namespace BRAVANIA
 					}
 				}
 			}
-			else if (unit.UnitType == EUnitType.eUT_NPC)
+			else if (unit.UnitType == EUnitType.EUT_NPC)
 			{
-				if (unit.NpcType == ENpcType.eNT_Boss || unit.NpcType == ENpcType.eNT_Elite || unit.NpcType == ENpcType.eNT_Lackey)
+				if (unit.NpcType == ENpcType.ENT_BOSS || unit.NpcType == ENpcType.ENT_ELITE_NPC || unit.NpcType == ENpcType.ENT_FOLLOW)
 				{
 					if (unit.GetOriginalRelation(curHero) == OBBENOR.EBattleRelation.eBR_Teamate)
 					{
@@ -366,7 +366,7 @@ namespace BRAVANIA
 					}
 				}
 
-				if (unit.NpcType == ENpcType.eNT_Boss)
+				if (unit.NpcType == ENpcType.ENT_BOSS)
 				{
 					SwitchBackgroundAudio(BackgroundAudio.Boss);
 				}
@@ -377,10 +377,10 @@ namespace BRAVANIA
 
 		private void InitUnitBuff(GameCore.CUnit unit, Role role)
 		{
-			if (unit.UnitType == EUnitType.eUT_Role || unit.NpcType == ENpcType.eNT_Boss ||
-				unit.NpcType == ENpcType.eNT_Elite || unit.NpcType == ENpcType.eNT_Lackey)
+			if (unit.UnitType == EUnitType.EUT_HERO || unit.NpcType == ENpcType.ENT_BOSS ||
+				unit.NpcType == ENpcType.ENT_ELITE_NPC || unit.NpcType == ENpcType.ENT_FOLLOW)
 			{
-				core.buff.BuffList buffs = unit.GetComponent(core.unit.EUnitComponentType.eUC_Buff) as core.buff.BuffList;
+				core.buff.BuffList buffs = unit.GetComponent(core.unit.EUnitComponentType.BuffList) as core.buff.BuffList;
 				if (null != buffs)
 				{
 					foreach (var buff in buffs)
@@ -406,7 +406,7 @@ namespace BRAVANIA
 
 			if (IsOnlineCampaign() || IsShenDiaoMap())
 			{
-				if (null != m_heroButton && unit.UnitType == EUnitType.eUT_Role && !role.RoleAttribute.IsDead)
+				if (null != m_heroButton && unit.UnitType == EUnitType.EUT_HERO && !role.RoleAttribute.IsDead)
 				{
 					m_heroButton.OnUnitLeave(unit);
 				}
@@ -414,7 +414,7 @@ namespace BRAVANIA
 			
 			if (IsBattleField())
 			{
-				if (unit.UnitType == EUnitType.eUT_Role && !role.RoleAttribute.IsDead)
+				if (unit.UnitType == EUnitType.EUT_HERO && !role.RoleAttribute.IsDead)
 				{
 					if (Pk3v3Team1.Contains(unit) && null != m_heroButton)
 					{
@@ -427,7 +427,7 @@ namespace BRAVANIA
 				}
 			}
 
-			if (IsJYZ() && unit.UnitType == EUnitType.eUT_Role && !role.RoleAttribute.IsDead)
+			if (IsJYZ() && unit.UnitType == EUnitType.EUT_HERO && !role.RoleAttribute.IsDead)
 			{
 				if (IsSpectator)
 				{
@@ -442,7 +442,7 @@ namespace BRAVANIA
 
 			if (IsPK2V2() || IsNewPK2V2())
 			{
-				if (unit.UnitType == EUnitType.eUT_Role && Pk2v2CacheList.Contains(unit))
+				if (unit.UnitType == EUnitType.EUT_HERO && Pk2v2CacheList.Contains(unit))
 				{
 					Pk2v2CacheList.Remove(unit);
 				}
@@ -450,7 +450,7 @@ namespace BRAVANIA
 
 			// Players who are still alive walk out. Dead units and NPCs play the leave animation
 			// only when aniID is above -100, and the default of -500 skips it.
-			if (unit.UnitType == EUnitType.eUT_Role && !role.RoleAttribute.IsDead)
+			if (unit.UnitType == EUnitType.EUT_HERO && !role.RoleAttribute.IsDead)
 			{
 				role.HideShadowProjecter();
 				role.Exit();
@@ -463,7 +463,7 @@ namespace BRAVANIA
 			// Destroy delays: bosses take 5 s, and birth or drop objects go at once.
 			// bDisappearSoon overrides both with 0.
 			float delay = 2.0f;
-			if (unit.NpcType == ENpcType.eNT_Boss)
+			if (unit.NpcType == ENpcType.ENT_BOSS)
 			{
 				delay = 5.0f;
 			}
@@ -627,13 +627,13 @@ namespace BRAVANIA
 		{
 			switch (poEvent.EventType)
 			{
-				case EEventType.eEVT_EnterSence:
+				case EEventType.EVENT_NEW_UNIT:
 					NewUnit(poEvent.Entity);
 					break;
-				case EEventType.eEVT_LeaveSence:
+				case EEventType.EVENT_UNIT_LEAVE:
 					RemoveUnit(poEvent.Entity, ((CUnitLeaveEvent)poEvent).m_nAniID, ((CUnitLeaveEvent)poEvent).m_bDisappearSoon);
 					break;
-				case EEventType.eEVT_DoorChange:
+				case EEventType.EVENT_DOOR_CHANGE:
 					ChangeDoor(poEvent);
 					break;
 			}
@@ -926,14 +926,14 @@ namespace BRAVANIA
 			if (null != roles)
 			{
 				CUnit curHero = core.Account.CurHero;
-				if (null != curHero && curHero.UnitState == EUnitState.eUS_Dead)
+				if (null != curHero && curHero.UnitState == EUnitState.EUS_DEAD)
 				{
 					for (int i = 0; i < roles.Count; ++i)
 					{
 						CUnit unit = roles[i];
 						if (null == unit)
 							continue;
-						if (unit != curHero && unit.UnitState != EUnitState.eUS_Dead)
+						if (unit != curHero && unit.UnitState != EUnitState.EUS_DEAD)
 						{
 							Role role = unit.ClientRole as Role;
 							if (null != role)
@@ -974,7 +974,7 @@ namespace BRAVANIA
 			GameCore.CSingletonCore.Instance().Core.AddProtocolHandlerDelegate(1106U, new ProtocolHandlerDelegate(MessageHandler.Instance.FinishShenDiao));
 
 			ToLeave = false;
-			CurrentPriorHero = EHeroType.None;
+			CurrentPriorHero = EHeroType.EHERO_TYPE_INVALIDE;
 			m_npcList.Clear();
 			m_oHeroList.Clear();
 
@@ -1026,7 +1026,7 @@ namespace BRAVANIA
 
 				if (curHero != null)
 				{
-					BuffList buffs = curHero.GetComponent(EUnitComponentType.eUC_Buff) as BuffList;
+					BuffList buffs = curHero.GetComponent(EUnitComponentType.BuffList) as BuffList;
 					if (null != buffs)
 					{
 						uint defenseBuffID = CoreProxy.GetGameCore().TableMgr.GlobalTable.GetGlobalCfg(1).m_dwTianTiStartBattleBuffID;
@@ -1059,8 +1059,8 @@ namespace BRAVANIA
 				if (!IsPVPMap())
 				{
 					IAttributes attr = UserControl.Instance.CurrentHero.RoleAttribute;
-					float curHP = attr[EAttribute.eAHP];
-					float maxHP = attr[EAttribute.eAHPLimit];
+					float curHP = attr[EAttribute.ATTR_HP];
+					float maxHP = attr[EAttribute.ATTR_MAX_HP];
 					// The warning shows below 20% HP, for example 150 of 1000.
 					if (curHP / maxHP < 0.2f)
 					{
@@ -1185,7 +1185,7 @@ namespace BRAVANIA
 			m_npcList.Clear();
 			m_oHeroList.Clear();
 			SkillIndicatorPool.Instance.Clear();
-			CurrentPriorHero = EHeroType.None;
+			CurrentPriorHero = EHeroType.EHERO_TYPE_INVALIDE;
 
 			m_countdown = -1f;
 			m_countdownObj = null;
@@ -1544,8 +1544,8 @@ namespace BRAVANIA
 				GuardUI ui = BattleUI.AddComponent<GuardUI>();
 			}
 
-			if (CurrentMapCfg.MapType == EMapType.ArenaAbility||
-			    CurrentMapCfg.MapType == EMapType.ArenaTianTi|| CurrentMapCfg.m_eMapType == EMapType.TaoHua)
+			if (CurrentMapCfg.MapType == EMapType.EMT_OFFLINE_ARENA||
+			    CurrentMapCfg.MapType == EMapType.EMT_ONLINE_ARENA|| CurrentMapCfg.m_eMapType == EMapType.EMT_TAOHUA)
 			{
 				m_heroButton2 = new HeroButtonUI();
 				CArenaSceneController controller = CSingletonCore.Instance().Core.Scene.SceneController as CArenaSceneController;
@@ -1767,8 +1767,8 @@ namespace BRAVANIA
 						saveTransform.localPosition = new Vector3(0f, -218f, 0f);
 						// Only guild vice-presidents and presidents get the second speech button,
 						// on channel 9.
-						bool bflag = (core.GuildProcessor.GetMyTitle() == EGuildTitleType.VICE_PRESIDENT ||
-									  core.GuildProcessor.GetMyTitle() == EGuildTitleType.PRESIDENT);
+						bool bflag = (core.GuildProcessor.GetMyTitle() == EGuildTitleType.EGTT_VICE_LEADER ||
+									  core.GuildProcessor.GetMyTitle() == EGuildTitleType.EGTT_LEADER);
 						if (bflag)
 						{
 							bnTransform.gameObject.SetActive(true);
@@ -1784,51 +1784,51 @@ namespace BRAVANIA
 		#region interface for apples
 		public bool IsPVPMap()
 		{
-			return CurrentMapCfg.MapType == EMapType.ArenaAbility
-				|| CurrentMapCfg.MapType == EMapType.ArenaH2H
-				|| CurrentMapCfg.MapType == EMapType.ArenaChampion
-				|| CurrentMapCfg.MapType == EMapType.ArenaTianTi
-				|| CurrentMapCfg.MapType == EMapType.ArenaR1
-				|| CurrentMapCfg.MapType == EMapType.HundredTower;
+			return CurrentMapCfg.MapType == EMapType.EMT_OFFLINE_ARENA
+				|| CurrentMapCfg.MapType == EMapType.EMT_REAL_ARENA
+				|| CurrentMapCfg.MapType == EMapType.EMT_REAL_ZHENGBA
+				|| CurrentMapCfg.MapType == EMapType.EMT_ONLINE_ARENA
+				|| CurrentMapCfg.MapType == EMapType.EMT_ZHENGBA
+				|| CurrentMapCfg.MapType == EMapType.EMT_REAL_HUNDREDS_TOWERS;
 		}
 
 		public bool IsOperateMap()
 		{
 			return IsPVPMap() || CurrentMapCfg.MapType == EMapType.PK
-				|| CurrentMapCfg.MapType == EMapType.TaoHua;
+				|| CurrentMapCfg.MapType == EMapType.EMT_TAOHUA;
 		}
 		public bool IsCampaign()
 		{
-			return CurrentMapCfg.MapType == EMapType.MainCampaign;
+			return CurrentMapCfg.MapType == EMapType.EMT_CAMPAIGN;
 		}
 		public bool IsShenDiaoMap()
 		{
-			return CurrentMapCfg.MapType == EMapType.ShenDiao;
+			return CurrentMapCfg.MapType == EMapType.EMT_SHEN_DIAO_MAP_COPY;
 		}
 
 		public bool IsOnlineCampaign()
 		{
-			return CurrentMapCfg.MapType == EMapType.OnlineCampaign;
+			return CurrentMapCfg.MapType == EMapType.EMT_ONLINE_CAMPAIGN;
 		}
 
 		public bool IsGuildBoss()
 		{
-			return CurrentMapCfg.MapType == EMapType.GuildBoss;
+			return CurrentMapCfg.MapType == EMapType.EMT_GUILD_BOSS;
 		}
          
 		public bool IsSummonBoss()
 		{
-			return CurrentMapCfg.MapType == EMapType.SummonBoss;
+			return CurrentMapCfg.MapType == EMapType.EMT_SUMMON_BOSS;
 		}
 
 		public bool IsGuildCamp()
 		{
-			return CurrentMapCfg.MapType == EMapType.GuildCamp;
+			return CurrentMapCfg.MapType == EMapType.EMT_GUILD_CAMP;
 		}
 
 		public bool IsCampWar()
 		{
-			return CurrentMapCfg.MapType == EMapType.CampWar;
+			return CurrentMapCfg.MapType == EMapType.EMT_CAMP_WAR;
 		}
 
 		public void NotifyUnitDead(UnitDiedMessage m)
@@ -1845,42 +1845,42 @@ namespace BRAVANIA
 		}
         public bool IsBattleField()
         {
-            return CurrentMapCfg.MapType == EMapType.BattleField;
+            return CurrentMapCfg.MapType == EMapType.EMT_BATTLE_FIELD;
         }
 
 		public bool IsOnlineArena()
 		{
-			return CurrentMapCfg.MapType == EMapType.OnlineArena;
+			return CurrentMapCfg.MapType == EMapType.EMT_ONLINE_ARENA;
 		}
 
 		public bool IsChampion()
 		{
-			return CurrentMapCfg.MapType == EMapType.Champion;
+			return CurrentMapCfg.MapType == EMapType.EMT_CHAMPION;
 		}
 
 		public bool IsOfflineArena()
 		{
-			return CurrentMapCfg.MapType == EMapType.ArenaH2H;
+			return CurrentMapCfg.MapType == EMapType.EMT_REAL_ARENA;
 		}
 		
 		public bool IsRealArena()
 		{
-			return CurrentMapCfg.MapType == EMapType.ArenaChampion;
+			return CurrentMapCfg.MapType == EMapType.EMT_REAL_ZHENGBA;
 		}
 
 		public bool IsWuShuang()
 		{
-			return CurrentMapCfg.MapType == EMapType.WuShuang;
+			return CurrentMapCfg.MapType == EMapType.EMT_WUSHUANG;
 		}
 
 		public bool IsGuildWar()
 		{
-			return CurrentMapCfg.MapType == EMapType.GuildWar;
+			return CurrentMapCfg.MapType == EMapType.EMT_GUILD_WAR;
 		}
 
 		public bool IsTaoHua()
 		{
-			return CurrentMapCfg.MapType == EMapType.TaoHua;
+			return CurrentMapCfg.MapType == EMapType.EMT_TAOHUA;
 		}
 
 		public bool IsEnChou()
@@ -1890,22 +1890,22 @@ namespace BRAVANIA
 
 		public bool IsHundredTower()
 		{
-			return CurrentMapCfg.MapType == EMapType.HundredTower;
+			return CurrentMapCfg.MapType == EMapType.EMT_REAL_HUNDREDS_TOWERS;
 		}
 
 		public bool IsPK2V2()
 		{
-			return CurrentMapCfg.MapType == EMapType.PK2V2;
+			return CurrentMapCfg.MapType == EMapType.EMT_PK2V2;
 		}
         
 		public bool IsNewPK2V2()
 		{
-			return CurrentMapCfg.MapType == EMapType.NewPK2V2;
+			return CurrentMapCfg.MapType == EMapType.EMT_NEW_PK2V2;
 		}
 
 		public bool IsJYZ()
 		{
-			return CurrentMapCfg.MapType == EMapType.FriendBoss;
+			return CurrentMapCfg.MapType == EMapType.EMT_SUMMON_BOSS;
 		}
 
 		public bool IsSpectator { get; private set; }
@@ -1971,7 +1971,7 @@ namespace BRAVANIA
 
 		public void TriggerHealFx(CUnit unit)
 		{
-			if (null != m_heroButton && null != unit && unit.UnitType == EUnitType.eUT_Role)
+			if (null != m_heroButton && null != unit && unit.UnitType == EUnitType.EUT_HERO)
 			{
 				m_heroButton.TriggerHealFx(unit);
 			}
@@ -1991,7 +1991,7 @@ namespace BRAVANIA
 				return;
 			}
 
-			if (npcType == ENpcType.eNT_Elite || npcType == ENpcType.eNT_Lackey)
+			if (npcType == ENpcType.ENT_ELITE_NPC || npcType == ENpcType.ENT_FOLLOW)
 			{
 				float factor = UnityEngine.Random.Range(0.8f, 1.2f);
 				if (1 == m_npcCount)
@@ -2032,7 +2032,7 @@ namespace BRAVANIA
 					}
 				}
 			}
-			else if (npcType == ENpcType.eNT_Boss)
+			else if (npcType == ENpcType.ENT_BOSS)
 			{
 				int goldValue = m_goldNum;
 				m_goldNum = 0;
@@ -2126,16 +2126,16 @@ namespace BRAVANIA
             EMapType nMapType = CSingletonCore.Instance().Core.Scene.MapCfg.m_eMapType;
             // In PVP-type modes the loot screen is shown for both win and loss, with the result
             // ignored. Other modes show the loot screen on a win and the failure screen on a loss.
-            if (EMapType.ArenaAbility == nMapType ||
-				EMapType.ArenaTianTi == nMapType ||
-				EMapType.OnlineArena == nMapType ||
-				EMapType.Champion == nMapType ||
-				EMapType.ArenaH2H == nMapType ||
-				EMapType.ArenaChampion == nMapType ||
-				EMapType.BattleField == nMapType ||
-				EMapType.GuildWar == nMapType ||
-				EMapType.PK2V2 == nMapType ||
-				EMapType.NewPK2V2 == nMapType)
+            if (EMapType.EMT_OFFLINE_ARENA == nMapType ||
+				EMapType.EMT_ONLINE_ARENA == nMapType ||
+				EMapType.EMT_ONLINE_ARENA == nMapType ||
+				EMapType.EMT_CHAMPION == nMapType ||
+				EMapType.EMT_REAL_ARENA == nMapType ||
+				EMapType.EMT_REAL_ZHENGBA == nMapType ||
+				EMapType.EMT_BATTLE_FIELD == nMapType ||
+				EMapType.EMT_GUILD_WAR == nMapType ||
+				EMapType.EMT_PK2V2 == nMapType ||
+				EMapType.EMT_NEW_PK2V2 == nMapType)
             {
                 goResultUI = Client.UIProxy.AttachtUI("UI/Battle/UI_Loot_New");
                 PveFinishUI fui = goResultUI.AddComponent<PveFinishUI>();
@@ -2232,7 +2232,7 @@ namespace BRAVANIA
 			}
 
 			// 检查关卡
-			if (CurrentMapCfg.MapType != EMapType.MainCampaign || CurrentMapCfg.CampaignMissionType != ECampaignMissionType.Normal)
+			if (CurrentMapCfg.MapType != EMapType.EMT_CAMPAIGN || CurrentMapCfg.CampaignMissionType != ECampaignMissionType.ECMT_MINOR)
 			{
 				return false;
 			}
@@ -2286,8 +2286,8 @@ namespace BRAVANIA
 			if (preLoadChar && null != core.Scene.MapCfg)
 			{
 				List<CUnit> heros = null;
-				if (core.Scene.MapCfg.m_eMapType == EMapType.OnlineCampaign ||
-                    core.Scene.MapCfg.m_eMapType == EMapType.ShenDiao ||
+				if (core.Scene.MapCfg.m_eMapType == EMapType.EMT_ONLINE_CAMPAIGN ||
+                    core.Scene.MapCfg.m_eMapType == EMapType.EMT_SHEN_DIAO_MAP_COPY ||
                     IsGuildBoss() ||
                     IsSummonBoss() ||
                     IsCampWar())

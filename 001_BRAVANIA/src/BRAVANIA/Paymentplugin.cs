@@ -68,13 +68,13 @@ namespace BRAVANIA
             ChargeState = 0; 
 
             int nCharType = 0;
-            if (m_eRMBChargeType == ERMBChargeType.RMBChargeType_GrowPackage)
+            if (m_eRMBChargeType == ERMBChargeType.ECT_LEVEL_GOODS)
             {
                 // The charge code is type times 1000000 plus a sub value, e.g. type 5 and 600 fen
                 // gives 5000600; gift packs use the level from RequestCharge instead of the price.
                 nCharType = (int)m_eRMBChargeType * 1000000 + (int)m_level; // 成长礼包类型+玩家level
             }
-            else if (m_eRMBChargeType == ERMBChargeType.RMBChargeType_GodFeather)
+            else if (m_eRMBChargeType == ERMBChargeType.ECT_SHEN_LEVEL_GOODS)
             {
                 nCharType = (int)m_eRMBChargeType * 1000000 + (int)m_level; // 神羽礼包类型+level
             }
@@ -347,7 +347,7 @@ namespace BRAVANIA
             }
         }
         private static int m_RMBFen = 0;
-        private static ERMBChargeType m_eRMBChargeType = ERMBChargeType.RMBChargeType_Normal;
+        private static ERMBChargeType m_eRMBChargeType = ERMBChargeType.ECT_YUANBAO;
         private static uint m_level = 0;
 
         private PaymentPlugin()

@@ -263,7 +263,7 @@ namespace BRAVANIA
             // -1 is mapped to the invalid WuShuang type before the lookup.
             if (-1 == eWuShuangType)
             {
-                eWuShuangType = (int)EWuShuangType.EWuShuangType_Invalid;
+                eWuShuangType = (int)EWuShuangType.EWST_INVALID;
             }
 
             CAccount oAccount = CSingletonCore.Instance().Core.GetAccount();
@@ -360,7 +360,7 @@ namespace BRAVANIA
             foreach(KeyValuePair<uint, ItemUseCfg> kPair in kAllItemUseCfg)
             {
                 // 类型为招募英雄，并且使用后召唤出该英雄
-                if (kPair.Value.m_dwNumerical == heroID && kPair.Value.m_eUseType == EItemUseType.ItemUse_GetHero)
+                if (kPair.Value.m_dwNumerical == heroID && kPair.Value.m_eUseType == EItemUseType.EIUT_HERO_EVOLUTION)
                 {
                     return GetItem(kPair.Key);
                 }
@@ -556,11 +556,11 @@ namespace BRAVANIA
             {
                 return attrList;
             }
-            _AddEffectList(attrList, EAttribute.EA_MaxHP, config.m_dwInitAttrMaxHP);
-            _AddEffectList(attrList, EAttribute.EA_PhysicsAttack, config.m_dwInitAttrPhysicsAttack);
-            _AddEffectList(attrList, EAttribute.EA_MagicalAttack, config.m_dwInitAttrMagicalAttack);
-            _AddEffectList(attrList, EAttribute.EA_PhysicsDefence, config.m_dwInitAttrPhysicsDefence);
-            _AddEffectList(attrList, EAttribute.EA_MagicalDefence, config.m_dwInitAttrMagicalDefence);
+            _AddEffectList(attrList, EAttribute.ATTR_MAX_HP, config.m_dwInitAttrMaxHP);
+            _AddEffectList(attrList, EAttribute.ATTR_PHYSICS_ATTACK, config.m_dwInitAttrPhysicsAttack);
+            _AddEffectList(attrList, EAttribute.ATTR_MAGICAL_ATTACK, config.m_dwInitAttrMagicalAttack);
+            _AddEffectList(attrList, EAttribute.ATTR_PHYSICS_DEFENCE, config.m_dwInitAttrPhysicsDefence);
+            _AddEffectList(attrList, EAttribute.ATTR_MAGICAL_DEFENCE, config.m_dwInitAttrMagicalDefence);
             return attrList;
         }
 
@@ -598,7 +598,7 @@ namespace BRAVANIA
 
         public List<uint> GetBestHeroTeam()
         {
-            List<uint> sortedHeroInfoID = GetOwnedHeroIDList(EHeroType.ALL, true);
+            List<uint> sortedHeroInfoID = GetOwnedHeroIDList(EHeroType.EHERO_TYPE_END, true);
             // Keeps at most the top 4 heroes by fighting power. A shorter list is returned
             // unchanged.
             if (sortedHeroInfoID.Count > 4)
@@ -732,7 +732,7 @@ namespace BRAVANIA
 
                 for (int i = 0; i < attList.Count; i++)
                 {
-                    if (attList[i].attrIndex == EAttribute.EA_MaxHP)
+                    if (attList[i].attrIndex == EAttribute.ATTR_MAX_HP)
                     {
                         // HP rate is the current HP divided by max HP, where max HP is base plus
                         // extra. For example, 500 / (800 + 200) gives 0.5. A max HP of 0 yields
@@ -746,7 +746,7 @@ namespace BRAVANIA
             // Owned heroes missing from the incoming HP map are treated as full health, 1. Keys
             // from hp that lack an EA_MaxHP attribute get no entry from the first loop, so they
             // are filled here when owned.
-            List<uint> ownedHeroID = GetOwnedHeroIDList(EHeroType.ALL, false);
+            List<uint> ownedHeroID = GetOwnedHeroIDList(EHeroType.EHERO_TYPE_END, false);
             for (int i = 0; i < ownedHeroID.Count; i++)
             {
                 if (!dic.ContainsKey(ownedHeroID[i]))
@@ -761,7 +761,7 @@ namespace BRAVANIA
         {
             // Mutates and returns the caller's dictionary. Owned heroes not present in it are
             // added with 0 revives.
-            List<uint> ownedHeroID = GetOwnedHeroIDList(EHeroType.ALL, false);
+            List<uint> ownedHeroID = GetOwnedHeroIDList(EHeroType.EHERO_TYPE_END, false);
             for (int i = 0; i < ownedHeroID.Count; i++)
             {
                 if (!reviveCount.ContainsKey(ownedHeroID[i]))
@@ -1094,7 +1094,7 @@ namespace BRAVANIA
             for (int i = 0; i < allHeroInfoList.Count; i++)
             {
                 GameCore.RoleItem heroItem = core.RoleTableMgr.GetRole(allHeroInfoList[i].m_dwTemplateID);
-                if (filterHeroType == EHeroType.ALL || heroItem.nHeroType == filterHeroType)
+                if (filterHeroType == EHeroType.EHERO_TYPE_END || heroItem.nHeroType == filterHeroType)
                 {
                     // Excludes the source hero itself from the inheritance candidates.
                     if (heroID != allHeroInfoList[i].m_dwTemplateID)
@@ -1122,7 +1122,7 @@ namespace BRAVANIA
             for (int i = 0; i < allHeroInfoList.Count; i++)
             {
                 GameCore.RoleItem heroItem = core.RoleTableMgr.GetRole(allHeroInfoList[i].m_dwTemplateID);
-                if (filterHeroType == EHeroType.ALL || heroItem.nHeroType == filterHeroType)
+                if (filterHeroType == EHeroType.EHERO_TYPE_END || heroItem.nHeroType == filterHeroType)
                 {
                     // Only awakened heroes are listed, and the hero passed in is excluded.
                     if (allHeroInfoList[i].m_bIsAwake && heroID != allHeroInfoList[i].m_dwTemplateID)
@@ -1146,7 +1146,7 @@ namespace BRAVANIA
             }
 
             // 不需要过滤，直接返回
-            if (heroType == EHeroType.ALL)
+            if (heroType == EHeroType.EHERO_TYPE_END)
             {
                 // With ALL, the core's list is returned directly, not a filtered copy; it is the
                 // same list that was sorted in place above.
@@ -1220,10 +1220,10 @@ namespace BRAVANIA
             CAccount oAccount = CSingletonCore.Instance().Core.GetAccount();
             // This mutates the account's own home team list in place, because m_oHeros is returned
             // without a copy. The padding therefore persists on the account.
-            List<uint> homeHeroIDList = oAccount.GetHeroTeamInfo(EMapType.MAP_BATTLE_HOME, -1).m_oHeros;
+            List<uint> homeHeroIDList = oAccount.GetHeroTeamInfo(EMapType.EMT_HOME, -1).m_oHeros;
             if (homeHeroIDList.Count < 4)
             {
-                List<uint> ownedHeroInfoID = GetOwnedHeroIDList(EHeroType.ALL, true);
+                List<uint> ownedHeroInfoID = GetOwnedHeroIDList(EHeroType.EHERO_TYPE_END, true);
                 int index = 0;
                 // Pads the home team up to 4 using owned heroes in fighting-power order, skipping
                 // any that are already in the team. It stops early when the owned heroes run out.
@@ -1261,7 +1261,7 @@ namespace BRAVANIA
                 {
                     continue;
                 }
-                if (EHeroType.ALL != heroType && heroType != heroItem.nHeroType)
+                if (EHeroType.EHERO_TYPE_END != heroType && heroType != heroItem.nHeroType)
                 {
                     continue;
                 }
@@ -1294,7 +1294,7 @@ namespace BRAVANIA
             m_kUncalledHeros.Clear();
             // Ownership is always checked against all heroes, not the filtered type, so an owned
             // hero of another type is still excluded from both lists.
-            List<uint> heroIDList = GetOwnedHeroIDList(EHeroType.ALL, false);
+            List<uint> heroIDList = GetOwnedHeroIDList(EHeroType.EHERO_TYPE_END, false);
             SortedDictionary<uint, HeroItemTableCfg> allHeroInfoList = CSingletonCore.Instance().Core.TableMgr.HeroItemTable.GetAllHeroItemTableCfg();
             foreach (KeyValuePair<uint, HeroItemTableCfg> allHeroInfo in allHeroInfoList)
             {
@@ -1308,7 +1308,7 @@ namespace BRAVANIA
                 {
                     continue;
                 }
-                if (EHeroType.ALL != heroType && heroType != heroItem.nHeroType)
+                if (EHeroType.EHERO_TYPE_END != heroType && heroType != heroItem.nHeroType)
                 {
                     continue;
                 }

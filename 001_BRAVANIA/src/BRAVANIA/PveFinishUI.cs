@@ -168,19 +168,19 @@ namespace BRAVANIA
             MapCfg mapCfg = core.Scene.MapCfg;
             // 2v2 and 3v3 PK maps use their own layout and skip the star, loot and experience flow
             // below.
-            if (mapCfg.m_eMapType == EMapType.PVE_PK2V2 || mapCfg.m_eMapType == EMapType.PVE_PK3V3)
+            if (mapCfg.m_eMapType == EMapType.EMT_PK2V2 || mapCfg.m_eMapType == EMapType.PVE_PK3V3)
             {
                 Show2V2Result();
                 return;
             }
 
-            if (core.Scene.MapCfg.m_eMapType == EMapType.ENCHOU)
+            if (core.Scene.MapCfg.m_eMapType == EMapType.EMT_ENCHOU)
             {
                 // Team lookups for ENCHOU and WUSHUANG need the sub-type of the last run; every
                 // other map type passes -1.
                 m_roleIds = core.Account.GetHeroTeamInfo(core.Scene.MapCfg.m_eMapType, core.GetEnChou().LastEnChouType).m_oHeros;
             }
-            else if (core.Scene.MapCfg.m_eMapType == EMapType.WUSHUANG)
+            else if (core.Scene.MapCfg.m_eMapType == EMapType.EMT_WUSHUANG)
             {
                 m_roleIds = core.Account.GetHeroTeamInfo(core.Scene.MapCfg.m_eMapType, core.GetWuShuang().LastWuShuangType).m_oHeros;
             }
@@ -212,17 +212,17 @@ namespace BRAVANIA
                 GameObject bn02 = transform.Find("Loot_Item/Loot/bn02").gameObject;
                 GameObject bn03 = transform.Find("Loot_Item/Loot/bn03").gameObject;
 
-                GameCore.CAccount.FeatureResult result = GameCore.CSingletonCore.Instance().Core.Account.IsFeatureOpened(EOpenFeature.CAMPAIGN_NEED_TEAM_LEVEL);
+                GameCore.CAccount.FeatureResult result = GameCore.CSingletonCore.Instance().Core.Account.IsFeatureOpened(EOpenFeature.FEATURE_NEXT_BATTLE);
                 if (result.isOpened == true)
                 {
                     m_luaGotoMenu = LuaScriptMgr.Instance.GetLuaFunction("gCacheGotoMenu");
                     bn02.SetActive(false);
                     bn03.SetActive(false);
-                    if (PVEState.Instance.CurrentMapCfg.m_eMapType == EMapType.CAMPAIGN)
+                    if (PVEState.Instance.CurrentMapCfg.m_eMapType == EMapType.EMT_CAMPAIGN)
                     {
-                        if (PVEState.Instance.CurrentMapCfg.m_eCampaignMissionType == ECampaignMissionType.NORMAL
-                            || PVEState.Instance.CurrentMapCfg.m_eCampaignMissionType == ECampaignMissionType.ELITE
-                            || PVEState.Instance.CurrentMapCfg.CampaignMissionType == ECampaignMissionType.AWARD)
+                        if (PVEState.Instance.CurrentMapCfg.m_eCampaignMissionType == ECampaignMissionType.ECMT_MINOR
+                            || PVEState.Instance.CurrentMapCfg.m_eCampaignMissionType == ECampaignMissionType.ECMT_MAJOR
+                            || PVEState.Instance.CurrentMapCfg.CampaignMissionType == ECampaignMissionType.ECMT_BOSS)
                         {
                             bn02.SetActive(true);
                         }
@@ -268,44 +268,44 @@ namespace BRAVANIA
                 core.AddRpcHandlerDelegate((uint)ENetRPC.Ntf_Attrib, UpdateExp);
                 m_isUpdateExpByRPC = true;
 
-                if (mapCfg.MapType == EMapType.CAMPAIGN)
+                if (mapCfg.MapType == EMapType.EMT_CAMPAIGN)
                 {
                     CampaignProcessor campaignProcessor = GameCore.CSingletonCore.Instance().Core.GetCampaign();
                     m_cmStatus = campaignProcessor.GetCampaignMissionStatus(mapCfg.ID);
                     campaignProcessor.FinishMission();
                 }
-                else if (mapCfg.MapType == EMapType.WUSHUANG)
+                else if (mapCfg.MapType == EMapType.EMT_WUSHUANG)
                 {
                     WuShuangProcessor wuShuangProcessor = GameCore.CSingletonCore.Instance().Core.GetWuShuang();
                     wuShuangProcessor.FinishWuShuang();
                 }
-                else if (mapCfg.MapType == EMapType.ENCHOU)
+                else if (mapCfg.MapType == EMapType.EMT_ENCHOU)
                 {
                     EnChouProcessor enChouProcessor = GameCore.CSingletonCore.Instance().Core.GetEnChou();
                     enChouProcessor.FinishEnChou();
                 }
-                else if (mapCfg.MapType == EMapType.PVE_TAOHUA)
+                else if (mapCfg.MapType == EMapType.EMT_TAOHUA)
                 {
                     TaoHuaProcessor TaoHuaProcessor = GameCore.CSingletonCore.Instance().Core.GetTaoHua();
                     TaoHuaProcessor.FinishTaoHua();
                 }
-                else if (mapCfg.MapType == EMapType.PVE_HUNDREDSTOWERS)
+                else if (mapCfg.MapType == EMapType.EMT_HUNDREDS_TOWERS)
                 {
                     HundredsTowersProcessor HundredsTowersProcessor = GameCore.CSingletonCore.Instance().Core.GetHundredsTowers();
                     HundredsTowersProcessor.FinishHundredsTowers();
                 }
-                else if (mapCfg.MapType == EMapType.PVP || mapCfg.MapType == EMapType.PVP4 || mapCfg.MapType == EMapType.DIVINE6
-                    || mapCfg.MapType == EMapType.GUILD_KUNGFU || mapCfg.MapType == EMapType.PVP3 || mapCfg.MapType == EMapType.PVP2
-                    || mapCfg.MapType == EMapType.DIVINE1 || mapCfg.MapType == EMapType.DIVINE7 || mapCfg.MapType == EMapType.PVE_HUNDREDSTOWERS_HARD
+                else if (mapCfg.MapType == EMapType.EMT_OFFLINE_ARENA || mapCfg.MapType == EMapType.EMT_ONLINE_ARENA || mapCfg.MapType == EMapType.DIVINE6
+                    || mapCfg.MapType == EMapType.EMT_ONLINE_CAMPAIGN || mapCfg.MapType == EMapType.EMT_REAL_ARENA || mapCfg.MapType == EMapType.EMT_REAL_ZHENGBA
+                    || mapCfg.MapType == EMapType.EMT_ZHENGBA || mapCfg.MapType == EMapType.DIVINE7 || mapCfg.MapType == EMapType.EMT_REAL_HUNDREDS_TOWERS
                     || mapCfg.MapType == EMapType.DIVINE2 || mapCfg.MapType == EMapType.DIVINE5 || mapCfg.MapType == EMapType.DIVINE7
-                    || mapCfg.MapType == EMapType.DIVINE3 || mapCfg.MapType == EMapType.DIVINE8 || mapCfg.MapType == EMapType.PVE_GRABTREASURE
-                    || mapCfg.MapType == EMapType.DIVINE9 || mapCfg.MapType == EMapType.DIVINE9 || mapCfg.MapType == EMapType.DIVINE4)
+                    || mapCfg.MapType == EMapType.DIVINE3 || mapCfg.MapType == EMapType.EMT_BATTLE_FIELD || mapCfg.MapType == EMapType.PVE_GRABTREASURE
+                    || mapCfg.MapType == EMapType.EMT_SHEN_DIAO_MAP_COPY || mapCfg.MapType == EMapType.EMT_SHEN_DIAO_MAP_COPY || mapCfg.MapType == EMapType.DIVINE4)
                 {
                     // These map types send no attribute notify, so the experience fill is started
                     // locally after the loot animation.
                     m_isUpdateExpByRPC = false;
                 }
-                else if (mapCfg.MapType == EMapType.GUARD)
+                else if (mapCfg.MapType == EMapType.EMT_DEFEND_KAIFENG)
                 {
                     global::core.guild.GuardProcessor guardProcessor = GameCore.CSingletonCore.Instance().Core.GetGuard();
                     guardProcessor.FinishGuard();
@@ -322,12 +322,12 @@ namespace BRAVANIA
             }
             else
             {
-                if (mapCfg.MapType == EMapType.PVE_TAOHUA)
+                if (mapCfg.MapType == EMapType.EMT_TAOHUA)
                 {
                     TaoHuaProcessor TaoHuaProcessor = GameCore.CSingletonCore.Instance().Core.GetTaoHua();
                     TaoHuaProcessor.FailTaoHua();
                 }
-                else if (mapCfg.MapType == EMapType.PVE_HUNDREDSTOWERS)
+                else if (mapCfg.MapType == EMapType.EMT_HUNDREDS_TOWERS)
                 {
                     HundredsTowersProcessor HundredsTowersProcessor = GameCore.CSingletonCore.Instance().Core.GetHundredsTowers();
                     HundredsTowersProcessor.FinishHundredsTowers();
@@ -523,35 +523,35 @@ namespace BRAVANIA
             }
 
             List<RewardStarState> rewardStarStates = null;
-            if (mapCfg.MapType == EMapType.CAMPAIGN
-                && (mapCfg.CampaignMissionType == ECampaignMissionType.NORMAL || mapCfg.CampaignMissionType == ECampaignMissionType.ELITE || mapCfg.CampaignMissionType == ECampaignMissionType.AWARD))
+            if (mapCfg.MapType == EMapType.EMT_CAMPAIGN
+                && (mapCfg.CampaignMissionType == ECampaignMissionType.ECMT_MINOR || mapCfg.CampaignMissionType == ECampaignMissionType.ECMT_MAJOR || mapCfg.CampaignMissionType == ECampaignMissionType.ECMT_BOSS))
             {
                 CampaignProcessor cp = core.GetCampaign();
                 rewardStarStates = cp.GetRewardStarState();
                 
                 
             }
-            else if (mapCfg.MapType == EMapType.WUSHUANG)
+            else if (mapCfg.MapType == EMapType.EMT_WUSHUANG)
             {
                 WuShuangProcessor wsp = GameCore.CSingletonCore.Instance().Core.GetWuShuang();
                 rewardStarStates = wsp.GetRewardStarState();
             }
-            else if (mapCfg.MapType == EMapType.ENCHOU)
+            else if (mapCfg.MapType == EMapType.EMT_ENCHOU)
             {
                 EnChouProcessor ecp = GameCore.CSingletonCore.Instance().Core.GetEnChou();
                 rewardStarStates = ecp.GetRewardStarState();
             }
-            else if (mapCfg.MapType == EMapType.PVE_HUNDREDSTOWERS)
+            else if (mapCfg.MapType == EMapType.EMT_HUNDREDS_TOWERS)
             {
                 HundredsTowersProcessor htp = GameCore.CSingletonCore.Instance().Core.GetHundredsTowers();
                 rewardStarStates = htp.GetRewardStarState();
             }
-            else if (mapCfg.MapType == EMapType.PVE_HUNDREDSTOWERS_HARD)
+            else if (mapCfg.MapType == EMapType.EMT_REAL_HUNDREDS_TOWERS)
             {
                 HundredsTowersProcessor htp = GameCore.CSingletonCore.Instance().Core.GetHundredsTowers();
                 rewardStarStates = htp.GetRewardStarState();
             }
-            else if (mapCfg.MapType == EMapType.GUARD)
+            else if (mapCfg.MapType == EMapType.EMT_DEFEND_KAIFENG)
             {
                 global::core.guild.GuardProcessor gp = GameCore.CSingletonCore.Instance().Core.GetGuard();
                 rewardStarStates = gp.GetRewardStarState();
@@ -616,8 +616,8 @@ namespace BRAVANIA
                         GameObject textObj = normalObj.transform.Find("Info").gameObject;
                         Client.UIProxy.SetLabelText(textObj, requirement);
                     }
-                    if (mapCfg.MapType == EMapType.PVE_HUNDREDSTOWERS
-                  || mapCfg.MapType == EMapType.PVE_HUNDREDSTOWERS_HARD)
+                    if (mapCfg.MapType == EMapType.EMT_HUNDREDS_TOWERS
+                  || mapCfg.MapType == EMapType.EMT_REAL_HUNDREDS_TOWERS)
                     {
                         // Hundreds Towers shows stars by challenge mode instead of by conditions:
                         // mode 2 lights star 1, and mode 3 and above also light star 2.
@@ -639,8 +639,8 @@ namespace BRAVANIA
                     }
 
                     yield return new WaitForSeconds(0.5f);
-                    if (mapCfg.MapType == EMapType.PVE_HUNDREDSTOWERS
-                        || mapCfg.MapType == EMapType.PVE_HUNDREDSTOWERS_HARD)
+                    if (mapCfg.MapType == EMapType.EMT_HUNDREDS_TOWERS
+                        || mapCfg.MapType == EMapType.EMT_REAL_HUNDREDS_TOWERS)
                     {
                         // Hundreds Towers shows only its first condition.
                         break;
@@ -726,7 +726,7 @@ namespace BRAVANIA
             Client.UIProxy.GridRepositionNow(gridNode);
             GameObject itemGrid = lootItem.transform.Find("Item_ScrollView/Item_Grid").gameObject;
 
-            if (mapCfg.MapType == EMapType.PVP || mapCfg.MapType == EMapType.PVP3)
+            if (mapCfg.MapType == EMapType.EMT_OFFLINE_ARENA || mapCfg.MapType == EMapType.EMT_REAL_ARENA)
             {
                 ShowDropItem(itemGrid, dropInfo);
                 gridNode.SetActive(false);
@@ -742,7 +742,7 @@ namespace BRAVANIA
                     }
                 }
             }
-            else if (mapCfg.MapType == EMapType.PVP4)
+            else if (mapCfg.MapType == EMapType.EMT_ONLINE_ARENA)
             {
                 PtcG2CNtf_TianTiSeasonResult tianTiBattleResult = CoreProxy.GetGameCore().TianTiProcessor.TianTiBattleResult;
 
@@ -800,7 +800,7 @@ namespace BRAVANIA
                     }
                 }
             }
-            else if (mapCfg.MapType == EMapType.DIVINE8)
+            else if (mapCfg.MapType == EMapType.EMT_BATTLE_FIELD)
             {
                 PtcG2CNtf_PK3V3SeasonResult PK3V3BattleResult = CoreProxy.GetGameCore().PK3V3Processor.PK3V3BattleResult;
 
@@ -853,7 +853,7 @@ namespace BRAVANIA
                     Client.UIProxy.SetLabelText(labelNum, creditsDelta.ToString());
                 }
             }
-            else if (mapCfg.MapType == EMapType.DIVINE1 || mapCfg.MapType == EMapType.PVP2)
+            else if (mapCfg.MapType == EMapType.EMT_ZHENGBA || mapCfg.MapType == EMapType.EMT_REAL_ZHENGBA)
             {
                 transform.Find("Map_Name/Over").gameObject.SetActive(true);
                 transform.Find("Map_Name/Win").gameObject.SetActive(false);
@@ -869,7 +869,7 @@ namespace BRAVANIA
                 GameObject label = labelNode.transform.Find("Number").gameObject;
                 Client.UIProxy.SetLabelText(label, sceneCtrl.AllDamage.ToString());
             }
-            else if (mapCfg.MapType == EMapType.GUILD_KUNGFU || mapCfg.MapType == EMapType.GUARD)
+            else if (mapCfg.MapType == EMapType.EMT_ONLINE_CAMPAIGN || mapCfg.MapType == EMapType.EMT_DEFEND_KAIFENG)
             {
                 uint guildContribution = Player.Instance.GetGuardProcessor().GetChallengedGuildContribution();
                 // Guild contribution uses currency item 107.
@@ -904,7 +904,7 @@ namespace BRAVANIA
             {
                 return;
             }
-            if (mapCfg.MapType != EMapType.CAMPAIGN
+            if (mapCfg.MapType != EMapType.EMT_CAMPAIGN
                 || mapCfg.m_wDifficulty != 1)
             {
                 return;
@@ -1022,7 +1022,7 @@ namespace BRAVANIA
         /// </summary>
         private void GotoSkill(GameObject obj)
         {
-            GameCore.CAccount.FeatureResult result = GameCore.CSingletonCore.Instance().Core.Account.IsFeatureOpened(EOpenFeature.HERO_RAISE);
+            GameCore.CAccount.FeatureResult result = GameCore.CSingletonCore.Instance().Core.Account.IsFeatureOpened(EOpenFeature.FEATURE_HERO_LEVELUP);
             if (result.isOpened == true)
             {
                 GotoMenu("HeroRaise");
@@ -1035,7 +1035,7 @@ namespace BRAVANIA
 
         private void GotoWuxue(GameObject obj)
         {
-            GameCore.CAccount.FeatureResult result = GameCore.CSingletonCore.Instance().Core.Account.IsFeatureOpened(EOpenFeature.HERO_RAISE);
+            GameCore.CAccount.FeatureResult result = GameCore.CSingletonCore.Instance().Core.Account.IsFeatureOpened(EOpenFeature.FEATURE_HERO_LEVELUP);
             if (result.isOpened == true)
             {
                 GotoMenu("HeroRaise");
@@ -1048,7 +1048,7 @@ namespace BRAVANIA
 
         private void GotoEquip(GameObject obj)
         {
-            GameCore.CAccount.FeatureResult result = GameCore.CSingletonCore.Instance().Core.Account.IsFeatureOpened(EOpenFeature.HERO_RAISE);
+            GameCore.CAccount.FeatureResult result = GameCore.CSingletonCore.Instance().Core.Account.IsFeatureOpened(EOpenFeature.FEATURE_HERO_LEVELUP);
             if (result.isOpened == true)
             {
                 GotoMenu("HeroRaise");
@@ -1159,8 +1159,8 @@ namespace BRAVANIA
             }
 
             //亲善经经验
-            uint _shenExpSum = (mapCfg.m_eMapType == EMapType.DIVINE9 || mapCfg.m_eCampaignMissionType == ECampaignMissionType.AWARD) ? mapCfg.m_dwShenExp + mapCfg.m_dwEnterTiLiCost + mapCfg.m_dwFinishTiLiCost : mapCfg.m_dwShenExp;
-            if (core.Account.IsFeatureOpened(EOpenFeature.SHEN_FUNCTION).isOpened && _shenExpSum > 0)
+            uint _shenExpSum = (mapCfg.m_eMapType == EMapType.EMT_SHEN_DIAO_MAP_COPY || mapCfg.m_eCampaignMissionType == ECampaignMissionType.ECMT_BOSS) ? mapCfg.m_dwShenExp + mapCfg.m_dwEnterTiLiCost + mapCfg.m_dwFinishTiLiCost : mapCfg.m_dwShenExp;
+            if (core.Account.IsFeatureOpened(EOpenFeature.FEATURE_SHEN_DIAO).isOpened && _shenExpSum > 0)
             {
                 GameObject gridShen = transform.Find("Hero_Info/Grid").gameObject;
                 Client.UIProxy.SetAllChildrenVisible(gridShen, true);
@@ -1574,7 +1574,7 @@ namespace BRAVANIA
             GameCore.CCore core = GameCore.CSingletonCore.Instance().Core;
             Dictionary<uint, DPSUnitInfo> damageData = core.Scene.GetTotalDamage();
             List<GameCore.CUnit> units;
-            if (core.Scene.MapCfg.m_eMapType == EMapType.GUILD_KUNGFU || core.Scene.MapCfg.m_eMapType == EMapType.DIVINE9)
+            if (core.Scene.MapCfg.m_eMapType == EMapType.EMT_ONLINE_CAMPAIGN || core.Scene.MapCfg.m_eMapType == EMapType.EMT_SHEN_DIAO_MAP_COPY)
             {
                 units = core.Account.TeamHeros;
                 // When the account's own team has fewer than four heroes but four units dealt
@@ -1594,7 +1594,7 @@ namespace BRAVANIA
                     }
                 }
             }
-            else if (core.Scene.MapCfg.m_eMapType == EMapType.DIVINE8)
+            else if (core.Scene.MapCfg.m_eMapType == EMapType.EMT_BATTLE_FIELD)
             {
                 units = PVEState.Instance.Pk3v3Team1;
             }
@@ -1639,7 +1639,7 @@ namespace BRAVANIA
                         SetHeroInfo(heroHead, heroInfo);
                         RoleItem roleItemInfo = CoreProxy.GetGameCore().GetRoleItem(heroInfo.m_dwTemplateID);
                         GameObject name = rankItem.transform.Find("Name/text").gameObject;
-                        if (core.Scene.MapCfg.m_eMapType == EMapType.GUILD_KUNGFU || core.Scene.MapCfg.m_eMapType == EMapType.DIVINE9)
+                        if (core.Scene.MapCfg.m_eMapType == EMapType.EMT_ONLINE_CAMPAIGN || core.Scene.MapCfg.m_eMapType == EMapType.EMT_SHEN_DIAO_MAP_COPY)
                         {
                             Client.UIProxy.SetLabelText(name, unit.AccountName);
                         }

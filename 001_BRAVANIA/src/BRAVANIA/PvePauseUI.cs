@@ -36,7 +36,7 @@ namespace BRAVANIA
 		int m_videoDuration = -1;
 
 		ushort m_currentDivisionID;
-		EEliteMatchType m_currentMatchType = EEliteMatchType.EEM_NONE;
+		EEliteMatchType m_currentMatchType = EEliteMatchType.Count;
 
 		public static bool EnableGC = true;
 		public static float GCTriggerTime = 0.5f;
@@ -218,7 +218,7 @@ namespace BRAVANIA
 				{
 					Client.UIProxy.SetLabelText(m_mainMenuBtn.transform.Find("TCGK").gameObject, MultiLang.GetText("投降退出"));
 				}
-				else if (PVEState.Instance.CurrentMapCfg.MapType == EMapType.TYPE_GUILDCAMP ||
+				else if (PVEState.Instance.CurrentMapCfg.MapType == EMapType.EMT_GUILD_CAMP ||
 					PVEState.Instance.CurrentMapCfg.MapType == EMapType.TYPE_WPJF)
 				{
 					m_mainMenuBtn.SetActive(false);
@@ -541,7 +541,7 @@ namespace BRAVANIA
 		private void InitEliteUI()
 		{
 			m_currentDivisionID = 0;
-			m_currentMatchType = EEliteMatchType.EEM_NONE;
+			m_currentMatchType = EEliteMatchType.Count;
 			m_goEliteInfoList = new EliteInfo[3];
 
 			Transform transform = m_info.transform;
@@ -562,7 +562,7 @@ namespace BRAVANIA
 			{
 				// Until a division reply has set both the division and the match type, each tick
 				// asks for division info instead of match status.
-				if (m_currentDivisionID == 0 || m_currentMatchType == EEliteMatchType.EEM_NONE)
+				if (m_currentDivisionID == 0 || m_currentMatchType == EEliteMatchType.Count)
 				{
 					ushort divisionId = GameCore.EliteProcessor.GetDivisionID(GameCore.CSingletonCore.Instance().Core.Account.AccountInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wSrcZoneID);
 					GameCore.EliteProcessor.GetDivisionInfo(divisionId);

@@ -130,7 +130,7 @@ namespace BRAVANIA
 
                 // Both sides fight at the level fixed by the mode's table entry, so that level
                 // replaces the account level set above.
-                ushort level = core.TableMgr.TianTiHeroAttrTable.GetTianTiHeroAttrCfg(EMapType.TianTiGe).m_wHeroLevel;
+                ushort level = core.TableMgr.TianTiHeroAttrTable.GetTianTiHeroAttrCfg(EMapType.EMT_ONLINE_ARENA).m_wHeroLevel;
                 Client.UIProxy.SetLabelText(m_playerLevel, "LV." + level.ToString());
                 Client.UIProxy.SetLabelText(m_enemyLevel, "LV." + level.ToString());
 
@@ -182,7 +182,7 @@ namespace BRAVANIA
             }
             else if (PVEState.Instance.IsChampion())
             {
-                ushort level = core.TableMgr.TianTiHeroAttrTable.GetTianTiHeroAttrCfg(EMapType.Champion).m_wHeroLevel;
+                ushort level = core.TableMgr.TianTiHeroAttrTable.GetTianTiHeroAttrCfg(EMapType.EMT_CHAMPION).m_wHeroLevel;
                 Client.UIProxy.SetLabelText(m_playerLevel, "LV." + level.ToString());
                 Client.UIProxy.SetLabelText(m_enemyLevel, "LV." + level.ToString());
 
@@ -312,7 +312,7 @@ namespace BRAVANIA
                     Client.UIProxy.SetSpriteColor(findbg_l, new Color(176f / 255f, 0f, 0f));
                 }
             }
-            else if (PVEState.Instance.CurrentMapCfg.MapType == EMapType.TaoHua)
+            else if (PVEState.Instance.CurrentMapCfg.MapType == EMapType.EMT_TAOHUA)
             {
                 GameCore.TaoHuaProcessor processor = core.GetTaoHua();
 

@@ -198,7 +198,7 @@ namespace BRAVANIA
                 {
                     // Each closure captures its own tier, because recharge is declared inside the
                     // loop.
-                    PaymentPlugin.RequestCharge(ERMBChargeType.BuyRedPacketPool, (int)recharge.m_dwChargeFen, 0);
+                    PaymentPlugin.RequestCharge(ERMBChargeType.ECT_RED_PACKET, (int)recharge.m_dwChargeFen, 0);
                 });
             }
         }
@@ -393,7 +393,7 @@ namespace BRAVANIA
         private void OnWithDraw(uint dwProtocolID, object oArg, object oRes, object oExtendRes)
         {
             WithdrawRedPacketRes res = oRes as WithdrawRedPacketRes;
-            if (res.m_eResult.Equals(ECliRetCode.ECliRetCode_OK))
+            if (res.m_eResult.Equals(ECliRetCode.ECRC_SUCCESS))
             {
                 Client.UIProxy.ShowTip(MultiLang.GetText("提现成功"), 3.0f);
                 UpdateRedPacketPool();
@@ -422,7 +422,7 @@ namespace BRAVANIA
         private void OnGive(uint dwProtocolID, object oArg, object oRes, object oExtendRes)
         {
             GiveRedPacketRes res = oRes as GiveRedPacketRes;
-            if (res.m_eResult.Equals(ECliRetCode.ECliRetCode_OK))
+            if (res.m_eResult.Equals(ECliRetCode.ECRC_SUCCESS))
             {
                 Client.UIProxy.ShowTip(MultiLang.GetText("发送成功"), 3.0f);
                 ShowMainMenu();
@@ -460,7 +460,7 @@ namespace BRAVANIA
                 // mem is declared inside the loop, so each click closure keeps its own member and
                 // not the last one.
                 GuildMemberClientData mem = memberList[i];
-                bool online = mem.m_eMemberState.Equals(EGuildMemberState.EGuildMemberState_Online);
+                bool online = mem.m_eMemberState.Equals(EGuildMemberState.EGMS_ONLINE);
                 if (mem.m_qwAccountID != core.Account.GetAccountID() && online)
                 {
                     GameObject memberGo = Client.UIProxy.GetTemplateChild(grid, count++);
@@ -479,7 +479,7 @@ namespace BRAVANIA
             for (int i = 0; i < memberList.Count; i++)
             {
                 GuildMemberClientData mem = memberList[i];
-                bool online = mem.m_eMemberState.Equals(EGuildMemberState.EGuildMemberState_Online);
+                bool online = mem.m_eMemberState.Equals(EGuildMemberState.EGMS_ONLINE);
                 if (mem.m_qwAccountID != core.Account.GetAccountID() && !online)
                 {
                     GameObject memberGo = Client.UIProxy.GetTemplateChild(grid, count++);
@@ -539,7 +539,7 @@ namespace BRAVANIA
         {
             GrabRedPacketRes res = oRes as GrabRedPacketRes;
             GrabRedPacketArg arg = oArg as GrabRedPacketArg;
-            if (res.m_eResult.Equals(ECliRetCode.ECliRetCode_OK))
+            if (res.m_eResult.Equals(ECliRetCode.ECRC_SUCCESS))
             {
                 Client.UIProxy.ShowTip(MultiLang.GetTextF("成功抢到了 {0} 钻石，请去邮件领取", res.m_dwGrabYuanBao), 3.0f);
             }

@@ -89,17 +89,17 @@ namespace BRAVANIA {
                 m_defaultAni = aniEffectItem.Clip;
             }
 
-            if (CoreUnit.NpcType == ENpcType.ENpcType_Normal || CoreUnit.NpcType == ENpcType.ENpcType_Tollgate)
+            if (CoreUnit.NpcType == ENpcType.ENT_NORMAL_NPC || CoreUnit.NpcType == ENpcType.ENT_ELITE_NPC)
             {
                 m_aniPlayer.AudioVolume = 0.7f;
             }
             
-            RoleAttribute = CoreUnit.GetComponent(core.unit.EUnitComponentType.EUnitComponentType_Attr) as core.unit.IAttributes;
+            RoleAttribute = CoreUnit.GetComponent(core.unit.EUnitComponentType.Attribute) as core.unit.IAttributes;
 
             int layer = 0;
-            if (CoreUnit.UnitType == EUnitType.EUnitType_PLAYER)
+            if (CoreUnit.UnitType == EUnitType.EUT_HERO)
                 layer = LayerMask.NameToLayer("Player");
-            else if (CoreUnit.UnitType == EUnitType.EUnitType_MONSTER)
+            else if (CoreUnit.UnitType == EUnitType.EUT_NPC)
                 layer = LayerMask.NameToLayer("Monster");
             gameObject.layer = layer;
 
@@ -147,34 +147,34 @@ namespace BRAVANIA {
             m_transparentShader = Shader.Find("Transparent/Diffuse");
             m_rimConfig = RimConfig.Default;
 
-            if (CoreUnit.UnitType == EUnitType.EUnitType_PLAYER)
+            if (CoreUnit.UnitType == EUnitType.EUT_HERO)
             {
                 m_rimConfig = RimConfig.Present;
             }
 
             m_controller = gameObject.AddComponent<CharacterController>();
-            core.unit.BoundingBox bb = CoreUnit.GetComponent(core.unit.EUnitComponentType.EUnitComponentType_BoundingBox) as core.unit.BoundingBox;
+            core.unit.BoundingBox bb = CoreUnit.GetComponent(core.unit.EUnitComponentType.BoundingBox) as core.unit.BoundingBox;
             m_controller.radius = bb.Radius;
 
-            if (CoreUnit.UnitType == EUnitType.EUnitType_PLAYER || CoreUnit.NpcType == ENpcType.ENpcType_TollgateBoss || CoreUnit.NpcType == ENpcType.ENpcType_Tollgate || CoreUnit.NpcType == ENpcType.ENpcType_Normal)
+            if (CoreUnit.UnitType == EUnitType.EUT_HERO || CoreUnit.NpcType == ENpcType.ENT_BOSS || CoreUnit.NpcType == ENpcType.ENT_ELITE_NPC || CoreUnit.NpcType == ENpcType.ENT_NORMAL_NPC)
             {
                 m_reference = Model.transform.Find("Reference");
                 // The shadow is loaded through the marker callback, so it lands in m_signList and
                 // follows the role, shows, hides and is destroyed with the markers.
                 ResMgr.Instance.LoadAsync(ResType.ResType_GameObject, Res_Shadow, OnSignObjLoadCompleted);
             }
-            if (CoreUnit.NpcType == ENpcType.ENpcType_TollgateBoss || CoreUnit.NpcType == ENpcType.ENpcType_Tollgate || CoreUnit.NpcType == ENpcType.ENpcType_Normal)
+            if (CoreUnit.NpcType == ENpcType.ENT_BOSS || CoreUnit.NpcType == ENpcType.ENT_ELITE_NPC || CoreUnit.NpcType == ENpcType.ENT_NORMAL_NPC)
             {
                 if (ShowNPCSign)
                 {
-                    if (CoreUnit.NpcType == ENpcType.ENpcType_TollgateBoss)
+                    if (CoreUnit.NpcType == ENpcType.ENT_BOSS)
                     {
                         ResMgr.Instance.LoadAsync(ResType.ResType_GameObject, Res_Sign_Boss, OnSignObjLoadCompleted);
                         // Bosses get the same rim as players; the value set here is the one
                         // RestoreMaterialColor goes back to.
                         m_rimConfig = RimConfig.Present;
                     }
-                    else if (CoreUnit.NpcType == ENpcType.ENpcType_Tollgate)
+                    else if (CoreUnit.NpcType == ENpcType.ENT_ELITE_NPC)
                     {
                         ResMgr.Instance.LoadAsync(ResType.ResType_GameObject, Res_Sign_JY, OnSignObjLoadCompleted);
                     }                    
@@ -202,18 +202,18 @@ namespace BRAVANIA {
                 GameCore.CUnit hero = CoreProxy.GetGameCore().Account.CurHero;
                 if (hero != null)
                 {
-                    if (CoreUnit.UnitType == EUnitType.EUnitType_PLAYER || CoreUnit.NpcType == ENpcType.ENpcType_TollgateBoss || CoreUnit.NpcType == ENpcType.ENpcType_Tollgate || CoreUnit.NpcType == ENpcType.ENpcType_Normal)
+                    if (CoreUnit.UnitType == EUnitType.EUT_HERO || CoreUnit.NpcType == ENpcType.ENT_BOSS || CoreUnit.NpcType == ENpcType.ENT_ELITE_NPC || CoreUnit.NpcType == ENpcType.ENT_NORMAL_NPC)
                     {
                         EBattleRelation relation = hero.GetOriginalRelation(CoreUnit);
                         switch (relation)
                         {
-                            case EBattleRelation.EBRelation_Friendly:
+                            case EBattleRelation.BATTLE_RELATION_AMICABLE:
                                 ResMgr.Instance.LoadAsync(ResType.ResType_GameObject, Res_Sign_ZY_Green, OnSignObjLoadCompleted);
                                 break;
-                            case EBattleRelation.EBRelation_Neutral:
+                            case EBattleRelation.BATTLE_RELATION_NEUTRAL:
                                 ResMgr.Instance.LoadAsync(ResType.ResType_GameObject, Res_Sign_ZY_Yellow, OnSignObjLoadCompleted);
                                 break;
-                            case EBattleRelation.EBRelation_Hostile:
+                            case EBattleRelation.BATTLE_RELATION_OPPOSITE:
                                 ResMgr.Instance.LoadAsync(ResType.ResType_GameObject, Res_Sign_ZY_Red, OnSignObjLoadCompleted);
                                 break;
                         }
@@ -222,11 +222,11 @@ namespace BRAVANIA {
             }
             
 
-            if (CoreUnit.UnitType == EUnitType.EUnitType_PLAYER || CoreUnit.NpcType == ENpcType.ENpcType_TollgateBoss || CoreUnit.NpcType == ENpcType.ENpcType_Tollgate || CoreUnit.NpcType == ENpcType.ENpcType_Normal)
+            if (CoreUnit.UnitType == EUnitType.EUT_HERO || CoreUnit.NpcType == ENpcType.ENT_BOSS || CoreUnit.NpcType == ENpcType.ENT_ELITE_NPC || CoreUnit.NpcType == ENpcType.ENT_NORMAL_NPC)
             {
                 HUD = new RoleHud(this);
             }
-            if (CoreUnit.NpcType == ENpcType.ENpcType_TollgateBoss || CoreUnit.NpcType == ENpcType.ENpcType_Tollgate)
+            if (CoreUnit.NpcType == ENpcType.ENT_BOSS || CoreUnit.NpcType == ENpcType.ENT_ELITE_NPC)
             {
                 BossHP = new BossHP();
                 // BossHP is dropped when its init fails, so every later use checks for null.
@@ -401,7 +401,7 @@ namespace BRAVANIA {
 
             // Players play an enter clip only on maps whose fight start type is zero; other units
             // always play one.
-            if (CoreUnit.UnitType != EUnitType.EUnitType_PLAYER || PVEState.Instance.CurrentMapCfg.m_wFightStartType == 0)
+            if (CoreUnit.UnitType != EUnitType.EUT_HERO || PVEState.Instance.CurrentMapCfg.m_wFightStartType == 0)
             {
                 if (this == UserControl.Instance.CurrentHero)
                 {
@@ -508,20 +508,20 @@ namespace BRAVANIA {
         {
             var Attributes = msg.Attributes;
 
-            if (msg.AttributeType == EAttribute.EAttribute_CurHp)
+            if (msg.AttributeType == EAttribute.ATTR_HP)
             {
                 // Divides by max HP. A max HP of zero gives an infinite or NaN percentage.
-                float percentHP = msg.NewValue * 1.0f / Attributes[EAttribute.EAttribute_MaxHp];
+                float percentHP = msg.NewValue * 1.0f / Attributes[EAttribute.ATTR_MAX_HP];
                 if (HUD != null)
                     HUD.SetPercentHP(percentHP);
             }
-            else if (msg.AttributeType == EAttribute.EAttribute_ObjStatus)
+            else if (msg.AttributeType == EAttribute.ATTR_TOLERANCE)
             {
-                if (CoreUnit.NpcType == ENpcType.ENpcType_TollgateBoss || CoreUnit.NpcType == ENpcType.ENpcType_Tollgate ||
-                    CoreUnit.UnitType == EUnitType.EUnitType_PLAYER)
+                if (CoreUnit.NpcType == ENpcType.ENT_BOSS || CoreUnit.NpcType == ENpcType.ENT_ELITE_NPC ||
+                    CoreUnit.UnitType == EUnitType.EUT_HERO)
                 {
 
-                    int curStepEvent = Attributes.GetCurrentSegment(EAttribute.EAttribute_ObjStatus);
+                    int curStepEvent = Attributes.GetCurrentSegment(EAttribute.ATTR_TOLERANCE);
                     // When the status segment drops to 1 from a higher one, a break effect pops
                     // up.
                     if (curStepEvent == 1 && m_curBuffAni > curStepEvent)
@@ -836,7 +836,7 @@ namespace BRAVANIA {
             if (CoreUnit == null)
                 return 0;
 
-            var Attributes = CoreUnit.GetComponent(core.unit.EUnitComponentType.EUnitComponentType_Attr) as core.unit.IAttributes;
+            var Attributes = CoreUnit.GetComponent(core.unit.EUnitComponentType.Attribute) as core.unit.IAttributes;
             return Attributes[e];
         }
 		
@@ -854,7 +854,7 @@ namespace BRAVANIA {
 				GameCore.CMoveToEvent moveToEvent = (GameCore.CMoveToEvent)poEvent;
 				if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_Stop)				
 				{
-                    if(CoreUnit.UnitAiMgr != null && !CoreUnit.UnitAiMgr.IsInSpecialStatus() && !CoreUnit.UnitAiMgr.IsCasting() && !m_aniPlayer.IsPlayAni(m_roleAni.Enter) && CoreUnit.UnitState != EUnitState.EState_Dead)
+                    if(CoreUnit.UnitAiMgr != null && !CoreUnit.UnitAiMgr.IsInSpecialStatus() && !CoreUnit.UnitAiMgr.IsCasting() && !m_aniPlayer.IsPlayAni(m_roleAni.Enter) && CoreUnit.UnitState != EUnitState.EUS_DEAD)
                     {
                         Idle();
                     }                  
@@ -967,7 +967,7 @@ namespace BRAVANIA {
 	
                 // While the enter animation plays, the role keeps its facing unless it is a PVP
                 // object monster or the event forces the turn.
-                if ((CoreUnit.UnitType == EUnitType.EUnitType_MONSTER && CoreUnit.NpcType == ENpcType.ENpcType_PVPObj) ||
+                if ((CoreUnit.UnitType == EUnitType.EUT_NPC && CoreUnit.NpcType == ENpcType.ENpcType_PVPObj) ||
                     !m_aniPlayer.IsPlayAni(m_roleAni.Enter) || moveToEvent.ForceR)
                 {
                     if (moveToEvent.ChangeAngle && CoreUnit != null && !CoreUnit.RoleItem.NeverRotate)

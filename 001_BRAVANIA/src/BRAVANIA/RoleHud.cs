@@ -162,11 +162,11 @@ namespace BRAVANIA
             {
                 // Bar colours: own hero and friendlies green (167/255, 1, 0), neutrals blue
                 // (92/255, 181/255, 1), everything else red.
-                if (m_role == UserControl.Instance.CurrentHero || (curHero != null && m_role.CoreUnit.GetOriginalRelation(curHero) == EBattleRelation.Friendly))
+                if (m_role == UserControl.Instance.CurrentHero || (curHero != null && m_role.CoreUnit.GetOriginalRelation(curHero) == EBattleRelation.BATTLE_RELATION_AMICABLE))
                 {
                     Client.UIProxy.SetSpriteColor(foreGround, new Color(167.0f / 255.0f, 255.0f / 255.0f, 0.0f));
                 }
-                else if (curHero != null && m_role.CoreUnit.GetOriginalRelation(curHero) == EBattleRelation.Neutral)
+                else if (curHero != null && m_role.CoreUnit.GetOriginalRelation(curHero) == EBattleRelation.BATTLE_RELATION_NEUTRAL)
                 {
                     Client.UIProxy.SetSpriteColor(foreGround, new Color(92.0f / 255.0f, 181.0f / 255.0f, 1f));
                 }
@@ -187,7 +187,7 @@ namespace BRAVANIA
                         || PVEState.Instance.IsCampWar() || PVEState.Instance.IsGuildCamp() || PVEState.Instance.IsBattleField()
                         || PVEState.Instance.IsGuildWar() || PVEState.Instance.IsShenDiaoMap() || PVEState.Instance.IsPK2V2() || PVEState.Instance.IsNewPK2V2())
             {
-                if (m_role.CoreUnit.UnitType == EUnitType.EUnitType_HumanPlayer)
+                if (m_role.CoreUnit.UnitType == EUnitType.EUT_HERO)
                 {
                     m_Name.SetActive(true);
 
@@ -219,7 +219,7 @@ namespace BRAVANIA
                             // from either side.
                             if (teamId == PVEState.RedTeamID)
                             {
-                                if (curHero.GetOriginalRelation(m_role.CoreUnit) != EBattleRelation.Enemy)
+                                if (curHero.GetOriginalRelation(m_role.CoreUnit) != EBattleRelation.BATTLE_RELATION_OPPOSITE)
                                 {
                                     // red
                                     Client.UIProxy.SetLabelGradientColor(m_Name, m_role.CoreUnit.AccountName,
@@ -228,7 +228,7 @@ namespace BRAVANIA
                             }
                             else
                             {
-                                if (curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.Enemy)
+                                if (curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.BATTLE_RELATION_OPPOSITE)
                                 {
                                     // red
                                     Client.UIProxy.SetLabelGradientColor(m_Name, m_role.CoreUnit.AccountName,
@@ -240,7 +240,7 @@ namespace BRAVANIA
                         {
                             if (WarUI.Instance.IsRedTeam)
                             {
-                                if (curHero.GetOriginalRelation(m_role.CoreUnit) != EBattleRelation.Enemy)
+                                if (curHero.GetOriginalRelation(m_role.CoreUnit) != EBattleRelation.BATTLE_RELATION_OPPOSITE)
                                 {
                                     // red
                                     Client.UIProxy.SetLabelGradientColor(m_Name, m_role.CoreUnit.AccountName,
@@ -249,7 +249,7 @@ namespace BRAVANIA
                             }
                             else
                             {
-                                if (curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.Enemy)
+                                if (curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.BATTLE_RELATION_OPPOSITE)
                                 {
                                     // red
                                     Client.UIProxy.SetLabelGradientColor(m_Name, m_role.CoreUnit.AccountName,
@@ -259,7 +259,7 @@ namespace BRAVANIA
                         }
                         else if (PVEState.Instance.IsPK2V2())
                         {
-                            if (curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.Enemy)
+                            if (curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.BATTLE_RELATION_OPPOSITE)
                             {
                                 // red
                                 Client.UIProxy.SetLabelGradientColor(m_Name, m_role.CoreUnit.AccountName,
@@ -270,11 +270,11 @@ namespace BRAVANIA
                         {
                             // Teams 101 and 102 mirror the same rule as the battlefield: one
                             // colours non-enemies red, the other enemies.
-                            if (PveTopMenu.Instance.MyTeamId == 101 && curHero.GetOriginalRelation(m_role.CoreUnit) != EBattleRelation.Enemy)
+                            if (PveTopMenu.Instance.MyTeamId == 101 && curHero.GetOriginalRelation(m_role.CoreUnit) != EBattleRelation.BATTLE_RELATION_OPPOSITE)
                             {
                                 Client.UIProxy.SetLabelGradientColor(m_Name, m_role.CoreUnit.AccountName, new Color(1f, 11f / 255f, 11f / 255f), new Color(1f, 83f / 255f, 32f / 255f));
                             }
-                            if (PveTopMenu.Instance.MyTeamId == 102 && curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.Enemy)
+                            if (PveTopMenu.Instance.MyTeamId == 102 && curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.BATTLE_RELATION_OPPOSITE)
                             {
                                 Client.UIProxy.SetLabelGradientColor(m_Name, m_role.CoreUnit.AccountName, new Color(1f, 11f / 255f, 11f / 255f), new Color(1f, 83f / 255f, 32f / 255f));
                             }
@@ -323,7 +323,7 @@ namespace BRAVANIA
             // jyz
             if (PVEState.Instance.IsJYZ())
             {
-                if (m_role.CoreUnit.UnitType == EUnitType.EUnitType_HumanPlayer)
+                if (m_role.CoreUnit.UnitType == EUnitType.EUT_HERO)
                 {
                     m_Name.SetActive(true);
 
@@ -341,7 +341,7 @@ namespace BRAVANIA
             }
 
             // Boss
-            if (m_role.CoreUnit.NpcType == ENpcType.ENpcType_Guard || m_role.CoreUnit.NpcType == ENpcType.ENpcType_Boss_Normal)
+            if (m_role.CoreUnit.NpcType == ENpcType.ENpcType_Guard || m_role.CoreUnit.NpcType == ENpcType.ENT_BOSS)
             {
                 m_Name.SetActive(true);
                 Client.UIProxy.SetLabelGradientColor(m_Name, m_role.CoreUnit.RoleItem.Name,
@@ -349,11 +349,11 @@ namespace BRAVANIA
                 goto EndLabel;
             }
             // 怪物攻城
-            else if (PVEState.Instance.CurrentMapCfg.MapType == EMapType.EMapType_Defence && m_role.CoreUnit.UnitType == EUnitType.EUnitType_HumanPlayer)
+            else if (PVEState.Instance.CurrentMapCfg.MapType == EMapType.EMapType_Defence && m_role.CoreUnit.UnitType == EUnitType.EUT_HERO)
             {
                 m_Name.SetActive(true);
 
-                if (curHero != null && curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.Enemy)
+                if (curHero != null && curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.BATTLE_RELATION_OPPOSITE)
                 {
                     Client.UIProxy.SetLabelGradientColor(m_Name, m_role.CoreUnit.RoleItem.Name,
                     new Color(1f, 11f / 255f, 11f / 255f), new Color(1f, 83f / 255f, 32f / 255f));
@@ -378,12 +378,12 @@ namespace BRAVANIA
                 goto EndLabel;
             }
             // PVP
-            else if (PVEState.Instance.IsPVPMap() && m_role.CoreUnit.UnitType == EUnitType.EUnitType_HumanPlayer)
+            else if (PVEState.Instance.IsPVPMap() && m_role.CoreUnit.UnitType == EUnitType.EUT_HERO)
             {
-                if (curHero != null && curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.Enemy)
+                if (curHero != null && curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.BATTLE_RELATION_OPPOSITE)
                 {
                     m_Name.SetActive(true);
-                    if (PVEState.Instance.CurrentMapCfg.MapType == EMapType.EMapType_Offline_Arena
+                    if (PVEState.Instance.CurrentMapCfg.MapType == EMapType.EMT_OFFLINE_ARENA
                         || PVEState.Instance.CurrentMapCfg.MapType == EMapType.EMapType_Guild)
                     {
                         Client.UIProxy.SetLabelGradientColor(m_Name, m_role.CoreUnit.AccountName,
@@ -433,7 +433,7 @@ namespace BRAVANIA
             // special pvp
             if (curHero != null)
             {
-                if (curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.Friendly)
+                if (curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.BATTLE_RELATION_AMICABLE)
                 {
                     m_Name.SetActive(true);
                     Client.UIProxy.SetLabelText(m_Name, m_role.CoreUnit.RoleItem.Name);
@@ -478,8 +478,8 @@ namespace BRAVANIA
                 UnityEngine.Object.Destroy(s02);
                 UnityEngine.Object.Destroy(s01);
             }
-            float hp = m_role.RoleAttribute[EAttribute.Health];
-            float totalhp = m_role.RoleAttribute[EAttribute.MaxHealth];
+            float hp = m_role.RoleAttribute[EAttribute.ATTR_HP];
+            float totalhp = m_role.RoleAttribute[EAttribute.ATTR_MAX_HP];
             // A zero or negative max health would make hp / totalhp divide by zero, so the whole
             // HUD is hidden instead; Init still returns true, so it is not retried.
             if (totalhp <= 0)
@@ -572,10 +572,10 @@ namespace BRAVANIA
                 // Damage is only shown for human players and for LegionBoss units of the boss or
                 // guard NPC types; other units get no damage number. A value of exactly 0 shows
                 // nothing at all.
-                if (this.m_role.CoreUnit.UnitType == EUnitType.EUnitType_HumanPlayer)
+                if (this.m_role.CoreUnit.UnitType == EUnitType.EUT_HERO)
                 {
                     CUnit curHero = CoreProxy.GetGameCore().Account.CurHero;
-                    if (curHero != null && curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.Enemy)
+                    if (curHero != null && curHero.GetOriginalRelation(m_role.CoreUnit) == EBattleRelation.BATTLE_RELATION_OPPOSITE)
                     {
                         // A description containing the critical marker goes to the second text
                         // component so critical hits show in their own style; 0.1 is used for
@@ -596,8 +596,8 @@ namespace BRAVANIA
                 }
                 else if (this.m_role.CoreUnit.UnitType == EUnitType.EUnitType_LegionBoss)
                 {
-                    if (m_role.CoreUnit.NpcType == ENpcType.ENpcType_Boss_Normal
-                        || m_role.CoreUnit.NpcType == ENpcType.ENpcType_Boss_Hard
+                    if (m_role.CoreUnit.NpcType == ENpcType.ENT_BOSS
+                        || m_role.CoreUnit.NpcType == ENpcType.ENT_BOSS
                         || m_role.CoreUnit.NpcType == ENpcType.ENpcType_Guard)
                     {
                         if (desc.IndexOf("暴击") >= 0)

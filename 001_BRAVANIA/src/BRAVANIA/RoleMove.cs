@@ -124,13 +124,13 @@ namespace BRAVANIA
                     bCrashEnabled = false;
                 }
 
-                EMoveState eMoveState = EMoveState.MS_NULL;
+                EMoveState eMoveState = EMoveState.MOVE_STATE_WALK;
                 // During a skill charge the factor is scaled by Speed / 10000. Speed 15000 turns
                 // 1.0 into 1.5, or 0.4 into 0.6.
-                if (m_bSkillCharge && m_role.CoreUnit.UnitAiMgr.AiType == EAiType.SkillChargeAi
+                if (m_bSkillCharge && m_role.CoreUnit.UnitAiMgr.AiType == EAiType.EAT_SKILLCHARGE
                     && m_role.CoreUnit.UnitAiMgr.SkillChargeAiCtrl != null)
                 {
-                    eMoveState = EMoveState.MS_CHARGE;
+                    eMoveState = EMoveState.MOVE_STATE_SKILLCHARGE;
                     f *= m_role.CoreUnit.UnitAiMgr.SkillChargeAiCtrl.Speed / 10000.0f;
                 }
 
@@ -173,8 +173,8 @@ namespace BRAVANIA
             {
                 // Hit fly, jump back, hit rush and hit back end on a timer rather than on reaching
                 // a target.
-                if((m_role.CoreUnit.GetMoveState() == EMoveState.MS_HIT_FLY || m_role.CoreUnit.GetMoveState() == EMoveState.MS_JUMP_BACK ||
-                    m_role.CoreUnit.GetMoveState() == EMoveState.MS_HIT_RUSH || m_role.CoreUnit.GetMoveState() == EMoveState.MS_HITED_BACK)
+                if((m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITFLY || m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_CHARGE ||
+                    m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITRUSH || m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITBACK)
                     )
                 {
                     if (Time.fixedDeltaTime > 0)
@@ -268,7 +268,7 @@ namespace BRAVANIA
 
                 // 移动检测碰撞 并记录碰撞到的单位
                 bool bIsCollied = Move(vVelocity);
-                core.unit.BoundingBox b1 = m_role.CoreUnit.GetComponent(core.unit.EUnitComponentType.BOUNDINGBOX) as core.unit.BoundingBox;
+                core.unit.BoundingBox b1 = m_role.CoreUnit.GetComponent(core.unit.EUnitComponentType.BoundingBox) as core.unit.BoundingBox;
                 // Bumps are handled only for ordinary moves: not during skill moves, auto move or
                 // a skill charge.
                 if (bIsCollied && IsInSkillMove == 0 && AutoMove == false && m_bSkillCharge == false)
@@ -279,7 +279,7 @@ namespace BRAVANIA
                     if (GetCollideRole().Count > 0 && !MoveAround)
                     {
                         Role r = GetCollideRole()[0];
-                        core.unit.BoundingBox b2 = r.CoreUnit.GetComponent(core.unit.EUnitComponentType.BOUNDINGBOX) as core.unit.BoundingBox;
+                        core.unit.BoundingBox b2 = r.CoreUnit.GetComponent(core.unit.EUnitComponentType.BoundingBox) as core.unit.BoundingBox;
                         // Vector2 widens to Vector3 with z = 0, so this is the plane distance. If
                         // the blocker stands on the goal, the goal is pushed out by the overlap
                         // plus 0.1. Radii 0.5 and 0.6 at distance 0.8 move it 0.4 away from the
@@ -415,7 +415,7 @@ namespace BRAVANIA
             {
                 if (!isSmallJump)
                 {
-                    if(m_role.CoreUnit.GetMoveState() != EMoveState.MS_IN_AIR)
+                    if(m_role.CoreUnit.GetMoveState() != EMoveState.MOVE_STATE_HITFLOAT)
                     {
                         CoreProxy.RegisterChargePoint(target - m_role.GetHorizontalPosition());
                     }
@@ -426,7 +426,7 @@ namespace BRAVANIA
             if (isOperByPlayer)
             {
                 AutoMove = false;
-                CoreProxy.OnPlayerOperate(m_role.UnitID, EMoveState.MS_DOUBLE_CLICK_RUN, false);
+                CoreProxy.OnPlayerOperate(m_role.UnitID, EMoveState.MOVE_STATE_DOUBLECLICK, false);
                 CoreProxy.CancelAllBufferAction();
             }
 
@@ -462,11 +462,11 @@ namespace BRAVANIA
             {
                 if (isSmallJump)
                 {
-                    CoreProxy.RequestMove(m_role.CoreUnit, m_role.GetHorizontalPosition(), WayPoint[0], EMoveState.MS_SMALL_JUMP, false);
+                    CoreProxy.RequestMove(m_role.CoreUnit, m_role.GetHorizontalPosition(), WayPoint[0], EMoveState.MOVE_STATE_SMALLJUMP, false);
                 }
                 else
                 {
-                    CoreProxy.RequestMove(m_role.CoreUnit, m_role.GetHorizontalPosition(), WayPoint[0], EMoveState.MS_DOUBLE_CLICK_RUN, false);
+                    CoreProxy.RequestMove(m_role.CoreUnit, m_role.GetHorizontalPosition(), WayPoint[0], EMoveState.MOVE_STATE_DOUBLECLICK, false);
                 }
                 RequestMoveState = (int)MOVE_STATE.MS_REQUEST_ONE;
                 WayPoint.RemoveAt(0);
@@ -493,7 +493,7 @@ namespace BRAVANIA
             }
 
             // 如果处于不可移动状态 则返回
-            if (m_role.CoreUnit.UnitAiMgr != null && m_role.CoreUnit.UnitAiMgr.AiType != EAiType.SkillChargeAi
+            if (m_role.CoreUnit.UnitAiMgr != null && m_role.CoreUnit.UnitAiMgr.AiType != EAiType.EAT_SKILLCHARGE
                 && !CoreProxy.CanUnitMove(m_role.CoreUnit))
             {
                 return;
@@ -502,7 +502,7 @@ namespace BRAVANIA
             if (isOperByPlayer)
             {
                 AutoMove = false;
-                CoreProxy.OnPlayerOperate(m_role.UnitID, EMoveState.MS_RUN, true);
+                CoreProxy.OnPlayerOperate(m_role.UnitID, EMoveState.MOVE_STATE_WALK, true);
                 CoreProxy.CancelAllBufferAction();
             }
 
@@ -579,7 +579,7 @@ namespace BRAVANIA
             if (isOperByPlayer)
             {
                 AutoMove = false;
-                CoreProxy.OnPlayerOperate(m_role.UnitID, EMoveState.MS_RUN, true);
+                CoreProxy.OnPlayerOperate(m_role.UnitID, EMoveState.MOVE_STATE_WALK, true);
                 CoreProxy.CancelAllBufferAction();
             }
 
@@ -594,7 +594,7 @@ namespace BRAVANIA
             if (WayPoint != null && WayPoint.Count > 0)
             {
                 m_bHasNewDirRoute = false;
-                CoreProxy.RequestMove(m_role.CoreUnit, m_role.GetHorizontalPosition(), WayPoint[0], EMoveState.MS_RUN, false);
+                CoreProxy.RequestMove(m_role.CoreUnit, m_role.GetHorizontalPosition(), WayPoint[0], EMoveState.MOVE_STATE_WALK, false);
                 RequestMoveState = (int)MOVE_STATE.MS_REQUEST_ONE;
                 WayPoint.RemoveAt(0);
             }
@@ -687,7 +687,7 @@ namespace BRAVANIA
                 m_bHasNewDirRoute = false;
                 float f = 1.0f;
                 f *= m_role.CoreUnit.UnitAiMgr.SkillChargeAiCtrl.Speed / 10000.0f;
-                CoreProxy.RequestMove(m_role.CoreUnit, m_role.GetHorizontalPosition(), WayPoint[0], EMoveState.MS_CHARGE, false, f);
+                CoreProxy.RequestMove(m_role.CoreUnit, m_role.GetHorizontalPosition(), WayPoint[0], EMoveState.MOVE_STATE_SKILLCHARGE, false, f);
                 RequestMoveState = (int)MOVE_STATE.MS_REQUEST_ONE;
                 WayPoint.RemoveAt(0);
             }
@@ -759,7 +759,7 @@ namespace BRAVANIA
             }
             StopAllSkillBeforeDoubleClick();
 
-            if (m_role.CoreUnit.UnitAiMgr.AiType == EAiType.SkillChargeAi)
+            if (m_role.CoreUnit.UnitAiMgr.AiType == EAiType.EAT_SKILLCHARGE)
             {
                 return;
             }
@@ -851,7 +851,7 @@ namespace BRAVANIA
             RequestMoveState = (int)MOVE_STATE.MS_NULL;
             MoveAround = false;
             WayPoint = null;
-            if(m_role.CoreUnit.UnitAiMgr.AiType == EAiType.SkillChargeAi)
+            if(m_role.CoreUnit.UnitAiMgr.AiType == EAiType.EAT_SKILLCHARGE)
             {
                 m_bIsNeedStop = true;
                 m_nNoWalkFrameCnt = 0;
@@ -860,7 +860,7 @@ namespace BRAVANIA
 
         public void StopHitBack()
         {
-            if(m_role.CoreUnit.GetMoveState() == EMoveState.MS_JUMP_BACK)
+            if(m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_CHARGE)
             {
                 // Moving all three times 100000 ms back puts the end in the past. This holds even
                 // when FixedUpdate rebuilds it from TickCount plus m_nHitRushAddTime, so the next
@@ -902,7 +902,7 @@ namespace BRAVANIA
                 bIsCheck = false;
             }
 
-            if (m_bSkillCharge && m_role.CoreUnit != null && m_role.CoreUnit.UnitAiMgr != null && m_role.CoreUnit.UnitAiMgr.AiType == EAiType.SkillChargeAi
+            if (m_bSkillCharge && m_role.CoreUnit != null && m_role.CoreUnit.UnitAiMgr != null && m_role.CoreUnit.UnitAiMgr.AiType == EAiType.EAT_SKILLCHARGE
                 && m_role.CoreUnit.UnitAiMgr.SkillChargeAiCtrl != null)
             {
                 bIsCheck = m_role.CoreUnit.UnitAiMgr.SkillChargeAiCtrl.CloseBound;
@@ -919,7 +919,7 @@ namespace BRAVANIA
                 bIsCheck = false;
             }
 
-            core.unit.BoundingBox b1 = m_role.CoreUnit.GetComponent(core.unit.EUnitComponentType.BOUNDINGBOX) as core.unit.BoundingBox;
+            core.unit.BoundingBox b1 = m_role.CoreUnit.GetComponent(core.unit.EUnitComponentType.BoundingBox) as core.unit.BoundingBox;
             if (bIsCheck)
             {
                 m_collideList.Clear();
@@ -934,7 +934,7 @@ namespace BRAVANIA
                             Vector2 target = m_role.GetHorizontalPosition() + velocity;
                             float fDis = Vector3.Distance(r.GetHorizontalPosition(), m_role.GetHorizontalPosition());
                             float fTargetDis = Vector3.Distance(r.GetHorizontalPosition(), target);
-                            core.unit.BoundingBox b2 = r.CoreUnit.GetComponent(core.unit.EUnitComponentType.BOUNDINGBOX) as core.unit.BoundingBox;
+                            core.unit.BoundingBox b2 = r.CoreUnit.GetComponent(core.unit.EUnitComponentType.BoundingBox) as core.unit.BoundingBox;
                             // The threshold is the combined radii, less 0.1 when above 0.5; 0.4
                             // and 0.4 give 0.7. Only a step from outside to inside counts, so a
                             // unit already overlapping can move away.
@@ -962,7 +962,7 @@ namespace BRAVANIA
                                 Vector2 target = m_role.GetHorizontalPosition() + velocity;
                                 float fDis = Vector3.Distance(r.GetHorizontalPosition(), m_role.GetHorizontalPosition());
                                 float fTargetDis = Vector3.Distance(r.GetHorizontalPosition(), target);
-                                core.unit.BoundingBox b2 = r.CoreUnit.GetComponent(core.unit.EUnitComponentType.BOUNDINGBOX) as core.unit.BoundingBox;
+                                core.unit.BoundingBox b2 = r.CoreUnit.GetComponent(core.unit.EUnitComponentType.BoundingBox) as core.unit.BoundingBox;
                                 float fThresholdDis = b1.Radius + b2.Radius;
                                 if (fThresholdDis > 0.5f)
                                 {

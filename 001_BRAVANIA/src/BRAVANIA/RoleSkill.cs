@@ -315,7 +315,7 @@ namespace BRAVANIA
             }
             // The role is marked as operated and AI-cast, and movement is stopped, before the cast
             // begins.
-            CoreProxy.OnPlayerOperate(m_owner.UnitID,EMoveState.CastSkill, false);
+            CoreProxy.OnPlayerOperate(m_owner.UnitID,EMoveState.MOVE_STATE_STAND, false);
             CoreProxy.SetIsCastByAi((uint)m_owner.UnitID);
             CoreProxy.StopUnitMove(m_owner.CoreUnit, true);
             var process = m_learnedSkill.CastSkill(id);
@@ -362,7 +362,7 @@ namespace BRAVANIA
             if (!PVEState.Instance.IsPVPMap())
             {
                 CUnit cUnit = CoreProxy.GetGameCore().Account.CurHero;
-                if (cUnit == msg.Caster || (msg.Caster.GetRelation(cUnit) == EBattleRelation.AI && !PVEState.Instance.IsOnlineArena()
+                if (cUnit == msg.Caster || (msg.Caster.GetRelation(cUnit) == EBattleRelation.BATTLE_RELATION_OPPOSITE && !PVEState.Instance.IsOnlineArena()
                   && !PVEState.Instance.IsChampion()))
                 {
                     // The duration is AreaParam3 divided by Client.AnimationFrame; for example, 60
@@ -466,7 +466,7 @@ namespace BRAVANIA
         public void SkillStateChanged(SkillStateChangedMessage msg)
         {
             // Duration effects are destroyed whether the skill finished or was interrupted.
-            if (msg.NewState == ProcessState.Over || msg.NewState == ProcessState.Interrupt)
+            if (msg.NewState == ProcessState.Succeeded || msg.NewState == ProcessState.Aborted)
             {
                 m_player.DestroyDurationFx();
             }
@@ -492,14 +492,14 @@ namespace BRAVANIA
             switch (msg.Result)
             {
                 // Parry and block show the same text and differ only in colour.
-                case ESkillResult.SR_PARRY:
+                case ESkillResult.Dodge:
                     target.ShowText(MultiLang.GetText("闪避"), new Color(90f / 255f, 214f / 255f, 1f, 1f));
                     break;
-                case ESkillResult.SR_BLOCK:
+                case ESkillResult.Miss:
                     target.ShowText(MultiLang.GetText("闪避"), new Color(1f, 88f / 255f, 243f / 255f, 1f));
                     break;
-                case ESkillResult.SR_CRITICAL:
-                case ESkillResult.SR_HIT:
+                case ESkillResult.Mortal:
+                case ESkillResult.Success:
                     // The hit direction points from the target toward this role. The shake below
                     // uses the opposite direction, pushing the target away from the caster.
                     target.ShowHitEffect(msg.PresentID, (transform.position - target.transform.position).normalized);
@@ -548,7 +548,7 @@ namespace BRAVANIA
                         }
                         if (showDmg)
                         {
-                            if (msg.Result == ESkillResult.SR_CRITICAL)
+                            if (msg.Result == ESkillResult.Mortal)
                                 target.ShowDamage(-msg.Damage, MultiLang.GetText("暴击"));
                             else
                                 target.ShowDamage(-msg.Damage, string.Empty);

@@ -33,14 +33,14 @@ namespace BRAVANIA
         /// type needs both a new entry here and a wider range check there.
         /// </summary>
         public static SkillCfg[] SkillCfgs = {
-            new SkillCfg() { SType = ESkillType.ST_AddHp, Color = new UnityEngine.Color(0, 172.0f / 255, 197.0f / 255, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ST_AddHp)) },
-            new SkillCfg() { SType = ESkillType.ST_ExtractHp, Color = new UnityEngine.Color(1, 174.0f / 255, 0, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ST_ExtractHp)) },
-            new SkillCfg() { SType = ESkillType.ST_ReducePhysicalDefence, Color = new UnityEngine.Color(138.0f / 255, 225.0f / 255, 0, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ST_ReducePhysicalDefence)) },
-            new SkillCfg() { SType = ESkillType.ST_LoseSalary, Color = new UnityEngine.Color(1, 1, 1, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ST_LoseSalary)) },
-            new SkillCfg() { SType = ESkillType.ST_VoiceCurse, Color = new UnityEngine.Color(174.0f / 255, 48.0f / 255, 253.0f / 255, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ST_VoiceCurse)) },
-            new SkillCfg() { SType = ESkillType.ST_CurseTreasure, Color = new UnityEngine.Color(174.0f / 255, 48.0f / 255, 253.0f / 255, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ST_CurseTreasure)) },
-            new SkillCfg() { SType = ESkillType.ST_VitalCurse, Color = new UnityEngine.Color(174.0f / 255, 48.0f / 255, 253.0f / 255, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ST_VitalCurse)) },
-            new SkillCfg() { SType = ESkillType.ST_MakeVomit, Color = new UnityEngine.Color(0, 1, 202.0f / 255, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ST_MakeVomit)) },
+            new SkillCfg() { SType = ESkillType.ESKILL_TYPE_XU, Color = new UnityEngine.Color(0, 172.0f / 255, 197.0f / 255, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ESKILL_TYPE_XU)) },
+            new SkillCfg() { SType = ESkillType.ESKILL_TYPE_PO, Color = new UnityEngine.Color(1, 174.0f / 255, 0, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ESKILL_TYPE_PO)) },
+            new SkillCfg() { SType = ESkillType.ESKILL_TYPE_ZHI, Color = new UnityEngine.Color(138.0f / 255, 225.0f / 255, 0, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ESKILL_TYPE_ZHI)) },
+            new SkillCfg() { SType = ESkillType.ESKILL_TYPE_JUE, Color = new UnityEngine.Color(1, 1, 1, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ESKILL_TYPE_JUE)) },
+            new SkillCfg() { SType = ESkillType.ESKILL_TYPE_KONG, Color = new UnityEngine.Color(174.0f / 255, 48.0f / 255, 253.0f / 255, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ESKILL_TYPE_KONG)) },
+            new SkillCfg() { SType = ESkillType.ESKILL_TYPE_JX, Color = new UnityEngine.Color(174.0f / 255, 48.0f / 255, 253.0f / 255, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ESKILL_TYPE_JX)) },
+            new SkillCfg() { SType = ESkillType.ESKILL_TYPE_CHAIN, Color = new UnityEngine.Color(174.0f / 255, 48.0f / 255, 253.0f / 255, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ESKILL_TYPE_CHAIN)) },
+            new SkillCfg() { SType = ESkillType.ESKILL_TYPE_FENG, Color = new UnityEngine.Color(0, 1, 202.0f / 255, 1), Desc = MultiLang.GetText(Enum.GetName(typeof(ESkillType), ESkillType.ESKILL_TYPE_FENG)) },
         };
 
         public bool Enable = true;
@@ -97,11 +97,11 @@ namespace BRAVANIA
         {
             m_refreshTimer = new PveUITimer(PVEState.UI_Refresh_Interval);
 
-            CAccount.FeatureResult result = CoreProxy.GetGameCore().Account.IsFeatureOpened(EOpenFeature.eAiAuto);
+            CAccount.FeatureResult result = CoreProxy.GetGameCore().Account.IsFeatureOpened(EOpenFeature.FEATURE_OPERATION_AUTO);
             m_isAutoOpened = result.isOpened;
             m_autoOpenDesc = result.hintTip;
 
-            result = CoreProxy.GetGameCore().Account.IsFeatureOpened(EOpenFeature.eAiAssist);
+            result = CoreProxy.GetGameCore().Account.IsFeatureOpened(EOpenFeature.FEATURE_OPERATION_ASSIST);
             m_isAssistOpened = result.isOpened;
             m_assistOpenDesc = result.hintTip;
 
@@ -340,14 +340,14 @@ namespace BRAVANIA
         /// </summary>
         public bool IsAutoPlay()
         {
-            return m_curAttackMode == EAutoPlayState.AI_Manual || m_curAttackMode == EAutoPlayState.AI_Assisted;
+            return m_curAttackMode == EAutoPlayState.EAPS_NOSKILL || m_curAttackMode == EAutoPlayState.EAPS_WITHSKILL;
         }
 
         public void ResetSkill(CUnit unit)
         {
             m_continueHit = false;
             m_skillLimitsLeft = -1;
-            core.skill.LearnedSkill learnedSkill = unit.GetComponent(core.unit.EUnitComponentType.eLearnedSkill) as core.skill.LearnedSkill;
+            core.skill.LearnedSkill learnedSkill = unit.GetComponent(core.unit.EUnitComponentType.LearnedSkill) as core.skill.LearnedSkill;
             RoleItem roleTemplate = unit.UnitTemplate;
 
             // 获取SkillGroup列表
@@ -814,16 +814,16 @@ namespace BRAVANIA
         {
             if (EnableButtonAni)
             {
-                if (m_preAttackMode == EAutoPlayState.AI_Normal)
+                if (m_preAttackMode == EAutoPlayState.EAPS_NOAI)
                 {
-                    if (state == EAutoPlayState.AI_Manual || state == EAutoPlayState.AI_Assisted)
+                    if (state == EAutoPlayState.EAPS_NOSKILL || state == EAutoPlayState.EAPS_WITHSKILL)
                     {
                         m_controlRoot.animation.CrossFade("UI_Battle_Control01", 0.0f, UnityEngine.PlayMode.StopAll);
                     }
                 }
-                else if (m_preAttackMode == EAutoPlayState.AI_Manual || m_preAttackMode == EAutoPlayState.AI_Assisted)
+                else if (m_preAttackMode == EAutoPlayState.EAPS_NOSKILL || m_preAttackMode == EAutoPlayState.EAPS_WITHSKILL)
                 {
-                    if (state == EAutoPlayState.AI_Normal)
+                    if (state == EAutoPlayState.EAPS_NOAI)
                     {
                         m_controlRoot.animation.CrossFade("UI_Battle_Control02", 0.0f, UnityEngine.PlayMode.StopAll);
                     }
@@ -834,21 +834,21 @@ namespace BRAVANIA
             switch(state)
             {
                 // Normal shows child 0, Manual shows child 1, and Assisted shows child 2.
-                case EAutoPlayState.AI_Normal:
+                case EAutoPlayState.EAPS_NOAI:
                     {
                         m_attackManual.SetActive(true);
                         m_attackAssist.SetActive(false);
                         m_attackAuto.SetActive(false);
                     }
                     break;
-                case EAutoPlayState.AI_Manual:
+                case EAutoPlayState.EAPS_NOSKILL:
                     {
                         m_attackManual.SetActive(false);
                         m_attackAssist.SetActive(true);
                         m_attackAuto.SetActive(false);
                     }
                     break;
-                case EAutoPlayState.AI_Assisted:
+                case EAutoPlayState.EAPS_WITHSKILL:
                     {
                         m_attackManual.SetActive(false);
                         m_attackAssist.SetActive(false);
@@ -924,13 +924,13 @@ namespace BRAVANIA
                 return;
             }
 
-            if (m_curAttackMode == EAutoPlayState.AI_Normal && m_isAssistOpened)
+            if (m_curAttackMode == EAutoPlayState.EAPS_NOAI && m_isAssistOpened)
             {
-                m_curAttackMode = EAutoPlayState.AI_Manual;
+                m_curAttackMode = EAutoPlayState.EAPS_NOSKILL;
             }
-            else if (m_curAttackMode == EAutoPlayState.AI_Manual && m_isAutoOpened)
+            else if (m_curAttackMode == EAutoPlayState.EAPS_NOSKILL && m_isAutoOpened)
             {
-                m_curAttackMode = EAutoPlayState.AI_Assisted;
+                m_curAttackMode = EAutoPlayState.EAPS_WITHSKILL;
             }
             else
             {
@@ -938,7 +938,7 @@ namespace BRAVANIA
                 {
                     Client.UIProxy.ShowTip(m_autoOpenDesc, 2f);
                 }
-                m_curAttackMode = EAutoPlayState.AI_Normal;
+                m_curAttackMode = EAutoPlayState.EAPS_NOAI;
             }
 
             UpdateAttackMode(m_curAttackMode);

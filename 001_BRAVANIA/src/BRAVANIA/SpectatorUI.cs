@@ -41,7 +41,7 @@ namespace BRAVANIA
         private GameObject m_messageVoiceUI;
         private GameObject m_messageTextUI;
         private GameObject m_messageScrollUI;
-        private EChatChannel channel = EChatChannel.ChatChannel_Battle;
+        private EChatChannel channel = EChatChannel.CC_ELITE_IN_BATTLE;
         private GameObject m_uiBoxProgress;
 
         //Buy Flower And Plane
@@ -591,7 +591,7 @@ namespace BRAVANIA
                 {
                     JYHeadUI head = m_uiHeadList[i];
                     head.Unit = unit;
-                    head.Attr = unit.GetComponent(EUnitComponentType.Attributes) as IAttributes;
+                    head.Attr = unit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
                     // Any existing portrait, such as the dead-head widget, is removed before the
                     // Lua call builds a new one.
                     if (head.Head.transform.childCount > 0)
@@ -628,7 +628,7 @@ namespace BRAVANIA
         void OnBuyFlower(uint dwProtocolID, object oProtocol, object oExtendProtoco)
         {
             PtcG2CAck_BuyFlower pNtf = oProtocol as PtcG2CAck_BuyFlower;
-            if (pNtf.m_eResult == ECliRetCode.CliRetOK)
+            if (pNtf.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 Client.UIProxy.ShowTip(MultiLang.GetText("您送出了一朵桃花！"), 1);
             }
@@ -637,11 +637,11 @@ namespace BRAVANIA
         void OnBuyPlane(uint dwProtocolID, object oProtocol, object oExtendProtoco)
         {
             PtcG2CAck_BuyFlight pNtf = oProtocol as PtcG2CAck_BuyFlight;
-            if (pNtf.m_eResult == ECliRetCode.CliRetOK)
+            if (pNtf.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 Client.UIProxy.ShowTip(MultiLang.GetText("您送出了一个窜天猴！"), 1);
             }
-            else if (pNtf.m_eResult == ECliRetCode.CliRetMoneyNotEnough)
+            else if (pNtf.m_eResult == ECliRetCode.ECRC_NOT_ENOUGH_YUANBAO)
             {
                 Client.UIProxy.ShowTip(MultiLang.GetText("对不起， 您的钻石不足！"), 1);
             }
@@ -650,7 +650,7 @@ namespace BRAVANIA
         void OnEliteBuyFlower(uint dwProtocolID, object oProtocol, object oExtendProtoco)
         {
             PtcG2CAck_EliteBuyFlower pNtf = oProtocol as PtcG2CAck_EliteBuyFlower;
-            if (pNtf.m_eResult == ECliRetCode.CliRetOK)
+            if (pNtf.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 Client.UIProxy.ShowTip(MultiLang.GetText("您送出了一朵桃花！"), 1);
             }
@@ -659,11 +659,11 @@ namespace BRAVANIA
         void OnEliteBuyPlane(uint dwProtocolID, object oProtocol, object oExtendProtoco)
         {
             PtcG2CAck_EliteBuyFlight pNtf = oProtocol as PtcG2CAck_EliteBuyFlight;
-            if (pNtf.m_eResult == ECliRetCode.CliRetOK)
+            if (pNtf.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 Client.UIProxy.ShowTip(MultiLang.GetText("您送出了一个窜天猴！"), 1);
             }
-            else if (pNtf.m_eResult == ECliRetCode.CliRetMoneyNotEnough)
+            else if (pNtf.m_eResult == ECliRetCode.ECRC_NOT_ENOUGH_YUANBAO)
             {
                 Client.UIProxy.ShowTip(MultiLang.GetText("对不起， 您的钻石不足！"), 1);
             }
@@ -672,7 +672,7 @@ namespace BRAVANIA
         void OnGetBaoBox(uint dwProtocolID, object oProtocol, object oExtendProtoco)
         {
             PtcG2CAck_EliteGetBaoBox pNtf = oProtocol as PtcG2CAck_EliteGetBaoBox;
-            if (pNtf.m_eResult == ECliRetCode.CliRetOK)
+            if (pNtf.m_eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 Client.UIProxy.ShowTip(MultiLang.GetText("恭喜您获得宝箱，请在邮件中查收！"), 1);
             }
@@ -699,7 +699,7 @@ namespace BRAVANIA
                             if (unit.AccountID == head.AccountId && head.Unit == null)
                             {
                                 head.Unit = unit;
-                                head.Attr = unit.GetComponent(EUnitComponentType.Attributes) as IAttributes;
+                                head.Attr = unit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
                                 GameObject hero = m_gSetHeroInfo.Call(head.Head, unit.HeroInfo, false, true, true)[0] as GameObject;
                                 head.HeadImage = hero.transform.Find("HH").gameObject;
                                 head.IsGrey = false;

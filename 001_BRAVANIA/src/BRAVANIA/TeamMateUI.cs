@@ -40,7 +40,7 @@ namespace BRAVANIA
 
             this.HeroInfo = unit.HeroInfo;
             Unit = unit;
-            Attr = unit.GetComponent(EUnitComponentType.Attributes) as IAttributes;
+            Attr = unit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
 
             TransparentHead(false);
             // Portrait creation runs on every Init, and the returned Head replaces the previous
@@ -81,8 +81,8 @@ namespace BRAVANIA
             }
 
 
-            float hp = Attr[EAttribute.CurHP];
-            float hpMax = Attr[EAttribute.HP];
+            float hp = Attr[EAttribute.ATTR_HP];
+            float hpMax = Attr[EAttribute.ATTR_MAX_HP];
             Client.UIProxy.SetFillAmount(m_UIHP, hp / hpMax);
         }
 

@@ -208,9 +208,9 @@ namespace BRAVANIA
                     // and keeps the charge direction instead of starting a normal move.
                     if (CurrentHero.CoreUnit != null && 
                         CurrentHero.CoreUnit.UnitAiMgr != null && 
-                        CurrentHero.CoreUnit.UnitAiMgr.AiType == EAiType.ePlayer && 
+                        CurrentHero.CoreUnit.UnitAiMgr.AiType == EAiType.EAT_SKILLCHARGE && 
                         CurrentHero.CoreUnit.UnitAiMgr.SkillChargeAiCtrl != null && 
-                        CurrentHero.CoreUnit.UnitAiMgr.SkillChargeAiCtrl.m_Type == ESkillChargeType.eSkillCharging)
+                        CurrentHero.CoreUnit.UnitAiMgr.SkillChargeAiCtrl.m_Type == ESkillChargeType.ESCT_FREE)
                     {
                         CoreProxy.ChangeFaceByDir(fDegree);
                         CurrentHero.Move.TryMoveByLastAngle(fDegree);
@@ -232,7 +232,7 @@ namespace BRAVANIA
 
             // When the stick is released mid-charge, the hero keeps turning toward the last charge
             // direction.
-            if (CurrentHero.CoreUnit != null && CurrentHero.CoreUnit.UnitAiMgr != null && CurrentHero.CoreUnit.UnitAiMgr.AiType == EAiType.ePlayer && CurrentHero.CoreUnit.UnitAiMgr.SkillChargeAiCtrl != null && CurrentHero.CoreUnit.UnitAiMgr.SkillChargeAiCtrl.m_Type == ESkillChargeType.eSkillCharging)
+            if (CurrentHero.CoreUnit != null && CurrentHero.CoreUnit.UnitAiMgr != null && CurrentHero.CoreUnit.UnitAiMgr.AiType == EAiType.EAT_SKILLCHARGE && CurrentHero.CoreUnit.UnitAiMgr.SkillChargeAiCtrl != null && CurrentHero.CoreUnit.UnitAiMgr.SkillChargeAiCtrl.m_Type == ESkillChargeType.ESCT_FREE)
             {
                 CurrentHero.Move.TryMoveByLastAngle(CurrentHero.CoreUnit.UnitAiMgr.m_fLastChargeDir);
             }
@@ -272,7 +272,7 @@ namespace BRAVANIA
 					// returned, so no control mode is kept.
 					if (SceneUtility.Instance.GetScreenPointRaycast(result,out vec2))
 					{
-                        if (currentHero.CoreUnit.UnitAiMgr.AiType == EAiType.ePlayer)
+                        if (currentHero.CoreUnit.UnitAiMgr.AiType == EAiType.EAT_SKILLCHARGE)
                         {
                             CoreProxy.ChangeFaceByPoint(vec2);
                             return false;
@@ -316,7 +316,7 @@ namespace BRAVANIA
                     // hero still interrupts its skills.
                     CurrentHero.Move.StopAllSkillBeforeDoubleClick();
 
-                    if (currentHero.CoreUnit.UnitAiMgr.AiType == EAiType.ePlayer)
+                    if (currentHero.CoreUnit.UnitAiMgr.AiType == EAiType.EAT_SKILLCHARGE)
                     {
                         return false;
                     }

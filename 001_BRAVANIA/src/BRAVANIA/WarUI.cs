@@ -193,7 +193,7 @@ namespace BRAVANIA
                 text.SetActive( false );
                 hpObj.SetActive(true);
                 if(isFirstIn) Client.UIProxy.SetProgressValue(hpBg,  1);
-                else Client.UIProxy.SetProgressValue(hpBg, hp/attr[EAttribute.eAttr_Hp_Max]);
+                else Client.UIProxy.SetProgressValue(hpBg, hp/attr[EAttribute.ATTR_MAX_HP]);
             }
             
             Client.UIProxy.SetLabelText(item.transform.FindChild("Name").gameObject, unit.RoleItem.Name);
@@ -457,7 +457,7 @@ namespace BRAVANIA
                 return;
 
             // Score text appears only over units that are enemies of our first unit.
-            if (m_myUnits[0].GetOriginalRelation(atker) != EBattleRelation.Enemy)
+            if (m_myUnits[0].GetOriginalRelation(atker) != EBattleRelation.BATTLE_RELATION_OPPOSITE)
                 return;
 
             Role atkerRole = atker.ClientRole as Role;

@@ -69,11 +69,13 @@ namespace OBBENOR
             }
         }
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void LOG_CRI(string strFormat, params object[] aoArgs)
         {
             _Log(ELogLevel.ELL_CRI, "CRI", strFormat, aoArgs);
         }
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void _Log(ELogLevel eLogLevel, string strLogLevel, string strFormat, object[] aoArgs)
         {
             if ((m_dwLogLevel & (uint)eLogLevel) == 0)

@@ -120,7 +120,8 @@ namespace Game.Tests.Obbenor
             File.Delete(strPath);
             Assert.Single(aLines);
             Assert.EndsWith("first " + strMark + " 5", aLines[0]);
-            Assert.Contains(" CRI ", aLines[0]);
+            Assert.Contains(" CRI UtilTests.cs(", aLines[0]);
+            Assert.Contains(": O8_Log_line_reaches_a_file_log_actor_at_its_level - ", aLines[0]);
             Assert.Matches(@"^\d{4}-\d{2}-\d{2}$", oLog.GetDatePrefix());
         }
 

@@ -90,4 +90,15 @@ public enum EMapType
     /// </summary>
     [Description("数量")]
     EMT_COUNT,
+
+    /// <summary>
+    /// Kinds the client tests for that no table or protocol of this core carries; they come after
+    /// the end marker, so every value above stays.
+    /// </summary>
+    PK = 100, PVE_PK3V3, PVE_GRABTREASURE, Hundred_Code, EM_DAILY_MISSION_BELL,
+    DIVINE2, DIVINE3, DIVINE4, DIVINE5, DIVINE6, DIVINE7,
+    EAIT_PLOT, EAIT_PVP, TYPE_WPJF,
+    EMapType_Jungle, EMapType_DunHuang, EMapType_SnowMonkeyHot, EMapType_Defence, EMapType_Arena, EMapType_Guild,
+    MTSlave2, MTUnion1, MTDemolishTower, MTArena, MTNightMare,
+    EMAPTYPE_TOLLGATE, EMAPTYPE_ENDURANCE, EMAPTYPE_ECUMENICAL, EMAPTYPE_TOWER, EMAPTYPE_BLOOD_CRYSTAL,
 }

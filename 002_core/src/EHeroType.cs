@@ -21,4 +21,11 @@ public enum EHeroType
     /// </summary>
     [Description("EHERO_TYPE_END")]
     EHERO_TYPE_END, //结束位
+
+    /// <summary>
+    /// Kinds the client tests for that no table or protocol of this core carries; they come after
+    /// the end marker, so every value above stays.
+    /// </summary>
+    Monster = 100, Ghost, Spirit, Shadow,
+    Small, Mid, Big,
 }

@@ -247,6 +247,12 @@ public enum ENpcType
     /// </summary>
     [System.ComponentModel.Description("结尾符")]
     ENT_END = 7,               // 结尾符
+
+    /// <summary>
+    /// Kinds the client tests for that no table or protocol of this core carries; they come after
+    /// the end marker, so every value above stays.
+    /// </summary>
+    ENpcType_Guard = 100, ENpcType_PVPObj, ENT_NETPLAYER, eNT_BirthObj, eNT_DropObj,
 }
 
 /// <summary>

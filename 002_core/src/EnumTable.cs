@@ -254,6 +254,11 @@ ECMT_AWAKE,
 ECMT_FESTIVAL_CAMPAIGN,
 [Description("神雕单人副本")]
 ECMT_SINGLE_SHEN_DIAO_MAP_COPY,
+/// <summary>
+/// Kinds the client tests for that no table or protocol of this core carries; they come after the
+/// last one, so every value above stays.
+/// </summary>
+EC_CT_DAILY_SHEN_HOU = 100, ECMT_MapRewardStar, ECMT_MapKillCount, ECMT_NoMove, ECMT_HORSERACE,
 }
 
 

@@ -657,7 +657,12 @@ public enum EUnitType
 	/// EUT_END marks the end of the range, not a unit type.
 	/// </summary>
 	[Description("结尾符")]
-	EUT_END
+	EUT_END,
+	/// <summary>
+	/// A kind the client tests for that no table or protocol of this core carries; it comes after
+	/// the end marker, so every value above stays.
+	/// </summary>
+	EUnitType_LegionBoss = 100,
 }
 
 public enum EYaBiaoEvent

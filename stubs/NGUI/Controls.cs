@@ -158,6 +158,16 @@ public class UIToggle : UIWidgetContainer
 
 public class UIButtonColor : UIWidgetContainer
 {
+    public enum State
+    {
+        Normal,
+        Hover,
+        Pressed,
+        Disabled,
+    }
+
+    protected State mState = State.Normal;
+
     public GameObject tweenTarget;
     public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
     public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
@@ -169,6 +179,21 @@ public class UIButtonColor : UIWidgetContainer
     {
         get { return mDefaultColor; }
         set { mDefaultColor = value; }
+    }
+
+    public State state
+    {
+        get { return mState; }
+    }
+
+    // The target widget takes the state's color.
+    public virtual void SetState(State state, bool instant)
+    {
+        mState = state;
+        UIWidget w = (tweenTarget != null ? tweenTarget : gameObject).GetComponent<UIWidget>();
+        if (w == null)
+            return;
+        w.color = state == State.Hover ? hover : state == State.Pressed ? pressed : state == State.Disabled ? disabledColor : mDefaultColor;
     }
 }
 
@@ -207,6 +232,11 @@ public class UIPlaySound : MonoBehaviour
     public AudioClip audioClip;
     public float volume = 1f;
     public float pitch = 1f;
+
+    // No sound device: playing is silent.
+    public void Play()
+    {
+    }
 }
 
 public class UIPlayTween : MonoBehaviour
@@ -238,17 +268,25 @@ public class UIFollowTarget : MonoBehaviour
     public Camera uiCamera;
     public bool disableIfInvisible = true;
 
+    private bool mIsVisible = true;
+
+    public bool IsVisible
+    {
+        get { return mIsVisible; }
+    }
+
     void Update()
     {
         if (target == null || gameCamera == null || uiCamera == null)
             return;
         Vector3 pos = gameCamera.WorldToViewportPoint(target.position);
         bool isVisible = pos.z > 0f && pos.x > 0f && pos.x < 1f && pos.y > 0f && pos.y < 1f;
-        if (disableIfInvisible)
+        if (disableIfInvisible && isVisible != mIsVisible)
         {
             for (int i = 0; i < transform.childCount; i++)
                 transform.GetChild(i).gameObject.SetActive(isVisible);
         }
+        mIsVisible = isVisible;
         if (isVisible)
         {
             Vector3 world = uiCamera.ViewportToWorldPoint(pos);
@@ -301,6 +339,8 @@ public class UICamera : MonoBehaviour
     public static Camera currentCamera;
     public static UICamera current;
     public static GameObject hoveredObject;
+    public static UIEventListener.VoidDelegate onClick;
+    public static UIEventListener.BoolDelegate onPress;
 
     public bool allowMultiTouch = true;
 
@@ -309,12 +349,17 @@ public class UICamera : MonoBehaviour
         get { return GetComponent<Camera>(); }
     }
 
-    // Sends an NGUI event (OnClick, OnPress, OnDrop...) to the object, as NGUI does on a touch.
+    // Sends an NGUI event (OnClick, OnPress, OnDrop...) to the object, as NGUI does on a touch; the global onClick
+    // and onPress hear of clicks and presses first.
     public static void Notify(GameObject go, string funcName, object obj)
     {
         if (go == null || !go.activeInHierarchy)
             return;
         currentTouch.current = go;
+        if (funcName == "OnClick" && onClick != null)
+            onClick(go);
+        else if (funcName == "OnPress" && onPress != null && obj is bool)
+            onPress(go, (bool)obj);
         go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -142,7 +142,7 @@ public class UIScrollView : MonoBehaviour
         }
     }
 
-    public void UpdateScrollbars(bool recalculateBounds)
+    public void UpdateScrollbars()
     {
     }
 
@@ -167,6 +167,8 @@ public class UIDragScrollView : MonoBehaviour
 public class UICenterOnChild : MonoBehaviour
 {
     public float springStrength = 8f;
+    public float nextPageThreshold;
+    public bool enableRecenter = true;
     public SpringPanel.OnFinished onFinished;
     private GameObject mCenteredObject;
 

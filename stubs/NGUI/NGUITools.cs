@@ -51,6 +51,11 @@ public static class NGUITools
             go.SetActive(state);
     }
 
+    public static void SetActive(GameObject go, bool state, bool compatibilityMode)
+    {
+        SetActive(go, state);
+    }
+
     public static T FindInParents<T>(GameObject go) where T : Component
     {
         return go == null ? null : go.GetComponentInParent<T>();

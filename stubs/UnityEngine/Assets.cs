@@ -403,13 +403,22 @@ namespace UnityEngine
 
         public static RenderTexture active { get; set; }
 
+        private bool m_created;
+
         public bool Create()
         {
+            m_created = true;
             return true;
+        }
+
+        public bool IsCreated()
+        {
+            return m_created;
         }
 
         public void Release()
         {
+            m_created = false;
         }
     }
 
@@ -430,6 +439,18 @@ namespace UnityEngine
 
     public class Font : Object
     {
+        public Font()
+        {
+        }
+
+        public Font(string name)
+        {
+            this.name = name;
+        }
+
+        public void RequestCharactersInTexture(string characters, int size, FontStyle style)
+        {
+        }
     }
 
     public class Shader : Object

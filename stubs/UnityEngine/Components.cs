@@ -113,6 +113,7 @@ namespace UnityEngine
         public int sortingOrder;
         public string sortingLayerName = "Default";
         public bool castShadows;
+        public bool useLightProbes;
         public bool receiveShadows;
 
         public Material material
@@ -568,6 +569,11 @@ namespace UnityEngine
             return PlayQueued(animation, queue, PlayMode.StopSameLayer);
         }
 
+        public AnimationState CrossFadeQueued(string animation)
+        {
+            return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
+        }
+
         public AnimationState CrossFadeQueued(string animation, float fadeLength)
         {
             return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
@@ -682,7 +688,7 @@ namespace UnityEngine
             m_playing = false;
         }
 
-        public void PlayOneShot(AudioClip clip)
+        public void PlayOneShot(AudioClip clip, float volumeScale)
         {
         }
     }

@@ -23,6 +23,11 @@ namespace UnityEngine
             Console.Error.WriteLine("Error: " + message);
         }
 
+        public static void LogError(object message, Object context)
+        {
+            LogError(message);
+        }
+
         public static void LogException(Exception exception)
         {
             Console.Error.WriteLine("Exception: " + exception);

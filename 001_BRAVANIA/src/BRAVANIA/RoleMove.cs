@@ -264,7 +264,7 @@ namespace BRAVANIA
                 FloatVector3 pos = new FloatVector3();
                 pos.m_fX = m_role.GetHorizontalPosition().x;
                 pos.m_fZ = m_role.GetHorizontalPosition().y;
-                m_role.CoreUnit.SetPosition(pos, 0.0f);
+                m_role.CoreUnit.SetPosition(pos, 0.0f, 0u);
 
                 // 移动检测碰撞 并记录碰撞到的单位
                 bool bIsCollied = Move(vVelocity);

@@ -214,12 +214,12 @@ namespace BRAVANIA
                     {
                         CoreProxy.ChangeFaceByDir(fDegree);
                         CurrentHero.Move.TryMoveByLastAngle(fDegree);
-                        CoreProxy.OnPlayerOperate(CurrentHero.UnitID, ture: true);
+                        CoreProxy.OnPlayerOperate(CurrentHero.UnitID, EMoveState.MOVE_STATE_DIR, true);
                         return true;
                     }
 
                     CurrentHero.Move.TryMoveByDir(fDegree, true);
-                    CoreProxy.OnPlayerOperate(CurrentHero.UnitID, ture: true);
+                    CoreProxy.OnPlayerOperate(CurrentHero.UnitID, EMoveState.MOVE_STATE_DIR, true);
 					
 
 					return true;

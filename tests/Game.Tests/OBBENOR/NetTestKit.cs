@@ -140,6 +140,49 @@ namespace Game.Tests.Obbenor
         }
     }
 
+    // The server end of the reliable UDP link as link 1: answers the connect request, then carries frames in data packets.
+    public class UdpTcpProcessor : ITcpProcessor
+    {
+        private UdpClient m_oUdp;
+        private ITcpCallBack m_pCallBack;
+        private IPEndPoint m_oClient;
+        private ulong m_qwNextPacketID = 11;
+        public UdpTcpProcessor(UdpClient oUdp, ITcpCallBack pCallBack) { m_oUdp = oUdp; m_pCallBack = pCallBack; }
+        public void AnswerConnect()
+        {
+            IPEndPoint oFrom = null;
+            m_oUdp.Receive(ref oFrom);
+            COctetsStream os = new COctetsStream();
+            os.Marshal((ulong)1).Marshal((uint)777).Marshal((ushort)((IPEndPoint)m_oUdp.Client.LocalEndPoint).Port);
+            m_oUdp.Send(os.Data(), (int)os.Size(), oFrom);
+        }
+        public bool Init(ITcpCallBack pTcpCallBack, CTimerMgr pTimerMgr) { return true; }
+        public void UnInit() { }
+        public uint Connect(IPAddress dwRemoteIP, ushort wRemotePort, uint dwMsecTimerOut) { return 1; }
+        public bool HasLink(uint dwTcpLinkID) { return true; }
+        public bool Send(uint dwTcpLinkID, byte[] pData, int nLen)
+        {
+            COctetsStream os = new COctetsStream();
+            os.Marshal(m_qwNextPacketID++).Marshal((uint)777).PushBack(pData, nLen);
+            m_oUdp.Send(os.Data(), (int)os.Size(), m_oClient);
+            return true;
+        }
+        public bool Close(uint dwTcpLinkID, bool bForce = false) { return true; }
+        public uint ProcessMessage(uint dwCount)
+        {
+            while (m_oUdp.Available > 0)
+            {
+                IPEndPoint oFrom = null;
+                byte[] aPacket = m_oUdp.Receive(ref oFrom);
+                ulong qwID = System.BitConverter.ToUInt64(aPacket, 0) & long.MaxValue;
+                // 3 is the client's connect ack, from the socket it sends data on.
+                if (qwID == 3 || qwID >= 11) { m_oClient = oFrom; }
+                if (qwID >= 11) { m_pCallBack.OnRecv(1, aPacket[12..], aPacket.Length - 12); }
+            }
+            return 0;
+        }
+    }
+
     public static class NetTestKit
     {
         public static INetServerProcessor NewProcessor(TestCallBack oCallBack, bool bClient, CTimerMgr oTimerMgr)

@@ -85,6 +85,32 @@ namespace Game.Tests.Obbenor
         }
 
         [Fact]
+        public void O1_Protocol_goes_out_and_comes_back_over_reliable_udp()
+        {
+            CTcpProcessor.m_bUseTcpMode = false;
+            UdpClient oUdp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            oUdp.Client.ReceiveTimeout = 3000;
+            uint dwLink = m_pClient.Connect(false, IPAddress.Loopback, (ushort)((IPEndPoint)oUdp.Client.LocalEndPoint).Port, 3000);
+            Pump(() => true, m_oTimerMgr, m_pClient);
+            INetServerProcessor pPeer = NewProcessor(m_oPeerCb, false, m_oTimerMgr);
+            UdpTcpProcessor oPeerUdp = new UdpTcpProcessor(oUdp, (CNetServerProcessor)pPeer);
+            ((CNetServerProcessor)pPeer).TcpProcessor = oPeerUdp;
+            pPeer.Connect(false, IPAddress.Loopback, 0, uint.MaxValue);
+            oPeerUdp.AnswerConnect();
+            Assert.True(Pump(() => m_oClientCb.m_oEvents.Contains("connect:" + dwLink + ":0:0"), m_oTimerMgr, m_pClient));
+
+            string strLong = new string('u', 1200);
+            Assert.True(m_pClient.Send(dwLink, Ptc(11, strLong), 0, false));
+            Assert.True(Pump(() => m_oPeerCb.m_oRecv.Count == 1, m_oTimerMgr, m_pClient, pPeer));
+            Assert.Equal("11:" + strLong, m_oPeerCb.m_oRecv[0]);
+            Assert.True(pPeer.Send(1, Ptc(12, "ack"), 0, false));
+            Assert.True(Pump(() => m_oClientCb.m_oRecv.Count == 1, m_oTimerMgr, m_pClient, pPeer));
+            Assert.Equal("12:ack", m_oClientCb.m_oRecv[0]);
+            m_pClient.Close(dwLink);
+            oUdp.Close();
+        }
+
+        [Fact]
         public void Framing_survives_a_message_split_at_every_byte()
         {
             uint dwLink = ConnectClient(false, false, null);

@@ -226,6 +226,11 @@ namespace GameCore
 		EVENT_FINISH_ROOM_SCENE_GROUP = 13,		//某波怪完成
 		EVENT_FINISH_ROOM_SCENE_REGION = 14,	//某个房间完成
 		EVENT_CHAT_MSG_COMING = 15,				//新聊天信息
+		/// <summary>
+		/// Events the client tests for that this core never raises; they come after the last one,
+		/// so every value above stays.
+		/// </summary>
+		EEventType_Stop = 100, EEventType_BreakMoveOver, EEventType_NotifyDefaultCollision,
 	}
 	#endregion
 

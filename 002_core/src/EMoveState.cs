@@ -42,4 +42,10 @@ public enum EMoveState
     MOVE_STATE_IDLE,
     [Description("模拟摇杆")]
     MOVE_STATE_DIR,
+
+    /// <summary>
+    /// A state the client tests for that this core never sends; it comes after the last one, so
+    /// every value above stays.
+    /// </summary>
+    EMoveState_HitTarget = 100,
 }

@@ -261,7 +261,7 @@ namespace BRAVANIA
                     fLength *= fRate;
             }
 
-            navigate.FindDirectPath(CBlockResMgr.Instance.NewCPoint(st.x, st.y), CBlockResMgr.Instance.NewCPoint(ed.x, ed.y), ref retList, fLength, true);
+            navigate.FindDirectPath(CBlockResMgr.Instance.NewCPoint(st.x, st.y), CBlockResMgr.Instance.NewCPoint(ed.x, ed.y), out retList, fLength, true);
             if (retList.Count > 0)
             {
                 result = new List<Vector2>();
@@ -303,7 +303,7 @@ namespace BRAVANIA
             }
 
 
-            navigate.FindPath(CBlockResMgr.Instance.NewCPoint(st.x, st.y), CBlockResMgr.Instance.NewCPoint(ed.x, ed.y), ref retList, mustPass);
+            navigate.FindPath(CBlockResMgr.Instance.NewCPoint(st.x, st.y), CBlockResMgr.Instance.NewCPoint(ed.x, ed.y), out retList, mustPass);
             if (retList.Count > 0)
             {
                 result = new List<Vector2>();
@@ -334,7 +334,7 @@ namespace BRAVANIA
 
             var retList = CBlockResMgr.Instance.NewCPointList();
             // nBlockNum is passed for both limit arguments of FindPathByDir.
-            navigate.FindPathByDir(CBlockResMgr.Instance.NewCPoint(st.x, st.y),angle, ref retList, nBlockNum, nBlockNum, true);
+            navigate.FindPathByDir(CBlockResMgr.Instance.NewCPoint(st.x, st.y),angle, out retList, nBlockNum, nBlockNum, true);
             if (retList == null)
                 return null;
 

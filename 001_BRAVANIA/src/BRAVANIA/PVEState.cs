@@ -288,7 +288,7 @@ namespace BRAVANIA
 
 		private void InitUnitHeadFor2v2(GameCore.CUnit unit)
 		{
-			if (CurUnitCache.GetOriginalRelation(unit) == OBBENOR.EBattleRelation.eBR_Teamate)
+			if (CurUnitCache.GetOriginalRelation(unit) == EBattleRelation.BATTLE_RELATION_AMICABLE)
 			{
 				if (m_heroButton4 != null)
 				{
@@ -346,7 +346,7 @@ namespace BRAVANIA
 				}
 				else
 				{
-					if(curHero.GetOriginalRelation(unit) == OBBENOR.EBattleRelation.eBR_Teamate)
+					if(curHero.GetOriginalRelation(unit) == EBattleRelation.BATTLE_RELATION_AMICABLE)
 					{
 						m_npcList.Add(role);
 					}
@@ -360,7 +360,7 @@ namespace BRAVANIA
 			{
 				if (unit.NpcType == ENpcType.ENT_BOSS || unit.NpcType == ENpcType.ENT_ELITE_NPC || unit.NpcType == ENpcType.ENT_FOLLOW)
 				{
-					if (unit.GetOriginalRelation(curHero) == OBBENOR.EBattleRelation.eBR_Teamate)
+					if (unit.GetOriginalRelation(curHero) == EBattleRelation.BATTLE_RELATION_AMICABLE)
 					{
 						m_npcList.Add(role);
 					}

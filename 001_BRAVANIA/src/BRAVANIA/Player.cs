@@ -451,7 +451,7 @@ namespace BRAVANIA
         }
 
         // 得到角色表管理器
-        public RoleTable GetRoleTableMgr()
+        public GameCore.RoleTable GetRoleTableMgr()
         {
             return CSingletonCore.Instance().Core.RoleTableMgr;
         }
@@ -687,7 +687,7 @@ namespace BRAVANIA
         }
 
         // 得到地图管理
-        public MapCfgTable GetMapMgr()
+        public GameCore.MapCfgTable GetMapMgr()
         {
             return CSingletonCore.Instance().Core.MapTableMgr;
         }
@@ -926,7 +926,7 @@ namespace BRAVANIA
 
         public List<ItemChangeInfo> GetItemChangeInfoList()
         {
-            List<GameCore.ItemChangeInfo> itemChangeInfoList = new List<GameCore.ItemChangeInfo>();
+            List<ItemChangeInfo> itemChangeInfoList = new List<ItemChangeInfo>();
             return itemChangeInfoList;
         }
 
@@ -1613,7 +1613,7 @@ namespace BRAVANIA
                 // carried by ref so that successive calls spend from the same remaining value. The
                 // call fails, returning null, when the value added is less than a single
                 // needExchangValue, not the full total.
-                List<KeyValuePair<uint, uint>> kungfus = GetHeroDevelop()._AutoFillKungfuMaterials(ref m_InitKungfuExchangValue, m_KungfuMaterials, itemID, needExchangValue * count, true, ref addKungfuExchangValue);
+                List<KeyValuePair<uint, uint>> kungfus = GetHeroDevelop()._AutoFillKungfuMaterials(ref m_InitKungfuExchangValue, m_KungfuMaterials, itemID, needExchangValue * count, true, out addKungfuExchangValue);
                 if (addKungfuExchangValue < needExchangValue)
                 {
                     return null;

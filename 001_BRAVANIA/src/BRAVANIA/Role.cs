@@ -689,7 +689,7 @@ namespace BRAVANIA {
 
         public void SetPosition(Vector2 pos)
         {
-            GameCore.FloatVector3 curPos = new GameCore.FloatVector3();
+            FloatVector3 curPos = new FloatVector3();
             curPos.m_fX = pos.x;
             curPos.m_fZ = pos.y;
             CoreUnit.SetPosition(curPos, 0, m_dwCurMoveID);
@@ -849,10 +849,10 @@ namespace BRAVANIA {
 			
 			switch (poEvent.EventType) 
 			{
-			case GameCore.EEventType.EEventType_MoveTo:			
+			case GameCore.EEventType.EVENT_MOVETO:			
 			{
 				GameCore.CMoveToEvent moveToEvent = (GameCore.CMoveToEvent)poEvent;
-				if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_Stop)				
+				if (moveToEvent.MoveState == EMoveState.MOVE_STATE_STAND)				
 				{
                     if(CoreUnit.UnitAiMgr != null && !CoreUnit.UnitAiMgr.IsInSpecialStatus() && !CoreUnit.UnitAiMgr.IsCasting() && !m_aniPlayer.IsPlayAni(m_roleAni.Enter) && CoreUnit.UnitState != EUnitState.EUS_DEAD)
                     {
@@ -864,12 +864,12 @@ namespace BRAVANIA {
                     // 100 ms ago.
                     if (System.Environment.TickCount - CoreUnit.m_nLockMoveTick > 100)
                     {
-                        CoreUnit.SetMoveState(GameCore.EMoveState.EMoveState_Stop);
+                        CoreUnit.SetMoveState(EMoveState.MOVE_STATE_STAND);
                     }
 
 				    Move.AutoMove = false;
 				}
-				else if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_Run)
+				else if (moveToEvent.MoveState == EMoveState.MOVE_STATE_WALK)
 				{
                     if (!CoreUnit.UnitAiMgr.IsCasting())
                     {
@@ -877,18 +877,18 @@ namespace BRAVANIA {
                     }
 				    Move.HandleMove(new Vector2(moveToEvent.DstPos.m_fX, moveToEvent.DstPos.m_fZ), moveToEvent.Speed);
 				}
-                else if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_SmallJump)
+                else if (moveToEvent.MoveState == EMoveState.MOVE_STATE_SMALLJUMP)
                 {
                     SmallJump();
                     Move.HandleMove(new Vector2(moveToEvent.DstPos.m_fX, moveToEvent.DstPos.m_fZ), moveToEvent.Speed);
                 }
-				else if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_Roll)
+				else if (moveToEvent.MoveState == EMoveState.MOVE_STATE_CHARGE)
 				{
 					Roll();
 					Move.MoveByDoubleClick = true;
                     Move.HandleMove(new Vector2(moveToEvent.DstPos.m_fX, moveToEvent.DstPos.m_fZ), moveToEvent.Speed);
 				}
-				else if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_SkillRush)
+				else if (moveToEvent.MoveState == EMoveState.MOVE_STATE_HITRUSH)
 				{
 				    Move.m_nHitRushStartTime = System.Environment.TickCount;
                     // The rush end tick is the action time plus a 50 ms margin, in
@@ -901,7 +901,7 @@ namespace BRAVANIA {
                     Move.HandleMove(new Vector2(moveToEvent.DstPos.m_fX, moveToEvent.DstPos.m_fZ), moveToEvent.Speed);
                     Move.AutoMove = true;	
 				}
-                else if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_RankSkillRush)
+                else if (moveToEvent.MoveState == EMoveState.MOVE_STATE_SKILLCHARGE)
                 {
                     StartCoroutine(TriggerSkillMove(moveToEvent.RunTime));
                     Move.m_nHitRushStartTime = System.Environment.TickCount;
@@ -912,7 +912,7 @@ namespace BRAVANIA {
                     Move.HandleMove(new Vector2(moveToEvent.DstPos.m_fX, moveToEvent.DstPos.m_fZ), moveToEvent.Speed);
                     Move.AutoMove = true;
                 } 
-                else if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_HitFly)
+                else if (moveToEvent.MoveState == EMoveState.MOVE_STATE_HITFLY)
                 {
                     StartCoroutine(TriggerSkillMove(moveToEvent.RunTime));
                     Move.m_nHitRushStartTime = System.Environment.TickCount;
@@ -924,7 +924,7 @@ namespace BRAVANIA {
                     Move.HandleMove(new Vector2(moveToEvent.DstPos.m_fX, moveToEvent.DstPos.m_fZ), moveToEvent.Speed);
                     Move.AutoMove = true;
                 }
-                else if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_HitFloat)
+                else if (moveToEvent.MoveState == EMoveState.MOVE_STATE_HITFLOAT)
                 {
                     StartCoroutine(TriggerSkillMove(moveToEvent.RunTime));
                     // Movement is stopped only when no rush is still running; if it is, the float
@@ -932,32 +932,32 @@ namespace BRAVANIA {
                     HitFloat(moveToEvent.RunTime, System.Environment.TickCount > Move.m_nHitRushEndTime);
                     Move.AutoMove = true;
 
-                    if (System.Environment.TickCount > Move.m_nHitRushEndTime || CoreUnit.GetMoveState() == GameCore.EMoveState.EMoveState_RankSkillRush)
+                    if (System.Environment.TickCount > Move.m_nHitRushEndTime || CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_SKILLCHARGE)
                     {
                         Move.PrepareStop();
                     }
                 }
-                else if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_HitDown)
+                else if (moveToEvent.MoveState == EMoveState.MOVE_STATE_HITDOWN)
                 {
                     StartCoroutine(TriggerSkillMove(moveToEvent.RunTime));
                     HitDown(moveToEvent.RunTime, System.Environment.TickCount > Move.m_nHitRushEndTime);
                     Move.AutoMove = true;
-                    if (System.Environment.TickCount > Move.m_nHitRushEndTime || CoreUnit.GetMoveState() == GameCore.EMoveState.EMoveState_RankSkillRush)
+                    if (System.Environment.TickCount > Move.m_nHitRushEndTime || CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_SKILLCHARGE)
                     {
                         Move.PrepareStop();
                     }
                 }
-                else if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_HitStep ||
-                         moveToEvent.MoveState == GameCore.EMoveState.EMoveState_YunyingSkillRush)
+                else if (moveToEvent.MoveState == EMoveState.MOVE_STATE_HITBACK ||
+                         moveToEvent.MoveState == EMoveState.MOVE_STATE_ROTATE)
                 {
                     // Nothing to do. Script Will Deal That.
                 }
-                else if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_HitTarget)
+                else if (moveToEvent.MoveState == EMoveState.EMoveState_HitTarget)
                 {
                     Move.AutoMove = true;
                     Move.HandleMove(new Vector2(moveToEvent.DstPos.m_fX, moveToEvent.DstPos.m_fZ), moveToEvent.Speed);
                 }
-                else if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_DoubleClick)
+                else if (moveToEvent.MoveState == EMoveState.MOVE_STATE_DOUBLECLICK)
                 {
                     Vector2 movePos = new Vector2(moveToEvent.DstPos.m_fX, moveToEvent.DstPos.m_fZ);
                     // For a double click the event position is an offset from the role's current
@@ -974,7 +974,7 @@ namespace BRAVANIA {
                     {
                         // When moving by joystick, the joystick angle wins over the event's
                         // facing. The core unit gets the same angle so both sides agree.
-                        if (Move.IsMoveByDir && moveToEvent.MoveState != GameCore.EMoveState.EMoveState_YunyingSkillRush)
+                        if (Move.IsMoveByDir && moveToEvent.MoveState != EMoveState.MOVE_STATE_ROTATE)
                         {
                             transform.rotation = Quaternion.Euler(0, Move.JoystickAngle, 0);
                             CoreUnit.Position.FaceTo = Move.JoystickAngle;
@@ -989,9 +989,9 @@ namespace BRAVANIA {
 
                 // For these states NoCrash is copied as sent, so it can be cleared. For other
                 // states it can only be set, never cleared.
-                if (moveToEvent.MoveState == GameCore.EMoveState.EMoveState_SkillRush || 
-                    moveToEvent.MoveState == GameCore.EMoveState.EMoveState_Run || 
-                    moveToEvent.MoveState == GameCore.EMoveState.EMoveState_RankSkillRush)
+                if (moveToEvent.MoveState == EMoveState.MOVE_STATE_HITRUSH || 
+                    moveToEvent.MoveState == EMoveState.MOVE_STATE_WALK || 
+                    moveToEvent.MoveState == EMoveState.MOVE_STATE_SKILLCHARGE)
                 {
                     Move.m_bNoCrash = moveToEvent.NoCrash;
                 }
@@ -1005,7 +1005,7 @@ namespace BRAVANIA {
 				m_dwCurMoveID = moveToEvent.MoveID;
 				break;
 			}
-			case GameCore.EEventType.EEventType_StartMove:
+			case GameCore.EEventType.EVENT_START_MOVE:
 			{
 				GameCore.CStartMoveEvent startMoveEvent = (GameCore.CStartMoveEvent)poEvent;
                 if (startMoveEvent.IsSet)
@@ -1016,15 +1016,15 @@ namespace BRAVANIA {
                 }
                 else
                 {
-                    if (startMoveEvent.MoveState == GameCore.EMoveState.EMoveState_HitTarget)
+                    if (startMoveEvent.MoveState == EMoveState.EMoveState_HitTarget)
                     {
                         Move.StartMoveByPoint(new Vector2(startMoveEvent.DstPos.m_fX, startMoveEvent.DstPos.m_fZ), false, true);
                     }
-                    else if (startMoveEvent.MoveState == GameCore.EMoveState.EMoveState_SmallJump)
+                    else if (startMoveEvent.MoveState == EMoveState.MOVE_STATE_SMALLJUMP)
                     {
                         Move.StartMoveByDoubleClick(new Vector2(startMoveEvent.DstPos.m_fX, startMoveEvent.DstPos.m_fZ), false, true);
                     }
-                    else if (startMoveEvent.MoveState == GameCore.EMoveState.EMoveState_KeyDir)
+                    else if (startMoveEvent.MoveState == EMoveState.MOVE_STATE_DIR)
                     {
                         Move.TryMoveByDir(startMoveEvent.Angle);
                     }
@@ -1040,7 +1040,7 @@ namespace BRAVANIA {
                 }
 				break;
 			}
-			case GameCore.EEventType.EEventType_CastSkill:
+			case GameCore.EEventType.EVENT_CAST_SKILL:
 			{
 				break;
 			}

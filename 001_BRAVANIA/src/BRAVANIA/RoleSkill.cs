@@ -291,12 +291,12 @@ namespace BRAVANIA
                 }
                 else
                 {
-                    if (m_owner.CoreUnit.UnitAiMgr.AiType == GameCore.EAiType.EAT_Pve_AutoAttack
+                    if (m_owner.CoreUnit.UnitAiMgr.AiType == GameCore.EAiType.EAT_AUTOATTACK
                         && m_owner.CoreUnit.UnitAiMgr.AutoAttackAiCtrl != null)
                     {
                         m_owner.CoreUnit.UnitAiMgr.AutoAttackAiCtrl.ChangeNextSkill(id);
                     }
-                    else if (m_owner.CoreUnit.UnitAiMgr.AiType == GameCore.EAiType.EAT_Pve_AutoPlay && m_owner.CoreUnit.UnitAiMgr.AutoPlayAiCtrl != null)
+                    else if (m_owner.CoreUnit.UnitAiMgr.AiType == GameCore.EAiType.EAT_AUTOPLAY && m_owner.CoreUnit.UnitAiMgr.AutoPlayAiCtrl != null)
                     {
                         m_owner.CoreUnit.UnitAiMgr.AutoPlayAiCtrl.ChangeNextSkill(id);
                     }

@@ -116,7 +116,7 @@ namespace BRAVANIA
         {
             float fadeDuration = FadeOutDuration;
             float elapsed = elapsedTime;
-            if (m_state == TransitionState.FadeIn)
+            if (m_state == TransitionState.In)
             {
                 fadeDuration = FadeInDuration;
                 // Fade in counts backward, so the same curve moves toward the other end.

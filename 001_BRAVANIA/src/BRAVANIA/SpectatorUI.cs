@@ -299,11 +299,11 @@ namespace BRAVANIA
         {
             int indangerSupportCurrent = 0;
             int indangerSupportMax = 0;
-            uint indangerNextBuffId = m_EliteWatchingMgr.GetCurrentSupportBuffID(RedTeamId, ref indangerSupportCurrent, ref indangerSupportMax);
+            uint indangerNextBuffId = m_EliteWatchingMgr.GetCurrentSupportBuffID(RedTeamId, out indangerSupportCurrent, out indangerSupportMax);
 
             int fanganSupportCurrent = 0;
             int fanganSupportMax = 0;
-            uint fanganNextBuffId = m_EliteWatchingMgr.GetCurrentSupportBuffID(BlueTeamId, ref fanganSupportCurrent, ref fanganSupportMax);
+            uint fanganNextBuffId = m_EliteWatchingMgr.GetCurrentSupportBuffID(BlueTeamId, out fanganSupportCurrent, out fanganSupportMax);
 
             // Support panel 0 shows the blue team and panel 1 the red team. A max of zero means no
             // next level exists, so "MAX" is shown instead of dividing by zero.

@@ -118,7 +118,7 @@ namespace BRAVANIA
 
 
             core.message.Dispatcher dispatcher = core.MessageDispatcher;
-            dispatcher.AddHandler(core.message.MessageType.KillUnit, OnUnitKill);
+            dispatcher.AddHandler(global::core.message.MessageType.KillUnit, OnUnitKill);
 
             if( EnablePeroidGC > 0 )
             {
@@ -137,7 +137,7 @@ namespace BRAVANIA
             core.RemoveProtocolHandlerDelegate((uint)EPtc.eGtoC_AddGuildWarScore, OnAddGuildWarScore);
 
             core.message.Dispatcher dispatcher = core.MessageDispatcher;
-            dispatcher.RemoveHandler(core.message.MessageType.KillUnit, OnUnitKill);
+            dispatcher.RemoveHandler(global::core.message.MessageType.KillUnit, OnUnitKill);
         }
 
         void ReqGetReport()
@@ -152,7 +152,7 @@ namespace BRAVANIA
         /// </summary>
         private void SetHeroUI(CUnit unit, GameObject item)
         {
-            core.unit.IAttributes attr = unit.GetComponent(core.unit.EUnitComponentType.Attribute) as core.unit.IAttributes;
+            core.unit.IAttributes attr = unit.GetComponent(global::core.unit.EUnitComponentType.Attribute) as core.unit.IAttributes;
 
             bool isDead = attr.IsDead;
 
@@ -320,7 +320,7 @@ namespace BRAVANIA
                     {
                         if (msg.Killer == units[i])
                         {
-                            core.skill.DamageRecorder recoder = msg.Killer.GetComponent(core.unit.EUnitComponentType.DamageRecorder) as core.skill.DamageRecorder;
+                            core.skill.DamageRecorder recoder = msg.Killer.GetComponent(global::core.unit.EUnitComponentType.DamageRecorder) as core.skill.DamageRecorder;
 
                             Client.UIProxy.SetLabelText(m_goKillList[i],recoder.TotalKilledHero.ToString());
                             m_goKillList[i].SetActive(true);

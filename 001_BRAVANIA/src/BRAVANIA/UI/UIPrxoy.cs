@@ -274,7 +274,7 @@ namespace BRAVANIA.UI
         /// required, and isClickedShowTip decides whether a click shows the item tip.
         /// </summary>
         void SetItemInfoWithoutAttachPoint(GameObject uiItem, ItemConf itemInfo, int numItem_min, int numItem_max,
-                                                          bool isClickedShowTip, GameObject uiAttached, int numNeed);
+                                                          bool isClickedShowTip, GameObject uiAttached, int numNeed = -1);
         void ShowGetItemTip(uint dwItemID, uint numItem);
         /// <summary>
         /// Combines an item name with its count into one display string.

@@ -26,7 +26,6 @@ public class UIInput : MonoBehaviour
 
     public UILabel label;
     public Validation validation = Validation.None;
-    public int characterLimit;
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public OnDeselectEvent onDeselectEventCallback;
@@ -37,8 +36,6 @@ public class UIInput : MonoBehaviour
         set
         {
             value = value ?? "";
-            if (characterLimit > 0 && value.Length > characterLimit)
-                value = value.Substring(0, characterLimit);
             if (mValue == value)
                 return;
             mValue = value;
@@ -171,7 +168,7 @@ public class UIButtonColor : UIWidgetContainer
     public GameObject tweenTarget;
     public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
     public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
-    public Color disabledColor = Color.grey;
+    public Color disabledColor = new Color(0.5f, 0.5f, 0.5f);
     public float duration = 0.2f;
     private Color mDefaultColor = Color.white;
 
@@ -201,7 +198,6 @@ public class UIButton : UIButtonColor
 {
     public static UIButton current;
 
-    public string normalSprite;
     public List<EventDelegate> onClick = new List<EventDelegate>();
     private bool mEnabled = true;
 
@@ -229,7 +225,6 @@ public class UIButton : UIButtonColor
 
 public class UIPlaySound : MonoBehaviour
 {
-    public AudioClip audioClip;
     public float volume = 1f;
     public float pitch = 1f;
 
@@ -242,21 +237,13 @@ public class UIPlaySound : MonoBehaviour
 public class UIPlayTween : MonoBehaviour
 {
     public GameObject tweenTarget;
-    public int tweenGroup;
-    public bool includeChildren;
-    public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-    // Plays the target's tweens of the group forward or back.
+    // Plays the target's tweens forward or back.
     public void Play(bool forward)
     {
         GameObject go = tweenTarget == null ? gameObject : tweenTarget;
-        UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
-        foreach (UITweener tw in tweens)
-        {
-            if (tw.tweenGroup == tweenGroup)
-                tw.Play(forward);
-        }
-        EventDelegate.Execute(onFinished);
+        foreach (UITweener tw in go.GetComponents<UITweener>())
+            tw.Play(forward);
     }
 }
 
@@ -297,8 +284,6 @@ public class UIFollowTarget : MonoBehaviour
 
 public class UISpriteAnimation : MonoBehaviour
 {
-    public int framesPerSecond = 30;
-    public string namePrefix = "";
     public bool loop = true;
     private bool mActive = true;
 
@@ -332,22 +317,15 @@ public class UICamera : MonoBehaviour
         public GameObject current;
         public GameObject pressed;
         public GameObject dragged;
-        public float clickTime;
     }
 
     public static MouseOrTouch currentTouch = new MouseOrTouch();
-    public static Camera currentCamera;
     public static UICamera current;
     public static GameObject hoveredObject;
     public static UIEventListener.VoidDelegate onClick;
     public static UIEventListener.BoolDelegate onPress;
 
     public bool allowMultiTouch = true;
-
-    public Camera cachedCamera
-    {
-        get { return GetComponent<Camera>(); }
-    }
 
     // Sends an NGUI event (OnClick, OnPress, OnDrop...) to the object, as NGUI does on a touch; the global onClick
     // and onPress hear of clicks and presses first.

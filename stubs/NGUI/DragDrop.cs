@@ -4,15 +4,7 @@ using UnityEngine;
 
 public class UIDragDropItem : MonoBehaviour
 {
-    public enum Restriction
-    {
-        None,
-        Horizontal,
-        Vertical,
-        PressAndHold,
-    }
 
-    public Restriction restriction = Restriction.None;
     public bool cloneOnDrag;
 
     protected Transform mTrans;

@@ -105,19 +105,10 @@ public class UITable : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
-    public enum Movement
-    {
-        Horizontal,
-        Vertical,
-        Unrestricted,
-        Custom,
-    }
 
-    public Movement movement = Movement.Horizontal;
     public bool disableDragIfFits;
     public UIProgressBar horizontalScrollBar;
     public UIProgressBar verticalScrollBar;
-    public List<EventDelegate> onDragFinished = new List<EventDelegate>();
 
     public UIPanel panel
     {
@@ -149,14 +140,6 @@ public class UIScrollView : MonoBehaviour
     public void Scroll(float delta)
     {
     }
-
-    public void MoveRelative(Vector3 relative)
-    {
-        transform.localPosition = transform.localPosition + relative;
-        UIPanel p = panel;
-        if (p != null)
-            p.clipOffset = p.clipOffset - new Vector2(relative.x, relative.y);
-    }
 }
 
 public class UIDragScrollView : MonoBehaviour
@@ -164,35 +147,25 @@ public class UIDragScrollView : MonoBehaviour
     public UIScrollView scrollView;
 }
 
+// Springs the scroll view it sits in so that its own object comes to the middle, then calls onFinished.
 public class UICenterOnChild : MonoBehaviour
 {
     public float springStrength = 8f;
     public float nextPageThreshold;
     public bool enableRecenter = true;
     public SpringPanel.OnFinished onFinished;
-    private GameObject mCenteredObject;
 
-    public GameObject centeredObject
+    void Start()
     {
-        get { return mCenteredObject; }
-    }
-
-    public void CenterOn(Transform target)
-    {
-        if (target == null)
+        UIScrollView sv = NGUITools.FindInParents<UIScrollView>(transform.parent);
+        if (sv == null)
+        {
+            if (onFinished != null)
+                onFinished();
             return;
-        mCenteredObject = target.gameObject;
-        UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
-        if (sv != null)
-            SpringPanel.Begin(sv.gameObject, -target.localPosition, springStrength).onFinished = onFinished;
-        else if (onFinished != null)
-            onFinished();
-    }
-
-    public void Recenter()
-    {
-        if (transform.childCount > 0)
-            CenterOn(transform.GetChild(0));
+        }
+        Vector3 offset = sv.transform.InverseTransformPoint(transform.position);
+        SpringPanel.Begin(sv.gameObject, sv.transform.localPosition - offset, springStrength).onFinished = onFinished;
     }
 }
 
@@ -238,13 +211,11 @@ public class UIProgressBar : UIWidgetContainer
 
     public Transform thumb;
     public UIWidget foregroundWidget;
-    public UIWidget backgroundWidget;
-    public int numberOfSteps;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     public float value
     {
-        get { return numberOfSteps > 1 ? Mathf.Round(mValue * (numberOfSteps - 1)) / (numberOfSteps - 1) : mValue; }
+        get { return mValue; }
         set
         {
             float before = this.value;
@@ -274,16 +245,10 @@ public class UIProgressBar : UIWidgetContainer
 
 public class UIScrollBar : UISlider
 {
-    public float barSize = 1f;
 }
 
 public class UISlider : UIProgressBar
 {
-    public float sliderValue
-    {
-        get { return value; }
-        set { this.value = value; }
-    }
 }
 
 public class UIWidgetContainer : MonoBehaviour

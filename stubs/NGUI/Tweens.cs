@@ -1,6 +1,5 @@
 // Stand-in for NGUI's tweens: UITweener (the time base the project's own tweens derive from: OnUpdate(factor,
-// isFinished) each frame, played forward or back, once, looped or ping-pong) and TweenAlpha, TweenPosition,
-// TweenScale, TweenColor.
+// isFinished) each frame, played forward or back, once, looped or ping-pong; linear) and TweenAlpha, TweenPosition.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,22 +12,11 @@ public abstract class UITweener : MonoBehaviour
         PingPong,
     }
 
-    public enum Method
-    {
-        Linear,
-        EaseIn,
-        EaseOut,
-        EaseInOut,
-    }
-
     public static UITweener current;
 
     public Style style = Style.Once;
-    public Method method = Method.Linear;
     public float delay;
     public float duration = 1f;
-    public bool ignoreTimeScale = true;
-    public int tweenGroup;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     private bool mStarted;
@@ -50,12 +38,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
-    }
-
     protected virtual void Start()
     {
         Update();
@@ -63,8 +45,8 @@ public abstract class UITweener : MonoBehaviour
 
     void Update()
     {
-        float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        float time = ignoreTimeScale ? Time.unscaledTime : Time.time;
+        float delta = Time.unscaledDeltaTime;
+        float time = Time.unscaledTime;
         if (!mStarted)
         {
             mStarted = true;
@@ -128,14 +110,7 @@ public abstract class UITweener : MonoBehaviour
 
     public void Sample(float factor, bool isFinished)
     {
-        float val = Mathf.Clamp01(factor);
-        if (method == Method.EaseIn)
-            val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
-        else if (method == Method.EaseOut)
-            val = Mathf.Sin(0.5f * Mathf.PI * val);
-        else if (method == Method.EaseInOut)
-            val = val - Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI);
-        OnUpdate(val, isFinished);
+        OnUpdate(Mathf.Clamp01(factor), isFinished);
     }
 
     public void PlayForward()
@@ -162,15 +137,6 @@ public abstract class UITweener : MonoBehaviour
         mStarted = false;
         mFactor = amountPerDelta < 0f ? 1f : 0f;
         Sample(mFactor, false);
-    }
-
-    public void Toggle()
-    {
-        if (mFactor > 0f)
-            mAmountPerDelta = -amountPerDelta;
-        else
-            mAmountPerDelta = Mathf.Abs(amountPerDelta);
-        enabled = true;
     }
 
     protected abstract void OnUpdate(float factor, bool isFinished);
@@ -263,48 +229,5 @@ public class TweenPosition : UITweener
             comp.enabled = false;
         }
         return comp;
-    }
-}
-
-public class TweenScale : UITweener
-{
-    public Vector3 from = Vector3.one;
-    public Vector3 to = Vector3.one;
-
-    public Vector3 value
-    {
-        get { return transform.localScale; }
-        set { transform.localScale = value; }
-    }
-
-    protected override void OnUpdate(float factor, bool isFinished)
-    {
-        value = from * (1f - factor) + to * factor;
-    }
-}
-
-public class TweenColor : UITweener
-{
-    public Color from = Color.white;
-    public Color to = Color.white;
-
-    public Color value
-    {
-        get
-        {
-            UIWidget w = GetComponent<UIWidget>();
-            return w != null ? w.color : Color.white;
-        }
-        set
-        {
-            UIWidget w = GetComponent<UIWidget>();
-            if (w != null)
-                w.color = value;
-        }
-    }
-
-    protected override void OnUpdate(float factor, bool isFinished)
-    {
-        value = Color.Lerp(from, to, factor);
     }
 }

@@ -41,11 +41,6 @@ public abstract class UIRect : MonoBehaviour
 
     public abstract float alpha { get; set; }
 
-    public bool isAnchored
-    {
-        get { return leftAnchor.target || rightAnchor.target || topAnchor.target || bottomAnchor.target; }
-    }
-
     public void SetAnchor(GameObject go)
     {
         Transform t = go == null ? null : go.transform;
@@ -59,14 +54,6 @@ public abstract class UIRect : MonoBehaviour
         rightAnchor.Set(1f, right);
         bottomAnchor.Set(0f, bottom);
         topAnchor.Set(1f, top);
-    }
-
-    public void ResetAnchors()
-    {
-    }
-
-    public void UpdateAnchors()
-    {
     }
 }
 
@@ -132,17 +119,7 @@ public class UIWidget : UIRect
         get { return new Vector2(mWidth, mHeight); }
     }
 
-    public void SetDimensions(int w, int h)
-    {
-        mWidth = w;
-        mHeight = h;
-    }
-
     public virtual void MarkAsChanged()
-    {
-    }
-
-    public virtual void MakePixelPerfect()
     {
     }
 }
@@ -166,21 +143,10 @@ public abstract class UIBasicSprite : UIWidget
         Both,
     }
 
-    public enum FillDirection
-    {
-        Horizontal,
-        Vertical,
-        Radial90,
-        Radial180,
-        Radial360,
-    }
-
     protected float mFillAmount = 1f;
 
     public Type type = Type.Simple;
     public Flip flip = Flip.Nothing;
-    public FillDirection fillDirection = FillDirection.Radial360;
-    public bool invert;
 
     public float fillAmount
     {
@@ -223,8 +189,6 @@ public class UITexture : UIBasicSprite
         get { return mShader; }
         set { mShader = value; }
     }
-
-    public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
 }
 
 public class UILabel : UIWidget
@@ -237,35 +201,19 @@ public class UILabel : UIWidget
         ResizeHeight,
     }
 
-    public enum Effect
-    {
-        None,
-        Shadow,
-        Outline,
-    }
-
     private string mText = "";
 
     public int fontSize = 16;
     public Overflow overflowMethod = Overflow.ShrinkContent;
-    public Effect effectStyle = Effect.None;
     public Color effectColor = Color.black;
     public bool applyGradient;
     public Color gradientTop = Color.white;
     public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f);
-    public bool supportEncoding = true;
-    public int maxLineCount;
-    public Font trueTypeFont;
 
     public string text
     {
         get { return mText; }
         set { mText = value ?? ""; }
-    }
-
-    public string processedText
-    {
-        get { return mText; }
     }
 
     public void ProcessText()
@@ -282,27 +230,17 @@ public class UILabel : UIWidget
 
 public class UIAtlas : MonoBehaviour
 {
-    public Material spriteMaterial;
 }
 
 public class UIPanel : UIRect
 {
-    public enum Clipping
-    {
-        None,
-        TextureMask,
-        SoftClip,
-        ConstrainButDontClip,
-    }
 
     private float mAlpha = 1f;
     private int mDepth;
     private Vector2 mClipOffset = Vector2.zero;
     private Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
 
-    public Clipping clipping = Clipping.None;
     public int sortingOrder;
-    public int startingRenderQueue = 3000;
 
     public override float alpha
     {
@@ -322,12 +260,6 @@ public class UIPanel : UIRect
         set { mClipOffset = value; }
     }
 
-    public Vector4 baseClipRegion
-    {
-        get { return mClipRange; }
-        set { mClipRange = value; }
-    }
-
     public float width
     {
         get { return mClipRange.z; }
@@ -336,10 +268,6 @@ public class UIPanel : UIRect
     public float height
     {
         get { return mClipRange.w; }
-    }
-
-    public void Refresh()
-    {
     }
 }
 
@@ -373,10 +301,5 @@ public class UIRoot : MonoBehaviour
                 return Mathf.RoundToInt(manualWidth / aspect);
             return manualHeight;
         }
-    }
-
-    public float pixelSizeAdjustment
-    {
-        get { return (float)activeHeight / Mathf.Max(1, Screen.height); }
     }
 }

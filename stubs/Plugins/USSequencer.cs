@@ -15,11 +15,6 @@ public class USSequencer : MonoBehaviour
         get { return m_playing; }
     }
 
-    public float RunningTime
-    {
-        get { return m_runningTime; }
-    }
-
     public void Play()
     {
         m_playing = true;

@@ -273,9 +273,6 @@ namespace UnityEngine
             get { return m_height; }
             set { m_height = value; }
         }
-
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
 
     // A texture's pixels; ReadPixels reads a blank (black) screen, since nothing is rendered.
@@ -298,16 +295,6 @@ namespace UnityEngine
         public Color[] GetPixels()
         {
             return (Color[])m_pixels.Clone();
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            Array.Copy(colors, m_pixels, Math.Min(colors.Length, m_pixels.Length));
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            return m_pixels[Mathf.Clamp(y, 0, m_height - 1) * m_width + Mathf.Clamp(x, 0, m_width - 1)];
         }
 
         public void SetPixel(int x, int y, Color color)
@@ -336,11 +323,11 @@ namespace UnityEngine
                 raw.WriteByte(0);
                 for (int x = 0; x < m_width; x++)
                 {
-                    Color32 c = m_pixels[y * m_width + x];
-                    raw.WriteByte(c.r);
-                    raw.WriteByte(c.g);
-                    raw.WriteByte(c.b);
-                    raw.WriteByte(c.a);
+                    Color c = m_pixels[y * m_width + x];
+                    raw.WriteByte((byte)(Mathf.Clamp01(c.r) * 255f));
+                    raw.WriteByte((byte)(Mathf.Clamp01(c.g) * 255f));
+                    raw.WriteByte((byte)(Mathf.Clamp01(c.b) * 255f));
+                    raw.WriteByte((byte)(Mathf.Clamp01(c.a) * 255f));
                 }
             }
             MemoryStream idat = new MemoryStream();
@@ -433,8 +420,6 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length;
-        public float frameRate = 30f;
-        public WrapMode wrapMode;
     }
 
     public class Font : Object
@@ -476,7 +461,6 @@ namespace UnityEngine
 
         public Shader shader;
         public Texture mainTexture;
-        public int renderQueue = -1;
 
         public Material(Shader shader)
         {

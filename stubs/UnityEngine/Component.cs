@@ -61,11 +61,6 @@ namespace UnityEngine
             get { return m_gameObject.audio; }
         }
 
-        public ParticleSystem particleSystem
-        {
-            get { return m_gameObject.particleSystem; }
-        }
-
         public Component GetComponent(Type type)
         {
             return m_gameObject.GetComponent(type);
@@ -111,11 +106,6 @@ namespace UnityEngine
             return m_gameObject.GetComponentsInChildren(type);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            return m_gameObject.GetComponentInParent<T>();
-        }
-
         public bool CompareTag(string tag)
         {
             return m_gameObject.CompareTag(tag);
@@ -134,11 +124,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             m_gameObject.SendMessage(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            m_gameObject.BroadcastMessage(methodName, parameter, options);
         }
 
         internal virtual void ResetForClone(GameObject owner)
@@ -187,8 +172,6 @@ namespace UnityEngine
         internal bool m_awoken;
         internal bool m_started;
         internal bool m_enabledSent;
-
-        public bool useGUILayout = true;
 
         internal override void ResetForClone(GameObject owner)
         {
@@ -270,11 +253,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine_Auto(IEnumerator routine)
-        {
-            return StartCoroutine(routine);
         }
 
         private Coroutine StartCoroutine(IEnumerator routine, string methodName)

@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public bool orthographic;
         public float orthographicSize = 5f;
         public float depth;
@@ -92,11 +91,6 @@ namespace UnityEngine
             return ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
         }
 
-        public Vector3 ScreenToViewportPoint(Vector3 position)
-        {
-            return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
-        }
-
         public Ray ScreenPointToRay(Vector3 position)
         {
             Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
@@ -111,10 +105,7 @@ namespace UnityEngine
         private Material[] m_materials;
         public bool enabled = true;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public bool castShadows;
         public bool useLightProbes;
-        public bool receiveShadows;
 
         public Material material
         {
@@ -130,12 +121,6 @@ namespace UnityEngine
             set { m_material = value; }
         }
 
-        public Material sharedMaterial
-        {
-            get { return material; }
-            set { material = value; }
-        }
-
         public Material[] materials
         {
             get
@@ -147,20 +132,10 @@ namespace UnityEngine
             set { m_materials = value; }
         }
 
-        public Material[] sharedMaterials
-        {
-            get { return materials; }
-            set { materials = value; }
-        }
-
         public bool isVisible
         {
             get { return enabled && gameObject.activeInHierarchy; }
         }
-    }
-
-    public class MeshRenderer : Renderer
-    {
     }
 
     public class SkinnedMeshRenderer : Renderer
@@ -170,7 +145,6 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         private Vector3[] m_positions = new Vector3[2];
-        public bool useWorldSpace = true;
 
         public void SetVertexCount(int count)
         {
@@ -182,20 +156,11 @@ namespace UnityEngine
             if (index >= 0 && index < m_positions.Length)
                 m_positions[index] = position;
         }
-
-        public void SetWidth(float start, float end)
-        {
-        }
-
-        public void SetColors(Color start, Color end)
-        {
-        }
     }
 
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
 
         // The ray's hit distance against this collider's box in its own space, or -1.
         internal virtual float Intersect(Ray ray)
@@ -241,41 +206,16 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-
-        internal override float Intersect(Ray ray)
-        {
-            return IntersectBox(ray, center, Vector3.one * radius * 2f);
-        }
-    }
-
     // Its capsule is taken as its bounding box.
     public class CharacterController : Collider
     {
         public float radius = 0.5f;
         public float height = 2f;
         public Vector3 center = Vector3.zero;
-        public float slopeLimit = 45f;
-        public float stepOffset = 0.3f;
 
         internal override float Intersect(Ray ray)
         {
             return IntersectBox(ray, center, new Vector3(radius * 2f, Math.Max(height, radius * 2f), radius * 2f));
-        }
-
-        public CollisionFlags Move(Vector3 motion)
-        {
-            transform.position = transform.position + motion;
-            return CollisionFlags.None;
-        }
-
-        public bool SimpleMove(Vector3 speed)
-        {
-            transform.position = transform.position + speed * Time.deltaTime;
-            return true;
         }
     }
 
@@ -370,11 +310,6 @@ namespace UnityEngine
             return s_names.Count - 1;
         }
 
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < s_names.Count ? s_names[layer] : "";
-        }
-
         public static implicit operator int(LayerMask mask)
         {
             return mask.value;
@@ -407,7 +342,6 @@ namespace UnityEngine
             m_owner = owner;
             this.clip = clip;
             this.name = name;
-            wrapMode = clip.wrapMode;
         }
 
         public float length
@@ -478,26 +412,10 @@ namespace UnityEngine
 
         public void AddClip(AnimationClip clip, string newName)
         {
-            RemoveClip(newName);
+            m_states.RemoveAll(s => s.name == newName);
             m_states.Add(new AnimationState(this, clip, newName));
             if (m_clip == null)
                 m_clip = clip;
-        }
-
-        public void RemoveClip(string clipName)
-        {
-            m_states.RemoveAll(s => s.name == clipName);
-        }
-
-        public AnimationClip GetClip(string name)
-        {
-            AnimationState state = GetState(name);
-            return state == null ? null : state.clip;
-        }
-
-        public int GetClipCount()
-        {
-            return m_states.Count;
         }
 
         public bool isPlaying
@@ -559,49 +477,31 @@ namespace UnityEngine
             Play(animation, mode);
         }
 
-        public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode)
-        {
-            return PlayQueued(animation, queue, mode);
-        }
-
-        public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue)
-        {
-            return PlayQueued(animation, queue, PlayMode.StopSameLayer);
-        }
-
         public AnimationState CrossFadeQueued(string animation)
         {
-            return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
+            return PlayQueued(animation);
         }
 
         public AnimationState CrossFadeQueued(string animation, float fadeLength)
         {
-            return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
+            return PlayQueued(animation);
         }
 
-        // A queued clip starts when the playing ones end (or at once with PlayNow).
-        public AnimationState PlayQueued(string animation, QueueMode queue, PlayMode mode)
+        // A queued clip starts when the playing ones end.
+        public AnimationState PlayQueued(string animation)
         {
             AnimationState state = GetState(animation);
             if (state == null)
                 return null;
             float start = Time.time;
-            if (queue == QueueMode.CompleteOthers)
+            foreach (AnimationState other in m_states)
             {
-                foreach (AnimationState other in m_states)
-                {
-                    if (other != state && other.IsPlaying && other.length > 0f)
-                        start = Math.Max(start, other.m_startTime + other.length / Math.Max(other.speed, 1e-5f));
-                }
+                if (other != state && other.IsPlaying && other.length > 0f)
+                    start = Math.Max(start, other.m_startTime + other.length / Math.Max(other.speed, 1e-5f));
             }
-            Play(animation, mode);
+            Play(animation, PlayMode.StopSameLayer);
             state.m_startTime = start;
             return state;
-        }
-
-        public AnimationState PlayQueued(string animation)
-        {
-            return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
         }
 
         public void Stop()
@@ -631,13 +531,8 @@ namespace UnityEngine
     {
         private bool m_playing;
         public float startSize = 1f;
-        public float startSpeed = 1f;
-        public float startLifetime = 5f;
-        public float startDelay;
         public float duration = 5f;
-        public float playbackSpeed = 1f;
         public bool loop = true;
-        public Color startColor = Color.white;
 
         public bool isPlaying
         {
@@ -691,15 +586,5 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
         }
-    }
-
-    public class AudioListener : Behaviour
-    {
-    }
-
-    public class Light : Behaviour
-    {
-        public Color color = Color.white;
-        public float intensity = 1f;
     }
 }

@@ -24,10 +24,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_owner;
@@ -116,10 +112,6 @@ namespace UnityEngine
         {
             get { return m_isDone ? 1f : 0f; }
         }
-
-        public bool allowSceneActivation { get; set; }
-
-        public int priority { get; set; }
     }
 
     public class ResourceRequest : AsyncOperation
@@ -139,16 +131,6 @@ namespace UnityEngine
         public Object asset
         {
             get { return m_asset; }
-        }
-    }
-
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        internal AssetBundle m_assetBundle;
-
-        public AssetBundle assetBundle
-        {
-            get { return m_assetBundle; }
         }
     }
 }

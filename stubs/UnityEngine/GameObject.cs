@@ -94,8 +94,6 @@ namespace UnityEngine
             set { SetActive(value); }
         }
 
-        public bool isStatic { get; set; }
-
         public void SetActive(bool value)
         {
             if (m_activeSelf == value)
@@ -112,13 +110,6 @@ namespace UnityEngine
                 foreach (GameObject go in before)
                     go.OnBecameInactive();
             }
-        }
-
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (Transform child in m_transform.m_children.ToArray())
-                child.gameObject.SetActiveRecursively(state);
-            SetActive(state);
         }
 
         private static void CollectActive(GameObject go, List<GameObject> list)
@@ -384,20 +375,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            if (!activeInHierarchy)
-                return;
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in m_transform.m_children.ToArray())
-                child.gameObject.BroadcastMessage(methodName, parameter, options);
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.DontRequireReceiver);
-        }
-
         public Animation animation
         {
             get { return GetComponent<Animation>(); }
@@ -421,11 +398,6 @@ namespace UnityEngine
         public AudioSource audio
         {
             get { return GetComponent<AudioSource>(); }
-        }
-
-        public ParticleSystem particleSystem
-        {
-            get { return GetComponent<ParticleSystem>(); }
         }
 
         // Finds an active object by name, or by path from a root ("Root/Child").
@@ -464,22 +436,6 @@ namespace UnityEngine
                     return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.s_objects)
-            {
-                if (go.tag == tag && go.activeInHierarchy)
-                    list.Add(go);
-            }
-            return list.ToArray();
         }
 
         internal void DestroyHierarchy()

@@ -76,18 +76,15 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
-        public int tapCount;
     }
 
     // No input device: the host may set mousePosition; nothing is ever pressed or touched.
     public static class Input
     {
         public static Vector3 mousePosition = Vector3.zero;
-        public static bool multiTouchEnabled = true;
 
         public static int touchCount
         {
@@ -118,21 +115,6 @@ namespace UnityEngine
         {
             return 0f;
         }
-
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return false;
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return false;
-        }
-    }
-
-    public class GUIStyleState
-    {
-        public Color textColor = Color.white;
     }
 
     public class GUIStyle
@@ -140,8 +122,6 @@ namespace UnityEngine
         public int fontSize;
         public FontStyle fontStyle;
         public TextAnchor alignment;
-        public bool wordWrap;
-        public GUIStyleState normal = new GUIStyleState();
 
         public GUIStyle()
         {
@@ -152,8 +132,6 @@ namespace UnityEngine
             fontSize = other.fontSize;
             fontStyle = other.fontStyle;
             alignment = other.alignment;
-            wordWrap = other.wordWrap;
-            normal.textColor = other.normal.textColor;
         }
     }
 
@@ -246,7 +224,6 @@ namespace UnityEngine
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
         public static void EndHorizontal() { }
         public static void FlexibleSpace() { }
-        public static void Space(float pixels) { }
         public static void Label(string text, params GUILayoutOption[] options) { }
 
         public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
@@ -270,7 +247,6 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
-        public static bool fog;
     }
 
     public class UnityException : Exception
@@ -284,11 +260,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
-
         public RequireComponent(Type requiredComponent)
         {
-            m_Type0 = requiredComponent;
         }
     }
 
@@ -307,16 +280,6 @@ namespace UnityEngine
         public AddComponentMenu(string menuName, int order)
         {
         }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
-    {
     }
 
     public enum RuntimePlatform
@@ -362,22 +325,10 @@ namespace UnityEngine
         DontRequireReceiver,
     }
 
-    public enum Space
-    {
-        World,
-        Self,
-    }
-
     public enum PlayMode
     {
         StopSameLayer = 0,
         StopAll = 4,
-    }
-
-    public enum QueueMode
-    {
-        CompleteOthers = 0,
-        PlayNow = 2,
     }
 
     public enum WrapMode
@@ -410,19 +361,6 @@ namespace UnityEngine
         RGB24 = 3,
         RGBA32 = 4,
         ARGB32 = 5,
-    }
-
-    public enum FilterMode
-    {
-        Point,
-        Bilinear,
-        Trilinear,
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat,
-        Clamp,
     }
 
     public enum FontStyle
@@ -472,14 +410,6 @@ namespace UnityEngine
         Escape = 27,
         UpArrow = 273,
         DownArrow = 274,
-    }
-
-    public enum CollisionFlags
-    {
-        None = 0,
-        Sides = 1,
-        Above = 2,
-        Below = 4,
     }
 
     public enum FullScreenMovieControlMode

@@ -21,11 +21,6 @@ namespace UnityEngine
             set { m_name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_id;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -246,12 +241,6 @@ namespace UnityEngine
                 }
             }
             return found.ToArray();
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            T[] all = FindObjectsOfType<T>();
-            return all.Length > 0 ? all[0] : null;
         }
     }
 

@@ -14,7 +14,7 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float fixedTime { get; internal set; }
+        internal static float fixedTime { get; set; }
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
@@ -46,7 +46,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate = -1;
         public static bool runInBackground;
-        public static string loadedLevelName = "";
         // Set by Quit(); the host ends its frame loop when it sees it.
         public static bool quitRequested;
 
@@ -74,7 +73,6 @@ namespace UnityEngine
                 if (go.transform.parent == null && !go.m_dontDestroyOnLoad)
                     Object.Destroy(go);
             }
-            loadedLevelName = levelName;
             return new AsyncOperation();
         }
 
@@ -135,32 +133,12 @@ namespace UnityEngine
         {
             s_values[key] = value;
         }
-
-        public static bool HasKey(string key)
-        {
-            return s_values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            s_values.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            s_values.Clear();
-        }
-
-        public static void Save()
-        {
-        }
     }
 
     public static class Screen
     {
         public static int width = 1280;
         public static int height = 720;
-        public static float dpi = 96f;
         public static ScreenOrientation orientation = ScreenOrientation.AutoRotation;
         public static bool autorotateToLandscapeLeft = true;
         public static bool autorotateToLandscapeRight = true;
@@ -178,7 +156,6 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceModel { get { return Environment.MachineName; } }
-        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
         public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
         public static string processorType { get { return System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString(); } }
         public static int processorCount { get { return Environment.ProcessorCount; } }

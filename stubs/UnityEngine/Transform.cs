@@ -137,30 +137,9 @@ namespace UnityEngine
             return t;
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_parent)
-            {
-                if (t == parent)
-                    return true;
-            }
-            return false;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in m_children.ToArray())
-                child.SetParent(null, true);
-        }
-
         public void SetAsFirstSibling()
         {
             SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
         }
 
         public void SetSiblingIndex(int index)
@@ -169,11 +148,6 @@ namespace UnityEngine
                 return;
             m_parent.m_children.Remove(this);
             m_parent.m_children.Insert(Math.Max(0, Math.Min(index, m_parent.m_children.Count)), this);
-        }
-
-        public int GetSiblingIndex()
-        {
-            return m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
         }
 
         public IEnumerator GetEnumerator()
@@ -202,7 +176,7 @@ namespace UnityEngine
         public Vector3 localEulerAngles
         {
             get { return m_localRotation.eulerAngles; }
-            set { m_localRotation = Quaternion.Euler(value); }
+            set { m_localRotation = Quaternion.Euler(value.x, value.y, value.z); }
         }
 
         public Vector3 position
@@ -217,12 +191,6 @@ namespace UnityEngine
             set { m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
@@ -231,22 +199,7 @@ namespace UnityEngine
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
-        public Matrix4x4 localToWorldMatrix
-        {
-            get { return Matrix4x4.TRS(position, rotation, lossyScale); }
+            set { rotation = Quaternion.LookRotation(value, Vector3.up); }
         }
 
         public Matrix4x4 worldToLocalMatrix
@@ -273,74 +226,10 @@ namespace UnityEngine
             return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position = position + rotation * translation;
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position = position + (relativeTo == Space.World ? translation : rotation * translation);
-        }
-
-        public void Rotate(Vector3 eulerAngles)
-        {
-            Rotate(eulerAngles, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulerAngles, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulerAngles);
-            if (relativeTo == Space.Self)
-                m_localRotation = m_localRotation * q;
-            else
-                rotation = q * rotation;
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        }
-
+        // Turns about the axis in the object's own space.
         public void Rotate(Vector3 axis, float angle)
         {
-            Rotate(axis, angle, Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self)
-                m_localRotation = m_localRotation * q;
-            else
-                rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 dir = worldPosition - position;
-            if (dir.sqrMagnitude > 1e-10f)
-                rotation = Quaternion.LookRotation(dir, worldUp);
+            m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
         }
     }
 }

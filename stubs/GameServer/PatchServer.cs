@@ -1,0 +1,61 @@
+// Stand-in for the patch web server AutoPatch downloads from: serves the files of one folder over HTTP on 127.0.0.1
+// (GET {url}{platform}/serverlist.xml, patchlist.xml and the patch zips the list names); a missing file is 404.
+using System;
+using System.IO;
+using System.Net;
+using System.Threading;
+
+namespace GameServer
+{
+    public class CPatchServer
+    {
+        private HttpListener m_oListener;
+        private string m_strRoot;
+
+        public void Start(int nPort, string strFolder)
+        {
+            m_strRoot = Path.GetFullPath(strFolder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            m_oListener = new HttpListener();
+            m_oListener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", nPort));
+            m_oListener.Start();
+            Thread oThread = new Thread(Serve);
+            oThread.IsBackground = true;
+            oThread.Start();
+        }
+
+        public void Stop()
+        {
+            m_oListener.Close();
+        }
+
+        private void Serve()
+        {
+            while (m_oListener.IsListening)
+            {
+                HttpListenerContext oContext;
+                try
+                {
+                    oContext = m_oListener.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                string strPath = Path.GetFullPath(Path.Combine(m_strRoot, Uri.UnescapeDataString(oContext.Request.Url.AbsolutePath).TrimStart('/')));
+                HttpListenerResponse oResponse = oContext.Response;
+                if (strPath.StartsWith(m_strRoot, StringComparison.Ordinal) && File.Exists(strPath))
+                {
+                    byte[] aData = File.ReadAllBytes(strPath);
+                    oResponse.ContentLength64 = aData.Length;
+                    oResponse.OutputStream.Write(aData, 0, aData.Length);
+                }
+                else
+                {
+                    oResponse.StatusCode = 404;
+                }
+                CGameServer.Log("GET {0} {1}", oContext.Request.Url.PathAndQuery, oResponse.StatusCode);
+                oResponse.Close();
+            }
+        }
+    }
+}

@@ -55,8 +55,8 @@ namespace core.script
                 sb.AppendFormat("Line: {0}, Function: {1}, {2}\n", Line, Function, msg);
                 sb.AppendLine(Code);
                 // Column is 1-based: column 5 pads four spaces so the caret sits under the fifth
-                // character. Column 0 or below makes PadLeft throw.
-                sb.AppendLine("".PadLeft(Column - 1) + "^");
+                // character. An error from a token stream has no column; its caret starts the line.
+                sb.AppendLine("".PadLeft(Math.Max(Column - 1, 0)) + "^");
                 return sb.ToString();
             }
         }

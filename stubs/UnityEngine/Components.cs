@@ -563,9 +563,10 @@ namespace UnityEngine
         public float pitch = 1f;
         private bool m_playing;
 
+        // Clips are silent and of no length, so only a looping one goes on playing.
         public bool isPlaying
         {
-            get { return m_playing; }
+            get { return m_playing && loop; }
         }
 
         public void Play()

@@ -25,7 +25,6 @@ namespace UnityEngine
         internal static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
         internal static readonly List<Object> s_pendingDestroy = new List<Object>();
         internal static bool s_inFrame;
-        internal static bool s_endOfFrame;
 
         private static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
 
@@ -71,12 +70,10 @@ namespace UnityEngine
                         Send(mb, "OnGUI");
                 }
 
-                s_endOfFrame = true;
                 RunCoroutines(true);
             }
             finally
             {
-                s_endOfFrame = false;
                 s_inFrame = false;
             }
             FlushDestroy();

@@ -34,6 +34,13 @@ namespace GameCore
 
         public static RoomMapNpcWaves Read(CCore pCore, string strFileName)
         {
+            // A map that names no wave file (the path ends in the folder) has no waves.
+            if (strFileName.EndsWith("/"))
+            {
+                RoomMapNpcWaves oEmpty = new RoomMapNpcWaves();
+                oEmpty.m_pCore = pCore;
+                return oEmpty;
+            }
             string strFileData = pCore.ReadFile(strFileName);
             if (string.IsNullOrEmpty(strFileData))
             {

@@ -80,7 +80,7 @@ namespace Game.Tests.Core
         public static readonly string[] SceneTables = {
             "NationalWelfareTable", "TowersStarsPrizeTable", "charge/rewardcharge", "common/LevelRewards", "common/activity", "common/festivalitem",
             "common/noticetag", "item/Fashion", "item/WeaponModel", "item/useitem", "lottery", "shop/shop", "swordtomb",
-            "task/dailytaskactivity", "task/festivaltask", "vip", "SkillLevel", "HeroEvolution" };
+            "task/dailytaskactivity", "task/festivaltask", "vip", "SkillLevel", "HeroEvolution", "herochain" };
 
         public string m_strRoot = Path.Combine(Path.GetTempPath(), "coretest-" + Guid.NewGuid().ToString("N"));
         public TestCoreCallBack m_oCallBack = new TestCoreCallBack();
@@ -164,8 +164,13 @@ namespace Game.Tests.Core
             Write("ai/aitable.txt", "c\r\nID\r\n1\r\n");
             Write("ai/npccommonai.xml", "<aimachine InitState=\"A\"><state name=\"A\"><init><action name=\"MoveTo(9, 5)\"/></init></state></aimachine>");
             Write("ai/roomscene.xml", "<aimachine InitState=\"A\"><state name=\"A\"><init><action name=\"CreateStaticNpc(0)\"/></init></state></aimachine>");
-            Write("Map.txt", "c\r\nMapID\tMapType\tNpcWavePath\tBornPosition.X\tBornPosition.Z\r\n100\tEMT_MAP_COPY\tScenes/100.xml\t5\t5\r\n");
-            Write("MapLogic.txt", "c\r\nMapType\tIsRoomScene\tCreateLocalHero\r\nEMT_MAP_COPY\t1\t1\r\n");
+            Write("ai/ailist.txt", "c\r\nAiMachineName\tPath\r\nroomscene\troomscene.xml\r\nnpccommonai\tnpccommonai.xml\r\narenascene\tarenascene.xml\r\n");
+            Write("ai/arenascene.xml", "<aimachine InitState=\"A\"><state name=\"A\"></state></aimachine>");
+            // Map 200 is an offline arena: both teams fight at the map's hero and enemy positions.
+            Write("Map.txt", "c\r\nMapID\tMapType\tNpcWavePath\tBornPosition.X\tBornPosition.Z\tHeroPosition1.X\tHeroPosition2.X\tEnemyPosition1.X\tEnemyPosition1.Z\r\n"
+                + "100\tEMT_MAP_COPY\tScenes/100.xml\t5\t5\t0\t0\t0\t0\r\n200\tEMT_OFFLINE_ARENA\t\t0\t0\t3\t4\t8\t2\r\n");
+            Write("MapLogic.txt", "c\r\nMapType\tIsRoomScene\tIsArenaScene\tCreateLocalHero\tCreateMultiLocalHero\r\n"
+                + "EMT_MAP_COPY\t1\t0\t1\t0\r\nEMT_OFFLINE_ARENA\t0\t1\t1\t1\r\n");
             Write("Scenes/100.xml", "<waves><region id=\"1\"><staticnpc tid=\"2001\" x=\"7\" y=\"5\"/></region></waves>");
             Write("wushuang.txt", "c\r\nID\tLevelCount\r\n1\t0\r\n");
             Write("enchou.txt", "c\r\nID\tLevelCount\tWeekOpenType\r\n1\t0\t1|1|1|1|1|1|1\r\n");
@@ -201,18 +206,20 @@ namespace Game.Tests.Core
         }
 
         // The server's enter-scene notice, the client's walkable ground, then the after-enter and start notices.
-        public void EnterScene()
+        public void EnterScene(ushort wMapID = 100, params HeroInfo[] aEnemy)
         {
             PtcR2CNtf_EnterScene oEnter = new PtcR2CNtf_EnterScene();
             oEnter.m_qwSceneID = 1;
-            oEnter.m_wMapID = 100;
+            oEnter.m_wMapID = wMapID;
+            oEnter.m_oNtfEnterSceneInfo.m_qwEnemyAccountID = 8;
+            oEnter.m_oNtfEnterSceneInfo.m_oEnemyHeros.AddRange(aEnemy);
             oEnter.m_oNtfEnterSceneInfo.m_oVecHeroID.Add(1001);
             oEnter.m_oNtfEnterSceneInfo.m_oVecHeroID.Add(1002);
             oEnter.Process(Core, 0);
             bool[,] aGround = new bool[80, 80];
             for (int x = 0; x < 80; x++) { for (int y = 0; y < 80; y++) { aGround[x, y] = true; } }
             Core.Scene.SetMapData(aGround, 4, 0, 0, 0);
-            new PtcG2CNtf_AfterEnterScene { m_qwSceneID = 1, m_wMapID = 100, m_oNtfEnterSceneInfo = oEnter.m_oNtfEnterSceneInfo }.Process(Core, 0);
+            new PtcG2CNtf_AfterEnterScene { m_qwSceneID = 1, m_wMapID = wMapID, m_oNtfEnterSceneInfo = oEnter.m_oNtfEnterSceneInfo }.Process(Core, 0);
             new PtcG2CNtf_StartScene().Process(Core, 0);
             Step(5);
         }

@@ -1,0 +1,152 @@
+using System;
+using System.Linq;
+using GameCore;
+using core.unit;
+using Xunit;
+
+namespace Game.Tests.Core
+{
+    [Collection("Core")]
+    public class CoreRuleTests
+    {
+        private static int Hp(CUnit pUnit)
+        {
+            return ((IAttributes)pUnit.GetComponent(EUnitComponentType.Attribute))[EAttribute.ATTR_HP];
+        }
+
+        [Fact]
+        public void Facing_angles_and_convex_tests_on_the_ground_plane()
+        {
+            // Facing 90 looks along +x, as the client turns a unit about its up axis.
+            CGeometry2D.CPoint oVec = CGeometry2D.GetFaceVecByAngle(90);
+            Assert.Equal(1.0, oVec.x, 6);
+            Assert.Equal(0.0, oVec.y, 6);
+            Assert.Equal(270f, CGeometry2D.GetAngleByFaceVec(new CGeometry2D.CPoint(-1, 0)), 3);
+            Assert.Equal(90f, CGeometry2D.GetAngle(new CGeometry2D.CLine(0, 0, 1, 0), new CGeometry2D.CPoint(0, 5)), 3);
+
+            CGeometry2D.CPoint[] aSquare = { new CGeometry2D.CPoint(1, 1), new CGeometry2D.CPoint(-1, 1), new CGeometry2D.CPoint(-1, -1), new CGeometry2D.CPoint(1, -1) };
+            Assert.True(CGeometry2D.InsideConvex(new CGeometry2D.CPoint(0.5, 0), 4, aSquare));
+            Assert.False(CGeometry2D.InsideConvex(new CGeometry2D.CPoint(2, 0), 4, aSquare));
+
+            CGeometry2D.CLine u = new CGeometry2D.CLine(0, 0, 2, 2), v = new CGeometry2D.CLine(0, 2, 2, 0);
+            Assert.Equal(1, CGeometry2D.SegCrossSeg(u.a, u.b, v.a, v.b));
+            CGeometry2D.CPoint oCross = CGeometry2D.CrossPoint(u, v);
+            Assert.Equal(1.0, oCross.x, 6);
+            Assert.Equal(0, CGeometry2D.SegCrossSeg(u.a, u.b, new CGeometry2D.CPoint(3, 0), new CGeometry2D.CPoint(4, 0)));
+        }
+
+        [Fact]
+        public void Changing_hero_swaps_the_field_and_keeps_the_cool_down()
+        {
+            using (CoreWorld w = new CoreWorld())
+            {
+                w.WriteScene();
+                w.Write("global.txt", "c\tID\t1\r\nc\tChangeHeroColdTime\t60000\r\n");
+                w.Init();
+                w.Login();
+                w.EnterScene();
+                CAccount pAccount = w.Core.Account;
+                CUnit pFirst = pAccount.CurHero;
+                Assert.Equal(2, pAccount.BattleHeros.Count);
+                Assert.Equal(EChangeHeroResult.Fail, pAccount.ChangeHero(9999, false, false));
+                Assert.Equal(EChangeHeroResult.Wait, pAccount.ChangeHero(1001, false, false));
+
+                Assert.Equal(EChangeHeroResult.Success, pAccount.ChangeHero(1002, false, false));
+                CUnit pSecond = pAccount.CurHero;
+                Assert.Equal(1002u, pSecond.RoleItem.ID);
+                Assert.Null(pFirst.Scene);
+                Assert.Same(pSecond, w.Core.Scene.GetUnit(pSecond.UnitID));
+                Assert.Equal(5f, pSecond.Position.Coordinate.m_fX);
+                Assert.True(pAccount.IsChangeByPlayer);
+                // 1001 just left the field and waits out its minute.
+                Assert.Equal(EChangeHeroResult.Again, pAccount.ChangeHero(1001, true, false));
+                Assert.True(pAccount.GetChangeHeroRemainRate(1001) < 1.0f);
+                Assert.Equal(EChangeHeroResult.Success, pAccount.ChangeHero(1001, true, true));
+            }
+        }
+
+        [Fact]
+        public void A_closed_door_blocks_its_cells_until_opened()
+        {
+            using (CoreWorld w = new CoreWorld())
+            {
+                w.WriteScene();
+                w.Init();
+                w.Login();
+                w.EnterScene();
+                CScene pScene = w.Core.Scene;
+                CDynamicBlockProxy pProxy = pScene.GetDynamicblockproxy();
+                Assert.False(pProxy.IsOnDynamicBlock(10, 10));
+
+                uint dwDoor = pScene.CloseDoor(10.5, 10.5, 2, 1, 0);
+                Assert.NotEqual(0u, dwDoor);
+                Assert.True(pProxy.IsOnDynamicBlock(10, 10));
+                Assert.True(pProxy.IsOnDynamicBlock(9, 10));
+                Assert.False(pProxy.IsOnDynamicBlock(10, 12));
+                Assert.False(pScene.GetNavigate().CheckAbleCross(new CGeometry2D.CPoint(10.5, 8), new CGeometry2D.CPoint(10.5, 13), true));
+
+                Assert.True(pScene.OpenDoor(dwDoor));
+                Assert.False(pProxy.IsOnDynamicBlock(10, 10));
+                Assert.False(pScene.OpenDoor(dwDoor));
+            }
+        }
+
+        [Fact]
+        public void Room_waves_read_regions_groups_and_doors()
+        {
+            using (CoreWorld w = new CoreWorld())
+            {
+                w.WriteScene();
+                w.Write("Scenes/waves.xml", "<waves><door id=\"3\" x=\"1\" y=\"2\" landscape=\"4\" portrait=\"1\"/>"
+                    + "<region id=\"1\" nextregion=\"2\" doors=\"3\"><group><npc tid=\"2001\" x=\"1\"/><npc tid=\"2001\" x=\"2\"/></group></region>"
+                    + "<region id=\"2\"><group><npc tid=\"2001\"/></group><group/></region></waves>");
+                w.Init();
+                RoomMapNpcWaves oWaves = RoomMapNpcWaves.Read(w.Core, "Tables/Scenes/waves.xml");
+                Assert.Equal(2, oWaves.GetRoomMapRegionCount());
+                Assert.Equal(3, oWaves.GetAllGroupCount());
+                Assert.Equal(3, oWaves.GetAllNpcCount());
+                Assert.Same(oWaves.Regions[1], oWaves.GetRoomMapRegion(2));
+                Assert.Equal(2, oWaves.GetRoomMapRegion(1).NextRegionID);
+                Assert.Equal(4f, oWaves.AllDoors[3].LandScape);
+                Assert.Single(oWaves.EnemyRoleID);
+                Assert.Null(RoomMapNpcWaves.Read(w.Core, "Tables/Scenes/none.xml"));
+            }
+        }
+
+        [Fact]
+        public void An_offline_arena_fields_both_teams_and_ends_when_the_enemy_is_dead()
+        {
+            using (CoreWorld w = new CoreWorld())
+            {
+                w.WriteScene();
+                w.Write("systemfaction.txt", "c\r\nSystemID\tFactionID1\tFactionID2\r\n1\t1\t2\r\n");
+                w.Init();
+                w.Login();
+                w.EnterScene(200, new HeroInfo { m_dwTemplateID = 1001, m_wLevel = 5, m_wStarLevel = 1 });
+
+                CArenaSceneController pArena = (CArenaSceneController)w.Core.Scene.SceneController;
+                CUnit pEnemy = pArena.GetBattleHeroUnit(1001);
+                Assert.Equal(8ul, pEnemy.AccountID);
+                Assert.Equal(8f, pEnemy.Position.Coordinate.m_fX);
+                Assert.Equal(new float[] { 3, 4 }, w.Core.Account.BattleHeros.Select(u => u.Position.Coordinate.m_fX));
+                Assert.Equal(EBattleRelation.BATTLE_RELATION_OPPOSITE, w.Core.Account.CurHero.GetRelation(pEnemy));
+                Assert.Single(pArena.GetHeroTeamInfo());
+                Assert.False(pArena.IsAllEnemyDead());
+
+                ((IAttributes)pEnemy.GetComponent(EUnitComponentType.Attribute))[EAttribute.ATTR_HP] = 0;
+                Assert.True(pArena.IsAllEnemyDead());
+                pArena.OnHeroDead(pEnemy);
+                Assert.True(pArena.m_bEnd);
+            }
+        }
+
+        [Fact]
+        public void A_script_error_from_a_token_stream_reports_without_a_column()
+        {
+            OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();
+            Assert.True(new global::core.script.ScriptParser().Tokenize("var a := 1;", os));
+            global::core.script.ScriptError e = Assert.Throws<global::core.script.ScriptError>(() => new global::core.script.ScriptParser().Parse(os));
+            Assert.Contains("^", e.Message);
+        }
+    }
+}

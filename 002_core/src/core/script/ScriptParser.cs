@@ -1824,7 +1824,7 @@ namespace core.script
                     e = new DelayFunctionFinder(functionName, this);
                     break;
                 case Token.Number:
-                    e = new ConstArithExpr(Convert.ToDouble(currentTokenString));
+                    e = new ConstArithExpr(Convert.ToDouble(currentTokenString, System.Globalization.CultureInfo.InvariantCulture));
                     match(Token.Number);
                     break;
                 case Token.String:

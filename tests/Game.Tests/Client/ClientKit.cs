@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using BRAVANIA;
+using UnityEngine;
+
+namespace Game.Tests.Client
+{
+    // What the host does before the client runs (see notes: UI Root, UICamera, GameManager), and a
+    // small file server on 127.0.0.1 standing in for the patch server.
+    public static class ClientKit
+    {
+        public static string Boot(string patchUrl)
+        {
+            Engine.Reset();
+            string pdp = Path.Combine(Path.GetTempPath(), "client-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(pdp, "Lua"));
+            File.WriteAllText(Path.Combine(pdp, "Lua", "main.lua"), "");
+            Application.persistentDataPath = pdp;
+            Application.platform = RuntimePlatform.WindowsEditor;
+            PlayerPrefs.SetString("AppVersion", BRAVANIA.Client.Version);
+            PlayerPrefs.SetInt("IsDebugMode", 1);
+            AutoPatch.c_officialURLs = new[] { patchUrl };
+            // The last client's OnDestroy switched the downloader off, as on quitting.
+            HttpDownload.Instance.Enable = true;
+
+            GameObject uiRoot = new GameObject("UI Root");
+            uiRoot.tag = "UIRoot";
+            uiRoot.AddComponent<UIRoot>();
+            new GameObject("UIAttach").transform.parent = uiRoot.transform;
+            new GameObject("Panel - HUD").transform.parent = uiRoot.transform;
+            GameObject uiCamera = new GameObject("UICamera");
+            uiCamera.tag = "UICamera";
+            uiCamera.AddComponent<Camera>();
+            new GameObject("Game").AddComponent<GameManager>();
+            return pdp;
+        }
+
+        // Runs frames until the condition holds (the downloads run on their own thread).
+        public static bool RunUntil(Func<bool> done, int maxFrames = 600)
+        {
+            for (int i = 0; i < maxFrames && !done(); i++)
+            {
+                Engine.Step(1f / 30f);
+                Thread.Sleep(5);
+            }
+            return done();
+        }
+
+        public static void WriteTable(string pdp, string name, params string[] lines)
+        {
+            string path = Path.Combine(pdp, "Data", name + ".txt");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, string.Join("\r\n", lines));
+        }
+    }
+
+    // Serves Files by path; "bytes=N-" ranges are answered with 206 and the rest of the file.
+    public sealed class LocalHttp : IDisposable
+    {
+        public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
+        public readonly List<string> Ranges = new List<string>();
+        public readonly List<string> Requests = new List<string>();
+        public readonly string Url;
+        private readonly HttpListener m_listener = new HttpListener();
+
+        public LocalHttp()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Url = string.Format("http://127.0.0.1:{0}/", port);
+            m_listener.Prefixes.Add(Url);
+            m_listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        private void Serve()
+        {
+            while (m_listener.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = m_listener.GetContext(); } catch (Exception) { return; }
+                byte[] data;
+                string range = ctx.Request.Headers["Range"];
+                lock (Files)
+                {
+                    Files.TryGetValue(ctx.Request.Url.AbsolutePath, out data);
+                    Requests.Add(ctx.Request.Url.AbsolutePath);
+                    if (range != null) Ranges.Add(range);
+                }
+                if (data == null)
+                {
+                    ctx.Response.StatusCode = 404;
+                    ctx.Response.Close();
+                    continue;
+                }
+                int from = 0;
+                if (range != null && range.StartsWith("bytes="))
+                {
+                    from = int.Parse(range.Substring(6).TrimEnd('-'));
+                    ctx.Response.StatusCode = 206;
+                }
+                ctx.Response.ContentLength64 = data.Length - from;
+                ctx.Response.OutputStream.Write(data, from, data.Length - from);
+                ctx.Response.Close();
+            }
+        }
+
+        public void Dispose()
+        {
+            m_listener.Close();
+        }
+    }
+}

@@ -166,8 +166,9 @@ namespace BRAVANIA
             }
 
             SegmentalAttribute attribute = attr.GetSegmentalAttribute(EAttribute.ATTR_SP);
-            // The two-segment layout needs at least three fences, which give two segment widths.
-            if (attribute.Fences.Count > 2)
+            // The two-segment layout needs at least three fences, which give two segment widths. The core
+            // gives SP no fences of its own (GetSegmentalAttribute is null then), and the bar is left as it is.
+            if (attribute != null && attribute.Fences.Count > 2)
             {
                 if (m_recoveryMP > Time.time)
                 {

@@ -1,0 +1,140 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Game.Tests.Core;
+using GameCore;
+using OBBENOR;
+using Xunit;
+
+namespace Game.Tests.CoreJobs
+{
+    // The core started as the client starts it, its server list naming a listener on this machine (TCP from the start).
+    public sealed class CoreLink : IDisposable
+    {
+        public CoreWorld w = new CoreWorld();
+        public CoreCalls m_oCalls;
+        public TcpListener m_oListener = new TcpListener(IPAddress.Loopback, 0);
+
+        public CoreLink()
+        {
+            m_oListener.Start();
+            CCore.m_bDefaultUseTcpMode = true;
+            w.m_oCallBack = m_oCalls = new CoreCalls { m_strRoot = w.m_strRoot };
+            w.Write("serverlist.xml", "<root><serverlist><server name=\"local\" zoneid=\"1\" order=\"1\" ip=\"127.0.0.1\" port=\""
+                + ((IPEndPoint)m_oListener.LocalEndpoint).Port + "\"/></serverlist></root>");
+            w.WriteScene();
+            // What a login read once frames run (hero notices).
+            foreach (string strTable in new[] { "suit" })
+            {
+                w.Write(strTable + ".txt", "c\r\nID\r\n");
+            }
+            w.Init();
+        }
+
+        public bool Pump(Func<bool> bDone, params CorePeer[] aPeer) { return CorePeer.Pump(w, bDone, aPeer); }
+
+        // The server's answer to a login: the result, and on success the account it names.
+        public static PtcR2CAck_Login LoginAck(ECliRetCode eCode)
+        {
+            PtcR2CAck_Login oAck = new PtcR2CAck_Login();
+            oAck.m_oLoginRes.m_eCliRetCode = eCode;
+            oAck.m_oLoginRes.m_dwStartServerTime = 500;
+            if (eCode == ECliRetCode.ECRC_SUCCESS)
+            {
+                AccountInfo oInfo = oAck.m_oLoginRes.m_oAccountInfo;
+                oInfo.m_qwAccountID = 7;
+                oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_strName = "tester";
+                oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel = 10;
+                oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold = 100;
+                oInfo.m_oAccountSummary.m_oHeroList[1001] = new HeroInfo { m_dwTemplateID = 1001, m_wLevel = 5, m_wStarLevel = 1 };
+                oInfo.m_oAccountSummary.m_oHeroList[1002] = new HeroInfo { m_dwTemplateID = 1002, m_wLevel = 5, m_wStarLevel = 1 };
+            }
+            return oAck;
+        }
+
+        // LoginAccount opens session 77 on a new link; the login goes out once the session is open, and is answered.
+        public CorePeer LogIn()
+        {
+            Assert.True(w.Core.LoginAccount(1, "tester", "token", "", "android", "mac", 2));
+            CorePeer oPeer = new CorePeer(w, m_oListener);
+            oPeer.Send(new CPtcNewSessionSuccess(77));
+            oPeer.Recv<PtcC2RReq_Login>(w);
+            oPeer.Send(LoginAck(ECliRetCode.ECRC_SUCCESS));
+            Assert.True(Pump(() => m_oCalls.m_oCalls.Contains("login:ECRC_SUCCESS:500"), oPeer));
+            return oPeer;
+        }
+
+        public void Dispose()
+        {
+            CCore.m_bDefaultUseTcpMode = false;
+            m_oListener.Stop();
+            w.Dispose();
+        }
+    }
+
+    [Collection("Core")]
+    public class SessionTests
+    {
+        [Fact]
+        public void C4_A_refused_login_reports_its_code_and_a_login_answered_on_the_same_link_fills_the_account()
+        {
+            using (CoreLink l = new CoreLink())
+            {
+                CCore pCore = l.w.Core;
+                Assert.True(pCore.LoginAccount(1, "tester", "bad", "", "android", "mac", 2));
+                CorePeer oPeer = new CorePeer(l.w, l.m_oListener);
+                oPeer.Send(new CPtcNewSessionSuccess(77));
+                LoginArg oArg = oPeer.Recv<PtcC2RReq_Login>(l.w).m_oLoginArg;
+                Assert.Equal(new object[] { "tester", "bad", "1", "android", "mac", (ushort)2 },
+                    new object[] { oArg.m_strUserIdentity, oArg.m_strToken, oArg.m_strServerName, oArg.m_strPlatform, oArg.m_strMac, oArg.m_wOs });
+                oPeer.Send(CoreLink.LoginAck(ECliRetCode.ECRC_TOKEN_ERROR));
+                Assert.True(l.Pump(() => l.m_oCalls.m_oCalls.Contains("login:ECRC_TOKEN_ERROR:500"), oPeer));
+                Assert.Contains("session:77", l.m_oCalls.m_oCalls);
+                Assert.Null(pCore.GetArena());
+                Assert.Equal(0ul, pCore.Account.GetAccountID());
+
+                // Again with the right token: the link and session stay.
+                Assert.True(pCore.LoginAccount(1, "tester", "token", "", "android", "mac", 2));
+                Assert.Equal("token", oPeer.Recv<PtcC2RReq_Login>(l.w).m_oLoginArg.m_strToken);
+                oPeer.Send(CoreLink.LoginAck(ECliRetCode.ECRC_SUCCESS));
+                Assert.True(l.Pump(() => l.m_oCalls.m_oCalls.Contains("login:ECRC_SUCCESS:500"), oPeer));
+                CAccount pAccount = pCore.Account;
+                Assert.Equal(7ul, pAccount.GetAccountID());
+                Assert.Equal("tester", pAccount.GetPlayerName());
+                Assert.Equal(100ul, pAccount.GetGold());
+                Assert.Equal(5, (int)pAccount.GetSingleHero(1002).m_wLevel);
+                Assert.Equal(500u, pCore.StartServerTime.GetTimeSec());
+                Assert.NotNull(pCore.GetArena());
+                Assert.NotNull(pAccount.HeroDevelop);
+            }
+        }
+
+        [Fact]
+        public void C4_A_dropped_link_resumes_its_session_resends_what_the_server_missed_and_a_logout_leaves_the_scene()
+        {
+            using (CoreLink l = new CoreLink())
+            {
+                CorePeer oPeer = l.LogIn();
+                l.w.EnterScene();
+                oPeer.m_pPeer.Close(1);
+                Assert.True(l.Pump(() => l.m_oCalls.m_oCalls.Contains("close:77")));
+                // Sent while the link is down: kept for the resumed session.
+                Assert.True(l.w.Core.Logout());
+
+                // The core redials by itself; the server had the login (sequence 1) and nothing after.
+                CorePeer oPeer2 = new CorePeer(l.w, l.m_oListener);
+                oPeer2.Send(new CPtcReconnectSessionSuccess(77, 1));
+                oPeer2.Recv<PtcC2RReq_Logout>(l.w);
+                Assert.DoesNotContain(oPeer2.m_oRecv, o => o is PtcC2RReq_Login);
+                Assert.Contains("connect:77", l.m_oCalls.m_oCalls);
+
+                PtcR2CNtf_Logout oLogout = new PtcR2CNtf_Logout();
+                oLogout.m_oLogoutInfo.m_eLogoutType = ELogoutType.ELT_NORMAL;
+                oPeer2.Send(oLogout);
+                Assert.True(l.Pump(() => l.m_oCalls.m_oCalls.Contains("logout:ELT_NORMAL"), oPeer2));
+                Assert.Null(l.w.Core.Scene);
+            }
+        }
+    }
+}

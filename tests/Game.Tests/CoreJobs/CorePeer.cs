@@ -43,6 +43,7 @@ namespace Game.Tests.CoreJobs
             public override string GetName() { return m_oRpc.GetName(); }
             public override CRpc Create() { return new HeldRpc(m_oRpc, m_oPeer); }
             public override uint GetTimeOut() { return m_oRpc.GetTimeOut(); }
+            public override bool IsCanCache() { return true; }
             public override void OnTimeOut(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, CData roArg) { }
             public override void OnReply(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, CData roArg, CData roRes) { }
             public override void OnCall(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, CData roArg, CData roRes)

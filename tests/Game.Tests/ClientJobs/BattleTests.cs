@@ -10,26 +10,12 @@ namespace Game.Tests.ClientJobs
     [Collection("Core")]
     public class BattleTests
     {
-        // As the Lua flow: the map is set and the battle entered when the core enters the scene, the battle UI once
-        // the units are in.
-        private static void EnterBattle(JobWorld w)
-        {
-            // The game's Lua (not shipped) draws the portraits the battle UI asks it for.
-            LuaScriptMgr.Instance.DoString("import('BRAVANIA', 'BRAVANIA')\n"
-                + "function gSetHeroInfo2(attach, info, grey, hideStar, fixed) return Client.UIProxy:SetHeroInfo(attach, info, grey, hideStar, false, false, false) end");
-            CoreCallBack.Instance.OnEnterSceneDelegate = wMapID => { PVEState.Instance.CurrentMap = wMapID; PVEState.Instance.Enter(); };
-            CoreCallBack.Instance.OnAfterEnterSceneDelegate = wMapID =>
-                PVEState.Instance.InitUI(BRAVANIA.Client.UIProxy.AttachtUI("UI/Battle/UI_Battle"), null);
-            w.World.EnterScene();
-            w.Frames(5, true);
-        }
-
         [Fact]
         public void B8_PVEState_makes_Roles_for_the_units_and_the_attack_button_casts()
         {
             using (JobWorld w = new JobWorld())
             {
-                EnterBattle(w);
+                w.EnterBattle();
                 Role hero = UserControl.Instance.CurrentHero;
                 Assert.NotNull(hero);
                 Assert.Same(w.World.Core.Account.CurHero, hero.CoreUnit);

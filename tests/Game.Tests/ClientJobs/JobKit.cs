@@ -1,8 +1,13 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using BRAVANIA;
 using Game.Tests.Client;
 using Game.Tests.Core;
+using Game.Tests.CoreJobs;
+using GameCore;
+using OBBENOR;
 using UnityEngine;
 using Xunit;
 
@@ -15,8 +20,11 @@ namespace Game.Tests.ClientJobs
         public readonly LocalHttp Patch = new LocalHttp();
         public readonly CoreWorld World = new CoreWorld();
         public readonly string Pdp;
+        // With a link: the server's end of the core's session (it holds each RPC until the test answers it).
+        public CorePeer Peer;
+        private TcpListener m_oListener;
 
-        public JobWorld(bool bScene = true)
+        public JobWorld(Action<CoreWorld> fData = null, bool bLink = false)
         {
             Pdp = ClientKit.Boot(Patch.Url);
             Assert.True(ClientKit.RunUntil(() => LuaScriptMgr.Instance != null && TutorialManager.Instance != null));
@@ -24,13 +32,38 @@ namespace Game.Tests.ClientJobs
             BRAVANIA.Client.Instance.DisableCore = true;
             // The client reads the core's files from {persistentDataPath}/Data.
             Directory.CreateSymbolicLink(Path.Combine(Pdp, "Data"), World.m_strRoot);
-            if (bScene)
+            World.WriteScene();
+            if (fData != null)
             {
-                World.WriteScene();
+                fData(World);
+            }
+            if (bLink)
+            {
+                m_oListener = new TcpListener(IPAddress.Loopback, 0);
+                m_oListener.Start();
+                CCore.m_bDefaultUseTcpMode = true;
+                World.Write("serverlist.xml", "<root><serverlist><server name=\"local\" zoneid=\"1\" order=\"1\" ip=\"127.0.0.1\" port=\""
+                    + ((IPEndPoint)m_oListener.LocalEndpoint).Port + "\"/></serverlist></root>");
+                World.Write("suit.txt", "c\r\nID\r\n");
             }
             World.Init();
-            World.Login();
-            World.Core.m_oClientCallBack = CoreCallBack.Instance;
+            Assert.DoesNotContain(World.m_oLog.m_oLines, l => l.Contains("Init Fail"));
+            if (bLink)
+            {
+                World.Core.m_oClientCallBack = CoreCallBack.Instance;
+                Assert.True(World.Core.LoginAccount(1, "tester", "token", "", "android", "mac", 2));
+                Peer = new CorePeer(World, m_oListener);
+                Peer.Send(new CPtcNewSessionSuccess(77));
+                Peer.Recv<PtcC2RReq_Login>(World);
+                Peer.Send(CoreLink.LoginAck(ECliRetCode.ECRC_SUCCESS));
+                Assert.True(CorePeer.Pump(World, () => World.Core.Account != null && World.Core.Account.GetAccountID() == 7, Peer));
+            }
+            else
+            {
+                // Logged in without a link (no zone): the client hears of the core from here on.
+                World.Login();
+                World.Core.m_oClientCallBack = CoreCallBack.Instance;
+            }
             MessageHandler.Instance.Init(World.Core);
         }
 
@@ -40,7 +73,14 @@ namespace Game.Tests.ClientJobs
             for (int i = 0; i < nFrames; i++)
             {
                 Engine.Step(1f / 30f);
-                World.Step(1);
+                if (Peer != null)
+                {
+                    CorePeer.Pump(World, () => true, Peer);
+                }
+                else
+                {
+                    World.Step(1);
+                }
                 if (bBattle)
                 {
                     PVEState.Instance.Update();
@@ -48,9 +88,38 @@ namespace Game.Tests.ClientJobs
             }
         }
 
+        // As the Lua flow: the map is set and the battle entered when the core enters the scene, the battle UI once
+        // the units are in (the game's Lua, not shipped, draws the portraits the battle UI asks it for).
+        public void EnterBattle(ushort wMapID = 100)
+        {
+            LuaScriptMgr.Instance.DoString("import('BRAVANIA', 'BRAVANIA')\n"
+                + "function gSetHeroInfo2(attach, info, grey, hideStar, fixed) return Client.UIProxy:SetHeroInfo(attach, info, grey, hideStar, false, false, false) end");
+            CoreCallBack.Instance.OnEnterSceneDelegate = wMap => { PVEState.Instance.CurrentMap = wMap; PVEState.Instance.Enter(); };
+            CoreCallBack.Instance.OnAfterEnterSceneDelegate = wMap =>
+                PVEState.Instance.InitUI(BRAVANIA.Client.UIProxy.AttachtUI("UI/Battle/UI_Battle"), null);
+            World.EnterScene(wMapID);
+            Frames(5, true);
+        }
+
+        // A Lua global the test's own Lua functions set.
+        public static object Lua(string strName)
+        {
+            return LuaScriptMgr.Instance.lua[strName];
+        }
+
+        public static string Label(GameObject go, string strPath)
+        {
+            return go.transform.Find(strPath).GetComponent<UILabel>().text;
+        }
+
         public void Dispose()
         {
             Engine.Reset();
+            if (m_oListener != null)
+            {
+                CCore.m_bDefaultUseTcpMode = false;
+                m_oListener.Stop();
+            }
             World.Dispose();
             Patch.Dispose();
         }

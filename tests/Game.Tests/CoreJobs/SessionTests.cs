@@ -111,12 +111,15 @@ namespace Game.Tests.CoreJobs
         }
 
         [Fact]
-        public void C4_A_dropped_link_resumes_its_session_resends_what_the_server_missed_and_a_logout_leaves_the_scene()
+        public void C4_A_dropped_link_resumes_its_session_and_resends_what_the_server_missed_a_logout_leaves_the_scene_and_close_ends_it()
         {
             using (CoreLink l = new CoreLink())
             {
                 CorePeer oPeer = l.LogIn();
                 l.w.EnterScene();
+                // A call the server gets but has not answered when the link drops.
+                l.w.Core.Account.ShopBag.SendOpenShopReq(3);
+                oPeer.Recv<ShopOpenReqArg>(l.w);
                 oPeer.m_pPeer.Close(1);
                 Assert.True(l.Pump(() => l.m_oCalls.m_oCalls.Contains("close:77")));
                 // Sent while the link is down: kept for the resumed session.
@@ -128,12 +131,20 @@ namespace Game.Tests.CoreJobs
                 oPeer2.Recv<PtcC2RReq_Logout>(l.w);
                 Assert.DoesNotContain(oPeer2.m_oRecv, o => o is PtcC2RReq_Login);
                 Assert.Contains("connect:77", l.m_oCalls.m_oCalls);
+                // The unanswered call was made again; its answer on the new link reaches its handler.
+                ShopOpenReqRes oShopRes = new ShopOpenReqRes();
+                oShopRes.m_oGoodsToSell.m_wRefreshCount = 2;
+                oPeer2.Reply(oPeer2.Recv<ShopOpenReqArg>(l.w), oShopRes);
+                Assert.True(l.Pump(() => l.w.Core.Account.ShopBag.GetShopData(3) != null, oPeer2));
 
                 PtcR2CNtf_Logout oLogout = new PtcR2CNtf_Logout();
                 oLogout.m_oLogoutInfo.m_eLogoutType = ELogoutType.ELT_NORMAL;
                 oPeer2.Send(oLogout);
                 Assert.True(l.Pump(() => l.m_oCalls.m_oCalls.Contains("logout:ELT_NORMAL"), oPeer2));
                 Assert.Null(l.w.Core.Scene);
+                // The client ends the session as it shuts the core down.
+                Assert.True(l.w.Core.CloseSession());
+                Assert.True(l.Pump(() => l.m_oCalls.m_oCalls.Contains("sessionclose:77"), oPeer2));
             }
         }
     }

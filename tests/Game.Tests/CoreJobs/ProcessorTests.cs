@@ -116,5 +116,51 @@ namespace Game.Tests.CoreJobs
                 Assert.Equal("friend:hello", string.Join(",", pCore.ChatProcessor.GetMessages((int)EChatChannel.CC_WORLD).Select(m => m.SourceName + ":" + m.Text)));
             }
         }
+        [Fact]
+        public void C8_Tian_ti_matching_tower_reset_escort_refresh_and_box_opening_run_their_request_and_answer()
+        {
+            using (CoreLink l = new CoreLink())
+            {
+                CorePeer oPeer = l.LogIn();
+                CCore pCore = l.w.Core;
+
+                // Tian-ti queues by the queue id's high word (1); the match names this account and its enemy.
+                pCore.TianTiProcessor.ApplySingleQueue(5);
+                QueueApplyArg oQueue = oPeer.Recv<QueueApplyArg>(l.w);
+                Assert.Equal(new object[] { (ushort)5, EQueueType.EQT_SINGLE }, new object[] { oQueue.m_wQueueCfgID, oQueue.m_eQueueType });
+                oPeer.Reply(oQueue, new QueueApplyRes());
+                PtcM2CReq_QueueEnterSceneConfirm oMatch = new PtcM2CReq_QueueEnterSceneConfirm { m_dwQueueID = 0x10005, m_qwSceneID = 3 };
+                oMatch.m_oVecRoleQueueData.Add(new RoleQueueData { m_qwAccountID = 9 });
+                oMatch.m_oVecRoleQueueData.Add(new RoleQueueData { m_qwAccountID = 7 });
+                oPeer.Send(oMatch);
+                Assert.True(l.Pump(() => pCore.TianTiProcessor.EnemyInfo != null, oPeer));
+                Assert.Equal(7ul, pCore.TianTiProcessor.MyInfo.m_qwAccountID);
+                Assert.Equal(9ul, pCore.TianTiProcessor.EnemyInfo.m_qwAccountID);
+                pCore.TianTiProcessor.AcceptEnterScene(3, false);
+                PtcC2MAck_QueueEnterSceneConfirm oAccept = oPeer.Recv<PtcC2MAck_QueueEnterSceneConfirm>(l.w);
+                Assert.True(oAccept.m_bAccepted && oAccept.m_qwSceneID == 3);
+
+                Assert.True(pCore.GetHundredsTowers().ResetHundredsTowers());
+                oPeer.Recv<PtcC2GReq_ResetHundredsTowers>(l.w);
+                oPeer.Send(new PtcG2CAck_ResetHundredsTowers { m_dwLeftCount = 2, m_dwResetCount = 1 });
+                Assert.True(l.Pump(() => pCore.GetHundredsTowers().GetCurrentInfo().m_dwLeftCount == 2, oPeer));
+                Assert.Equal(1u, pCore.GetHundredsTowers().GetCurrentInfo().m_dwCurrentLayer);
+
+                pCore.GetYaBiao().RequestRefreshYaBiaoData();
+                oPeer.Recv<PtcC2GReq_ReFreshYaBiaoData>(l.w);
+                PtcG2CNtf_UpdateYaBiaoData oYaBiao = new PtcG2CNtf_UpdateYaBiaoData();
+                oYaBiao.m_oYaBiaoData.m_btRobTimes = 2;
+                oPeer.Send(oYaBiao);
+                Assert.True(l.Pump(() => pCore.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData.m_btRobTimes == 2, oPeer));
+
+                // A refused opening keeps no drop.
+                pCore.GetCrazyOpenBox().OpenBox(3);
+                CrazyOpenBoxOpenBoxArg oBox = oPeer.Recv<CrazyOpenBoxOpenBoxArg>(l.w);
+                Assert.Equal(3u, oBox.m_dwOpenBoxCount);
+                oPeer.Reply(oBox, new CrazyOpenBoxOpenBoxRes { m_eResult = ECliRetCode.ECRC_FAIL });
+                Assert.True(l.Pump(() => pCore.GetCrazyOpenBox().LastOpenBoxResult == ECliRetCode.ECRC_FAIL, oPeer));
+                Assert.Null(pCore.GetCrazyOpenBox().LastOpenBoxDropInfo);
+            }
+        }
     }
 }

@@ -23,6 +23,7 @@ namespace Game.Tests.CoreJobs
         public new void OnSessionClose(uint a, ulong b) { m_oCalls.Add("sessionclose:" + b); }
         public new void OnLogout(LogoutInfo o) { m_oCalls.Add("logout:" + o.m_eLogoutType); }
         public new void OnLoginAccount(ECliRetCode r, AccountInfo a, uint t) { m_oCalls.Add("login:" + r + ":" + t); }
+        public new void OnReplyAccountBriefInfoList(List<AccountBriefInfo> l) { m_oCalls.Add("accounts:" + string.Join(",", l.Select(a => a.m_qwAccountID))); }
     }
 
     // The server end of the core's link: 002_core's protocol set from the other side, on the accepted socket, framed as

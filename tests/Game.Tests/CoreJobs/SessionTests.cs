@@ -147,5 +147,29 @@ namespace Game.Tests.CoreJobs
                 Assert.True(l.Pump(() => l.m_oCalls.m_oCalls.Contains("sessionclose:77"), oPeer2));
             }
         }
+        [Fact]
+        public void C4_The_account_list_is_a_login_for_the_list_on_a_link_of_its_own()
+        {
+            using (CoreLink l = new CoreLink())
+            {
+                Assert.True(l.w.Core.ReqAccountBriefInfoList(1, "tester", "token", "android", "mac", 2));
+                CorePeer oPeer = new CorePeer(l.w, l.m_oListener);
+                oPeer.Send(new CPtcNewSessionSuccess(77));
+                LoginArg oArg = oPeer.Recv<PtcC2RReq_Login>(l.w).m_oLoginArg;
+                Assert.True(oArg.m_bIsLoginForGetAllAccount);
+                Assert.Equal("tester", oArg.m_strUserIdentity);
+                PtcB2CNtf_GetAllAccountBriefInfo oList = new PtcB2CNtf_GetAllAccountBriefInfo();
+                oList.m_oVecAccountBriefInfo.Add(new AccountBriefInfo { m_qwAccountID = 7 });
+                oList.m_oVecAccountBriefInfo.Add(new AccountBriefInfo { m_qwAccountID = 8 });
+                oPeer.Send(oList);
+                Assert.True(l.Pump(() => l.m_oCalls.m_oCalls.Contains("accounts:7,8"), oPeer));
+
+                // The login proper dials again.
+                Assert.True(l.w.Core.LoginAccount(1, "tester", "token", "", "android", "mac", 2));
+                CorePeer oPeer2 = new CorePeer(l.w, l.m_oListener);
+                oPeer2.Send(new CPtcNewSessionSuccess(78));
+                Assert.False(oPeer2.Recv<PtcC2RReq_Login>(l.w).m_oLoginArg.m_bIsLoginForGetAllAccount);
+            }
+        }
     }
 }

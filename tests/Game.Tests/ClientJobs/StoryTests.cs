@@ -21,8 +21,8 @@ namespace Game.Tests.ClientJobs
                 // Stories partly loaded: each named story is read when it is first played.
                 w.World.Write("Stories.txt", string.Join("\r\n", "StorySystem\tbegin", "\tnumWordPerSecond\t100",
                     "Story\tbegin", "\tname\tintro", "\tGroup\tbegin", "\t\tTrace\tbegin", "\t\t\tLineEvent\tbegin",
-                    "\t\t\t\tspeakerName\tHero", "\t\t\t\tline\tWell met", 
-                    "\t\t\tLineEvent\tend", "\t\tTrace\tend", "\tGroup\tend", "Story\tend", "StorySystem\tend"));
+                    "\t\t\t\tspeakerName\tHero", "\t\t\t\tline\tWell met", "\t\t\tLineEvent\tend",
+                    "\t\tTrace\tend", "\tGroup\tend", "Story\tend", "StorySystem\tend"));
                 Assert.True(StoryPlayer.Instance.Init());
 
                 GameObject oCut = new GameObject("CutScene");

@@ -21,8 +21,10 @@ namespace Game.Tests.CoreJobs
             m_oListener.Start();
             CCore.m_bDefaultUseTcpMode = true;
             w.m_oCallBack = m_oCalls = new CoreCalls { m_strRoot = w.m_strRoot };
-            w.Write("serverlist.xml", "<root><serverlist><server name=\"local\" zoneid=\"1\" order=\"1\" ip=\"127.0.0.1\" port=\""
-                + ((IPEndPoint)m_oListener.LocalEndpoint).Port + "\"/></serverlist></root>");
+            // Zone 2 is another server on the same listener (the cross-server switch goes there).
+            string strPort = ((IPEndPoint)m_oListener.LocalEndpoint).Port.ToString();
+            w.Write("serverlist.xml", "<root><serverlist><server name=\"local\" zoneid=\"1\" order=\"1\" ip=\"127.0.0.1\" port=\"" + strPort
+                + "\"/><server name=\"other\" zoneid=\"2\" order=\"2\" ip=\"127.0.0.1\" port=\"" + strPort + "\"/></serverlist></root>");
             w.WriteScene();
             // What a login read once frames run (hero notices).
             foreach (string strTable in new[] { "suit" })
@@ -45,6 +47,7 @@ namespace Game.Tests.CoreJobs
                 AccountInfo oInfo = oAck.m_oLoginRes.m_oAccountInfo;
                 oInfo.m_qwAccountID = 7;
                 oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_strName = "tester";
+                oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wSrcZoneID = 1;
                 oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel = 10;
                 oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold = 100;
                 oInfo.m_oAccountSummary.m_oHeroList[1001] = new HeroInfo { m_dwTemplateID = 1001, m_wLevel = 5, m_wStarLevel = 1 };
@@ -169,6 +172,35 @@ namespace Game.Tests.CoreJobs
                 CorePeer oPeer2 = new CorePeer(l.w, l.m_oListener);
                 oPeer2.Send(new CPtcNewSessionSuccess(78));
                 Assert.False(oPeer2.Recv<PtcC2RReq_Login>(l.w).m_oLoginArg.m_bIsLoginForGetAllAccount);
+            }
+        }
+        [Fact]
+        public void C4_A_cross_server_switch_logs_in_elsewhere_with_the_session_key_keeps_the_account_and_returns_home()
+        {
+            using (CoreLink l = new CoreLink())
+            {
+                CorePeer oPeer = l.LogIn();
+                CCore pCore = l.w.Core;
+                oPeer.Send(new PtcM2CNtf_StartCrossSever { m_wZoneID = 2, m_strSessionKey = "cross" });
+                CorePeer oPeer2 = new CorePeer(l.w, l.m_oListener);
+                oPeer2.Send(new CPtcNewSessionSuccess(78));
+                LoginArg oArg = oPeer2.Recv<PtcC2RReq_Login>(l.w).m_oLoginArg;
+                Assert.Equal(new object[] { "7", "cross", "2", true }, new object[] { oArg.m_strUserIdentity, oArg.m_strToken, oArg.m_strServerName, oArg.m_bIsSessionLogin });
+                Assert.True(pCore.IsCross());
+                Assert.Equal(7ul, pCore.Account.GetAccountID());
+                // A logout during the switch belongs to the zone left; a scene on the new zone ends the switch.
+                oPeer2.Send(new PtcR2CNtf_Logout());
+                l.w.EnterScene();
+                Assert.False(pCore.IsCrossProcessing());
+
+                oPeer2.Send(new PtcM2CNtf_ReturnLocalSever());
+                CorePeer oPeer3 = new CorePeer(l.w, l.m_oListener);
+                oPeer3.Send(new CPtcNewSessionSuccess(79));
+                oArg = oPeer3.Recv<PtcC2RReq_Login>(l.w).m_oLoginArg;
+                Assert.Equal(new object[] { "1", "cross" }, new object[] { oArg.m_strServerName, oArg.m_strToken });
+                Assert.False(pCore.IsCross());
+                Assert.DoesNotContain(l.m_oCalls.m_oCalls, c => c.StartsWith("logout:"));
+                Assert.Single(l.m_oCalls.m_oCalls, c => c.StartsWith("login:"));
             }
         }
     }

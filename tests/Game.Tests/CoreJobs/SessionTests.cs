@@ -26,11 +26,8 @@ namespace Game.Tests.CoreJobs
             w.Write("serverlist.xml", "<root><serverlist><server name=\"local\" zoneid=\"1\" order=\"1\" ip=\"127.0.0.1\" port=\"" + strPort
                 + "\"/><server name=\"other\" zoneid=\"2\" order=\"2\" ip=\"127.0.0.1\" port=\"" + strPort + "\"/></serverlist></root>");
             w.WriteScene();
-            // What a login read once frames run (hero notices).
-            foreach (string strTable in new[] { "suit" })
-            {
-                w.Write(strTable + ".txt", "c\r\nID\r\n");
-            }
+            // What a login reads besides once frames have run (the heroes' suit notices).
+            w.Write("suit.txt", "c\r\nID\r\n");
             w.Init();
         }
 

@@ -7,7 +7,9 @@ using static Game.Tests.Obbenor.NetTestKit;
 
 namespace Game.Tests.Obbenor
 {
-    // One class: the link type is a static switch on CTcpProcessor.
+    // One class: the link type is a static switch on CTcpProcessor, which the core's tests set too, so these run
+    // in their collection, alone.
+    [Collection("Core")]
     public class NetworkTests
     {
         private CTimerMgr m_oTimerMgr = new CTimerMgr();

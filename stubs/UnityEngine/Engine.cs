@@ -3,7 +3,8 @@
 //                            Update), Update, coroutines and Invokes, LateUpdate, OnGUI, end-of-frame coroutines,
 //                            and last the Destroys asked for during the frame.
 //   Engine.Pause(paused)     sends OnApplicationPause(paused) to every live behaviour.
-//   Engine.Reset()           destroys every object and sets Time back to zero (PlayerPrefs keep their values).
+//   Engine.Reset()           destroys every object, drops the log callback and sets Time back to zero (PlayerPrefs
+//                            keep their values).
 //   Engine.ResourcesFolder   the folder Resources.Load serves files from ("" serves only blank placeholders).
 // Exceptions thrown by messages are logged (Debug.LogException) and the frame goes on, as in the engine;
 // Engine.LastException keeps the last one for the host.
@@ -102,6 +103,7 @@ namespace UnityEngine
             s_pendingDestroy.Clear();
             Resources.ClearCache();
             Time.Reset();
+            Application.s_logCallback = null;
             LastException = null;
         }
 

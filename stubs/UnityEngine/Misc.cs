@@ -1,4 +1,4 @@
-// Stand-in for Unity's small services: Debug (to the console), Random, Input (no input device: no touches, no
+// Stand-in for Unity's small services: Debug (to the console and to the handler RegisterLogCallback set), Random, Input (no input device: no touches, no
 // buttons), the immediate-mode GUI (draws nothing; a button is never pressed), RenderSettings, UnityException,
 // the attributes and the enums the code names.
 using System;
@@ -11,16 +11,19 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.WriteLine(message);
+            Tell(message, LogType.Log);
         }
 
         public static void LogWarning(object message)
         {
             Console.WriteLine("Warning: " + message);
+            Tell(message, LogType.Warning);
         }
 
         public static void LogError(object message)
         {
             Console.Error.WriteLine("Error: " + message);
+            Tell(message, LogType.Error);
         }
 
         public static void LogError(object message, Object context)
@@ -31,6 +34,14 @@ namespace UnityEngine
         public static void LogException(Exception exception)
         {
             Console.Error.WriteLine("Exception: " + exception);
+            if (Application.s_logCallback != null)
+                Application.s_logCallback(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
+        }
+
+        private static void Tell(object message, LogType type)
+        {
+            if (Application.s_logCallback != null)
+                Application.s_logCallback(message + "", Environment.StackTrace, type);
         }
 
         public static void DrawLine(Vector3 start, Vector3 end, Color color)

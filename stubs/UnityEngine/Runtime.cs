@@ -49,6 +49,16 @@ namespace UnityEngine
         // Set by Quit(); the host ends its frame loop when it sees it.
         public static bool quitRequested;
 
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        // The one handler told of each message Debug logs; Engine.Reset drops it.
+        internal static LogCallback s_logCallback;
+
+        public static void RegisterLogCallback(LogCallback handler)
+        {
+            s_logCallback = handler;
+        }
+
         public static bool isPlaying
         {
             get { return true; }

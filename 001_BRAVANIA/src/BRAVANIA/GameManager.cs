@@ -129,6 +129,7 @@ namespace BRAVANIA
             {
                 gameObject.AddComponent<StatisticManager>();
             }
+            Application.RegisterLogCallback(HandleLog);
 
             gameObject.AddComponent<Client>();
 

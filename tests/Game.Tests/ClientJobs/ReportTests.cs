@@ -1,0 +1,56 @@
+using System;
+using BRAVANIA;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.ClientJobs
+{
+    [Collection("Core")]
+    public class ReportTests
+    {
+        private class Thrower : MonoBehaviour
+        {
+            void Update() { throw new InvalidOperationException("boom"); }
+        }
+
+        [Fact]
+        public void B16_The_SDK_hears_of_the_login_a_role_created_and_each_yuanbao_change()
+        {
+            AndroidJavaObject.ClearAnswers();
+            using (JobWorld w = new JobWorld(null, true))
+            {
+                // A first login reports the new role, then the login.
+                int nCreate = AndroidJavaObject.Calls.FindIndex(c => c.EndsWith(".SubmitUserInfoOnCreatRole"));
+                Assert.True(nCreate >= 0);
+                Assert.True(AndroidJavaObject.Calls.FindIndex(c => c.EndsWith(".SubmitUserInfoOnLoginGame")) > nCreate);
+
+                PtcG2CNtf_YuanBaoChange oChange = new PtcG2CNtf_YuanBaoChange { m_nYuanBaoDelta = 60 };
+                oChange.m_oYuanBao.m_qwPurchaseYuanBao = 60;
+                w.Peer.Send(oChange);
+                w.Frames(10);
+                Assert.Equal(60ul, w.World.Core.Account.GetYuanBao());
+                Assert.Contains(AndroidJavaObject.Calls, c => c.EndsWith(".SubmitUserInfoOnYuanbaoChange"));
+
+                MtaStatSDK.TrackAppStepInto("login");
+                Assert.Contains("com.melvotix.SDMobile.MtaStatSDK.getInstance.trackAppStepInto", AndroidJavaObject.Calls);
+            }
+        }
+
+        [Fact]
+        public void B18_An_exception_is_logged_and_the_log_uploads_to_the_server()
+        {
+            using (JobWorld w = new JobWorld(null, true))
+            {
+                // The engine reports the exception to the client's log callback, which writes it to the log.
+                new GameObject("faulty").AddComponent<Thrower>();
+                w.Frames(1);
+                Assert.Contains(w.World.m_oLog.m_oLines, l => l.Contains("InvalidOperationException: boom"));
+
+                BRAVANIA.Logger.UploadLog("InvalidOperationException: boom", "at Thrower.Update()");
+                string strDump = w.Peer.Recv<PtcC2MNtf_UploadDump>(w.World).m_strDumpInfo;
+                Assert.StartsWith("Device: ", strDump);
+                Assert.Contains("InvalidOperationException: boom" + Environment.NewLine + "at Thrower.Update()", strDump);
+            }
+        }
+    }
+}

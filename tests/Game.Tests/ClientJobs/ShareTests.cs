@@ -1,0 +1,39 @@
+using System.IO;
+using BRAVANIA;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.ClientJobs
+{
+    [Collection("Core")]
+    public class ShareTests
+    {
+        [Fact]
+        public void B19_A_screenshot_shows_the_player_card_then_a_share_saves_the_picture()
+        {
+            string strDataPath = Application.dataPath;
+            using (JobWorld w = new JobWorld())
+            {
+                // Where the shared picture is written.
+                Application.dataPath = w.Pdp;
+                // As the game's Lua drives it: off until enabled.
+                LuaScriptMgr.Instance.DoString("import('BRAVANIA', 'BRAVANIA')\nCaptureScreenshot.Instance:OnCaptureScreenshot()");
+                w.Frames(2);
+                Assert.Null(GameObject.Find("UI_Share(Clone)"));
+                LuaScriptMgr.Instance.DoString("CaptureScreenshot.Instance:SetEnable(true)\nCaptureScreenshot.Instance:OnCaptureScreenshot()");
+                Assert.Equal("7", JobWorld.Label(GameObject.Find("UI_GameInfo(Clone)"), "Player_Info/ID/Number"));
+
+                w.Frames(2);
+                GameObject oShare = GameObject.Find("UI_Share(Clone)");
+                Assert.Null(GameObject.Find("UI_GameInfo(Clone)"));
+                UICamera.Notify(oShare.transform.Find("Grid/Share_bn02").gameObject, "OnClick", null);
+                byte[] aPng = File.ReadAllBytes(Path.Combine(w.Pdp, "Screenshot.png"));
+                Assert.Equal(new byte[] { 137, 80, 78, 71 }, aPng[0..4]);
+                w.Frames(1);
+                Assert.Null(GameObject.Find("UI_Share(Clone)"));
+                Assert.Null(Engine.LastException);
+                Application.dataPath = strDataPath;
+            }
+        }
+    }
+}

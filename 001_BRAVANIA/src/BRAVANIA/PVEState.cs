@@ -1905,7 +1905,7 @@ namespace BRAVANIA
 
 		public bool IsJYZ()
 		{
-			return CurrentMapCfg.MapType == EMapType.EMT_SUMMON_BOSS;
+			return CurrentMapCfg.MapType == EMapType.EMT_ELITE_MATCH;
 		}
 
 		public bool IsSpectator { get; private set; }

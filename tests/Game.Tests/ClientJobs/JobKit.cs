@@ -88,6 +88,18 @@ namespace Game.Tests.ClientJobs
             }
         }
 
+        // Frames until bDone (what the server sent has come over the link) or 5 s.
+        public bool FramesUntil(Func<bool> bDone, bool bBattle = false)
+        {
+            System.Diagnostics.Stopwatch oWatch = System.Diagnostics.Stopwatch.StartNew();
+            while (!bDone() && oWatch.ElapsedMilliseconds < 5000)
+            {
+                Frames(1, bBattle);
+                System.Threading.Thread.Sleep(1);
+            }
+            return bDone();
+        }
+
         // As the Lua flow: the map is set and the battle entered when the core enters the scene, the battle UI once
         // the units are in (the game's Lua, not shipped, draws the portraits the battle UI asks it for).
         public void EnterBattle(ushort wMapID = 100)

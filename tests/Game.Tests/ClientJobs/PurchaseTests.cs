@@ -19,15 +19,16 @@ namespace Game.Tests.ClientJobs
                 PaymentPlugin.RequestCharge(ERMBChargeType.ECT_YUANBAO, 600, 0);
                 GetChargeSnArg oArg = w.Peer.Recv<GetChargeSnArg>(w.World);
                 w.Peer.Reply(oArg, new GetChargeSnRes { m_strChargeSn = "8_1" });
-                w.Frames(10);
+                // A notice the server sends after the reply shows the reply has been handled.
+                w.Peer.Send(new PtcR2CNtf_Chat { m_eChannel = EChatChannel.CC_WORLD, m_strText = "after" });
+                Assert.True(w.FramesUntil(() => w.World.Core.ChatProcessor.GetMessages(0).Count == 1));
                 Assert.DoesNotContain(AndroidJavaObject.Calls, c => c.EndsWith(".PaymentSDKPay"));
 
                 PaymentPlugin.RequestCharge(ERMBChargeType.ECT_YUANBAO, 600, 0);
                 oArg = w.Peer.Recv<GetChargeSnArg>(w.World);
                 Assert.Equal(ERMBChargeType.ECT_YUANBAO, oArg.m_eRMBChargeType);
                 w.Peer.Reply(oArg, new GetChargeSnRes { m_strChargeSn = "7_2" });
-                w.Frames(10);
-                Assert.Contains(AndroidJavaObject.Calls, c => c.EndsWith(".PaymentSDKPay"));
+                Assert.True(w.FramesUntil(() => AndroidJavaObject.Calls.Exists(c => c.EndsWith(".PaymentSDKPay"))));
 
                 // The device's SDK never reports a payment: nothing is granted or claimed.
                 w.Frames(30);

@@ -27,8 +27,7 @@ namespace Game.Tests.ClientJobs
                 PtcG2CNtf_YuanBaoChange oChange = new PtcG2CNtf_YuanBaoChange { m_nYuanBaoDelta = 60 };
                 oChange.m_oYuanBao.m_qwPurchaseYuanBao = 60;
                 w.Peer.Send(oChange);
-                w.Frames(10);
-                Assert.Equal(60ul, w.World.Core.Account.GetYuanBao());
+                Assert.True(w.FramesUntil(() => w.World.Core.Account.GetYuanBao() == 60));
                 Assert.Contains(AndroidJavaObject.Calls, c => c.EndsWith(".SubmitUserInfoOnYuanbaoChange"));
 
                 MtaStatSDK.TrackAppStepInto("login");

@@ -26,8 +26,7 @@ namespace Game.Tests.ClientJobs
                 oEnter.Process(w.World.Core, 0);
 
                 // Faded out (1 s) and loaded: the server hears the load is done.
-                w.Frames(60);
-                Assert.Contains(w.Peer.m_oRecv.OfType<PtcC2GNtf_NotifySceneLoadRate>(), p => p.m_dwLoadRate == 100);
+                Assert.True(w.FramesUntil(() => w.Peer.m_oRecv.OfType<PtcC2GNtf_NotifySceneLoadRate>().Any(p => p.m_dwLoadRate == 100)));
                 Assert.NotNull(GameObject.Find("UI_Loading_Fade(Clone)"));
                 Assert.False(bFinished);
 

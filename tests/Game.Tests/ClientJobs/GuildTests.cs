@@ -28,14 +28,16 @@ namespace Game.Tests.ClientJobs
             using (JobWorld w = SummonBossBattle())
             {
                 AndroidJavaObject.ClearAnswers();
-                w.Peer.Send(new PtcR2CNtf_Chat { m_eChannel = EChatChannel.CC_WORLD, m_qwSourceID = 9, m_strSourceName = "stranger", m_strText = "hello all" });
                 w.Peer.Send(new PtcR2CNtf_Chat
                 {
                     m_eChannel = EChatChannel.CC_SUMMON_BOSS, m_qwSourceID = 8, m_strSourceName = "ally", m_strText = "on the boss",
                     m_oVoice = new System.Collections.Generic.List<byte> { 1, 2, 3 }, m_dwVoiceLength = 2, m_dwTime = 5
                 });
+                // The world channel, after it, is not the battle's.
+                w.Peer.Send(new PtcR2CNtf_Chat { m_eChannel = EChatChannel.CC_WORLD, m_qwSourceID = 9, m_strSourceName = "stranger", m_strText = "hello all" });
                 GameObject oSound = GameObject.Find("UI_Battle_Sound(Clone)");
-                Assert.True(w.FramesUntil(() => JobWorld.Label(oSound, "Messenger_info/Text").Length > 0, true));
+                Assert.True(w.FramesUntil(() => w.World.Core.ChatProcessor.GetMessages(0).Count == 1, true));
+                w.Frames(2, true);
 
                 Assert.Equal("[ffff00]ally[-][00ff00]:[-][ffffff]on the boss", JobWorld.Label(oSound, "Messenger_info/Text"));
                 Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(w.Pdp, "Voice", "8_5")));

@@ -23,6 +23,7 @@ namespace Game.Tests.ClientJobs
         // With a link: the server's end of the core's session (it holds each RPC until the test answers it).
         public CorePeer Peer;
         private TcpListener m_oListener;
+        private bool m_bBattle;
 
         public JobWorld(Action<CoreWorld> fData = null, bool bLink = false)
         {
@@ -110,6 +111,7 @@ namespace Game.Tests.ClientJobs
             CoreCallBack.Instance.OnAfterEnterSceneDelegate = wMap =>
                 PVEState.Instance.InitUI(BRAVANIA.Client.UIProxy.AttachtUI("UI/Battle/UI_Battle"), null);
             World.EnterScene(wMapID);
+            m_bBattle = true;
             Frames(5, true);
         }
 
@@ -126,6 +128,11 @@ namespace Game.Tests.ClientJobs
 
         public void Dispose()
         {
+            // As leaving the battle does: the battle state stops hearing of the core's events.
+            if (m_bBattle)
+            {
+                PVEState.Instance.Exit();
+            }
             Engine.Reset();
             if (m_oListener != null)
             {

@@ -1,8 +1,7 @@
 // Stand-in for the device side that Unity reaches through AndroidJavaClass/AndroidJavaObject (the activity, the
 // payment and sign-in SDK, push, share and statistics SDKs) and Handheld. A plain device with no SDK answers:
 // Call<string> gives "", numbers 0, bools false; an object-typed call gives a handle to call on. So the payment
-// and sign-in SDK answers as an unpaid, signed-out device. Calls are kept in Calls; only a test's own
-// SetAnswer changes what a method returns.
+// and sign-in SDK answers as an unpaid, signed-out device. Calls are kept in Calls.
 using System;
 using System.Collections.Generic;
 
@@ -10,7 +9,6 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        private static readonly Dictionary<string, object> s_answers = new Dictionary<string, object>();
         // "Class.method" of every call made, oldest first.
         public static readonly List<string> Calls = new List<string>();
 
@@ -21,24 +19,9 @@ namespace UnityEngine
             m_className = className;
         }
 
-        // For tests: the value the device answers to a method (by name, any class).
-        public static void SetAnswer(string methodName, object value)
-        {
-            s_answers[methodName] = value;
-        }
-
-        public static void ClearAnswers()
-        {
-            s_answers.Clear();
-            Calls.Clear();
-        }
-
         private T Answer<T>(string name)
         {
             Calls.Add(m_className + "." + name);
-            object value;
-            if (s_answers.TryGetValue(name, out value) && value is T)
-                return (T)value;
             if (typeof(T) == typeof(string))
                 return (T)(object)"";
             if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)))
@@ -56,19 +39,9 @@ namespace UnityEngine
             return Answer<T>(methodName);
         }
 
-        public void CallStatic(string methodName, params object[] args)
-        {
-            Answer<object>(methodName);
-        }
-
         public T CallStatic<T>(string methodName, params object[] args)
         {
             return Answer<T>(methodName);
-        }
-
-        public T Get<T>(string fieldName)
-        {
-            return Answer<T>(fieldName);
         }
 
         public T GetStatic<T>(string fieldName)

@@ -27,7 +27,7 @@ namespace Game.Tests.ClientJobs
         {
             using (JobWorld w = SummonBossBattle())
             {
-                AndroidJavaObject.ClearAnswers();
+                AndroidJavaObject.Calls.Clear();
                 w.Peer.Send(new PtcR2CNtf_Chat
                 {
                     m_eChannel = EChatChannel.CC_SUMMON_BOSS, m_qwSourceID = 8, m_strSourceName = "ally", m_strText = "on the boss",

@@ -12,7 +12,7 @@ namespace Game.Tests.ClientJobs
         {
             using (JobWorld w = new JobWorld(null, true))
             {
-                AndroidJavaObject.ClearAnswers();
+                AndroidJavaObject.Calls.Clear();
                 ulong qwYuanBao = w.World.Core.Account.GetYuanBao();
 
                 // A serial for another account is not paid.

@@ -16,7 +16,7 @@ namespace Game.Tests.ClientJobs
         [Fact]
         public void B16_The_SDK_hears_of_the_login_a_role_created_and_each_yuanbao_change()
         {
-            AndroidJavaObject.ClearAnswers();
+            AndroidJavaObject.Calls.Clear();
             using (JobWorld w = new JobWorld(null, true))
             {
                 // A first login reports the new role, then the login.

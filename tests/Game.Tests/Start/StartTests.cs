@@ -49,7 +49,7 @@ namespace Game.Tests.Start
             Engine.Reset();
             CSingletonCore.Instance().Core = null;
             HttpDownload.Instance.Enable = true;
-            AndroidJavaObject.ClearAnswers();
+            AndroidJavaObject.Calls.Clear();
             CClientHost oHost = new CClientHost(oServer);
             oHost.Start(CClientHost.MakePersistentDataPath(CClientHost.FindFolder("001_BRAVANIA")), "http://127.0.0.1:" + nHttpPort + "/");
             try

@@ -23,7 +23,7 @@ public class PtcG2CNtf_ReviveUnit : CProtocol
 		CCore ptr = (CCore)pNetworkCallBack;
 		// On boss maps no unit is revived; only the guild boss account records, keyed directly by
 		// the received ID, are updated.
-		if (ptr.Scene.MapCfg.m_eMapType != EMapType.EMT_GUILD_BOSS)
+		if (ptr.Scene.MapCfg.m_eMapType != EMapType.EMT_SUMMON_BOSS)
 		{
 			ptr.UnitFactory.ReviveUnit(m_dwUnitOrRoleID, true, false);
 			// Only the player's own battle heroes have revive bookkeeping; other revived units

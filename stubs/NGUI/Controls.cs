@@ -52,11 +52,6 @@ public class UIInput : MonoBehaviour
         set { mCursor = Mathf.Clamp(value, 0, mValue.Length); }
     }
 
-    public void Submit()
-    {
-        Fire(onSubmit);
-    }
-
     private void Fire(List<EventDelegate> list)
     {
         UIInput before = current;
@@ -165,11 +160,9 @@ public class UIButtonColor : UIWidgetContainer
 
     protected State mState = State.Normal;
 
-    public GameObject tweenTarget;
     public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
     public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
     public Color disabledColor = new Color(0.5f, 0.5f, 0.5f);
-    public float duration = 0.2f;
     private Color mDefaultColor = Color.white;
 
     public Color defaultColor
@@ -178,16 +171,11 @@ public class UIButtonColor : UIWidgetContainer
         set { mDefaultColor = value; }
     }
 
-    public State state
-    {
-        get { return mState; }
-    }
-
     // The target widget takes the state's color.
     public virtual void SetState(State state, bool instant)
     {
         mState = state;
-        UIWidget w = (tweenTarget != null ? tweenTarget : gameObject).GetComponent<UIWidget>();
+        UIWidget w = GetComponent<UIWidget>();
         if (w == null)
             return;
         w.color = state == State.Hover ? hover : state == State.Pressed ? pressed : state == State.Disabled ? disabledColor : mDefaultColor;
@@ -225,9 +213,6 @@ public class UIButton : UIButtonColor
 
 public class UIPlaySound : MonoBehaviour
 {
-    public float volume = 1f;
-    public float pitch = 1f;
-
     // No sound device: playing is silent.
     public void Play()
     {
@@ -236,13 +221,10 @@ public class UIPlaySound : MonoBehaviour
 
 public class UIPlayTween : MonoBehaviour
 {
-    public GameObject tweenTarget;
-
-    // Plays the target's tweens forward or back.
+    // Plays the object's tweens forward or back.
     public void Play(bool forward)
     {
-        GameObject go = tweenTarget == null ? gameObject : tweenTarget;
-        foreach (UITweener tw in go.GetComponents<UITweener>())
+        foreach (UITweener tw in gameObject.GetComponents<UITweener>())
             tw.Play(forward);
     }
 }
@@ -284,27 +266,9 @@ public class UIFollowTarget : MonoBehaviour
 
 public class UISpriteAnimation : MonoBehaviour
 {
-    public bool loop = true;
-    private bool mActive = true;
-
-    public bool isPlaying
-    {
-        get { return mActive; }
-    }
-
+    // No frames to step through: playing shows nothing.
     public void Play()
     {
-        mActive = true;
-    }
-
-    public void Pause()
-    {
-        mActive = false;
-    }
-
-    public void ResetToBeginning()
-    {
-        mActive = true;
     }
 }
 
@@ -312,15 +276,10 @@ public class UICamera : MonoBehaviour
 {
     public class MouseOrTouch
     {
-        public Vector2 pos;
-        public Vector2 delta;
-        public GameObject current;
-        public GameObject pressed;
         public GameObject dragged;
     }
 
     public static MouseOrTouch currentTouch = new MouseOrTouch();
-    public static UICamera current;
     public static GameObject hoveredObject;
     public static UIEventListener.VoidDelegate onClick;
     public static UIEventListener.BoolDelegate onPress;
@@ -333,7 +292,6 @@ public class UICamera : MonoBehaviour
     {
         if (go == null || !go.activeInHierarchy)
             return;
-        currentTouch.current = go;
         if (funcName == "OnClick" && onClick != null)
             onClick(go);
         else if (funcName == "OnPress" && onPress != null && obj is bool)

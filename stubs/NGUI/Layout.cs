@@ -5,17 +5,8 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement
-    {
-        Horizontal,
-        Vertical,
-    }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool hideInactive = true;
     public bool repositionNow;
     public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
 
@@ -25,29 +16,19 @@ public class UIGrid : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             Transform t = transform.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf)
+            if (t.gameObject.activeSelf)
                 list.Add(t);
         }
         return list;
     }
 
-    // Places the children cell by cell, rows (or columns) of maxPerLine.
+    // Places the children in one row, a cell apart.
     public void Reposition()
     {
         repositionNow = false;
-        int x = 0, y = 0;
+        int x = 0;
         foreach (Transform t in GetChildList())
-        {
-            float depth = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, depth)
-                : new Vector3(cellWidth * y, -cellHeight * x, depth);
-            if (++x >= maxPerLine && maxPerLine > 0)
-            {
-                x = 0;
-                ++y;
-            }
-        }
+            t.localPosition = new Vector3(cellWidth * x++, 0f, t.localPosition.z);
     }
 
     void Update()
@@ -61,7 +42,6 @@ public class UITable : MonoBehaviour
 {
     public int columns;
     public Vector2 padding = Vector2.zero;
-    public bool hideInactive = true;
     public bool repositionNow;
 
     // Stacks the active children in columns; each cell takes its widget's size and the padding.
@@ -73,7 +53,7 @@ public class UITable : MonoBehaviour
         for (int i = 0; i < transform.childCount; i++)
         {
             Transform t = transform.GetChild(i);
-            if (hideInactive && !t.gameObject.activeSelf)
+            if (!t.gameObject.activeSelf)
                 continue;
             UIWidget w = t.GetComponent<UIWidget>();
             Vector2 size = w != null ? w.localSize : Vector2.zero;
@@ -107,30 +87,14 @@ public class UIScrollView : MonoBehaviour
 {
 
     public bool disableDragIfFits;
-    public UIProgressBar horizontalScrollBar;
-    public UIProgressBar verticalScrollBar;
 
-    public UIPanel panel
-    {
-        get { return GetComponent<UIPanel>(); }
-    }
-
-    // Moves the content back to its start.
+    // Nothing is drawn, so there is no content to move or scrollbars to set.
     public void ResetPosition()
     {
-        SetDragAmount(0f, 0f, false);
     }
 
-    // Drag amounts 0..1 put the scrollbars at those values.
     public void SetDragAmount(float x, float y, bool updateScrollbars)
     {
-        if (updateScrollbars)
-        {
-            if (horizontalScrollBar != null)
-                horizontalScrollBar.value = x;
-            if (verticalScrollBar != null)
-                verticalScrollBar.value = y;
-        }
     }
 
     public void UpdateScrollbars()
@@ -144,7 +108,6 @@ public class UIScrollView : MonoBehaviour
 
 public class UIDragScrollView : MonoBehaviour
 {
-    public UIScrollView scrollView;
 }
 
 // Springs the scroll view it sits in so that its own object comes to the middle, then calls onFinished.
@@ -210,7 +173,6 @@ public class UIProgressBar : UIWidgetContainer
     protected float mValue = 1f;
 
     public Transform thumb;
-    public UIWidget foregroundWidget;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     public float value
@@ -235,11 +197,9 @@ public class UIProgressBar : UIWidgetContainer
         }
     }
 
+    // Nothing is drawn: there is no foreground to fill.
     public virtual void ForceUpdate()
     {
-        UIBasicSprite sprite = foregroundWidget as UIBasicSprite;
-        if (sprite != null && sprite.type == UIBasicSprite.Type.Filled)
-            sprite.fillAmount = value;
     }
 }
 

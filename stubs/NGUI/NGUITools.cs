@@ -12,25 +12,11 @@ public static class NGUITools
         get { return new Vector2(Screen.width, Screen.height); }
     }
 
-    public static GameObject AddChild(GameObject parent)
-    {
-        GameObject go = new GameObject();
-        Attach(parent, go);
-        return go;
-    }
-
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
         GameObject go = Object.Instantiate(prefab) as GameObject;
         Attach(parent, go);
         return go;
-    }
-
-    public static T AddChild<T>(GameObject parent) where T : Component
-    {
-        GameObject go = AddChild(parent);
-        go.name = typeof(T).Name;
-        return go.AddComponent<T>();
     }
 
     private static void Attach(GameObject parent, GameObject go)
@@ -147,10 +133,5 @@ public class EventDelegate
     {
         list.Clear();
         list.Add(new EventDelegate(callback));
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        return list.RemoveAll(d => d.mCallback == callback) > 0;
     }
 }

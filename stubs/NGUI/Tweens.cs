@@ -140,20 +140,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     protected abstract void OnUpdate(float factor, bool isFinished);
-
-    public static T Begin<T>(GameObject go, float duration) where T : UITweener
-    {
-        T comp = go.GetComponent<T>();
-        if (comp == null)
-            comp = go.AddComponent<T>();
-        comp.mStarted = false;
-        comp.duration = duration;
-        comp.mFactor = 0f;
-        comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
-        comp.style = Style.Once;
-        comp.enabled = true;
-        return comp;
-    }
 }
 
 public class TweenAlpha : UITweener
@@ -180,54 +166,21 @@ public class TweenAlpha : UITweener
     {
         value = Mathf.Lerp(from, to, factor);
     }
-
-    public static TweenAlpha Begin(GameObject go, float duration, float alpha)
-    {
-        TweenAlpha comp = Begin<TweenAlpha>(go, duration);
-        comp.from = comp.value;
-        comp.to = alpha;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
-    }
 }
 
 public class TweenPosition : UITweener
 {
     public Vector3 from;
     public Vector3 to;
-    public bool worldSpace;
 
     public Vector3 value
     {
-        get { return worldSpace ? transform.position : transform.localPosition; }
-        set
-        {
-            if (worldSpace)
-                transform.position = value;
-            else
-                transform.localPosition = value;
-        }
+        get { return transform.localPosition; }
+        set { transform.localPosition = value; }
     }
 
     protected override void OnUpdate(float factor, bool isFinished)
     {
         value = from * (1f - factor) + to * factor;
-    }
-
-    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
-    {
-        TweenPosition comp = Begin<TweenPosition>(go, duration);
-        comp.from = comp.value;
-        comp.to = pos;
-        if (duration <= 0f)
-        {
-            comp.Sample(1f, true);
-            comp.enabled = false;
-        }
-        return comp;
     }
 }

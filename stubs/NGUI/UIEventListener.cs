@@ -11,8 +11,6 @@ public class UIEventListener : MonoBehaviour
     public delegate void ObjectDelegate(GameObject go, GameObject obj);
     public delegate void KeyCodeDelegate(GameObject go, KeyCode key);
 
-    public object parameter;
-
     public VoidDelegate onSubmit;
     public VoidDelegate onClick;
     public VoidDelegate onDoubleClick;
@@ -49,7 +47,6 @@ public class UIEventListener : MonoBehaviour
         return listener;
     }
 
-    void OnSubmit() { if (onSubmit != null) onSubmit(gameObject); }
     void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
     void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
     void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }

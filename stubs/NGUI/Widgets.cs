@@ -20,18 +20,6 @@ public abstract class UIRect : MonoBehaviour
         {
             this.relative = relative;
         }
-
-        public void Set(float relative, float absolute)
-        {
-            this.relative = relative;
-            this.absolute = Mathf.FloorToInt(absolute + 0.5f);
-        }
-
-        public void Set(Transform target, float relative, float absolute)
-        {
-            this.target = target;
-            Set(relative, absolute);
-        }
     }
 
     public AnchorPoint leftAnchor = new AnchorPoint();
@@ -45,15 +33,6 @@ public abstract class UIRect : MonoBehaviour
     {
         Transform t = go == null ? null : go.transform;
         leftAnchor.target = rightAnchor.target = topAnchor.target = bottomAnchor.target = t;
-    }
-
-    public void SetAnchor(GameObject go, int left, int bottom, int right, int top)
-    {
-        SetAnchor(go);
-        leftAnchor.Set(0f, left);
-        rightAnchor.Set(1f, right);
-        bottomAnchor.Set(0f, bottom);
-        topAnchor.Set(1f, top);
     }
 }
 
@@ -73,7 +52,6 @@ public class UIWidget : UIRect
     }
 
     protected Color mColor = Color.white;
-    protected Pivot mPivot = Pivot.Center;
     protected int mWidth = 100;
     protected int mHeight = 100;
     protected int mDepth;
@@ -106,12 +84,6 @@ public class UIWidget : UIRect
     {
         get { return mDepth; }
         set { mDepth = value; }
-    }
-
-    public Pivot pivot
-    {
-        get { return mPivot; }
-        set { mPivot = value; }
     }
 
     public Vector2 localSize
@@ -176,18 +148,11 @@ public class UISprite : UIBasicSprite
 public class UITexture : UIBasicSprite
 {
     private Texture mTexture;
-    private Shader mShader;
 
     public Texture mainTexture
     {
         get { return mTexture; }
         set { mTexture = value; }
-    }
-
-    public Shader shader
-    {
-        get { return mShader; }
-        set { mShader = value; }
     }
 }
 
@@ -203,7 +168,6 @@ public class UILabel : UIWidget
 
     private string mText = "";
 
-    public int fontSize = 16;
     public Overflow overflowMethod = Overflow.ShrinkContent;
     public Color effectColor = Color.black;
     public bool applyGradient;
@@ -258,11 +222,6 @@ public class UIPanel : UIRect
     {
         get { return mClipOffset; }
         set { mClipOffset = value; }
-    }
-
-    public float width
-    {
-        get { return mClipRange.z; }
     }
 
     public float height

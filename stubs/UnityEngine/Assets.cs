@@ -1,5 +1,5 @@
-// Stand-in for Unity's assets and their loading: Resources (serves files under Engine.ResourcesFolder as TextAssets
-// and a blank placeholder for art), AssetBundle (a bundle file is read from disk: a zip archive's entries are its
+// Stand-in for Unity's assets and their loading: Resources (no Resources folder ships, so text is not found and
+// art is a blank placeholder), AssetBundle (a bundle file is read from disk: a zip archive's entries are its
 // assets, any other file is its main asset), TextAsset, textures, clips, fonts, materials and shaders.
 using System;
 using System.Collections.Generic;
@@ -18,11 +18,6 @@ namespace UnityEngine
             s_cache.Clear();
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         public static T Load<T>(string path) where T : Object
         {
             return Load(path, typeof(T)) as T;
@@ -35,8 +30,7 @@ namespace UnityEngine
             Object asset;
             if (s_cache.TryGetValue(key, out asset) && asset)
                 return asset;
-            byte[] bytes = ReadFile(path);
-            asset = Assets.Make(Assets.LastPart(path), type, bytes);
+            asset = Assets.Make(Assets.LastPart(path), type, null);
             if (asset != null)
                 s_cache[key] = asset;
             return asset;
@@ -63,22 +57,6 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets()
         {
             return new AsyncOperation();
-        }
-
-        // The file for a Resources path: the path itself, or the path with any extension, as Unity drops it.
-        private static byte[] ReadFile(string path)
-        {
-            if (string.IsNullOrEmpty(Engine.ResourcesFolder) || !Directory.Exists(Engine.ResourcesFolder))
-                return null;
-            string full = Path.Combine(Engine.ResourcesFolder, path);
-            if (File.Exists(full))
-                return File.ReadAllBytes(full);
-            string dir = Path.GetDirectoryName(full);
-            if (!Directory.Exists(dir))
-                return null;
-            string[] found = Directory.GetFiles(dir, Path.GetFileName(full) + ".*");
-            Array.Sort(found, StringComparer.Ordinal);
-            return found.Length > 0 ? File.ReadAllBytes(found[0]) : null;
         }
     }
 
@@ -114,11 +92,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         private readonly byte[] m_bytes;
-
-        public TextAsset()
-            : this(new byte[0])
-        {
-        }
 
         internal TextAsset(byte[] bytes)
         {
@@ -209,16 +182,6 @@ namespace UnityEngine
                 }
                 return null;
             }
-        }
-
-        public bool Contains(string name)
-        {
-            return m_entries.ContainsKey(name);
-        }
-
-        public Object Load(string name)
-        {
-            return Load(name, typeof(Object));
         }
 
         public Object Load(string name, Type type)
@@ -388,8 +351,6 @@ namespace UnityEngine
             this.depth = depth;
         }
 
-        public static RenderTexture active { get; set; }
-
         private bool m_created;
 
         public bool Create()
@@ -460,18 +421,10 @@ namespace UnityEngine
         private readonly Dictionary<string, object> m_properties = new Dictionary<string, object>();
 
         public Shader shader;
-        public Texture mainTexture;
 
         public Material(Shader shader)
         {
             this.shader = shader;
-        }
-
-        public Material(Material source)
-        {
-            shader = source.shader;
-            mainTexture = source.mainTexture;
-            m_properties = new Dictionary<string, object>(source.m_properties);
         }
 
         internal Material()
@@ -508,17 +461,6 @@ namespace UnityEngine
         public void SetFloat(string propertyName, float value)
         {
             m_properties[propertyName] = value;
-        }
-
-        public float GetFloat(string propertyName)
-        {
-            object v;
-            return m_properties.TryGetValue(propertyName, out v) && v is float ? (float)v : 0f;
-        }
-
-        public void SetTexture(string propertyName, Texture texture)
-        {
-            m_properties[propertyName] = texture;
         }
     }
 }

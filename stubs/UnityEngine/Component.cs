@@ -30,12 +30,6 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
         public Animation animation
         {
             get { return m_gameObject.animation; }
@@ -46,24 +40,9 @@ namespace UnityEngine
             get { return m_gameObject.renderer; }
         }
 
-        public Collider collider
-        {
-            get { return m_gameObject.collider; }
-        }
-
-        public Camera camera
-        {
-            get { return m_gameObject.camera; }
-        }
-
         public AudioSource audio
         {
             get { return m_gameObject.audio; }
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_gameObject.GetComponent(type);
         }
 
         public T GetComponent<T>()
@@ -71,24 +50,9 @@ namespace UnityEngine
             return m_gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(string type)
-        {
-            return m_gameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_gameObject.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return m_gameObject.GetComponentInChildren<T>();
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return m_gameObject.GetComponentInChildren(type);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -101,29 +65,9 @@ namespace UnityEngine
             return m_gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return m_gameObject.GetComponentsInChildren(type);
-        }
-
         public bool CompareTag(string tag)
         {
             return m_gameObject.CompareTag(tag);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            m_gameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_gameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            m_gameObject.SendMessage(methodName, value, options);
         }
 
         internal virtual void ResetForClone(GameObject owner)
@@ -274,15 +218,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine co in Engine.s_coroutines)
-            {
-                if (co.m_owner == this && co.m_routine == routine)
-                    co.m_done = true;
-            }
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null && routine.m_owner == this)
@@ -344,21 +279,6 @@ namespace UnityEngine
                     return true;
             }
             return false;
-        }
-
-        public bool IsInvoking()
-        {
-            foreach (InvokeEntry entry in Engine.s_invokes)
-            {
-                if (entry.m_owner == this && !entry.m_cancelled)
-                    return true;
-            }
-            return false;
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

@@ -13,12 +13,10 @@ namespace UnityEngine
         public float nearClipPlane = 0.3f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float depth;
         public int cullingMask = -1;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = Color.black;
         public RenderTexture targetTexture;
-        public Rect rect = new Rect(0, 0, 1, 1);
         private float m_aspect = -1f;
 
         // The enabled camera tagged "MainCamera" on an active object.
@@ -226,7 +224,6 @@ namespace UnityEngine
         internal float m_distance;
 
         public Collider collider { get { return m_collider; } }
-        public Transform transform { get { return m_collider == null ? null : m_collider.transform; } }
         public Vector3 point { get { return m_point; } }
         public float distance { get { return m_distance; } }
     }
@@ -234,8 +231,6 @@ namespace UnityEngine
     // Rays are cast against the enabled colliders of active objects on the layers of the mask.
     public static class Physics
     {
-        public const int DefaultRaycastLayers = -5;
-
         public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
@@ -255,11 +250,6 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        public static RaycastHit[] RaycastAll(Ray ray, float distance)
-        {
-            return RaycastAll(ray, distance, DefaultRaycastLayers);
-        }
-
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask)
         {
             return RaycastAll(new Ray(origin, direction), distance, layerMask);
@@ -277,16 +267,6 @@ namespace UnityEngine
             }
             return found;
         }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-        {
-            return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-        }
     }
 
     // Built-in layer names have their engine numbers; a project layer name gets the next free user layer (8 on).
@@ -297,8 +277,6 @@ namespace UnityEngine
             "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", ""
         };
 
-        public int value;
-
         public static int NameToLayer(string layerName)
         {
             int index = s_names.IndexOf(layerName);
@@ -308,18 +286,6 @@ namespace UnityEngine
                 return -1;
             s_names.Add(layerName);
             return s_names.Count - 1;
-        }
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.value;
-        }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask mask;
-            mask.value = intVal;
-            return mask;
         }
     }
 
@@ -517,10 +483,6 @@ namespace UnityEngine
                 state.m_playing = false;
         }
 
-        public void Sample()
-        {
-        }
-
         public IEnumerator GetEnumerator()
         {
             return m_states.ToArray().GetEnumerator();
@@ -529,29 +491,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        private bool m_playing;
         public float startSize = 1f;
-        public float duration = 5f;
-        public bool loop = true;
-
-        public bool isPlaying
-        {
-            get { return m_playing; }
-        }
-
-        public void Play()
-        {
-            m_playing = true;
-        }
-
-        public void Stop()
-        {
-            m_playing = false;
-        }
-
-        public void Clear()
-        {
-        }
     }
 
     public class AudioSource : Behaviour
@@ -560,7 +500,6 @@ namespace UnityEngine
         public float volume = 1f;
         public bool loop;
         public bool mute;
-        public float pitch = 1f;
         private bool m_playing;
 
         // Clips are silent and of no length, so only a looping one goes on playing.

@@ -2,10 +2,8 @@
 //   Engine.Step(deltaTime)   runs one frame: advances Time, then FixedUpdate, Start (before a behaviour's first
 //                            Update), Update, coroutines and Invokes, LateUpdate, OnGUI, end-of-frame coroutines,
 //                            and last the Destroys asked for during the frame.
-//   Engine.Pause(paused)     sends OnApplicationPause(paused) to every live behaviour.
 //   Engine.Reset()           destroys every object, drops the log callback and sets Time back to zero (PlayerPrefs
 //                            keep their values).
-//   Engine.ResourcesFolder   the folder Resources.Load serves files from ("" serves only blank placeholders).
 // Exceptions thrown by messages are logged (Debug.LogException) and the frame goes on, as in the engine;
 // Engine.LastException keeps the last one for the host.
 using System;
@@ -17,7 +15,6 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public static string ResourcesFolder = "";
         public static Exception LastException;
 
         internal static readonly List<GameObject> s_objects = new List<GameObject>();
@@ -78,15 +75,6 @@ namespace UnityEngine
                 s_inFrame = false;
             }
             FlushDestroy();
-        }
-
-        public static void Pause(bool paused)
-        {
-            foreach (MonoBehaviour mb in Live())
-            {
-                if (!mb.m_destroyed && mb.m_awoken)
-                    Send(mb, "OnApplicationPause", paused);
-            }
         }
 
         public static void Reset()

@@ -29,13 +29,6 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name, params Type[] components)
-            : this(name)
-        {
-            foreach (Type t in components)
-                AddComponent(t);
-        }
-
         internal GameObject(string name, bool placeholder, Transform parent, bool active)
         {
             this.name = name;
@@ -244,17 +237,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component comp in m_components)
-            {
-                if (type.IsInstanceOfType(comp) && !comp.m_destroyed)
-                    list.Add(comp);
-            }
-            return list.ToArray();
-        }
-
         public Component GetComponentInChildren(Type type)
         {
             Component found = FindInChildren(type, false);
@@ -298,18 +280,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            List<Component> list = new List<Component>();
-            CollectInChildren(this, type, includeInactive, list);
-            return list.ToArray();
-        }
-
         private static void CollectInChildren<T>(GameObject go, Type type, bool includeInactive, List<T> list)
         {
             if (!includeInactive && !go.activeInHierarchy && !go.m_isAsset)
@@ -344,16 +314,6 @@ namespace UnityEngine
         public void SendMessage(string methodName)
         {
             SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
         }
 
         // Calls methodName on every behaviour of this object that declares it (with the value if it takes one).

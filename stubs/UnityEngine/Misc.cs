@@ -47,10 +47,6 @@ namespace UnityEngine
         public static void DrawLine(Vector3 start, Vector3 end, Color color)
         {
         }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
-        {
-        }
     }
 
     public static class Random
@@ -68,11 +64,6 @@ namespace UnityEngine
             }
         }
 
-        public static float value
-        {
-            get { return (float)s_random.NextDouble(); }
-        }
-
         // Both ends included for floats; max excluded for ints, as in the engine.
         public static float Range(float min, float max)
         {
@@ -88,7 +79,6 @@ namespace UnityEngine
     public struct Touch
     {
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
     }
 
@@ -151,7 +141,6 @@ namespace UnityEngine
         public GUIStyle label = new GUIStyle();
         public GUIStyle button = new GUIStyle();
         public GUIStyle textField = new GUIStyle();
-        public GUIStyle box = new GUIStyle();
     }
 
     public sealed class GUILayoutOption
@@ -165,15 +154,10 @@ namespace UnityEngine
 
         public EventType type = EventType.Layout;
         public KeyCode keyCode = KeyCode.None;
-        public Vector2 mousePosition;
 
         public static Event current
         {
             get { return s_layout; }
-        }
-
-        public void Use()
-        {
         }
     }
 
@@ -184,13 +168,6 @@ namespace UnityEngine
 
         public static GUISkin skin = new GUISkin();
         public static Color color = Color.white;
-        public static Color backgroundColor = Color.white;
-        public static bool enabled = true;
-        public static int depth;
-
-        public static void Label(Rect position, string text)
-        {
-        }
 
         public static void Label(Rect position, string text, GUIStyle style)
         {
@@ -198,11 +175,6 @@ namespace UnityEngine
 
         public static void Box(Rect position, string text)
         {
-        }
-
-        public static bool Button(Rect position, string text)
-        {
-            return false;
         }
 
         public static void SetNextControlName(string name)
@@ -285,10 +257,6 @@ namespace UnityEngine
     public sealed class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName)
-        {
-        }
-
-        public AddComponentMenu(string menuName, int order)
         {
         }
     }

@@ -102,11 +102,6 @@ namespace UnityEngine
             return s_values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
         public static void SetInt(string key, int value)
         {
             s_values[key] = value;
@@ -118,25 +113,10 @@ namespace UnityEngine
             return s_values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            s_values[key] = value;
-        }
-
         public static string GetString(string key, string defaultValue)
         {
             object v;
             return s_values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
-        }
-
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
         }
 
         public static void SetString(string key, string value)

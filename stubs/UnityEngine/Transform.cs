@@ -36,11 +36,6 @@ namespace UnityEngine
             get { return m_children.Count; }
         }
 
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
-
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent == m_parent)

@@ -39,19 +39,9 @@ namespace UnityEngine
             }
         }
 
-        public string url
-        {
-            get { return m_url; }
-        }
-
         public bool isDone
         {
             get { return m_task == null || m_task.IsCompleted; }
-        }
-
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
         }
 
         private void Finish()
@@ -66,29 +56,6 @@ namespace UnityEngine
             {
                 m_error = e.Message;
             }
-        }
-
-        public string error
-        {
-            get
-            {
-                Finish();
-                return m_error;
-            }
-        }
-
-        public byte[] bytes
-        {
-            get
-            {
-                Finish();
-                return m_bytes ?? new byte[0];
-            }
-        }
-
-        public string text
-        {
-            get { return Encoding.UTF8.GetString(bytes); }
         }
 
         public AssetBundle assetBundle

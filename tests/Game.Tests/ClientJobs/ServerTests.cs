@@ -44,7 +44,7 @@ namespace Game.Tests.ClientJobs
                 Assert.Equal(1, oChosen.m_wZoneID);
                 Assert.False(oServers.OnBackClick());
                 oServers.LastLoginServer = oChosen;
-                Assert.Equal(1, PlayerPrefs.GetInt("LoginServer"));
+                Assert.Equal(1, PlayerPrefs.GetInt("LoginServer", 0));
                 Assert.Null(Engine.LastException);
             }
         }

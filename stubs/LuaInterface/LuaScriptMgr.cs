@@ -1,10 +1,10 @@
 // Stand-in for uLua's LuaScriptMgr, running Lua 5.4 through the NuGet package NLua (its CLR package is loaded, so
-// scripts reach C# with import). Scripts are files under LuaFolder (default {Application.persistentDataPath}/Lua),
-// which is also Lua's package.path for require.
-//   Start()            runs MainScript (main.lua)
+// scripts reach C# with import). Scripts are files under {Application.persistentDataPath}/Lua, which is also Lua's
+// package.path for require.
+//   Start()            runs main.lua
 //   Update()           calls the Lua global Update(deltaTime) if the scripts define it
 //   ApplicationPause() calls the Lua global OnApplicationPause(paused) if defined
-//   ReloadGlobalLua()  runs MainScript again
+//   ReloadGlobalLua()  runs main.lua again
 //   Destroy()          closes the Lua state
 // Lua errors come out as NLua's LuaScriptException. Like uLua's, the class is in the global namespace.
 using System;
@@ -17,8 +17,6 @@ using UnityEngine;
 public class LuaScriptMgr
 {
     public static LuaScriptMgr Instance;
-    public static string LuaFolder;
-    public static string MainScript = "main.lua";
 
     public NLua.Lua lua;
 
@@ -34,7 +32,7 @@ public class LuaScriptMgr
 
     private static string Folder
     {
-        get { return LuaFolder ?? Path.Combine(Application.persistentDataPath, "Lua"); }
+        get { return Path.Combine(Application.persistentDataPath, "Lua"); }
     }
 
     // NLua hands a Lua function passed to an object parameter over as its own NLua.LuaFunction; uLua hands over a
@@ -65,7 +63,7 @@ public class LuaScriptMgr
 
     public void Start()
     {
-        DoFile(MainScript);
+        DoFile("main.lua");
     }
 
     public void Update()
@@ -82,7 +80,7 @@ public class LuaScriptMgr
 
     public void ReloadGlobalLua()
     {
-        DoFile(MainScript);
+        DoFile("main.lua");
     }
 
     public void Destroy()

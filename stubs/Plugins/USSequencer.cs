@@ -5,7 +5,6 @@ using UnityEngine;
 public class USSequencer : MonoBehaviour
 {
     public float Duration = 10f;
-    public float PlaybackRate = 1f;
 
     private bool m_playing;
     private float m_runningTime;
@@ -35,7 +34,7 @@ public class USSequencer : MonoBehaviour
     {
         if (!m_playing)
             return;
-        m_runningTime += Time.deltaTime * PlaybackRate;
+        m_runningTime += Time.deltaTime;
         if (m_runningTime >= Duration)
         {
             m_runningTime = Duration;

@@ -164,11 +164,6 @@ namespace OBBENOR
 
                     if (cChar == '\r')
                     {
-                        if (bQuote)
-                        {
-                            continue;
-                        }
-
                         // A CR outside quotes must be directly followed by LF. A lone CR, or a CR
                         // at the end of the buffer, fails the whole parse.
                         if (i + 1 >= strBuffer.Length || strBuffer[i + 1] != '\n')
@@ -180,11 +175,6 @@ namespace OBBENOR
 
                     if (cChar == '\n')
                     {
-                        if (bQuote)
-                        {
-                            continue;
-                        }
-
                         // Extra line breaks right after a row break add no empty rows. They only
                         // move the start of the next cell forward.
                         if (bNewLine)

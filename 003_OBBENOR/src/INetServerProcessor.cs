@@ -17,26 +17,16 @@ namespace OBBENOR
         bool ReplyDelayRpc(uint dwDelayRpcID, CData roRes);
         uint DelayRpc(uint dwRpcID, uint dwTcpLinkID, uint dwRpcHandle, uint dwTimeOut);
         uint GetPtcWaitReplyTime();
-        void SetPtcWaitReplyTime(uint dwPtcWaitReplyTime);
         void SetKeepLiveTime(uint dwKeepLiveTime);
-        void SetCheckLinkTime(uint dwCheckLinkTime);
         void SetSendKeepLiveTime(uint dwSendKeepLiveTime);
         uint Connect(bool bStreamLink, IPAddress dwIP, ushort wPort, uint dwMsecTimerOut, bool bCompress = false, bool bEncrypt = false, COctets oEncryptKey = null);
         uint SessionConnect(ulong qwSessionID, IPAddress dwIP, ushort wPort, uint dwMsecTimerOut, bool bCompress = false, bool bEncrypt = false, COctets oEncryptKey = null);
-        bool GetAddressInfoByTcpLinkID(uint dwTcpLinkID, out IPAddress dwIP, out ushort wPort);
         bool SessionCloseByTcpLinkID(uint dwTcpLinkID);
-        bool SessionCloseBySessionID(ulong qwSessionID);
-        ulong GetSessionIDByTcpLinkID(uint dwTcpLinkID);
-        uint GetTcpLinkIDBySessionID(ulong qwSessionID);
         bool Close(uint dwTcpLinkID);
         bool Send(uint dwTcpLinkID, uint dwPtcID, IOctetsStream roOctetsStream, uint dwPtcSeq, bool bNeedSessionSuccess);
         bool Send(uint dwTcpLinkID, CProtocol roProtocol, uint dwPtcSeq, bool bNeedSessionSuccess);
-        bool Send(uint dwTcpLinkID, string strStream);
-        bool Send(uint dwTcpLinkID, byte[] strStream);
-        bool Send(uint dwTcpLinkID, byte[] pData, int nLen);
         uint CallLuaRpc(uint dwTcpLinkID, uint dwRpcID, uint dwRpcTimeOut, string strRpcName, IOctetsStream roOctetsStream, uint dwPtcSeq, uint dwOldRpcHandle, bool bNeedSessionSuccess);
         uint CallRpc(uint dwTcpLinkID, uint dwRpcType, CData roArg, uint dwPtcSeq, uint dwOldRpcHandle, bool bNeedSessionSuccess);
-        CTimerMgr GetTimerMgr();
         CProtocolInfoMgr GetProtocolInfoMgr();
         void Print();
         void AddBeforeSendProtocolHandlerDelegate(uint dwProtocolID, SendProtocolHandlerDelegate oProtocolHandlerDelegate);
@@ -51,9 +41,5 @@ namespace OBBENOR
         void AddRpcHandlerDelegate(uint dwRpcID, RpcHandlerDelegate oRpcHandlerDelegate);
         void RemoveRpcHandlerDelegate(uint dwRpcID, RpcHandlerDelegate oRpcHandlerDelegate);
         List<RpcHandlerDelegate> GetRpcHandlerDelegate(uint dwRpcID);
-        CData GetRpcArg(uint dwRpcID);
-        bool ReleaseRpcArg(uint dwRpcID, CData pArg);
-        ushort GetProtocolProfileLevel();
-        void SetProtocolProfileLevel(ushort wLevel);
     }
 }

@@ -391,55 +391,9 @@ public class DayReceiveTable
         return pCfg;
     }
 
-    public SortedDictionary<ushort, DayReceiveConf> GetAllDayReceiveConf()
-    {
-        if (m_bRealLoad == false)
-        {
-            if (RealLoad() == false)
-            {
-                return null;
-            }
-        }
-
-        return m_oMapCfg;
-    }
-
-    public uint GetCount()
-    {
-        if (DayReceiveTable.HasTableAbstract == false || m_bIsTabFile == true)
-        {
-            if (m_bRealLoad == false)
-            {
-                if (RealLoad() == false)
-                {
-                    return 0;
-                }
-            }
-            return (uint)m_oMapCfg.Count;
-        }
-        else
-        {
-            if (_LoadTableAbstract() == false)
-            {
-                return 0;
-            }
-            return (uint)m_oTableAbstract.m_oMapKey2OffsetInfo.Count;
-        }
-    }
-
-    public bool HasRealLoad
-    {
-        get{ return m_bRealLoad; }
-    }
-
     public string GetFileName()
     {
         return m_strFileName;
-    }
-
-    public string GetRealFileName()
-    {
-        return m_strRealFileName;
     }
 
     private bool _ReadLoadByKey(string strFilePath, ushort oKey)
@@ -563,10 +517,5 @@ public class DayReceiveTable
             m_pFileReader.CloseFile(m_oFileStream);
             m_oFileStream = null;
         }
-    }
-
-    public DayReceiveTableAbstract TableAbstract
-    {
-        get{ return m_oTableAbstract; }
     }
 }

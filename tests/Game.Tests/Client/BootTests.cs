@@ -14,7 +14,7 @@ namespace Game.Tests.Client
             using (LocalHttp patch = new LocalHttp())
             {
                 string pdp = ClientKit.Boot(patch.Url + "client/");
-                GameObject game = GameObject.Find("Game");
+                GameObject game = GameObject.Find("GameManager");
 
                 Assert.NotNull(game.GetComponent<BRAVANIA.Client>());
                 Assert.NotNull(game.GetComponent<PlatformManager>());

@@ -5,11 +5,12 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using BRAVANIA;
+using ClientHost;
 using UnityEngine;
 
 namespace Game.Tests.Client
 {
-    // What the host does before the client runs (see notes: UI Root, UICamera, GameManager), and a
+    // The host's part of the start (examples/ClientHost) on an empty data folder with an empty main.lua, and a
     // small file server on 127.0.0.1 standing in for the patch server.
     public static class ClientKit
     {
@@ -19,24 +20,19 @@ namespace Game.Tests.Client
             string pdp = Path.Combine(Path.GetTempPath(), "client-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(pdp, "Lua"));
             File.WriteAllText(Path.Combine(pdp, "Lua", "main.lua"), "");
-            Application.persistentDataPath = pdp;
-            Application.platform = RuntimePlatform.WindowsEditor;
-            PlayerPrefs.SetString("AppVersion", BRAVANIA.Client.Version);
-            PlayerPrefs.SetInt("IsDebugMode", 1);
-            AutoPatch.c_officialURLs = new[] { patchUrl };
             // The last client's OnDestroy switched the downloader off, as on quitting.
             HttpDownload.Instance.Enable = true;
-
-            GameObject uiRoot = new GameObject("UI Root");
-            uiRoot.tag = "UIRoot";
-            uiRoot.AddComponent<UIRoot>();
-            new GameObject("UIAttach").transform.parent = uiRoot.transform;
-            new GameObject("Panel - HUD").transform.parent = uiRoot.transform;
-            GameObject uiCamera = new GameObject("UICamera");
-            uiCamera.tag = "UICamera";
-            uiCamera.AddComponent<Camera>();
-            new GameObject("Game").AddComponent<GameManager>();
+            new CClientHost(null).Start(pdp, patchUrl);
             return pdp;
+        }
+
+        public static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         // Runs frames until the condition holds (the downloads run on their own thread).
@@ -69,11 +65,7 @@ namespace Game.Tests.Client
 
         public LocalHttp()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Url = string.Format("http://127.0.0.1:{0}/", port);
+            Url = string.Format("http://127.0.0.1:{0}/", ClientKit.FreePort());
             m_listener.Prefixes.Add(Url);
             m_listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();

@@ -57,7 +57,7 @@ namespace Game.Tests.ClientJobs
                 oRes.m_oVecBattleDropInfo.Add(Drop(7, 5001, 2));
                 oRes.m_oVecVecSaoDangReward.Add(new System.Collections.Generic.List<ItemChangeInfo> { new ItemChangeInfo { m_dwItemID = 6001, m_wItemDelta = 1 } });
 
-                ShowSweepDlg dlg = GameObject.Find("Game").GetComponent<UIExtension>().SweepDlg;
+                ShowSweepDlg dlg = GameObject.Find("GameManager").GetComponent<UIExtension>().SweepDlg;
                 dlg.Show(0.1f, oRes, 100);
                 w.Frames(30);
 

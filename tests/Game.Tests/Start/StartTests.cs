@@ -1,8 +1,7 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using ClientHost;
+using Game.Tests.Client;
 using GameCore;
 using GameServer;
 using UnityEngine;
@@ -19,21 +18,12 @@ namespace Game.Tests.Start
     [Collection("Start")]
     public class StartTests
     {
-        private static int FreePort()
-        {
-            TcpListener oListener = new TcpListener(IPAddress.Loopback, 0);
-            oListener.Start();
-            int nPort = ((IPEndPoint)oListener.LocalEndpoint).Port;
-            oListener.Stop();
-            return nPort;
-        }
-
         [Fact]
         public void B5_Client_boots_patches_starts_the_core_and_logs_in_to_the_game_server()
         {
             // The shipped patch files, the server list naming a free port.
-            int nPort = FreePort();
-            int nHttpPort = FreePort();
+            int nPort = ClientKit.FreePort();
+            int nHttpPort = ClientKit.FreePort();
             string strShipped = Path.Combine(CClientHost.FindFolder(Path.Combine("stubs", "GameServer", "patch")), "StandaloneWindows");
             string strPatch = Path.Combine(Path.GetTempPath(), "patch-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(strPatch, "StandaloneWindows"));

@@ -1,13 +1,9 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using BRAVANIA;
 using Game.Tests.Client;
 using Game.Tests.Core;
 using Game.Tests.CoreJobs;
-using GameCore;
-using OBBENOR;
 using UnityEngine;
 using Xunit;
 
@@ -18,11 +14,11 @@ namespace Game.Tests.ClientJobs
     public sealed class JobWorld : IDisposable
     {
         public readonly LocalHttp Patch = new LocalHttp();
-        public readonly CoreWorld World = new CoreWorld();
+        public readonly CoreWorld World;
         public readonly string Pdp;
         // With a link: the server's end of the core's session (it holds each RPC until the test answers it).
         public CorePeer Peer;
-        private TcpListener m_oListener;
+        private CoreLink m_oLink;
         private bool m_bBattle;
 
         public JobWorld(Action<CoreWorld> fData = null, bool bLink = false)
@@ -31,33 +27,28 @@ namespace Game.Tests.ClientJobs
             Assert.True(ClientKit.RunUntil(() => LuaScriptMgr.Instance != null && TutorialManager.Instance != null));
             // The test steps the core itself (Frames), so the client's Update only pumps its network part.
             BRAVANIA.Client.Instance.DisableCore = true;
-            // The client reads the core's files from {persistentDataPath}/Data.
-            Directory.CreateSymbolicLink(Path.Combine(Pdp, "Data"), World.m_strRoot);
-            World.WriteScene();
-            if (fData != null)
-            {
-                fData(World);
-            }
             if (bLink)
             {
-                m_oListener = new TcpListener(IPAddress.Loopback, 0);
-                m_oListener.Start();
-                CCore.m_bDefaultUseTcpMode = true;
-                World.Write("serverlist.xml", "<root><serverlist><server name=\"local\" zoneid=\"1\" order=\"1\" ip=\"127.0.0.1\" port=\""
-                    + ((IPEndPoint)m_oListener.LocalEndpoint).Port + "\"/></serverlist></root>");
-                World.Write("suit.txt", "c\r\nID\r\n");
+                m_oLink = new CoreLink(fData);
+                World = m_oLink.w;
             }
-            World.Init();
+            else
+            {
+                World = new CoreWorld();
+                World.WriteScene();
+                if (fData != null)
+                {
+                    fData(World);
+                }
+                World.Init();
+            }
+            // The client reads the core's files from {persistentDataPath}/Data.
+            Directory.CreateSymbolicLink(Path.Combine(Pdp, "Data"), World.m_strRoot);
             Assert.DoesNotContain(World.m_oLog.m_oLines, l => l.Contains("Init Fail"));
             if (bLink)
             {
                 World.Core.m_oClientCallBack = CoreCallBack.Instance;
-                Assert.True(World.Core.LoginAccount(1, "tester", "token", "", "android", "mac", 2));
-                Peer = new CorePeer(World, m_oListener);
-                Peer.Send(new CPtcNewSessionSuccess(77));
-                Peer.Recv<PtcC2RReq_Login>(World);
-                Peer.Send(CoreLink.LoginAck(ECliRetCode.ECRC_SUCCESS));
-                Assert.True(CorePeer.Pump(World, () => World.Core.Account != null && World.Core.Account.GetAccountID() == 7, Peer));
+                Peer = m_oLink.LogIn();
             }
             else
             {
@@ -134,12 +125,14 @@ namespace Game.Tests.ClientJobs
                 PVEState.Instance.Exit();
             }
             Engine.Reset();
-            if (m_oListener != null)
+            if (m_oLink != null)
             {
-                CCore.m_bDefaultUseTcpMode = false;
-                m_oListener.Stop();
+                m_oLink.Dispose();
             }
-            World.Dispose();
+            else
+            {
+                World.Dispose();
+            }
             Patch.Dispose();
         }
     }

@@ -9,14 +9,15 @@ using Xunit;
 
 namespace Game.Tests.CoreJobs
 {
-    // The core started as the client starts it, its server list naming a listener on this machine (TCP from the start).
+    // The core started as the client starts it, its server list naming a listener on this machine (TCP from the start);
+    // fData writes the test's own tables before the start.
     public sealed class CoreLink : IDisposable
     {
         public CoreWorld w = new CoreWorld();
         public CoreCalls m_oCalls;
         public TcpListener m_oListener = new TcpListener(IPAddress.Loopback, 0);
 
-        public CoreLink()
+        public CoreLink(Action<CoreWorld> fData = null)
         {
             m_oListener.Start();
             CCore.m_bDefaultUseTcpMode = true;
@@ -28,6 +29,10 @@ namespace Game.Tests.CoreJobs
             w.WriteScene();
             // What a login reads besides once frames have run (the heroes' suit notices).
             w.Write("suit.txt", "c\r\nID\r\n");
+            if (fData != null)
+            {
+                fData(w);
+            }
             w.Init();
         }
 
@@ -61,7 +66,7 @@ namespace Game.Tests.CoreJobs
             oPeer.Send(new CPtcNewSessionSuccess(77));
             oPeer.Recv<PtcC2RReq_Login>(w);
             oPeer.Send(LoginAck(ECliRetCode.ECRC_SUCCESS));
-            Assert.True(Pump(() => m_oCalls.m_oCalls.Contains("login:ECRC_SUCCESS:500"), oPeer));
+            Assert.True(Pump(() => w.Core.Account.GetAccountID() == 7, oPeer));
             return oPeer;
         }
 

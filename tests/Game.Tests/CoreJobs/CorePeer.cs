@@ -9,6 +9,7 @@ using System.Threading;
 using Game.Tests.Core;
 using Game.Tests.Obbenor;
 using GameCore;
+using GameServer;
 using OBBENOR;
 
 namespace Game.Tests.CoreJobs
@@ -26,11 +27,11 @@ namespace Game.Tests.CoreJobs
         public new void OnReplyAccountBriefInfoList(List<AccountBriefInfo> l) { m_oCalls.Add("accounts:" + string.Join(",", l.Select(a => a.m_qwAccountID))); }
     }
 
-    // The server end of the core's link: 002_core's protocol set from the other side, on the accepted socket, framed as
-    // CCore connects (LZ4, RC4 with its key). It keeps what the core sends; each RPC is held until the test answers it.
-    public class CorePeer : IProtocolCfgMgr
+    // The server end of the core's link: the game-server stand-in's protocol set (002_core's from the other side), on the
+    // accepted socket, framed as CCore connects (LZ4, RC4 with its key). It keeps what the core sends; each RPC is held
+    // until the test answers it.
+    public class CorePeer : CServerProtocolCfgMgr, IProtocolCfgMgr
     {
-        private CProtocolCfgMgr m_oClientCfgMgr = new CProtocolCfgMgr();
         private CTimerMgr m_oTimerMgr = new CTimerMgr();
         public INetServerProcessor m_pPeer = NetServer.CreateNetServerProcessor();
         public List<CData> m_oRecv = new List<CData>();
@@ -97,30 +98,17 @@ namespace Game.Tests.CoreJobs
         public void Send(CProtocol oPtc) { m_pPeer.Send(1, oPtc, 0, false); }
         public void Reply(CData oArg, CData oRes) { m_pPeer.ReplyDelayRpc(m_oHeldRpc[oArg], oRes); }
 
-        public global::OBBENOR.SortedSet<uint> GetSendProtocolInfo() { return m_oClientCfgMgr.GetRecvProtocolInfo(); }
-        public global::OBBENOR.SortedSet<uint> GetRecvProtocolInfo() { return m_oClientCfgMgr.GetSendProtocolInfo(); }
-        public SortedDictionary<uint, CProtocol> GetAllProtocolTemplate() { return m_oClientCfgMgr.GetAllProtocolTemplate(); }
-        public SortedDictionary<uint, CRpc> GetAllRpcTemplate()
+        // The stand-in's RPCs, held for the test instead of answered.
+        public new SortedDictionary<uint, CRpc> GetAllRpcTemplate()
         {
             SortedDictionary<uint, CRpc> oMap = new SortedDictionary<uint, CRpc>();
-            foreach (KeyValuePair<uint, CRpc> kv in m_oClientCfgMgr.GetAllRpcTemplate()) { oMap[kv.Key] = new HeldRpc(kv.Value, this); }
+            foreach (KeyValuePair<uint, CRpc> kv in base.GetAllRpcTemplate()) { oMap[kv.Key] = new HeldRpc(kv.Value, this); }
             return oMap;
         }
-        public List<ProtocolHandlerDelegate> GetProtocolHandlerDelegate(uint dwProtocolID)
+        public new List<ProtocolHandlerDelegate> GetProtocolHandlerDelegate(uint dwProtocolID)
         {
             // Link-level protocols (ids below 20) are the processor's own business.
             return dwProtocolID < 20 ? null : new List<ProtocolHandlerDelegate> { (id, p, r) => m_oRecv.Add(((CData)p).Clone()) };
         }
-        public void AddBeforeSendProtocolHandlerDelegate(uint dwProtocolID, SendProtocolHandlerDelegate o) { }
-        public void RemoveBeforeSendProtocolHandlerDelegate(uint dwProtocolID, SendProtocolHandlerDelegate o) { }
-        public List<SendProtocolHandlerDelegate> GetBeforeSendProtocolHandlerDelegate(uint dwProtocolID) { return null; }
-        public void AddAfterSendProtocolHandlerDelegate(uint dwProtocolID, SendProtocolHandlerDelegate o) { }
-        public void RemoveAfterSendProtocolHandlerDelegate(uint dwProtocolID, SendProtocolHandlerDelegate o) { }
-        public List<SendProtocolHandlerDelegate> GetAfterSendProtocolHandlerDelegate(uint dwProtocolID) { return null; }
-        public void AddProtocolHandlerDelegate(uint dwProtocolID, ProtocolHandlerDelegate o) { }
-        public void RemoveProtocolHandlerDelegate(uint dwProtocolID, ProtocolHandlerDelegate o) { }
-        public void AddRpcHandlerDelegate(uint dwRpcID, RpcHandlerDelegate o) { }
-        public void RemoveRpcHandlerDelegate(uint dwRpcID, RpcHandlerDelegate o) { }
-        public List<RpcHandlerDelegate> GetRpcHandlerDelegate(uint dwRpcID) { return null; }
     }
 }

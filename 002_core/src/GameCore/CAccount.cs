@@ -155,11 +155,6 @@ namespace GameCore
             return m_oAccountInfo.m_oAccountSummary.m_oHeroList;
         }
 
-        public SortedDictionary<uint, HeroInfo> GetHeroList()
-        {
-            return GetAllHero();
-        }
-
         /// <summary>
         /// The stored record of an owned hero, or null.
         /// </summary>

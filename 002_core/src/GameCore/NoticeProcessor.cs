@@ -820,7 +820,7 @@ namespace GameCore
         {
             uint bit = 1;
             var iter = m_pCore.Account.AccountInfo.m_oAccountSummary.m_oNeidanStore.GetEnumerator();
-            var oAllHeroes = m_pCore.GetAccount().GetHeroList();
+            var oAllHeroes = m_pCore.GetAccount().GetAllHero();
             while (iter.MoveNext())
             {
                 if (UpdateNeidanNotice(bit))

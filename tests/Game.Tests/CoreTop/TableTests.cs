@@ -1,43 +1,11 @@
 using System;
 using System.IO;
+using Game.Tests.Core;
 using OBBENOR;
 using Xunit;
 
 namespace Game.Tests.CoreTop
 {
-    // Reads table files from disk the way the client's CoreCallBack does.
-    public class DiskFileReader : IFileReader
-    {
-        public string ReadFile(string strPath)
-        {
-            return File.Exists(strPath) ? File.ReadAllText(strPath) : string.Empty;
-        }
-
-        public bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream)
-        {
-            if (!File.Exists(strFilePath)) return false;
-            byte[] a = File.ReadAllBytes(strFilePath);
-            roOctetsStream.PushBack(a, (uint)a.Length);
-            return true;
-        }
-
-        public FileStream OpenFile(string strFilePath)
-        {
-            return File.Exists(strFilePath) ? File.OpenRead(strFilePath) : null;
-        }
-
-        public int ReadFile(FileStream oFile, int nOffset, byte[] aBuf, int nFrom, int nLen)
-        {
-            oFile.Seek(nOffset, SeekOrigin.Begin);
-            return oFile.Read(aBuf, nFrom, nLen);
-        }
-
-        public void CloseFile(FileStream oFile)
-        {
-            oFile.Close();
-        }
-    }
-
     public class TableTests : IDisposable
     {
         private readonly string m_strDir = Path.Combine(Path.GetTempPath(), "coretop-" + Guid.NewGuid().ToString("N")) + "/";
@@ -59,7 +27,7 @@ namespace Game.Tests.CoreTop
         private CTableMgr Init(bool bIsTabFile = true)
         {
             CTableMgr oMgr = new CTableMgr();
-            Assert.True(oMgr.Init(m_strDir, new DiskFileReader(), false, "and", bIsTabFile));
+            Assert.True(oMgr.Init(m_strDir, new TestCoreCallBack { m_strRoot = "" }, false, "and", bIsTabFile));
             return oMgr;
         }
 

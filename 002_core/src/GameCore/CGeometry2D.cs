@@ -180,16 +180,6 @@ namespace GameCore
             return Distance(argA.m_fX, argA.m_fZ, argB.m_fX, argB.m_fZ);
         }
 
-        public static double Distance(CPoint argA, FloatVector3 argB)
-        {
-            return Distance(argA.x, argA.y, argB.m_fX, argB.m_fZ);
-        }
-
-        public static double Distance(FloatVector3 argA, CPoint argB)
-        {
-            return Distance(argA.m_fX, argA.m_fZ, argB.x, argB.y);
-        }
-
         public static CPoint FloatV3ToPoint2(FloatVector3 cp)
         {
             return new CPoint(cp.m_fX, cp.m_fZ);

@@ -7,6 +7,7 @@ using System.Threading;
 using BRAVANIA;
 using ClientHost;
 using UnityEngine;
+using Xunit;
 
 namespace Game.Tests.Client
 {
@@ -23,6 +24,14 @@ namespace Game.Tests.Client
             // The last client's OnDestroy switched the downloader off, as on quitting.
             HttpDownload.Instance.Enable = true;
             new CClientHost(null).Start(pdp, patchUrl);
+            return pdp;
+        }
+
+        // Boots and runs frames until the patch is over and the Lua flow has started.
+        public static string Start(string patchUrl)
+        {
+            string pdp = Boot(patchUrl);
+            Assert.True(RunUntil(() => LuaScriptMgr.Instance != null && CommandManager.Instance != null && TutorialManager.Instance != null));
             return pdp;
         }
 

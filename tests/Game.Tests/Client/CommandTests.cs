@@ -7,19 +7,13 @@ namespace Game.Tests.Client
     [Collection("Client")]
     public class CommandTests
     {
-        private static CommandManager BootCommands(LocalHttp patch)
-        {
-            ClientKit.Boot(patch.Url);
-            Assert.True(ClientKit.RunUntil(() => CommandManager.Instance != null && TutorialManager.Instance != null));
-            return CommandManager.Instance;
-        }
-
         [Fact]
         public void B4_LuaScriptMgr_runs_a_Lua_function_that_calls_back_into_CSharp()
         {
             using (LocalHttp patch = new LocalHttp())
             {
-                CommandManager commands = BootCommands(patch);
+                ClientKit.Start(patch.Url);
+                CommandManager commands = CommandManager.Instance;
                 LuaScriptMgr lua = new LuaScriptMgr();
                 lua.DoString("import('BRAVANIA', 'BRAVANIA')\n" +
                              "function SetDelay(frames) TutorialManager.Instance.clickDelayFrame = tonumber(frames) * 2 end");
@@ -35,7 +29,8 @@ namespace Game.Tests.Client
         {
             using (LocalHttp patch = new LocalHttp())
             {
-                CommandManager commands = BootCommands(patch);
+                ClientKit.Start(patch.Url);
+                CommandManager commands = CommandManager.Instance;
 
                 Assert.True(commands.ParseCommand("Guide first_battle disable"));
                 Assert.Equal(1, PlayerPrefs.GetInt("Guide_first_battle", 0));

@@ -23,8 +23,7 @@ namespace Game.Tests.ClientJobs
 
         public JobWorld(Action<CoreWorld> fData = null, bool bLink = false)
         {
-            Pdp = ClientKit.Boot(Patch.Url);
-            Assert.True(ClientKit.RunUntil(() => LuaScriptMgr.Instance != null && TutorialManager.Instance != null));
+            Pdp = ClientKit.Start(Patch.Url);
             // The test steps the core itself (Frames), so the client's Update only pumps its network part.
             BRAVANIA.Client.Instance.DisableCore = true;
             if (bLink)

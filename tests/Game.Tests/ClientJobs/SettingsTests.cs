@@ -9,19 +9,12 @@ namespace Game.Tests.ClientJobs
     [Collection("Client")]
     public class SettingsTests
     {
-        private static string Boot(LocalHttp patch)
-        {
-            string pdp = ClientKit.Boot(patch.Url);
-            Assert.True(ClientKit.RunUntil(() => LuaScriptMgr.Instance != null && CommandManager.Instance != null));
-            return pdp;
-        }
-
         [Fact]
         public void B21_The_exit_dialog_quits_only_when_confirmed_and_a_first_notice_shows_until_cancelled()
         {
             using (LocalHttp patch = new LocalHttp())
             {
-                Boot(patch);
+                ClientKit.Start(patch.Url);
                 LuaScriptMgr.Instance.DoString("function OnApplicationPause(p) paused = p end");
                 BRAVANIA.Client oClient = BRAVANIA.Client.Instance;
                 Application.quitRequested = false;
@@ -51,7 +44,7 @@ namespace Game.Tests.ClientJobs
         {
             using (LocalHttp patch = new LocalHttp())
             {
-                string pdp = Boot(patch);
+                string pdp = ClientKit.Start(patch.Url);
                 File.WriteAllText(Path.Combine(pdp, "Lua", "guide1.lua"),
                     "import('BRAVANIA', 'BRAVANIA')\nfunction StartGuide() started = TutorialManager.Instance.clickDelayFrame end");
                 TutorialManager.Instance.clickDelayFrame = 4;

@@ -9,7 +9,6 @@ namespace OBBENOR
         private bool m_bLuaRpc;
         private uint m_dwRpcID;
         private uint m_dwRpcHandle;
-        private string m_strRpcName;
         private CData m_pArg;
         private IOctetsStream m_oOctetsStreamArg;
         private CProtocolProcessor m_pProtocolProcessor;
@@ -20,7 +19,6 @@ namespace OBBENOR
             m_bLuaRpc = bLuaRpc;
             m_dwRpcID = dwRpcID;
             m_dwRpcHandle = 0;
-            m_strRpcName = strRpcName;
             m_pArg = roArg;
             m_oOctetsStreamArg = roOctetsStreamArg;
             m_pProtocolProcessor = pProtocolProcessor;

@@ -10,18 +10,14 @@ namespace GameCore
     /// </summary>
     public class CDynamicBlockProxy
     {
-        private CCore m_poCore;
         private CBlockInfo m_poBlockInfo;
-        private CNavigate m_poNavigate;
         private CMapdynamicinfo m_oMapDynamicInfo = new CMapdynamicinfo();
         private Dictionary<uint, List<ulong>> m_oMapMouldBlock = new Dictionary<uint, List<ulong>>();
         private uint m_dwNextMouldBlockID = 1;
 
         public CDynamicBlockProxy(CCore poCore, CBlockInfo poBlockInfo, CNavigate poNavigate)
         {
-            m_poCore = poCore;
             m_poBlockInfo = poBlockInfo;
-            m_poNavigate = poNavigate;
             m_oMapDynamicInfo.Init(poBlockInfo);
         }
 

@@ -226,13 +226,12 @@ namespace GameCore
         /// </summary>
         public void AddRoleSkill(uint dwRoleID)
         {
-            CCore pCore = m_pCore ?? CSingletonCore.Instance().Core;
-            RoleItem pItem = pCore.RoleTableMgr.GetRole(dwRoleID);
+            RoleItem pItem = m_pCore.RoleTableMgr.GetRole(dwRoleID);
             if (pItem == null)
             {
                 return;
             }
-            AiCfg pAiCfg = pItem.AiCfgID == 0 ? null : pCore.AiCfgMgr.GetAiCfg(pItem.AiCfgID);
+            AiCfg pAiCfg = pItem.AiCfgID == 0 ? null : m_pCore.AiCfgMgr.GetAiCfg(pItem.AiCfgID);
             if (pAiCfg != null)
             {
                 foreach (List<uint> oSkills in pAiCfg.m_oSkillList)

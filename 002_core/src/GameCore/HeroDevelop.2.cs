@@ -771,8 +771,8 @@ namespace GameCore
             if (58 == oHeroInfo.m_wKungfuLevel)
                 return ECliRetCode.ECRC_KUNGFU_MAX_LEVEL;
 
-            // Level-up is allowed only once every slot from 1 up to KUNGFU_POS_NUM - 1 holds an
-            // entry. Slots start at 1, so with KUNGFU_POS_NUM = 5 the hero needs exactly 4 learned
+            // Level-up is allowed only once every slot from 1 up to KUNGFU_POS_END - 1 holds an
+            // entry. Slots start at 1, so with KUNGFU_POS_END = 7 the hero needs exactly 6 learned
             // slots.
             if (oHeroInfo.m_oKungfuInfo.Count != (int)EKungfuPos.KUNGFU_POS_END - 1)   // 武学从1开始
                 return ECliRetCode.ECRC_KUNGFU_CANNOT_LEVEL_UP;
@@ -826,7 +826,7 @@ namespace GameCore
             if (!CanHeroNotice(dwTemplateID))
                 return false;
 
-            // Parts are scanned from WEAPON up to EQUIP_PART_NUM, and the first part that can be
+            // Parts are scanned from WEAPON up to EQUIP_PART_END, and the first part that can be
             // levelled up or refined ends the scan.
             for (ushort nIndex = (ushort)EEquipPart.EQUIP_PART_WEAPON; nIndex < (ushort)EEquipPart.EQUIP_PART_END; nIndex++)
             {

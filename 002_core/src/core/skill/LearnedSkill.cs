@@ -810,7 +810,7 @@ namespace core.skill
                     }
 
                     SkillInfo skillInfo;
-                    // The use count is taken when the process first goes from Uninited to Running,
+                    // The use count is taken when the process first goes from Ready to Running,
                     // not when it is requested. A cast rejected before it starts does not consume
                     // a use.
                     if (this.skillMap.TryGetValue(skill.ID, out skillInfo))

@@ -49,10 +49,7 @@ namespace OBBENOR
             pInfo.m_dwTcpLinkID = dwTcpLinkID;
             pInfo.m_dwRpcHandle = dwRpcHandle;
             m_oMapDelayRpc[pInfo.m_dwDelayRpcID] = pInfo;
-            if (m_pNetServerProcessor.GetTimerMgr() != null)
-            {
-                m_pNetServerProcessor.GetTimerMgr().SetTimer(pInfo, "CDelayRpcMgr", dwTimeOut, 1, 0);
-            }
+            m_pNetServerProcessor.GetTimerMgr().SetTimer(pInfo, "CDelayRpcMgr", dwTimeOut, 1, 0);
             return pInfo.m_dwDelayRpcID;
         }
 
@@ -68,10 +65,7 @@ namespace OBBENOR
                 return false;
             }
             m_oMapDelayRpc.Remove(dwDelayRpcID);
-            if (m_pNetServerProcessor.GetTimerMgr() != null)
-            {
-                m_pNetServerProcessor.GetTimerMgr().KillTimer(pInfo);
-            }
+            m_pNetServerProcessor.GetTimerMgr().KillTimer(pInfo);
             CPeerLink pPeerLink = m_pNetServerProcessor.GetPeerLink(pInfo.m_dwTcpLinkID);
             if (pPeerLink == null)
             {
@@ -84,12 +78,9 @@ namespace OBBENOR
 
         public void Destructor()
         {
-            if (m_pNetServerProcessor.GetTimerMgr() != null)
+            foreach (var pair in m_oMapDelayRpc)
             {
-                foreach (var pair in m_oMapDelayRpc)
-                {
-                    m_pNetServerProcessor.GetTimerMgr().KillTimer(pair.Value);
-                }
+                m_pNetServerProcessor.GetTimerMgr().KillTimer(pair.Value);
             }
             m_oMapDelayRpc.Clear();
         }

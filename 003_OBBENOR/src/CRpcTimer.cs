@@ -23,10 +23,7 @@ namespace OBBENOR
             m_oOctetsStreamArg = roOctetsStreamArg;
             m_pProtocolProcessor = pProtocolProcessor;
             m_pTimerMgr = pTimerMgr;
-            if (m_pTimerMgr != null)
-            {
-                m_pTimerMgr.SetTimer(this, strRpcName, dwRpcTimeOut, 1, 0);
-            }
+            m_pTimerMgr.SetTimer(this, strRpcName, dwRpcTimeOut, 1, 0);
         }
 
         public void SetRpcHandle(uint dwRpcHandle)
@@ -56,10 +53,7 @@ namespace OBBENOR
 
         public void Destructor()
         {
-            if (m_pTimerMgr != null)
-            {
-                m_pTimerMgr.KillTimer(this);
-            }
+            m_pTimerMgr.KillTimer(this);
             m_pArg = null;
             m_oOctetsStreamArg = null;
             m_pProtocolProcessor = null;

@@ -12,10 +12,6 @@ namespace OBBENOR
 		/// </summary>
 		public override void OnTimer()
 		{
-			if (m_pStartedPollInfo == null)
-			{
-				return;
-			}
 			CPoll pPoll = m_pStartedPollInfo.m_pPoll;
 			CAiRunTimeData pAiRunTimeData = m_pStartedPollInfo.m_pAiRunTimeData;
 			if (!pPoll.GetCondition().Check(pAiRunTimeData))

@@ -14,12 +14,8 @@ namespace OBBENOR
         /// With no count every queued network event is dispatched.
         /// </summary>
         uint ProcessMessage(uint dwCount = uint.MaxValue);
-        bool ReplyDelayRpc(uint dwDelayRpcID, CData roRes);
         uint DelayRpc(uint dwRpcID, uint dwTcpLinkID, uint dwRpcHandle, uint dwTimeOut);
         uint GetPtcWaitReplyTime();
-        void SetKeepLiveTime(uint dwKeepLiveTime);
-        void SetSendKeepLiveTime(uint dwSendKeepLiveTime);
-        uint Connect(bool bStreamLink, IPAddress dwIP, ushort wPort, uint dwMsecTimerOut, bool bCompress = false, bool bEncrypt = false, COctets oEncryptKey = null);
         uint SessionConnect(ulong qwSessionID, IPAddress dwIP, ushort wPort, uint dwMsecTimerOut, bool bCompress = false, bool bEncrypt = false, COctets oEncryptKey = null);
         bool SessionCloseByTcpLinkID(uint dwTcpLinkID);
         bool Close(uint dwTcpLinkID);

@@ -33,7 +33,7 @@ namespace Game.Tests.CoreJobs
     public class CorePeer : CServerProtocolCfgMgr, IProtocolCfgMgr
     {
         private CTimerMgr m_oTimerMgr = new CTimerMgr();
-        public INetServerProcessor m_pPeer = NetServer.CreateNetServerProcessor();
+        public CNetServerProcessor m_pPeer = (CNetServerProcessor)NetServer.CreateNetServerProcessor();
         public List<CData> m_oRecv = new List<CData>();
         public Dictionary<CData, uint> m_oHeldRpc = new Dictionary<CData, uint>();
 

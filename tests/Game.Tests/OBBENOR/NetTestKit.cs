@@ -185,9 +185,9 @@ namespace Game.Tests.Obbenor
 
     public static class NetTestKit
     {
-        public static INetServerProcessor NewProcessor(TestCallBack oCallBack, bool bClient, CTimerMgr oTimerMgr)
+        public static CNetServerProcessor NewProcessor(TestCallBack oCallBack, bool bClient, CTimerMgr oTimerMgr)
         {
-            INetServerProcessor pProcessor = NetServer.CreateNetServerProcessor();
+            CNetServerProcessor pProcessor = (CNetServerProcessor)NetServer.CreateNetServerProcessor();
             if (!pProcessor.Init(oCallBack, new TestCfgMgr(bClient), oTimerMgr, new COctetsStream(), new TestStringBuilder(), false))
             {
                 throw new InvalidOperationException("Init");
@@ -196,9 +196,9 @@ namespace Game.Tests.Obbenor
         }
 
         // The peer: a processor whose transport is the accepted socket, its peer link opened with the same settings.
-        public static INetServerProcessor Accept(TcpListener oListener, TestCallBack oCallBack, CTimerMgr oTimerMgr, bool bCompress, bool bEncrypt, COctets oKey)
+        public static CNetServerProcessor Accept(TcpListener oListener, TestCallBack oCallBack, CTimerMgr oTimerMgr, bool bCompress, bool bEncrypt, COctets oKey)
         {
-            INetServerProcessor pPeer = NewProcessor(oCallBack, false, oTimerMgr);
+            CNetServerProcessor pPeer = NewProcessor(oCallBack, false, oTimerMgr);
             ((CNetServerProcessor)pPeer).TcpProcessor = new SocketTcpProcessor(oListener.AcceptSocket(), (CNetServerProcessor)pPeer);
             pPeer.Connect(false, IPAddress.Loopback, 0, uint.MaxValue, bCompress, bEncrypt, oKey);
             return pPeer;

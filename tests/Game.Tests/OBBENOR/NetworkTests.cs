@@ -16,7 +16,7 @@ namespace Game.Tests.Obbenor
         private TcpListener m_oListener = new TcpListener(IPAddress.Loopback, 0);
         private TestCallBack m_oClientCb = new TestCallBack();
         private TestCallBack m_oPeerCb = new TestCallBack();
-        private INetServerProcessor m_pClient;
+        private CNetServerProcessor m_pClient;
 
         public NetworkTests()
         {
@@ -41,7 +41,7 @@ namespace Game.Tests.Obbenor
         {
             COctets oKey = new COctets(Encoding.UTF8.GetBytes("key"));
             uint dwLink = ConnectClient(true, true, oKey);
-            INetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, true, true, oKey);
+            CNetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, true, true, oKey);
 
             string strLong = new string('x', 3000);
             Assert.True(m_pClient.Send(dwLink, Ptc(42, strLong), 0, false));
@@ -58,7 +58,7 @@ namespace Game.Tests.Obbenor
         public void O2_Rpc_is_answered_and_one_without_reply_times_out()
         {
             uint dwLink = ConnectClient(false, false, null);
-            INetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, false, false, null);
+            CNetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, false, false, null);
 
             Assert.NotEqual(0u, m_pClient.CallRpc(dwLink, 200, new TestData { m_nValue = 21 }, 0, 0, false));
             Assert.True(Pump(() => m_oClientCb.m_oRecv.Contains("reply:42"), m_oTimerMgr, m_pClient, pPeer));
@@ -76,7 +76,7 @@ namespace Game.Tests.Obbenor
         public void Delayed_rpc_is_answered_by_ReplyDelayRpc()
         {
             uint dwLink = ConnectClient(false, false, null);
-            INetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, false, false, null);
+            CNetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, false, false, null);
             m_pClient.CallRpc(dwLink, 200, new TestData { m_nValue = -1 }, 0, 0, false);
             Assert.True(Pump(() => m_oPeerCb.m_dwDelayRpcID != 0, m_oTimerMgr, m_pClient, pPeer));
 
@@ -94,7 +94,7 @@ namespace Game.Tests.Obbenor
             oUdp.Client.ReceiveTimeout = 3000;
             uint dwLink = m_pClient.Connect(false, IPAddress.Loopback, (ushort)((IPEndPoint)oUdp.Client.LocalEndPoint).Port, 3000);
             Pump(() => true, m_oTimerMgr, m_pClient);
-            INetServerProcessor pPeer = NewProcessor(m_oPeerCb, false, m_oTimerMgr);
+            CNetServerProcessor pPeer = NewProcessor(m_oPeerCb, false, m_oTimerMgr);
             UdpTcpProcessor oPeerUdp = new UdpTcpProcessor(oUdp, (CNetServerProcessor)pPeer);
             ((CNetServerProcessor)pPeer).TcpProcessor = oPeerUdp;
             pPeer.Connect(false, IPAddress.Loopback, 0, uint.MaxValue);
@@ -138,7 +138,7 @@ namespace Game.Tests.Obbenor
         public void A_repeated_sequence_is_skipped_and_the_link_stays()
         {
             uint dwLink = ConnectClient(false, false, null);
-            INetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, false, false, null);
+            CNetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, false, false, null);
             m_pClient.Send(dwLink, Ptc(1, "a"), 1, false);
             m_pClient.Send(dwLink, Ptc(2, "again"), 1, false);
             m_pClient.Send(dwLink, Ptc(3, "b"), 2, false);
@@ -152,7 +152,7 @@ namespace Game.Tests.Obbenor
         {
             m_oClientCb.m_bReconnect = true;
             uint dwLink = m_pClient.SessionConnect(0, IPAddress.Loopback, Port, 3000);
-            INetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, false, false, null);
+            CNetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, false, false, null);
             pPeer.Send(1, new CPtcNewSessionSuccess(77), 0, false);
             Assert.True(Pump(() => m_oClientCb.m_oEvents.Contains("session:" + dwLink + ":77"), m_oTimerMgr, m_pClient, pPeer));
 
@@ -164,7 +164,7 @@ namespace Game.Tests.Obbenor
             Assert.True(Pump(() => m_oClientCb.m_oEvents.Contains("redial:2"), m_oTimerMgr, m_pClient));
             Assert.Contains("close:" + dwLink + ":77", m_oClientCb.m_oEvents);
             TestCallBack oPeerCb2 = new TestCallBack();
-            INetServerProcessor pPeer2 = Accept(m_oListener, oPeerCb2, m_oTimerMgr, false, false, null);
+            CNetServerProcessor pPeer2 = Accept(m_oListener, oPeerCb2, m_oTimerMgr, false, false, null);
             pPeer2.Send(1, new CPtcReconnectSessionSuccess(77, 3), 0, false);
             Assert.True(Pump(() => m_oClientCb.m_oEvents.Contains("connect:2:77:3"), m_oTimerMgr, m_pClient, pPeer2));
 
@@ -182,7 +182,7 @@ namespace Game.Tests.Obbenor
             m_pClient.SetKeepLiveTime(200);
             m_pClient.SetSendKeepLiveTime(50);
             uint dwLink = ConnectClient(false, false, null);
-            INetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, false, false, null);
+            CNetServerProcessor pPeer = Accept(m_oListener, m_oPeerCb, m_oTimerMgr, false, false, null);
             System.Diagnostics.Stopwatch oWatch = System.Diagnostics.Stopwatch.StartNew();
             Pump(() => oWatch.ElapsedMilliseconds > 700, m_oTimerMgr, m_pClient, pPeer);
             Assert.DoesNotContain("close:" + dwLink + ":0", m_oClientCb.m_oEvents);

@@ -31,7 +31,7 @@ namespace Game.Tests.ClientJobs
                 Assert.Contains(AndroidJavaObject.Calls, c => c.EndsWith(".SubmitUserInfoOnYuanbaoChange"));
 
                 MtaStatSDK.TrackAppStepInto("login");
-                Assert.Contains("com.melvotix.SDMobile.MtaStatSDK.getInstance.trackAppStepInto", AndroidJavaObject.Calls);
+                Assert.Contains(AndroidJavaObject.Calls, c => c.EndsWith(".MtaStatSDK.getInstance.trackAppStepInto"));
             }
         }
 

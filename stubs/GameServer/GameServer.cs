@@ -34,8 +34,6 @@ namespace GameServer
         private Dictionary<ulong, uint> m_oMapSessionID2TcpLinkID = new Dictionary<ulong, uint>();
         private Dictionary<string, ulong> m_oMapUser2AccountID = new Dictionary<string, ulong>();
 
-        public ushort Port { get { return m_pListener.Port; } }
-
         public bool Start(ushort wPort, int nHttpPort, string strPatchDir)
         {
             // The link key is the one CCore sets when it is made.

@@ -9,11 +9,6 @@ namespace Game.Tests.Core
     [Collection("Core")]
     public class CoreRuleTests
     {
-        private static int Hp(CUnit pUnit)
-        {
-            return ((IAttributes)pUnit.GetComponent(EUnitComponentType.Attribute))[EAttribute.ATTR_HP];
-        }
-
         [Fact]
         public void Facing_angles_and_convex_tests_on_the_ground_plane()
         {

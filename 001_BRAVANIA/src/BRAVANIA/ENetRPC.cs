@@ -1,11 +1,11 @@
 namespace BRAVANIA
 {
     /// <summary>
-    /// The scene finish RPC whose reply brings the experience PveFinishUI shows; each value is the
-    /// id CProtocolCfgMgr registers for the class named beside it.
+    /// The scene finish RPC whose reply brings the experience PveFinishUI shows; each value is the id of its
+    /// protocol class.
     /// </summary>
     public enum ENetRPC
     {
-        Ntf_Attrib = 134,   // RpcC2GReq_FinishScene
+        Ntf_Attrib = (int)RpcC2GReq_FinishScene.PROTOCOL_TYPE,
     }
 }

@@ -1,12 +1,11 @@
 namespace BRAVANIA
 {
     /// <summary>
-    /// Protocols of the guild war (WarUI); each value is the id CProtocolCfgMgr registers for the
-    /// class named beside it.
+    /// Protocols of the guild war (WarUI); each value is the id of its protocol class.
     /// </summary>
     public enum EPtc
     {
-        eCtoG_ReviveUnit = 775,          // PtcG2CNtf_ReviveUnit
-        eGtoC_AddGuildWarScore = 1029,   // PtcG2CNtf_AddGuildWarScore
+        eCtoG_ReviveUnit = (int)PtcG2CNtf_ReviveUnit.PROTOCOL_TYPE,
+        eGtoC_AddGuildWarScore = (int)PtcG2CNtf_AddGuildWarScore.PROTOCOL_TYPE,
     }
 }

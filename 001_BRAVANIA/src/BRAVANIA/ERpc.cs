@@ -1,11 +1,10 @@
 namespace BRAVANIA
 {
     /// <summary>
-    /// RPCs of the guild war (WarUI); each value is the id CProtocolCfgMgr registers for the class
-    /// named beside it.
+    /// RPCs of the guild war (WarUI); each value is the id of its protocol class.
     /// </summary>
     public enum ERpc
     {
-        eGuild_WarPlayerList = 998,  // RpcC2GReq_GetGuildWarReport
+        eGuild_WarPlayerList = (int)RpcC2GReq_GetGuildWarReport.PROTOCOL_TYPE,
     }
 }

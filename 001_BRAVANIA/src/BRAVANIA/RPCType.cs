@@ -1,14 +1,13 @@
 namespace BRAVANIA
 {
     /// <summary>
-    /// RPCs of the guild red packets (RedPacket); each value is the id CProtocolCfgMgr registers
-    /// for the class named beside it.
+    /// RPCs of the guild red packets (RedPacket); each value is the id of its protocol class.
     /// </summary>
     public enum RPCType
     {
-        ReqGuildData = 383,         // RpcC2MReq_GetMyGuild
-        GiveRedPacket = 848,        // RpcC2MReq_GiveRedPacket
-        GrabRedPacket = 849,        // RpcC2MReq_GrabRedPacket
-        WithdrawRedPacket = 860,    // RpcC2MReq_WithdrawRedPacket
+        ReqGuildData = (int)RpcC2MReq_GetMyGuild.PROTOCOL_TYPE,
+        GiveRedPacket = (int)RpcC2MReq_GiveRedPacket.PROTOCOL_TYPE,
+        GrabRedPacket = (int)RpcC2MReq_GrabRedPacket.PROTOCOL_TYPE,
+        WithdrawRedPacket = (int)RpcC2MReq_WithdrawRedPacket.PROTOCOL_TYPE,
     }
 }

@@ -98,15 +98,6 @@ public class UIWidget : UIRect
 
 public abstract class UIBasicSprite : UIWidget
 {
-    public enum Type
-    {
-        Simple,
-        Sliced,
-        Tiled,
-        Filled,
-        Advanced,
-    }
-
     public enum Flip
     {
         Nothing,
@@ -117,7 +108,6 @@ public abstract class UIBasicSprite : UIWidget
 
     protected float mFillAmount = 1f;
 
-    public Type type = Type.Simple;
     public Flip flip = Flip.Nothing;
 
     public float fillAmount

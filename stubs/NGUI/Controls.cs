@@ -235,7 +235,6 @@ public class UIFollowTarget : MonoBehaviour
     public Transform target;
     public Camera gameCamera;
     public Camera uiCamera;
-    public bool disableIfInvisible = true;
 
     private bool mIsVisible = true;
 
@@ -250,7 +249,7 @@ public class UIFollowTarget : MonoBehaviour
             return;
         Vector3 pos = gameCamera.WorldToViewportPoint(target.position);
         bool isVisible = pos.z > 0f && pos.x > 0f && pos.x < 1f && pos.y > 0f && pos.y < 1f;
-        if (disableIfInvisible && isVisible != mIsVisible)
+        if (isVisible != mIsVisible)
         {
             for (int i = 0; i < transform.childCount; i++)
                 transform.GetChild(i).gameObject.SetActive(isVisible);

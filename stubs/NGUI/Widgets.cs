@@ -222,33 +222,13 @@ public class UIPanel : UIRect
 
 public class UIRoot : MonoBehaviour
 {
-    public enum Scaling
-    {
-        Flexible,
-        Constrained,
-        ConstrainedOnMobiles,
-    }
-
-    public Scaling scalingStyle = Scaling.Flexible;
-    public int manualWidth = 1280;
-    public int manualHeight = 720;
-    public int minimumHeight = 320;
-    public int maximumHeight = 1536;
     public bool fitWidth;
     public bool fitHeight = true;
 
-    // The virtual screen height the UI is laid out in, as NGUI works it out from the fit settings.
+    // The virtual screen height the UI is laid out in: with NGUI's default flexible scaling, the screen height
+    // within NGUI's default bounds (the fit settings apply only to constrained scaling).
     public int activeHeight
     {
-        get
-        {
-            if (scalingStyle == Scaling.Flexible)
-                return Mathf.Clamp(Screen.height, minimumHeight, maximumHeight);
-            float aspect = (float)Screen.width / Mathf.Max(1, Screen.height);
-            float initialAspect = (float)manualWidth / manualHeight;
-            if (fitWidth && (!fitHeight || aspect < initialAspect))
-                return Mathf.RoundToInt(manualWidth / aspect);
-            return manualHeight;
-        }
+        get { return Mathf.Clamp(Screen.height, 320, 1536); }
     }
 }

@@ -11,8 +11,6 @@ namespace UnityEngine
     {
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public bool orthographic;
-        public float orthographicSize = 5f;
         public int cullingMask = -1;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = Color.black;
@@ -58,7 +56,7 @@ namespace UnityEngine
 
         private Vector2 HalfExtent(float z)
         {
-            float h = orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float h = z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
             return new Vector2(h * aspect, h);
         }
 

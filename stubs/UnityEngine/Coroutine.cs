@@ -99,18 +99,17 @@ namespace UnityEngine
         }
     }
 
+    // Loads are done at once.
     public class AsyncOperation : YieldInstruction
     {
-        internal bool m_isDone = true;
-
         public bool isDone
         {
-            get { return m_isDone; }
+            get { return true; }
         }
 
         public float progress
         {
-            get { return m_isDone ? 1f : 0f; }
+            get { return 1f; }
         }
     }
 

@@ -6,6 +6,8 @@
 //   PtcC2RReq_Login        answered with PtcR2CAck_Login: success, the account the login names, the server clock
 //   every RPC              answered with its own result object: ECliRetCode fields success, and each field the
 //                          argument also carries echoed back
+//   scenes                 see GameServer.Scene.cs: the home map after the login, a mission, its load, drops and
+//                          leave, a watched match
 // Other protocols are received and dropped. Update() runs it on the caller's thread; the patch files are served over
 // HTTP beside it (CPatchServer).
 using System;
@@ -19,7 +21,7 @@ using OBBENOR;
 
 namespace GameServer
 {
-    public class CGameServer : INetworkCallBack
+    public partial class CGameServer : INetworkCallBack
     {
         private CTimerMgr m_oTimerMgr = new CTimerMgr();
         private CNetServerProcessor m_pNetServerProcessor;
@@ -57,6 +59,7 @@ namespace GameServer
             m_pNetServerProcessor.TcpProcessor = m_pListener;
             oCfgMgr.AddProtocolHandlerDelegate(3, OnSendSessionID);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2RReq_Login.PROTOCOL_TYPE, OnLogin);
+            RegisterSceneHandlers(oCfgMgr);
             Log("listening on 127.0.0.1:{0}", m_pListener.Port);
             if (nHttpPort > 0)
             {
@@ -133,9 +136,11 @@ namespace GameServer
             {
                 qwAccountID = m_qwNextAccountID++;
                 m_oMapUser2AccountID[oArg.m_strUserIdentity] = qwAccountID;
+                m_oMapAccountInfo[qwAccountID] = NewAccountInfo();
             }
             PtcR2CAck_Login oAck = new PtcR2CAck_Login();
             LoginRes oRes = oAck.m_oLoginRes;
+            oRes.m_oAccountInfo = m_oMapAccountInfo[qwAccountID];
             oRes.m_eCliRetCode = ECliRetCode.ECRC_SUCCESS;
             oRes.m_oAccountInfo.m_qwAccountID = qwAccountID;
             AccountSummaryInfo oSummary = oRes.m_oAccountInfo.m_oAccountSummary.m_oAccountSummaryInfo;
@@ -146,6 +151,7 @@ namespace GameServer
             oRes.m_nUtcOffsetSecond = CSecTime.m_nUtcOffsetSecond;
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oAck, 0, true);
             Log("login of \"{0}\" to zone {1}: account {2}", oArg.m_strUserIdentity, oArg.m_strServerName, qwAccountID);
+            EnterHomeMap(qwAccountID);
         }
 
         // Called before each received message is handled, on its link: the handlers above answer on that link.

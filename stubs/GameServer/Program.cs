@@ -44,6 +44,21 @@ namespace GameServer
             return "patch";
         }
 
+        // The stand-in's settings (what a new account is given, a mission's drops, the watched elite match): settings.xml
+        // beside the program or in the repository's stubs/GameServer.
+        public static string SettingsFile()
+        {
+            for (DirectoryInfo oDir = new DirectoryInfo(AppContext.BaseDirectory); oDir != null; oDir = oDir.Parent)
+            {
+                string strFile = Path.Combine(oDir.FullName, "stubs", "GameServer", "settings.xml");
+                if (File.Exists(strFile))
+                {
+                    return strFile;
+                }
+            }
+            return "settings.xml";
+        }
+
         // The port the served server list names for its first zone.
         public static ushort ServerListPort(string strPatchDir)
         {

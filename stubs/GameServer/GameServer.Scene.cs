@@ -1,0 +1,156 @@
+// The game-server stand-in's scenes, answered as the server answers the client's own requests:
+//   after the login        a new account holds what settings.xml gives it (heroes, gold, yuan bao); the account is put
+//                          in the home map (ECD_HOME_MAP_ID): PtcR2CNtf_EnterScene, PtcG2CNtf_AfterEnterScene and
+//                          PtcG2CNtf_StartScene at once (the client reports the home map loaded only after the second)
+//   PtcC2GReq_EnterScene   PtcG2CNtf_BattleDrops for the map (the settings' drops: PVEState reads them as it enters),
+//                          then PtcR2CNtf_EnterScene with a new scene id, the request's map and heroes, the account
+//                          name map and the server's clock; a request for map 0 or with no hero is refused (no answer)
+//   PtcC2GNtf_NotifySceneLoadRate 100   PtcG2CNtf_AfterEnterScene (the same scene, map and notice) and
+//                          PtcG2CNtf_StartScene
+//   PtcC2BReq_WatchMatch   the enter notice for the settings' elite match map, its queue teams without the watcher
+//   PtcC2MReq_LeaveScene   PtcR2CNtf_LeaveScene for the scene left, then the home map again
+using System.Collections.Generic;
+using System.IO;
+using System.Security;
+using OBBENOR;
+
+namespace GameServer
+{
+    public partial class CGameServer
+    {
+        private Dictionary<ulong, AccountInfo> m_oMapAccountInfo = new Dictionary<ulong, AccountInfo>();
+        private Dictionary<ulong, ulong> m_oMapSessionID2AccountID = new Dictionary<ulong, ulong>();
+        // The last enter notice each account was sent, and whether the server waits for that scene's load.
+        private Dictionary<ulong, PtcR2CNtf_EnterScene> m_oMapAccountScene = new Dictionary<ulong, PtcR2CNtf_EnterScene>();
+        private HashSet<ulong> m_oLoadingAccounts = new HashSet<ulong>();
+        private ulong m_qwNextSceneID = 1;
+        private SecurityElement m_oSettings;
+
+        private void RegisterSceneHandlers(CServerProtocolCfgMgr oCfgMgr)
+        {
+            SecurityParser oParser = new SecurityParser();
+            oParser.LoadXml(File.ReadAllText(Program.SettingsFile()));
+            m_oSettings = oParser.ToXml();
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterScene.PROTOCOL_TYPE, OnEnterScene);
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GNtf_NotifySceneLoadRate.PROTOCOL_TYPE, OnNotifySceneLoadRate);
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_WatchMatch.PROTOCOL_TYPE, OnWatchMatch);
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_LeaveScene.PROTOCOL_TYPE, OnLeaveScene);
+        }
+
+        // A new account: the settings' heroes (template id, level, star, skill group:level pairs), gold and yuan bao.
+        private AccountInfo NewAccountInfo()
+        {
+            SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
+            AccountInfo oInfo = new AccountInfo();
+            oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold = ulong.Parse(oAccount.Attribute("gold"));
+            oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao.m_qwSystemPresentYuanBao = ulong.Parse(oAccount.Attribute("yuanbao"));
+            foreach (SecurityElement oHero in SecurityParser.GetAllChildElement(oAccount, "hero"))
+            {
+                HeroInfo oHeroInfo = new HeroInfo();
+                oHeroInfo.m_dwTemplateID = uint.Parse(oHero.Attribute("id"));
+                oHeroInfo.m_wLevel = ushort.Parse(oHero.Attribute("level"));
+                oHeroInfo.m_wStarLevel = ushort.Parse(oHero.Attribute("star"));
+                foreach (string strSkill in oHero.Attribute("skills").Split(' '))
+                {
+                    string[] aSkill = strSkill.Split(':');
+                    oHeroInfo.m_oSkillLevel.Add(new SkillInfo { m_wSkillGroupID = ushort.Parse(aSkill[0]), m_wSkillLevel = ushort.Parse(aSkill[1]) });
+                }
+                oInfo.m_oAccountSummary.m_oHeroList[oHeroInfo.m_dwTemplateID] = oHeroInfo;
+            }
+            return oInfo;
+        }
+
+        private ulong CurAccountID()
+        {
+            ulong qwAccountID;
+            m_oMapSessionID2AccountID.TryGetValue(m_pNetServerProcessor.GetPeerLink(m_dwCurTcpLinkID).SessionID, out qwAccountID);
+            return qwAccountID;
+        }
+
+        private void EnterHomeMap(ulong qwAccountID)
+        {
+            m_oMapSessionID2AccountID[m_pNetServerProcessor.GetPeerLink(m_dwCurTcpLinkID).SessionID] = qwAccountID;
+            SendEnterScene(qwAccountID, (ushort)ECommonDefine.ECD_HOME_MAP_ID, new List<uint>(), new List<CQueueTeamInfo>());
+            StartScene(qwAccountID);
+        }
+
+        private void SendEnterScene(ulong qwAccountID, ushort wMapID, List<uint> oVecHeroID, List<CQueueTeamInfo> oVecQueueTeamInfo)
+        {
+            PtcR2CNtf_EnterScene oPtc = new PtcR2CNtf_EnterScene();
+            oPtc.m_qwSceneID = m_qwNextSceneID++;
+            oPtc.m_wMapID = wMapID;
+            oPtc.m_dwCurServerTime = CSecTime.GetCurTime().GetTimeSec();
+            oPtc.m_nUtcOffsetSecond = CSecTime.m_nUtcOffsetSecond;
+            oPtc.m_oNtfEnterSceneInfo.m_oVecHeroID.AddRange(oVecHeroID);
+            oPtc.m_oNtfEnterSceneInfo.m_oMapAccountName[qwAccountID] = m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
+            oPtc.m_oNtfEnterSceneInfo.m_oVecQueueTeamInfo.AddRange(oVecQueueTeamInfo);
+            m_oMapAccountScene[qwAccountID] = oPtc;
+            m_oLoadingAccounts.Add(qwAccountID);
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oPtc, 0, true);
+            Log("account {0} enters map {1} as scene {2}", qwAccountID, wMapID, oPtc.m_qwSceneID);
+        }
+
+        private void StartScene(ulong qwAccountID)
+        {
+            PtcR2CNtf_EnterScene oEnter = m_oMapAccountScene[qwAccountID];
+            m_oLoadingAccounts.Remove(qwAccountID);
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_AfterEnterScene { m_qwSceneID = oEnter.m_qwSceneID, m_wMapID = oEnter.m_wMapID, m_oNtfEnterSceneInfo = oEnter.m_oNtfEnterSceneInfo }, 0, true);
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_StartScene(), 0, true);
+        }
+
+        private void OnEnterScene(uint dwProtocolID, object oProtocol, object oExtra)
+        {
+            PtcC2GReq_EnterScene oReq = (PtcC2GReq_EnterScene)oProtocol;
+            ulong qwAccountID = CurAccountID();
+            if (oReq.m_wMapID == 0 || oReq.m_oEnterSceneInfo.m_oVecHeroID.Count == 0)
+            {
+                Log("account {0}: entering map {1} with {2} heroes refused", qwAccountID, oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID.Count);
+                return;
+            }
+            SecurityElement oDrops = SecurityParser.FirstChildElement(m_oSettings, "drops");
+            PtcG2CNtf_BattleDrops oDropPtc = new PtcG2CNtf_BattleDrops();
+            oDropPtc.m_wMapID = oReq.m_wMapID;
+            oDropPtc.m_oDrops.m_nGold = int.Parse(oDrops.Attribute("gold"));
+            foreach (SecurityElement oItem in SecurityParser.GetAllChildElement(oDrops, "item"))
+            {
+                oDropPtc.m_oDrops.m_oItems.Add(new ItemChangeInfo { m_dwItemID = uint.Parse(oItem.Attribute("id")), m_wItemDelta = ushort.Parse(oItem.Attribute("count")) });
+            }
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oDropPtc, 0, true);
+            SendEnterScene(qwAccountID, oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID, new List<CQueueTeamInfo>());
+        }
+
+        private void OnNotifySceneLoadRate(uint dwProtocolID, object oProtocol, object oExtra)
+        {
+            ulong qwAccountID = CurAccountID();
+            if (((PtcC2GNtf_NotifySceneLoadRate)oProtocol).m_dwLoadRate == 100 && m_oLoadingAccounts.Contains(qwAccountID))
+            {
+                StartScene(qwAccountID);
+            }
+        }
+
+        // The elite match's players, by team; the watcher is not one of them.
+        private void OnWatchMatch(uint dwProtocolID, object oProtocol, object oExtra)
+        {
+            ulong qwAccountID = CurAccountID();
+            SecurityElement oMatch = SecurityParser.FirstChildElement(m_oSettings, "elitematch");
+            List<CQueueTeamInfo> oVecQueueTeamInfo = new List<CQueueTeamInfo>();
+            foreach (SecurityElement oPlayer in SecurityParser.GetAllChildElement(oMatch, "player"))
+            {
+                CQueueTeamInfo oTeamInfo = new CQueueTeamInfo { m_qwAccountID = ulong.Parse(oPlayer.Attribute("account")), m_strAccountName = oPlayer.Attribute("name"), m_dwBattleTeamID = uint.Parse(oPlayer.Attribute("team")) };
+                if (oTeamInfo.m_qwAccountID != qwAccountID)
+                {
+                    oVecQueueTeamInfo.Add(oTeamInfo);
+                }
+            }
+            SendEnterScene(qwAccountID, ushort.Parse(oMatch.Attribute("map")), new List<uint>(), oVecQueueTeamInfo);
+        }
+
+        private void OnLeaveScene(uint dwProtocolID, object oProtocol, object oExtra)
+        {
+            ulong qwAccountID = CurAccountID();
+            PtcR2CNtf_EnterScene oEnter = m_oMapAccountScene[qwAccountID];
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcR2CNtf_LeaveScene { m_qwSceneID = oEnter.m_qwSceneID, m_wMapID = oEnter.m_wMapID, m_qwAccountID = qwAccountID }, 0, true);
+            EnterHomeMap(qwAccountID);
+        }
+    }
+}

@@ -1,5 +1,5 @@
 // Stand-in for Unity's runtime settings and services: Time (advanced by Engine.Step), Application (platform and
-// paths are settings the host sets; LoadLevelAsync loads a blank scene), PlayerPrefs (kept in memory for the
+// paths are settings the host sets; LoadLevelAsync loads a blank scene with a main camera), PlayerPrefs (kept in memory for the
 // process), Screen, SystemInfo (this machine's values).
 using System;
 using System.Collections.Generic;
@@ -75,7 +75,7 @@ namespace UnityEngine
         }
 
         // Scenes are engine assets and are not written: loading one destroys the objects of the last scene (those not
-        // kept by DontDestroyOnLoad) and leaves a blank scene.
+        // kept by DontDestroyOnLoad) and leaves a blank scene holding what an empty scene holds, its main camera.
         public static AsyncOperation LoadLevelAsync(string levelName)
         {
             foreach (GameObject go in Engine.s_objects.ToArray())
@@ -83,6 +83,7 @@ namespace UnityEngine
                 if (go.transform.parent == null && !go.m_dontDestroyOnLoad)
                     Object.Destroy(go);
             }
+            new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
             return new AsyncOperation();
         }
 

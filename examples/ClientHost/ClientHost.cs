@@ -1,7 +1,9 @@
 // The host's part of the client's start, which the Unity engine does for the game: the player's data folder
 // (Application.persistentDataPath) is a writable copy of the shipped data, the platform is set, the scene's objects
-// are made (the UI root tagged UIRoot with its UIRoot component and the children UIAttach and "Panel - HUD", the UI
-// camera tagged UICamera with its Camera), GameManager is added to an object, and frames are run.
+// are made (the UI root tagged UIRoot with its UIRoot component and the children UIAttach, "Panel - HUD" and the UI
+// camera "Camera" tagged UICamera with its Camera, NGUI's UICamera and the blur effect), the loading screen's blank
+// prefab (UI/Standalone/UI_Loading_Fade) gets its SceneFadeTransition, GameManager is added to an object, and frames
+// are run.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -42,9 +44,14 @@ namespace ClientHost
             oUIRoot.AddComponent<UIRoot>();
             new GameObject("UIAttach").transform.parent = oUIRoot.transform;
             new GameObject("Panel - HUD").transform.parent = oUIRoot.transform;
-            GameObject oUICamera = new GameObject("UICamera");
+            GameObject oUICamera = new GameObject("Camera");
             oUICamera.tag = "UICamera";
+            oUICamera.transform.parent = oUIRoot.transform;
             oUICamera.AddComponent<Camera>();
+            oUICamera.AddComponent<UICamera>();
+            oUICamera.AddComponent<BlurEffect>();
+            // The loading screen's prefab carries its transition (art is not shipped: the blank prefab gets it).
+            Resources.Load<GameObject>("UI/Standalone/UI_Loading_Fade").AddComponent<SceneFadeTransition>();
             GameObject oGame = new GameObject("GameManager");
             oGame.AddComponent<GameManager>();
             Log("GameManager started: Client {0}, PlatformManager {1}", oGame.GetComponent<Client>() != null, oGame.GetComponent<PlatformManager>() != null);
@@ -59,12 +66,13 @@ namespace ClientHost
             }
         }
 
-        // Runs frames in real time until the client is logged in, the game quits or fMaxSeconds pass.
-        public bool Run(float fMaxSeconds)
+        // Runs frames in real time until the client is logged in (or bDone holds), the game quits or fMaxSeconds pass.
+        public bool Run(float fMaxSeconds, Func<bool> bDone = null)
         {
+            Func<bool> fDone = bDone ?? (() => IsLoggedIn);
             Stopwatch oWatch = Stopwatch.StartNew();
             double dLast = 0;
-            while (!IsLoggedIn && !Application.quitRequested && oWatch.Elapsed.TotalSeconds < fMaxSeconds)
+            while (!fDone() && !Application.quitRequested && oWatch.Elapsed.TotalSeconds < fMaxSeconds)
             {
                 Thread.Sleep(c_nFrameMsec);
                 double dNow = oWatch.Elapsed.TotalSeconds;
@@ -75,7 +83,7 @@ namespace ClientHost
                     m_oServer.Update();
                 }
             }
-            return IsLoggedIn;
+            return fDone();
         }
 
         // Ends the game as the engine does on quit: every object is destroyed (the client closes its session); the

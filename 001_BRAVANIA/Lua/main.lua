@@ -1,7 +1,11 @@
 -- The start of the game's Lua flow: LuaScriptMgr.Start runs this file once the patch is done. The game's own Lua UI
 -- is not in the repository; this is only what sets the login going: the patch gate (Client.Login), the core start
 -- (Client.InitCore), then the login (CoreProxy.RequestLoginAccount) to the default zone with the user name from
--- PlayerPrefs. CoreCallBack reports the link and the login to the functions registered here.
+-- PlayerPrefs. CoreCallBack reports the link and the login to the functions registered here. Then the start of the
+-- battle flow: when the core reports a scene other than the home map, PVEState gets the map and is entered and the
+-- loading screen changes the scene (it tells the server the load is done and waits for the scene's start); after the
+-- enter PVEState gets the battle UI, is updated each frame and is left when the scene is. The globals the battle and
+-- finish UI call (gSetHeroInfo2, gSetItemInfo) hand on to Client.UIProxy.
 import('UnityEngine')
 import('BRAVANIA', 'BRAVANIA')
 
@@ -32,7 +36,55 @@ local function OnLogout(oLogoutInfo)
     Log('logout')
 end
 
+local HOME_MAP_ID = 1
+local inBattle = false
+
+-- The levels ship no ground map: a blank texture (no black, so every cell is walkable) gives the scene its grid,
+-- 64 m square at 4 cells a metre.
+local function OnEnterScene(wMapID)
+    Log('enter map ' .. tostring(wMapID))
+    if wMapID == HOME_MAP_ID then
+        return
+    end
+    PVEState.Instance.CurrentMap = wMapID
+    CoreProxy.SetMapData(Texture2D(256, 256), 4, 0, 0, 0)
+    PVEState.Instance:Enter()
+    SceneTransition.Transition(PVEState.Instance.CurrentMapName, 'UI/Standalone/UI_Loading_Fade', PVEState.Instance.CurrentLoadingBGIndex, nil, nil, nil, true)
+end
+
+local function OnLeaveBattle()
+    Log('leave map ' .. tostring(PVEState.Instance.CurrentMap))
+    inBattle = false
+    PVEState.Instance:Exit()
+end
+
+local function OnAfterEnterScene(wMapID)
+    if wMapID == HOME_MAP_ID then
+        return
+    end
+    PVEState.Instance:InitUI(Client.UIProxy:AttachtUI('UI/Battle/UI_Battle'), OnLeaveBattle)
+    inBattle = true
+end
+
+function Update(deltaTime)
+    if inBattle then
+        PVEState.Instance:Update()
+    end
+end
+
+function gSetHeroInfo2(attach, heroInfo, isGrey, hideStar, hideLevel)
+    return Client.UIProxy:SetHeroInfo(attach, heroInfo, isGrey, hideStar, hideLevel, false, false)
+end
+
+function gSetItemInfo(attach, itemID, count, isItem)
+    local item = Client.UIProxy:AttachtUI('UI/Widget/Item', attach)
+    Client.UIProxy:SetItemInfoWithoutAttachPoint(item, CoreProxy.GetItemConf(itemID), count, count, true, attach, 0)
+    return item
+end
+
 Log('main.lua started')
+CoreCallBack.Instance.OnEnterSceneDelegate = OnEnterScene
+CoreCallBack.Instance.OnAfterEnterSceneDelegate = OnAfterEnterScene
 CoreCallBack.Instance:RegisterLoginCallback(OnSessionConnect, OnSessionClose, OnConnect, OnClose, OnLogin, OnLogout)
 Client.Instance:Login(function()
     Client.Instance:InitCore(function()

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using BRAVANIA;
 using ClientHost;
 using Game.Tests.Client;
 using GameCore;
@@ -15,24 +17,25 @@ namespace Game.Tests.Start
     {
     }
 
-    [Collection("Start")]
-    public class StartTests
+    // The README's start on free ports: the shipped patch files with the server list naming the game port, the
+    // game-server stand-in, and the host on a copy of the shipped data, logged in as "tester".
+    public sealed class StartWorld : IDisposable
     {
-        [Fact]
-        public void B5_Client_boots_patches_starts_the_core_and_logs_in_to_the_game_server()
+        public readonly CGameServer Server = new CGameServer();
+        public readonly CClientHost Host;
+        private readonly string m_strPatch = Path.Combine(Path.GetTempPath(), "patch-" + Guid.NewGuid().ToString("N"));
+
+        public StartWorld()
         {
-            // The shipped patch files, the server list naming a free port.
             int nPort = ClientKit.FreePort();
             int nHttpPort = ClientKit.FreePort();
             string strShipped = Path.Combine(CClientHost.FindFolder(Path.Combine("stubs", "GameServer", "patch")), "StandaloneWindows");
-            string strPatch = Path.Combine(Path.GetTempPath(), "patch-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(strPatch, "StandaloneWindows"));
+            Directory.CreateDirectory(Path.Combine(m_strPatch, "StandaloneWindows"));
             foreach (string strFile in Directory.GetFiles(strShipped))
             {
-                File.WriteAllText(Path.Combine(strPatch, "StandaloneWindows", Path.GetFileName(strFile)), File.ReadAllText(strFile).Replace("port=\"9100\"", "port=\"" + nPort + "\""));
+                File.WriteAllText(Path.Combine(m_strPatch, "StandaloneWindows", Path.GetFileName(strFile)), File.ReadAllText(strFile).Replace("port=\"9100\"", "port=\"" + nPort + "\""));
             }
-            CGameServer oServer = new CGameServer();
-            Assert.True(oServer.Start((ushort)nPort, nHttpPort, strPatch));
+            Assert.True(Server.Start((ushort)nPort, nHttpPort, m_strPatch));
             PlayerPrefs.SetString("UserName", "tester");
             // As in a new process: no objects or core left from other tests, the downloader on (a client's quit
             // switches it off).
@@ -40,11 +43,33 @@ namespace Game.Tests.Start
             CSingletonCore.Instance().Core = null;
             HttpDownload.Instance.Enable = true;
             AndroidJavaObject.Calls.Clear();
-            CClientHost oHost = new CClientHost(oServer);
-            oHost.Start(CClientHost.MakePersistentDataPath(CClientHost.FindFolder("001_BRAVANIA")), "http://127.0.0.1:" + nHttpPort + "/");
-            try
+            Host = new CClientHost(Server);
+            Host.Start(CClientHost.MakePersistentDataPath(CClientHost.FindFolder("001_BRAVANIA")), "http://127.0.0.1:" + nHttpPort + "/");
+        }
+
+        // Lua lines run in the client's LuaScriptMgr, as the game's Lua UI runs them.
+        public void Lua(string strChunk)
+        {
+            LuaScriptMgr.Instance.DoString("import('BRAVANIA', 'BRAVANIA')\nimport('Core', 'GameCore')\n" + strChunk);
+        }
+
+        public void Dispose()
+        {
+            Host.Stop();
+            Server.Stop();
+            Directory.Delete(m_strPatch, true);
+        }
+    }
+
+    [Collection("Start")]
+    public class StartTests
+    {
+        [Fact]
+        public void B5_Client_boots_patches_starts_the_core_and_logs_in_to_the_game_server()
+        {
+            using (StartWorld w = new StartWorld())
             {
-                Assert.True(oHost.Run(30f));
+                Assert.True(w.Host.Run(30f));
                 Assert.Null(Engine.LastException);
                 // The login reply named the account the client asked for, and CoreCallBack.OnLoginAccount took it as a
                 // success (it reports the login to the SDK; a failed one asks the SDK to log in again).
@@ -53,11 +78,48 @@ namespace Game.Tests.Start
                 Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.SubmitUserInfoOnLoginGame", AndroidJavaObject.Calls);
                 Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "serverlist.xml")));
             }
-            finally
+        }
+
+        [Fact]
+        public void B8_A_mission_started_in_Lua_after_the_login_is_fought_won_and_left_and_an_elite_match_is_watched()
+        {
+            using (StartWorld w = new StartWorld())
             {
-                oHost.Stop();
-                oServer.Stop();
-                Directory.Delete(strPatch, true);
+                Assert.True(w.Host.Run(30f));
+                CCore oCore = CSingletonCore.Instance().Core;
+                // The stand-in put the new account, with the settings' heroes, in the home map.
+                Assert.True(w.Host.Run(5f, () => oCore.Scene != null && oCore.Scene.MapID == 1));
+                Assert.Equal(new uint[] { 1001, 1002 }, oCore.Account.AccountInfo.m_oAccountSummary.m_oHeroList.Keys);
+
+                // The mission click: map 0 and a team of no hero are refused, then map 101 with the two heroes and
+                // one the account doesn't own.
+                w.Lua("local List = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')\n"
+                    + "local campaign = CoreProxy.GetGameCore():GetCampaign()\n"
+                    + "local heroes = List()\nheroes:Add(1001)\nheroes:Add(1002)\nheroes:Add(3001)\n"
+                    + "refused = not campaign:CanStartMission(0, heroes) and not campaign:CanStartMission(101, List()) and campaign:CanStartMission(101, heroes)\n"
+                    + "campaign:StartMission(0, heroes)\nstarted = campaign:StartMission(101, heroes)");
+                Assert.Equal(true, LuaScriptMgr.Instance.lua["refused"]);
+                Assert.Equal(true, LuaScriptMgr.Instance.lua["started"]);
+
+                // The loading screen fades out, the level loads, the load is reported and the scene starts: the
+                // screen fades in and goes; the heroes asked for that the account owns fight, the first in the scene,
+                // and it and the NPCs have Roles with their HUDs.
+                Assert.True(w.Host.Run(15f, () => UserControl.Instance.CurrentHero != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                Assert.Equal(101, oCore.Scene.MapID);
+                Assert.Equal(new uint[] { 1001, 1002 }, oCore.Account.BattleHeros.Select(u => u.HeroInfo.m_dwTemplateID));
+                Assert.All(oCore.Scene.GetAllUnits(), u => Assert.NotNull(((Role)u.ClientRole).HUD));
+
+                // Leaving returns to the home map, and the battle state is left.
+                w.Lua("CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback)");
+                Assert.True(w.Host.Run(5f, () => oCore.Scene != null && oCore.Scene.MapID == 1));
+                Assert.Null(PVEState.Instance.GetSkillButton());
+
+                // Watching an elite match enters its map as a spectator: the watcher is in neither team.
+                w.Lua("EliteProcessor.WatchMatch(CoreProxy.GetGameCore():GetAccount():GetAccountID(), 1, 0, luanet.import_type('EEliteMatchType').Group1)");
+                Assert.True(w.Host.Run(15f, () => SpectatorUI.Instance != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                Assert.True(PVEState.Instance.IsSpectator);
+                Assert.Equal(102, oCore.Scene.MapID);
+                Assert.Null(Engine.LastException);
             }
         }
     }

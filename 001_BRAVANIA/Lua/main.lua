@@ -5,7 +5,8 @@
 -- battle flow: when the core reports a scene other than the home map, PVEState gets the map and is entered and the
 -- loading screen changes the scene (it tells the server the load is done and waits for the scene's start); after the
 -- enter PVEState gets the battle UI, is updated each frame and is left when the scene is. The globals the battle and
--- finish UI call (gSetHeroInfo2, gSetItemInfo) hand on to Client.UIProxy.
+-- finish UI call (gSetHeroInfo2, gSetItemInfo) hand on to Client.UIProxy; the story player, which plays the rooms'
+-- story chats, is started with the core.
 import('UnityEngine')
 import('BRAVANIA', 'BRAVANIA')
 
@@ -88,6 +89,7 @@ CoreCallBack.Instance.OnAfterEnterSceneDelegate = OnAfterEnterScene
 CoreCallBack.Instance:RegisterLoginCallback(OnSessionConnect, OnSessionClose, OnConnect, OnClose, OnLogin, OnLogout)
 Client.Instance:Login(function()
     Client.Instance:InitCore(function()
+        StoryPlayer.Instance:Init()
         local server = ServerManager.Instance:GetDefaultServer()
         local userName = Client.Instance:GetUserName()
         Log('core started on the shipped tables; login of ' .. userName .. ' to zone ' .. tostring(server.m_wZoneID) .. ' at ' .. server.m_strIP .. ':' .. tostring(server.m_wPort))

@@ -686,6 +686,7 @@ namespace GameCore
                 m_oKungfuMgr = new KungfuMgr(this);
 
                 MessageDispatcher = new Dispatcher();
+                CUnit.StartAddHandler();
 
                 m_pChatProcessor = new ChatProcessor(this);
                 if (!m_pChatProcessor.Init())
@@ -1069,6 +1070,7 @@ namespace GameCore
                 CoolDownManager.UnInit();
             }
             m_pPlayerAiTimer.UnInit();
+            CUnit.EndRemoveHandle();
             if (null != m_pNetServerProcessor)
             {
                 m_pNetServerProcessor.UnInit();

@@ -136,6 +136,26 @@ namespace Game.Tests.Core
         }
 
         [Fact]
+        public void An_npc_at_no_hp_dies_is_counted_dead_and_leaves_the_scene()
+        {
+            using (CoreWorld w = new CoreWorld())
+            {
+                w.WriteScene();
+                w.Init();
+                w.Login();
+                w.EnterScene();
+                CUnit pNpc = w.Core.Scene.GetAllUnits().Single(u => u.UnitType == EUnitType.EUT_NPC);
+
+                ((IAttributes)pNpc.GetComponent(EUnitComponentType.Attribute))[EAttribute.ATTR_HP] = 0;
+                w.Step(1);
+                Assert.Equal(EUnitState.EUS_DEAD, pNpc.UnitState);
+                Assert.Same(pNpc, w.Core.Scene.m_oDeadNpcs.Single().Unit);
+                w.Step(5);
+                Assert.Null(w.Core.Scene.GetUnit(pNpc.UnitID));
+            }
+        }
+
+        [Fact]
         public void A_script_error_from_a_token_stream_reports_without_a_column()
         {
             OBBENOR.COctetsStream os = new OBBENOR.COctetsStream();

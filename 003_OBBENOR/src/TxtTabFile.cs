@@ -177,7 +177,7 @@ namespace OBBENOR
                     {
                         // Extra line breaks right after a row break add no empty rows. They only
                         // move the start of the next cell forward.
-                        if (bNewLine)
+                        if (bNewLine && i == oCellValue.m_dwOffset)
                         {
                             oCellValue.m_dwOffset = i + 1;
                             continue;

@@ -82,6 +82,17 @@ namespace Game.Tests.Obbenor
         }
 
         [Fact]
+        public void O6_Tab_file_in_bare_LF_keeps_its_one_cell_lines()
+        {
+            // A one-cell first line, a one-column table, and a blank line that adds no row.
+            TxtTabFile oFile = new TxtTabFile();
+            Assert.True(oFile.LoadContent("c\nID\n7\n\n-3\n"));
+            Assert.Equal(2, oFile.GetRowCount());
+            Assert.Equal(7, oFile.GetInt32(0, "ID", 0));
+            Assert.Equal(-3, oFile.GetInt32(1, "ID", 0));
+        }
+
+        [Fact]
         public void O7_GM_command_runs_with_parsed_parameters()
         {
             CGMMgr oMgr = new CGMMgr();

@@ -43,55 +43,16 @@ namespace OBBENOR
         /// Successive compressed blocks continue a single stream, so the receiver must inflate them
         /// in the order they were produced. Calls on one instance must not overlap.
         /// </summary>
-        private System.IO.MemoryStream m_oZipOutput = new System.IO.MemoryStream();
-        private System.IO.Compression.ZLibStream m_oZipStream;
-        private CInputStream m_oUnZipInput = new CInputStream();
-        private System.IO.Compression.ZLibStream m_oUnZipStream;
-
-        /// <summary>
-        /// Hands the inflate stream the bytes of the current UnCompress call, and reports the end
-        /// of them as "no more input yet".
-        /// </summary>
-        private class CInputStream : System.IO.Stream
-        {
-            private byte[] m_aInput;
-            private int m_nPos;
-            private int m_nEnd;
-            public void SetInput(byte[] aInput, int nBegin, int nCount)
-            {
-                m_aInput = aInput;
-                m_nPos = nBegin;
-                m_nEnd = nBegin + nCount;
-            }
-            public override int Read(byte[] buffer, int offset, int count)
-            {
-                int nLen = Math.Min(count, m_nEnd - m_nPos);
-                if (nLen <= 0)
-                {
-                    return 0;
-                }
-                Array.Copy(m_aInput, m_nPos, buffer, offset, nLen);
-                m_nPos += nLen;
-                return nLen;
-            }
-            public override bool CanRead { get { return true; } }
-            public override bool CanSeek { get { return false; } }
-            public override bool CanWrite { get { return false; } }
-            public override long Length { get { throw new NotSupportedException(); } }
-            public override long Position { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
-            public override void Flush() { }
-            public override long Seek(long offset, System.IO.SeekOrigin origin) { throw new NotSupportedException(); }
-            public override void SetLength(long value) { throw new NotSupportedException(); }
-            public override void Write(byte[] buffer, int offset, int count) { throw new NotSupportedException(); }
-        }
-
+        private ComponentAce.Compression.Libs.zlib.ZStream m_oZipStream = new ComponentAce.Compression.Libs.zlib.ZStream();
+        private ComponentAce.Compression.Libs.zlib.ZStream m_oUnZipStream = new ComponentAce.Compression.Libs.zlib.ZStream();
+        
         /// <summary>
         /// 构造函数
         /// </summary>
         public ZlibCompress()
         {
-            m_oZipStream = new System.IO.Compression.ZLibStream(m_oZipOutput, System.IO.Compression.CompressionLevel.Optimal, true);
-            m_oUnZipStream = new System.IO.Compression.ZLibStream(m_oUnZipInput, System.IO.Compression.CompressionMode.Decompress, true);
+            m_oZipStream.deflateInit(ComponentAce.Compression.Libs.zlib.zlibConst.Z_DEFAULT_COMPRESSION);
+            m_oUnZipStream.inflateInit();
         }
         /// <summary>
         /// 压缩
@@ -162,27 +123,27 @@ namespace OBBENOR
                 return -1;
             }
 
-            m_oZipOutput.SetLength(0);
-            try
-            {
-                m_oZipStream.Write(input, dwBegin, dwCount);
-                // Flush is a sync flush: each call emits all pending output, ending on a byte
-                // boundary, so the peer can inflate this block without waiting for more data.
-                m_oZipStream.Flush();
-            }
-            catch (Exception)
-            {
-                return -1;
-            }
-            // A completely filled output buffer counts as failure. Leave headroom: with a
-            // 1024-byte buffer and 200 bytes written, the call returns 200.
-            int nOutCount = (int)m_oZipOutput.Length;
-            if (nOutCount >= output.Length - dwOutPutBegin)
+            m_oZipStream.avail_in = dwCount;
+            m_oZipStream.next_in_index = dwBegin;
+            m_oZipStream.next_in = input;
+            m_oZipStream.avail_out = output.Length;
+            m_oZipStream.next_out = output;
+            m_oZipStream.next_out_index = dwOutPutBegin;
+            // Sync flush makes each call emit all pending output, ending on a byte boundary, so
+            // the peer can inflate this block without waiting for more data.
+            int iResult = m_oZipStream.deflate(ComponentAce.Compression.Libs.zlib.zlibConst.Z_SYNC_FLUSH);
+            if (iResult != ComponentAce.Compression.Libs.zlib.zlibConst.Z_OK)
             {
                 return -1;
             }
-            Array.Copy(m_oZipOutput.GetBuffer(), 0, output, dwOutPutBegin, nOutCount);
-            return nOutCount;
+            // A completely filled output buffer counts as failure, because zlib may still hold
+            // output it could not write. Leave headroom: with a 1024-byte buffer and 200 bytes
+            // written, avail_out is 824 and the call returns 200.
+            if (m_oZipStream.avail_out == 0)
+            {
+                return -1;
+            }
+            return output.Length - m_oZipStream.avail_out;
         }
         
         /// <summary>
@@ -250,32 +211,26 @@ namespace OBBENOR
                 return -1;
             }
             
-            m_oUnZipInput.SetInput(input, dwBegin, dwCount);
-            int nOutCount = 0;
-            int nRoom = output.Length - dwOutputBegin;
-            try
-            {
-                while (nOutCount < nRoom)
-                {
-                    int nLen = m_oUnZipStream.Read(output, dwOutputBegin + nOutCount, nRoom - nOutCount);
-                    if (nLen <= 0)
-                    {
-                        break;
-                    }
-                    nOutCount += nLen;
-                }
-            }
-            catch (Exception)
+            m_oUnZipStream.avail_in = dwCount;
+            m_oUnZipStream.next_in_index = dwBegin;
+            m_oUnZipStream.next_in = input;
+            m_oUnZipStream.avail_out = output.Length;
+            m_oUnZipStream.next_out = output;
+            m_oUnZipStream.next_out_index = dwOutputBegin;
+            // Only Z_OK counts as success. Any other result, including the end-of-stream code,
+            // returns -1.
+            int iResult = m_oUnZipStream.inflate(ComponentAce.Compression.Libs.zlib.zlibConst.Z_SYNC_FLUSH);
+            if (iResult != ComponentAce.Compression.Libs.zlib.zlibConst.Z_OK)
             {
                 return -1;
             }
             // As with compression, a full output buffer means the data may not all fit, so the
             // call reports -1.
-            if (nOutCount >= nRoom)
+            if (m_oUnZipStream.avail_out == 0)
             {
                 return -1;
             }
-            return nOutCount;
+            return output.Length - m_oUnZipStream.avail_out;
         }
     }
 

@@ -27,42 +27,6 @@ public class DayReceiveTable
     private DayReceiveTableAbstract m_oTableAbstract;
     public static bool HasTableAbstract = false;
 
-    private bool _LoadTableAbstract()
-    {
-        if(_RealLoadTableAbstract(m_strFileName) == true)
-        {
-            m_strRealFileName = m_strFileName;
-            return true;
-        }
-
-        string strRealPath = "";
-        int slashPos = m_strFileName.LastIndexOf('.');
-        if(slashPos >= 0)
-        {
-            if(m_strFileName.Substring(slashPos + 1) == "bytes")
-            {
-                int slashPos1 = m_strFileName.Substring(0,slashPos).LastIndexOf('.');
-                if(slashPos1 >= 0)
-                {
-                    slashPos = slashPos1;
-                }
-            }
-
-            strRealPath = m_strFileName.Substring(0, slashPos) + "_" + m_oTableMgr.m_strTableFileNameSuffix + m_strFileName.Substring(slashPos);
-        }
-        else
-        {
-            strRealPath = m_strFileName + "_" + m_oTableMgr.m_strTableFileNameSuffix;
-        }
-
-        if(_RealLoadTableAbstract(strRealPath) == true)
-        {
-            m_strRealFileName = strRealPath;
-            return true;
-        }
-        return false;
-    }
-
     public bool RealLoad()
     {
         if(_RealLoad(m_strFileName) == true)
@@ -340,46 +304,6 @@ public class DayReceiveTable
         return true;
     }
 
-    public DayReceiveConf GetDayReceiveConf(ushort key)
-    {
-        DayReceiveConf pCfg = null;
-        if (m_oMapCfg.TryGetValue(key, out pCfg)
-            && pCfg != null)
-        {
-            return pCfg;
-        }
-        if(DayReceiveTable.HasTableAbstract == false || m_bIsTabFile == true)
-        {
-            if (m_bRealLoad == false)
-            {
-                if (RealLoad() == false)
-                {
-                    return null;
-                }
-            }
-        }
-        else
-        {
-
-            if (_LoadTableAbstract() == false)
-            {
-                return null;
-            }
-
-            TableAbstractOffsetInfo offsetInfo = null;
-            if (m_oTableAbstract.m_oMapKey2OffsetInfo.TryGetValue(key, out offsetInfo) == false)
-            {
-                return null;
-            }
-
-            _ReadLoadByKey(m_strRealFileName, key);
-        }
-
-        pCfg = null;
-        m_oMapCfg.TryGetValue(key, out pCfg);
-        return pCfg;
-    }
-
     private DayReceiveConf _GetDayReceiveConf(ushort key)
     {
         DayReceiveConf pCfg = null;
@@ -394,49 +318,6 @@ public class DayReceiveTable
     public string GetFileName()
     {
         return m_strFileName;
-    }
-
-    private bool _ReadLoadByKey(string strFilePath, ushort oKey)
-    {
-        if(m_oTableAbstract == null)
-        {
-            return false;
-        }
-
-        if(m_oMapCfg.ContainsKey(oKey))
-        {
-            return true;
-        }
-
-        TableAbstractOffsetInfo offsetInfo = null;
-        if(m_oTableAbstract.m_oMapKey2OffsetInfo.TryGetValue(oKey, out offsetInfo) == false)
-        {
-            return false;
-        }
-
-        try
-        {
-            COctetsStream os = m_oTableMgr.os;
-            os.Clear();
-            os.Resize(offsetInfo.m_dwSize);
-            if (offsetInfo.m_dwSize != m_pFileReader.ReadFile(m_oFileStream, (int)(m_oTableAbstract.m_dwBeginDataOffset + offsetInfo.m_dwOffset)
-                , os.Data(), 0, (int)offsetInfo.m_dwSize))
-            {
-                CLogProcessor.Instance().LOG_CRI( "DayReceiveTable::_ReadLoadByKey, Load file '{0}' fail", strFilePath);
-                return false;
-            }
-
-            DayReceiveConf cfg = new DayReceiveConf();
-            os.UnMarshal(ref oKey);
-            os.UnMarshal(cfg);
-            m_oMapCfg.Add(oKey, cfg);
-        }
-        catch(Exception)
-        {
-            CLogProcessor.Instance().LOG_CRI( "DayReceiveTable::_ReadLoadByKey, Load file '{0}, Key:{1}' fail, UnMarshal Error", strFilePath, oKey);
-            return false;
-        }
-        return true;
     }
 
     private bool _RealLoadTableAbstract(string strFilePath)

@@ -37,7 +37,6 @@ namespace Game.Tests.CoreTop
         public void C2_Tables_load_from_tab_files_and_getters_return_the_rows()
         {
             Write("arenapurchase.txt", PurchaseTitles, "1\t5\t300\t20", "2\t10\t600\t40");
-            Write("common/dayreceive.txt", "Day\tItemID\tItemCount\tYuanbao", "1\t1001\t2\t0", "2\t0\t0\t50");
             CTableMgr oMgr = Init();
 
             ArenaPurchaseConf oConf = oMgr.ArenaPurchaseTable.GetArenaPurchaseConf(2);
@@ -46,8 +45,6 @@ namespace Game.Tests.CoreTop
             Assert.Equal(40u, oConf.m_dwArenaRevengeCost);
             Assert.Equal(2u, oMgr.ArenaPurchaseTable.GetCount());
             Assert.Null(oMgr.ArenaPurchaseTable.GetArenaPurchaseConf(3));
-            Assert.Equal(1001u, oMgr.DayReceiveTable.GetDayReceiveConf(1).m_dwItemID);
-            Assert.Equal(50u, oMgr.DayReceiveTable.GetDayReceiveConf(2).m_dwYuanbao);
         }
 
         [Fact]

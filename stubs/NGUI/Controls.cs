@@ -77,27 +77,16 @@ public class UIToggle : UIWidgetContainer
 {
     public static UIToggle current;
 
-    private bool mIsActive = true;
-    private bool mStarted;
+    private bool mIsActive;
 
-    public int group;
-    public bool startsActive;
+    // Set by the client around its writes; NGUI reads it only in toggle groups, which no toggle here is in.
     public bool optionCanBeNone;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     public bool value
     {
-        get { return mStarted ? mIsActive : startsActive; }
+        get { return mIsActive; }
         set { Set(value); }
-    }
-
-    void Start()
-    {
-        if (!mStarted)
-        {
-            mStarted = true;
-            mIsActive = startsActive;
-        }
     }
 
     void OnClick()
@@ -106,29 +95,10 @@ public class UIToggle : UIWidgetContainer
             value = !value;
     }
 
-    // Turning one toggle of a group on turns the others of the group off.
     public void Set(bool state)
     {
-        if (!mStarted)
-        {
-            mStarted = true;
-            mIsActive = startsActive;
-        }
-        if (!state && !optionCanBeNone && group != 0 && mIsActive)
-            return;
         if (mIsActive == state)
             return;
-        if (state && group != 0)
-        {
-            foreach (UIToggle other in Object.FindObjectsOfType<UIToggle>())
-            {
-                if (other != this && other.group == group && other.value)
-                {
-                    other.mIsActive = false;
-                    other.Notify();
-                }
-            }
-        }
         mIsActive = state;
         Notify();
     }
@@ -160,9 +130,7 @@ public class UIButtonColor : UIWidgetContainer
 
     protected State mState = State.Normal;
 
-    public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
     public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
-    public Color disabledColor = new Color(0.5f, 0.5f, 0.5f);
     private Color mDefaultColor = Color.white;
 
     public Color defaultColor
@@ -171,14 +139,14 @@ public class UIButtonColor : UIWidgetContainer
         set { mDefaultColor = value; }
     }
 
-    // The target widget takes the state's color.
+    // The target widget takes the pressed color while pressed, else its default color.
     public virtual void SetState(State state, bool instant)
     {
         mState = state;
         UIWidget w = GetComponent<UIWidget>();
         if (w == null)
             return;
-        w.color = state == State.Hover ? hover : state == State.Pressed ? pressed : state == State.Disabled ? disabledColor : mDefaultColor;
+        w.color = state == State.Pressed ? pressed : mDefaultColor;
     }
 }
 
@@ -187,17 +155,10 @@ public class UIButton : UIButtonColor
     public static UIButton current;
 
     public List<EventDelegate> onClick = new List<EventDelegate>();
-    private bool mEnabled = true;
-
-    public bool isEnabled
-    {
-        get { return mEnabled && enabled; }
-        set { mEnabled = value; }
-    }
 
     void OnClick()
     {
-        if (!isEnabled)
+        if (!enabled)
             return;
         current = this;
         try

@@ -260,17 +260,11 @@ namespace UnityEngine
             return (Color[])m_pixels.Clone();
         }
 
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x >= 0 && y >= 0 && x < m_width && y < m_height)
-                m_pixels[y * m_width + x] = color;
-        }
-
         public void ReadPixels(Rect source, int destX, int destY)
         {
-            for (int y = 0; y < (int)source.height; y++)
-                for (int x = 0; x < (int)source.width; x++)
-                    SetPixel(destX + x, destY + y, Color.black);
+            for (int y = destY; y < destY + (int)source.height && y < m_height; y++)
+                for (int x = destX; x < destX + (int)source.width && x < m_width; x++)
+                    m_pixels[y * m_width + x] = Color.black;
         }
 
         public void Apply()
@@ -433,24 +427,12 @@ namespace UnityEngine
 
         public Color color
         {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
+            set { m_properties["_Color"] = value; }
         }
 
         public bool HasProperty(string propertyName)
         {
             return m_properties.ContainsKey(propertyName);
-        }
-
-        public void SetColor(string propertyName, Color color)
-        {
-            m_properties[propertyName] = color;
-        }
-
-        public Color GetColor(string propertyName)
-        {
-            object v;
-            return m_properties.TryGetValue(propertyName, out v) && v is Color ? (Color)v : Color.white;
         }
 
         public void SetVector(string propertyName, Vector4 vector)

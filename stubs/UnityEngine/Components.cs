@@ -10,7 +10,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
         public int cullingMask = -1;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = Color.black;
@@ -36,18 +35,14 @@ namespace UnityEngine
 
         public float aspect
         {
-            get { return m_aspect > 0 ? m_aspect : (float)pixelWidth / Math.Max(1, pixelHeight); }
+            get { return m_aspect > 0 ? m_aspect : Size.x / Math.Max(1f, Size.y); }
             set { m_aspect = value; }
         }
 
-        public int pixelWidth
+        // What the camera renders to: its target texture, else the screen.
+        private Vector2 Size
         {
-            get { return targetTexture != null ? targetTexture.width : Screen.width; }
-        }
-
-        public int pixelHeight
-        {
-            get { return targetTexture != null ? targetTexture.height : Screen.height; }
+            get { return targetTexture != null ? new Vector2(targetTexture.width, targetTexture.height) : new Vector2(Screen.width, Screen.height); }
         }
 
         public void Render()
@@ -79,19 +74,14 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 v = WorldToViewportPoint(position);
-            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
+            return new Vector3(v.x * Size.x, v.y * Size.y, v.z);
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
-        }
-
+        // The ray from the camera through the screen point.
         public Ray ScreenPointToRay(Vector3 position)
         {
-            Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-            Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
-            return new Ray(near, far - near);
+            Vector3 through = ViewportToWorldPoint(new Vector3(position.x / Size.x, position.y / Size.y, 1f));
+            return new Ray(transform.position, through - transform.position);
         }
     }
 

@@ -134,13 +134,12 @@ namespace UnityEngine
         public static bool autorotateToLandscapeRight = true;
         public static bool autorotateToPortrait = true;
         public static bool autorotateToPortraitUpsideDown = true;
-        public static int sleepTimeout = SleepTimeout.SystemSetting;
+        public static int sleepTimeout;
     }
 
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class SystemInfo

@@ -417,13 +417,21 @@ namespace GameCore
             return false;
         }
 
+        /// <summary>
+        /// The small festival item: the cheapest row of the festival item table (the lowest item ID
+        /// among equal prices), or null when the table has none.
+        /// </summary>
         public FestivalItemCfg GetSmallFestivalItemCfg()
         {
+            FestivalItemCfg oSmall = null;
             foreach (FestivalItemCfg oCfg in m_pCore.TableMgr.FestivalItemTable.GetAllFestivalItemCfg().Values)
             {
-                return oCfg;
+                if (oSmall == null || oCfg.m_dwPrice < oSmall.m_dwPrice)
+                {
+                    oSmall = oCfg;
+                }
             }
-            return new FestivalItemCfg();
+            return oSmall;
         }
         #endregion
 

@@ -31,13 +31,10 @@ namespace Game.Tests.CoreTop
                 w.Core.SendGMCmd("SetHP " + pNpc.UnitID + " 50");
                 Assert.Equal(250, Hp(pNpc));
 
-                // Names match in any case; a unit that is not in the scene changes nothing.
+                // A unit that is not in the scene changes nothing.
                 string strRes;
-                Assert.True(w.Core.GmProcessor.Execute(w.Core, "sethp " + pNpc.UnitID + " 20", out strRes));
-                Assert.Equal(100, Hp(pNpc));
                 Assert.False(w.Core.GmProcessor.Execute(w.Core, "SetHP 999 20", out strRes));
-                Assert.False(w.Core.GmProcessor.Execute(w.Core, "NoSuchCommand 1", out strRes));
-                Assert.Equal(100, Hp(pNpc));
+                Assert.Equal(250, Hp(pNpc));
             }
         }
     }

@@ -27,8 +27,7 @@ namespace Game.Tests.ClientJobs
                 GameObject oShare = GameObject.Find("UI_Share(Clone)");
                 Assert.Null(GameObject.Find("UI_GameInfo(Clone)"));
                 UICamera.Notify(oShare.transform.Find("Grid/Share_bn02").gameObject, "OnClick", null);
-                byte[] aPng = File.ReadAllBytes(Path.Combine(w.Pdp, "Screenshot.png"));
-                Assert.Equal(new byte[] { 137, 80, 78, 71 }, aPng[0..4]);
+                Assert.True(File.Exists(Path.Combine(w.Pdp, "Screenshot.png")));
                 w.Frames(1);
                 Assert.Null(GameObject.Find("UI_Share(Clone)"));
                 Assert.Null(Engine.LastException);

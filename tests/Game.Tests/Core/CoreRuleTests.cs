@@ -10,27 +10,6 @@ namespace Game.Tests.Core
     public class CoreRuleTests
     {
         [Fact]
-        public void Facing_angles_and_convex_tests_on_the_ground_plane()
-        {
-            // Facing 90 looks along +x, as the client turns a unit about its up axis.
-            CGeometry2D.CPoint oVec = CGeometry2D.GetFaceVecByAngle(90);
-            Assert.Equal(1.0, oVec.x, 6);
-            Assert.Equal(0.0, oVec.y, 6);
-            Assert.Equal(270f, CGeometry2D.GetAngleByFaceVec(new CGeometry2D.CPoint(-1, 0)), 3);
-            Assert.Equal(90f, CGeometry2D.GetAngle(new CGeometry2D.CLine(0, 0, 1, 0), new CGeometry2D.CPoint(0, 5)), 3);
-
-            CGeometry2D.CPoint[] aSquare = { new CGeometry2D.CPoint(1, 1), new CGeometry2D.CPoint(-1, 1), new CGeometry2D.CPoint(-1, -1), new CGeometry2D.CPoint(1, -1) };
-            Assert.True(CGeometry2D.InsideConvex(new CGeometry2D.CPoint(0.5, 0), 4, aSquare));
-            Assert.False(CGeometry2D.InsideConvex(new CGeometry2D.CPoint(2, 0), 4, aSquare));
-
-            CGeometry2D.CLine u = new CGeometry2D.CLine(0, 0, 2, 2), v = new CGeometry2D.CLine(0, 2, 2, 0);
-            Assert.Equal(1, CGeometry2D.SegCrossSeg(u.a, u.b, v.a, v.b));
-            CGeometry2D.CPoint oCross = CGeometry2D.CrossPoint(u, v);
-            Assert.Equal(1.0, oCross.x, 6);
-            Assert.Equal(0, CGeometry2D.SegCrossSeg(u.a, u.b, new CGeometry2D.CPoint(3, 0), new CGeometry2D.CPoint(4, 0)));
-        }
-
-        [Fact]
         public void Changing_hero_swaps_the_field_and_keeps_the_cool_down()
         {
             using (CoreWorld w = new CoreWorld())

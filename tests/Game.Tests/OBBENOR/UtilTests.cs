@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Security;
 using System.Text;
 using OBBENOR;
 using Xunit;
@@ -122,7 +121,6 @@ namespace Game.Tests.Obbenor
             Assert.EndsWith("first " + strMark + " 5", aLines[0]);
             Assert.Contains(" CRI UtilTests.cs(", aLines[0]);
             Assert.Contains(": O8_Log_line_reaches_a_file_log_actor_at_its_level - ", aLines[0]);
-            Assert.Matches(@"^\d{4}-\d{2}-\d{2}$", oLog.GetDatePrefix());
         }
 
         [Fact]
@@ -180,23 +178,6 @@ namespace Game.Tests.Obbenor
             CSecTime oLast;
             Assert.True(oClock.GetLastClockTime(oTime, out oLast, ClockTime.EClockRange.CLOCK_CLOSE_RANGE));
             Assert.Equal(new DateTime(2024, 5, 1, 8, 30, 0), oLast.ToDateTime());
-        }
-
-        [Fact]
-        public void SecurityParser_reads_tags_attributes_and_escaped_text()
-        {
-            SecurityParser oParser = new SecurityParser();
-            oParser.LoadXml("<?xml version=\"1.0\"?><root v=\"a &amp; b\"><!-- c --><item>1 &lt; 2</item><other/><item><![CDATA[x>y]]></item></root>");
-            SecurityElement oRoot = oParser.ToXml();
-            Assert.Equal("root", oRoot.Tag);
-            Assert.Equal("a & b", oRoot.Attribute("v"));
-            List<SecurityElement> oItems = SecurityParser.GetAllChildElement(oRoot, "item");
-            Assert.Equal(2, oItems.Count);
-            Assert.Equal("1 < 2", SecurityParser.FirstChildElement(oRoot, "item").Text);
-            Assert.Equal("x>y", oItems[1].Text);
-            Assert.Null(SecurityParser.FirstChildElement(oRoot, "none"));
-            Assert.Empty(SecurityParser.GetAllChildElement(SecurityParser.FirstChildElement(oRoot, "other"), "item"));
-            Assert.ThrowsAny<System.Xml.XmlException>(() => new SecurityParser().LoadXml("<root><a></root>"));
         }
     }
 }

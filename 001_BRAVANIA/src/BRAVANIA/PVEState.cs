@@ -360,7 +360,7 @@ namespace BRAVANIA
 			{
 				if (unit.NpcType == ENpcType.ENT_BOSS || unit.NpcType == ENpcType.ENT_ELITE_NPC || unit.NpcType == ENpcType.ENT_FOLLOW)
 				{
-					if (unit.GetOriginalRelation(curHero) == EBattleRelation.BATTLE_RELATION_AMICABLE)
+					if (unit.GetOriginalRelation(curHero) == EBattleRelation.BATTLE_RELATION_OPPOSITE)
 					{
 						m_npcList.Add(role);
 					}
@@ -1981,7 +1981,7 @@ namespace BRAVANIA
 		{
 			// A drop needs the HUD, a drop table with positive gold and a positive NPC count. Only
 			// roles in m_npcList qualify, and NPCs are added there only when they count as
-			// teammates of the current hero.
+			// enemies of the current hero.
 			if (null == m_hudUI || null == m_dropInfo || m_dropInfo.m_nGold <= 0 || m_npcCount <= 0)
 			{
 				return;

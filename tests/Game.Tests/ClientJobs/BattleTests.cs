@@ -33,5 +33,18 @@ namespace Game.Tests.ClientJobs
                 Assert.Null(Engine.LastException);
             }
         }
+
+        [Fact]
+        public void B8_A_boss_is_among_the_enemies_the_battle_reads()
+        {
+            using (JobWorld w = new JobWorld(d => d.Write("Role.txt",
+                System.IO.File.ReadAllText(System.IO.Path.Combine(d.m_strRoot, "Tables/Role.txt")).Replace("ENT_NORMAL_NPC", "ENT_BOSS"))))
+            {
+                w.EnterBattle();
+                CUnit boss = w.World.Core.Scene.GetAllUnits().Single(u => u.NpcType == ENpcType.ENT_BOSS);
+                // The arrows to off-screen enemies, the collisions and the drops read NPCList.
+                Assert.Equal(new[] { boss.ClientRole }, PVEState.Instance.NPCList);
+            }
+        }
     }
 }

@@ -140,7 +140,7 @@ namespace BRAVANIA
                 Client.UIProxy.SetLabelText(m_UIHPText, string.Format("{0}/{1}", NumberToString(Mathf.Max(0, hp)), NumberToString(hpMax)));
             }
 
-            int currentSeg = attr.GetCurrentSegment(EAttribute.ATTR_SP);
+            int currentSeg = attr.GetCurrentSegment(EAttribute.ATTR_TOLERANCE);
             // The first frame at the top segment shows the second bar and fills both bars at once;
             // later frames only track the top segment.
             if (currentSeg == MaxMPSeg && !m_UIMPNode2.activeInHierarchy)
@@ -154,7 +154,7 @@ namespace BRAVANIA
             }
             else if (currentSeg == MaxMPSeg)
             {
-                float per = attr.GetCurrentSegmentPercent(EAttribute.ATTR_SP);
+                float per = attr.GetCurrentSegmentPercent(EAttribute.ATTR_TOLERANCE);
                 m_UIMPFx2.SetActive(per > 0 && per < 1);
                 Client.UIProxy.SetProgressValue(m_UIMP2, per);
                 // While energy is at the top segment, any pending refill countdown is dropped.
@@ -165,10 +165,9 @@ namespace BRAVANIA
                 m_UIMPNode2.SetActive(false);
             }
 
-            SegmentalAttribute attribute = attr.GetSegmentalAttribute(EAttribute.ATTR_SP);
-            // The two-segment layout needs at least three fences, which give two segment widths. The core
-            // gives SP no fences of its own (GetSegmentalAttribute is null then), and the bar is left as it is.
-            if (attribute != null && attribute.Fences.Count > 2)
+            SegmentalAttribute attribute = attr.GetSegmentalAttribute(EAttribute.ATTR_TOLERANCE);
+            // The two-segment layout needs at least three fences, which give two segment widths.
+            if (attribute.Fences.Count > 2)
             {
                 if (m_recoveryMP > Time.time)
                 {
@@ -189,7 +188,7 @@ namespace BRAVANIA
                     Client.UIProxy.SetProgressValue(m_UIMP3, temp2 / (temp2 + temp1));
                     if (currentSeg == MaxMPSeg - 1)
                     {
-                        float per = attr.GetCurrentSegmentPercent(EAttribute.ATTR_SP);
+                        float per = attr.GetCurrentSegmentPercent(EAttribute.ATTR_TOLERANCE);
                         // Maps progress in the second segment onto the whole bar; with the widths
                         // above, half way gives (0.5*60+40)/100 = 0.7.
                         per = (per * temp1 + temp2) / (temp2 + temp1);
@@ -199,7 +198,7 @@ namespace BRAVANIA
                     }
                     else if (currentSeg < MaxMPSeg - 1)
                     {
-                        float per = attr.GetCurrentSegmentPercent(EAttribute.ATTR_SP);
+                        float per = attr.GetCurrentSegmentPercent(EAttribute.ATTR_TOLERANCE);
                         // Progress in the first segment only covers the first segment's share of
                         // the bar.
                         per = per * temp2 / (temp2 + temp1);

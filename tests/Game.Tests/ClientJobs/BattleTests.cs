@@ -35,6 +35,19 @@ namespace Game.Tests.ClientJobs
         }
 
         [Fact]
+        public void B8_The_hero_bar_shows_its_tolerance_segments()
+        {
+            using (JobWorld w = new JobWorld(d => d.Write("Role.txt", "c\r\nID\tUnitType\tNpcType\tHP\tFactionID\tRegularSkill\tStarLevel\tTolerance1\tTolerance2\r\n"
+                + "1001\tEUT_HERO\tENT_INVALID_NPC\t1000\t1\t101\t1\t40\t60\r\n1002\tEUT_HERO\tENT_INVALID_NPC\t800\t1\t101\t1\t0\t0\r\n")))
+            {
+                w.EnterBattle();
+                // Fences 0, 40 and 100: the mark between the two segments stands at 0.4 of the bar.
+                Assert.Equal(0.4f, GameObject.Find("Head_L(Clone)").transform.Find("Player_Info/Player_DP/PR03/pr_bg").GetComponent<UIProgressBar>().value);
+                Assert.Null(Engine.LastException);
+            }
+        }
+
+        [Fact]
         public void B8_A_boss_is_among_the_enemies_the_battle_reads()
         {
             using (JobWorld w = new JobWorld(d => d.Write("Role.txt",

@@ -48,4 +48,10 @@ public enum EMoveState
     /// every value above stays.
     /// </summary>
     EMoveState_HitTarget = 100,
+
+    /// <summary>
+    /// A player's cast, as the client reports it; MOVE_STATE_STAND would read as no operation to the
+    /// auto-attack AI.
+    /// </summary>
+    CastSkill = 101,
 }

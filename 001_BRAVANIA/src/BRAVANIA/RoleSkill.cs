@@ -315,7 +315,7 @@ namespace BRAVANIA
             }
             // The role is marked as operated and AI-cast, and movement is stopped, before the cast
             // begins.
-            CoreProxy.OnPlayerOperate(m_owner.UnitID,EMoveState.MOVE_STATE_STAND, false);
+            CoreProxy.OnPlayerOperate(m_owner.UnitID,EMoveState.CastSkill, false);
             CoreProxy.SetIsCastByAi((uint)m_owner.UnitID);
             CoreProxy.StopUnitMove(m_owner.CoreUnit, true);
             var process = m_learnedSkill.CastSkill(id);

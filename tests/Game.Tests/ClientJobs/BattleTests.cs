@@ -24,12 +24,16 @@ namespace Game.Tests.ClientJobs
                     .GetComponent(EUnitComponentType.Attribute);
                 int hp = npc[EAttribute.ATTR_HP];
 
+                System.Collections.Generic.List<EMoveState> oOperations = new System.Collections.Generic.List<EMoveState>();
+                w.World.Core.MessageDispatcher.AddHandler(global::core.message.MessageType.PlayerOperate, m => oOperations.Add(((PlayerOperateMessage)m).MoveState));
                 // A unit takes no orders for its first 900 ms (wall clock) in the scene.
                 System.Threading.Thread.Sleep(950);
                 UICamera.Notify(PVEState.Instance.GetSkillButton().GetAttackButtonUI(), "OnPress", true);
                 w.Frames(10, true);
 
                 Assert.Equal(hp - 100, npc[EAttribute.ATTR_HP]);
+                // The player's cast is an operation the auto-attack AI hears of.
+                Assert.Equal(new[] { EMoveState.CastSkill }, oOperations);
                 Assert.Null(Engine.LastException);
             }
         }

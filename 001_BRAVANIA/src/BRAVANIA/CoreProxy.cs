@@ -78,6 +78,10 @@ namespace BRAVANIA
 
         public static bool RequestEnterScene( ushort wMapID, object d )
         {
+            if (!CSingletonCore.Instance().Core.EnterScene(wMapID, new EnterSceneInfo()))
+                return false;
+
+            RegisterOnEnterScene(d);
             return true;
         }
 

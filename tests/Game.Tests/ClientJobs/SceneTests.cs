@@ -40,5 +40,21 @@ namespace Game.Tests.ClientJobs
                 Assert.Null(Engine.LastException);
             }
         }
+
+        [Fact]
+        public void B7_RequestEnterScene_asks_the_server_and_its_callback_hears_the_enter()
+        {
+            using (JobWorld w = new JobWorld(null, true))
+            {
+                object oEntered = null;
+                Assert.True(CoreProxy.RequestEnterScene(100, (LuaFunction)(a => { oEntered = a[0]; return null; })));
+                Assert.Equal(100, w.Peer.Recv<PtcC2GReq_EnterScene>(w.World).m_wMapID);
+
+                PtcR2CNtf_EnterScene oEnter = new PtcR2CNtf_EnterScene { m_qwSceneID = 1, m_wMapID = 100 };
+                oEnter.m_oNtfEnterSceneInfo.m_oVecHeroID.Add(1001);
+                oEnter.Process(w.World.Core, 0);
+                Assert.Equal(100.0, oEntered);
+            }
+        }
     }
 }

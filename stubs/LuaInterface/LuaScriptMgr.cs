@@ -1,6 +1,6 @@
 // Stand-in for uLua's LuaScriptMgr, running Lua 5.4 through the NuGet package NLua (its CLR package is loaded, so
 // scripts reach C# with import). Scripts are files under {Application.persistentDataPath}/Lua, which is also Lua's
-// package.path for require.
+// package.path for require. Strings cross between Lua and C# as UTF-8, as uLua's do.
 //   Start()            runs main.lua
 //   Update()           calls the Lua global Update(deltaTime) if the scripts define it
 //   ApplicationPause() calls the Lua global OnApplicationPause(paused) if defined
@@ -11,6 +11,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using System.Text;
 using LuaInterface;
 using UnityEngine;
 
@@ -24,6 +25,7 @@ public class LuaScriptMgr
     {
         Instance = this;
         lua = new NLua.Lua();
+        lua.State.Encoding = Encoding.UTF8;
         lua.LoadCLRPackage();
         lua.RegisterLuaDelegateType(typeof(LuaFunction), typeof(LuaFunctionDelegate));
         HandFunctionsToObjectParameters();

@@ -1,3 +1,4 @@
+using System.IO;
 using BRAVANIA;
 using UnityEngine;
 using Xunit;
@@ -12,15 +13,24 @@ namespace Game.Tests.Client
         {
             using (LocalHttp patch = new LocalHttp())
             {
-                ClientKit.Start(patch.Url);
+                string pdp = ClientKit.Start(patch.Url);
                 CommandManager commands = CommandManager.Instance;
                 LuaScriptMgr lua = new LuaScriptMgr();
                 lua.DoString("import('BRAVANIA', 'BRAVANIA')\n" +
-                             "function SetDelay(frames) TutorialManager.Instance.clickDelayFrame = tonumber(frames) * 2 end");
+                             "function SetDelay(frames) TutorialManager.Instance.clickDelayFrame = tonumber(frames) * 2 end\n" +
+                             "text = MultiLang.GetText('一朵桃花')");
 
                 Assert.True(commands.ParseCommand("lua call SetDelay 7"));
                 Assert.Equal(14, TutorialManager.Instance.clickDelayFrame);
+                // A key the string table lacks comes back as it went in.
+                Assert.Equal("一朵桃花", lua.lua["text"]);
                 lua.Destroy();
+
+                // The client's own Lua reruns a file on each reload.
+                File.WriteAllText(Path.Combine(pdp, "Lua", "reload.lua"), "reloads = (reloads or 0) + 1");
+                Assert.True(commands.ParseCommand("lua reload reload.lua"));
+                Assert.True(commands.ParseCommand("lua reload reload.lua"));
+                Assert.Equal(2d, BRAVANIA.Client.Instance.LuaMgr.lua["reloads"]);
             }
         }
 

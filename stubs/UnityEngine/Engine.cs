@@ -4,6 +4,9 @@
 //                            and last the Destroys asked for during the frame.
 //   Engine.Reset()           destroys every object, drops the log callback and sets Time back to zero (PlayerPrefs
 //                            keep their values).
+//   Engine.Type(line), PressKey(key), PressButton(label)
+//                            the user's input to the immediate-mode GUI, taken in the next frame's OnGUI pass: the
+//                            line is typed into the text field, Event.current is the key down, the button is pressed.
 // Exceptions thrown by messages are logged (Debug.LogException) and the frame goes on, as in the engine;
 // Engine.LastException keeps the last one for the host.
 using System;
@@ -67,6 +70,9 @@ namespace UnityEngine
                     if (mb.m_started && mb.isActiveAndEnabled && !mb.m_destroyed)
                         Send(mb, "OnGUI");
                 }
+                GUI.s_typed = null;
+                GUI.s_pressed = null;
+                Event.s_keyDown = null;
 
                 RunCoroutines(true);
             }
@@ -93,6 +99,21 @@ namespace UnityEngine
             Time.Reset();
             Application.s_logCallback = null;
             LastException = null;
+        }
+
+        public static void Type(string line)
+        {
+            GUI.s_typed = line;
+        }
+
+        public static void PressKey(KeyCode key)
+        {
+            Event.s_keyDown = new Event { type = EventType.KeyDown, keyCode = key };
+        }
+
+        public static void PressButton(string label)
+        {
+            GUI.s_pressed = label;
         }
 
         internal static MonoBehaviour[] Live()

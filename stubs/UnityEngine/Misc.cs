@@ -1,5 +1,6 @@
 // Stand-in for Unity's small services: Debug (to the console and to the handler RegisterLogCallback set), Random, Input (no input device: no touches, no
-// buttons), the immediate-mode GUI (draws nothing; a button is never pressed), RenderSettings, UnityException,
+// buttons), the immediate-mode GUI (draws nothing; it takes the user's input the host gives through Engine.Type,
+// PressKey and PressButton in the next OnGUI pass), RenderSettings, UnityException,
 // the attributes and the enums the code names.
 using System;
 using System.Collections.Generic;
@@ -147,17 +148,18 @@ namespace UnityEngine
     {
     }
 
-    // The current GUI event: a layout pass (no key is pressed).
+    // The current GUI event: a layout pass, or the key the host pressed (Engine.PressKey) for one OnGUI pass.
     public class Event
     {
         private static readonly Event s_layout = new Event();
+        internal static Event s_keyDown;
 
         public EventType type = EventType.Layout;
         public KeyCode keyCode = KeyCode.None;
 
         public static Event current
         {
-            get { return s_layout; }
+            get { return s_keyDown ?? s_layout; }
         }
     }
 
@@ -165,6 +167,9 @@ namespace UnityEngine
     {
         private static string s_nextControlName = "";
         private static string s_focused = "";
+        // The host's input for one OnGUI pass: the line typed into the text field, the label of the button pressed.
+        internal static string s_typed;
+        internal static string s_pressed;
 
         public static GUISkin skin = new GUISkin();
         public static Color color = Color.white;
@@ -218,12 +223,12 @@ namespace UnityEngine
 
         public static string TextField(string text, params GUILayoutOption[] options)
         {
-            return text;
+            return text + GUI.s_typed;
         }
 
         public static bool Button(string text, params GUILayoutOption[] options)
         {
-            return false;
+            return text == GUI.s_pressed;
         }
     }
 

@@ -239,8 +239,10 @@ namespace BRAVANIA
             }
         }
 
+        // The core's GM answers show on the GM console, which is there in debug mode.
         public void OnGMCmdAck(EGMMessageType eGMMessageType, string strMessage, bool bResult, string strReason)
         {
+            OnPrintDebugMessage(strMessage + ": " + strReason);
         }
 
         //
@@ -352,6 +354,10 @@ namespace BRAVANIA
 
 		public void OnPrintDebugMessage(string strMessage)
 		{
+			if (StatisticManager.Instance != null)
+			{
+				StatisticManager.Instance.ShowMessage(strMessage);
+			}
 		}
 
         public void OnReplyAccountBriefInfoList(List<AccountBriefInfo> oVecAccountBriefInfo)

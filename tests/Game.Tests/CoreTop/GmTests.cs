@@ -1,7 +1,10 @@
 using System.Linq;
+using System.Reflection;
+using Game.Tests.ClientJobs;
 using Game.Tests.Core;
 using GameCore;
 using core.unit;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.CoreTop
@@ -35,6 +38,32 @@ namespace Game.Tests.CoreTop
                 string strRes;
                 Assert.False(w.Core.GmProcessor.Execute(w.Core, "SetHP 999 20", out strRes));
                 Assert.Equal(250, Hp(pNpc));
+            }
+        }
+
+        private static string ConsoleMessage()
+        {
+            return (string)typeof(StatisticManager).GetField("m_message", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(StatisticManager.Instance);
+        }
+
+        [Fact]
+        public void B17_A_command_typed_into_the_GM_console_runs_and_the_answers_show()
+        {
+            using (JobWorld w = new JobWorld(null, true))
+            {
+                w.World.Core.m_oGmProcessor = new CGmProcessor();
+                Assert.True(w.World.Core.m_oGmProcessor.Init());
+                // The game's Lua opens the console; the user types a command and presses Return.
+                LuaScriptMgr.Instance.DoString("import('BRAVANIA', 'BRAVANIA')\nStatisticManager.Instance.ShowGM = true");
+                Engine.Type("ReloadBuff");
+                w.Frames(1);
+                Engine.PressKey(KeyCode.Return);
+                w.Frames(1);
+                Assert.StartsWith("ReloadBuff ", ConsoleMessage());
+
+                // The server's answer to a command it ran.
+                w.Peer.Send(new PtcX2CAck_GMMessage { m_strMessage = "AddItem 1", m_bResult = true, m_strReturnInfo = "done" });
+                Assert.True(w.FramesUntil(() => ConsoleMessage() == "AddItem 1: done"));
             }
         }
     }

@@ -1,5 +1,6 @@
 // Stand-in for the patch web server AutoPatch downloads from: serves the files of one folder over HTTP on 127.0.0.1
-// (GET {url}{platform}/serverlist.xml, patchlist.xml and the patch zips the list names); a missing file is 404.
+// (GET {url}{platform}/serverlist.xml, patchlist.xml and the patch zips the list names); a missing file is 404. A
+// resumed download's "Range: bytes=N-" is answered with 206 and the bytes from N.
 using System;
 using System.IO;
 using System.Net;
@@ -46,8 +47,19 @@ namespace GameServer
                 if (File.Exists(strPath))
                 {
                     byte[] aData = File.ReadAllBytes(strPath);
-                    oResponse.ContentLength64 = aData.Length;
-                    oResponse.OutputStream.Write(aData, 0, aData.Length);
+                    string strRange = oContext.Request.Headers["Range"];
+                    int nFrom = 0;
+                    if (strRange != null && strRange.StartsWith("bytes=") && strRange.EndsWith("-") && int.TryParse(strRange.Substring(6, strRange.Length - 7), out nFrom) && nFrom < aData.Length)
+                    {
+                        oResponse.StatusCode = 206;
+                        oResponse.AddHeader("Content-Range", string.Format("bytes {0}-{1}/{2}", nFrom, aData.Length - 1, aData.Length));
+                    }
+                    else
+                    {
+                        nFrom = 0;
+                    }
+                    oResponse.ContentLength64 = aData.Length - nFrom;
+                    oResponse.OutputStream.Write(aData, nFrom, aData.Length - nFrom);
                 }
                 else
                 {

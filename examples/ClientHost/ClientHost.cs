@@ -5,6 +5,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Compression;
 using System.Reflection;
 using System.Threading;
 using BRAVANIA;
@@ -29,6 +30,7 @@ namespace ClientHost
         public void Start(string strPersistentDataPath, string strPatchUrl)
         {
             Application.persistentDataPath = strPersistentDataPath;
+            Application.dataPath = Directory.CreateDirectory(AppFolder(strPersistentDataPath)).FullName;
             Application.platform = RuntimePlatform.WindowsEditor;
             // The device has run this version before (else AutoPatch clears the data as for a new install), in debug mode
             // (the client then logs).
@@ -79,7 +81,7 @@ namespace ClientHost
         }
 
         // Ends the game as the engine does on quit: every object is destroyed (the client closes its session); the
-        // persistent data folder goes with it.
+        // persistent data folder and the app's folder go with it.
         public void Stop()
         {
             Engine.Reset();
@@ -88,6 +90,7 @@ namespace ClientHost
                 m_oServer.Update();
             }
             Directory.Delete(Application.persistentDataPath, true);
+            Directory.Delete(Application.dataPath, true);
         }
 
         public static void Log(string strFormat, params object[] aArgs)
@@ -113,14 +116,30 @@ namespace ClientHost
             throw new DirectoryNotFoundException(strName);
         }
 
-        // A new persistent data folder: Data and Lua copied from the shipped client (001_BRAVANIA), with the binary forms
-        // the client reads written beside their text.
+        // The app's folder beside the player's data folder.
+        private static string AppFolder(string strPersistentDataPath)
+        {
+            return strPersistentDataPath + "-app";
+        }
+
+        // A new install's persistent data folder: Data and Lua copied from the shipped client (001_BRAVANIA), without the
+        // tables. They come in the app package as the game's build packs them: the shipped tables, with the binary forms
+        // the client reads written beside their text, zipped as the Resources text asset Tables.zip, which
+        // AutoPatch.CheckTable unpacks into the data folder at the first start.
         public static string MakePersistentDataPath(string strShippedFolder)
         {
             string strPath = Path.Combine(Path.GetTempPath(), "ClientHost-" + Guid.NewGuid().ToString("N"));
             CopyFolder(Path.Combine(strShippedFolder, "Data"), Path.Combine(strPath, "Data"));
             CopyFolder(Path.Combine(strShippedFolder, "Lua"), Path.Combine(strPath, "Lua"));
-            Log("persistent data in {0}: {1} core tables written in octets form", strPath, WriteBinaryData(Path.Combine(strPath, "Data") + "/"));
+            string strPackage = strPath + "-package";
+            Directory.CreateDirectory(strPackage);
+            Directory.Move(Path.Combine(strPath, "Data", "Tables"), Path.Combine(strPackage, "Tables"));
+            int nCount = WriteBinaryData(strPackage + "/");
+            string strZip = Path.Combine(AppFolder(strPath), "Resources", AutoPatch.c_TableZip + ".bytes");
+            Directory.CreateDirectory(Path.GetDirectoryName(strZip));
+            ZipFile.CreateFromDirectory(Path.Combine(strPackage, "Tables"), strZip, CompressionLevel.Optimal, true);
+            Directory.Delete(strPackage, true);
+            Log("persistent data in {0}, a new install: {1} core tables written in octets form, packed in {2}", strPath, nCount, strZip);
             return strPath;
         }
 

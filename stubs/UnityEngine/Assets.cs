@@ -1,5 +1,6 @@
-// Stand-in for Unity's assets and their loading: Resources (no Resources folder ships, so text is not found and
-// art is a blank placeholder), AssetBundle (a bundle file is read from disk: a zip archive's entries are its
+// Stand-in for Unity's assets and their loading: Resources (the app package's text assets are the files
+// {Application.dataPath}/Resources/<path>.bytes, as the host packs them; other text is not found and art is a blank
+// placeholder), AssetBundle (a bundle file is read from disk: a zip archive's entries are its
 // assets, any other file is its main asset), TextAsset, textures, clips, fonts, materials and shaders.
 using System;
 using System.Collections.Generic;
@@ -30,7 +31,8 @@ namespace UnityEngine
             Object asset;
             if (s_cache.TryGetValue(key, out asset) && asset)
                 return asset;
-            asset = Assets.Make(Assets.LastPart(path), type, null);
+            string file = Path.Combine(Application.dataPath, "Resources", path + ".bytes");
+            asset = Assets.Make(Assets.LastPart(path), type, File.Exists(file) ? File.ReadAllBytes(file) : null);
             if (asset != null)
                 s_cache[key] = asset;
             return asset;

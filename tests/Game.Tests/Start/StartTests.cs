@@ -52,6 +52,8 @@ namespace Game.Tests.Start
                 Assert.Equal("tester", oAccountInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_strName);
                 Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.SubmitUserInfoOnLoginGame", AndroidJavaObject.Calls);
                 Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "serverlist.xml")));
+                // A new install: the tables came from the app package's Tables.zip, unpacked by AutoPatch.CheckTable.
+                Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Data", "Tables", "success")));
             }
             finally
             {

@@ -11,11 +11,9 @@ namespace Game.Tests.ClientJobs
         [Fact]
         public void B19_A_screenshot_shows_the_player_card_then_a_share_saves_the_picture()
         {
-            string strDataPath = Application.dataPath;
+            AndroidJavaObject.Calls.Clear();
             using (JobWorld w = new JobWorld())
             {
-                // Where the shared picture is written.
-                Application.dataPath = w.Pdp;
                 // As the game's Lua drives it: off until enabled.
                 LuaScriptMgr.Instance.DoString("import('BRAVANIA', 'BRAVANIA')\nCaptureScreenshot.Instance:OnCaptureScreenshot()");
                 w.Frames(2);
@@ -27,11 +25,12 @@ namespace Game.Tests.ClientJobs
                 GameObject oShare = GameObject.Find("UI_Share(Clone)");
                 Assert.Null(GameObject.Find("UI_GameInfo(Clone)"));
                 UICamera.Notify(oShare.transform.Find("Grid/Share_bn02").gameObject, "OnClick", null);
-                Assert.True(File.Exists(Path.Combine(w.Pdp, "Screenshot.png")));
+                // The picture is written in the app's folder and handed to the device.
+                Assert.True(File.Exists(Path.Combine(Application.dataPath, "Screenshot.png")));
+                Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.ShareToFacebook", AndroidJavaObject.Calls);
                 w.Frames(1);
                 Assert.Null(GameObject.Find("UI_Share(Clone)"));
                 Assert.Null(Engine.LastException);
-                Application.dataPath = strDataPath;
             }
         }
     }

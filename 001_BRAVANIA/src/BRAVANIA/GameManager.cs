@@ -166,9 +166,14 @@ namespace BRAVANIA
 		/// </summary>
 		void HandleLog(string condition, string stackTrace, LogType type) 
 		{
-			// limit this function to only accept error and exception log messages 
+			// only error and exception log messages are logged and shown
 		    if(((type == LogType.Exception) || (type == LogType.Error)))
 		    {
+		        // An exception's report goes up through the core's link, with the recent log ahead of it.
+		        if(type == LogType.Exception && AllowUploadLog && CoreProxy.GetGameCore() != null)
+		        {
+		            Logger.UploadLog(condition, stackTrace);
+		        }
 		        Logger.LogError(condition);
 		        Logger.LogError(stackTrace);
 		    
@@ -176,6 +181,13 @@ namespace BRAVANIA
                 {
                     StatisticManager.Instance.ShowException(condition, stackTrace); 
                 }
+		    }
+
+		    // Every message joins the recent log, which keeps the last RecentLogCount.
+		    Logger.RecentLog.Add(condition);
+		    if(Logger.RecentLog.Count > Logger.RecentLogCount)
+		    {
+		        Logger.RecentLog.RemoveAt(0);
 		    }
 		}
     }

@@ -36,19 +36,21 @@ namespace Game.Tests.ClientJobs
         }
 
         [Fact]
-        public void B18_An_exception_is_logged_and_the_log_uploads_to_the_server()
+        public void B18_An_exception_is_logged_and_its_report_uploads_to_the_server_with_the_recent_log()
         {
             using (JobWorld w = new JobWorld(null, true))
             {
-                // The engine reports the exception to the client's log callback, which writes it to the log.
+                // The engine reports the exception to the client's log callback, which writes it to the log and uploads
+                // its report.
+                Debug.Log("a line before the fault");
                 new GameObject("faulty").AddComponent<Thrower>();
                 w.Frames(1);
                 Assert.Contains(w.World.m_oLog.m_oLines, l => l.Contains("InvalidOperationException: boom"));
 
-                BRAVANIA.Logger.UploadLog("InvalidOperationException: boom", "at Thrower.Update()");
                 string strDump = w.Peer.Recv<PtcC2MNtf_UploadDump>(w.World).m_strDumpInfo;
                 Assert.StartsWith("Device: ", strDump);
-                Assert.Contains("InvalidOperationException: boom" + Environment.NewLine + "at Thrower.Update()", strDump);
+                Assert.Contains("a line before the fault" + Environment.NewLine, strDump);
+                Assert.Contains("InvalidOperationException: boom" + Environment.NewLine + "   at ", strDump);
             }
         }
     }

@@ -21,6 +21,10 @@ namespace GameServer
 {
     public class CGameServer : INetworkCallBack
     {
+        // The server drives keep-alive: each link gets a CPtcKeepLive every c_dwSendKeepLiveTime ms (the client answers
+        // with CPtcKeepLiveAck) and is closed when neither came in c_dwKeepLiveTime ms.
+        private const uint c_dwSendKeepLiveTime = 1000;
+        private const uint c_dwKeepLiveTime = 5000;
         private CTimerMgr m_oTimerMgr = new CTimerMgr();
         private CNetServerProcessor m_pNetServerProcessor;
         private CListenTcpProcessor m_pListener;
@@ -52,6 +56,8 @@ namespace GameServer
             {
                 return false;
             }
+            m_pNetServerProcessor.SetSendKeepLiveTime(c_dwSendKeepLiveTime);
+            m_pNetServerProcessor.SetKeepLiveTime(c_dwKeepLiveTime);
             m_pNetServerProcessor.TcpProcessor.UnInit();
             m_pListener = new CListenTcpProcessor(wPort, this, m_pNetServerProcessor);
             m_pNetServerProcessor.TcpProcessor = m_pListener;

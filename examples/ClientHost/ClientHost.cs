@@ -136,7 +136,7 @@ namespace ClientHost
 
         // The shipped tables and scripts are plain text. The client reads the core tables in octets form (<name>.txt.bytes),
         // written by each table's own CreateOctetsFile; the skill table packed as SkillManager.SaveSkillTable writes it;
-        // and the skill functions and buff effects as the script parser's tokens.
+        // and the skill functions, the per-skill scripts and the buff effects as the script parser's tokens.
         private static int WriteBinaryData(string strDataFolder)
         {
             CTableMgr oTableMgr = new CTableMgr();
@@ -160,8 +160,14 @@ namespace ClientHost
             Directory.CreateDirectory(strTables + "skill");
             File.WriteAllBytes(strTables + "skill/Skill.z.bytes", core.utility.Extensions.EncryptedString(os, aSkillKey));
 
+            // As SkillManager.Build saves them: the skill functions with the globals the per-skill scripts assign, and
+            // each skill's script (the text form it writes, skill/NNNNN.zero.txt) as skill/NNNNN.z.bytes.
             string strSkillFunction = File.ReadAllText(strTables + "SkillFunction.txt");
-            WriteTokens(strSkillFunction, strTables + "skill/SkillFunction.z.bytes");
+            WriteTokens(strSkillFunction + "global var $lastArea;\nglobal var $lastTargetCount;\n", strTables + "skill/SkillFunction.z.bytes");
+            foreach (string strSkill in Directory.GetFiles(strTables + "skill", "*.zero.txt"))
+            {
+                WriteTokens(File.ReadAllText(strSkill), strSkill.Replace(".zero.txt", ".z.bytes"));
+            }
             WriteTokens(strSkillFunction + File.ReadAllText(strTables + "BuffScript.txt"), strTables + "BuffBinary.bytes");
             return nCount;
         }

@@ -2,9 +2,9 @@
 -- is not in the repository; this is only what sets the login going: the patch gate (Client.Login), the core start
 -- (Client.InitCore), then the login (CoreProxy.RequestLoginAccount) to the default zone with the user name from
 -- PlayerPrefs. CoreCallBack reports the link and the login to the functions registered here. Then the start of the
--- battle flow: when the core reports a scene other than the home map, PVEState gets the map and is entered and the
--- loading screen changes the scene (it tells the server the load is done and waits for the scene's start); after the
--- enter PVEState gets the battle UI, is updated each frame and is left when the scene is. The globals the battle and
+-- battle flow: when the core reports a scene other than the home map, PVEState gets the map and the loading screen
+-- changes the scene (it tells the server the load is done and waits for the scene's start); after the enter PVEState
+-- gets the battle UI; when the scene starts it is entered, then updated each frame and left when the scene is. The globals the battle and
 -- finish UI call (gSetHeroInfo2, gSetItemInfo) hand on to Client.UIProxy; the story player, which plays the rooms'
 -- story chats, is started with the core.
 import('UnityEngine')
@@ -49,7 +49,6 @@ local function OnEnterScene(wMapID)
     end
     PVEState.Instance.CurrentMap = wMapID
     CoreProxy.SetMapData(Texture2D(256, 256), 4, 0, 0, 0)
-    PVEState.Instance:Enter()
     SceneTransition.Transition(PVEState.Instance.CurrentMapName, 'UI/Standalone/UI_Loading_Fade', PVEState.Instance.CurrentLoadingBGIndex, nil, nil, nil, true)
 end
 
@@ -64,6 +63,15 @@ local function OnAfterEnterScene(wMapID)
         return
     end
     PVEState.Instance:InitUI(Client.UIProxy:AttachtUI('UI/Battle/UI_Battle'), OnLeaveBattle)
+end
+
+-- PVEState is entered once the scene has started, when its room controller (the NPC count the drops are shared by)
+-- exists and before the scene's first units are reported.
+local function OnStartScene(qwSceneID, wMapID)
+    if wMapID == HOME_MAP_ID then
+        return
+    end
+    PVEState.Instance:Enter()
     inBattle = true
 end
 
@@ -86,6 +94,7 @@ end
 Log('main.lua started')
 CoreCallBack.Instance.OnEnterSceneDelegate = OnEnterScene
 CoreCallBack.Instance.OnAfterEnterSceneDelegate = OnAfterEnterScene
+CoreCallBack.Instance.OnStartSceneDelegate = OnStartScene
 CoreCallBack.Instance:RegisterLoginCallback(OnSessionConnect, OnSessionClose, OnConnect, OnClose, OnLogin, OnLogout)
 Client.Instance:Login(function()
     Client.Instance:InitCore(function()

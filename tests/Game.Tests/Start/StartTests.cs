@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using BRAVANIA;
+using core.unit;
 using ClientHost;
 using Game.Tests.Client;
 using GameCore;
@@ -110,6 +111,37 @@ namespace Game.Tests.Start
                 Assert.Equal(101, oCore.Scene.MapID);
                 Assert.Equal(new uint[] { 1001, 1002 }, oCore.Account.BattleHeros.Select(u => u.HeroInfo.m_dwTemplateID));
                 Assert.All(oCore.Scene.GetAllUnits(), u => Assert.NotNull(((Role)u.ClientRole).HUD));
+
+                // The room's story chat plays as it starts, holding the battle; clicks end it and the battle goes on.
+                Assert.True(w.Host.Run(5f, () => GameObject.Find("UI_Story(Clone)") != null));
+                Assert.True(BRAVANIA.Client.Instance.DisableCore);
+                GameObject oClickable = GameObject.Find("UI_Story(Clone)").transform.Find("ClickableArea").gameObject;
+                Assert.True(w.Host.Run(5f, () => { UICamera.Notify(oClickable, "OnClick", null); return !StoryPlayer.Instance.IsPlaying(); }));
+                Assert.False(BRAVANIA.Client.Instance.DisableCore);
+
+                // The NPCs' AI walks to the hero and attacks it.
+                IAttributes oHeroAttr = UserControl.Instance.CurrentHero.RoleAttribute;
+                Assert.True(w.Host.Run(10f, () => oHeroAttr[EAttribute.ATTR_HP] < oHeroAttr[EAttribute.ATTR_MAX_HP]));
+
+                // The attack button casts the hero's skill, whose script damages the NPCs near it.
+                CUnit oNpc = oCore.Scene.GetAllUnits().First(u => u.UnitType == EUnitType.EUT_NPC);
+                IAttributes oNpcAttr = (IAttributes)oNpc.GetComponent(EUnitComponentType.Attribute);
+                int nNpcHP = oNpcAttr[EAttribute.ATTR_HP];
+                GameObject oAttack = PVEState.Instance.GetSkillButton().GetAttackButtonUI();
+                Assert.True(w.Host.Run(5f, () => { UICamera.Notify(oAttack, "OnPress", true); return oNpcAttr[EAttribute.ATTR_HP] < nNpcHP; }));
+
+                // The NPCs die and leave the scene, the boss dropping the mission's chest where it dies; the room
+                // clears and the finish UI shows the drops the server sent.
+                bool bChest = false;
+                Func<string> fGold = () => PveFinishUI.Instance == null ? null : PveFinishUI.Instance.transform.Find("Loot_Item/Loot/Grid/Gold/number_have").GetComponent<UILabel>().text;
+                Assert.True(w.Host.Run(30f, () =>
+                {
+                    UICamera.Notify(oAttack, "OnPress", true);
+                    bChest |= GameObject.Find("chest0") != null;
+                    return fGold() == "300";
+                }));
+                Assert.True(bChest);
+                Assert.DoesNotContain(oCore.Scene.GetAllUnits(), u => u.UnitType == EUnitType.EUT_NPC);
 
                 // Leaving returns to the home map, and the battle state is left.
                 w.Lua("CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback)");

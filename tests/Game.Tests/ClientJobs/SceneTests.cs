@@ -14,8 +14,6 @@ namespace Game.Tests.ClientJobs
         {
             using (JobWorld w = new JobWorld(null, true))
             {
-                // The loading screen's prefab carries its transition.
-                Resources.Load<GameObject>("UI/Standalone/UI_Loading_Fade").AddComponent<SceneFadeTransition>();
                 bool bFinished = false;
                 LuaFunction fFinish = a => { bFinished = true; return null; };
                 // As the Lua flow: entering a scene starts the change, which waits for the server's start.

@@ -12,11 +12,7 @@ namespace Game.Tests.ClientJobs
         {
             using (JobWorld w = new JobWorld())
             {
-                // What the scene holds: the UI camera (with its blur effect) under UI Root, and the main camera.
-                GameObject oUICamera = new GameObject("Camera");
-                oUICamera.transform.parent = BRAVANIA.Client.Instance.UIRoot.transform;
-                oUICamera.AddComponent<UICamera>();
-                oUICamera.AddComponent<BlurEffect>();
+                // What the level holds: the main camera (the host made the UI camera under UI Root).
                 new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
                 // Stories partly loaded: each named story is read when it is first played.
                 w.World.Write("Stories.txt", string.Join("\r\n", "StorySystem\tbegin", "\tnumWordPerSecond\t100",

@@ -4,11 +4,13 @@
 -- PlayerPrefs. CoreCallBack reports the link and the login to the functions registered here. Then the start of the
 -- battle flow: when the core reports a scene other than the home map, PVEState gets the map and the loading screen
 -- changes the scene (it tells the server the load is done and waits for the scene's start); after the enter PVEState
--- gets the battle UI; when the scene starts it is entered, then updated each frame and left when the scene is. The globals the battle and
--- finish UI call (gSetHeroInfo2, gSetItemInfo) hand on to Client.UIProxy; the story player, which plays the rooms'
--- story chats, is started with the core.
+-- gets the battle UI; when the scene starts it is entered, then updated each frame and left when the scene is. The
+-- globals the battle and finish UI call (gSetHeroInfo2, gSetItemInfo) hand on to Client.UIProxy; the story player,
+-- which plays the rooms' story chats, and the icon table (a dropped chest shows its item's icon) are started with the
+-- core.
 import('UnityEngine')
 import('BRAVANIA', 'BRAVANIA')
+import('BRAVANIA', 'BRAVANIA.Data')
 
 local function Log(text)
     Debug.Log('[Lua] ' .. text)
@@ -99,6 +101,7 @@ CoreCallBack.Instance:RegisterLoginCallback(OnSessionConnect, OnSessionClose, On
 Client.Instance:Login(function()
     Client.Instance:InitCore(function()
         StoryPlayer.Instance:Init()
+        IconTable.Instance:Init()
         local server = ServerManager.Instance:GetDefaultServer()
         local userName = Client.Instance:GetUserName()
         Log('core started on the shipped tables; login of ' .. userName .. ' to zone ' .. tostring(server.m_wZoneID) .. ' at ' .. server.m_strIP .. ':' .. tostring(server.m_wPort))

@@ -107,7 +107,13 @@ namespace Game.Tests.Start
                 // The loading screen fades out, the level loads, the load is reported and the scene starts: the
                 // screen fades in and goes; the heroes asked for that the account owns fight, the first in the scene,
                 // and it and the NPCs have Roles with their HUDs.
-                Assert.True(w.Host.Run(15f, () => UserControl.Instance.CurrentHero != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                bool bLoading = false;
+                Assert.True(w.Host.Run(15f, () =>
+                {
+                    bLoading |= GameObject.Find("UI_Loading_Fade(Clone)") != null;
+                    return UserControl.Instance.CurrentHero != null && GameObject.Find("UI_Loading_Fade(Clone)") == null;
+                }));
+                Assert.True(bLoading);
                 Assert.Equal(101, oCore.Scene.MapID);
                 Assert.Equal(new uint[] { 1001, 1002 }, oCore.Account.BattleHeros.Select(u => u.HeroInfo.m_dwTemplateID));
                 Assert.All(oCore.Scene.GetAllUnits(), u => Assert.NotNull(((Role)u.ClientRole).HUD));

@@ -6,6 +6,7 @@
 //   PtcC2RReq_Login        answered with PtcR2CAck_Login: success, the account the login names, the server clock
 //   every RPC              answered with its own result object: ECliRetCode fields success, and each field the
 //                          argument also carries echoed back
+//   request protocols      see GameServer.Answers.cs: answered by the protocol of the same name; hero changes
 // Other protocols are received and dropped. Update() runs it on the caller's thread; the patch files are served over
 // HTTP beside it (CPatchServer).
 using System;
@@ -19,7 +20,7 @@ using OBBENOR;
 
 namespace GameServer
 {
-    public class CGameServer : INetworkCallBack
+    public partial class CGameServer : INetworkCallBack
     {
         private CTimerMgr m_oTimerMgr = new CTimerMgr();
         private CNetServerProcessor m_pNetServerProcessor;
@@ -57,6 +58,7 @@ namespace GameServer
             m_pNetServerProcessor.TcpProcessor = m_pListener;
             oCfgMgr.AddProtocolHandlerDelegate(3, OnSendSessionID);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2RReq_Login.PROTOCOL_TYPE, OnLogin);
+            RegisterAnswers(oCfgMgr);
             Log("listening on 127.0.0.1:{0}", m_pListener.Port);
             if (nHttpPort > 0)
             {
@@ -128,6 +130,11 @@ namespace GameServer
         private void OnLogin(uint dwProtocolID, object oProtocol, object oExtra)
         {
             LoginArg oArg = ((PtcC2RReq_Login)oProtocol).m_oLoginArg;
+            if (oArg.m_strUserIdentity == "")
+            {
+                RefuseLogin();
+                return;
+            }
             ulong qwAccountID;
             if (!m_oMapUser2AccountID.TryGetValue(oArg.m_strUserIdentity, out qwAccountID))
             {
@@ -144,6 +151,7 @@ namespace GameServer
             oRes.m_dwStartServerTime = m_dwStartServerTime;
             oRes.m_dwLoginServerTime = CSecTime.GetCurTime().GetTimeSec();
             oRes.m_nUtcOffsetSecond = CSecTime.m_nUtcOffsetSecond;
+            HoldAccount(m_dwCurTcpLinkID, oRes.m_oAccountInfo);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oAck, 0, true);
             Log("login of \"{0}\" to zone {1}: account {2}", oArg.m_strUserIdentity, oArg.m_strServerName, qwAccountID);
         }
@@ -241,6 +249,14 @@ namespace GameServer
 
         public override void OnCall(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, CData roArg, CData roRes)
         {
+            Echo(roArg, roRes);
+            ((CGameServer)pNetworkCallBack).ChangeHero(dwTcpLinkID, roArg, roRes);
+            CGameServer.Log("rpc {0} ({1}) answered on link {2}", GetName(), GetProtocolID(), dwTcpLinkID);
+        }
+
+        // ECliRetCode fields of the answer say success; its fields named as the request's carry the request's values.
+        public static void Echo(CData roArg, CData roRes)
+        {
             foreach (FieldInfo oField in roRes.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 FieldInfo oArgField = roArg.GetType().GetField(oField.Name, BindingFlags.Public | BindingFlags.Instance);
@@ -253,7 +269,6 @@ namespace GameServer
                     oField.SetValue(roRes, oArgField.GetValue(roArg));
                 }
             }
-            CGameServer.Log("rpc {0} ({1}) answered on link {2}", GetName(), GetProtocolID(), dwTcpLinkID);
         }
     }
 

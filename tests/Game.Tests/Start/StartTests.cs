@@ -15,24 +15,25 @@ namespace Game.Tests.Start
     {
     }
 
-    [Collection("Start")]
-    public class StartTests
+    // The README's start (examples/ClientHost with the game-server stand-in) on the shipped patch files, the server
+    // list naming a free port, run until the login; then Lua lines as the game's UI runs them.
+    public sealed class StartWorld : IDisposable
     {
-        [Fact]
-        public void B5_Client_boots_patches_starts_the_core_and_logs_in_to_the_game_server()
+        public readonly CGameServer Server = new CGameServer();
+        public readonly CClientHost Host;
+        private readonly string m_strPatch = Path.Combine(Path.GetTempPath(), "patch-" + Guid.NewGuid().ToString("N"));
+
+        public StartWorld()
         {
-            // The shipped patch files, the server list naming a free port.
             int nPort = ClientKit.FreePort();
             int nHttpPort = ClientKit.FreePort();
             string strShipped = Path.Combine(CClientHost.FindFolder(Path.Combine("stubs", "GameServer", "patch")), "StandaloneWindows");
-            string strPatch = Path.Combine(Path.GetTempPath(), "patch-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(strPatch, "StandaloneWindows"));
+            Directory.CreateDirectory(Path.Combine(m_strPatch, "StandaloneWindows"));
             foreach (string strFile in Directory.GetFiles(strShipped))
             {
-                File.WriteAllText(Path.Combine(strPatch, "StandaloneWindows", Path.GetFileName(strFile)), File.ReadAllText(strFile).Replace("port=\"9100\"", "port=\"" + nPort + "\""));
+                File.WriteAllText(Path.Combine(m_strPatch, "StandaloneWindows", Path.GetFileName(strFile)), File.ReadAllText(strFile).Replace("port=\"9100\"", "port=\"" + nPort + "\""));
             }
-            CGameServer oServer = new CGameServer();
-            Assert.True(oServer.Start((ushort)nPort, nHttpPort, strPatch));
+            Assert.True(Server.Start((ushort)nPort, nHttpPort, m_strPatch));
             PlayerPrefs.SetString("UserName", "tester");
             // As in a new process: no objects or core left from other tests, the downloader on (a client's quit
             // switches it off).
@@ -40,24 +41,66 @@ namespace Game.Tests.Start
             CSingletonCore.Instance().Core = null;
             HttpDownload.Instance.Enable = true;
             AndroidJavaObject.Calls.Clear();
-            CClientHost oHost = new CClientHost(oServer);
-            oHost.Start(CClientHost.MakePersistentDataPath(CClientHost.FindFolder("001_BRAVANIA")), "http://127.0.0.1:" + nHttpPort + "/");
-            try
+            Host = new CClientHost(Server);
+            Host.Start(CClientHost.MakePersistentDataPath(CClientHost.FindFolder("001_BRAVANIA")), "http://127.0.0.1:" + nHttpPort + "/");
+            Assert.True(Host.Run(30f));
+            Assert.Null(Engine.LastException);
+        }
+
+        public CCore Core { get { return CSingletonCore.Instance().Core; } }
+
+        // The Lua lines run in the client's LuaScriptMgr, then frames of the client and the stand-in until the Lua
+        // global strDone is set (or 5 s); its value.
+        public object Lua(string strLua, string strDone)
+        {
+            LuaScriptMgr.Instance.DoString(strLua);
+            System.Diagnostics.Stopwatch oWatch = System.Diagnostics.Stopwatch.StartNew();
+            while (LuaScriptMgr.Instance.lua[strDone] == null && oWatch.ElapsedMilliseconds < 5000)
             {
-                Assert.True(oHost.Run(30f));
-                Assert.Null(Engine.LastException);
+                System.Threading.Thread.Sleep(15);
+                Engine.Step(0.015f);
+                Server.Update();
+            }
+            Assert.Null(Engine.LastException);
+            return LuaScriptMgr.Instance.lua[strDone];
+        }
+
+        public void Dispose()
+        {
+            Host.Stop();
+            Server.Stop();
+            Directory.Delete(m_strPatch, true);
+        }
+    }
+
+    [Collection("Start")]
+    public class StartTests
+    {
+        [Fact]
+        public void B5_Client_boots_patches_starts_the_core_and_logs_in_to_the_game_server()
+        {
+            using (StartWorld w = new StartWorld())
+            {
                 // The login reply named the account the client asked for, and CoreCallBack.OnLoginAccount took it as a
                 // success (it reports the login to the SDK; a failed one asks the SDK to log in again).
-                AccountInfo oAccountInfo = CSingletonCore.Instance().Core.Account.AccountInfo;
+                AccountInfo oAccountInfo = w.Core.Account.AccountInfo;
                 Assert.Equal("tester", oAccountInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_strName);
                 Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.SubmitUserInfoOnLoginGame", AndroidJavaObject.Calls);
                 Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "serverlist.xml")));
             }
-            finally
+        }
+
+        [Fact]
+        public void C4_Logout_reaches_OnLogout_and_a_login_with_no_user_name_is_refused()
+        {
+            using (StartWorld w = new StartWorld())
             {
-                oHost.Stop();
-                oServer.Stop();
-                Directory.Delete(strPatch, true);
+                string strLua = "import('UnityEngine')\nimport('BRAVANIA', 'BRAVANIA')\nimport('Core', 'GameCore')\n"
+                    + "local function Nop() end\n"
+                    + "CoreCallBack.Instance:RegisterLoginCallback(Nop, Nop, Nop, Nop, function(nRetCode) loginCode = nRetCode end, function(oInfo) loggedOut = tostring(oInfo.m_eLogoutType) end)\n"
+                    + "CSingletonCore.Instance().Core:Logout()\n";
+                Assert.NotNull(w.Lua(strLua, "loggedOut"));
+                Assert.Equal(ECliRetCode.ECRC_NAME_CAN_NOT_BE_EMPTY, w.Lua("CoreProxy.RequestLoginAccount(ServerManager.Instance:GetDefaultServer().m_wZoneID, '', '', '')", "loginCode"));
             }
         }
     }

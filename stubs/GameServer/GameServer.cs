@@ -6,6 +6,8 @@
 //   PtcC2RReq_Login        answered with PtcR2CAck_Login: success, the account the login names, the server clock
 //   every RPC              answered with its own result object: ECliRetCode fields success, and each field the
 //                          argument also carries echoed back
+//   scenes                 see GameServer.Scene.cs: the home map after the login, a mission, its load, drops and
+//                          leave, a watched match
 //   request protocols      see GameServer.Answers.cs: answered by the protocol of the same name; hero changes
 // Other protocols are received and dropped. Update() runs it on the caller's thread; the patch files are served over
 // HTTP beside it (CPatchServer).
@@ -58,6 +60,7 @@ namespace GameServer
             m_pNetServerProcessor.TcpProcessor = m_pListener;
             oCfgMgr.AddProtocolHandlerDelegate(3, OnSendSessionID);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2RReq_Login.PROTOCOL_TYPE, OnLogin);
+            RegisterSceneHandlers(oCfgMgr);
             RegisterAnswers(oCfgMgr);
             Log("listening on 127.0.0.1:{0}", m_pListener.Port);
             if (nHttpPort > 0)
@@ -140,9 +143,11 @@ namespace GameServer
             {
                 qwAccountID = m_qwNextAccountID++;
                 m_oMapUser2AccountID[oArg.m_strUserIdentity] = qwAccountID;
+                m_oMapAccountInfo[qwAccountID] = NewAccountInfo();
             }
             PtcR2CAck_Login oAck = new PtcR2CAck_Login();
             LoginRes oRes = oAck.m_oLoginRes;
+            oRes.m_oAccountInfo = m_oMapAccountInfo[qwAccountID];
             oRes.m_eCliRetCode = ECliRetCode.ECRC_SUCCESS;
             oRes.m_oAccountInfo.m_qwAccountID = qwAccountID;
             AccountSummaryInfo oSummary = oRes.m_oAccountInfo.m_oAccountSummary.m_oAccountSummaryInfo;
@@ -154,6 +159,7 @@ namespace GameServer
             HoldAccount(m_dwCurTcpLinkID, oRes.m_oAccountInfo);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oAck, 0, true);
             Log("login of \"{0}\" to zone {1}: account {2}", oArg.m_strUserIdentity, oArg.m_strServerName, qwAccountID);
+            EnterHomeMap(qwAccountID);
         }
 
         // Called before each received message is handled, on its link: the handlers above answer on that link.

@@ -15,8 +15,6 @@ namespace GameServer
 {
     public partial class CGameServer
     {
-        private Dictionary<uint, AccountInfo> m_oMapLink2Account = new Dictionary<uint, AccountInfo>();
-
         // Registered after the server's other handlers.
         private void RegisterAnswers(CServerProtocolCfgMgr oCfgMgr)
         {
@@ -70,9 +68,9 @@ namespace GameServer
         private void Answer(CData oRequest, CProtocol oAnswer)
         {
             CEchoRpc.Echo(oRequest, oAnswer);
-            AccountInfo oAccount;
             PtcM2CNtf_Chat oChat = oAnswer as PtcM2CNtf_Chat;
-            if (oChat != null && m_oMapLink2Account.TryGetValue(m_dwCurTcpLinkID, out oAccount))
+            AccountInfo oAccount;
+            if (oChat != null && m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount))
             {
                 oChat.m_qwSourceID = oAccount.m_qwAccountID;
                 oChat.m_strSourceName = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
@@ -91,17 +89,11 @@ namespace GameServer
             Log("login with no user identity refused");
         }
 
-        // The account a login on the link was answered with.
-        private void HoldAccount(uint dwTcpLinkID, AccountInfo oAccountInfo)
-        {
-            m_oMapLink2Account[dwTcpLinkID] = oAccountInfo;
-        }
-
         // After an RPC is answered: a reply that changes a hero changes the held one and sends it back.
         public void ChangeHero(uint dwTcpLinkID, CData roArg, CData roRes)
         {
             AccountInfo oAccount;
-            if (!m_oMapLink2Account.TryGetValue(dwTcpLinkID, out oAccount))
+            if (!m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount))
             {
                 return;
             }
@@ -127,8 +119,8 @@ namespace GameServer
                         SkillInfo oSkill = oHero.m_oSkillLevel.Find(s => s.m_wSkillGroupID == oArg.m_wSkillGroupID);
                         if (oSkill == null)
                         {
-                            oSkill = new SkillInfo { m_wSkillGroupID = oArg.m_wSkillGroupID };
-                            oHero.m_oSkillLevel.Add(oSkill);
+                            oHero = null;
+                            break;
                         }
                         ((SkillLevelupReqRes)roRes).m_wSkillLevel = ++oSkill.m_wSkillLevel;
                     }

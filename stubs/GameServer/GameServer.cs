@@ -156,7 +156,6 @@ namespace GameServer
             oRes.m_dwStartServerTime = m_dwStartServerTime;
             oRes.m_dwLoginServerTime = CSecTime.GetCurTime().GetTimeSec();
             oRes.m_nUtcOffsetSecond = CSecTime.m_nUtcOffsetSecond;
-            HoldAccount(m_dwCurTcpLinkID, oRes.m_oAccountInfo);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oAck, 0, true);
             Log("login of \"{0}\" to zone {1}: account {2}", oArg.m_strUserIdentity, oArg.m_strServerName, qwAccountID);
             EnterHomeMap(qwAccountID);

@@ -84,6 +84,7 @@ namespace BRAVANIA
 			this.dispather.AddHandler(global::core.message.MessageType.KungfuLevelup, Player.OnKungfuLevelup);
 			this.dispather.AddHandler(global::core.message.MessageType.KungfuCompound, Player.OnKungfuCompound);
 			this.dispather.AddHandler(global::core.message.MessageType.HeroLevelup, Player.OnHeroLevelup);
+			this.dispather.AddHandler(global::core.message.MessageType.HeroEvolution, Player.OnHeroEvolution);
 			this.dispather.AddHandler(global::core.message.MessageType.SuitAttrChanged, Player.OnEquipRefresh);
 			this.dispather.AddHandler(global::core.message.MessageType.EquipLevelup, Player.OnEquipRefresh);
 			this.dispather.AddHandler(global::core.message.MessageType.EquipRefining, Player.OnEquipRefresh);

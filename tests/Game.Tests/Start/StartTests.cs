@@ -49,20 +49,36 @@ namespace Game.Tests.Start
 
         public CCore Core { get { return CSingletonCore.Instance().Core; } }
 
-        // The Lua lines run in the client's LuaScriptMgr, then frames of the client and the stand-in until the Lua
-        // global strDone is set (or 5 s); its value.
+        // What the game's Lua UI imports, and a function it calls on the core's messages: heard[name] counts them.
+        public const string LuaUI = "import('UnityEngine')\nimport('BRAVANIA', 'BRAVANIA')\nimport('Core', 'GameCore')\nimport('Core', 'core.message')\n"
+            + "core = CSingletonCore.Instance().Core\nacc = core.Account\nheard = {}\n"
+            + "function Hear(name) return function(m) heard[name] = (heard[name] or 0) + 1 end end\n";
+
+        // The Lua lines run in the client's LuaScriptMgr, then frames until the Lua global strDone is set; its value.
         public object Lua(string strLua, string strDone)
         {
             LuaScriptMgr.Instance.DoString(strLua);
+            FramesUntil(() => Global(strDone) != null);
+            return Global(strDone);
+        }
+
+        public object Global(string strName)
+        {
+            return LuaScriptMgr.Instance.lua[strName];
+        }
+
+        // Frames of the client and the stand-in until bDone (or 5 s).
+        public bool FramesUntil(Func<bool> bDone)
+        {
             System.Diagnostics.Stopwatch oWatch = System.Diagnostics.Stopwatch.StartNew();
-            while (LuaScriptMgr.Instance.lua[strDone] == null && oWatch.ElapsedMilliseconds < 5000)
+            while (!bDone() && oWatch.ElapsedMilliseconds < 5000)
             {
                 System.Threading.Thread.Sleep(15);
                 Engine.Step(0.015f);
                 Server.Update();
             }
             Assert.Null(Engine.LastException);
-            return LuaScriptMgr.Instance.lua[strDone];
+            return bDone();
         }
 
         public void Dispose()
@@ -95,10 +111,9 @@ namespace Game.Tests.Start
         {
             using (StartWorld w = new StartWorld())
             {
-                string strLua = "import('UnityEngine')\nimport('BRAVANIA', 'BRAVANIA')\nimport('Core', 'GameCore')\n"
-                    + "local function Nop() end\n"
+                string strLua = StartWorld.LuaUI + "local function Nop() end\n"
                     + "CoreCallBack.Instance:RegisterLoginCallback(Nop, Nop, Nop, Nop, function(nRetCode) loginCode = nRetCode end, function(oInfo) loggedOut = tostring(oInfo.m_eLogoutType) end)\n"
-                    + "CSingletonCore.Instance().Core:Logout()\n";
+                    + "core:Logout()\n";
                 Assert.NotNull(w.Lua(strLua, "loggedOut"));
                 Assert.Equal(ECliRetCode.ECRC_NAME_CAN_NOT_BE_EMPTY, w.Lua("CoreProxy.RequestLoginAccount(ServerManager.Instance:GetDefaultServer().m_wZoneID, '', '', '')", "loginCode"));
             }

@@ -1,0 +1,86 @@
+using System.Linq;
+using GameCore;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Start
+{
+    // The account's features from the start: after the login (the account in the home map with the stand-in's heroes),
+    // Lua does what the game's Lua UI does; the stand-in answers and the project's code computes the result.
+    [Collection("Start")]
+    public class FeatureTests
+    {
+        [Fact]
+        public void C7_B14_A_hero_levels_up_gains_a_star_and_a_skill_level_and_the_UI_shows_the_changed_hero()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                string strLua = StartWorld.LuaUI
+                    + "Player.Instance:RegisterLuaHandler(MessageType.HeroLevelup, Hear('level'))\n"
+                    + "Player.Instance:RegisterLuaHandler(MessageType.HeroEvolution, Hear('star'))\n"
+                    + "Player.Instance:RegisterLuaHandler(MessageType.SkillLevelup, function(m) heard.skill = 1; skillOf9 = acc.HeroDevelop:CanSkillLevelup(1001, 9) end)\n"
+                    + "acc.HeroDevelop:HeroLevelup(1001, 5001, 1, false)\n"
+                    + "acc.HeroDevelop:HeroEvolution(1001)\n"
+                    + "acc.HeroDevelop:SkillLevelup(1001, 1)\n";
+                // A skill the hero lacks is refused by the client's own check.
+                Assert.Equal(ECliRetCode.ECRC_SKILL_NOT_EXIST, w.Lua(strLua, "skillOf9"));
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 3));
+
+                HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
+                Assert.Equal(new int[] { 6, 2, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
+                GameObject oHead = BRAVANIA.Client.UIProxy.SetHeroInfo(new GameObject("slot"), oHero, false, false, false, false, false);
+                Assert.Equal("6", oHead.transform.Find("Lv/Number").GetComponent<UILabel>().text);
+                Assert.Empty(BRAVANIA.HeroDevelopProxy.GetEquipData(1001));
+                // The shipped items: the hero's fragment, none held yet.
+                Assert.Equal(5002u, w.Core.Account.HeroDevelop.GetHeroFragmentItemID(1001));
+                Assert.Equal(0u, BRAVANIA.Player.Instance.GetItemCount(5002));
+            }
+        }
+
+        [Fact]
+        public void C8_Shop_rank_arena_mail_tower_friends_guild_task_and_escort_requests_are_answered_and_tell_Lua()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                string strLua = StartWorld.LuaUI;
+                foreach (string strType in new string[] { "UpdateShopGoods", "GetRankList", "GetArenaMatchInfo", "ReadMail", "FriendListUpdate", "ApplyForGuildReturn", "TaskDrawPrizeResult" })
+                {
+                    strLua += "MessageHandler.Instance:RegisterLuaHandler(MessageType." + strType + ", Hear('" + strType + "'))\n";
+                }
+                strLua += "acc.ShopBag:SendOpenShopReq(3)\nacc.RankMgr:GetRankListReq(ERankType.ERT_RANK_LEVEL)\nacc.ArenaMgr:GetMatchInfoReq()\n"
+                    + "acc.MailBag:ReadMailReq(1)\ncore:GetHundredsTowers():ResetHundredsTowers()\ncore.FriendProcessor:UpdateFriends()\n"
+                    + "core.GuildProcessor:ApplyForGuild(40)\nacc.TaskBag:SendDrawTaskPrizeReq(1)\n"
+                    // Creating a guild costs more yuan bao than the account holds: refused before a request.
+                    + "guildRefused = not core.GuildProcessor:CreateGuild('g', 1, '', '')\n"
+                    + "escort = core:GetYaBiao():RequestNewJieBiao()\n";
+                w.Lua(strLua, "escort");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 7));
+                Assert.Equal(true, w.Global("guildRefused"));
+
+                CAccount oAccount = w.Core.Account;
+                Assert.Equal(new uint[] { 1, 2 }, oAccount.ShopBag.GetShopGoods(3).Select(g => g.GoodsID).ToArray());
+                Assert.Equal(1u, w.Core.GetHundredsTowers().GetCurrentInfo().m_dwCurrentLayer);
+                Assert.Equal(ETaskState.TASK_STATE_END, oAccount.TaskBag.GetTaskByTaskID(1).m_eTaskState);
+                Assert.Equal(1000, w.Core.GetYaBiao().GetNewJieBiaoCost());
+            }
+        }
+
+        [Fact]
+        public void B12_World_and_private_chat_come_back_from_the_server_and_show()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                Assert.True(w.FramesUntil(() => w.Core.Scene != null));
+                string strLua = StartWorld.LuaUI
+                    + "MessageHandler.Instance:RegisterLuaHandler(MessageType.ChatMsgComing, function(m) shown = (shown or '') .. m.Msg.SourceName .. ':' .. m.Msg.Text .. ';' end)\n"
+                    + "core.ChatProcessor:SendMessage(EChatChannel.CC_WORLD:GetHashCode(), 'hello all', nil, 0, 0)\n"
+                    + "core.ChatProcessor:SendMessage(EChatChannel.CC_PRIVATE:GetHashCode(), 'psst', nil, 9, 0)\n"
+                    // No such channel: nothing goes out.
+                    + "core.ChatProcessor:SendMessage(999, 'lost', nil, 0, 0)\n";
+                w.Lua(strLua, "shown");
+                Assert.True(w.FramesUntil(() => "tester:hello all;tester:psst;".Equals(w.Global("shown"))));
+                Assert.Equal(9ul, w.Core.ChatProcessor.GetMessages((int)EChatChannel.CC_PRIVATE).Single().TargetID);
+            }
+        }
+    }
+}

@@ -82,5 +82,37 @@ namespace Game.Tests.Start
                 Assert.Equal(9ul, w.Core.ChatProcessor.GetMessages((int)EChatChannel.CC_PRIVATE).Single().TargetID);
             }
         }
+
+        [Fact]
+        public void B13_The_red_packet_screen_lists_the_recharge_tiers_sends_a_packet_and_hears_its_answer()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.Lua(StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaRpcHandler(848, function(id, arg, res) given = res.m_eResult end)\n", "heard");
+                // The guild camp screen adds its red packet screen as here.
+                BRAVANIA.RedPacket oPacket = new GameObject("GuildCamp").AddComponent<BRAVANIA.RedPacket>();
+                Assert.True(w.FramesUntil(() => oPacket.m_packetUI != null));
+                // Its main screen is the first it attaches.
+                Transform oMain = oPacket.transform.GetChild(0);
+                Transform oBonus = oMain.Find("Bonus");
+                Transform oTier = oMain.Find("Gemstore/Grid").GetChild(5);
+                Assert.Equal(BRAVANIA.MultiLang.GetTextF("{0}钻石", 6480), oTier.Find("Text").GetComponent<UILabel>().text);
+                Assert.Equal(BRAVANIA.MultiLang.GetTextF("{0}元", 648), oTier.Find("Price/Number").GetComponent<UILabel>().text);
+
+                // The guild screen's red packet button opens the menu; its first button the sending page. No count
+                // given: refused before anything is sent.
+                oPacket.ShowMainMenu();
+                UICamera.Notify(oBonus.Find("HB_Main/bn01").gameObject, "OnClick", null);
+                GameObject oSend = oBonus.Find("HB_Info/FS_bn").gameObject;
+                UICamera.Notify(oSend, "OnClick", null);
+                Assert.Equal(BRAVANIA.MultiLang.GetText("输入红包个数有误"), BRAVANIA.Client.Instance.UIAttach.transform.Find("UI_TextTip(Clone)/Info/Text").GetComponent<UILabel>().text);
+                BRAVANIA.Client.UIProxy.SetInputboxText(oBonus.Find("HB_Info/Number/Inputbox").gameObject, "2");
+                BRAVANIA.Client.UIProxy.SetInputboxText(oBonus.Find("HB_Info/Money/Inputbox").gameObject, "10");
+                UICamera.Notify(oSend, "OnClick", null);
+                Assert.True(w.FramesUntil(() => w.Global("given") != null));
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("given"));
+                Assert.Equal(BRAVANIA.MultiLang.GetText("发送成功"), BRAVANIA.Client.Instance.UIAttach.transform.Find("UI_TextTip(Clone)/Info/Text").GetComponent<UILabel>().text);
+            }
+        }
     }
 }

@@ -1,10 +1,10 @@
 // Part of the game-server stand-in (CGameServer): its answers to the client's request protocols, made from what the
 // client sends.
-//   PtcC2XReq_Foo          (one no other handler answers) answered with the protocol of the same name the client receives: Ptc?2CAck_Foo (from X
-//                          where two servers send one), else PtcX2CNtf_Foo; its ECliRetCode fields say success and the
-//                          fields the request also carries are echoed back (so PtcC2RReq_Logout gets PtcR2CNtf_Logout
-//                          and PtcC2MReq_Chat comes back as PtcM2CNtf_Chat with its channel, text and voice, from the
-//                          account that sent it)
+//   PtcC2XReq_Foo          (where no other handler answers) answered with the protocol of the same name the client
+//                          receives: Ptc?2CAck_Foo (from X where two servers send one), else PtcX2CNtf_Foo; its
+//                          ECliRetCode fields say success and the fields the request also carries are echoed back (so
+//                          PtcC2RReq_Logout gets PtcR2CNtf_Logout and PtcC2MReq_Chat comes back as PtcM2CNtf_Chat with
+//                          its channel, text and voice, from the account that sent it)
 //   PtcC2RReq_Login        with no user identity refused (ECRC_NAME_CAN_NOT_BE_EMPTY)
 //   hero RPCs              a hero's level, star, skill level or equipment level up by one on the account the link
 //                          logged in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHero

@@ -15,6 +15,7 @@ namespace Game.Tests.Start
         {
             using (StartWorld w = new StartWorld())
             {
+                w.LogIn();
                 string strLua = StartWorld.LuaUI
                     + "Player.Instance:RegisterLuaHandler(MessageType.HeroLevelup, Hear('level'))\n"
                     + "Player.Instance:RegisterLuaHandler(MessageType.HeroEvolution, Hear('star'))\n"
@@ -42,6 +43,7 @@ namespace Game.Tests.Start
         {
             using (StartWorld w = new StartWorld())
             {
+                w.LogIn();
                 string strLua = StartWorld.LuaUI;
                 foreach (string strType in new string[] { "UpdateShopGoods", "GetRankList", "GetArenaMatchInfo", "ReadMail", "FriendListUpdate", "ApplyForGuildReturn", "TaskDrawPrizeResult" })
                 {
@@ -70,7 +72,7 @@ namespace Game.Tests.Start
         {
             using (StartWorld w = new StartWorld())
             {
-                Assert.True(w.FramesUntil(() => w.Core.Scene != null));
+                w.LogIn();
                 string strLua = StartWorld.LuaUI
                     + "MessageHandler.Instance:RegisterLuaHandler(MessageType.ChatMsgComing, function(m) shown = (shown or '') .. m.Msg.SourceName .. ':' .. m.Msg.Text .. ';' end)\n"
                     + "core.ChatProcessor:SendMessage(EChatChannel.CC_WORLD:GetHashCode(), 'hello all', nil, 0, 0)\n"
@@ -88,6 +90,7 @@ namespace Game.Tests.Start
         {
             using (StartWorld w = new StartWorld())
             {
+                w.LogIn();
                 w.Lua(StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaRpcHandler(848, function(id, arg, res) given = res.m_eResult end)\n", "heard");
                 // The guild camp screen adds its red packet screen as here.
                 BRAVANIA.RedPacket oPacket = new GameObject("GuildCamp").AddComponent<BRAVANIA.RedPacket>();

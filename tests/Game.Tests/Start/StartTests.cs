@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using BRAVANIA;
 using ClientHost;
 using Game.Tests.Client;
 using GameCore;
@@ -15,8 +17,8 @@ namespace Game.Tests.Start
     {
     }
 
-    // The README's start (examples/ClientHost with the game-server stand-in) on the shipped patch files, the server
-    // list naming a free port, run until the login; then Lua lines as the game's UI runs them.
+    // The README's start on free ports: the shipped patch files with the server list naming the game port, the
+    // game-server stand-in, and the host on a copy of the shipped data, logged in as "tester".
     public sealed class StartWorld : IDisposable
     {
         public readonly CGameServer Server = new CGameServer();
@@ -43,18 +45,29 @@ namespace Game.Tests.Start
             AndroidJavaObject.Calls.Clear();
             Host = new CClientHost(Server);
             Host.Start(CClientHost.MakePersistentDataPath(CClientHost.FindFolder("001_BRAVANIA")), "http://127.0.0.1:" + nHttpPort + "/");
-            Assert.True(Host.Run(30f));
-            Assert.Null(Engine.LastException);
+        }
+
+        // Lua lines run in the client's LuaScriptMgr, as the game's Lua UI runs them.
+        public void Lua(string strChunk)
+        {
+            LuaScriptMgr.Instance.DoString("import('BRAVANIA', 'BRAVANIA')\nimport('Core', 'GameCore')\n" + strChunk);
         }
 
         public CCore Core { get { return CSingletonCore.Instance().Core; } }
+
+        // The login, and the account in the home map.
+        public void LogIn()
+        {
+            Assert.True(Host.Run(30f));
+            Assert.True(FramesUntil(() => Core.Scene != null && Core.Scene.MapID == 1));
+        }
 
         // What the game's Lua UI imports, and a function it calls on the core's messages: heard[name] counts them.
         public const string LuaUI = "import('UnityEngine')\nimport('BRAVANIA', 'BRAVANIA')\nimport('Core', 'GameCore')\nimport('Core', 'core.message')\n"
             + "core = CSingletonCore.Instance().Core\nacc = core.Account\nheard = {}\n"
             + "function Hear(name) return function(m) heard[name] = (heard[name] or 0) + 1 end end\n";
 
-        // The Lua lines run in the client's LuaScriptMgr, then frames until the Lua global strDone is set; its value.
+        // The Lua lines, then frames until the Lua global strDone is set; its value.
         public object Lua(string strLua, string strDone)
         {
             LuaScriptMgr.Instance.DoString(strLua);
@@ -70,15 +83,9 @@ namespace Game.Tests.Start
         // Frames of the client and the stand-in until bDone (or 5 s).
         public bool FramesUntil(Func<bool> bDone)
         {
-            System.Diagnostics.Stopwatch oWatch = System.Diagnostics.Stopwatch.StartNew();
-            while (!bDone() && oWatch.ElapsedMilliseconds < 5000)
-            {
-                System.Threading.Thread.Sleep(15);
-                Engine.Step(0.015f);
-                Server.Update();
-            }
+            bool bResult = Host.Run(5f, bDone);
             Assert.Null(Engine.LastException);
-            return bDone();
+            return bResult;
         }
 
         public void Dispose()
@@ -97,9 +104,11 @@ namespace Game.Tests.Start
         {
             using (StartWorld w = new StartWorld())
             {
+                Assert.True(w.Host.Run(30f));
+                Assert.Null(Engine.LastException);
                 // The login reply named the account the client asked for, and CoreCallBack.OnLoginAccount took it as a
                 // success (it reports the login to the SDK; a failed one asks the SDK to log in again).
-                AccountInfo oAccountInfo = w.Core.Account.AccountInfo;
+                AccountInfo oAccountInfo = CSingletonCore.Instance().Core.Account.AccountInfo;
                 Assert.Equal("tester", oAccountInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_strName);
                 Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.SubmitUserInfoOnLoginGame", AndroidJavaObject.Calls);
                 Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "serverlist.xml")));
@@ -113,11 +122,55 @@ namespace Game.Tests.Start
         {
             using (StartWorld w = new StartWorld())
             {
+                w.LogIn();
                 string strLua = StartWorld.LuaUI + "local function Nop() end\n"
                     + "CoreCallBack.Instance:RegisterLoginCallback(Nop, Nop, Nop, Nop, function(nRetCode) loginCode = nRetCode end, function(oInfo) loggedOut = tostring(oInfo.m_eLogoutType) end)\n"
                     + "core:Logout()\n";
                 Assert.NotNull(w.Lua(strLua, "loggedOut"));
                 Assert.Equal(ECliRetCode.ECRC_NAME_CAN_NOT_BE_EMPTY, w.Lua("CoreProxy.RequestLoginAccount(ServerManager.Instance:GetDefaultServer().m_wZoneID, '', '', '')", "loginCode"));
+            }
+        }
+
+        [Fact]
+        public void B8_A_mission_started_in_Lua_after_the_login_is_fought_won_and_left_and_an_elite_match_is_watched()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                Assert.True(w.Host.Run(30f));
+                CCore oCore = CSingletonCore.Instance().Core;
+                // The stand-in put the new account, with the settings' heroes, in the home map.
+                Assert.True(w.Host.Run(5f, () => oCore.Scene != null && oCore.Scene.MapID == 1));
+                Assert.Equal(new uint[] { 1001, 1002 }, oCore.Account.AccountInfo.m_oAccountSummary.m_oHeroList.Keys);
+
+                // The mission click: map 0 and a team of no hero are refused, then map 101 with the two heroes and
+                // one the account doesn't own.
+                w.Lua("local List = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')\n"
+                    + "local campaign = CoreProxy.GetGameCore():GetCampaign()\n"
+                    + "local heroes = List()\nheroes:Add(1001)\nheroes:Add(1002)\nheroes:Add(3001)\n"
+                    + "refused = not campaign:CanStartMission(0, heroes) and not campaign:CanStartMission(101, List()) and campaign:CanStartMission(101, heroes)\n"
+                    + "campaign:StartMission(0, heroes)\nstarted = campaign:StartMission(101, heroes)");
+                Assert.Equal(true, LuaScriptMgr.Instance.lua["refused"]);
+                Assert.Equal(true, LuaScriptMgr.Instance.lua["started"]);
+
+                // The loading screen fades out, the level loads, the load is reported and the scene starts: the
+                // screen fades in and goes; the heroes asked for that the account owns fight, the first in the scene,
+                // and it and the NPCs have Roles with their HUDs.
+                Assert.True(w.Host.Run(15f, () => UserControl.Instance.CurrentHero != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                Assert.Equal(101, oCore.Scene.MapID);
+                Assert.Equal(new uint[] { 1001, 1002 }, oCore.Account.BattleHeros.Select(u => u.HeroInfo.m_dwTemplateID));
+                Assert.All(oCore.Scene.GetAllUnits(), u => Assert.NotNull(((Role)u.ClientRole).HUD));
+
+                // Leaving returns to the home map, and the battle state is left.
+                w.Lua("CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback)");
+                Assert.True(w.Host.Run(5f, () => oCore.Scene != null && oCore.Scene.MapID == 1));
+                Assert.Null(PVEState.Instance.GetSkillButton());
+
+                // Watching an elite match enters its map as a spectator: the watcher is in neither team.
+                w.Lua("EliteProcessor.WatchMatch(CoreProxy.GetGameCore():GetAccount():GetAccountID(), 1, 0, luanet.import_type('EEliteMatchType').Group1)");
+                Assert.True(w.Host.Run(15f, () => SpectatorUI.Instance != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                Assert.True(PVEState.Instance.IsSpectator);
+                Assert.Equal(102, oCore.Scene.MapID);
+                Assert.Null(Engine.LastException);
             }
         }
     }

@@ -1,4 +1,5 @@
 using System.Linq;
+using Game.Tests.ClientJobs;
 using GameCore;
 using UnityEngine;
 using Xunit;
@@ -29,12 +30,16 @@ namespace Game.Tests.Start
 
                 HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
                 Assert.Equal(new int[] { 6, 2, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
-                GameObject oHead = BRAVANIA.Client.UIProxy.SetHeroInfo(new GameObject("slot"), oHero, false, false, false, false, false);
-                Assert.Equal("6", oHead.transform.Find("Lv/Number").GetComponent<UILabel>().text);
                 Assert.Empty(BRAVANIA.HeroDevelopProxy.GetEquipData(1001));
-                // The shipped items: the hero's fragment, none held yet.
-                Assert.Equal(5002u, w.Core.Account.HeroDevelop.GetHeroFragmentItemID(1001));
-                Assert.Equal(0u, BRAVANIA.Player.Instance.GetItemCount(5002));
+                // The hero's head, the next star's fragments held against those needed, and a gain's tip.
+                w.Lua("local h = Player.Instance:GetHeroInfo(1001)\nhead = gSetHeroInfo2(GameObject('head'), h, false, false, false)\n"
+                    + "local frag = acc.HeroDevelop:GetHeroFragmentItemID(1001)\nfragments = Client.UIProxy:AttachtUI('UI/Widget/Item', GameObject('star'))\n"
+                    + "Client.UIProxy:SetItemInfoWithoutAttachPoint(fragments, CoreProxy.GetItemConf(frag), Player.Instance:GetItemCount(frag), 0, false, nil, "
+                    + "core.TableMgr.HeroEvolutionTable:GetHeroEvolutionCfg(h.m_wStarLevel + 1).m_dwNeededSoulNum)\n"
+                    + "Client.UIProxy:ShowGetItemTip(5001, 2)", "fragments");
+                Assert.Equal("6", JobWorld.Label((GameObject)w.Global("head"), "Lv/Number"));
+                Assert.Equal(BRAVANIA.MultiLang.GetTextF("[FF0000]{0}[-]/{1}", 0, 40), JobWorld.Label((GameObject)w.Global("fragments"), "Number02"));
+                Assert.Equal(BRAVANIA.Client.UIProxy.GetItemString("小还丹", 2), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
             }
         }
 
@@ -99,8 +104,8 @@ namespace Game.Tests.Start
                 Transform oMain = oPacket.transform.GetChild(0);
                 Transform oBonus = oMain.Find("Bonus");
                 Transform oTier = oMain.Find("Gemstore/Grid").GetChild(5);
-                Assert.Equal(BRAVANIA.MultiLang.GetTextF("{0}钻石", 6480), oTier.Find("Text").GetComponent<UILabel>().text);
-                Assert.Equal(BRAVANIA.MultiLang.GetTextF("{0}元", 648), oTier.Find("Price/Number").GetComponent<UILabel>().text);
+                Assert.Equal(BRAVANIA.MultiLang.GetTextF("{0}钻石", 6480), JobWorld.Label(oTier.gameObject, "Text"));
+                Assert.Equal(BRAVANIA.MultiLang.GetTextF("{0}元", 648), JobWorld.Label(oTier.gameObject, "Price/Number"));
 
                 // The guild screen's red packet button opens the menu; its first button the sending page. No count
                 // given: refused before anything is sent.
@@ -108,13 +113,13 @@ namespace Game.Tests.Start
                 UICamera.Notify(oBonus.Find("HB_Main/bn01").gameObject, "OnClick", null);
                 GameObject oSend = oBonus.Find("HB_Info/FS_bn").gameObject;
                 UICamera.Notify(oSend, "OnClick", null);
-                Assert.Equal(BRAVANIA.MultiLang.GetText("输入红包个数有误"), BRAVANIA.Client.Instance.UIAttach.transform.Find("UI_TextTip(Clone)/Info/Text").GetComponent<UILabel>().text);
+                Assert.Equal(BRAVANIA.MultiLang.GetText("输入红包个数有误"), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
                 BRAVANIA.Client.UIProxy.SetInputboxText(oBonus.Find("HB_Info/Number/Inputbox").gameObject, "2");
                 BRAVANIA.Client.UIProxy.SetInputboxText(oBonus.Find("HB_Info/Money/Inputbox").gameObject, "10");
                 UICamera.Notify(oSend, "OnClick", null);
                 Assert.True(w.FramesUntil(() => w.Global("given") != null));
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("given"));
-                Assert.Equal(BRAVANIA.MultiLang.GetText("发送成功"), BRAVANIA.Client.Instance.UIAttach.transform.Find("UI_TextTip(Clone)/Info/Text").GetComponent<UILabel>().text);
+                Assert.Equal(BRAVANIA.MultiLang.GetText("发送成功"), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
             }
         }
     }

@@ -57,12 +57,12 @@ namespace Game.Tests.Start
                 strLua += "acc.ShopBag:SendOpenShopReq(3)\nacc.RankMgr:GetRankListReq(ERankType.ERT_RANK_LEVEL)\nacc.ArenaMgr:GetMatchInfoReq()\n"
                     + "acc.MailBag:ReadMailReq(1)\ncore:GetHundredsTowers():ResetHundredsTowers()\ncore.FriendProcessor:UpdateFriends()\n"
                     + "core.GuildProcessor:ApplyForGuild(40)\nacc.TaskBag:SendDrawTaskPrizeReq(1)\n"
-                    // Creating a guild costs more yuan bao than the account holds: refused before a request.
-                    + "guildRefused = not core.GuildProcessor:CreateGuild('g', 1, '', '')\n"
+                    // Removing someone who is no friend: refused before a request.
+                    + "removeRefused = not core.FriendProcessor:RemoveFriend(77)\n"
                     + "escort = core:GetYaBiao():RequestNewJieBiao()\n";
                 w.Lua(strLua, "escort");
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 7));
-                Assert.Equal(true, w.Global("guildRefused"));
+                Assert.Equal(true, w.Global("removeRefused"));
 
                 CAccount oAccount = w.Core.Account;
                 Assert.Equal(new uint[] { 1, 2 }, oAccount.ShopBag.GetShopGoods(3).Select(g => g.GoodsID).ToArray());

@@ -8,6 +8,7 @@
 //                          argument also carries echoed back
 //   scenes                 see GameServer.Scene.cs: the home map after the login, a mission, its load, drops and
 //                          leave, a watched match
+//   request protocols      see GameServer.Answers.cs: answered by the protocol of the same name; hero changes
 // Other protocols are received and dropped. Update() runs it on the caller's thread; the patch files are served over
 // HTTP beside it (CPatchServer).
 using System;
@@ -66,6 +67,7 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(3, OnSendSessionID);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2RReq_Login.PROTOCOL_TYPE, OnLogin);
             RegisterSceneHandlers(oCfgMgr);
+            RegisterAnswers(oCfgMgr);
             Log("listening on 127.0.0.1:{0}", m_pListener.Port);
             if (nHttpPort > 0)
             {
@@ -137,6 +139,11 @@ namespace GameServer
         private void OnLogin(uint dwProtocolID, object oProtocol, object oExtra)
         {
             LoginArg oArg = ((PtcC2RReq_Login)oProtocol).m_oLoginArg;
+            if (oArg.m_strUserIdentity == "")
+            {
+                RefuseLogin();
+                return;
+            }
             ulong qwAccountID;
             if (!m_oMapUser2AccountID.TryGetValue(oArg.m_strUserIdentity, out qwAccountID))
             {
@@ -253,6 +260,14 @@ namespace GameServer
 
         public override void OnCall(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, CData roArg, CData roRes)
         {
+            Echo(roArg, roRes);
+            ((CGameServer)pNetworkCallBack).ChangeHero(dwTcpLinkID, roArg, roRes);
+            CGameServer.Log("rpc {0} ({1}) answered on link {2}", GetName(), GetProtocolID(), dwTcpLinkID);
+        }
+
+        // ECliRetCode fields of the answer say success; its fields named as the request's carry the request's values.
+        public static void Echo(CData roArg, CData roRes)
+        {
             foreach (FieldInfo oField in roRes.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 FieldInfo oArgField = roArg.GetType().GetField(oField.Name, BindingFlags.Public | BindingFlags.Instance);
@@ -265,7 +280,6 @@ namespace GameServer
                     oField.SetValue(roRes, oArgField.GetValue(roArg));
                 }
             }
-            CGameServer.Log("rpc {0} ({1}) answered on link {2}", GetName(), GetProtocolID(), dwTcpLinkID);
         }
     }
 

@@ -54,6 +54,41 @@ namespace Game.Tests.Start
             LuaScriptMgr.Instance.DoString("import('BRAVANIA', 'BRAVANIA')\nimport('Core', 'GameCore')\n" + strChunk);
         }
 
+        public CCore Core { get { return CSingletonCore.Instance().Core; } }
+
+        // The login, and the account in the home map.
+        public void LogIn()
+        {
+            Assert.True(Host.Run(30f));
+            Assert.True(FramesUntil(() => Core.Scene != null && Core.Scene.MapID == 1));
+        }
+
+        // What the game's Lua UI imports, and a function it calls on the core's messages: heard[name] counts them.
+        public const string LuaUI = "import('UnityEngine')\nimport('BRAVANIA', 'BRAVANIA')\nimport('Core', 'GameCore')\nimport('Core', 'core.message')\n"
+            + "core = CSingletonCore.Instance().Core\nacc = core.Account\nheard = {}\n"
+            + "function Hear(name) return function(m) heard[name] = (heard[name] or 0) + 1 end end\n";
+
+        // The Lua lines, then frames until the Lua global strDone is set; its value.
+        public object Lua(string strLua, string strDone)
+        {
+            LuaScriptMgr.Instance.DoString(strLua);
+            FramesUntil(() => Global(strDone) != null);
+            return Global(strDone);
+        }
+
+        public object Global(string strName)
+        {
+            return LuaScriptMgr.Instance.lua[strName];
+        }
+
+        // Frames of the client and the stand-in until bDone (or 5 s).
+        public bool FramesUntil(Func<bool> bDone)
+        {
+            bool bResult = Host.Run(5f, bDone);
+            Assert.Null(Engine.LastException);
+            return bResult;
+        }
+
         public void Dispose()
         {
             Host.Stop();
@@ -80,6 +115,20 @@ namespace Game.Tests.Start
                 Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "serverlist.xml")));
                 // A new install: the tables came from the app package's Tables.zip, unpacked by AutoPatch.CheckTable.
                 Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Data", "Tables", "success")));
+            }
+        }
+
+        [Fact]
+        public void C4_Logout_reaches_OnLogout_and_a_login_with_no_user_name_is_refused()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                string strLua = StartWorld.LuaUI + "local function Nop() end\n"
+                    + "CoreCallBack.Instance:RegisterLoginCallback(Nop, Nop, Nop, Nop, function(nRetCode) loginCode = nRetCode end, function(oInfo) loggedOut = tostring(oInfo.m_eLogoutType) end)\n"
+                    + "core:Logout()\n";
+                Assert.NotNull(w.Lua(strLua, "loggedOut"));
+                Assert.Equal(ECliRetCode.ECRC_NAME_CAN_NOT_BE_EMPTY, w.Lua("CoreProxy.RequestLoginAccount(ServerManager.Instance:GetDefaultServer().m_wZoneID, '', '', '')", "loginCode"));
             }
         }
 

@@ -1638,16 +1638,11 @@ namespace GameCore
 
         /// <summary>
         /// The exchange is marked only when every required item reaches its needed count. With an
-        /// empty requirement list it stays marked; with no festival item it is not.
+        /// empty requirement list it stays marked.
         /// </summary>
         public void UpdateFestivalExchange()
         {
             var festivalItemCfg = m_pCore.GetAccount().GetSmallFestivalItemCfg();
-            if (festivalItemCfg == null)
-            {
-                UpdateNotice(ENoticeType.NOTICE_TYPE_FESTIVL_EXCHANGE, false);
-                return;
-            }
             bool hasReward = true;
             for (int i = 0; i < festivalItemCfg.m_oNeedItems.Count; i++)
             {

@@ -78,7 +78,7 @@ namespace Game.Tests.Core
             "CampaignChapter", "queue/QueueConfig", "Role", "Map" };
         // What logging in and entering a scene read besides.
         public static readonly string[] SceneTables = {
-            "NationalWelfareTable", "TowersStarsPrizeTable", "charge/rewardcharge", "common/LevelRewards", "common/activity", "common/festivalitem",
+            "NationalWelfareTable", "TowersStarsPrizeTable", "charge/rewardcharge", "common/LevelRewards", "common/activity",
             "common/noticetag", "item/Fashion", "item/WeaponModel", "item/useitem", "lottery", "shop/shop", "swordtomb",
             "task/dailytaskactivity", "task/festivaltask", "vip", "SkillLevel", "HeroEvolution", "herochain" };
 
@@ -105,6 +105,8 @@ namespace Game.Tests.Core
             {
                 Write(strTable + ".txt", "c\r\nID\r\n");
             }
+            // The login's notices read the small festival item, as the shipped table holds one.
+            Write("common/festivalitem.txt", "c\r\nItemID\tPrice\r\n1\t0\r\n");
         }
 
         public void Write(string strPath, string strContent)

@@ -1,5 +1,6 @@
-// Stand-in for Unity's assets and their loading: Resources (no Resources folder ships, so text is not found and
-// art is a blank placeholder), AssetBundle (a bundle file is read from disk: a zip archive's entries are its
+// Stand-in for Unity's assets and their loading: Resources (the app package's text assets are the files
+// {Application.dataPath}/Resources/<path>.bytes, as the host packs them; other text is not found and art is a blank
+// placeholder), AssetBundle (a bundle file is read from disk: a zip archive's entries are its
 // assets, any other file is its main asset), TextAsset, textures, clips, fonts, materials and shaders.
 using System;
 using System.Collections.Generic;
@@ -30,7 +31,8 @@ namespace UnityEngine
             Object asset;
             if (s_cache.TryGetValue(key, out asset) && asset)
                 return asset;
-            asset = Assets.Make(Assets.LastPart(path), type, null);
+            string file = Path.Combine(Application.dataPath, "Resources", path + ".bytes");
+            asset = Assets.Make(Assets.LastPart(path), type, File.Exists(file) ? File.ReadAllBytes(file) : null);
             if (asset != null)
                 s_cache[key] = asset;
             return asset;
@@ -260,17 +262,11 @@ namespace UnityEngine
             return (Color[])m_pixels.Clone();
         }
 
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x >= 0 && y >= 0 && x < m_width && y < m_height)
-                m_pixels[y * m_width + x] = color;
-        }
-
         public void ReadPixels(Rect source, int destX, int destY)
         {
-            for (int y = 0; y < (int)source.height; y++)
-                for (int x = 0; x < (int)source.width; x++)
-                    SetPixel(destX + x, destY + y, Color.black);
+            for (int y = destY; y < destY + (int)source.height && y < m_height; y++)
+                for (int x = destX; x < destX + (int)source.width && x < m_width; x++)
+                    m_pixels[y * m_width + x] = Color.black;
         }
 
         public void Apply()
@@ -433,24 +429,12 @@ namespace UnityEngine
 
         public Color color
         {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
+            set { m_properties["_Color"] = value; }
         }
 
         public bool HasProperty(string propertyName)
         {
             return m_properties.ContainsKey(propertyName);
-        }
-
-        public void SetColor(string propertyName, Color color)
-        {
-            m_properties[propertyName] = color;
-        }
-
-        public Color GetColor(string propertyName)
-        {
-            object v;
-            return m_properties.TryGetValue(propertyName, out v) && v is Color ? (Color)v : Color.white;
         }
 
         public void SetVector(string propertyName, Vector4 vector)

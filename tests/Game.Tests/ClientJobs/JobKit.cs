@@ -21,7 +21,8 @@ namespace Game.Tests.ClientJobs
         private CoreLink m_oLink;
         private bool m_bBattle;
 
-        public JobWorld(Action<CoreWorld> fData = null, bool bLink = false)
+        // bShipped: the core on the shipped data instead of the test's scene.
+        public JobWorld(Action<CoreWorld> fData = null, bool bLink = false, bool bShipped = false)
         {
             Pdp = ClientKit.Start(Patch.Url);
             // The test steps the core itself (Frames), so the client's Update only pumps its network part.
@@ -33,8 +34,11 @@ namespace Game.Tests.ClientJobs
             }
             else
             {
-                World = new CoreWorld();
-                World.WriteScene();
+                World = bShipped ? new CoreWorld(ClientHost.CClientHost.FindFolder("001_BRAVANIA")) : new CoreWorld();
+                if (!bShipped)
+                {
+                    World.WriteScene();
+                }
                 if (fData != null)
                 {
                     fData(World);
@@ -64,6 +68,11 @@ namespace Game.Tests.ClientJobs
             for (int i = 0; i < nFrames; i++)
             {
                 Engine.Step(1f / 30f);
+                // Client.Update runs the Lua update before the core's frame.
+                if (bBattle)
+                {
+                    PVEState.Instance.Update();
+                }
                 if (Peer != null)
                 {
                     CorePeer.Pump(World, () => true, Peer);
@@ -71,10 +80,6 @@ namespace Game.Tests.ClientJobs
                 else
                 {
                     World.Step(1);
-                }
-                if (bBattle)
-                {
-                    PVEState.Instance.Update();
                 }
             }
         }
@@ -103,6 +108,18 @@ namespace Game.Tests.ClientJobs
             World.EnterScene(wMapID);
             m_bBattle = true;
             Frames(5, true);
+        }
+
+        // What the scene holds for the story player (the UI camera with its blur effect under UI Root, the main
+        // camera), then its start, as the game's Lua does.
+        public static void InitStoryPlayer()
+        {
+            GameObject oUICamera = new GameObject("Camera");
+            oUICamera.transform.parent = BRAVANIA.Client.Instance.UIRoot.transform;
+            oUICamera.AddComponent<UICamera>();
+            oUICamera.AddComponent<BlurEffect>();
+            new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+            Assert.True(StoryPlayer.Instance.Init());
         }
 
         // A Lua global the test's own Lua functions set.

@@ -6,6 +6,9 @@
 //   PtcC2RReq_Login        answered with PtcR2CAck_Login: success, the account the login names, the server clock
 //   every RPC              answered with its own result object: ECliRetCode fields success, and each field the
 //                          argument also carries echoed back
+//   scenes                 see GameServer.Scene.cs: the home map after the login, a mission, its load, drops and
+//                          leave, a watched match
+//   request protocols      see GameServer.Answers.cs: answered by the protocol of the same name; hero changes
 // Other protocols are received and dropped. Update() runs it on the caller's thread; the patch files are served over
 // HTTP beside it (CPatchServer).
 using System;
@@ -19,7 +22,7 @@ using OBBENOR;
 
 namespace GameServer
 {
-    public class CGameServer : INetworkCallBack
+    public partial class CGameServer : INetworkCallBack
     {
         // The server drives keep-alive: each link gets a CPtcKeepLive every c_dwSendKeepLiveTime ms (the client answers
         // with CPtcKeepLiveAck) and is closed when neither came in c_dwKeepLiveTime ms.
@@ -63,6 +66,8 @@ namespace GameServer
             m_pNetServerProcessor.TcpProcessor = m_pListener;
             oCfgMgr.AddProtocolHandlerDelegate(3, OnSendSessionID);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2RReq_Login.PROTOCOL_TYPE, OnLogin);
+            RegisterSceneHandlers(oCfgMgr);
+            RegisterAnswers(oCfgMgr);
             Log("listening on 127.0.0.1:{0}", m_pListener.Port);
             if (nHttpPort > 0)
             {
@@ -134,14 +139,21 @@ namespace GameServer
         private void OnLogin(uint dwProtocolID, object oProtocol, object oExtra)
         {
             LoginArg oArg = ((PtcC2RReq_Login)oProtocol).m_oLoginArg;
+            if (oArg.m_strUserIdentity == "")
+            {
+                RefuseLogin();
+                return;
+            }
             ulong qwAccountID;
             if (!m_oMapUser2AccountID.TryGetValue(oArg.m_strUserIdentity, out qwAccountID))
             {
                 qwAccountID = m_qwNextAccountID++;
                 m_oMapUser2AccountID[oArg.m_strUserIdentity] = qwAccountID;
+                m_oMapAccountInfo[qwAccountID] = NewAccountInfo();
             }
             PtcR2CAck_Login oAck = new PtcR2CAck_Login();
             LoginRes oRes = oAck.m_oLoginRes;
+            oRes.m_oAccountInfo = m_oMapAccountInfo[qwAccountID];
             oRes.m_eCliRetCode = ECliRetCode.ECRC_SUCCESS;
             oRes.m_oAccountInfo.m_qwAccountID = qwAccountID;
             AccountSummaryInfo oSummary = oRes.m_oAccountInfo.m_oAccountSummary.m_oAccountSummaryInfo;
@@ -152,6 +164,7 @@ namespace GameServer
             oRes.m_nUtcOffsetSecond = CSecTime.m_nUtcOffsetSecond;
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oAck, 0, true);
             Log("login of \"{0}\" to zone {1}: account {2}", oArg.m_strUserIdentity, oArg.m_strServerName, qwAccountID);
+            EnterHomeMap(qwAccountID);
         }
 
         // Called before each received message is handled, on its link: the handlers above answer on that link.
@@ -247,6 +260,14 @@ namespace GameServer
 
         public override void OnCall(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, CData roArg, CData roRes)
         {
+            Echo(roArg, roRes);
+            ((CGameServer)pNetworkCallBack).ChangeHero(dwTcpLinkID, roArg, roRes);
+            CGameServer.Log("rpc {0} ({1}) answered on link {2}", GetName(), GetProtocolID(), dwTcpLinkID);
+        }
+
+        // ECliRetCode fields of the answer say success; its fields named as the request's carry the request's values.
+        public static void Echo(CData roArg, CData roRes)
+        {
             foreach (FieldInfo oField in roRes.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 FieldInfo oArgField = roArg.GetType().GetField(oField.Name, BindingFlags.Public | BindingFlags.Instance);
@@ -259,7 +280,6 @@ namespace GameServer
                     oField.SetValue(roRes, oArgField.GetValue(roArg));
                 }
             }
-            CGameServer.Log("rpc {0} ({1}) answered on link {2}", GetName(), GetProtocolID(), dwTcpLinkID);
         }
     }
 

@@ -1,0 +1,126 @@
+using System.Linq;
+using Game.Tests.ClientJobs;
+using GameCore;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Start
+{
+    // The account's features from the start: after the login (the account in the home map with the stand-in's heroes),
+    // Lua does what the game's Lua UI does; the stand-in answers and the project's code computes the result.
+    [Collection("Start")]
+    public class FeatureTests
+    {
+        [Fact]
+        public void C7_B14_A_hero_levels_up_gains_a_star_and_a_skill_level_and_the_UI_shows_the_changed_hero()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                string strLua = StartWorld.LuaUI
+                    + "Player.Instance:RegisterLuaHandler(MessageType.HeroLevelup, Hear('level'))\n"
+                    + "Player.Instance:RegisterLuaHandler(MessageType.HeroEvolution, Hear('star'))\n"
+                    + "Player.Instance:RegisterLuaHandler(MessageType.SkillLevelup, function(m) heard.skill = 1; skillOf9 = acc.HeroDevelop:CanSkillLevelup(1001, 9) end)\n"
+                    + "acc.HeroDevelop:HeroLevelup(1001, 5001, 1, false)\n"
+                    + "acc.HeroDevelop:HeroEvolution(1001)\n"
+                    + "acc.HeroDevelop:SkillLevelup(1001, 1)\n";
+                // A skill the hero lacks is refused by the client's own check.
+                Assert.Equal(ECliRetCode.ECRC_SKILL_NOT_EXIST, w.Lua(strLua, "skillOf9"));
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 3));
+
+                HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
+                Assert.Equal(new int[] { 6, 2, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
+                Assert.Empty(BRAVANIA.HeroDevelopProxy.GetEquipData(1001));
+                // The hero's head, the next star's fragments held against those needed, and a gain's tip.
+                w.Lua("local h = Player.Instance:GetHeroInfo(1001)\nhead = gSetHeroInfo2(GameObject('head'), h, false, false, false)\n"
+                    + "local frag = acc.HeroDevelop:GetHeroFragmentItemID(1001)\nfragments = Client.UIProxy:AttachtUI('UI/Widget/Item', GameObject('star'))\n"
+                    + "Client.UIProxy:SetItemInfoWithoutAttachPoint(fragments, CoreProxy.GetItemConf(frag), Player.Instance:GetItemCount(frag), 0, false, nil, "
+                    + "core.TableMgr.HeroEvolutionTable:GetHeroEvolutionCfg(h.m_wStarLevel + 1).m_dwNeededSoulNum)\n"
+                    + "Client.UIProxy:ShowGetItemTip(5001, 2)", "fragments");
+                Assert.Equal("6", JobWorld.Label((GameObject)w.Global("head"), "Lv/Number"));
+                Assert.Equal(BRAVANIA.MultiLang.GetTextF("[FF0000]{0}[-]/{1}", 0, 40), JobWorld.Label((GameObject)w.Global("fragments"), "Number02"));
+                Assert.Equal(BRAVANIA.Client.UIProxy.GetItemString("小还丹", 2), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
+            }
+        }
+
+        [Fact]
+        public void C8_Shop_rank_arena_mail_tower_friends_guild_task_and_escort_requests_are_answered_and_tell_Lua()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                string strLua = StartWorld.LuaUI;
+                foreach (string strType in new string[] { "UpdateShopGoods", "GetRankList", "GetArenaMatchInfo", "ReadMail", "FriendListUpdate", "ApplyForGuildReturn", "TaskDrawPrizeResult" })
+                {
+                    strLua += "MessageHandler.Instance:RegisterLuaHandler(MessageType." + strType + ", Hear('" + strType + "'))\n";
+                }
+                strLua += "acc.ShopBag:SendOpenShopReq(3)\nacc.RankMgr:GetRankListReq(ERankType.ERT_RANK_LEVEL)\nacc.ArenaMgr:GetMatchInfoReq()\n"
+                    + "acc.MailBag:ReadMailReq(1)\ncore:GetHundredsTowers():ResetHundredsTowers()\ncore.FriendProcessor:UpdateFriends()\n"
+                    + "core.GuildProcessor:ApplyForGuild(40)\nacc.TaskBag:SendDrawTaskPrizeReq(1)\n"
+                    // Removing someone who is no friend: refused before a request.
+                    + "removeRefused = not core.FriendProcessor:RemoveFriend(77)\n"
+                    + "escort = core:GetYaBiao():RequestNewJieBiao()\n";
+                w.Lua(strLua, "escort");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 7));
+                Assert.Equal(true, w.Global("removeRefused"));
+
+                CAccount oAccount = w.Core.Account;
+                Assert.Equal(new uint[] { 1, 2 }, oAccount.ShopBag.GetShopGoods(3).Select(g => g.GoodsID).ToArray());
+                Assert.Equal(1u, w.Core.GetHundredsTowers().GetCurrentInfo().m_dwCurrentLayer);
+                Assert.Equal(ETaskState.TASK_STATE_END, oAccount.TaskBag.GetTaskByTaskID(1).m_eTaskState);
+                Assert.Equal(1000, w.Core.GetYaBiao().GetNewJieBiaoCost());
+            }
+        }
+
+        [Fact]
+        public void B12_World_and_private_chat_come_back_from_the_server_and_show()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                string strLua = StartWorld.LuaUI
+                    + "MessageHandler.Instance:RegisterLuaHandler(MessageType.ChatMsgComing, function(m) shown = (shown or '') .. m.Msg.SourceName .. ':' .. m.Msg.Text .. ';' end)\n"
+                    + "core.ChatProcessor:SendMessage(EChatChannel.CC_WORLD:GetHashCode(), 'hello all', nil, 0, 0)\n"
+                    + "core.ChatProcessor:SendMessage(EChatChannel.CC_PRIVATE:GetHashCode(), 'psst', nil, 9, 0)\n"
+                    // No such channel: nothing goes out.
+                    + "core.ChatProcessor:SendMessage(999, 'lost', nil, 0, 0)\n";
+                w.Lua(strLua, "shown");
+                Assert.True(w.FramesUntil(() => "tester:hello all;tester:psst;".Equals(w.Global("shown"))));
+                Assert.Equal(9ul, w.Core.ChatProcessor.GetMessages((int)EChatChannel.CC_PRIVATE).Single().TargetID);
+            }
+        }
+
+        [Fact]
+        public void B13_The_red_packet_screen_lists_the_recharge_tiers_sends_a_packet_and_hears_its_answer()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                w.Lua(StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaRpcHandler(848, function(id, arg, res) given = res.m_eResult end)\n", "heard");
+                // The guild camp screen adds its red packet screen as here.
+                BRAVANIA.RedPacket oPacket = new GameObject("GuildCamp").AddComponent<BRAVANIA.RedPacket>();
+                Assert.True(w.FramesUntil(() => oPacket.m_packetUI != null));
+                // Its main screen is the first it attaches.
+                Transform oMain = oPacket.transform.GetChild(0);
+                Transform oBonus = oMain.Find("Bonus");
+                Transform oTier = oMain.Find("Gemstore/Grid").GetChild(5);
+                Assert.Equal(BRAVANIA.MultiLang.GetTextF("{0}钻石", 6480), JobWorld.Label(oTier.gameObject, "Text"));
+                Assert.Equal(BRAVANIA.MultiLang.GetTextF("{0}元", 648), JobWorld.Label(oTier.gameObject, "Price/Number"));
+
+                // The guild screen's red packet button opens the menu; its first button the sending page. No count
+                // given: refused before anything is sent.
+                oPacket.ShowMainMenu();
+                UICamera.Notify(oBonus.Find("HB_Main/bn01").gameObject, "OnClick", null);
+                GameObject oSend = oBonus.Find("HB_Info/FS_bn").gameObject;
+                UICamera.Notify(oSend, "OnClick", null);
+                Assert.Equal(BRAVANIA.MultiLang.GetText("输入红包个数有误"), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
+                BRAVANIA.Client.UIProxy.SetInputboxText(oBonus.Find("HB_Info/Number/Inputbox").gameObject, "2");
+                BRAVANIA.Client.UIProxy.SetInputboxText(oBonus.Find("HB_Info/Money/Inputbox").gameObject, "10");
+                UICamera.Notify(oSend, "OnClick", null);
+                Assert.True(w.FramesUntil(() => w.Global("given") != null));
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("given"));
+                Assert.Equal(BRAVANIA.MultiLang.GetText("发送成功"), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
+            }
+        }
+    }
+}

@@ -69,7 +69,8 @@ namespace Game.Tests.ClientJobs
         {
             using (JobWorld w = new JobWorld(bShipped: true))
             {
-                JobWorld.InitStoryPlayer();
+                // As main.lua starts the story player with the core.
+                Assert.True(StoryPlayer.Instance.Init());
                 w.EnterBattle(101);
                 CScene scene = w.World.Core.Scene;
                 CRoomSceneController room = (CRoomSceneController)scene.SceneController;

@@ -110,18 +110,6 @@ namespace Game.Tests.ClientJobs
             Frames(5, true);
         }
 
-        // What the scene holds for the story player (the UI camera with its blur effect under UI Root, the main
-        // camera), then its start, as the game's Lua does.
-        public static void InitStoryPlayer()
-        {
-            GameObject oUICamera = new GameObject("Camera");
-            oUICamera.transform.parent = BRAVANIA.Client.Instance.UIRoot.transform;
-            oUICamera.AddComponent<UICamera>();
-            oUICamera.AddComponent<BlurEffect>();
-            new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-            Assert.True(StoryPlayer.Instance.Init());
-        }
-
         // A Lua global the test's own Lua functions set.
         public static object Lua(string strName)
         {

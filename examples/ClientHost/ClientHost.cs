@@ -146,6 +146,10 @@ namespace ClientHost
             string strZip = Path.Combine(AppFolder(strPath), "Resources", AutoPatch.c_TableZip + ".bytes");
             Directory.CreateDirectory(Path.GetDirectoryName(strZip));
             ZipFile.CreateFromDirectory(Path.Combine(strPackage, "Tables"), strZip, CompressionLevel.Optimal, true);
+            // The client's strings are read before that unpack: the package holds them as a Resources text asset too.
+            string strStrings = Path.Combine(Path.GetDirectoryName(strZip), "Tables", "String.bytes");
+            Directory.CreateDirectory(Path.GetDirectoryName(strStrings));
+            File.Copy(Path.Combine(strPackage, "Tables", "String.txt"), strStrings);
             Directory.Delete(strPackage, true);
             Log("persistent data in {0}, a new install: {1} core tables written in octets form, packed in {2}", strPath, nCount, strZip);
             return strPath;

@@ -115,7 +115,7 @@ namespace Game.Tests.Core
         }
 
         [Fact]
-        public void An_npc_at_no_hp_dies_is_counted_dead_and_leaves_the_scene()
+        public void C5_An_npc_at_no_hp_dies_is_counted_dead_and_leaves_the_scene()
         {
             using (CoreWorld w = new CoreWorld())
             {

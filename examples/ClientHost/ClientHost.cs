@@ -207,15 +207,5 @@ namespace ClientHost
             Array.Copy(os.Data(), aData, aData.Length);
             File.WriteAllBytes(strFile, aData);
         }
-
-        // Plain files by their full path, for the tables' text form.
-        private class CTextFileReader : IFileReader
-        {
-            public string ReadFile(string strFilePath) { return File.Exists(strFilePath) ? File.ReadAllText(strFilePath) : string.Empty; }
-            public bool ReadOctetsFile(string strFilePath, IOctetsStream roOctetsStream) { return false; }
-            public FileStream OpenFile(string strFilePath) { return null; }
-            public int ReadFile(FileStream oFile, int nOffset, byte[] aBuf, int nFrom, int nLen) { return 0; }
-            public void CloseFile(FileStream oFile) { }
-        }
     }
 }

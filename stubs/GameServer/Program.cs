@@ -33,30 +33,34 @@ namespace GameServer
 
         public static string DefaultPatchFolder()
         {
-            for (DirectoryInfo oDir = new DirectoryInfo(AppContext.BaseDirectory); oDir != null; oDir = oDir.Parent)
-            {
-                string strFolder = Path.Combine(oDir.FullName, "stubs", "GameServer", "patch");
-                if (Directory.Exists(strFolder))
-                {
-                    return strFolder;
-                }
-            }
-            return "patch";
+            return Find(Path.Combine("stubs", "GameServer", "patch"), "patch");
         }
 
         // The stand-in's settings (what a new account is given, a mission's drops, the watched elite match): settings.xml
         // beside the program or in the repository's stubs/GameServer.
         public static string SettingsFile()
         {
+            return Find(Path.Combine("stubs", "GameServer", "settings.xml"), "settings.xml");
+        }
+
+        // The client's shipped data, whose tables the server reads (shop goods, items, equipment).
+        public static string DataFolder()
+        {
+            return Find(Path.Combine("001_BRAVANIA", "Data"), "Data") + "/";
+        }
+
+        // strPath in the folder of the program or the first folder above it that holds it; else strDefault.
+        private static string Find(string strPath, string strDefault)
+        {
             for (DirectoryInfo oDir = new DirectoryInfo(AppContext.BaseDirectory); oDir != null; oDir = oDir.Parent)
             {
-                string strFile = Path.Combine(oDir.FullName, "stubs", "GameServer", "settings.xml");
-                if (File.Exists(strFile))
+                string strFound = Path.Combine(oDir.FullName, strPath);
+                if (File.Exists(strFound) || Directory.Exists(strFound))
                 {
-                    return strFile;
+                    return strFound;
                 }
             }
-            return "settings.xml";
+            return strDefault;
         }
 
         // The port the served server list names for its first zone.

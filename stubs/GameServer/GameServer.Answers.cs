@@ -7,7 +7,11 @@
 //                          its channel, text and voice, from the account that sent it)
 //   PtcC2RReq_Login        with no user identity refused (ECRC_NAME_CAN_NOT_BE_EMPTY)
 //   hero RPCs              a hero's level, star, skill level or equipment level up by one on the account the link
-//                          logged in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHero
+//                          logged in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHero;
+//                          equipment fed to a hero's part (EquipRefining) is taken from the bag and its experience
+//                          added to the part, which wears the first fed if it held nothing
+//   shops                  an opened shop's goods are the shop table's; goods bought are paid in gold (else yuan bao)
+//                          and given, told in PtcG2CNtf_GoldChange (PtcG2CNtf_YuanBaoChange) and PtcG2CNtf_ItemChange
 using System.Collections.Generic;
 using OBBENOR;
 
@@ -15,9 +19,13 @@ namespace GameServer
 {
     public partial class CGameServer
     {
+        // The shipped tables (shop goods, items, equipment), as the client reads them.
+        private CTableMgr m_oTableMgr = new CTableMgr();
+
         // Registered after the server's other handlers.
         private void RegisterAnswers(CServerProtocolCfgMgr oCfgMgr)
         {
+            m_oTableMgr.Init(Program.DataFolder(), new CTextFileReader(), false, "ios", true);
             SortedDictionary<uint, CProtocol> oTemplates = oCfgMgr.GetAllProtocolTemplate();
             Dictionary<string, uint> oMapSendID = new Dictionary<string, uint>();
             // The ids name RPCs too.
@@ -89,8 +97,9 @@ namespace GameServer
             Log("login with no user identity refused");
         }
 
-        // After an RPC is answered: a reply that changes a hero changes the held one and sends it back.
-        public void ChangeHero(uint dwTcpLinkID, CData roArg, CData roRes)
+        // After an RPC is answered: a reply that changes a hero or the items changes the held account and sends the
+        // change back.
+        public void ChangeAccount(uint dwTcpLinkID, CData roArg, CData roRes)
         {
             AccountInfo oAccount;
             if (!m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount))
@@ -137,6 +146,40 @@ namespace GameServer
                         ((EquipLevelupReqRes)roRes).m_wEquipLevel = ++oEquip.m_wEquipLevel;
                     }
                     break;
+                case EquipRefiningReqArg oArg:
+                    EquipRefiningReqRes oRefiningRes = (EquipRefiningReqRes)roRes;
+                    if (!oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero) || !ChangeItems(dwTcpLinkID, oAccount, oArg.m_oEquipIDMap, false))
+                    {
+                        oRefiningRes.m_eErrCode = ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
+                        oHero = null;
+                        break;
+                    }
+                    // The fed equipment's experience goes to the part; a part holding nothing wears the first fed.
+                    EquipData oPart;
+                    if (!oHero.m_oEquipInfo.TryGetValue(oArg.m_eEquipPart, out oPart))
+                    {
+                        oHero.m_oEquipInfo[oArg.m_eEquipPart] = oPart = new EquipData();
+                    }
+                    foreach (KeyValuePair<uint, uint> kv in oArg.m_oEquipIDMap)
+                    {
+                        oPart.m_dwEquipID = oPart.m_dwEquipID == 0 ? kv.Key : oPart.m_dwEquipID;
+                        oPart.m_dwEquipExp += m_oTableMgr.EquipTable.GetEquipCfg(kv.Key).m_dwEquipExp * kv.Value;
+                    }
+                    oRefiningRes.m_dwEquipID = oPart.m_dwEquipID;
+                    oRefiningRes.m_dwEquipExp = oPart.m_dwEquipExp;
+                    break;
+                case ShopOpenReqArg oArg:
+                    foreach (SShopGoodsConf oGoods in m_oTableMgr.ShopGoodsTable.GetAllSShopGoodsConf().Values)
+                    {
+                        if (oGoods.m_wShopTypeID == oArg.m_wShopTypeID)
+                        {
+                            ((ShopOpenReqRes)roRes).m_oGoodsToSell.m_oShopGoods.Add(new ShopGoodsData { m_wGoodsID = oGoods.m_wGoodsID, m_wItemCount = oGoods.m_wItemCount, m_wBuyCount = oGoods.m_wBuyCount });
+                        }
+                    }
+                    break;
+                case ShopBuyItemReqArg oArg:
+                    ((ShopBuyItemReqRes)roRes).m_eErrCode = BuyGoods(dwTcpLinkID, oAccount, oArg);
+                    break;
             }
             if (oHero != null)
             {
@@ -145,6 +188,69 @@ namespace GameServer
                 m_pNetServerProcessor.Send(dwTcpLinkID, oUpdate, 0, true);
                 Log("hero {0} of account {1} sent back", oHero.m_dwTemplateID, oAccount.m_qwAccountID);
             }
+        }
+
+        // Goods bought are paid in gold, else in yuan bao, at the shop table's first price, and given to the account.
+        private ECliRetCode BuyGoods(uint dwTcpLinkID, AccountInfo oAccount, ShopBuyItemReqArg oArg)
+        {
+            SShopGoodsConf oGoods = m_oTableMgr.ShopGoodsTable.GetSShopGoodsConf(oArg.m_wGoodsID);
+            AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
+            YuanBao oYuanBao = oSummary.m_oYuanBao;
+            ulong qwCost = (ulong)oGoods.m_oCurrencyCost[0] * oArg.m_wCount;
+            if (oGoods.m_eShopCurrencyType == EShopCurrencyType.CURRENCYTYPE_GOLD)
+            {
+                if (oSummary.m_qwGold < qwCost)
+                {
+                    return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
+                }
+                oSummary.m_qwGold -= qwCost;
+                m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oSummary.m_qwGold, m_nGoldDelta = -(int)qwCost }, 0, true);
+            }
+            else
+            {
+                if (oYuanBao.m_qwSystemPresentYuanBao - oYuanBao.m_qwUseSystemYuanBao < qwCost)
+                {
+                    return ECliRetCode.ECRC_NOT_ENOUGH_YUANBAO;
+                }
+                oYuanBao.m_qwUseSystemYuanBao += qwCost;
+                m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_YuanBaoChange { m_oYuanBao = (YuanBao)oYuanBao.Clone(), m_nYuanBaoDelta = -(int)qwCost }, 0, true);
+            }
+            ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oGoods.m_dwItemID, (uint)oGoods.m_wItemCount * oArg.m_wCount } }, true);
+            return ECliRetCode.ECRC_SUCCESS;
+        }
+
+        // Items (id, count) added to or taken from the account's bag, told in PtcG2CNtf_ItemChange; false, and nothing
+        // taken, where the bag holds fewer.
+        private bool ChangeItems(uint dwTcpLinkID, AccountInfo oAccount, SortedDictionary<uint, uint> oItems, bool bAdd)
+        {
+            SortedDictionary<EItemType, ItemTypeDBData> oTypes = oAccount.m_oAccountMainData.m_oItemBag.m_oItemTypes;
+            PtcG2CNtf_ItemChange oChange = new PtcG2CNtf_ItemChange();
+            List<ItemDBData> oHeld = new List<ItemDBData>();
+            foreach (KeyValuePair<uint, uint> kv in oItems)
+            {
+                EItemType eType = m_oTableMgr.BaseItemTable.GetItemConf(kv.Key).m_eItemType;
+                if (!oTypes.ContainsKey(eType))
+                {
+                    oTypes[eType] = new ItemTypeDBData();
+                }
+                ItemDBData oItem;
+                if (!oTypes[eType].m_oItems.TryGetValue(kv.Key, out oItem))
+                {
+                    oTypes[eType].m_oItems[kv.Key] = oItem = new ItemDBData { m_dwItemID = kv.Key };
+                }
+                if (!bAdd && oItem.m_dwItemNum < kv.Value)
+                {
+                    return false;
+                }
+                oHeld.Add(oItem);
+                (bAdd ? oChange.m_oItemAdd : oChange.m_oItemDel).Add(new ItemChangeInfo { m_dwItemID = kv.Key, m_wItemDelta = (ushort)kv.Value });
+            }
+            foreach (ItemDBData oItem in oHeld)
+            {
+                oItem.m_dwItemNum = bAdd ? oItem.m_dwItemNum + oItems[oItem.m_dwItemID] : oItem.m_dwItemNum - oItems[oItem.m_dwItemID];
+            }
+            m_pNetServerProcessor.Send(dwTcpLinkID, oChange, 0, true);
+            return true;
         }
     }
 }

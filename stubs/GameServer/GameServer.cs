@@ -261,7 +261,7 @@ namespace GameServer
         public override void OnCall(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, CData roArg, CData roRes)
         {
             Echo(roArg, roRes);
-            ((CGameServer)pNetworkCallBack).ChangeHero(dwTcpLinkID, roArg, roRes);
+            ((CGameServer)pNetworkCallBack).ChangeAccount(dwTcpLinkID, roArg, roRes);
             CGameServer.Log("rpc {0} ({1}) answered on link {2}", GetName(), GetProtocolID(), dwTcpLinkID);
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Game.Tests.ClientJobs;
 using GameCore;
@@ -12,7 +13,7 @@ namespace Game.Tests.Start
     public class FeatureTests
     {
         [Fact]
-        public void C7_B14_A_hero_levels_up_gains_a_star_and_a_skill_level_and_the_UI_shows_the_changed_hero()
+        public void C7_B14_A_hero_levels_up_gains_a_star_and_a_skill_level_wears_a_bought_equipment_and_the_UI_shows_the_changed_hero()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -30,7 +31,23 @@ namespace Game.Tests.Start
 
                 HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
                 Assert.Equal(new int[] { 6, 2, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
-                Assert.Empty(BRAVANIA.HeroDevelopProxy.GetEquipData(1001));
+                // An equipment bought from shop 3 with gold comes into the bag, and the hero wears it on its part; a
+                // part it wears nothing on can't be levelled up.
+                Func<uint> fAttack = () => w.Core.Account.HeroDevelop.GetDetailAttributes(1001).Single(a => a.attrIndex == EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK).extraValue;
+                uint nAttack = fAttack();
+                w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 3, 2, 1)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(6001) == 1));
+                w.Lua("Player.Instance:RegisterLuaHandler(MessageType.EquipRefining, Hear('equip'))\n"
+                    + "local fed = luanet.import_type('System.Activator').CreateInstance(luanet.import_type('System.Type').GetType('System.Collections.Generic.SortedDictionary`2[[System.UInt32],[System.UInt32]], System.Collections'))\nfed:Add(6001, 1)\n"
+                    + "armour = acc.HeroDevelop:CanEquipLevelup(1001, EEquipPart.EQUIP_PART_ARMOR)\n"
+                    + "acc.HeroDevelop:EquipRefining(1001, EEquipPart.EQUIP_PART_WEAPON:GetHashCode(), fed)", "armour");
+                Assert.Equal(ECliRetCode.ECRC_EQUIP_NOT_EXIST, w.Global("armour"));
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard"))["equip"] != null));
+                System.Collections.Generic.KeyValuePair<EEquipPart, EquipData> oWorn = BRAVANIA.HeroDevelopProxy.GetEquipData(1001).Single();
+                Assert.Equal((EEquipPart.EQUIP_PART_WEAPON, 6001u), (oWorn.Key, oWorn.Value.m_dwEquipID));
+                // The equipment's attack counts in the hero's attributes.
+                Assert.Equal(nAttack + 20, fAttack());
+                Assert.Equal((0u, 9500ul), (BRAVANIA.Player.Instance.GetItemCount(6001), BRAVANIA.Player.Instance.GetGold()));
                 // The hero's head, the next star's fragments held against those needed, and a gain's tip.
                 w.Lua("local h = Player.Instance:GetHeroInfo(1001)\nhead = gSetHeroInfo2(GameObject('head'), h, false, false, false)\n"
                     + "local frag = acc.HeroDevelop:GetHeroFragmentItemID(1001)\nfragments = Client.UIProxy:AttachtUI('UI/Widget/Item', GameObject('star'))\n"
@@ -65,7 +82,7 @@ namespace Game.Tests.Start
                 Assert.Equal(true, w.Global("removeRefused"));
 
                 CAccount oAccount = w.Core.Account;
-                Assert.Equal(new uint[] { 1, 2 }, oAccount.ShopBag.GetShopGoods(3).Select(g => g.GoodsID).ToArray());
+                Assert.Equal(new uint[] { 1, 2, 3 }, oAccount.ShopBag.GetShopToShow(3).Select(g => g.GoodsID).ToArray());
                 Assert.Equal(1u, w.Core.GetHundredsTowers().GetCurrentInfo().m_dwCurrentLayer);
                 Assert.Equal(ETaskState.TASK_STATE_END, oAccount.TaskBag.GetTaskByTaskID(1).m_eTaskState);
                 Assert.Equal(1000, w.Core.GetYaBiao().GetNewJieBiaoCost());

@@ -4,8 +4,8 @@
 //   CPtcSendSessionID      answered with CPtcNewSessionSuccess (or CPtcReconnectSessionSuccess for a known session)
 //   CPtcReqRecvSeq         answered with CPtcAckRecvSeq (the last sequence received on the link)
 //   PtcC2RReq_Login        answered with PtcR2CAck_Login: success, the account the login names, the server clock
-//   every RPC              answered with its own result object: ECliRetCode fields success, and each field the
-//                          argument also carries echoed back
+//   every RPC              answered with its own result object: ECliRetCode fields and bool m_bSuccess fields say
+//                          success, and each field the argument also carries is echoed back
 //   scenes                 see GameServer.Scene.cs: the home map after the login, a mission, its load, drops and
 //                          leave, a watched match
 //   request protocols      see GameServer.Answers.cs: answered by the protocol of the same name; hero changes
@@ -242,7 +242,8 @@ namespace GameServer
     }
 
     // The server end of one of the client's RPCs: the same id, argument and result classes; the call is answered with
-    // a result whose ECliRetCode fields say success and whose fields named as the argument's carry the caller's values.
+    // a result whose ECliRetCode fields (and bool m_bSuccess or m_bSucceed) say success and whose fields named as the
+    // argument's carry the caller's values.
     public class CEchoRpc : CRpc
     {
         private CRpc m_oClientRpc;
@@ -265,7 +266,8 @@ namespace GameServer
             CGameServer.Log("rpc {0} ({1}) answered on link {2}", GetName(), GetProtocolID(), dwTcpLinkID);
         }
 
-        // ECliRetCode fields of the answer say success; its fields named as the request's carry the request's values.
+        // ECliRetCode fields and bool m_bSucc... fields of the answer say success; its fields named as the request's carry
+        // the request's values.
         public static void Echo(CData roArg, CData roRes)
         {
             foreach (FieldInfo oField in roRes.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
@@ -274,6 +276,10 @@ namespace GameServer
                 if (oField.FieldType == typeof(ECliRetCode))
                 {
                     oField.SetValue(roRes, ECliRetCode.ECRC_SUCCESS);
+                }
+                else if (oField.FieldType == typeof(bool) && oField.Name.StartsWith("m_bSucc"))
+                {
+                    oField.SetValue(roRes, true);
                 }
                 else if (oArgField != null && oArgField.FieldType == oField.FieldType)
                 {

@@ -1,7 +1,8 @@
 // Part of the game-server stand-in (CGameServer): its answers to the client's request protocols, made from what the
 // client sends.
 //   PtcC2XReq_Foo          (where no other handler answers) answered with the protocol of the same name the client
-//                          receives: Ptc?2CAck_Foo (from X where two servers send one), else PtcX2CNtf_Foo; its
+//                          receives: Ptc?2CAck_Foo (from X where two servers send one), else PtcX2CNtf_Foo, or the one
+//                          the client handles as its answer where the names differ (friend applications, team); its
 //                          ECliRetCode fields say success and the fields the request also carries are echoed back (so
 //                          PtcC2RReq_Logout gets PtcR2CNtf_Logout and PtcC2MReq_Chat comes back as PtcM2CNtf_Chat with
 //                          its channel, text and voice, from the account that sent it)
@@ -19,6 +20,19 @@ namespace GameServer
 {
     public partial class CGameServer
     {
+        // Request protocols whose answer is named otherwise, as the client's processors send and handle them: friend
+        // applications (FriendProcessor) and the team's leave, kick-out and applications (CRelationProcessor).
+        private static readonly Dictionary<string, string> sm_oMapAnswerName = new Dictionary<string, string>
+        {
+            { "PtcC2MReq_ApplyForFriend", "PtcM2CNtf_AfterApplyForFriend" },
+            { "PtcC2MReq_ApplyForFriendByName", "PtcM2CNtf_AfterApplyForFriend" },
+            { "PtcC2MReq_LeaveTeam", "PtcM2CNtf_TeamMemberLeave" },
+            { "PtcC2MReq_KickoutTeam", "PtcM2CNtf_TeamMemberLeave" },
+            { "PtcC2MReq_AcceptApply", "PtcM2CNtf_TeamMemberJoin" },
+            { "PtcC2MReq_RejectApply", "PtcM2CNtf_RemoveTeamApply" },
+            { "PtcC2MReq_GetApplyList", "PtcM2CNtf_TeamApplyList" },
+        };
+
         // The shipped tables (shop goods, items, equipment), as the client reads them.
         private CTableMgr m_oTableMgr = new CTableMgr();
 
@@ -47,7 +61,9 @@ namespace GameServer
                 string strServer = strName.Substring(5, nReq - 5);
                 string strFoo = strName.Substring(nReq + 4);
                 uint dwAnswerID;
-                if (oMapSendID.TryGetValue("Ptc" + strServer + "2CAck_" + strFoo, out dwAnswerID)
+                string strAnswer;
+                if ((sm_oMapAnswerName.TryGetValue(strName, out strAnswer) && oMapSendID.TryGetValue(strAnswer, out dwAnswerID))
+                    || oMapSendID.TryGetValue("Ptc" + strServer + "2CAck_" + strFoo, out dwAnswerID)
                     || FindAck(oMapSendID, strFoo, out dwAnswerID)
                     || oMapSendID.TryGetValue("Ptc" + strServer + "2CNtf_" + strFoo, out dwAnswerID))
                 {

@@ -61,24 +61,30 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void C8_Shop_rank_arena_mail_tower_friends_guild_task_and_escort_requests_are_answered_and_tell_Lua()
+        public void C8_Shop_rank_arena_mail_tower_team_friends_guild_task_and_escort_requests_are_answered_and_tell_Lua()
         {
             using (StartWorld w = new StartWorld())
             {
                 w.LogIn();
                 string strLua = StartWorld.LuaUI;
-                foreach (string strType in new string[] { "UpdateShopGoods", "GetRankList", "GetArenaMatchInfo", "ReadMail", "FriendListUpdate", "ApplyForGuildReturn", "TaskDrawPrizeResult" })
+                foreach (string strType in new string[] { "UpdateShopGoods", "GetRankList", "GetArenaMatchInfo", "ReadMail", "FriendListUpdate", "ApplyForGuildReturn", "TaskDrawPrizeResult", "CreateGuildReturn", "AfterApplyForFriend" })
                 {
                     strLua += "MessageHandler.Instance:RegisterLuaHandler(MessageType." + strType + ", Hear('" + strType + "'))\n";
                 }
                 strLua += "acc.ShopBag:SendOpenShopReq(3)\nacc.RankMgr:GetRankListReq(ERankType.ERT_RANK_LEVEL)\nacc.ArenaMgr:GetMatchInfoReq()\n"
                     + "acc.MailBag:ReadMailReq(1)\ncore:GetHundredsTowers():ResetHundredsTowers()\ncore.FriendProcessor:UpdateFriends()\n"
-                    + "core.GuildProcessor:ApplyForGuild(40)\nacc.TaskBag:SendDrawTaskPrizeReq(1)\n"
+                    + "core.GuildProcessor:ApplyForGuild(40)\nacc.TaskBag:SendDrawTaskPrizeReq(1)\ncore.GuildProcessor:CreateGuild('Sword', 1, 'ad', 'notice')\n"
+                    + "core.FriendProcessor:ApplyForFriend('someone')\n"
+                    // The team's leave (PtcM2CNtf_TeamMemberLeave) and the escort's start (PtcG2CAck_StartYaBiao) as the UI hears them.
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(257, Hear('TeamMemberLeave'))\ncore.RelationProcessor:LeaveTeam()\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(153, function(p) escortStarted = p.m_bSuccess end)\n"
+                    + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\ncore:GetYaBiao():StartYaBiao(0, 1, true, heroes)\n"
                     // Removing someone who is no friend: refused before a request.
                     + "removeRefused = not core.FriendProcessor:RemoveFriend(77)\n"
                     + "escort = core:GetYaBiao():RequestNewJieBiao()\n";
                 w.Lua(strLua, "escort");
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 7));
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 10 && w.Global("escortStarted") != null));
+                Assert.Equal(true, w.Global("escortStarted"));
                 Assert.Equal(true, w.Global("removeRefused"));
 
                 CAccount oAccount = w.Core.Account;

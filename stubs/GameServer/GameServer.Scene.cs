@@ -19,7 +19,6 @@ namespace GameServer
     public partial class CGameServer
     {
         private Dictionary<ulong, AccountInfo> m_oMapAccountInfo = new Dictionary<ulong, AccountInfo>();
-        private Dictionary<ulong, ulong> m_oMapSessionID2AccountID = new Dictionary<ulong, ulong>();
         // The last enter notice each account was sent, and whether the server waits for that scene's load.
         private Dictionary<ulong, PtcR2CNtf_EnterScene> m_oMapAccountScene = new Dictionary<ulong, PtcR2CNtf_EnterScene>();
         private HashSet<ulong> m_oLoadingAccounts = new HashSet<ulong>();
@@ -69,7 +68,6 @@ namespace GameServer
 
         private void EnterHomeMap(ulong qwAccountID)
         {
-            m_oMapSessionID2AccountID[m_pNetServerProcessor.GetPeerLink(m_dwCurTcpLinkID).SessionID] = qwAccountID;
             SendEnterScene(qwAccountID, (ushort)ECommonDefine.ECD_HOME_MAP_ID, new List<uint>(), new List<CQueueTeamInfo>());
             StartScene(qwAccountID);
         }

@@ -40,6 +40,8 @@ namespace GameServer
         private Dictionary<uint, uint> m_oMapRecvSeq = new Dictionary<uint, uint>();
         private Dictionary<ulong, uint> m_oMapSessionID2TcpLinkID = new Dictionary<ulong, uint>();
         private Dictionary<string, ulong> m_oMapUser2AccountID = new Dictionary<string, ulong>();
+        // The account each session logged in to.
+        private Dictionary<ulong, ulong> m_oMapSessionID2AccountID = new Dictionary<ulong, ulong>();
 
         public bool Start(ushort wPort, int nHttpPort, string strPatchDir)
         {
@@ -151,6 +153,7 @@ namespace GameServer
                 m_oMapUser2AccountID[oArg.m_strUserIdentity] = qwAccountID;
                 m_oMapAccountInfo[qwAccountID] = NewAccountInfo();
             }
+            m_oMapSessionID2AccountID[m_pNetServerProcessor.GetPeerLink(m_dwCurTcpLinkID).SessionID] = qwAccountID;
             PtcR2CAck_Login oAck = new PtcR2CAck_Login();
             LoginRes oRes = oAck.m_oLoginRes;
             oRes.m_oAccountInfo = m_oMapAccountInfo[qwAccountID];

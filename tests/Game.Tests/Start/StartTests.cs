@@ -137,10 +137,9 @@ namespace Game.Tests.Start
         {
             using (StartWorld w = new StartWorld())
             {
-                Assert.True(w.Host.Run(30f));
-                CCore oCore = CSingletonCore.Instance().Core;
                 // The stand-in put the new account, with the settings' heroes, in the home map.
-                Assert.True(w.Host.Run(5f, () => oCore.Scene != null && oCore.Scene.MapID == 1));
+                w.LogIn();
+                CCore oCore = w.Core;
                 Assert.Equal(new uint[] { 1001, 1002 }, oCore.Account.AccountInfo.m_oAccountSummary.m_oHeroList.Keys);
 
                 // The mission click: map 0 and a team of no hero are refused, then map 101 with the two heroes and

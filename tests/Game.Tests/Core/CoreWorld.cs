@@ -118,8 +118,9 @@ namespace Game.Tests.Core
         {
             string strPdp = ClientHost.CClientHost.MakePersistentDataPath(strShippedFolder);
             m_strRoot = Path.Combine(strPdp, "Data");
-            System.IO.Compression.ZipFile.ExtractToDirectory(Path.Combine(strPdp + "-app", "Resources", BRAVANIA.AutoPatch.c_TableZip + ".bytes"), m_strRoot);
-            m_aFolders = new[] { strPdp, strPdp + "-app" };
+            string strApp = ClientHost.CClientHost.AppFolder(strPdp);
+            System.IO.Compression.ZipFile.ExtractToDirectory(Path.Combine(strApp, "Resources", BRAVANIA.AutoPatch.c_TableZip + ".bytes"), m_strRoot);
+            m_aFolders = new[] { strPdp, strApp };
             m_oCallBack.m_strRoot = m_strRoot;
             CLogProcessor.Instance().RegisterLogActor(m_oLog);
         }

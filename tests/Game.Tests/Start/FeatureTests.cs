@@ -13,7 +13,7 @@ namespace Game.Tests.Start
     public class FeatureTests
     {
         [Fact]
-        public void C7_B14_A_hero_levels_up_gains_a_star_and_a_skill_level_wears_a_bought_equipment_and_the_UI_shows_the_changed_hero()
+        public void C7_B14_A_hero_levels_up_gains_a_star_and_a_skill_level_wears_a_bought_equipment_levels_it_up_and_the_UI_shows_the_changed_hero()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -48,6 +48,16 @@ namespace Game.Tests.Start
                 // The equipment's attack counts in the hero's attributes.
                 Assert.Equal(nAttack + 20, fAttack());
                 Assert.Equal((0u, 9500ul), (BRAVANIA.Player.Instance.GetItemCount(6001), BRAVANIA.Player.Instance.GetGold()));
+                // The worn weapon levels up: the client's check reads the next level's cost from the equipment level table.
+                w.Lua("Player.Instance:RegisterLuaHandler(MessageType.EquipLevelup, function(m) levelled = m.Code end)\n"
+                    + "weapon = acc.HeroDevelop:CanEquipLevelup(1001, EEquipPart.EQUIP_PART_WEAPON)\n"
+                    + "acc.HeroDevelop:EquipLevelup(1001, EEquipPart.EQUIP_PART_WEAPON:GetHashCode(), true)", "levelled");
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("weapon"));
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("levelled"));
+                Assert.Equal(1, BRAVANIA.HeroDevelopProxy.GetEquipData(1001).Single().Value.m_wEquipLevel);
+                // The hero screen lists the account's heroes, owned ones and those of the hero item table.
+                w.Lua("all = Player.Instance:GetAllHeroIDList(EHeroType.EHERO_TYPE_END, true)", "all");
+                Assert.Equal(new uint[] { 1001, 1002 }, ((System.Collections.Generic.List<uint>)w.Global("all")).OrderBy(i => i));
                 // The hero's head, the next star's fragments held against those needed, and a gain's tip.
                 w.Lua("local h = Player.Instance:GetHeroInfo(1001)\nhead = gSetHeroInfo2(GameObject('head'), h, false, false, false)\n"
                     + "local frag = acc.HeroDevelop:GetHeroFragmentItemID(1001)\nfragments = Client.UIProxy:AttachtUI('UI/Widget/Item', GameObject('star'))\n"

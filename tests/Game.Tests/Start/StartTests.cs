@@ -119,6 +119,18 @@ namespace Game.Tests.Start
         }
 
         [Fact]
+        public void B20_A_local_notification_added_in_Lua_after_the_login_reaches_the_device()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                w.Lua("local Pusher = luanet.import_type('Pusher')\nPusher.Instance:AddLocalNotification('come back', 30)\nPusher.Instance:ClearLocalNotifications()\nsent = true", "sent");
+                int nStart = AndroidJavaObject.Calls.IndexOf("com.melvotix.SDMobile.Notificator.getInstance.StartNotification");
+                Assert.True(nStart >= 0 && AndroidJavaObject.Calls.IndexOf("com.melvotix.SDMobile.Notificator.getInstance.CancelNotification") > nStart);
+            }
+        }
+
+        [Fact]
         public void C4_Logout_reaches_OnLogout_and_a_login_with_no_user_name_is_refused()
         {
             using (StartWorld w = new StartWorld())

@@ -7,6 +7,9 @@
 //   Engine.Type(line), PressKey(key), PressButton(label)
 //                            the user's input to the immediate-mode GUI, taken in the next frame's OnGUI pass: the
 //                            line is typed into the text field, Event.current is the key down, the button is pressed.
+//   Engine.PressMouse(x, y), MoveMouse(x, y), ReleaseMouse()
+//                            the user's pointer in screen pixels (the left mouse button and one finger), taken by Input
+//                            at the next frame's start: a press, a drag while pressed, the release where it is.
 // Exceptions thrown by messages are logged (Debug.LogException) and the frame goes on, as in the engine;
 // Engine.LastException keeps the last one for the host.
 using System;
@@ -35,6 +38,7 @@ namespace UnityEngine
             try
             {
                 Time.Advance(deltaTime);
+                Input.NextFrame();
 
                 while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
                 {
@@ -97,6 +101,7 @@ namespace UnityEngine
             s_pendingDestroy.Clear();
             Resources.ClearCache();
             Time.Reset();
+            Input.Reset();
             Application.s_logCallback = null;
             LastException = null;
         }
@@ -114,6 +119,22 @@ namespace UnityEngine
         public static void PressButton(string label)
         {
             GUI.s_pressed = label;
+        }
+
+        public static void PressMouse(float x, float y)
+        {
+            MoveMouse(x, y);
+            Input.s_hostPressed = true;
+        }
+
+        public static void MoveMouse(float x, float y)
+        {
+            Input.s_hostPosition = new Vector3(x, y, 0f);
+        }
+
+        public static void ReleaseMouse()
+        {
+            Input.s_hostPressed = false;
         }
 
         internal static MonoBehaviour[] Live()

@@ -1,5 +1,5 @@
-// Stand-in for Unity's small services: Debug (to the console and to the handler RegisterLogCallback set), Random, Input (no input device: no touches, no
-// buttons), the immediate-mode GUI (draws nothing; it takes the user's input the host gives through Engine.Type,
+// Stand-in for Unity's small services: Debug (to the console and to the handler RegisterLogCallback set), Random, Input
+// (the host's pointer: the left mouse button and one finger), the immediate-mode GUI (draws nothing; it takes the user's input the host gives through Engine.Type,
 // PressKey and PressButton in the next OnGUI pass), RenderSettings, UnityException,
 // the attributes and the enums the code names.
 using System;
@@ -83,34 +83,64 @@ namespace UnityEngine
         public TouchPhase phase;
     }
 
-    // No input device: the host may set mousePosition; nothing is ever pressed or touched.
+    // One pointer, the host's (Engine.PressMouse, MoveMouse, ReleaseMouse): the left mouse button and the first finger
+    // at once, as the next frame sees it. Nothing else is pressed.
     public static class Input
     {
-        public static Vector3 mousePosition = Vector3.zero;
+        internal static bool s_hostPressed;
+        internal static Vector3 s_hostPosition = Vector3.zero;
+        private static bool s_pressed;
+        private static bool s_wasPressed;
+        private static Vector3 s_position = Vector3.zero;
+        private static Vector3 s_lastPosition = Vector3.zero;
+
+        // At a frame's start the host's pointer becomes the frame's.
+        internal static void NextFrame()
+        {
+            s_wasPressed = s_pressed;
+            s_pressed = s_hostPressed;
+            s_lastPosition = s_position;
+            s_position = s_hostPosition;
+        }
+
+        internal static void Reset()
+        {
+            s_hostPressed = s_pressed = s_wasPressed = false;
+            s_hostPosition = s_position = s_lastPosition = Vector3.zero;
+        }
+
+        public static Vector3 mousePosition
+        {
+            get { return s_position; }
+        }
 
         public static int touchCount
         {
-            get { return 0; }
+            get { return s_pressed || s_wasPressed ? 1 : 0; }
         }
 
         public static Touch GetTouch(int index)
         {
-            throw new ArgumentException("Index out of bounds.");
+            if (index >= touchCount)
+                throw new ArgumentException("Index out of bounds.");
+            TouchPhase phase = !s_wasPressed ? TouchPhase.Began : !s_pressed ? TouchPhase.Ended
+                : s_position != s_lastPosition ? TouchPhase.Moved : TouchPhase.Stationary;
+            return new Touch { position = new Vector2(s_position.x, s_position.y), phase = phase };
         }
 
         public static bool GetMouseButton(int button)
         {
-            return false;
+            return button == 0 && s_pressed;
         }
 
         public static bool GetMouseButtonDown(int button)
         {
-            return false;
+            return button == 0 && s_pressed && !s_wasPressed;
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return false;
+            return button == 0 && !s_pressed && s_wasPressed;
         }
 
         public static float GetAxis(string axisName)

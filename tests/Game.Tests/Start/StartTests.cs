@@ -173,6 +173,20 @@ namespace Game.Tests.Start
                 Assert.True(w.Host.Run(5f, () => { UICamera.Notify(oClickable, "OnClick", null); return !StoryPlayer.Instance.IsPlaying(); }));
                 Assert.False(BRAVANIA.Client.Instance.DisableCore);
 
+                // The joystick: a press on the screen's left half dragged right moves the hero through UserControl;
+                // the release stops it.
+                Role oHero = UserControl.Instance.CurrentHero;
+                Vector2 vFrom = oHero.GetHorizontalPosition();
+                w.Lua("import('UnityEngine')\nEngine.PressMouse(200, 300)");
+                Assert.True(w.Host.Run(1f, () => Input.GetMouseButton(0)));
+                w.Lua("Engine.MoveMouse(400, 300)");
+                Assert.True(w.Host.Run(5f, () => Vector2.Distance(vFrom, oHero.GetHorizontalPosition()) > 1f));
+                w.Lua("Engine.ReleaseMouse()");
+                w.Host.Run(0.3f, () => false);
+                Vector2 vStop = oHero.GetHorizontalPosition();
+                w.Host.Run(0.5f, () => false);
+                Assert.Equal(vStop, oHero.GetHorizontalPosition());
+
                 // The NPCs' AI walks to the hero and attacks it.
                 IAttributes oHeroAttr = UserControl.Instance.CurrentHero.RoleAttribute;
                 Assert.True(w.Host.Run(10f, () => oHeroAttr[EAttribute.ATTR_HP] < oHeroAttr[EAttribute.ATTR_MAX_HP]));

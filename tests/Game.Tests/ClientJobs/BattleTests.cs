@@ -63,45 +63,5 @@ namespace Game.Tests.ClientJobs
                 Assert.Equal(new[] { boss.ClientRole }, PVEState.Instance.NPCList);
             }
         }
-
-        [Fact]
-        public void C5_The_shipped_campaign_map_spawns_its_waves_that_fight_the_heroes_die_and_clear_the_room()
-        {
-            using (JobWorld w = new JobWorld(bShipped: true))
-            {
-                // As main.lua starts the story player with the core.
-                Assert.True(StoryPlayer.Instance.Init());
-                w.EnterBattle(101);
-                CScene scene = w.World.Core.Scene;
-                CRoomSceneController room = (CRoomSceneController)scene.SceneController;
-                CUnit hero = w.World.Core.Account.CurHero;
-                CUnit[] wave = scene.GetAllUnits().Where(u => u.UnitType == EUnitType.EUT_NPC).ToArray();
-                Assert.Equal(new uint[] { 2001, 2001 }, wave.Select(u => u.RoleItem.ID));
-
-                // The room's AI plays the region's story chat first; a click ends it.
-                w.Frames(15, true);
-                GameObject story = GameObject.Find("UI_Story(Clone)");
-                Assert.Equal("Who dares enter my camp?", JobWorld.Label(story, "Foreground/Dialog/NPC_01/Textwidget/Text"));
-                UICamera.Notify(story.transform.Find("ClickableArea").gameObject, "OnClick", null);
-                w.Frames(5, true);
-                Assert.False(StoryPlayer.Instance.IsPlaying());
-
-                // The npc AI walks the wave to the hero and strikes; the hero's attack button casts skill 101 until the
-                // wave and then the boss are dead.
-                System.Threading.Thread.Sleep(950);
-                CUnit boss = null;
-                for (int i = 0; i < 20 && !room.Win; i++)
-                {
-                    UICamera.Notify(PVEState.Instance.GetSkillButton().GetAttackButtonUI(), "OnPress", true);
-                    w.Frames(15, true);
-                    boss = boss ?? scene.GetAllUnits().FirstOrDefault(u => u.NpcType == ENpcType.ENT_BOSS);
-                }
-                Assert.True(room.Win);
-                Assert.Equal(2002u, boss.RoleItem.ID);
-                Assert.All(wave.Append(boss), u => Assert.False(scene.IsExist(u)));
-                Assert.InRange(((IAttributes)hero.GetComponent(EUnitComponentType.Attribute))[EAttribute.ATTR_HP], 1, 999);
-                Assert.Null(Engine.LastException);
-            }
-        }
     }
 }

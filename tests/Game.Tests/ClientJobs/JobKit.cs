@@ -21,8 +21,7 @@ namespace Game.Tests.ClientJobs
         private CoreLink m_oLink;
         private bool m_bBattle;
 
-        // bShipped: the core on the shipped data instead of the test's scene.
-        public JobWorld(Action<CoreWorld> fData = null, bool bLink = false, bool bShipped = false)
+        public JobWorld(Action<CoreWorld> fData = null, bool bLink = false)
         {
             Pdp = ClientKit.Start(Patch.Url);
             // The test steps the core itself (Frames), so the client's Update only pumps its network part.
@@ -34,11 +33,8 @@ namespace Game.Tests.ClientJobs
             }
             else
             {
-                World = bShipped ? new CoreWorld(ClientHost.CClientHost.FindFolder("001_BRAVANIA")) : new CoreWorld();
-                if (!bShipped)
-                {
-                    World.WriteScene();
-                }
+                World = new CoreWorld();
+                World.WriteScene();
                 if (fData != null)
                 {
                     fData(World);

@@ -86,14 +86,11 @@ namespace Game.Tests.Core
         public TestCoreCallBack m_oCallBack = new TestCoreCallBack();
         public LogLines m_oLog = new LogLines();
         public uint m_dwTick = 1000;
-        // What Dispose deletes.
-        private string[] m_aFolders;
         public CCore Core { get { return CSingletonCore.Instance().Core; } }
 
         public CoreWorld()
         {
             m_oCallBack.m_strRoot = m_strRoot;
-            m_aFolders = new[] { m_strRoot };
             CLogProcessor.Instance().RegisterLogActor(m_oLog);
             Write("serverlist.xml", "<root><serverlist><server name=\"local\" zoneid=\"1\" order=\"1\" ip=\"127.0.0.1\" port=\"9000\"/></serverlist></root>");
             Write("ai/ailist.txt", "c\r\nAiMachineName\tPath\r\nroomscene\troomscene.xml\r\nnpccommonai\tnpccommonai.xml\r\n");
@@ -110,19 +107,6 @@ namespace Game.Tests.Core
             }
             // The login's notices read the small festival item, as the shipped table holds one.
             Write("common/festivalitem.txt", "c\r\nItemID\tPrice\r\n1\t0\r\n");
-        }
-
-        // The shipped data (001_BRAVANIA/Data) in place of the test's own: a new install as the host makes it, with the
-        // tables AutoPatch.CheckTable unpacks from the app's Tables.zip at the first start.
-        public CoreWorld(string strShippedFolder)
-        {
-            string strPdp = ClientHost.CClientHost.MakePersistentDataPath(strShippedFolder);
-            m_strRoot = Path.Combine(strPdp, "Data");
-            string strApp = ClientHost.CClientHost.AppFolder(strPdp);
-            System.IO.Compression.ZipFile.ExtractToDirectory(Path.Combine(strApp, "Resources", BRAVANIA.AutoPatch.c_TableZip + ".bytes"), m_strRoot);
-            m_aFolders = new[] { strPdp, strApp };
-            m_oCallBack.m_strRoot = m_strRoot;
-            CLogProcessor.Instance().RegisterLogActor(m_oLog);
         }
 
         public void Write(string strPath, string strContent)
@@ -246,10 +230,7 @@ namespace Game.Tests.Core
         {
             CLogProcessor.Instance().UnRegisterLogActor(m_oLog);
             CSingletonCore.Instance().Core = null;
-            foreach (string strFolder in m_aFolders)
-            {
-                try { Directory.Delete(strFolder, true); } catch (IOException) { }
-            }
+            try { Directory.Delete(m_strRoot, true); } catch (IOException) { }
         }
     }
 }

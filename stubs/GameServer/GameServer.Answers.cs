@@ -13,7 +13,12 @@
 //                          added to the part, which wears the first fed if it held nothing
 //   shops                  an opened shop's goods are the shop table's; goods bought are paid in gold (else yuan bao)
 //                          and given, told in PtcG2CNtf_GoldChange (PtcG2CNtf_YuanBaoChange) and PtcG2CNtf_ItemChange
+//   package claims         a first-charge, sum-charge, month-card or forever-card package is refused while the
+//                          account's charge doesn't pay for it (nothing charged, no running month card, no forever card)
+//   RpcC2GReq_SaoDang      a sweep's battles, as many as asked for, each dropping the settings' drops
+//   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 using System.Collections.Generic;
+using System.Security;
 using OBBENOR;
 
 namespace GameServer
@@ -21,7 +26,8 @@ namespace GameServer
     public partial class CGameServer
     {
         // Request protocols whose answer is named otherwise, as the client's processors send and handle them: friend
-        // applications (FriendProcessor) and the team's leave, kick-out and applications (CRelationProcessor).
+        // applications (FriendProcessor), the team's leave, kick-out and applications (CRelationProcessor) and the
+        // escort's refresh (YaBiaoProcessor).
         private static readonly Dictionary<string, string> sm_oMapAnswerName = new Dictionary<string, string>
         {
             { "PtcC2MReq_ApplyForFriend", "PtcM2CNtf_AfterApplyForFriend" },
@@ -31,6 +37,7 @@ namespace GameServer
             { "PtcC2MReq_AcceptApply", "PtcM2CNtf_TeamMemberJoin" },
             { "PtcC2MReq_RejectApply", "PtcM2CNtf_RemoveTeamApply" },
             { "PtcC2MReq_GetApplyList", "PtcM2CNtf_TeamApplyList" },
+            { "PtcC2GReq_ReFreshYaBiaoData", "PtcG2CNtf_UpdateYaBiaoData" },
         };
 
         // The shipped tables (shop goods, items, equipment), as the client reads them.
@@ -92,16 +99,43 @@ namespace GameServer
         private void Answer(CData oRequest, CProtocol oAnswer)
         {
             CEchoRpc.Echo(oRequest, oAnswer);
-            PtcM2CNtf_Chat oChat = oAnswer as PtcM2CNtf_Chat;
             AccountInfo oAccount;
-            if (oChat != null && m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount))
+            if (m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount))
             {
-                oChat.m_qwSourceID = oAccount.m_qwAccountID;
-                oChat.m_strSourceName = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
-                oChat.m_dwTime = CSecTime.GetCurTime().GetTimeSec();
+                FromAccount(oAccount, oAnswer);
             }
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oAnswer, 0, true);
             Log("{0} answered with {1} on link {2}", ((CProtocol)oRequest).GetName(), oAnswer.GetName(), m_dwCurTcpLinkID);
+        }
+
+        // What an answer tells of the account: a chat's sender, the escort's data; a package claim is refused while the
+        // account's charge doesn't pay for it.
+        private void FromAccount(AccountInfo oAccount, CProtocol oAnswer)
+        {
+            ChargeInfo oCharge = oAccount.m_oAccountSummary.m_oChargeInfo;
+            switch (oAnswer)
+            {
+                case PtcM2CNtf_Chat oChat:
+                    oChat.m_qwSourceID = oAccount.m_qwAccountID;
+                    oChat.m_strSourceName = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
+                    oChat.m_dwTime = CSecTime.GetCurTime().GetTimeSec();
+                    break;
+                case PtcG2CNtf_UpdateYaBiaoData oYaBiao:
+                    oYaBiao.m_oYaBiaoData = (YaBiaoData)oAccount.m_oAccountSummary.m_oYaBiaoData.Clone();
+                    break;
+                case PtcG2CAck_GiveChargePackage oAck when oCharge.m_qwChargeFen == 0:
+                    oAck.m_eErrCode = ECliRetCode.ECRC_NOT_ENOUGH_CHARGE;
+                    break;
+                case PtcG2CAck_GiveSumChargePackage oAck when oCharge.m_qwChargeFen == 0:
+                    oAck.m_eErrCode = ECliRetCode.ECRC_SUM_CHARGE_YUAN_BAO_COUNT;
+                    break;
+                case PtcG2CAck_GiveMonthCardPackage oAck when oCharge.m_dwMonthCardEndTime <= CSecTime.GetCurTime().GetTimeSec():
+                    oAck.m_eErrCode = ECliRetCode.ECRC_MONTH_CARD_EXPIRE;
+                    break;
+                case PtcG2CAck_GiveForeverCardPackage oAck when !oCharge.m_bHasForeverCard:
+                    oAck.m_eErrCode = ECliRetCode.ECRC_FAIL;
+                    break;
+            }
         }
 
         // A login that names no user is refused.
@@ -196,6 +230,14 @@ namespace GameServer
                 case ShopBuyItemReqArg oArg:
                     ((ShopBuyItemReqRes)roRes).m_eErrCode = BuyGoods(dwTcpLinkID, oAccount, oArg);
                     break;
+                case SaoDangArg oArg:
+                    // Each battle swept drops what a mission drops, and no account experience.
+                    for (uint i = 0; i < oArg.m_dwCount; i++)
+                    {
+                        ((SaoDangRes)roRes).m_oVecAccountExp.Add(0);
+                        ((SaoDangRes)roRes).m_oVecBattleDropInfo.Add(SettingsDrops());
+                    }
+                    break;
             }
             if (oHero != null)
             {
@@ -204,6 +246,19 @@ namespace GameServer
                 m_pNetServerProcessor.Send(dwTcpLinkID, oUpdate, 0, true);
                 Log("hero {0} of account {1} sent back", oHero.m_dwTemplateID, oAccount.m_qwAccountID);
             }
+        }
+
+        // The settings' drops (gold and items), what a mission or a swept battle drops.
+        private BattleDropInfo SettingsDrops()
+        {
+            SecurityElement oDrops = SecurityParser.FirstChildElement(m_oSettings, "drops");
+            BattleDropInfo oDropInfo = new BattleDropInfo();
+            oDropInfo.m_nGold = int.Parse(oDrops.Attribute("gold"));
+            foreach (SecurityElement oItem in SecurityParser.GetAllChildElement(oDrops, "item"))
+            {
+                oDropInfo.m_oItems.Add(new ItemChangeInfo { m_dwItemID = uint.Parse(oItem.Attribute("id")), m_wItemDelta = ushort.Parse(oItem.Attribute("count")) });
+            }
+            return oDropInfo;
         }
 
         // Goods bought are paid in gold, else in yuan bao, at the shop table's first price, and given to the account.

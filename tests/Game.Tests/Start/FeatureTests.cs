@@ -61,7 +61,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void C8_Shop_rank_arena_mail_tower_team_friends_guild_task_and_escort_requests_are_answered_and_tell_Lua()
+        public void C8_Shop_rank_arena_mail_tower_team_friends_guild_task_escort_and_charge_package_requests_are_answered_and_tell_Lua()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -81,9 +81,20 @@ namespace Game.Tests.Start
                     + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\ncore:GetYaBiao():StartYaBiao(0, 1, true, heroes)\n"
                     // Removing someone who is no friend: refused before a request.
                     + "removeRefused = not core.FriendProcessor:RemoveFriend(77)\n"
-                    + "escort = core:GetYaBiao():RequestNewJieBiao()\n";
+                    + "escort = core:GetYaBiao():RequestNewJieBiao()\n"
+                    // The escort's refresh (PtcG2CNtf_UpdateYaBiaoData), and the package claims of the account, which
+                    // never paid: first charge, sum charge, month card, forever card, each refused with its code.
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(325, Hear('UpdateYaBiaoData'))\ncore:GetYaBiao():RequestRefreshYaBiaoData()\n"
+                    + "local function Claimed(p) claims = (claims or '') .. p.m_eErrCode:GetHashCode() .. ';' end\n"
+                    + "for _, id in ipairs({ 537, 541, 544, 547 }) do MessageHandler.Instance:RegisterLuaProtocolHandler(id, Claimed) end\n"
+                    + "acc:GiveChargePackage()\nacc:GiveSumChargePackage(0)\nacc:GiveMonthCardPackage()\nacc:GiveForeverCardPackage()\n";
+                YaBiaoData oEscort = w.Core.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData;
                 w.Lua(strLua, "escort");
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 10 && w.Global("escortStarted") != null));
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 11 && w.Global("escortStarted") != null && "219;280;283;1;".Equals(w.Global("claims"))));
+                // The YaBiao processor took the refreshed data; no package is recorded as given.
+                Assert.NotSame(oEscort, w.Core.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData);
+                Assert.True(w.Core.Account.CanGiveChargePackage());
+                Assert.Empty(w.Core.Account.AccountInfo.m_oAccountMainData.m_oMapHasGaveSumCharge);
                 Assert.Equal(true, w.Global("escortStarted"));
                 Assert.Equal(true, w.Global("removeRefused"));
 

@@ -5,6 +5,7 @@ using BRAVANIA;
 using core.unit;
 using ClientHost;
 using Game.Tests.Client;
+using Game.Tests.ClientJobs;
 using GameCore;
 using GameServer;
 using UnityEngine;
@@ -133,7 +134,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void B8_A_mission_started_in_Lua_after_the_login_is_fought_won_and_left_and_an_elite_match_is_watched()
+        public void B8_B9_A_mission_started_in_Lua_after_the_login_is_fought_won_left_and_swept_and_an_elite_match_is_watched()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -201,6 +202,17 @@ namespace Game.Tests.Start
                 w.Lua("CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback)");
                 Assert.True(w.Host.Run(5f, () => oCore.Scene != null && oCore.Scene.MapID == 1));
                 Assert.Null(PVEState.Instance.GetSkillButton());
+
+                // A sweep of map 101, twice: the sweep dialog lists two battles, each with the settings' drops.
+                w.Lua(StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaHandler(MessageType.SaoDangResult, function(m) GameObject.Find('GameManager'):GetComponent('UIExtension').SweepDlg:Show(0.1, m.m_oSaoDangRes, 101) end)\n"
+                    + "core:GetCampaign():SaoDang(101, 2)");
+                Func<Transform> fSweep = () => GameObject.Find("UI_Mission_Info_Sweep(Clone)")?.transform.Find("Sweep/Scroll View/Table");
+                Assert.True(w.Host.Run(5f, () => fSweep() != null && fSweep().childCount == 4));
+                for (int i = 1; i <= 2; i++)
+                {
+                    Assert.Equal("300", JobWorld.Label(fSweep().GetChild(i).gameObject, "Gold/Number"));
+                    Assert.Equal("5001", fSweep().GetChild(i).Find("Grid").GetChild(0).GetChild(0).GetComponent<ExtraData>().KeyValList["ItemID"]);
+                }
 
                 // Watching an elite match enters its map as a spectator: the watcher is in neither team.
                 w.Lua("EliteProcessor.WatchMatch(CoreProxy.GetGameCore():GetAccount():GetAccountID(), 1, 0, luanet.import_type('EEliteMatchType').Group1)");

@@ -3,8 +3,12 @@
 //                          in the home map (ECD_HOME_MAP_ID): PtcR2CNtf_EnterScene, PtcG2CNtf_AfterEnterScene and
 //                          PtcG2CNtf_StartScene at once (the client reports the home map loaded only after the second)
 //   PtcC2GReq_EnterScene   PtcG2CNtf_BattleDrops for the map (the settings' drops: PVEState reads them as it enters),
-//                          then PtcR2CNtf_EnterScene with a new scene id, the request's map and heroes, the account
-//                          name map and the server's clock; a request for map 0 or with no hero is refused (no answer)
+//                          then PtcR2CNtf_EnterScene with a new scene id, the request's map and heroes (none if it
+//                          names none), the account name map and the server's clock; a request for map 0 is refused
+//                          (no answer)
+//   guild maps             entered the same way: the guild camp (PtcC2GReq_EnterGuildCampMap, its hero) and the guild
+//                          boss (PtcC2GReq_EnterGuildBossMap, its heroes) in the map table's map of that type, the
+//                          guild war (PtcC2GReq_EnterGuildWarMap) in the map and with the heroes it names
 //   PtcC2GNtf_NotifySceneLoadRate 100   PtcG2CNtf_AfterEnterScene (the same scene, map and notice) and
 //                          PtcG2CNtf_StartScene
 //   PtcC2BReq_WatchMatch   the enter notice for the settings' elite match map, its queue teams without the watcher
@@ -31,6 +35,9 @@ namespace GameServer
             oParser.LoadXml(File.ReadAllText(Program.SettingsFile()));
             m_oSettings = oParser.ToXml();
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterScene.PROTOCOL_TYPE, OnEnterScene);
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterGuildCampMap.PROTOCOL_TYPE, (id, p, r) => EnterMap(MapOfType(EMapType.EMT_GUILD_CAMP), new List<uint> { ((PtcC2GReq_EnterGuildCampMap)p).m_dwHeroID }));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterGuildBossMap.PROTOCOL_TYPE, (id, p, r) => EnterMap(MapOfType(EMapType.EMT_GUILD_BOSS), ((PtcC2GReq_EnterGuildBossMap)p).m_oHeroID));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterGuildWarMap.PROTOCOL_TYPE, (id, p, r) => EnterMap((ushort)((PtcC2GReq_EnterGuildWarMap)p).m_dwMapID, ((PtcC2GReq_EnterGuildWarMap)p).m_oHeroID));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GNtf_NotifySceneLoadRate.PROTOCOL_TYPE, OnNotifySceneLoadRate);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_WatchMatch.PROTOCOL_TYPE, OnWatchMatch);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_LeaveScene.PROTOCOL_TYPE, OnLeaveScene);
@@ -99,22 +106,40 @@ namespace GameServer
         private void OnEnterScene(uint dwProtocolID, object oProtocol, object oExtra)
         {
             PtcC2GReq_EnterScene oReq = (PtcC2GReq_EnterScene)oProtocol;
-            ulong qwAccountID = CurAccountID();
-            if (oReq.m_wMapID == 0 || oReq.m_oEnterSceneInfo.m_oVecHeroID.Count == 0)
+            EnterMap(oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID);
+        }
+
+        // The map table's (first) map of the type.
+        private ushort MapOfType(EMapType eMapType)
+        {
+            foreach (MapCfg oMapCfg in m_oTableMgr.MapCfgTable.GetAllMapCfg().Values)
             {
-                Log("account {0}: entering map {1} with {2} heroes refused", qwAccountID, oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID.Count);
+                if (oMapCfg.m_eMapType == eMapType)
+                {
+                    return oMapCfg.m_wMapID;
+                }
+            }
+            return 0;
+        }
+
+        private void EnterMap(ushort wMapID, List<uint> oVecHeroID)
+        {
+            ulong qwAccountID = CurAccountID();
+            if (wMapID == 0)
+            {
+                Log("account {0}: entering map 0 refused", qwAccountID);
                 return;
             }
             SecurityElement oDrops = SecurityParser.FirstChildElement(m_oSettings, "drops");
             PtcG2CNtf_BattleDrops oDropPtc = new PtcG2CNtf_BattleDrops();
-            oDropPtc.m_wMapID = oReq.m_wMapID;
+            oDropPtc.m_wMapID = wMapID;
             oDropPtc.m_oDrops.m_nGold = int.Parse(oDrops.Attribute("gold"));
             foreach (SecurityElement oItem in SecurityParser.GetAllChildElement(oDrops, "item"))
             {
                 oDropPtc.m_oDrops.m_oItems.Add(new ItemChangeInfo { m_dwItemID = uint.Parse(oItem.Attribute("id")), m_wItemDelta = ushort.Parse(oItem.Attribute("count")) });
             }
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oDropPtc, 0, true);
-            SendEnterScene(qwAccountID, oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID, new List<CQueueTeamInfo>());
+            SendEnterScene(qwAccountID, wMapID, oVecHeroID, new List<CQueueTeamInfo>());
         }
 
         private void OnNotifySceneLoadRate(uint dwProtocolID, object oProtocol, object oExtra)

@@ -114,35 +114,59 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void B13_The_red_packet_screen_lists_the_recharge_tiers_sends_a_packet_and_hears_its_answer()
+        public void B13_Each_guild_map_entered_as_the_guild_UI_enters_it_brings_up_its_screen_and_the_camp_sends_a_red_packet()
         {
             using (StartWorld w = new StartWorld())
             {
                 w.LogIn();
-                w.Lua(StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaRpcHandler(848, function(id, arg, res) given = res.m_eResult end)\n", "heard");
-                // The guild camp screen adds its red packet screen as here.
-                BRAVANIA.RedPacket oPacket = new GameObject("GuildCamp").AddComponent<BRAVANIA.RedPacket>();
-                Assert.True(w.FramesUntil(() => oPacket.m_packetUI != null));
-                // Its main screen is the first it attaches.
-                Transform oMain = oPacket.transform.GetChild(0);
-                Transform oBonus = oMain.Find("Bonus");
-                Transform oTier = oMain.Find("Gemstore/Grid").GetChild(5);
-                Assert.Equal(BRAVANIA.MultiLang.GetTextF("{0}钻石", 6480), JobWorld.Label(oTier.gameObject, "Text"));
-                Assert.Equal(BRAVANIA.MultiLang.GetTextF("{0}元", 648), JobWorld.Label(oTier.gameObject, "Price/Number"));
+                // The guild screen loads the account's guild; its camp button enters the guild camp with a hero.
+                w.Lua(StartWorld.LuaUI + "heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(848, function(id, arg, res) given = res.m_eResult end)\n"
+                    + "for _, id in ipairs({740, 910, 1274}) do MessageHandler.Instance:RegisterLuaRpcHandler(id, Hear('r' .. id)) end\n"
+                    + "core.GuildProcessor:UpdateMyGuild()\n");
+                Assert.True(w.FramesUntil(() => w.Core.GuildProcessor.GetGuildData() != null));
+                w.Lua("core.GuildProcessor:RequestEnterGuildCamp(1001)");
+                // The screens on the battle UI (looked up without the blank art's making a missing one).
+                T Screen<T>() => BRAVANIA.PVEState.Instance.BattleUI == null ? default(T) : BRAVANIA.PVEState.Instance.BattleUI.GetComponents<T>().FirstOrDefault();
+                Func<BRAVANIA.RedPacket> fPacket = Screen<BRAVANIA.RedPacket>;
+                Assert.True(w.Host.Run(15f, () => fPacket() != null && fPacket().m_packetUI != null));
+                Assert.Equal(201, w.Core.Scene.MapID);
+                // The camp's rank poll is answered: five questions left to answer.
+                Transform oInfo = BRAVANIA.PVEState.Instance.BattleUI.transform.Find("Guild_Bonfire/InfoAP").GetChild(0);
+                Assert.True(w.FramesUntil(() => JobWorld.Label(oInfo.gameObject, "UI_Guild_Bonfire_TopRank/Player/Time/Number") == "5"));
 
-                // The guild screen's red packet button opens the menu; its first button the sending page. No count
-                // given: refused before anything is sent.
-                oPacket.ShowMainMenu();
+                // The camp's red packet button opens the menu, its first button the sending page; a count above the
+                // amount is refused before anything is sent, then a packet is sent and its answer heard.
+                UICamera.Notify(oInfo.Find("HB_bn").gameObject, "OnClick", null);
+                Transform oBonus = fPacket().transform.Find("UI_Guild_Bonus_Main(Clone)/Bonus");
                 UICamera.Notify(oBonus.Find("HB_Main/bn01").gameObject, "OnClick", null);
                 GameObject oSend = oBonus.Find("HB_Info/FS_bn").gameObject;
-                UICamera.Notify(oSend, "OnClick", null);
-                Assert.Equal(BRAVANIA.MultiLang.GetText("输入红包个数有误"), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
-                BRAVANIA.Client.UIProxy.SetInputboxText(oBonus.Find("HB_Info/Number/Inputbox").gameObject, "2");
+                BRAVANIA.Client.UIProxy.SetInputboxText(oBonus.Find("HB_Info/Number/Inputbox").gameObject, "20");
                 BRAVANIA.Client.UIProxy.SetInputboxText(oBonus.Find("HB_Info/Money/Inputbox").gameObject, "10");
+                UICamera.Notify(oSend, "OnClick", null);
+                Assert.Equal(BRAVANIA.MultiLang.GetText("红包金额小于红包个数"), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
+                BRAVANIA.Client.UIProxy.SetInputboxText(oBonus.Find("HB_Info/Number/Inputbox").gameObject, "2");
                 UICamera.Notify(oSend, "OnClick", null);
                 Assert.True(w.FramesUntil(() => w.Global("given") != null));
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("given"));
                 Assert.Equal(BRAVANIA.MultiLang.GetText("发送成功"), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
+
+                // The guild war, the guild boss, the guard and the friend's boss, each left for the home map first: each
+                // screen comes up and its poll is answered (the war's report sets up its teams).
+                Func<string, Func<bool>, bool> fEnter = (strEnter, bShown) =>
+                {
+                    w.Lua("CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback)");
+                    Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 1 && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                    w.Lua(strEnter);
+                    return w.Host.Run(15f, () => BRAVANIA.PVEState.Instance.BattleUI != null && bShown());
+                };
+                Func<string, bool> fHeard = id => ((NLua.LuaTable)w.Global("heard"))[id] != null;
+                Assert.True(fEnter("core.GuildProcessor:ReqEnterWar(202, heroes)", () => BRAVANIA.WarUI.Instance != null && BRAVANIA.WarUI.Instance.IsTeamInited));
+                Assert.True(fEnter("core.GuildProcessor:RequestEnterBossMap(1, heroes)", () => BRAVANIA.PVEState.Instance.IsGuildBoss() && fHeard("r740")));
+                Assert.True(fEnter("core.GuardProcessor:SingleChallengeEnterScene(204, heroes)", () => Screen<BRAVANIA.GuardUI>() != null && fHeard("r910")));
+                Assert.True(fEnter("CoreProxy.RequestEnterScene(205, CoreCallBack.Instance.OnEnterSceneDelegate)", () => Screen<BRAVANIA.FriendBossDamageRankUI>() != null && fHeard("r1274")));
+                Assert.Equal(205, w.Core.Scene.MapID);
+                Assert.Null(Engine.LastException);
             }
         }
     }

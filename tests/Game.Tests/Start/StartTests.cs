@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using BRAVANIA;
+using core.buff;
 using core.unit;
 using ClientHost;
 using Game.Tests.Client;
@@ -133,7 +134,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void B8_A_mission_started_in_Lua_after_the_login_is_fought_won_and_left_and_an_elite_match_is_watched()
+        public void B8_A_mission_started_in_Lua_after_the_login_is_fought_won_and_left_then_lost_and_an_elite_match_is_watched()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -177,8 +178,13 @@ namespace Game.Tests.Start
                 IAttributes oHeroAttr = UserControl.Instance.CurrentHero.RoleAttribute;
                 Assert.True(w.Host.Run(10f, () => oHeroAttr[EAttribute.ATTR_HP] < oHeroAttr[EAttribute.ATTR_MAX_HP]));
 
-                // The attack button casts the hero's skill, whose script damages the NPCs near it.
+                // Skill button 1 holds the hero's skill group 1 (skill 102): a click casts it, and its buff lands on the NPC.
                 CUnit oNpc = oCore.Scene.GetAllUnits().First(u => u.UnitType == EUnitType.EUT_NPC);
+                GameObject oSkill1 = PVEState.Instance.GetSkillButton().GetSkillButtonUI(0);
+                BuffList oNpcBuffs = (BuffList)oNpc.GetComponent(EUnitComponentType.BuffList);
+                Assert.True(w.Host.Run(5f, () => { UICamera.Notify(oSkill1, "OnClick", null); return oNpcBuffs.FindBuffByID(1) != null; }));
+
+                // The attack button casts the hero's skill, whose script damages the NPCs near it.
                 IAttributes oNpcAttr = (IAttributes)oNpc.GetComponent(EUnitComponentType.Attribute);
                 int nNpcHP = oNpcAttr[EAttribute.ATTR_HP];
                 GameObject oAttack = PVEState.Instance.GetSkillButton().GetAttackButtonUI();
@@ -201,6 +207,19 @@ namespace Game.Tests.Start
                 w.Lua("CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback)");
                 Assert.True(w.Host.Run(5f, () => oCore.Scene != null && oCore.Scene.MapID == 1));
                 Assert.Null(PVEState.Instance.GetSkillButton());
+
+                // The mission again with one hero, left to die: the room fails the campaign and the failure UI shows.
+                w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nCoreProxy.GetGameCore():GetCampaign():StartMission(101, heroes)");
+                Assert.True(w.Host.Run(40f, () =>
+                {
+                    GameObject oStory = GameObject.Find("UI_Story(Clone)");
+                    if (oStory != null) UICamera.Notify(oStory.transform.Find("ClickableArea").gameObject, "OnClick", null);
+                    return GameObject.Find("UI_BattleFailure(Clone)") != null;
+                }));
+                Assert.False(PveFinishUI.Instance.IsSuccessed);
+                Assert.True(oCore.Account.IsAllHeroDead());
+                w.Lua("CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback)");
+                Assert.True(w.Host.Run(5f, () => oCore.Scene != null && oCore.Scene.MapID == 1));
 
                 // Watching an elite match enters its map as a spectator: the watcher is in neither team.
                 w.Lua("EliteProcessor.WatchMatch(CoreProxy.GetGameCore():GetAccount():GetAccountID(), 1, 0, luanet.import_type('EEliteMatchType').Group1)");

@@ -125,7 +125,7 @@ namespace ClientHost
         }
 
         // The app's folder beside the player's data folder.
-        public static string AppFolder(string strPersistentDataPath)
+        private static string AppFolder(string strPersistentDataPath)
         {
             return strPersistentDataPath + "-app";
         }

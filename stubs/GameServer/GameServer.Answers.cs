@@ -15,6 +15,7 @@
 //                          and given, told in PtcG2CNtf_GoldChange (PtcG2CNtf_YuanBaoChange) and PtcG2CNtf_ItemChange
 //   package claims         a first-charge, sum-charge, month-card or forever-card package is refused while the
 //                          account's charge doesn't pay for it (nothing charged, no running month card, no forever card)
+//                          and a VIP package above the account's VIP level is refused (ECRC_VIP_LEVEL_NOT_ENOUGH)
 //   RpcC2GReq_SaoDang      a sweep's battles, as many as asked for, each dropping the settings' drops
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 using System.Collections.Generic;
@@ -109,7 +110,7 @@ namespace GameServer
         }
 
         // What an answer tells of the account: a chat's sender, the escort's data; a package claim is refused while the
-        // account's charge doesn't pay for it.
+        // account's charge doesn't pay for it, a VIP package while the account's VIP level is below it.
         private void FromAccount(AccountInfo oAccount, CProtocol oAnswer)
         {
             ChargeInfo oCharge = oAccount.m_oAccountSummary.m_oChargeInfo;
@@ -134,6 +135,9 @@ namespace GameServer
                     break;
                 case PtcG2CAck_GiveForeverCardPackage oAck when !oCharge.m_bHasForeverCard:
                     oAck.m_eErrCode = ECliRetCode.ECRC_FAIL;
+                    break;
+                case PtcG2CAck_BuyVipPackage oAck when oAck.m_wVipLevel > oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_btVipLevel:
+                    oAck.m_eErrCode = ECliRetCode.ECRC_VIP_LEVEL_NOT_ENOUGH;
                     break;
             }
         }

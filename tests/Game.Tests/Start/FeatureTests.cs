@@ -93,18 +93,22 @@ namespace Game.Tests.Start
                     + "removeRefused = not core.FriendProcessor:RemoveFriend(77)\n"
                     + "escort = core:GetYaBiao():RequestNewJieBiao()\n"
                     // The escort's refresh (PtcG2CNtf_UpdateYaBiaoData), and the package claims of the account, which
-                    // never paid: first charge, sum charge, month card, forever card, each refused with its code.
+                    // never paid: it has no first-charge package; first charge, sum charge, month card, forever card and
+                    // the VIP 1 package (its VIP level is 0) are each refused with its code.
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(325, Hear('UpdateYaBiaoData'))\ncore:GetYaBiao():RequestRefreshYaBiaoData()\n"
+                    + "hasChargePackage = acc:HasChargePackage()\n"
                     + "local function Claimed(p) claims = (claims or '') .. p.m_eErrCode:GetHashCode() .. ';' end\n"
-                    + "for _, id in ipairs({ 537, 541, 544, 547 }) do MessageHandler.Instance:RegisterLuaProtocolHandler(id, Claimed) end\n"
-                    + "acc:GiveChargePackage()\nacc:GiveSumChargePackage(0)\nacc:GiveMonthCardPackage()\nacc:GiveForeverCardPackage()\n";
+                    + "for _, id in ipairs({ 537, 541, 544, 547, 535 }) do MessageHandler.Instance:RegisterLuaProtocolHandler(id, Claimed) end\n"
+                    + "acc:GiveChargePackage()\nacc:GiveSumChargePackage(0)\nacc:GiveMonthCardPackage()\nacc:GiveForeverCardPackage()\nacc:BuyVipPackage(1)\n";
                 YaBiaoData oEscort = w.Core.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData;
                 w.Lua(strLua, "escort");
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 11 && w.Global("escortStarted") != null && "219;280;283;1;".Equals(w.Global("claims"))));
-                // The YaBiao processor took the refreshed data; no package is recorded as given.
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 11 && w.Global("escortStarted") != null && "219;280;283;1;215;".Equals(w.Global("claims"))));
+                // The YaBiao processor took the refreshed data; no package is recorded as given or bought.
                 Assert.NotSame(oEscort, w.Core.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData);
+                Assert.Equal(false, w.Global("hasChargePackage"));
                 Assert.True(w.Core.Account.CanGiveChargePackage());
                 Assert.Empty(w.Core.Account.AccountInfo.m_oAccountMainData.m_oMapHasGaveSumCharge);
+                Assert.True(w.Core.Account.CanBuyVipPackage(1));
                 Assert.Equal(true, w.Global("escortStarted"));
                 Assert.Equal(true, w.Global("removeRefused"));
 

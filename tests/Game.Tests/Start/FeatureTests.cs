@@ -55,6 +55,8 @@ namespace Game.Tests.Start
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("weapon"));
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("levelled"));
                 Assert.Equal(1, BRAVANIA.HeroDevelopProxy.GetEquipData(1001).Single().Value.m_wEquipLevel);
+                // Each level adds the equipment's attack per level.
+                Assert.Equal(nAttack + 20 + 10, fAttack());
                 // The hero screen lists the account's heroes, owned ones and those of the hero item table.
                 w.Lua("all = Player.Instance:GetAllHeroIDList(EHeroType.EHERO_TYPE_END, true)", "all");
                 Assert.Equal(new uint[] { 1001, 1002 }, ((System.Collections.Generic.List<uint>)w.Global("all")).OrderBy(i => i));

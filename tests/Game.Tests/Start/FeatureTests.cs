@@ -33,7 +33,8 @@ namespace Game.Tests.Start
                 Assert.Equal(new int[] { 6, 2, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
                 // An equipment bought from shop 3 with gold comes into the bag, and the hero wears it on its part; a
                 // part it wears nothing on can't be levelled up.
-                Func<uint> fAttack = () => w.Core.Account.HeroDevelop.GetDetailAttributes(1001).Single(a => a.attrIndex == EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK).extraValue;
+                // The hero screen's attributes, those of the attribute table.
+                Func<uint> fAttack = () => BRAVANIA.Player.Instance.GetHeroAttributes(1001).Single(a => a.attrIndex == EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK).extraValue;
                 uint nAttack = fAttack();
                 w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 3, 2, 1)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(6001) == 1));

@@ -15,6 +15,8 @@
 //                          and given, told in PtcG2CNtf_GoldChange (PtcG2CNtf_YuanBaoChange) and PtcG2CNtf_ItemChange
 //   package claims         a first-charge, sum-charge, month-card or forever-card package is refused while the
 //                          account's charge doesn't pay for it (nothing charged, no running month card, no forever card)
+//   RpcC2BReq_GetGuildWarStatus   each guild war map's scores (0: nobody scores) and player counts, the accounts
+//                          in it on the asker's (red) side
 //   RpcC2GReq_SaoDang      a sweep's battles, as many as asked for, each dropping the settings' drops
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 using System.Collections.Generic;
@@ -229,6 +231,26 @@ namespace GameServer
                     break;
                 case ShopBuyItemReqArg oArg:
                     ((ShopBuyItemReqRes)roRes).m_eErrCode = BuyGoods(dwTcpLinkID, oAccount, oArg);
+                    break;
+                case GetGuildWarStatusArg:
+                    // Each guild war map's scores (nobody scores here: 0) and the accounts in it on the red side (the
+                    // side the client takes when the war's report doesn't list it).
+                    GetGuildWarStatusRes oStatus = (GetGuildWarStatusRes)roRes;
+                    foreach (MapCfg oMapCfg in m_oTableMgr.MapCfgTable.GetAllMapCfg().Values)
+                    {
+                        if (oMapCfg.m_eMapType == EMapType.EMT_GUILD_WAR)
+                        {
+                            uint dwCount = 0;
+                            foreach (PtcR2CNtf_EnterScene oScene in m_oMapAccountScene.Values)
+                            {
+                                dwCount += oScene.m_wMapID == oMapCfg.m_wMapID ? 1u : 0u;
+                            }
+                            oStatus.m_oRedGuildScore[oMapCfg.m_wMapID] = 0;
+                            oStatus.m_oBlueGuildScore[oMapCfg.m_wMapID] = 0;
+                            oStatus.m_oRedMapPlayerCount[oMapCfg.m_wMapID] = dwCount;
+                            oStatus.m_oBlueMapPlayerCount[oMapCfg.m_wMapID] = 0;
+                        }
+                    }
                     break;
                 case SaoDangArg oArg:
                     // Each battle swept drops what a mission drops, and no account experience.

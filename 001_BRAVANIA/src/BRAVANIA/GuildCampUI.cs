@@ -109,6 +109,7 @@ namespace BRAVANIA
             core.AddRpcHandlerDelegate((uint)ERpcId.S2C_GUILD_ANSWER_QUESTION_RANKLIST_GET, OnReceiveAnswerQuestionRankList);
 
             Client.UIProxy.RegisterClickEvent(m_infoUI.transform.FindChild("Double/Double_bn").gameObject, (go) => SetIsDouble(true));
+            Client.UIProxy.RegisterClickEvent(m_infoUI.transform.FindChild("Quit_bn").gameObject, LeaveCamp);
             m_infoUI.transform.FindChild("Double").gameObject.SetActive(false);
             
 

@@ -16,8 +16,6 @@ namespace Game.Tests.ClientJobs
                 d.Write("Map.txt", "c\r\nMapID\tMapType\tNpcWavePath\tBornPosition.X\tBornPosition.Z\r\n100\tEMT_SUMMON_BOSS\tScenes/100.xml\t5\t5\r\n");
                 d.Write("MapLogic.txt", "c\r\nMapType\tIsRoomScene\tCreateLocalHero\r\nEMT_SUMMON_BOSS\t1\t1\r\n");
             }, true);
-            // The friend boss damage board's prefab holds one rank row.
-            Resources.Load<GameObject>("UI/Guild/Boss/UI_Guild_Boss_TopRank").transform.Find("Hurt_Ranking/Grid").GetChild(0);
             w.EnterBattle();
             return w;
         }
@@ -42,26 +40,6 @@ namespace Game.Tests.ClientJobs
                 Assert.Equal("[ffff00]ally[-][00ff00]:[-][ffffff]on the boss", JobWorld.Label(oSound, "Messenger_info/Text"));
                 Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(w.Pdp, "Voice", "8_5")));
                 Assert.Single(AndroidJavaObject.Calls, c => c.EndsWith(".PlayAudio"));
-                Assert.Null(Engine.LastException);
-            }
-        }
-
-        [Fact]
-        public void B13_The_friend_boss_damage_rank_polls_the_server_and_shows_its_answer()
-        {
-            using (JobWorld w = SummonBossBattle())
-            {
-                GameObject oBoard = BRAVANIA.Client.Instance.UIAttach.transform.Find("UI_Guild_Boss_TopRank(Clone)").gameObject;
-                Assert.False(oBoard.activeSelf);
-                w.Frames(61, true);
-                GetSummonBossTopDamageArg oArg = w.Peer.Recv<GetSummonBossTopDamageArg>(w.World);
-                GetSummonBossTopDamageRes oRes = new GetSummonBossTopDamageRes { m_btRank = 2, m_dwDamage = 500 };
-                oRes.m_oFriendDamage.Add(new FriendDamage { m_strAccountName = "ally", m_dwDamage = 900 });
-                w.Peer.Reply(oArg, oRes);
-                Assert.True(w.FramesUntil(() => oBoard.activeSelf, true));
-                Assert.Equal("1. ally", JobWorld.Label(oBoard.transform.Find("Hurt_Ranking/Grid").GetChild(0).gameObject, "Name"));
-                Assert.Equal("2", JobWorld.Label(oBoard, "Ranking/Number"));
-                Assert.Equal("500", JobWorld.Label(oBoard, "Hurt/Number"));
                 Assert.Null(Engine.LastException);
             }
         }

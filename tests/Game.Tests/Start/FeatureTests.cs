@@ -171,6 +171,9 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => w.Global("given") != null));
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("given"));
                 Assert.Equal(BRAVANIA.MultiLang.GetText("发送成功"), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
+                // The camp's exit button leaves it for the home map.
+                UICamera.Notify(oInfo.Find("Quit_bn").gameObject, "OnClick", null);
+                Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 1));
 
                 // The guild war, the guild boss, the guard and the friend's boss, each left for the home map first: each
                 // screen comes up and its poll is answered (the war's report sets up its teams).
@@ -182,11 +185,25 @@ namespace Game.Tests.Start
                     return w.Host.Run(15f, () => BRAVANIA.PVEState.Instance.BattleUI != null && bShown());
                 };
                 Func<string, bool> fHeard = id => ((NLua.LuaTable)w.Global("heard"))[id] != null;
-                Assert.True(fEnter("core.GuildProcessor:ReqEnterWar(202, heroes)", () => BRAVANIA.WarUI.Instance != null && BRAVANIA.WarUI.Instance.IsTeamInited));
+                Assert.True(fEnter("core.GuildProcessor:ReqEnterWar(9986, heroes)", () => BRAVANIA.WarUI.Instance != null && BRAVANIA.WarUI.Instance.IsTeamInited));
+                // The war's pause menu polls the war's status and shows its three maps (the account in the first); its
+                // resume button closes it, its main menu button leaves the war.
+                Transform oBattle = BRAVANIA.PVEState.Instance.BattleUI.transform;
+                GameObject oPause = oBattle.Find("UI_pause(Clone)").gameObject;
+                UICamera.Notify(oBattle.Find("Center_bn/Grid/pause").gameObject, "OnClick", null);
+                Func<string, string> fMaps = strPath => string.Join(";", new string[] { "01", "02", "03" }.Select(i => JobWorld.Label(oPause, "Info/" + i + "/" + strPath)));
+                Assert.True(w.FramesUntil(() => fMaps("Name/Info") == "Guild War 1;Guild War 2;Guild War 3"));
+                Assert.Equal(new string[] { "0;0;0", "0;0;0", "1;0;0", "0;0;0" }, new string[] { "Red/Number", "Blue/Number", "Info/Red", "Info/Blue" }.Select(fMaps));
+                UICamera.Notify(oPause.transform.Find("Return_bn").gameObject, "OnClick", null);
+                Assert.False(oPause.activeSelf);
+                UICamera.Notify(oBattle.Find("Center_bn/Grid/pause").gameObject, "OnClick", null);
+                UICamera.Notify(oPause.transform.Find("main_bn").gameObject, "OnClick", null);
+                Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 1));
                 Assert.True(fEnter("core.GuildProcessor:RequestEnterBossMap(1, heroes)", () => BRAVANIA.PVEState.Instance.IsGuildBoss() && fHeard("r740")));
                 Assert.True(fEnter("core.GuardProcessor:SingleChallengeEnterScene(204, heroes)", () => Screen<BRAVANIA.GuardUI>() != null && fHeard("r910")));
                 Assert.True(fEnter("CoreProxy.RequestEnterScene(205, CoreCallBack.Instance.OnEnterSceneDelegate)", () => Screen<BRAVANIA.FriendBossDamageRankUI>() != null && fHeard("r1274")));
                 Assert.Equal(205, w.Core.Scene.MapID);
+                Assert.True(BRAVANIA.Client.Instance.UIAttach.transform.Find("UI_Guild_Boss_TopRank(Clone)").gameObject.activeSelf);
                 Assert.Null(Engine.LastException);
             }
         }

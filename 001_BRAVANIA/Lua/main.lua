@@ -5,6 +5,7 @@
 -- battle flow: when the core reports a scene other than the home map, PVEState gets the map and the loading screen
 -- changes the scene (it tells the server the load is done and waits for the scene's start); after the enter PVEState
 -- gets the battle UI; when the scene starts it is entered, then updated each frame and left when the scene is. The
+-- home map's level is loaded too when it is entered, which drops all that the battle's level held. The
 -- globals the battle and finish UI call (gSetHeroInfo2, gSetItemInfo) hand on to Client.UIProxy; the story player,
 -- which plays the rooms' story chats, and the icon table (a dropped chest shows its item's icon) are started with the
 -- core.
@@ -42,14 +43,17 @@ end
 local HOME_MAP_ID = 1
 local inBattle = false
 
--- The levels ship no ground map: a blank texture (no black, so every cell is walkable) gives the scene its grid,
--- 64 m square at 4 cells a metre.
+-- Entering a map loads its level, which drops what the last level held (the battle UI with its screens, the result
+-- screen). The server starts the home map at once: its level loads with no loading screen and no wait. The levels ship
+-- no ground map: a blank texture (no black, so every cell is walkable) gives a battle scene its grid, 64 m square at 4
+-- cells a metre.
 local function OnEnterScene(wMapID)
     Log('enter map ' .. tostring(wMapID))
+    PVEState.Instance.CurrentMap = wMapID
     if wMapID == HOME_MAP_ID then
+        SceneTransition.Transition(PVEState.Instance.CurrentMapName, '', 0, nil, nil, nil, false)
         return
     end
-    PVEState.Instance.CurrentMap = wMapID
     CoreProxy.SetMapData(Texture2D(256, 256), 4, 0, 0, 0)
     SceneTransition.Transition(PVEState.Instance.CurrentMapName, 'UI/Standalone/UI_Loading_Fade', PVEState.Instance.CurrentLoadingBGIndex, nil, nil, nil, true)
 end

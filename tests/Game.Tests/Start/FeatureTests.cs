@@ -176,8 +176,12 @@ namespace Game.Tests.Start
                 // screen comes up and its poll is answered (the war's report sets up its teams).
                 Func<string, Func<bool>, bool> fEnter = (strEnter, bShown) =>
                 {
-                    w.Lua("CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback)");
-                    Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 1 && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                    w.Leave();
+                    // No guild screen polls the server from the home map (the camp, the war, the guard, the friend's boss).
+                    int nSent = 0;
+                    foreach (uint dwPoll in new uint[] { 841, 998, 910, 1274 }) w.Core.AddAfterSendProtocolHandlerDelegate(dwPoll, (id, p) => nSent++);
+                    w.Host.Run(2.5f, () => nSent > 0);
+                    Assert.Equal(0, nSent);
                     w.Lua(strEnter);
                     return w.Host.Run(15f, () => BRAVANIA.PVEState.Instance.BattleUI != null && bShown());
                 };

@@ -62,7 +62,17 @@ namespace Game.Tests.Start
         public void LogIn()
         {
             Assert.True(Host.Run(30f));
-            Assert.True(FramesUntil(() => Core.Scene != null && Core.Scene.MapID == 1));
+            Assert.True(FramesUntil(() => Core.Scene != null && Core.Scene.MapID == 1 && GameObject.Find("Loading") == null));
+        }
+
+        // Leaves the scene as the game's leave buttons do, until the home map's level is loaded: nothing the left
+        // map's level held stays (the battle UI with the screens on it, the result screen, the spectator's UI).
+        public void Leave()
+        {
+            Lua("CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback)");
+            Assert.True(Host.Run(15f, () => Core.Scene != null && Core.Scene.MapID == 1 && GameObject.Find("Loading") == null));
+            Assert.True(PVEState.Instance.BattleUI == null && PveFinishUI.Instance == null && SpectatorUI.Instance == null);
+            Assert.Equal(0, BRAVANIA.Client.Instance.UIAttach.transform.childCount);
         }
 
         // What the game's Lua UI imports, and a function it calls on the core's messages: heard[name] counts them.
@@ -231,8 +241,7 @@ namespace Game.Tests.Start
                 Assert.DoesNotContain(oCore.Scene.GetAllUnits(), u => u.UnitType == EUnitType.EUT_NPC);
 
                 // Leaving returns to the home map, and the battle state is left.
-                w.Lua("CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback)");
-                Assert.True(w.Host.Run(5f, () => oCore.Scene != null && oCore.Scene.MapID == 1));
+                w.Leave();
                 Assert.Null(PVEState.Instance.GetSkillButton());
 
                 // A sweep of map 101, twice: the sweep dialog lists two battles, each with the settings' drops.
@@ -256,14 +265,14 @@ namespace Game.Tests.Start
                 }));
                 Assert.False(PveFinishUI.Instance.IsSuccessed);
                 Assert.True(oCore.Account.IsAllHeroDead());
-                w.Lua("CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback)");
-                Assert.True(w.Host.Run(5f, () => oCore.Scene != null && oCore.Scene.MapID == 1));
+                w.Leave();
 
                 // Watching an elite match enters its map as a spectator: the watcher is in neither team.
                 w.Lua("EliteProcessor.WatchMatch(CoreProxy.GetGameCore():GetAccount():GetAccountID(), 1, 0, luanet.import_type('EEliteMatchType').Group1)");
                 Assert.True(w.Host.Run(15f, () => SpectatorUI.Instance != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
                 Assert.True(PVEState.Instance.IsSpectator);
                 Assert.Equal(102, oCore.Scene.MapID);
+                w.Leave();
                 Assert.Null(Engine.LastException);
             }
         }

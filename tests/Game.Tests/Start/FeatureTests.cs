@@ -180,18 +180,21 @@ namespace Game.Tests.Start
                 Assert.Equal(BRAVANIA.MultiLang.GetText("发送成功"), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
                 // The camp's exit button leaves it for the home map.
                 UICamera.Notify(oInfo.Find("Quit_bn").gameObject, "OnClick", null);
-                Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 1));
+                w.Home();
 
-                // The guild war, the guild boss, the guard and the friend's boss, each left for the home map first: each
+                // The guild war, the guild boss, the guard and the friend's boss, each entered from the home map: each
                 // screen comes up and its poll is answered (the war's report sets up its teams).
-                Func<string, Func<bool>, bool> fEnter = (strEnter, bShown) =>
+                Action fQuiet = () =>
                 {
-                    w.Leave();
                     // No guild screen polls the server from the home map (the camp, the war, the guard, the friend's boss).
                     int nSent = 0;
                     foreach (uint dwPoll in new uint[] { 841, 998, 910, 1274 }) w.Core.AddAfterSendProtocolHandlerDelegate(dwPoll, (id, p) => nSent++);
                     w.Host.Run(2.5f, () => nSent > 0);
                     Assert.Equal(0, nSent);
+                };
+                Func<string, Func<bool>, bool> fEnter = (strEnter, bShown) =>
+                {
+                    fQuiet();
                     w.Lua(strEnter);
                     return w.Host.Run(15f, () => BRAVANIA.PVEState.Instance.BattleUI != null && bShown());
                 };
@@ -209,12 +212,16 @@ namespace Game.Tests.Start
                 Assert.False(oPause.activeSelf);
                 UICamera.Notify(oBattle.Find("Center_bn/Grid/pause").gameObject, "OnClick", null);
                 UICamera.Notify(oPause.transform.Find("main_bn").gameObject, "OnClick", null);
-                Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 1));
+                w.Home();
                 Assert.True(fEnter("core.GuildProcessor:RequestEnterBossMap(1, heroes)", () => BRAVANIA.PVEState.Instance.IsGuildBoss() && fHeard("r740")));
+                w.Leave();
                 Assert.True(fEnter("core.GuardProcessor:SingleChallengeEnterScene(204, heroes)", () => Screen<BRAVANIA.GuardUI>() != null && fHeard("r910")));
+                w.Leave();
                 Assert.True(fEnter("CoreProxy.RequestEnterScene(205, CoreCallBack.Instance.OnEnterSceneDelegate)", () => Screen<BRAVANIA.FriendBossDamageRankUI>() != null && fHeard("r1274")));
                 Assert.Equal(205, w.Core.Scene.MapID);
                 Assert.True(BRAVANIA.Client.Instance.UIAttach.transform.Find("UI_Guild_Boss_TopRank(Clone)").gameObject.activeSelf);
+                w.Leave();
+                fQuiet();
                 Assert.Null(Engine.LastException);
             }
         }

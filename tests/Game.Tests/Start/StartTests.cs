@@ -70,6 +70,11 @@ namespace Game.Tests.Start
         public void Leave()
         {
             Lua("CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback)");
+            Home();
+        }
+
+        public void Home()
+        {
             Assert.True(Host.Run(15f, () => Core.Scene != null && Core.Scene.MapID == 1 && GameObject.Find("Loading") == null));
             Assert.True(PVEState.Instance.BattleUI == null && PveFinishUI.Instance == null && SpectatorUI.Instance == null);
             Assert.Equal(0, BRAVANIA.Client.Instance.UIAttach.transform.childCount);

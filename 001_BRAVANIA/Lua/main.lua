@@ -7,8 +7,8 @@
 -- gets the battle UI; when the scene starts it is entered, then updated each frame and left when the scene is. The
 -- home map's level is loaded too when it is entered, which drops all that the battle's level held. The
 -- globals the battle and finish UI call (gSetHeroInfo2, gSetItemInfo) hand on to Client.UIProxy; the story player,
--- which plays the rooms' story chats, and the icon table (a dropped chest shows its item's icon) are started with the
--- core.
+-- which plays the rooms' story chats, the icon table (a dropped chest shows its item's icon) and the attribute table
+-- (the hero screen's attributes) are started with the core.
 import('UnityEngine')
 import('BRAVANIA', 'BRAVANIA')
 import('BRAVANIA', 'BRAVANIA.Data')

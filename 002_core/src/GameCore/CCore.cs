@@ -749,6 +749,7 @@ namespace GameCore
                 }
                 m_pDianJinProcessor = new DianJinProcessor(this);
                 m_pPlayerAiTimer = new CPlayerAiTimer(this);
+                m_pPlayerAiTimer.Init();
                 m_pTianTiProcessor = new CTianTiProcessor(this);
                 m_pPK3V3Processor = new CPK3V3Processor(this);
                 m_pPK2V2Processor = new CPK2V2Processor(this);

@@ -173,7 +173,7 @@ namespace BRAVANIA
             {
                 // Hit fly, jump back, hit rush and hit back end on a timer rather than on reaching
                 // a target.
-                if((m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITFLY || m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_CHARGE ||
+                if((m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITFLY || m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_SKILLCHARGE ||
                     m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITRUSH || m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITBACK)
                     )
                 {
@@ -466,7 +466,7 @@ namespace BRAVANIA
                 }
                 else
                 {
-                    CoreProxy.RequestMove(m_role.CoreUnit, m_role.GetHorizontalPosition(), WayPoint[0], EMoveState.MOVE_STATE_DOUBLECLICK, false);
+                    CoreProxy.RequestMove(m_role.CoreUnit, m_role.GetHorizontalPosition(), WayPoint[0], EMoveState.MOVE_STATE_CHARGE, false);
                 }
                 RequestMoveState = (int)MOVE_STATE.MS_REQUEST_ONE;
                 WayPoint.RemoveAt(0);
@@ -860,7 +860,7 @@ namespace BRAVANIA
 
         public void StopHitBack()
         {
-            if(m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_CHARGE)
+            if(m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_SKILLCHARGE)
             {
                 // Moving all three times 100000 ms back puts the end in the past. This holds even
                 // when FixedUpdate rebuilds it from TickCount plus m_nHitRushAddTime, so the next

@@ -68,11 +68,12 @@ local function OnAfterEnterScene(wMapID)
 end
 
 -- PVEState is entered once the scene has started, when its room controller (the NPC count the drops are shared by)
--- exists and before the scene's first units are reported.
+-- exists and before the scene's first units are reported; the level's camera is set on the hero first.
 local function OnStartScene(qwSceneID, wMapID)
     if wMapID == HOME_MAP_ID then
         return
     end
+    PVEState.Instance:InitCamera()
     PVEState.Instance:Enter()
     inBattle = true
 end

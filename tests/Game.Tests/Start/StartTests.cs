@@ -201,15 +201,38 @@ namespace Game.Tests.Start
                 w.Host.Run(0.5f, () => false);
                 Assert.Equal(vStop, oHero.GetHorizontalPosition());
 
-                // The NPCs' AI walks to the hero and attacks it.
+                // The dodge: a double tap on the right half dashes the hero, then the dodge button; each takes one of the
+                // two dashes, and a third before the recovery gives them back is refused.
+                Assert.Equal(2, CoreProxy.GetRemainJumpTimes());
+                for (int i = 0; i < 2; i++)
+                {
+                    w.Lua("Engine.PressMouse(1000, 300)");
+                    Assert.True(w.Host.Run(1f, () => Input.GetMouseButton(0)));
+                    w.Lua("Engine.ReleaseMouse()");
+                    Assert.True(w.Host.Run(1f, () => !Input.GetMouseButton(0)));
+                }
+                Assert.True(w.Host.Run(3f, () => CoreProxy.GetRemainJumpTimes() == 1 && Vector2.Distance(vStop, oHero.GetHorizontalPosition()) > 1f && !oHero.Move.MoveByDoubleClick));
+                GameObject oSkill1 = PVEState.Instance.GetSkillButton().GetSkillButtonUI(0);
+                GameObject oDodge = oSkill1.transform.parent.parent.Find("Dodge_bn/Control").gameObject;
+                vStop = oHero.GetHorizontalPosition();
+                UICamera.Notify(oDodge, "OnClick", null);
+                Assert.True(w.Host.Run(3f, () => CoreProxy.GetRemainJumpTimes() == 0 && Vector2.Distance(vStop, oHero.GetHorizontalPosition()) > 1f && !oHero.Move.MoveByDoubleClick));
+                UICamera.Notify(oDodge, "OnClick", null);
+                w.Host.Run(0.3f, () => false);
+                Assert.Equal(0, CoreProxy.GetRemainJumpTimes());
+                Assert.False(oHero.Move.MoveByDoubleClick);
+
+                // The NPCs' AI walks to the hero, the first NPC into skill 102's reach, and attacks it.
                 IAttributes oHeroAttr = UserControl.Instance.CurrentHero.RoleAttribute;
-                Assert.True(w.Host.Run(10f, () => oHeroAttr[EAttribute.ATTR_HP] < oHeroAttr[EAttribute.ATTR_MAX_HP]));
+                CUnit oNpc = oCore.Scene.GetAllUnits().First(u => u.UnitType == EUnitType.EUT_NPC);
+                Assert.True(w.Host.Run(10f, () => oHeroAttr[EAttribute.ATTR_HP] < oHeroAttr[EAttribute.ATTR_MAX_HP] && Vector2.Distance(((Role)oNpc.ClientRole).GetHorizontalPosition(), oHero.GetHorizontalPosition()) < 3f));
 
                 // Skill button 1 holds the hero's skill group 1 (skill 102): a click casts it, and its buff lands on the NPC.
-                CUnit oNpc = oCore.Scene.GetAllUnits().First(u => u.UnitType == EUnitType.EUT_NPC);
-                GameObject oSkill1 = PVEState.Instance.GetSkillButton().GetSkillButtonUI(0);
                 BuffList oNpcBuffs = (BuffList)oNpc.GetComponent(EUnitComponentType.BuffList);
                 Assert.True(w.Host.Run(5f, () => { UICamera.Notify(oSkill1, "OnClick", null); return oNpcBuffs.FindBuffByID(1) != null; }));
+                // The button shows skill 102's cooldown: not ready, its power filling.
+                GameObject oReady = oSkill1.transform.Find("Skill_Ready").gameObject;
+                Assert.True(w.Host.Run(1f, () => !oReady.activeSelf && oSkill1.transform.Find("Skill_pr").GetComponent<UISprite>().fillAmount < 1f));
 
                 // The attack button casts the hero's skill, whose script damages the NPCs near it.
                 IAttributes oNpcAttr = (IAttributes)oNpc.GetComponent(EUnitComponentType.Attribute);
@@ -229,6 +252,9 @@ namespace Game.Tests.Start
                 }));
                 Assert.True(bChest);
                 Assert.DoesNotContain(oCore.Scene.GetAllUnits(), u => u.UnitType == EUnitType.EUT_NPC);
+                // The cooldown has ended and the button is ready again; 10 s after the first dash the recovery gave it back.
+                Assert.True(w.Host.Run(5f, () => oReady.activeSelf));
+                Assert.True(w.Host.Run(10f, () => CoreProxy.GetRemainJumpTimes() > 0));
 
                 // Leaving returns to the home map, and the battle state is left.
                 w.Lua("CoreProxy.RequestLeaveScene(PVEState.Instance.LeaveSceneCallback)");

@@ -19,6 +19,7 @@
 //   RpcC2BReq_GetGuildWarStatus   each guild war map's scores (0: nobody scores) and player counts, the accounts
 //                          in it on the asker's (red) side
 //   RpcC2GReq_SaoDang      a sweep's battles, as many as asked for, each dropping the settings' drops
+//   RpcC2MReq_GetChargeSn  a charge's serial: the account's id, '_', the serial's number (no charge is ever credited)
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 using System.Collections.Generic;
 using System.Security;
@@ -45,6 +46,8 @@ namespace GameServer
 
         // The shipped tables (shop goods, items, equipment), as the client reads them.
         private CTableMgr m_oTableMgr = new CTableMgr();
+        // The charge serials given so far.
+        private uint m_dwChargeSnCount;
 
         // Registered after the server's other handlers.
         private void RegisterAnswers(CServerProtocolCfgMgr oCfgMgr)
@@ -255,6 +258,9 @@ namespace GameServer
                             oStatus.m_oBlueMapPlayerCount[oMapCfg.m_wMapID] = 0;
                         }
                     }
+                    break;
+                case GetChargeSnArg:
+                    ((GetChargeSnRes)roRes).m_strChargeSn = oAccount.m_qwAccountID + "_" + ++m_dwChargeSnCount;
                     break;
                 case SaoDangArg oArg:
                     // Each battle swept drops what a mission drops, and no account experience.

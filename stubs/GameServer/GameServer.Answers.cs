@@ -19,8 +19,14 @@
 //   RpcC2BReq_GetGuildWarStatus   each guild war map's scores (0: nobody scores) and player counts, the accounts
 //                          in it on the asker's (red) side
 //   RpcC2GReq_SaoDang      a sweep's battles, as many as asked for, each dropping the settings' drops
+//   from what it holds     a friend application to a name or id no held account has is refused
+//                          (ECRC_FRIEND_TARGET_NOT_EXIST), a mail claim or delete of a mail the account doesn't hold
+//                          (ECRC_MAIL_NOT_EXIST), a task prize of a task it doesn't hold (ECRC_TASK_NOT_AVAIL); the
+//                          level ranking lists the held accounts by level with the asker's place; a tower reset is
+//                          counted on the account
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 using System.Collections.Generic;
+using System.Linq;
 using System.Security;
 using OBBENOR;
 
@@ -105,19 +111,46 @@ namespace GameServer
             AccountInfo oAccount;
             if (m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount))
             {
-                FromAccount(oAccount, oAnswer);
+                FromAccount(oAccount, oRequest, oAnswer);
             }
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oAnswer, 0, true);
             Log("{0} answered with {1} on link {2}", ((CProtocol)oRequest).GetName(), oAnswer.GetName(), m_dwCurTcpLinkID);
         }
 
         // What an answer tells of the account: a chat's sender, the escort's data; a package claim is refused while the
-        // account's charge doesn't pay for it, a VIP package while the account's VIP level is below it.
-        private void FromAccount(AccountInfo oAccount, CProtocol oAnswer)
+        // account's charge doesn't pay for it, a VIP package while the account's VIP level is below it; a friend
+        // application to no held account and a mail the account doesn't hold are refused; the level ranking lists the
+        // held accounts; a tower reset counts on the account.
+        private void FromAccount(AccountInfo oAccount, CData oRequest, CProtocol oAnswer)
         {
             ChargeInfo oCharge = oAccount.m_oAccountSummary.m_oChargeInfo;
+            SortedDictionary<uint, MailDataInfo> oMails = oAccount.m_oAccountSummary.m_oMailBag.m_oMailList;
             switch (oAnswer)
             {
+                case PtcM2CNtf_AfterApplyForFriend oApplied when !m_oMapAccountInfo.Values.Any(a => oRequest is PtcC2MReq_ApplyForFriend oByID
+                    ? a.m_qwAccountID == oByID.m_qwAccountID : a.m_oAccountSummary.m_oAccountSummaryInfo.m_strName == ((PtcC2MReq_ApplyForFriendByName)oRequest).m_strAccountName):
+                    oApplied.m_eResult = ECliRetCode.ECRC_FRIEND_TARGET_NOT_EXIST;
+                    break;
+                case PtcG2CAck_DeleteMail oAck when !oMails.ContainsKey(oAck.m_dwMailID):
+                    oAck.m_eErrCode = ECliRetCode.ECRC_MAIL_NOT_EXIST;
+                    break;
+                case PtcG2CAck_GetMailAttachment oAck when !oAck.m_oMailIDList.TrueForAll(oMails.ContainsKey):
+                    oAck.m_eErrCode = ECliRetCode.ECRC_MAIL_NOT_EXIST;
+                    break;
+                case PtcM2CNtf_GetRankList oRank when oRank.m_eRankType == ERankType.ERT_RANK_LEVEL:
+                    foreach (AccountInfo oHeld in m_oMapAccountInfo.Values.OrderByDescending(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel))
+                    {
+                        AccountSummaryInfo oInfo = oHeld.m_oAccountSummary.m_oAccountSummaryInfo;
+                        oRank.m_oRankList.Add(new RankInfo { m_strName = oInfo.m_strName, m_wLevel = oInfo.m_wLevel, m_dwHeadImageID = oInfo.m_dwHeadImageID, m_dwRank = (uint)oRank.m_oRankList.Count + 1 });
+                        oRank.m_dwCurRank = oHeld == oAccount ? (uint)oRank.m_oRankList.Count : oRank.m_dwCurRank;
+                    }
+                    break;
+                case PtcG2CAck_ResetHundredsTowers oAck:
+                    HundredsTowersInfo oTowers = oAccount.m_oAccountMainData.m_oHundredsTowersInfo;
+                    oTowers.m_dwCurrentLayer = 1;
+                    oAck.m_dwResetCount = ++oTowers.m_dwResetCount;
+                    oAck.m_dwLeftCount = oTowers.m_dwLeftCount;
+                    break;
                 case PtcM2CNtf_Chat oChat:
                     oChat.m_qwSourceID = oAccount.m_qwAccountID;
                     oChat.m_strSourceName = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
@@ -255,6 +288,10 @@ namespace GameServer
                             oStatus.m_oBlueMapPlayerCount[oMapCfg.m_wMapID] = 0;
                         }
                     }
+                    break;
+                case DrawTaskReqArg oArg when !oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask.ContainsKey(oArg.m_wTaskID):
+                    // A task the account doesn't hold has no prize.
+                    ((DrawTaskReqRes)roRes).m_eErrCode = ECliRetCode.ECRC_TASK_NOT_AVAIL;
                     break;
                 case SaoDangArg oArg:
                     // Each battle swept drops what a mission drops, and no account experience.

@@ -80,14 +80,18 @@ namespace Game.Tests.Start
             {
                 w.LogIn();
                 string strLua = StartWorld.LuaUI;
-                foreach (string strType in new string[] { "UpdateShopGoods", "GetRankList", "GetArenaMatchInfo", "ReadMail", "FriendListUpdate", "ApplyForGuildReturn", "TaskDrawPrizeResult", "CreateGuildReturn", "AfterApplyForFriend" })
+                foreach (string strType in new string[] { "UpdateShopGoods", "GetRankList", "GetArenaMatchInfo", "ReadMail", "FriendListUpdate", "ApplyForGuildReturn", "CreateGuildReturn" })
                 {
                     strLua += "MessageHandler.Instance:RegisterLuaHandler(MessageType." + strType + ", Hear('" + strType + "'))\n";
                 }
                 strLua += "acc.ShopBag:SendOpenShopReq(3)\nacc.RankMgr:GetRankListReq(ERankType.ERT_RANK_LEVEL)\nacc.ArenaMgr:GetMatchInfoReq()\n"
                     + "acc.MailBag:ReadMailReq(1)\ncore:GetHundredsTowers():ResetHundredsTowers()\ncore.FriendProcessor:UpdateFriends()\n"
-                    + "core.GuildProcessor:ApplyForGuild(40)\nacc.TaskBag:SendDrawTaskPrizeReq(1)\ncore.GuildProcessor:CreateGuild('Sword', 1, 'ad', 'notice')\n"
-                    + "core.FriendProcessor:ApplyForFriend('someone')\n"
+                    + "core.GuildProcessor:ApplyForGuild(40)\ncore.GuildProcessor:CreateGuild('Sword', 1, 'ad', 'notice')\n"
+                    // What the server holds: no account is named 'someone', no mail 1 nor task 1 is the account's.
+                    + "local function Refused(name, code) return function(m) refused = (refused or '') .. name .. m[code]:GetHashCode() .. ';' end end\n"
+                    + "MessageHandler.Instance:RegisterLuaHandler(MessageType.AfterApplyForFriend, Refused('friend', 'Result'))\ncore.FriendProcessor:ApplyForFriend('someone')\n"
+                    + "MessageHandler.Instance:RegisterLuaHandler(MessageType.GetMailAttachment, Refused('mail', 'Code'))\nacc.MailBag:GetMailAttachmentReq(1)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(218, function(id, arg, res) Refused('task', 'm_eErrCode')(res) end)\nacc.TaskBag:SendDrawTaskPrizeReq(1)\n"
                     // The team's leave (PtcM2CNtf_TeamMemberLeave) and the escort's start (PtcG2CAck_StartYaBiao) as the UI hears them.
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(257, Hear('TeamMemberLeave'))\ncore.RelationProcessor:LeaveTeam()\n"
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(153, function(p) escortStarted = p.m_bSuccess end)\n"
@@ -105,7 +109,9 @@ namespace Game.Tests.Start
                     + "acc:GiveChargePackage()\nacc:GiveSumChargePackage(0)\nacc:GiveMonthCardPackage()\nacc:GiveForeverCardPackage()\nacc:BuyVipPackage(1)\n";
                 YaBiaoData oEscort = w.Core.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData;
                 w.Lua(strLua, "escort");
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 11 && w.Global("escortStarted") != null && "219;280;283;1;215;".Equals(w.Global("claims"))));
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 9 && w.Global("escortStarted") != null && "219;280;283;1;215;".Equals(w.Global("claims"))
+                    && w.Global("refused") != null && w.Global("refused").ToString().Split(';').Length == 4));
+                Assert.Equal(new string[] { "friend189", "mail75", "task65" }, w.Global("refused").ToString().Split(';').Where(r => r != "").OrderBy(r => r));
                 // The YaBiao processor took the refreshed data; no package is recorded as given or bought.
                 Assert.NotSame(oEscort, w.Core.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData);
                 Assert.Equal(false, w.Global("hasChargePackage"));
@@ -117,8 +123,11 @@ namespace Game.Tests.Start
 
                 CAccount oAccount = w.Core.Account;
                 Assert.Equal(new uint[] { 1, 2, 3 }, oAccount.ShopBag.GetShopToShow(3).Select(g => g.GoodsID).ToArray());
-                Assert.Equal(1u, w.Core.GetHundredsTowers().GetCurrentInfo().m_dwCurrentLayer);
-                Assert.Equal(ETaskState.TASK_STATE_END, oAccount.TaskBag.GetTaskByTaskID(1).m_eTaskState);
+                // The tower's reset is counted; the level ranking lists the held account, first.
+                Assert.Equal((1u, 1u), (w.Core.GetHundredsTowers().GetCurrentInfo().m_dwCurrentLayer, w.Core.GetHundredsTowers().GetCurrentInfo().m_dwResetCount));
+                Assert.Equal("tester", oAccount.RankMgr.GetRankList(ERankType.ERT_RANK_LEVEL).Single().m_strName);
+                Assert.Equal(1u, oAccount.RankMgr.GetMyRank(ERankType.ERT_RANK_LEVEL));
+                Assert.Null(oAccount.TaskBag.GetTaskByTaskID(1));
                 Assert.Equal(1000, w.Core.GetYaBiao().GetNewJieBiaoCost());
             }
         }

@@ -19,6 +19,7 @@
 //   RpcC2BReq_GetGuildWarStatus   each guild war map's scores (0: nobody scores) and player counts, the accounts
 //                          in it on the asker's (red) side
 //   RpcC2GReq_SaoDang      a sweep's battles, as many as asked for, each dropping the settings' drops
+//   RpcC2GReq_GetOnlineRewards    the online reward the account is at, paid as the online rewards table gives it
 //   from what it holds     a friend application to a name or id no held account has is refused
 //                          (ECRC_FRIEND_TARGET_NOT_EXIST), a mail claim or delete of a mail the account doesn't hold
 //                          (ECRC_MAIL_NOT_EXIST), a task prize of a task it doesn't hold (ECRC_TASK_NOT_AVAIL); the
@@ -292,6 +293,21 @@ namespace GameServer
                 case DrawTaskReqArg oArg when !oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask.ContainsKey(oArg.m_wTaskID):
                     // A task the account doesn't hold has no prize.
                     ((DrawTaskReqRes)roRes).m_eErrCode = ECliRetCode.ECRC_TASK_NOT_AVAIL;
+                    break;
+                case GetOnlineRewardsArg:
+                    // The online reward the account is at (its day's, else day 0's), paid as the table gives it.
+                    OnlineRewardsInfo oOnline = oAccount.m_oAccountMainData.m_oOnlineRewards;
+                    OnlineRewardsMap oDay = m_oTableMgr.OnlineRewardsTable.GetOnlineRewardsMap(oOnline.m_wOnlineDayCount) ?? m_oTableMgr.OnlineRewardsTable.GetOnlineRewardsMap(0);
+                    if (oDay == null || oDay.m_oOnlineRewardsCfg.Count <= oOnline.m_wLastReceivedIndex)
+                    {
+                        ((GetOnlineRewardsRes)roRes).m_bSucceed = false;
+                        break;
+                    }
+                    OnlineRewardsCfg oReward = oDay.m_oOnlineRewardsCfg[oOnline.m_wLastReceivedIndex++];
+                    AccountSummaryInfo oGainer = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
+                    oGainer.m_qwGold += oReward.m_dwGold;
+                    m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oGainer.m_qwGold, m_nGoldDelta = (int)oReward.m_dwGold }, 0, true);
+                    ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oReward.m_dwItemID, oReward.m_wItemCount } }, true);
                     break;
                 case SaoDangArg oArg:
                     // Each battle swept drops what a mission drops, and no account experience.

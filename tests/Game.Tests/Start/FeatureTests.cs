@@ -98,6 +98,8 @@ namespace Game.Tests.Start
                     + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\ncore:GetYaBiao():StartYaBiao(0, 1, true, heroes)\n"
                     // Removing someone who is no friend: refused before a request.
                     + "removeRefused = not core.FriendProcessor:RemoveFriend(77)\n"
+                    // The online reward claimed (the table's first is due at once): its gold and item come.
+                    + "onlineRewarded = acc.OnlineRewards:GetRewards()\n"
                     + "escort = core:GetYaBiao():RequestNewJieBiao()\n"
                     // The escort's refresh (PtcG2CNtf_UpdateYaBiaoData), and the package claims of the account, which
                     // never paid: it has no first-charge package; first charge, sum charge, month card, forever card and
@@ -128,6 +130,10 @@ namespace Game.Tests.Start
                 Assert.Equal("tester", oAccount.RankMgr.GetRankList(ERankType.ERT_RANK_LEVEL).Single().m_strName);
                 Assert.Equal(1u, oAccount.RankMgr.GetMyRank(ERankType.ERT_RANK_LEVEL));
                 Assert.Null(oAccount.TaskBag.GetTaskByTaskID(1));
+                Assert.Equal(true, w.Global("onlineRewarded"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == 1));
+                Assert.Equal(10200ul, BRAVANIA.Player.Instance.GetGold());
+                Assert.Null(oAccount.OnlineRewards.QueryCurrentRewards());
                 Assert.Equal(1000, w.Core.GetYaBiao().GetNewJieBiaoCost());
             }
         }

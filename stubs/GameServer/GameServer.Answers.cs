@@ -23,8 +23,8 @@
 //   from what it holds     a friend application to a name or id no held account has is refused
 //                          (ECRC_FRIEND_TARGET_NOT_EXIST), a mail claim or delete of a mail the account doesn't hold
 //                          (ECRC_MAIL_NOT_EXIST), a task prize of a task it doesn't hold (ECRC_TASK_NOT_AVAIL); the
-//                          level ranking lists the held accounts by level with the asker's place; a tower reset is
-//                          counted on the account
+//                          level ranking lists the held accounts by level with the asker's place (its first, the
+//                          first of the first ranks); a tower reset is counted on the account
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 using System.Collections.Generic;
 using System.Linq;
@@ -121,7 +121,7 @@ namespace GameServer
         // What an answer tells of the account: a chat's sender, the escort's data; a package claim is refused while the
         // account's charge doesn't pay for it, a VIP package while the account's VIP level is below it; a friend
         // application to no held account and a mail the account doesn't hold are refused; the level ranking lists the
-        // held accounts; a tower reset counts on the account.
+        // held accounts (its first is the level's first rank); a tower reset counts on the account.
         private void FromAccount(AccountInfo oAccount, CData oRequest, CProtocol oAnswer)
         {
             ChargeInfo oCharge = oAccount.m_oAccountSummary.m_oChargeInfo;
@@ -139,12 +139,12 @@ namespace GameServer
                     oAck.m_eErrCode = ECliRetCode.ECRC_MAIL_NOT_EXIST;
                     break;
                 case PtcM2CNtf_GetRankList oRank when oRank.m_eRankType == ERankType.ERT_RANK_LEVEL:
-                    foreach (AccountInfo oHeld in m_oMapAccountInfo.Values.OrderByDescending(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel))
-                    {
-                        AccountSummaryInfo oInfo = oHeld.m_oAccountSummary.m_oAccountSummaryInfo;
-                        oRank.m_oRankList.Add(new RankInfo { m_strName = oInfo.m_strName, m_wLevel = oInfo.m_wLevel, m_dwHeadImageID = oInfo.m_dwHeadImageID, m_dwRank = (uint)oRank.m_oRankList.Count + 1 });
-                        oRank.m_dwCurRank = oHeld == oAccount ? (uint)oRank.m_oRankList.Count : oRank.m_dwCurRank;
-                    }
+                    List<AccountInfo> oByLevel = m_oMapAccountInfo.Values.OrderByDescending(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel).ToList();
+                    oRank.m_oRankList = oByLevel.Select(LevelRankInfo).ToList();
+                    oRank.m_dwCurRank = (uint)oByLevel.IndexOf(oAccount) + 1;
+                    break;
+                case PtcM2CNtf_GetTheFirstRank oFirst:
+                    oFirst.m_oTheFirstRank[ERankType.ERT_RANK_LEVEL] = LevelRankInfo(m_oMapAccountInfo.Values.OrderByDescending(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel).First(), 0);
                     break;
                 case PtcG2CAck_ResetHundredsTowers oAck:
                     HundredsTowersInfo oTowers = oAccount.m_oAccountMainData.m_oHundredsTowersInfo;
@@ -176,6 +176,13 @@ namespace GameServer
                     oAck.m_eErrCode = ECliRetCode.ECRC_VIP_LEVEL_NOT_ENOUGH;
                     break;
             }
+        }
+
+        // The level ranking's entry of an account at a place (from 0): its name, level and head.
+        private static RankInfo LevelRankInfo(AccountInfo oHeld, int nPlace)
+        {
+            AccountSummaryInfo oInfo = oHeld.m_oAccountSummary.m_oAccountSummaryInfo;
+            return new RankInfo { m_strName = oInfo.m_strName, m_wLevel = oInfo.m_wLevel, m_dwHeadImageID = oInfo.m_dwHeadImageID, m_dwRank = (uint)nPlace + 1 };
         }
 
         // A login that names no user is refused.

@@ -84,7 +84,7 @@ namespace Game.Tests.Start
                 {
                     strLua += "MessageHandler.Instance:RegisterLuaHandler(MessageType." + strType + ", Hear('" + strType + "'))\n";
                 }
-                strLua += "acc.ShopBag:SendOpenShopReq(3)\nacc.RankMgr:GetRankListReq(ERankType.ERT_RANK_LEVEL)\nacc.ArenaMgr:GetMatchInfoReq()\n"
+                strLua += "acc.ShopBag:SendOpenShopReq(3)\nacc.RankMgr:GetRankListReq(ERankType.ERT_RANK_LEVEL)\nacc.RankMgr:GetTheFirstRankReq()\nacc.ArenaMgr:GetMatchInfoReq()\n"
                     + "acc.MailBag:ReadMailReq(1)\ncore:GetHundredsTowers():ResetHundredsTowers()\ncore.FriendProcessor:UpdateFriends()\n"
                     + "core.GuildProcessor:ApplyForGuild(40)\ncore.GuildProcessor:CreateGuild('Sword', 1, 'ad', 'notice')\n"
                     // What the server holds: no account is named 'someone', no mail 1 nor task 1 is the account's.
@@ -129,6 +129,8 @@ namespace Game.Tests.Start
                 Assert.Equal((1u, 1u), (w.Core.GetHundredsTowers().GetCurrentInfo().m_dwCurrentLayer, w.Core.GetHundredsTowers().GetCurrentInfo().m_dwResetCount));
                 Assert.Equal("tester", oAccount.RankMgr.GetRankList(ERankType.ERT_RANK_LEVEL).Single().m_strName);
                 Assert.Equal(1u, oAccount.RankMgr.GetMyRank(ERankType.ERT_RANK_LEVEL));
+                Assert.True(w.FramesUntil(() => oAccount.RankMgr.GetTheFirstRank().ContainsKey(ERankType.ERT_RANK_LEVEL)));
+                Assert.Equal("tester", oAccount.RankMgr.GetTheFirstRank()[ERankType.ERT_RANK_LEVEL].m_strName);
                 Assert.Null(oAccount.TaskBag.GetTaskByTaskID(1));
                 Assert.Equal(true, w.Global("onlineRewarded"));
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == 1));

@@ -24,7 +24,8 @@
 //                          (ECRC_FRIEND_TARGET_NOT_EXIST), a mail claim or delete of a mail the account doesn't hold
 //                          (ECRC_MAIL_NOT_EXIST), a task prize of a task it doesn't hold (ECRC_TASK_NOT_AVAIL); the
 //                          level ranking lists the held accounts by level with the asker's place (its first, the
-//                          first of the first ranks); a tower reset is counted on the account
+//                          first of the first ranks); a tower reset is counted on the account; the team's leave
+//                          names who leaves (the asker, or the member kicked out)
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 using System.Collections.Generic;
 using System.Linq;
@@ -121,7 +122,8 @@ namespace GameServer
         // What an answer tells of the account: a chat's sender, the escort's data; a package claim is refused while the
         // account's charge doesn't pay for it, a VIP package while the account's VIP level is below it; a friend
         // application to no held account and a mail the account doesn't hold are refused; the level ranking lists the
-        // held accounts (its first is the level's first rank); a tower reset counts on the account.
+        // held accounts (its first is the level's first rank); a tower reset counts on the account; a team's leave
+        // names who leaves.
         private void FromAccount(AccountInfo oAccount, CData oRequest, CProtocol oAnswer)
         {
             ChargeInfo oCharge = oAccount.m_oAccountSummary.m_oChargeInfo;
@@ -142,6 +144,11 @@ namespace GameServer
                     List<AccountInfo> oByLevel = m_oMapAccountInfo.Values.OrderByDescending(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel).ToList();
                     oRank.m_oRankList = oByLevel.Select(LevelRankInfo).ToList();
                     oRank.m_dwCurRank = (uint)oByLevel.IndexOf(oAccount) + 1;
+                    break;
+                case PtcM2CNtf_TeamMemberLeave oLeave:
+                    // Who leaves: the member kicked out, else the asker.
+                    oLeave.m_qwLeaveMemberRoleID = oRequest is PtcC2MReq_KickoutTeam oKick ? oKick.m_qwRoleID : oAccount.m_qwAccountID;
+                    oLeave.m_eReason = oRequest is PtcC2MReq_KickoutTeam ? ELeaveTeamReason.ETLEAVE_KICKOUT : ELeaveTeamReason.ETLEAVE_NORMAL;
                     break;
                 case PtcM2CNtf_GetTheFirstRank oFirst:
                     oFirst.m_oTheFirstRank[ERankType.ERT_RANK_LEVEL] = LevelRankInfo(m_oMapAccountInfo.Values.OrderByDescending(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel).First(), 0);

@@ -93,7 +93,7 @@ namespace Game.Tests.Start
                     + "MessageHandler.Instance:RegisterLuaHandler(MessageType.GetMailAttachment, Refused('mail', 'Code'))\nacc.MailBag:GetMailAttachmentReq(1)\n"
                     + "MessageHandler.Instance:RegisterLuaRpcHandler(218, function(id, arg, res) Refused('task', 'm_eErrCode')(res) end)\nacc.TaskBag:SendDrawTaskPrizeReq(1)\n"
                     // The team's leave (PtcM2CNtf_TeamMemberLeave) and the escort's start (PtcG2CAck_StartYaBiao) as the UI hears them.
-                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(257, Hear('TeamMemberLeave'))\ncore.RelationProcessor:LeaveTeam()\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(257, function(p) heard.TeamMemberLeave = p.m_qwLeaveMemberRoleID == acc:GetAccountID() end)\ncore.RelationProcessor:LeaveTeam()\n"
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(153, function(p) escortStarted = p.m_bSuccess end)\n"
                     + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\ncore:GetYaBiao():StartYaBiao(0, 1, true, heroes)\n"
                     // Removing someone who is no friend: refused before a request.
@@ -122,6 +122,8 @@ namespace Game.Tests.Start
                 Assert.True(w.Core.Account.CanBuyVipPackage(1));
                 Assert.Equal(true, w.Global("escortStarted"));
                 Assert.Equal(true, w.Global("removeRefused"));
+                // The one who left the team is the account.
+                Assert.Equal(true, ((NLua.LuaTable)w.Global("heard"))["TeamMemberLeave"]);
 
                 CAccount oAccount = w.Core.Account;
                 Assert.Equal(new uint[] { 1, 2, 3 }, oAccount.ShopBag.GetShopToShow(3).Select(g => g.GoodsID).ToArray());

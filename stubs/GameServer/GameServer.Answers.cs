@@ -20,8 +20,16 @@
 //                          in it on the asker's (red) side
 //   RpcC2GReq_SaoDang      a sweep's battles, as many as asked for, each dropping the settings' drops
 //   RpcC2MReq_GetChargeSn  a charge's serial: the account's id, '_', the serial's number (no charge is ever credited)
+//   RpcC2GReq_GetOnlineRewards    the online reward the account is at, paid as the online rewards table gives it
+//   from what it holds     a friend application to a name or id no held account has is refused
+//                          (ECRC_FRIEND_TARGET_NOT_EXIST), a mail claim or delete of a mail the account doesn't hold
+//                          (ECRC_MAIL_NOT_EXIST), a task prize of a task it doesn't hold (ECRC_TASK_NOT_AVAIL); the
+//                          level ranking lists the held accounts by level with the asker's place (its first, the
+//                          first of the first ranks); a tower reset is counted on the account; the team's leave
+//                          names who leaves (the asker, or the member kicked out)
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 using System.Collections.Generic;
+using System.Linq;
 using System.Security;
 using OBBENOR;
 
@@ -108,19 +116,52 @@ namespace GameServer
             AccountInfo oAccount;
             if (m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount))
             {
-                FromAccount(oAccount, oAnswer);
+                FromAccount(oAccount, oRequest, oAnswer);
             }
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oAnswer, 0, true);
             Log("{0} answered with {1} on link {2}", ((CProtocol)oRequest).GetName(), oAnswer.GetName(), m_dwCurTcpLinkID);
         }
 
         // What an answer tells of the account: a chat's sender, the escort's data; a package claim is refused while the
-        // account's charge doesn't pay for it, a VIP package while the account's VIP level is below it.
-        private void FromAccount(AccountInfo oAccount, CProtocol oAnswer)
+        // account's charge doesn't pay for it, a VIP package while the account's VIP level is below it; a friend
+        // application to no held account and a mail the account doesn't hold are refused; the level ranking lists the
+        // held accounts (its first is the level's first rank); a tower reset counts on the account; a team's leave
+        // names who leaves.
+        private void FromAccount(AccountInfo oAccount, CData oRequest, CProtocol oAnswer)
         {
             ChargeInfo oCharge = oAccount.m_oAccountSummary.m_oChargeInfo;
+            SortedDictionary<uint, MailDataInfo> oMails = oAccount.m_oAccountSummary.m_oMailBag.m_oMailList;
             switch (oAnswer)
             {
+                case PtcM2CNtf_AfterApplyForFriend oApplied when !m_oMapAccountInfo.Values.Any(a => oRequest is PtcC2MReq_ApplyForFriend oByID
+                    ? a.m_qwAccountID == oByID.m_qwAccountID : a.m_oAccountSummary.m_oAccountSummaryInfo.m_strName == ((PtcC2MReq_ApplyForFriendByName)oRequest).m_strAccountName):
+                    oApplied.m_eResult = ECliRetCode.ECRC_FRIEND_TARGET_NOT_EXIST;
+                    break;
+                case PtcG2CAck_DeleteMail oAck when !oMails.ContainsKey(oAck.m_dwMailID):
+                    oAck.m_eErrCode = ECliRetCode.ECRC_MAIL_NOT_EXIST;
+                    break;
+                case PtcG2CAck_GetMailAttachment oAck when !oAck.m_oMailIDList.TrueForAll(oMails.ContainsKey):
+                    oAck.m_eErrCode = ECliRetCode.ECRC_MAIL_NOT_EXIST;
+                    break;
+                case PtcM2CNtf_GetRankList oRank when oRank.m_eRankType == ERankType.ERT_RANK_LEVEL:
+                    List<AccountInfo> oByLevel = m_oMapAccountInfo.Values.OrderByDescending(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel).ToList();
+                    oRank.m_oRankList = oByLevel.Select(LevelRankInfo).ToList();
+                    oRank.m_dwCurRank = (uint)oByLevel.IndexOf(oAccount) + 1;
+                    break;
+                case PtcM2CNtf_TeamMemberLeave oLeave:
+                    // Who leaves: the member kicked out, else the asker.
+                    oLeave.m_qwLeaveMemberRoleID = oRequest is PtcC2MReq_KickoutTeam oKick ? oKick.m_qwRoleID : oAccount.m_qwAccountID;
+                    oLeave.m_eReason = oRequest is PtcC2MReq_KickoutTeam ? ELeaveTeamReason.ETLEAVE_KICKOUT : ELeaveTeamReason.ETLEAVE_NORMAL;
+                    break;
+                case PtcM2CNtf_GetTheFirstRank oFirst:
+                    oFirst.m_oTheFirstRank[ERankType.ERT_RANK_LEVEL] = LevelRankInfo(m_oMapAccountInfo.Values.OrderByDescending(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel).First(), 0);
+                    break;
+                case PtcG2CAck_ResetHundredsTowers oAck:
+                    HundredsTowersInfo oTowers = oAccount.m_oAccountMainData.m_oHundredsTowersInfo;
+                    oTowers.m_dwCurrentLayer = 1;
+                    oAck.m_dwResetCount = ++oTowers.m_dwResetCount;
+                    oAck.m_dwLeftCount = oTowers.m_dwLeftCount;
+                    break;
                 case PtcM2CNtf_Chat oChat:
                     oChat.m_qwSourceID = oAccount.m_qwAccountID;
                     oChat.m_strSourceName = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
@@ -145,6 +186,13 @@ namespace GameServer
                     oAck.m_eErrCode = ECliRetCode.ECRC_VIP_LEVEL_NOT_ENOUGH;
                     break;
             }
+        }
+
+        // The level ranking's entry of an account at a place (from 0): its name, level and head.
+        private static RankInfo LevelRankInfo(AccountInfo oHeld, int nPlace)
+        {
+            AccountSummaryInfo oInfo = oHeld.m_oAccountSummary.m_oAccountSummaryInfo;
+            return new RankInfo { m_strName = oInfo.m_strName, m_wLevel = oInfo.m_wLevel, m_dwHeadImageID = oInfo.m_dwHeadImageID, m_dwRank = (uint)nPlace + 1 };
         }
 
         // A login that names no user is refused.
@@ -261,6 +309,25 @@ namespace GameServer
                     break;
                 case GetChargeSnArg:
                     ((GetChargeSnRes)roRes).m_strChargeSn = oAccount.m_qwAccountID + "_" + ++m_dwChargeSnCount;
+                    break;
+                case DrawTaskReqArg oArg when !oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask.ContainsKey(oArg.m_wTaskID):
+                    // A task the account doesn't hold has no prize.
+                    ((DrawTaskReqRes)roRes).m_eErrCode = ECliRetCode.ECRC_TASK_NOT_AVAIL;
+                    break;
+                case GetOnlineRewardsArg:
+                    // The online reward the account is at (its day's, else day 0's), paid as the table gives it.
+                    OnlineRewardsInfo oOnline = oAccount.m_oAccountMainData.m_oOnlineRewards;
+                    OnlineRewardsMap oDay = m_oTableMgr.OnlineRewardsTable.GetOnlineRewardsMap(oOnline.m_wOnlineDayCount) ?? m_oTableMgr.OnlineRewardsTable.GetOnlineRewardsMap(0);
+                    if (oDay == null || oDay.m_oOnlineRewardsCfg.Count <= oOnline.m_wLastReceivedIndex)
+                    {
+                        ((GetOnlineRewardsRes)roRes).m_bSucceed = false;
+                        break;
+                    }
+                    OnlineRewardsCfg oReward = oDay.m_oOnlineRewardsCfg[oOnline.m_wLastReceivedIndex++];
+                    AccountSummaryInfo oGainer = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
+                    oGainer.m_qwGold += oReward.m_dwGold;
+                    m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oGainer.m_qwGold, m_nGoldDelta = (int)oReward.m_dwGold }, 0, true);
+                    ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oReward.m_dwItemID, oReward.m_wItemCount } }, true);
                     break;
                 case SaoDangArg oArg:
                     // Each battle swept drops what a mission drops, and no account experience.

@@ -235,14 +235,14 @@ public class KungfuTable
 				oFile.GetUInt16(dwRow, "KungfuType", 0, out pCfg.m_wKungfuType);
 				string m_strKungfuCompound;
 				oFile.GetUtf16StringWithoutEmpty(dwRow, "KungfuCompound", "", out m_strKungfuCompound);
-				if (!StringUtility.ToArray<uint>(m_strKungfuCompound, '|', pCfg.m_oKungfuCompound))
+				if (!StringUtility.ToArray(m_strKungfuCompound, '|', pCfg.m_oKungfuCompound))
 				{
 					CLogProcessor.Instance().LOG_CRI("KungfuTable::Load, Column name 'KungfuCompound' is error in Row {0}!", dwRow + 3);
 					return false;
 				}
 				string m_strKungfuCount;
 				oFile.GetUtf16StringWithoutEmpty(dwRow, "KungfuCount", "", out m_strKungfuCount);
-				if (!StringUtility.ToArray<ushort>(m_strKungfuCount, '|', pCfg.m_oKungfuCount))
+				if (!StringUtility.ToArray(m_strKungfuCount, '|', pCfg.m_oKungfuCount))
 				{
 					CLogProcessor.Instance().LOG_CRI("KungfuTable::Load, Column name 'KungfuCount' is error in Row {0}!", dwRow + 3);
 					return false;
@@ -263,7 +263,7 @@ public class KungfuTable
 				oFile.GetUInt32(dwRow, "AttrDamageStrike", 0, out pCfg.m_dwAttrDamageStrike);
 				string m_strSource;
 				oFile.GetUtf16StringWithoutEmpty(dwRow, "Source", "", out m_strSource);
-				if (!StringUtility.ToArray<uint>(m_strSource, '|', pCfg.m_oSource))
+				if (!StringUtility.ToArray(m_strSource, '|', pCfg.m_oSource))
 				{
 					CLogProcessor.Instance().LOG_CRI("KungfuTable::Load, Column name 'Source' is error in Row {0}!", dwRow + 3);
 					return false;

@@ -9,6 +9,8 @@
 //   PtcC2RReq_Login        with no user identity refused (ECRC_NAME_CAN_NOT_BE_EMPTY)
 //   hero RPCs              a hero's level, star, skill level or equipment level up by one on the account the link
 //                          logged in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHero;
+//                          a kungfu slot learns the kungfu KungfuGrow lists for it (taken from the bag) and a hero
+//                          with every slot learned goes up a kungfu level, its slots emptied;
 //                          equipment fed to a hero's part (EquipRefining) is taken from the bag and its experience
 //                          added to the part, which wears the first fed if it held nothing
 //   shops                  an opened shop's goods are the shop table's; goods bought are paid in gold (else yuan bao)
@@ -201,6 +203,39 @@ namespace GameServer
                         }
                         ((EquipLevelupReqRes)roRes).m_wEquipLevel = ++oEquip.m_wEquipLevel;
                     }
+                    break;
+                case LearnKungfuReqArg oArg:
+                    // The slot learns the kungfu the hero's kungfu level lists for it, taken from the bag.
+                    LearnKungfuReqRes oLearnRes = (LearnKungfuReqRes)roRes;
+                    if (!oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero))
+                    {
+                        break;
+                    }
+                    RoleTableCfg oRole = m_oTableMgr.RoleTable.GetRoleTableCfg(oArg.m_dwRoleID);
+                    uint dwKungfuID = m_oTableMgr.KungfuGrowTable.GetKungfuGrowCfg(oRole.m_wKungfuNumber).m_oKungfuIDMap[(EQuality)oHero.m_wKungfuLevel][(int)oArg.m_eKungfuPos - 1];
+                    if (!ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { dwKungfuID, 1 } }, false))
+                    {
+                        oLearnRes.m_eErrCode = ECliRetCode.ECRC_KUNGFU_NOT_OWN;
+                        oHero = null;
+                        break;
+                    }
+                    oHero.m_oKungfuInfo[oArg.m_eKungfuPos] = dwKungfuID;
+                    oLearnRes.m_oKungfuInfo = new SortedDictionary<EKungfuPos, uint>(oHero.m_oKungfuInfo);
+                    break;
+                case KungfuLevelupReqArg oArg:
+                    // With every slot learned the kungfu level goes up by one and the slots are empty again.
+                    if (!oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero))
+                    {
+                        break;
+                    }
+                    if (oHero.m_oKungfuInfo.Count != (int)EKungfuPos.KUNGFU_POS_END - 1)
+                    {
+                        ((KungfuLevelupReqRes)roRes).m_eErrCode = ECliRetCode.ECRC_KUNGFU_CANNOT_LEVEL_UP;
+                        oHero = null;
+                        break;
+                    }
+                    oHero.m_oKungfuInfo.Clear();
+                    ((KungfuLevelupReqRes)roRes).m_wKungfuLevel = ++oHero.m_wKungfuLevel;
                     break;
                 case EquipRefiningReqArg oArg:
                     EquipRefiningReqRes oRefiningRes = (EquipRefiningReqRes)roRes;

@@ -43,7 +43,8 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_LeaveScene.PROTOCOL_TYPE, OnLeaveScene);
         }
 
-        // A new account: the settings' heroes (template id, level, star, skill group:level pairs), gold and yuan bao.
+        // A new account: the settings' heroes (template id, level, star, skill group:level pairs; kungfu at the first level,
+        // white), gold and yuan bao.
         private AccountInfo NewAccountInfo()
         {
             SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
@@ -56,6 +57,7 @@ namespace GameServer
                 oHeroInfo.m_dwTemplateID = uint.Parse(oHero.Attribute("id"));
                 oHeroInfo.m_wLevel = ushort.Parse(oHero.Attribute("level"));
                 oHeroInfo.m_wStarLevel = ushort.Parse(oHero.Attribute("star"));
+                oHeroInfo.m_wKungfuLevel = (ushort)EQuality.QUALITY_WHITE;
                 foreach (string strSkill in oHero.Attribute("skills").Split(' '))
                 {
                     string[] aSkill = strSkill.Split(':');

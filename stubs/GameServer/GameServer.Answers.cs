@@ -9,6 +9,7 @@
 //   PtcC2RReq_Login        with no user identity refused (ECRC_NAME_CAN_NOT_BE_EMPTY)
 //   hero RPCs              a hero's level, star, skill level or equipment level up by one on the account the link
 //                          logged in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHero;
+//                          an equipment level is paid in gold at EquipLevel's cost and refused above the hero's level;
 //                          a kungfu slot learns the kungfu KungfuGrow lists for it (taken from the bag) and a hero
 //                          with every slot learned goes up a kungfu level, its slots emptied;
 //                          equipment fed to a hero's part (EquipRefining) is taken from the bag and its experience
@@ -201,7 +202,19 @@ namespace GameServer
                             oHero = null;
                             break;
                         }
-                        ((EquipLevelupReqRes)roRes).m_wEquipLevel = ++oEquip.m_wEquipLevel;
+                        // One level, as the client's check reads it: not above the hero's level, paid in gold at the
+                        // equipment level table's cost of the next level.
+                        EquipLevelupReqRes oLevelRes = (EquipLevelupReqRes)roRes;
+                        EquipLevelCfg oLevelCfg = m_oTableMgr.EquipLevelTable.GetEquipLevelCfg((ushort)(oEquip.m_wEquipLevel + 1));
+                        oLevelRes.m_eErrCode = oEquip.m_wEquipLevel >= oHero.m_wLevel ? ECliRetCode.ECRC_HERO_LEVEL_NOT_ENOUGH
+                            : oLevelCfg == null ? ECliRetCode.ECRC_TABLE_ERROR : PayGold(dwTcpLinkID, oAccount, (ulong)oLevelCfg.m_nLevelUpCost);
+                        if (oLevelRes.m_eErrCode != ECliRetCode.ECRC_SUCCESS)
+                        {
+                            oHero = null;
+                            break;
+                        }
+                        oLevelRes.m_wLevelUpCount = 1;
+                        oLevelRes.m_wEquipLevel = ++oEquip.m_wEquipLevel;
                     }
                     break;
                 case LearnKungfuReqArg oArg:
@@ -331,12 +344,10 @@ namespace GameServer
             ulong qwCost = (ulong)oGoods.m_oCurrencyCost[0] * oArg.m_wCount;
             if (oGoods.m_eShopCurrencyType == EShopCurrencyType.CURRENCYTYPE_GOLD)
             {
-                if (oSummary.m_qwGold < qwCost)
+                if (PayGold(dwTcpLinkID, oAccount, qwCost) != ECliRetCode.ECRC_SUCCESS)
                 {
                     return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
                 }
-                oSummary.m_qwGold -= qwCost;
-                m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oSummary.m_qwGold, m_nGoldDelta = -(int)qwCost }, 0, true);
             }
             else
             {
@@ -348,6 +359,20 @@ namespace GameServer
                 m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_YuanBaoChange { m_oYuanBao = (YuanBao)oYuanBao.Clone(), m_nYuanBaoDelta = -(int)qwCost }, 0, true);
             }
             ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oGoods.m_dwItemID, (uint)oGoods.m_wItemCount * oArg.m_wCount } }, true);
+            return ECliRetCode.ECRC_SUCCESS;
+        }
+
+        // Gold taken from the account, told in PtcG2CNtf_GoldChange; ECRC_NOT_ENOUGH_GOLD, and nothing taken, where it
+        // holds less.
+        private ECliRetCode PayGold(uint dwTcpLinkID, AccountInfo oAccount, ulong qwCost)
+        {
+            AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
+            if (oSummary.m_qwGold < qwCost)
+            {
+                return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
+            }
+            oSummary.m_qwGold -= qwCost;
+            m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oSummary.m_qwGold, m_nGoldDelta = -(int)qwCost }, 0, true);
             return ECliRetCode.ECRC_SUCCESS;
         }
 

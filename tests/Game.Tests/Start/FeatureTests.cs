@@ -56,6 +56,8 @@ namespace Game.Tests.Start
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("weapon"));
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("levelled"));
                 Assert.Equal(1, BRAVANIA.HeroDevelopProxy.GetEquipData(1001).Single().Value.m_wEquipLevel);
+                // The level is paid in gold at that cost.
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 9500 - 100));
                 // Each level adds the equipment's attack per level.
                 Assert.Equal(nAttack + 20 + 10, fAttack());
                 // The hero screen lists the account's heroes, owned ones and those of the hero item table.

@@ -10,6 +10,8 @@
 //   hero RPCs              a hero's level, star, skill level or equipment level up by one on the account the link
 //                          logged in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHero;
 //                          an equipment level is paid in gold at EquipLevel's cost and refused above the hero's level;
+//                          kungfu fed to an enchant slot (DoEnchant) is taken from the bag and its enchant value added;
+//                          a sublimate (PtcC2GReq_EnchantSublimate) raises the hero to the table's next level for its yuan bao;
 //                          a kungfu slot learns the kungfu KungfuGrow lists for it (taken from the bag) and a hero
 //                          with every slot learned goes up a kungfu level, its slots emptied;
 //                          equipment fed to a hero's part (EquipRefining) is taken from the bag and its experience
@@ -114,8 +116,8 @@ namespace GameServer
             Log("{0} answered with {1} on link {2}", ((CProtocol)oRequest).GetName(), oAnswer.GetName(), m_dwCurTcpLinkID);
         }
 
-        // What an answer tells of the account: a chat's sender, the escort's data; a package claim is refused while the
-        // account's charge doesn't pay for it, a VIP package while the account's VIP level is below it.
+        // What an answer tells of the account: a chat's sender, the escort's data, a sublimate; a package claim is refused
+        // while the account's charge doesn't pay for it, a VIP package while the account's VIP level is below it.
         private void FromAccount(AccountInfo oAccount, CProtocol oAnswer)
         {
             ChargeInfo oCharge = oAccount.m_oAccountSummary.m_oChargeInfo;
@@ -141,10 +143,38 @@ namespace GameServer
                 case PtcG2CAck_GiveForeverCardPackage oAck when !oCharge.m_bHasForeverCard:
                     oAck.m_eErrCode = ECliRetCode.ECRC_FAIL;
                     break;
+                case GameCore.PtcG2CAck_EnchantSublimate oAck:
+                    oAck.m_eResult = Sublimate(oAccount, oAck);
+                    break;
                 case PtcG2CAck_BuyVipPackage oAck when oAck.m_wVipLevel > oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_btVipLevel:
                     oAck.m_eErrCode = ECliRetCode.ECRC_VIP_LEVEL_NOT_ENOUGH;
                     break;
             }
+        }
+
+        // A hero's sublimate goes up to the sublimate table's next level (config 1, as the client reads it), paid in
+        // yuan bao at its cost.
+        private ECliRetCode Sublimate(AccountInfo oAccount, GameCore.PtcG2CAck_EnchantSublimate oAck)
+        {
+            HeroInfo oHero;
+            if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oAck.m_dwRoleID, out oHero))
+            {
+                return ECliRetCode.ECRC_HERO_NOT_EXIST;
+            }
+            SublimateLevelNode oNode = m_oTableMgr.SublimateTable.GetSublimateCfg(1).m_oNodes.Find(n => (ushort)n.m_eQuality > oHero.m_wSublimateLevel);
+            if (oNode == null)
+            {
+                return ECliRetCode.ECRC_ENCHANT_FINISH_ALL_SUBLIMATE;
+            }
+            YuanBao oYuanBao = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
+            if (oYuanBao.m_qwSystemPresentYuanBao - oYuanBao.m_qwUseSystemYuanBao < oNode.m_dwYuanbao)
+            {
+                return ECliRetCode.ECRC_NOT_ENOUGH_YUANBAO;
+            }
+            oYuanBao.m_qwUseSystemYuanBao += oNode.m_dwYuanbao;
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_YuanBaoChange { m_oYuanBao = (YuanBao)oYuanBao.Clone(), m_nYuanBaoDelta = -(int)oNode.m_dwYuanbao }, 0, true);
+            oAck.m_wNewSublimateLevel = oHero.m_wSublimateLevel = (ushort)oNode.m_eQuality;
+            return ECliRetCode.ECRC_SUCCESS;
         }
 
         // A login that names no user is refused.
@@ -249,6 +279,25 @@ namespace GameServer
                     }
                     oHero.m_oKungfuInfo.Clear();
                     ((KungfuLevelupReqRes)roRes).m_wKungfuLevel = ++oHero.m_wKungfuLevel;
+                    break;
+                case EnchantReqArg oArg:
+                    // The fed kungfu's enchant values (the kungfu table's), taken from the bag, go to the slot.
+                    SortedDictionary<uint, uint> oMaterials = new SortedDictionary<uint, uint>();
+                    uint dwEnchantValue = 0;
+                    foreach (ItemChangeInfo oMaterial in oArg.m_oCostMaterials)
+                    {
+                        oMaterials[oMaterial.m_dwItemID] = (oMaterials.ContainsKey(oMaterial.m_dwItemID) ? oMaterials[oMaterial.m_dwItemID] : 0) + oMaterial.m_wItemDelta;
+                        dwEnchantValue += m_oTableMgr.KungfuTable.GetKungfuCfg(oMaterial.m_dwItemID).m_dwEnchantValue * oMaterial.m_wItemDelta;
+                    }
+                    if (!oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero) || !ChangeItems(dwTcpLinkID, oAccount, oMaterials, false))
+                    {
+                        ((EnchantReqRes)roRes).m_eErrCode = ECliRetCode.ECRC_ENCHANT_NO_ENOUGH_MATERIALS;
+                        oHero = null;
+                        break;
+                    }
+                    uint dwHeld;
+                    oHero.m_oEnchantInfo.TryGetValue(oArg.m_eKungfuPos, out dwHeld);
+                    ((EnchantReqRes)roRes).m_dwNewEnchantValue = oHero.m_oEnchantInfo[oArg.m_eKungfuPos] = dwHeld + dwEnchantValue;
                     break;
                 case EquipRefiningReqArg oArg:
                     EquipRefiningReqRes oRefiningRes = (EquipRefiningReqRes)roRes;

@@ -42,5 +42,37 @@ namespace Game.Tests.Start
                 Assert.Equal(nAttack + 100, fAttack());
             }
         }
+
+        [Fact]
+        public void C7_A_hero_enchants_its_kungfu_slots_with_bought_material_and_sublimates()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                // No slot enchanted: no sublimate; the enchant material is bought from shop 3.
+                w.Lua(StartWorld.LuaUI + "unenchanted = acc.HeroDevelop:CanSublimate(1001, true)\nacc.ShopBag:SendShopBuyGoodsReq(3, 5, 4, 1)", "unenchanted");
+                Assert.Equal(ECliRetCode.ECRC_ENCHANT_CAN_NOT_SUBLIMATE, w.Global("unenchanted"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(39997) == 18));
+                // Each slot is fed three (10 each): white's 10 and green's 20, so each is green.
+                w.Lua("local List = luanet.import_type('System.Type').GetType('System.Collections.Generic.List`1[[ItemChangeInfo, Core]]')\n"
+                    + "for pos = 1, 6 do\nlocal items = luanet.import_type('System.Activator').CreateInstance(List)\nlocal m = luanet.import_type('ItemChangeInfo')()\n"
+                    + "m.m_dwItemID = 39997\nm.m_wItemDelta = 3\nitems:Add(m)\n"
+                    + "local slot = luanet.enum(EKungfuPos, pos)\nif acc.HeroDevelop:CanEnchant(1001, slot) == ECliRetCode.ECRC_SUCCESS then acc.HeroDevelop:DoEnchant(1001, slot, items) end\nend");
+                HeroDevelop oDevelop = BRAVANIA.Player.Instance.GetHeroDevelop();
+                Assert.True(w.FramesUntil(() => Enumerable.Range(1, 6).All(p => oDevelop.CalcEnchantLevel(1001, (EKungfuPos)p) == EQuality.QUALITY_GREEN)));
+                Assert.Equal(0u, BRAVANIA.Player.Instance.GetItemCount(39997));
+                // Green's attack shows on the slot's enchant attributes.
+                Assert.Equal(1 + 2, oDevelop.GetEnchantAttrList(1001, EKungfuPos.KUNGFU_POS1).Single().Value);
+                // The sublimate to green needs the hero at level 10; at 10 it is paid in yuan bao.
+                w.Lua("lowLevel = acc.HeroDevelop:CanSublimate(1001, true)\nfor i = 1, 5 do acc.HeroDevelop:HeroLevelup(1001, 5001, 1, false) end", "lowLevel");
+                Assert.Equal(ECliRetCode.ECRC_ENCHANT_LOW_LEVEL_SUBLIMATE, w.Global("lowLevel"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetHeroInfo(1001).m_wLevel == 10));
+                w.Lua("sublimated = acc.HeroDevelop:DoSublimate(1001)", "sublimated");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetHeroInfo(1001).m_wSublimateLevel == (ushort)EQuality.QUALITY_GREEN));
+                Assert.True(w.FramesUntil(() => w.Core.Account.GetYuanBao() == 2000 - 100));
+                w.Lua("done = acc.HeroDevelop:CanSublimate(1001, true)", "done");
+                Assert.Equal(ECliRetCode.ECRC_ENCHANT_FINISH_ALL_SUBLIMATE, w.Global("done"));
+            }
+        }
     }
 }

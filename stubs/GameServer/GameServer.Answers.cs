@@ -11,6 +11,8 @@
 //                          logged in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHero;
 //                          an equipment level is paid in gold at EquipLevel's cost and refused above the hero's level;
 //                          kungfu fed to an enchant slot (DoEnchant) is taken from the bag and its enchant value added;
+//                          meridian air (item 1100, from the bag) goes into the acupoints Meridian.txt lists, in order,
+//                          as far as the hero's level opens them, answered with the acupoint being filled's attributes;
 //                          a sublimate (PtcC2GReq_EnchantSublimate) raises the hero to the table's next level for its yuan bao;
 //                          a kungfu slot learns the kungfu KungfuGrow lists for it (taken from the bag) and a hero
 //                          with every slot learned goes up a kungfu level, its slots emptied;
@@ -25,6 +27,7 @@
 //                          in it on the asker's (red) side
 //   RpcC2GReq_SaoDang      a sweep's battles, as many as asked for, each dropping the settings' drops
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
+using System;
 using System.Collections.Generic;
 using System.Security;
 using OBBENOR;
@@ -177,6 +180,91 @@ namespace GameServer
             return ECliRetCode.ECRC_SUCCESS;
         }
 
+        // Air (item 1100, taken from the bag) put into a hero's meridians, the acupoints of Meridian.txt's rows for the
+        // role's MeridianNumber in order, up to those the hero's level opens. An acupoint takes, as NewMeridianTable
+        // reads the table, the most of its attributes' values over their ratios (rounded up) times its cost; each cost's
+        // worth of air put into the acupoint being filled gives the ratio of each attribute, up to its value.
+        private ECliRetCode MeridianUp(uint dwTcpLinkID, AccountInfo oAccount, HeroInfo oHero, ushort wCost, MeridianUpReqRes oRes)
+        {
+            MeridianCfg oCfg = m_oTableMgr.MeridianTable.GetMeridianCfg(m_oTableMgr.RoleTable.GetRoleTableCfg(oHero.m_dwTemplateID).m_dwMeridianNumber);
+            if (oCfg == null)
+            {
+                return ECliRetCode.ECRC_MERIDIAN_NO_CONFIG;
+            }
+            int nOpen = 0;
+            int nTotal = 0;
+            bool bOpen = true;
+            foreach (MeridianStructCfgNode oNode in oCfg.m_oMeridiansVector)
+            {
+                bOpen = bOpen && oHero.m_wLevel >= oNode.m_wHeroLevel;
+                nOpen += bOpen ? AcupointAir(oNode) : 0;
+                nTotal += AcupointAir(oNode);
+            }
+            int nReal = Math.Min(wCost, nOpen - oHero.m_nMeridianAir);
+            if (nReal <= 0)
+            {
+                return nOpen == nTotal ? ECliRetCode.ECRC_MERIDIAN_FULL : ECliRetCode.ECRC_MERIDIAN_LOW_HERO_LEVEL;
+            }
+            if (!ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { 1100, (uint)nReal } }, false))
+            {
+                return ECliRetCode.ECRC_MERIDIAN_AIR_NOT_ENOUGH;
+            }
+            oHero.m_nMeridianAir += nReal;
+            oRes.m_wRealCostMeridianAirNumber = (ushort)nReal;
+            // What the acupoint being filled gives; whether the air filled an acupoint or a whole meridian.
+            int nAir = oHero.m_nMeridianAir;
+            bool bAcupoint = false;
+            bool bMeridian = false;
+            for (int i = 0; i < oCfg.m_oMeridiansVector.Count && nAir > 0; i++)
+            {
+                MeridianStructCfgNode oNode = oCfg.m_oMeridiansVector[i];
+                if (nAir < AcupointAir(oNode))
+                {
+                    int nGiven = nAir / Math.Max(oNode.m_nAcupointCost, 1);
+                    int[] aValue = AcupointValues(oNode);
+                    int[] aRatio = AcupointRatios(oNode);
+                    EAttribute[] aAttr = { EAttribute.ATTR_ADDITIONAL_MAX_HP, EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK, EAttribute.ATTR_ADDITIONAL_PHYSICS_DEFENCE, EAttribute.ATTR_ADDITIONAL_MAGICAL_ATTACK, EAttribute.ATTR_ADDITIONAL_MAGICAL_DEFENCE };
+                    for (int j = 0; j < aAttr.Length; j++)
+                    {
+                        if (aRatio[j] > 0)
+                        {
+                            oRes.m_oAttributeChangedInfo[aAttr[j]] = Math.Min(aValue[j], aRatio[j] * nGiven);
+                        }
+                    }
+                    break;
+                }
+                nAir -= AcupointAir(oNode);
+                bool bLast = i + 1 == oCfg.m_oMeridiansVector.Count || oCfg.m_oMeridiansVector[i + 1].m_dwMeridianIndex != oNode.m_dwMeridianIndex;
+                bAcupoint = nAir < nReal;
+                bMeridian = bAcupoint && bLast;
+            }
+            oHero.m_oMeridianInfo = new SortedDictionary<EAttribute, int>(oRes.m_oAttributeChangedInfo);
+            return oHero.m_nMeridianAir == nTotal ? ECliRetCode.ECRC_MERIDIAN_FULL : bMeridian ? ECliRetCode.ECRC_MERIDIAN_SUCCESS
+                : bAcupoint ? ECliRetCode.ECRC_MERIDIAN_ACUPOINT_SUCCESS : ECliRetCode.ECRC_MERIDIAN_AIR_SUCCESS;
+        }
+
+        private static int AcupointAir(MeridianStructCfgNode oNode)
+        {
+            int nAir = 0;
+            int[] aValue = AcupointValues(oNode);
+            int[] aRatio = AcupointRatios(oNode);
+            for (int j = 0; j < aValue.Length; j++)
+            {
+                nAir = aRatio[j] > 0 ? Math.Max(nAir, (aValue[j] + aRatio[j] - 1) / aRatio[j]) : nAir;
+            }
+            return nAir * Math.Max(oNode.m_nAcupointCost, 1);
+        }
+
+        private static int[] AcupointValues(MeridianStructCfgNode oNode)
+        {
+            return new int[] { oNode.m_nMaxHP, oNode.m_nPhysicsAttack, oNode.m_nPhysicsDefence, oNode.m_nMagicalAttack, oNode.m_nMagicalDefence };
+        }
+
+        private static int[] AcupointRatios(MeridianStructCfgNode oNode)
+        {
+            return new int[] { oNode.m_nHPRatio, oNode.m_nPhysicsAttackRatio, oNode.m_nPhysicsDefenceRatio, oNode.m_nMagicalAttackRatio, oNode.m_nMagicalDefenceRatio };
+        }
+
         // A login that names no user is refused.
         private void RefuseLogin()
         {
@@ -298,6 +386,14 @@ namespace GameServer
                     uint dwHeld;
                     oHero.m_oEnchantInfo.TryGetValue(oArg.m_eKungfuPos, out dwHeld);
                     ((EnchantReqRes)roRes).m_dwNewEnchantValue = oHero.m_oEnchantInfo[oArg.m_eKungfuPos] = dwHeld + dwEnchantValue;
+                    break;
+                case MeridianUpReqArg oArg:
+                    // The air goes into the hero's meridians, told in the result only (the client adds what it cost).
+                    if (oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero))
+                    {
+                        ((MeridianUpReqRes)roRes).m_eErrCode = MeridianUp(dwTcpLinkID, oAccount, oHero, oArg.m_wCostMeridianAirNumber, (MeridianUpReqRes)roRes);
+                        oHero = null;
+                    }
                     break;
                 case EquipRefiningReqArg oArg:
                     EquipRefiningReqRes oRefiningRes = (EquipRefiningReqRes)roRes;

@@ -16,8 +16,8 @@ namespace Game.Tests.Start
                 w.LogIn();
                 Func<uint> fAttack = () => BRAVANIA.Player.Instance.GetHeroAttributes(1001).Single(a => a.attrIndex == EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK).extraValue;
                 uint nAttack = fAttack();
-                // A slot whose kungfu the bag doesn't hold can't be learned; six of the kungfu are bought from shop 3.
-                w.Lua(StartWorld.LuaUI + "notOwned = acc.HeroDevelop:CanLearnKungfu(1001, 1)\nacc.ShopBag:SendShopBuyGoodsReq(3, 4, 3, 1)", "notOwned");
+                // A slot whose kungfu the bag doesn't hold can't be learned; six of the kungfu are bought from shop 4.
+                w.Lua(StartWorld.LuaUI + "notOwned = acc.HeroDevelop:CanLearnKungfu(1001, 1)\nacc.ShopBag:SendShopBuyGoodsReq(4, 4, 0, 1)", "notOwned");
                 Assert.Equal(ECliRetCode.ECRC_KUNGFU_NOT_OWN, w.Global("notOwned"));
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(7001) == 6));
                 // The hero screen learns a slot the way it checks it first.
@@ -49,8 +49,8 @@ namespace Game.Tests.Start
             using (StartWorld w = new StartWorld())
             {
                 w.LogIn();
-                // No slot enchanted: no sublimate; the enchant material is bought from shop 3.
-                w.Lua(StartWorld.LuaUI + "unenchanted = acc.HeroDevelop:CanSublimate(1001, true)\nacc.ShopBag:SendShopBuyGoodsReq(3, 5, 4, 1)", "unenchanted");
+                // No slot enchanted: no sublimate; the enchant material is bought from shop 4.
+                w.Lua(StartWorld.LuaUI + "unenchanted = acc.HeroDevelop:CanSublimate(1001, true)\nacc.ShopBag:SendShopBuyGoodsReq(4, 5, 1, 1)", "unenchanted");
                 Assert.Equal(ECliRetCode.ECRC_ENCHANT_CAN_NOT_SUBLIMATE, w.Global("unenchanted"));
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(39997) == 18));
                 // Each slot is fed three (10 each): white's 10 and green's 20, so each is green.
@@ -72,6 +72,35 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => w.Core.Account.GetYuanBao() == 2000 - 100));
                 w.Lua("done = acc.HeroDevelop:CanSublimate(1001, true)", "done");
                 Assert.Equal(ECliRetCode.ECRC_ENCHANT_FINISH_ALL_SUBLIMATE, w.Global("done"));
+            }
+        }
+
+        [Fact]
+        public void C7_A_hero_takes_bought_air_into_its_meridians_as_far_as_its_level_opens_them()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                Func<uint> fAttack = () => BRAVANIA.Player.Instance.GetHeroAttributes(1001).Single(a => a.attrIndex == EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK).extraValue;
+                uint nAttack = fAttack();
+                w.Lua(StartWorld.LuaUI + "meridian = {}\nMessageHandler.Instance:RegisterLuaHandler(MessageType.MeridianUp, function(m) meridian[#meridian + 1] = m.Code end)\n"
+                    + "noAir = acc.HeroDevelop:CanMeridianUp(1)\nacc.ShopBag:SendShopBuyGoodsReq(4, 6, 2, 1)", "noAir");
+                Assert.Equal(ECliRetCode.ECRC_MERIDIAN_AIR_NOT_ENOUGH, w.Global("noAir"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(1100) == 6));
+                // One air into the first acupoint (two air: attack 10 at 5 an air) gives half its attack.
+                w.Lua("acc.HeroDevelop:DoMeridian(1001, 1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("meridian")).Values.Count == 1));
+                Assert.Equal(nAttack + 5, fAttack());
+                // Five more are asked for: three fill the first meridian, the second opens at hero level 20.
+                w.Lua("acc.HeroDevelop:DoMeridian(1001, 5)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("meridian")).Values.Count == 2));
+                Assert.Equal(nAttack + 20, fAttack());
+                Assert.Equal(2u, BRAVANIA.Player.Instance.GetItemCount(1100));
+                w.Lua("acc.HeroDevelop:DoMeridian(1001, 1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("meridian")).Values.Count == 3));
+                Assert.Equal(new object[] { ECliRetCode.ECRC_MERIDIAN_AIR_SUCCESS, ECliRetCode.ECRC_MERIDIAN_SUCCESS, ECliRetCode.ECRC_MERIDIAN_LOW_HERO_LEVEL },
+                    ((NLua.LuaTable)w.Global("meridian")).Values.Cast<object>());
+                Assert.Equal(4, BRAVANIA.Player.Instance.GetHeroInfo(1001).m_nMeridianAir);
             }
         }
     }

@@ -23,6 +23,8 @@
 //   package claims         a first-charge, sum-charge, month-card or forever-card package is refused while the
 //                          account's charge doesn't pay for it (nothing charged, no running month card, no forever card)
 //                          and a VIP package above the account's VIP level is refused (ECRC_VIP_LEVEL_NOT_ENOUGH)
+//   PtcC2GReq_PromoteFriendship   a hero's friendship with a friend up a level (not above the account's shen
+//                          level), paid with FriendshipLevel's items and gold
 //   RpcC2BReq_GetGuildWarStatus   each guild war map's scores (0: nobody scores) and player counts, the accounts
 //                          in it on the asker's (red) side
 //   RpcC2GReq_SaoDang      a sweep's battles, as many as asked for, each dropping the settings' drops
@@ -113,15 +115,16 @@ namespace GameServer
             AccountInfo oAccount;
             if (m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount))
             {
-                FromAccount(oAccount, oAnswer);
+                FromAccount(oAccount, oRequest, oAnswer);
             }
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oAnswer, 0, true);
             Log("{0} answered with {1} on link {2}", ((CProtocol)oRequest).GetName(), oAnswer.GetName(), m_dwCurTcpLinkID);
         }
 
-        // What an answer tells of the account: a chat's sender, the escort's data, a sublimate; a package claim is refused
+        // What an answer tells of the account: a chat's sender, the escort's data, a sublimate, a friendship; a package
+        // claim is refused
         // while the account's charge doesn't pay for it, a VIP package while the account's VIP level is below it.
-        private void FromAccount(AccountInfo oAccount, CProtocol oAnswer)
+        private void FromAccount(AccountInfo oAccount, CData oRequest, CProtocol oAnswer)
         {
             ChargeInfo oCharge = oAccount.m_oAccountSummary.m_oChargeInfo;
             switch (oAnswer)
@@ -146,6 +149,9 @@ namespace GameServer
                 case PtcG2CAck_GiveForeverCardPackage oAck when !oCharge.m_bHasForeverCard:
                     oAck.m_eErrCode = ECliRetCode.ECRC_FAIL;
                     break;
+                case GameCore.PtcG2CAck_PromoteFriendship oAck:
+                    oAck.m_eErrCode = PromoteFriendship(oAccount, ((PtcC2GReq_PromoteFriendship)oRequest).m_dwFriendID, oAck);
+                    break;
                 case GameCore.PtcG2CAck_EnchantSublimate oAck:
                     oAck.m_eResult = Sublimate(oAccount, oAck);
                     break;
@@ -153,6 +159,34 @@ namespace GameServer
                     oAck.m_eErrCode = ECliRetCode.ECRC_VIP_LEVEL_NOT_ENOUGH;
                     break;
             }
+        }
+
+        // A hero's friendship with a friend goes up a level, up to the account's shen level, for the friendship level
+        // table's items and gold of the next level.
+        private ECliRetCode PromoteFriendship(AccountInfo oAccount, uint dwFriendID, GameCore.PtcG2CAck_PromoteFriendship oAck)
+        {
+            HeroInfo oHero;
+            if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oAck.m_dwHeroID, out oHero))
+            {
+                return ECliRetCode.ECRC_HERO_NOT_EXIST;
+            }
+            ushort wLevel;
+            oHero.m_oFriendshipBuff.TryGetValue(dwFriendID, out wLevel);
+            FriendshipLevelCfg oCfg = m_oTableMgr.FriendshipLevelTable.GetFriendshipLevelCfg((ushort)(wLevel + 1));
+            if (oCfg == null || wLevel >= oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_wShenLevel)
+            {
+                return ECliRetCode.ECRC_FRIENDSHIP_MAX_LEVEL;
+            }
+            SortedDictionary<uint, uint> oItems = new SortedDictionary<uint, uint>();
+            oCfg.m_oCompoundItem.ForEach(i => oItems[i.m_dwItemID] = i.m_wItemDelta);
+            if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)oCfg.m_nGold || !ChangeItems(m_dwCurTcpLinkID, oAccount, oItems, false))
+            {
+                return ECliRetCode.ECRC_FAIL;
+            }
+            PayGold(m_dwCurTcpLinkID, oAccount, (ulong)oCfg.m_nGold);
+            oHero.m_oFriendshipBuff[dwFriendID] = (ushort)(wLevel + 1);
+            oAck.m_oFriendshipBuff = new SortedDictionary<uint, ushort>(oHero.m_oFriendshipBuff);
+            return ECliRetCode.ECRC_SUCCESS;
         }
 
         // A hero's sublimate goes up to the sublimate table's next level (config 1, as the client reads it), paid in

@@ -44,13 +44,14 @@ namespace GameServer
         }
 
         // A new account: the settings' heroes (template id, level, star, skill group:level pairs; kungfu at the first level,
-        // white), gold and yuan bao.
+        // white), gold, yuan bao and shen level.
         private AccountInfo NewAccountInfo()
         {
             SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
             AccountInfo oInfo = new AccountInfo();
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold = ulong.Parse(oAccount.Attribute("gold"));
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao.m_qwSystemPresentYuanBao = ulong.Parse(oAccount.Attribute("yuanbao"));
+            oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wShenLevel = ushort.Parse(oAccount.Attribute("shenlevel"));
             foreach (SecurityElement oHero in SecurityParser.GetAllChildElement(oAccount, "hero"))
             {
                 HeroInfo oHeroInfo = new HeroInfo();

@@ -103,5 +103,25 @@ namespace Game.Tests.Start
                 Assert.Equal(4, BRAVANIA.Player.Instance.GetHeroInfo(1001).m_nMeridianAir);
             }
         }
+
+        [Fact]
+        public void C7_A_hero_s_friendship_with_another_goes_up_a_level_for_gold_up_to_the_account_s_shen_level()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                Func<uint> fAttack = () => BRAVANIA.Player.Instance.GetHeroAttributes(1001).Single(a => a.attrIndex == EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK).extraValue;
+                uint nAttack = fAttack();
+                w.Lua(StartWorld.LuaUI + "Friendship = luanet.import_type('core.unit.develop.CFriendship')\n"
+                    + "promoted = Friendship.CanPromoteFriendship(1001, 1002) and Friendship.PromoteFriendship(1001, 1002)", "promoted");
+                Assert.Equal(true, w.Global("promoted"));
+                Assert.True(w.FramesUntil(() => core.unit.develop.CFriendship.GetFriendshipLevel(1001, 1002) == 1));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 10000 - 100));
+                // The friendship's attack a level counts in the hero's attributes; the next level is above the shen level.
+                Assert.Equal(nAttack + 7, fAttack());
+                w.Lua("again = Friendship.CanPromoteFriendship(1001, 1002)", "again");
+                Assert.Equal(false, w.Global("again"));
+            }
+        }
     }
 }

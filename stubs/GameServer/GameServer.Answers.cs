@@ -13,7 +13,8 @@
 //                          kungfu fed to an enchant slot (DoEnchant) is taken from the bag and its enchant value added;
 //                          meridian air (item 1100, from the bag) goes into the acupoints Meridian.txt lists, in order,
 //                          as far as the hero's level opens them, answered with the acupoint being filled's attributes;
-//                          a sublimate (PtcC2GReq_EnchantSublimate) raises the hero to the table's next level for its yuan bao;
+//                          a sublimate (PtcC2GReq_EnchantSublimate) raises the hero to the sublimate table's next
+//                          level for its yuan bao;
 //                          a kungfu slot learns the kungfu KungfuGrow lists for it (taken from the bag) and a hero
 //                          with every slot learned goes up a kungfu level, its slots emptied;
 //                          equipment fed to a hero's part (EquipRefining) is taken from the bag and its experience

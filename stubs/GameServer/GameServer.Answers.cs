@@ -9,6 +9,14 @@
 //   PtcC2RReq_Login        with no user identity refused (ECRC_NAME_CAN_NOT_BE_EMPTY)
 //   hero RPCs              a hero's level, star, skill level or equipment level up by one on the account the link
 //                          logged in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHero;
+//                          an equipment level is paid in gold at EquipLevel's cost and refused above the hero's level;
+//                          kungfu fed to an enchant slot (DoEnchant) is taken from the bag and its enchant value added;
+//                          meridian air (item 1100, from the bag) goes into the acupoints Meridian.txt lists, in order,
+//                          as far as the hero's level opens them, answered with the acupoint being filled's attributes;
+//                          a sublimate (PtcC2GReq_EnchantSublimate) raises the hero to the sublimate table's next
+//                          level for its yuan bao;
+//                          a kungfu slot learns the kungfu KungfuGrow lists for it (taken from the bag) and a hero
+//                          with every slot learned goes up a kungfu level, its slots emptied;
 //                          equipment fed to a hero's part (EquipRefining) is taken from the bag and its experience
 //                          added to the part, which wears the first fed if it held nothing
 //   shops                  an opened shop's goods are the shop table's; goods bought are paid in gold (else yuan bao)
@@ -16,6 +24,8 @@
 //   package claims         a first-charge, sum-charge, month-card or forever-card package is refused while the
 //                          account's charge doesn't pay for it (nothing charged, no running month card, no forever card)
 //                          and a VIP package above the account's VIP level is refused (ECRC_VIP_LEVEL_NOT_ENOUGH)
+//   PtcC2GReq_PromoteFriendship   a hero's friendship with a friend up a level (not above the account's shen
+//                          level), paid with FriendshipLevel's items and gold
 //   RpcC2BReq_GetGuildWarStatus   each guild war map's scores (0: nobody scores) and player counts, the accounts
 //                          in it on the asker's (red) side
 //   RpcC2GReq_SaoDang      a sweep's battles, as many as asked for, each dropping the settings' drops
@@ -28,6 +38,7 @@
 //                          first of the first ranks); a tower reset is counted on the account; the team's leave
 //                          names who leaves (the asker, or the member kicked out)
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security;
@@ -122,11 +133,11 @@ namespace GameServer
             Log("{0} answered with {1} on link {2}", ((CProtocol)oRequest).GetName(), oAnswer.GetName(), m_dwCurTcpLinkID);
         }
 
-        // What an answer tells of the account: a chat's sender, the escort's data; a package claim is refused while the
-        // account's charge doesn't pay for it, a VIP package while the account's VIP level is below it; a friend
-        // application to no held account and a mail the account doesn't hold are refused; the level ranking lists the
-        // held accounts (its first is the level's first rank); a tower reset counts on the account; a team's leave
-        // names who leaves.
+        // What an answer tells of the account: a chat's sender, the escort's data, a sublimate, a friendship; a package
+        // claim is refused while the account's charge doesn't pay for it, a VIP package while the account's VIP level is
+        // below it; a friend application to no held account and a mail the account doesn't hold are refused; the level
+        // ranking lists the held accounts (its first is the level's first rank); a tower reset counts on the account; a
+        // team's leave names who leaves.
         private void FromAccount(AccountInfo oAccount, CData oRequest, CProtocol oAnswer)
         {
             ChargeInfo oCharge = oAccount.m_oAccountSummary.m_oChargeInfo;
@@ -182,6 +193,12 @@ namespace GameServer
                 case PtcG2CAck_GiveForeverCardPackage oAck when !oCharge.m_bHasForeverCard:
                     oAck.m_eErrCode = ECliRetCode.ECRC_FAIL;
                     break;
+                case GameCore.PtcG2CAck_PromoteFriendship oAck:
+                    oAck.m_eErrCode = PromoteFriendship(oAccount, ((PtcC2GReq_PromoteFriendship)oRequest).m_dwFriendID, oAck);
+                    break;
+                case GameCore.PtcG2CAck_EnchantSublimate oAck:
+                    oAck.m_eResult = Sublimate(oAccount, oAck);
+                    break;
                 case PtcG2CAck_BuyVipPackage oAck when oAck.m_wVipLevel > oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_btVipLevel:
                     oAck.m_eErrCode = ECliRetCode.ECRC_VIP_LEVEL_NOT_ENOUGH;
                     break;
@@ -193,6 +210,144 @@ namespace GameServer
         {
             AccountSummaryInfo oInfo = oHeld.m_oAccountSummary.m_oAccountSummaryInfo;
             return new RankInfo { m_strName = oInfo.m_strName, m_wLevel = oInfo.m_wLevel, m_dwHeadImageID = oInfo.m_dwHeadImageID, m_dwRank = (uint)nPlace + 1 };
+        }
+
+        // A hero's friendship with a friend goes up a level, up to the account's shen level, for the friendship level
+        // table's items and gold of the next level.
+        private ECliRetCode PromoteFriendship(AccountInfo oAccount, uint dwFriendID, GameCore.PtcG2CAck_PromoteFriendship oAck)
+        {
+            HeroInfo oHero;
+            if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oAck.m_dwHeroID, out oHero))
+            {
+                return ECliRetCode.ECRC_HERO_NOT_EXIST;
+            }
+            ushort wLevel;
+            oHero.m_oFriendshipBuff.TryGetValue(dwFriendID, out wLevel);
+            FriendshipLevelCfg oCfg = m_oTableMgr.FriendshipLevelTable.GetFriendshipLevelCfg((ushort)(wLevel + 1));
+            if (oCfg == null || wLevel >= oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_wShenLevel)
+            {
+                return ECliRetCode.ECRC_FRIENDSHIP_MAX_LEVEL;
+            }
+            SortedDictionary<uint, uint> oItems = new SortedDictionary<uint, uint>();
+            oCfg.m_oCompoundItem.ForEach(i => oItems[i.m_dwItemID] = i.m_wItemDelta);
+            if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)oCfg.m_nGold || !ChangeItems(m_dwCurTcpLinkID, oAccount, oItems, false))
+            {
+                return ECliRetCode.ECRC_FAIL;
+            }
+            PayGold(m_dwCurTcpLinkID, oAccount, (ulong)oCfg.m_nGold);
+            oHero.m_oFriendshipBuff[dwFriendID] = (ushort)(wLevel + 1);
+            oAck.m_oFriendshipBuff = new SortedDictionary<uint, ushort>(oHero.m_oFriendshipBuff);
+            return ECliRetCode.ECRC_SUCCESS;
+        }
+
+        // A hero's sublimate goes up to the sublimate table's next level (config 1, as the client reads it), paid in
+        // yuan bao at its cost.
+        private ECliRetCode Sublimate(AccountInfo oAccount, GameCore.PtcG2CAck_EnchantSublimate oAck)
+        {
+            HeroInfo oHero;
+            if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oAck.m_dwRoleID, out oHero))
+            {
+                return ECliRetCode.ECRC_HERO_NOT_EXIST;
+            }
+            SublimateLevelNode oNode = m_oTableMgr.SublimateTable.GetSublimateCfg(1).m_oNodes.Find(n => (ushort)n.m_eQuality > oHero.m_wSublimateLevel);
+            if (oNode == null)
+            {
+                return ECliRetCode.ECRC_ENCHANT_FINISH_ALL_SUBLIMATE;
+            }
+            YuanBao oYuanBao = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
+            if (oYuanBao.m_qwSystemPresentYuanBao - oYuanBao.m_qwUseSystemYuanBao < oNode.m_dwYuanbao)
+            {
+                return ECliRetCode.ECRC_NOT_ENOUGH_YUANBAO;
+            }
+            oYuanBao.m_qwUseSystemYuanBao += oNode.m_dwYuanbao;
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_YuanBaoChange { m_oYuanBao = (YuanBao)oYuanBao.Clone(), m_nYuanBaoDelta = -(int)oNode.m_dwYuanbao }, 0, true);
+            oAck.m_wNewSublimateLevel = oHero.m_wSublimateLevel = (ushort)oNode.m_eQuality;
+            return ECliRetCode.ECRC_SUCCESS;
+        }
+
+        // Air (item 1100, taken from the bag) put into a hero's meridians, the acupoints of Meridian.txt's rows for the
+        // role's MeridianNumber in order, up to those the hero's level opens. An acupoint takes, as NewMeridianTable
+        // reads the table, the most of its attributes' values over their ratios (rounded up) times its cost; each cost's
+        // worth of air put into the acupoint being filled gives the ratio of each attribute, up to its value.
+        private ECliRetCode MeridianUp(uint dwTcpLinkID, AccountInfo oAccount, HeroInfo oHero, ushort wCost, MeridianUpReqRes oRes)
+        {
+            MeridianCfg oCfg = m_oTableMgr.MeridianTable.GetMeridianCfg(m_oTableMgr.RoleTable.GetRoleTableCfg(oHero.m_dwTemplateID).m_dwMeridianNumber);
+            if (oCfg == null)
+            {
+                return ECliRetCode.ECRC_MERIDIAN_NO_CONFIG;
+            }
+            int nOpen = 0;
+            int nTotal = 0;
+            bool bOpen = true;
+            foreach (MeridianStructCfgNode oNode in oCfg.m_oMeridiansVector)
+            {
+                bOpen = bOpen && oHero.m_wLevel >= oNode.m_wHeroLevel;
+                nOpen += bOpen ? AcupointAir(oNode) : 0;
+                nTotal += AcupointAir(oNode);
+            }
+            int nReal = Math.Min(wCost, nOpen - oHero.m_nMeridianAir);
+            if (nReal <= 0)
+            {
+                return nOpen == nTotal ? ECliRetCode.ECRC_MERIDIAN_FULL : ECliRetCode.ECRC_MERIDIAN_LOW_HERO_LEVEL;
+            }
+            if (!ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { 1100, (uint)nReal } }, false))
+            {
+                return ECliRetCode.ECRC_MERIDIAN_AIR_NOT_ENOUGH;
+            }
+            oHero.m_nMeridianAir += nReal;
+            oRes.m_wRealCostMeridianAirNumber = (ushort)nReal;
+            // What the acupoint being filled gives; whether the air filled an acupoint or a whole meridian.
+            int nAir = oHero.m_nMeridianAir;
+            bool bAcupoint = false;
+            bool bMeridian = false;
+            for (int i = 0; i < oCfg.m_oMeridiansVector.Count && nAir > 0; i++)
+            {
+                MeridianStructCfgNode oNode = oCfg.m_oMeridiansVector[i];
+                if (nAir < AcupointAir(oNode))
+                {
+                    int nGiven = nAir / Math.Max(oNode.m_nAcupointCost, 1);
+                    int[] aValue = AcupointValues(oNode);
+                    int[] aRatio = AcupointRatios(oNode);
+                    EAttribute[] aAttr = { EAttribute.ATTR_ADDITIONAL_MAX_HP, EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK, EAttribute.ATTR_ADDITIONAL_PHYSICS_DEFENCE, EAttribute.ATTR_ADDITIONAL_MAGICAL_ATTACK, EAttribute.ATTR_ADDITIONAL_MAGICAL_DEFENCE };
+                    for (int j = 0; j < aAttr.Length; j++)
+                    {
+                        if (aRatio[j] > 0)
+                        {
+                            oRes.m_oAttributeChangedInfo[aAttr[j]] = Math.Min(aValue[j], aRatio[j] * nGiven);
+                        }
+                    }
+                    break;
+                }
+                nAir -= AcupointAir(oNode);
+                bool bLast = i + 1 == oCfg.m_oMeridiansVector.Count || oCfg.m_oMeridiansVector[i + 1].m_dwMeridianIndex != oNode.m_dwMeridianIndex;
+                bAcupoint = nAir < nReal;
+                bMeridian = bAcupoint && bLast;
+            }
+            oHero.m_oMeridianInfo = new SortedDictionary<EAttribute, int>(oRes.m_oAttributeChangedInfo);
+            return oHero.m_nMeridianAir == nTotal ? ECliRetCode.ECRC_MERIDIAN_FULL : bMeridian ? ECliRetCode.ECRC_MERIDIAN_SUCCESS
+                : bAcupoint ? ECliRetCode.ECRC_MERIDIAN_ACUPOINT_SUCCESS : ECliRetCode.ECRC_MERIDIAN_AIR_SUCCESS;
+        }
+
+        private static int AcupointAir(MeridianStructCfgNode oNode)
+        {
+            int nAir = 0;
+            int[] aValue = AcupointValues(oNode);
+            int[] aRatio = AcupointRatios(oNode);
+            for (int j = 0; j < aValue.Length; j++)
+            {
+                nAir = aRatio[j] > 0 ? Math.Max(nAir, (aValue[j] + aRatio[j] - 1) / aRatio[j]) : nAir;
+            }
+            return nAir * Math.Max(oNode.m_nAcupointCost, 1);
+        }
+
+        private static int[] AcupointValues(MeridianStructCfgNode oNode)
+        {
+            return new int[] { oNode.m_nMaxHP, oNode.m_nPhysicsAttack, oNode.m_nPhysicsDefence, oNode.m_nMagicalAttack, oNode.m_nMagicalDefence };
+        }
+
+        private static int[] AcupointRatios(MeridianStructCfgNode oNode)
+        {
+            return new int[] { oNode.m_nHPRatio, oNode.m_nPhysicsAttackRatio, oNode.m_nPhysicsDefenceRatio, oNode.m_nMagicalAttackRatio, oNode.m_nMagicalDefenceRatio };
         }
 
         // A login that names no user is refused.
@@ -250,7 +405,79 @@ namespace GameServer
                             oHero = null;
                             break;
                         }
-                        ((EquipLevelupReqRes)roRes).m_wEquipLevel = ++oEquip.m_wEquipLevel;
+                        // One level, as the client's check reads it: not above the hero's level, paid in gold at the
+                        // equipment level table's cost of the next level.
+                        EquipLevelupReqRes oLevelRes = (EquipLevelupReqRes)roRes;
+                        EquipLevelCfg oLevelCfg = m_oTableMgr.EquipLevelTable.GetEquipLevelCfg((ushort)(oEquip.m_wEquipLevel + 1));
+                        oLevelRes.m_eErrCode = oEquip.m_wEquipLevel >= oHero.m_wLevel ? ECliRetCode.ECRC_HERO_LEVEL_NOT_ENOUGH
+                            : oLevelCfg == null ? ECliRetCode.ECRC_TABLE_ERROR : PayGold(dwTcpLinkID, oAccount, (ulong)oLevelCfg.m_nLevelUpCost);
+                        if (oLevelRes.m_eErrCode != ECliRetCode.ECRC_SUCCESS)
+                        {
+                            oHero = null;
+                            break;
+                        }
+                        oLevelRes.m_wLevelUpCount = 1;
+                        oLevelRes.m_wEquipLevel = ++oEquip.m_wEquipLevel;
+                    }
+                    break;
+                case LearnKungfuReqArg oArg:
+                    // The slot learns the kungfu the hero's kungfu level lists for it, taken from the bag.
+                    LearnKungfuReqRes oLearnRes = (LearnKungfuReqRes)roRes;
+                    if (!oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero))
+                    {
+                        break;
+                    }
+                    RoleTableCfg oRole = m_oTableMgr.RoleTable.GetRoleTableCfg(oArg.m_dwRoleID);
+                    uint dwKungfuID = m_oTableMgr.KungfuGrowTable.GetKungfuGrowCfg(oRole.m_wKungfuNumber).m_oKungfuIDMap[(EQuality)oHero.m_wKungfuLevel][(int)oArg.m_eKungfuPos - 1];
+                    if (!ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { dwKungfuID, 1 } }, false))
+                    {
+                        oLearnRes.m_eErrCode = ECliRetCode.ECRC_KUNGFU_NOT_OWN;
+                        oHero = null;
+                        break;
+                    }
+                    oHero.m_oKungfuInfo[oArg.m_eKungfuPos] = dwKungfuID;
+                    oLearnRes.m_oKungfuInfo = new SortedDictionary<EKungfuPos, uint>(oHero.m_oKungfuInfo);
+                    break;
+                case KungfuLevelupReqArg oArg:
+                    // With every slot learned the kungfu level goes up by one and the slots are empty again.
+                    if (!oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero))
+                    {
+                        break;
+                    }
+                    if (oHero.m_oKungfuInfo.Count != (int)EKungfuPos.KUNGFU_POS_END - 1)
+                    {
+                        ((KungfuLevelupReqRes)roRes).m_eErrCode = ECliRetCode.ECRC_KUNGFU_CANNOT_LEVEL_UP;
+                        oHero = null;
+                        break;
+                    }
+                    oHero.m_oKungfuInfo.Clear();
+                    ((KungfuLevelupReqRes)roRes).m_wKungfuLevel = ++oHero.m_wKungfuLevel;
+                    break;
+                case EnchantReqArg oArg:
+                    // The fed kungfu's enchant values (the kungfu table's), taken from the bag, go to the slot.
+                    SortedDictionary<uint, uint> oMaterials = new SortedDictionary<uint, uint>();
+                    uint dwEnchantValue = 0;
+                    foreach (ItemChangeInfo oMaterial in oArg.m_oCostMaterials)
+                    {
+                        oMaterials[oMaterial.m_dwItemID] = (oMaterials.ContainsKey(oMaterial.m_dwItemID) ? oMaterials[oMaterial.m_dwItemID] : 0) + oMaterial.m_wItemDelta;
+                        dwEnchantValue += m_oTableMgr.KungfuTable.GetKungfuCfg(oMaterial.m_dwItemID).m_dwEnchantValue * oMaterial.m_wItemDelta;
+                    }
+                    if (!oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero) || !ChangeItems(dwTcpLinkID, oAccount, oMaterials, false))
+                    {
+                        ((EnchantReqRes)roRes).m_eErrCode = ECliRetCode.ECRC_ENCHANT_NO_ENOUGH_MATERIALS;
+                        oHero = null;
+                        break;
+                    }
+                    uint dwHeld;
+                    oHero.m_oEnchantInfo.TryGetValue(oArg.m_eKungfuPos, out dwHeld);
+                    ((EnchantReqRes)roRes).m_dwNewEnchantValue = oHero.m_oEnchantInfo[oArg.m_eKungfuPos] = dwHeld + dwEnchantValue;
+                    break;
+                case MeridianUpReqArg oArg:
+                    // The air goes into the hero's meridians, told in the result only (the client adds what it cost).
+                    if (oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero))
+                    {
+                        ((MeridianUpReqRes)roRes).m_eErrCode = MeridianUp(dwTcpLinkID, oAccount, oHero, oArg.m_wCostMeridianAirNumber, (MeridianUpReqRes)roRes);
+                        oHero = null;
                     }
                     break;
                 case EquipRefiningReqArg oArg:
@@ -369,12 +596,10 @@ namespace GameServer
             ulong qwCost = (ulong)oGoods.m_oCurrencyCost[0] * oArg.m_wCount;
             if (oGoods.m_eShopCurrencyType == EShopCurrencyType.CURRENCYTYPE_GOLD)
             {
-                if (oSummary.m_qwGold < qwCost)
+                if (PayGold(dwTcpLinkID, oAccount, qwCost) != ECliRetCode.ECRC_SUCCESS)
                 {
                     return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
                 }
-                oSummary.m_qwGold -= qwCost;
-                m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oSummary.m_qwGold, m_nGoldDelta = -(int)qwCost }, 0, true);
             }
             else
             {
@@ -386,6 +611,20 @@ namespace GameServer
                 m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_YuanBaoChange { m_oYuanBao = (YuanBao)oYuanBao.Clone(), m_nYuanBaoDelta = -(int)qwCost }, 0, true);
             }
             ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oGoods.m_dwItemID, (uint)oGoods.m_wItemCount * oArg.m_wCount } }, true);
+            return ECliRetCode.ECRC_SUCCESS;
+        }
+
+        // Gold taken from the account, told in PtcG2CNtf_GoldChange; ECRC_NOT_ENOUGH_GOLD, and nothing taken, where it
+        // holds less.
+        private ECliRetCode PayGold(uint dwTcpLinkID, AccountInfo oAccount, ulong qwCost)
+        {
+            AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
+            if (oSummary.m_qwGold < qwCost)
+            {
+                return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
+            }
+            oSummary.m_qwGold -= qwCost;
+            m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oSummary.m_qwGold, m_nGoldDelta = -(int)qwCost }, 0, true);
             return ECliRetCode.ECRC_SUCCESS;
         }
 

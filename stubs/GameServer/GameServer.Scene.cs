@@ -43,19 +43,22 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_LeaveScene.PROTOCOL_TYPE, OnLeaveScene);
         }
 
-        // A new account: the settings' heroes (template id, level, star, skill group:level pairs), gold and yuan bao.
+        // A new account: the settings' heroes (template id, level, star, skill group:level pairs; kungfu at the first level,
+        // white), gold, yuan bao and shen level.
         private AccountInfo NewAccountInfo()
         {
             SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
             AccountInfo oInfo = new AccountInfo();
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold = ulong.Parse(oAccount.Attribute("gold"));
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao.m_qwSystemPresentYuanBao = ulong.Parse(oAccount.Attribute("yuanbao"));
+            oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wShenLevel = ushort.Parse(oAccount.Attribute("shenlevel"));
             foreach (SecurityElement oHero in SecurityParser.GetAllChildElement(oAccount, "hero"))
             {
                 HeroInfo oHeroInfo = new HeroInfo();
                 oHeroInfo.m_dwTemplateID = uint.Parse(oHero.Attribute("id"));
                 oHeroInfo.m_wLevel = ushort.Parse(oHero.Attribute("level"));
                 oHeroInfo.m_wStarLevel = ushort.Parse(oHero.Attribute("star"));
+                oHeroInfo.m_wKungfuLevel = (ushort)EQuality.QUALITY_WHITE;
                 foreach (string strSkill in oHero.Attribute("skills").Split(' '))
                 {
                     string[] aSkill = strSkill.Split(':');

@@ -1,0 +1,127 @@
+using System;
+using System.Linq;
+using GameCore;
+using Xunit;
+
+namespace Game.Tests.Start
+{
+    [Collection("Start")]
+    public class developTests
+    {
+        [Fact]
+        public void C7_B14_A_hero_learns_a_bought_kungfu_in_each_slot_and_goes_up_a_kungfu_level()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                Func<uint> fAttack = () => BRAVANIA.Player.Instance.GetHeroAttributes(1001).Single(a => a.attrIndex == EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK).extraValue;
+                uint nAttack = fAttack();
+                // A slot whose kungfu the bag doesn't hold can't be learned; six of the kungfu are bought from shop 4.
+                w.Lua(StartWorld.LuaUI + "notOwned = acc.HeroDevelop:CanLearnKungfu(1001, 1)\nacc.ShopBag:SendShopBuyGoodsReq(4, 4, 0, 1)", "notOwned");
+                Assert.Equal(ECliRetCode.ECRC_KUNGFU_NOT_OWN, w.Global("notOwned"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(7001) == 6));
+                // The hero screen learns a slot the way it checks it first.
+                w.Lua("learned = {}\nPlayer.Instance:RegisterLuaHandler(MessageType.LearnKungfu, function(m) learned[#learned + 1] = m.Code end)\n"
+                    + "for pos = 1, 5 do if acc.HeroDevelop:CanLearnKungfu(1001, pos) == ECliRetCode.ECRC_SUCCESS then acc.HeroDevelop:LearnKungfu(1001, pos) end end");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("learned")).Values.Count == 5));
+                // Each kungfu's attack counts in the hero's attributes; a learned slot is refused, and a level-up
+                // with a slot left empty.
+                Assert.Equal(nAttack + 5 * 5, fAttack());
+                w.Lua("again = acc.HeroDevelop:CanLearnKungfu(1001, 1)\nearly = acc.HeroDevelop:CanKungfuLevelup(1001)", "early");
+                Assert.Equal((ECliRetCode.ECRC_KUNGFU_HAS_EQUIP, ECliRetCode.ECRC_KUNGFU_CANNOT_LEVEL_UP), (w.Global("again"), w.Global("early")));
+                w.Lua("acc.HeroDevelop:LearnKungfu(1001, 6)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("learned")).Values.Count == 6));
+                Assert.Equal(0u, BRAVANIA.Player.Instance.GetItemCount(7001));
+                // With all six learned the kungfu goes up a level: the slots are empty again and the hero screen counts
+                // the level's attack.
+                w.Lua("Player.Instance:RegisterLuaHandler(MessageType.KungfuLevelup, function(m) levelled = m.Code end)\n"
+                    + "if acc.HeroDevelop:CanKungfuLevelup(1001) == ECliRetCode.ECRC_SUCCESS then acc.HeroDevelop:KungfuLevelup(1001) end", "levelled");
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("levelled"));
+                HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
+                Assert.Equal((2, 0), (oHero.m_wKungfuLevel, oHero.m_oKungfuInfo.Count));
+                Assert.Equal(nAttack + 100, fAttack());
+            }
+        }
+
+        [Fact]
+        public void C7_A_hero_enchants_its_kungfu_slots_with_bought_material_and_sublimates()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                // No slot enchanted: no sublimate; the enchant material is bought from shop 4.
+                w.Lua(StartWorld.LuaUI + "unenchanted = acc.HeroDevelop:CanSublimate(1001, true)\nacc.ShopBag:SendShopBuyGoodsReq(4, 5, 1, 1)", "unenchanted");
+                Assert.Equal(ECliRetCode.ECRC_ENCHANT_CAN_NOT_SUBLIMATE, w.Global("unenchanted"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(39997) == 18));
+                // Each slot is fed three (10 each): white's 10 and green's 20, so each is green.
+                w.Lua("local List = luanet.import_type('System.Type').GetType('System.Collections.Generic.List`1[[ItemChangeInfo, Core]]')\n"
+                    + "for pos = 1, 6 do\nlocal items = luanet.import_type('System.Activator').CreateInstance(List)\nlocal m = luanet.import_type('ItemChangeInfo')()\n"
+                    + "m.m_dwItemID = 39997\nm.m_wItemDelta = 3\nitems:Add(m)\n"
+                    + "local slot = luanet.enum(EKungfuPos, pos)\nif acc.HeroDevelop:CanEnchant(1001, slot) == ECliRetCode.ECRC_SUCCESS then acc.HeroDevelop:DoEnchant(1001, slot, items) end\nend");
+                HeroDevelop oDevelop = BRAVANIA.Player.Instance.GetHeroDevelop();
+                Assert.True(w.FramesUntil(() => Enumerable.Range(1, 6).All(p => oDevelop.CalcEnchantLevel(1001, (EKungfuPos)p) == EQuality.QUALITY_GREEN)));
+                Assert.Equal(0u, BRAVANIA.Player.Instance.GetItemCount(39997));
+                // Green's attack shows on the slot's enchant attributes.
+                Assert.Equal(1 + 2, oDevelop.GetEnchantAttrList(1001, EKungfuPos.KUNGFU_POS1).Single().Value);
+                // The sublimate to green needs the hero at level 10; at 10 it is paid in yuan bao.
+                w.Lua("lowLevel = acc.HeroDevelop:CanSublimate(1001, true)\nfor i = 1, 5 do acc.HeroDevelop:HeroLevelup(1001, 5001, 1, false) end", "lowLevel");
+                Assert.Equal(ECliRetCode.ECRC_ENCHANT_LOW_LEVEL_SUBLIMATE, w.Global("lowLevel"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetHeroInfo(1001).m_wLevel == 10));
+                w.Lua("sublimated = acc.HeroDevelop:DoSublimate(1001)", "sublimated");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetHeroInfo(1001).m_wSublimateLevel == (ushort)EQuality.QUALITY_GREEN));
+                Assert.True(w.FramesUntil(() => w.Core.Account.GetYuanBao() == 2000 - 100));
+                w.Lua("done = acc.HeroDevelop:CanSublimate(1001, true)", "done");
+                Assert.Equal(ECliRetCode.ECRC_ENCHANT_FINISH_ALL_SUBLIMATE, w.Global("done"));
+            }
+        }
+
+        [Fact]
+        public void C7_A_hero_takes_bought_air_into_its_meridians_as_far_as_its_level_opens_them()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                Func<uint> fAttack = () => BRAVANIA.Player.Instance.GetHeroAttributes(1001).Single(a => a.attrIndex == EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK).extraValue;
+                uint nAttack = fAttack();
+                w.Lua(StartWorld.LuaUI + "meridian = {}\nMessageHandler.Instance:RegisterLuaHandler(MessageType.MeridianUp, function(m) meridian[#meridian + 1] = m.Code end)\n"
+                    + "noAir = acc.HeroDevelop:CanMeridianUp(1)\nacc.ShopBag:SendShopBuyGoodsReq(4, 6, 2, 1)", "noAir");
+                Assert.Equal(ECliRetCode.ECRC_MERIDIAN_AIR_NOT_ENOUGH, w.Global("noAir"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(1100) == 6));
+                // One air into the first acupoint (two air: attack 10 at 5 an air) gives half its attack.
+                w.Lua("acc.HeroDevelop:DoMeridian(1001, 1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("meridian")).Values.Count == 1));
+                Assert.Equal(nAttack + 5, fAttack());
+                // Five more are asked for: three fill the first meridian, the second opens at hero level 20.
+                w.Lua("acc.HeroDevelop:DoMeridian(1001, 5)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("meridian")).Values.Count == 2));
+                Assert.Equal(nAttack + 20, fAttack());
+                Assert.Equal(2u, BRAVANIA.Player.Instance.GetItemCount(1100));
+                w.Lua("acc.HeroDevelop:DoMeridian(1001, 1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("meridian")).Values.Count == 3));
+                Assert.Equal(new object[] { ECliRetCode.ECRC_MERIDIAN_AIR_SUCCESS, ECliRetCode.ECRC_MERIDIAN_SUCCESS, ECliRetCode.ECRC_MERIDIAN_LOW_HERO_LEVEL },
+                    ((NLua.LuaTable)w.Global("meridian")).Values.Cast<object>());
+                Assert.Equal(4, BRAVANIA.Player.Instance.GetHeroInfo(1001).m_nMeridianAir);
+            }
+        }
+
+        [Fact]
+        public void C7_A_hero_s_friendship_with_another_goes_up_a_level_for_gold_up_to_the_account_s_shen_level()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                Func<uint> fAttack = () => BRAVANIA.Player.Instance.GetHeroAttributes(1001).Single(a => a.attrIndex == EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK).extraValue;
+                uint nAttack = fAttack();
+                w.Lua(StartWorld.LuaUI + "Friendship = luanet.import_type('core.unit.develop.CFriendship')\n"
+                    + "promoted = Friendship.CanPromoteFriendship(1001, 1002) and Friendship.PromoteFriendship(1001, 1002)", "promoted");
+                Assert.Equal(true, w.Global("promoted"));
+                Assert.True(w.FramesUntil(() => core.unit.develop.CFriendship.GetFriendshipLevel(1001, 1002) == 1));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 10000 - 100));
+                // The friendship's attack a level counts in the hero's attributes; the next level is above the shen level.
+                Assert.Equal(nAttack + 7, fAttack());
+                w.Lua("again = Friendship.CanPromoteFriendship(1001, 1002)", "again");
+                Assert.Equal(false, w.Global("again"));
+            }
+        }
+    }
+}

@@ -307,7 +307,7 @@ public class YokeSkillTable
                         {
                             string strSplitDevst;
                             oTxtTabFile.GetUtf16StringWithoutEmpty(i, "YokeSkillID", "", out strSplitDevst);
-                            if (!StringUtility.ToArray<uint>(strSplitDevst, '|', oList))
+                            if (!StringUtility.ToArray(strSplitDevst, '|', oList))
                             {
                                 CLogProcessor.Instance().LOG_CRI("YokeSkillTable::Load, Column name 'YokeSkillID' is error in Row {0}!", i + 3);
                                 return false;

@@ -40,9 +40,10 @@ namespace Game.Tests.Start
             }
             Assert.True(Server.Start((ushort)nPort, nHttpPort, m_strPatch));
             PlayerPrefs.SetString("UserName", "tester");
-            // As in a new process: no objects or core left from other tests, the downloader on (a client's quit
-            // switches it off).
+            // As in a new process: no objects or core left from other tests, no loading screen tips read, the
+            // downloader on (a client's quit switches it off).
             Engine.Reset();
+            SceneFadeTransition.BgTips.Clear();
             CSingletonCore.Instance().Core = null;
             HttpDownload.Instance.Enable = true;
             AndroidJavaObject.Calls.Clear();
@@ -181,16 +182,17 @@ namespace Game.Tests.Start
                 Assert.Equal(true, LuaScriptMgr.Instance.lua["refused"]);
                 Assert.Equal(true, LuaScriptMgr.Instance.lua["started"]);
 
-                // The loading screen fades out, the level loads, the load is reported and the scene starts: the
-                // screen fades in and goes; the heroes asked for that the account owns fight, the first in the scene,
-                // and it and the NPCs have Roles with their HUDs.
-                bool bLoading = false;
+                // The loading screen, with String.txt's tip, fades out, the level loads, the load is reported and the
+                // scene starts: the screen fades in and goes; the heroes asked for that the account owns fight, the
+                // first in the scene, and it and the NPCs have Roles with their HUDs.
+                string strTip = null;
                 Assert.True(w.Host.Run(15f, () =>
                 {
-                    bLoading |= GameObject.Find("UI_Loading_Fade(Clone)") != null;
-                    return UserControl.Instance.CurrentHero != null && GameObject.Find("UI_Loading_Fade(Clone)") == null;
+                    GameObject oLoading = GameObject.Find("UI_Loading_Fade(Clone)");
+                    strTip = oLoading != null ? JobWorld.Label(oLoading, "Tips") : strTip;
+                    return UserControl.Instance.CurrentHero != null && oLoading == null;
                 }));
-                Assert.True(bLoading);
+                Assert.Equal("A double tap on the right half of the screen dodges.", strTip);
                 Assert.Equal(101, oCore.Scene.MapID);
                 Assert.Equal(new uint[] { 1001, 1002 }, oCore.Account.BattleHeros.Select(u => u.HeroInfo.m_dwTemplateID));
                 Assert.All(oCore.Scene.GetAllUnits(), u => Assert.NotNull(((Role)u.ClientRole).HUD));

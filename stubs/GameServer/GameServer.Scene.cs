@@ -44,7 +44,7 @@ namespace GameServer
         }
 
         // A new account: the settings' heroes (template id, level, star, skill group:level pairs; kungfu at the first level,
-        // white), gold, yuan bao and shen level.
+        // white), gold, yuan bao and shen level; openfeature.txt's features its level and vip level reach without a campaign.
         private AccountInfo NewAccountInfo()
         {
             SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
@@ -65,6 +65,14 @@ namespace GameServer
                     oHeroInfo.m_oSkillLevel.Add(new SkillInfo { m_wSkillGroupID = ushort.Parse(aSkill[0]), m_wSkillLevel = ushort.Parse(aSkill[1]) });
                 }
                 oInfo.m_oAccountSummary.m_oHeroList[oHeroInfo.m_dwTemplateID] = oHeroInfo;
+            }
+            AccountSummaryInfo oSummary = oInfo.m_oAccountSummary.m_oAccountSummaryInfo;
+            foreach (OpenFeatureCfg oCfg in m_oTableMgr.OpenFeatureTable.GetAllOpenFeatureCfg().Values)
+            {
+                if (oCfg.m_wOpenLevel <= oSummary.m_wLevel && oCfg.m_btVipLevel <= oSummary.m_btVipLevel && oCfg.m_wCampaignID == 0)
+                {
+                    oSummary.m_oOpenFeature.Add(oCfg.m_eFeatureType);
+                }
             }
             return oInfo;
         }

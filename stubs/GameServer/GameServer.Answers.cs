@@ -4,8 +4,9 @@
 //                          receives: Ptc?2CAck_Foo (from X where two servers send one), else PtcX2CNtf_Foo, or the one
 //                          the client handles as its answer where the names differ (friend applications, team); its
 //                          ECliRetCode fields say success and the fields the request also carries are echoed back (so
-//                          PtcC2RReq_Logout gets PtcR2CNtf_Logout and PtcC2MReq_Chat comes back as PtcM2CNtf_Chat with
-//                          its channel, text and voice, from the account that sent it)
+//                          PtcC2RReq_Logout gets PtcR2CNtf_Logout and PtcC2MReq_Chat comes back as PtcM2CNtf_Chat, a
+//                          battle's PtcC2GReq_Chat as PtcG2CNtf_Chat, with its channel, text and voice, from the
+//                          account that sent it)
 //   PtcC2RReq_Login        with no user identity refused (ECRC_NAME_CAN_NOT_BE_EMPTY)
 //   hero RPCs              a hero's level, star, skill level or equipment level up by one on the account the link
 //                          logged in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHero;
@@ -177,6 +178,11 @@ namespace GameServer
                     oChat.m_qwSourceID = oAccount.m_qwAccountID;
                     oChat.m_strSourceName = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
                     oChat.m_dwTime = CSecTime.GetCurTime().GetTimeSec();
+                    break;
+                case PtcG2CNtf_Chat oGameChat:
+                    oGameChat.m_qwSourceID = oAccount.m_qwAccountID;
+                    oGameChat.m_strSourceName = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
+                    oGameChat.m_dwTime = CSecTime.GetCurTime().GetTimeSec();
                     break;
                 case PtcG2CNtf_UpdateYaBiaoData oYaBiao:
                     oYaBiao.m_oYaBiaoData = (YaBiaoData)oAccount.m_oAccountSummary.m_oYaBiaoData.Clone();

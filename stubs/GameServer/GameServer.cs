@@ -3,7 +3,8 @@
 // 002_core's protocol classes seen from the server's side:
 //   CPtcSendSessionID      answered with CPtcNewSessionSuccess (or CPtcReconnectSessionSuccess for a known session)
 //   CPtcReqRecvSeq         answered with CPtcAckRecvSeq (the last sequence received on the link)
-//   PtcC2RReq_Login        answered with PtcR2CAck_Login: success, the account the login names, the server clock
+//   PtcC2RReq_Login        answered with PtcR2CAck_Login: success, the account the login names, the server clock;
+//                          one for the account list with PtcB2CNtf_GetAllAccountBriefInfo: the user's held account
 //   every RPC              answered with its own result object: ECliRetCode fields and bool m_bSuccess fields say
 //                          success, and each field the argument also carries is echoed back
 //   scenes                 see GameServer.Scene.cs: the home map after the login, a mission, its load, drops and
@@ -147,6 +148,23 @@ namespace GameServer
                 return;
             }
             ulong qwAccountID;
+            if (oArg.m_bIsLoginForGetAllAccount)
+            {
+                // The login screen's zone list: the user's held account (none for a new user), not logged in.
+                PtcB2CNtf_GetAllAccountBriefInfo oList = new PtcB2CNtf_GetAllAccountBriefInfo();
+                if (m_oMapUser2AccountID.TryGetValue(oArg.m_strUserIdentity, out qwAccountID))
+                {
+                    AccountSummaryInfo oHeld = m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oAccountSummaryInfo;
+                    oList.m_oVecAccountBriefInfo.Add(new AccountBriefInfo
+                    {
+                        m_qwAccountID = qwAccountID, m_wSrcZoneID = oHeld.m_wSrcZoneID, m_wBirthZoneID = oHeld.m_wSrcZoneID,
+                        m_strUserIdentity = oArg.m_strUserIdentity, m_strAccountName = oHeld.m_strName,
+                        m_dwHeadImageID = oHeld.m_dwHeadImageID, m_wLevel = oHeld.m_wLevel, m_btVipLevel = oHeld.m_btVipLevel
+                    });
+                }
+                m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oList, 0, true);
+                return;
+            }
             if (!m_oMapUser2AccountID.TryGetValue(oArg.m_strUserIdentity, out qwAccountID))
             {
                 qwAccountID = m_qwNextAccountID++;

@@ -145,7 +145,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void B12_World_and_private_chat_come_back_from_the_server_and_show()
+        public void B12_World_private_and_battle_team_chat_come_back_from_the_server_and_show_and_a_voice_plays()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -159,6 +159,28 @@ namespace Game.Tests.Start
                 w.Lua(strLua, "shown");
                 Assert.True(w.FramesUntil(() => "tester:hello all;tester:psst;".Equals(w.Global("shown"))));
                 Assert.Equal(9ul, w.Core.ChatProcessor.GetMessages((int)EChatChannel.CC_PRIVATE).Single().TargetID);
+
+                // In a battle the team's channel shows on the battle UI and plays its voice: the guard's team (a message
+                // to the world channel stays out), then the friend boss's, sent to the game server.
+                w.Lua("heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\n"
+                    + "voice = luanet.import_type('System.Collections.Generic.List`1[System.Byte]')()\nvoice:Add(1)\nvoice:Add(2)\n"
+                    + "core.GuardProcessor:SingleChallengeEnterScene(204, heroes)");
+                Func<string> fShown = () => GameObject.Find("UI_Battle_Sound(Clone)") == null ? null : JobWorld.Label(GameObject.Find("UI_Battle_Sound(Clone)"), "Messenger_info/Text");
+                Assert.True(w.Host.Run(15f, () => fShown() != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                AndroidJavaObject.Calls.Clear();
+                w.Lua("core.ChatProcessor:SendMessage(EChatChannel.CC_TEAM:GetHashCode(), 'on me', voice, 0, 2)\n"
+                    + "core.ChatProcessor:SendMessage(EChatChannel.CC_WORLD:GetHashCode(), 'hello again', nil, 0, 0)");
+                Assert.True(w.FramesUntil(() => w.Core.ChatProcessor.GetMessages((int)EChatChannel.CC_WORLD).Count == 2));
+                Assert.Equal("[ffff00]tester[-][00ff00]:[-][ffffff]on me", fShown());
+                Assert.Single(AndroidJavaObject.Calls, c => c.EndsWith(".PlayAudio"));
+                w.Leave();
+                w.Lua("CoreProxy.RequestEnterScene(205, CoreCallBack.Instance.OnEnterSceneDelegate)");
+                Assert.True(w.Host.Run(15f, () => fShown() != null && GameObject.Find("UI_Loading_Fade(Clone)") == null && w.Core.Scene.MapID == 205));
+                w.Lua("core.ChatProcessor:SendMessage3v3(EChatChannel.CC_SUMMON_BOSS:GetHashCode(), 'boss', voice, 0, 2)");
+                Assert.True(w.FramesUntil(() => fShown() != null && fShown().EndsWith("boss")));
+                Assert.Equal("[ffff00]tester[-][00ff00]:[-][ffffff]boss", fShown());
+                core.chat.ChatMessage oVoice = w.Core.ChatProcessor.GetMessages((int)EChatChannel.CC_SUMMON_BOSS).Single();
+                Assert.Equal(new byte[] { 1, 2 }, System.IO.File.ReadAllBytes(System.IO.Path.Combine(Application.persistentDataPath, "Voice", oVoice.SourceID + "_" + oVoice.Time)));
             }
         }
 

@@ -1,0 +1,52 @@
+using System;
+using Game.Tests.ClientJobs;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Start
+{
+    [Collection("Start")]
+    public class socialTests
+    {
+        [Fact]
+        public void B10_The_spectator_of_the_elite_match_sends_a_chat_line_that_shows_with_its_name()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                w.Lua("EliteProcessor.WatchMatch(CoreProxy.GetGameCore():GetAccount():GetAccountID(), 1, 0, luanet.import_type('EEliteMatchType').Group1)");
+                Assert.True(w.Host.Run(15f, () => BRAVANIA.SpectatorUI.Instance != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                Transform oJYZ = GameObject.Find("UI_JYZ(Clone)").transform;
+                BRAVANIA.Client.UIProxy.SetInputboxText(oJYZ.Find("Message_bn01/TextMessage/Inputbox").gameObject, "go blue");
+                UICamera.Notify(oJYZ.Find("Message_bn01/TextMessage/Send_bn").gameObject, "OnClick", null);
+                Transform oTable = oJYZ.Find("Player_Message/Scroll View/Table");
+                Assert.True(w.FramesUntil(() => oTable.childCount == 3));
+                Assert.Equal(("tester:", "go blue"), (JobWorld.Label(oTable.GetChild(2).gameObject, "Name"), JobWorld.Label(oTable.GetChild(2).gameObject, "Text")));
+            }
+        }
+
+        [Fact]
+        public void B6_The_login_screen_lists_the_users_account_on_its_zone_and_the_zone_chosen_logs_in()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                // The picker's prefab is art: its account page's grid holds one row to copy.
+                Resources.Load<GameObject>("UI/UI_Servicer").transform.Find("Servicer_Team/Scroll View/Grid").GetChild(0);
+                // Back at the login screen: the zone list asks the server for the user's accounts and shows them.
+                string strLua = StartWorld.LuaUI + "local function Nop() end\n"
+                    + "CoreCallBack.Instance:RegisterLoginCallback(Nop, Nop, Nop, Nop, function(nRetCode) loginCode = nRetCode end, function(oInfo) loggedOut = true end)\n"
+                    + "CoreCallBack.Instance:RegisterAccountCallback(function(list) listed = list.Count; ServerManager.Instance:ShowServer('UI/UI_Servicer', list, function(cfg) chosen = cfg.m_wZoneID; CoreProxy.RequestLoginAccount(cfg.m_wZoneID, 'tester', '', '') end) end, Nop)\n"
+                    + "core:Logout()\n";
+                Assert.Equal(true, w.Lua(strLua, "loggedOut"));
+                Assert.Equal(1, Convert.ToInt32(w.Lua("CoreProxy.RequestAccountBriefInfo(ServerManager.Instance:GetDefaultServer().m_wZoneID, 'tester', '', '', '', 0)", "listed")));
+                Transform fRow() => GameObject.Find("UI_Servicer(Clone)").transform.Find("Servicer_Team/Scroll View/Grid").GetChild(0);
+                Assert.Equal("tester", JobWorld.Label(fRow().gameObject, "Title/Player_Name"));
+                Assert.Equal(BRAVANIA.MultiLang.GetTextF("{0:D3}服 {1}", 1, "Local"), JobWorld.Label(fRow().gameObject, "Text"));
+                UICamera.Notify(fRow().gameObject, "OnClick", null);
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Lua("", "loginCode"));
+                Assert.Equal(1, Convert.ToInt32(w.Global("chosen")));
+            }
+        }
+    }
+}

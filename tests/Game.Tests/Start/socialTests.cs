@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Game.Tests.Start
 {
+    // Spectating and the login screen's zone list from the start, as the game's Lua UI reaches them.
     [Collection("Start")]
     public class socialTests
     {
@@ -16,6 +17,8 @@ namespace Game.Tests.Start
                 w.LogIn();
                 w.Lua("EliteProcessor.WatchMatch(CoreProxy.GetGameCore():GetAccount():GetAccountID(), 1, 0, luanet.import_type('EEliteMatchType').Group1)");
                 Assert.True(w.Host.Run(15f, () => BRAVANIA.SpectatorUI.Instance != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                // A line typed in the spectator's chat box and sent comes back from the match's server as a row under
+                // the two hidden row templates.
                 Transform oJYZ = GameObject.Find("UI_JYZ(Clone)").transform;
                 BRAVANIA.Client.UIProxy.SetInputboxText(oJYZ.Find("Message_bn01/TextMessage/Inputbox").gameObject, "go blue");
                 UICamera.Notify(oJYZ.Find("Message_bn01/TextMessage/Send_bn").gameObject, "OnClick", null);

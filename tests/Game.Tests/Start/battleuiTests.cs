@@ -1,4 +1,6 @@
+using System.Linq;
 using BRAVANIA;
+using core.unit;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +10,7 @@ namespace Game.Tests.Start
     public class battleuiTests
     {
         [Fact]
-        public void B8_The_pause_menu_of_a_mission_stops_the_battle_resumes_it_and_leaves_for_the_home_map()
+        public void B8_In_a_mission_the_hero_s_HUD_floats_the_damage_it_takes_and_the_pause_menu_stops_the_battle_resumes_it_and_leaves()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -20,6 +22,18 @@ namespace Game.Tests.Start
                     if (oStory != null) UICamera.Notify(oStory.transform.Find("ClickableArea").gameObject, "OnClick", null);
                     return UserControl.Instance.CurrentHero != null && oStory == null && !StoryPlayer.Instance.IsPlaying() && PVEState.Instance.BattleUI.transform.Find("pause").gameObject.activeSelf;
                 }));
+
+                // The NPCs' first hits on the hero float the HP it lost over the hero's HUD (RoleHud, UI/Battle/UI_HUD).
+                Role oHero = UserControl.Instance.CurrentHero;
+                IAttributes oAttr = oHero.RoleAttribute;
+                HUDText oText = null;
+                Assert.True(w.Host.Run(10f, () =>
+                {
+                    UIFollowTarget oHud = Object.FindObjectsOfType<UIFollowTarget>().FirstOrDefault(f => f.target == oHero.transform.Find("UI_HUDLocater"));
+                    oText = oHud?.transform.Find("Text").GetComponent<HUDText>();
+                    return oText != null && oText.entries.Count > 0;
+                }));
+                Assert.Equal(oAttr[EAttribute.ATTR_MAX_HP] - oAttr[EAttribute.ATTR_HP], oText.entries.Sum(e => int.Parse(e.text)));
 
                 // The pause button opens the menu and stops the game's time; the frames go on.
                 Transform oUI = PVEState.Instance.BattleUI.transform;

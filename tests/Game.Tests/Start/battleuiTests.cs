@@ -10,7 +10,7 @@ namespace Game.Tests.Start
     public class battleuiTests
     {
         [Fact]
-        public void B8_In_a_mission_the_hero_s_HUD_floats_the_damage_it_takes_and_the_pause_menu_stops_the_battle_resumes_it_and_leaves()
+        public void B8_In_a_mission_the_hero_s_HUD_floats_the_damage_it_takes_skill_1_shows_its_area_and_the_pause_menu_stops_the_battle_resumes_it_and_leaves()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -34,6 +34,13 @@ namespace Game.Tests.Start
                     return oText != null && oText.entries.Count > 0;
                 }));
                 Assert.Equal(oAttr[EAttribute.ATTR_MAX_HP] - oAttr[EAttribute.ATTR_HP], oText.entries.Sum(e => int.Parse(e.text)));
+
+                // A press on skill button 1 shows skill 102's area (Skill.txt's AreaType) under the hero; the release hides it.
+                GameObject oSkill1 = PVEState.Instance.GetSkillButton().GetSkillButtonUI(0);
+                System.Func<GameObject> fArea = () => Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(o => o.name.Contains("FX_Sign_area_shanxing_90"));
+                Assert.True(w.Host.Run(3f, () => { UICamera.Notify(oSkill1, "OnPress", true); return fArea() != null && fArea().transform.position == oHero.transform.position; }));
+                UICamera.Notify(oSkill1, "OnPress", false);
+                Assert.True(w.Host.Run(1f, () => fArea() == null));
 
                 // The pause button opens the menu and stops the game's time; the frames go on.
                 Transform oUI = PVEState.Instance.BattleUI.transform;

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.GameObject (Unity 4 API): components, activity, tags, Find, and the blank placeholder
 // that stands for missing art. A placeholder (what Resources.Load gives for a prefab that isn't on disk) answers
 // the lookups the code makes on a real prefab: Transform.Find of a path or GetChild makes blank children, and
-// GetComponent (or GetComponents) of a concrete component type adds a blank one.
+// GetComponent of a concrete component type adds a blank one.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -234,8 +234,6 @@ namespace UnityEngine
                 if (comp is T && !comp.m_destroyed)
                     list.Add((T)(object)comp);
             }
-            if (list.Count == 0 && m_isPlaceholder && GetComponent(typeof(T)) is T blank)
-                list.Add(blank);
             return list.ToArray();
         }
 

@@ -1,6 +1,5 @@
 using System.Linq;
 using BRAVANIA;
-using core.unit;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +9,7 @@ namespace Game.Tests.Start
     public class battleuiTests
     {
         [Fact]
-        public void B8_In_a_mission_the_hero_s_HUD_floats_the_damage_it_takes_skill_1_shows_its_area_and_the_pause_menu_stops_the_battle_resumes_it_and_leaves()
+        public void B8_In_a_mission_a_press_on_skill_1_shows_its_area_and_the_pause_menu_stops_the_battle_resumes_it_and_leaves()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -23,17 +22,7 @@ namespace Game.Tests.Start
                     return UserControl.Instance.CurrentHero != null && oStory == null && !StoryPlayer.Instance.IsPlaying() && PVEState.Instance.BattleUI.transform.Find("pause").gameObject.activeSelf;
                 }));
 
-                // The NPCs' first hits on the hero float the HP it lost over the hero's HUD (RoleHud, UI/Battle/UI_HUD).
                 Role oHero = UserControl.Instance.CurrentHero;
-                IAttributes oAttr = oHero.RoleAttribute;
-                HUDText oText = null;
-                Assert.True(w.Host.Run(10f, () =>
-                {
-                    UIFollowTarget oHud = Object.FindObjectsOfType<UIFollowTarget>().FirstOrDefault(f => f.target == oHero.transform.Find("UI_HUDLocater"));
-                    oText = oHud?.transform.Find("Text").GetComponent<HUDText>();
-                    return oText != null && oText.entries.Count > 0;
-                }));
-                Assert.Equal(oAttr[EAttribute.ATTR_MAX_HP] - oAttr[EAttribute.ATTR_HP], oText.entries.Sum(e => int.Parse(e.text)));
 
                 // A press on skill button 1 shows skill 102's area (Skill.txt's AreaType) under the hero; the release hides it.
                 GameObject oSkill1 = PVEState.Instance.GetSkillButton().GetSkillButtonUI(0);

@@ -40,8 +40,7 @@ namespace UnityEngine
                 Time.Advance(deltaTime);
                 Input.NextFrame();
 
-                // A paused game (time scale and fixed step 0) runs no FixedUpdate, as in the engine.
-                while (Time.fixedDeltaTime > 0f && Time.fixedTime + Time.fixedDeltaTime <= Time.time)
+                while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
                 {
                     Time.fixedTime += Time.fixedDeltaTime;
                     foreach (MonoBehaviour mb in Live())

@@ -260,13 +260,10 @@ namespace GameServer
             {
                 return ECliRetCode.ECRC_ENCHANT_FINISH_ALL_SUBLIMATE;
             }
-            YuanBao oYuanBao = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
-            if (oYuanBao.m_qwSystemPresentYuanBao - oYuanBao.m_qwUseSystemYuanBao < oNode.m_dwYuanbao)
+            if (PayYuanBao(m_dwCurTcpLinkID, oAccount, oNode.m_dwYuanbao) != ECliRetCode.ECRC_SUCCESS)
             {
                 return ECliRetCode.ECRC_NOT_ENOUGH_YUANBAO;
             }
-            oYuanBao.m_qwUseSystemYuanBao += oNode.m_dwYuanbao;
-            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_YuanBaoChange { m_oYuanBao = (YuanBao)oYuanBao.Clone(), m_nYuanBaoDelta = -(int)oNode.m_dwYuanbao }, 0, true);
             oAck.m_wNewSublimateLevel = oHero.m_wSublimateLevel = (ushort)oNode.m_eQuality;
             return ECliRetCode.ECRC_SUCCESS;
         }
@@ -597,8 +594,6 @@ namespace GameServer
         private ECliRetCode BuyGoods(uint dwTcpLinkID, AccountInfo oAccount, ShopBuyItemReqArg oArg)
         {
             SShopGoodsConf oGoods = m_oTableMgr.ShopGoodsTable.GetSShopGoodsConf(oArg.m_wGoodsID);
-            AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
-            YuanBao oYuanBao = oSummary.m_oYuanBao;
             ulong qwCost = (ulong)oGoods.m_oCurrencyCost[0] * oArg.m_wCount;
             if (oGoods.m_eShopCurrencyType == EShopCurrencyType.CURRENCYTYPE_GOLD)
             {
@@ -607,14 +602,9 @@ namespace GameServer
                     return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
                 }
             }
-            else
+            else if (PayYuanBao(dwTcpLinkID, oAccount, qwCost) != ECliRetCode.ECRC_SUCCESS)
             {
-                if (oYuanBao.m_qwSystemPresentYuanBao - oYuanBao.m_qwUseSystemYuanBao < qwCost)
-                {
-                    return ECliRetCode.ECRC_NOT_ENOUGH_YUANBAO;
-                }
-                oYuanBao.m_qwUseSystemYuanBao += qwCost;
-                m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_YuanBaoChange { m_oYuanBao = (YuanBao)oYuanBao.Clone(), m_nYuanBaoDelta = -(int)qwCost }, 0, true);
+                return ECliRetCode.ECRC_NOT_ENOUGH_YUANBAO;
             }
             ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oGoods.m_dwItemID, (uint)oGoods.m_wItemCount * oArg.m_wCount } }, true);
             return ECliRetCode.ECRC_SUCCESS;
@@ -631,6 +621,20 @@ namespace GameServer
             }
             oSummary.m_qwGold -= qwCost;
             m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oSummary.m_qwGold, m_nGoldDelta = -(int)qwCost }, 0, true);
+            return ECliRetCode.ECRC_SUCCESS;
+        }
+
+        // Yuan bao taken from the account, told in PtcG2CNtf_YuanBaoChange; ECRC_NOT_ENOUGH_YUANBAO, and nothing taken,
+        // where it holds less.
+        private ECliRetCode PayYuanBao(uint dwTcpLinkID, AccountInfo oAccount, ulong qwCost)
+        {
+            YuanBao oYuanBao = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
+            if (oYuanBao.m_qwSystemPresentYuanBao - oYuanBao.m_qwUseSystemYuanBao < qwCost)
+            {
+                return ECliRetCode.ECRC_NOT_ENOUGH_YUANBAO;
+            }
+            oYuanBao.m_qwUseSystemYuanBao += qwCost;
+            m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_YuanBaoChange { m_oYuanBao = (YuanBao)oYuanBao.Clone(), m_nYuanBaoDelta = -(int)qwCost }, 0, true);
             return ECliRetCode.ECRC_SUCCESS;
         }
 

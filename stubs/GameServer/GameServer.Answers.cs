@@ -39,6 +39,10 @@
 //                          first of the first ranks); a tower reset is counted on the account; the team's leave
 //                          names who leaves (the asker, or the member kicked out)
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
+//   acupoints and gems     an unlock opens the hero's next acupoint; a gem the account holds is inlaid in the acupoint
+//                          its GemstoneIndex names (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold)
+//   RpcC2GReq_FinishScene  a won mission gives the settings' experience, the level raised by the player level table
+//                          (PtcG2CNtf_PlayerExpChange, PtcG2CNtf_UpdateBattleLevel)
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -559,6 +563,20 @@ namespace GameServer
                     m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oGainer.m_qwGold, m_nGoldDelta = (int)oReward.m_dwGold }, 0, true);
                     ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oReward.m_dwItemID, oReward.m_wItemCount } }, true);
                     break;
+                case UnlockAcupointArg oArg:
+                    // The hero's next acupoint, at level 1 (the client adds it as the reply comes).
+                    HeroInfo oOpened;
+                    if (oHeroes.TryGetValue(oArg.m_dwHeroID, out oOpened))
+                    {
+                        oOpened.m_oAcupointInfo.Add(new AcupointData { m_nIndex = oOpened.m_oAcupointInfo.Count, m_wLevel = 1 });
+                    }
+                    break;
+                case InlayGemstoneArg oArg:
+                    ((ECliRetCodeRes)roRes).m_eResult = Inlay(oAccount, oArg);
+                    break;
+                case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_bIsWin && oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_CAMPAIGN:
+                    GainExp(dwTcpLinkID, oAccount, uint.Parse(SecurityParser.FirstChildElement(m_oSettings, "drops").Attribute("exp")));
+                    break;
                 case SaoDangArg oArg:
                     // Each battle swept drops what a mission drops, and no account experience.
                     for (uint i = 0; i < oArg.m_dwCount; i++)
@@ -574,6 +592,46 @@ namespace GameServer
                 oUpdate.m_oHeroInfo = (HeroInfo)oHero.Clone();
                 m_pNetServerProcessor.Send(dwTcpLinkID, oUpdate, 0, true);
                 Log("hero {0} of account {1} sent back", oHero.m_dwTemplateID, oAccount.m_qwAccountID);
+            }
+        }
+
+        // A gem the account holds goes into the hero's acupoint its index (GemstoneIndex.txt) names, once unlocked.
+        private ECliRetCode Inlay(AccountInfo oAccount, InlayGemstoneArg oArg)
+        {
+            GemstoneData oGem;
+            HeroInfo oHero;
+            if (!oAccount.m_oAccountSummary.m_oGemstones.TryGetValue(oArg.m_dwGUID, out oGem) || !oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oArg.m_dwHeroID, out oHero))
+            {
+                return ECliRetCode.ECRC_GEMSTONE_NOT_FOUND;
+            }
+            GemstoneIndexCfg oIndex = m_oTableMgr.GemstoneIndexTable.GetGemstoneIndexCfg(oGem.m_dwItemID);
+            if (oIndex == null || oIndex.m_nIndex < 0 || oIndex.m_nIndex >= oHero.m_oAcupointInfo.Count)
+            {
+                return ECliRetCode.ECRC_ACUPOINT_LOCKED;
+            }
+            oHero.m_oAcupointInfo[oIndex.m_nIndex].m_dwInlaidGuid = oGem.m_dwGUID;
+            oGem.m_dwInlaidHeroID = oHero.m_dwTemplateID;
+            return ECliRetCode.ECRC_SUCCESS;
+        }
+
+        // The account's experience, its level raised as far as the player level table's LevelUpExp takes it; told in
+        // PtcG2CNtf_PlayerExpChange, and a new level in PtcG2CNtf_UpdateBattleLevel.
+        private void GainExp(uint dwTcpLinkID, AccountInfo oAccount, uint dwExp)
+        {
+            AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
+            ushort wLastLevel = oSummary.m_wLevel;
+            oSummary.m_dwExp += dwExp;
+            PlayerLevelTableCfg oCfg;
+            while ((oCfg = m_oTableMgr.PlayerLevelTable.GetPlayerLevelTableCfg(oSummary.m_wLevel)) != null && oCfg.m_dwLevelUpExp > 0
+                && oSummary.m_dwExp >= oCfg.m_dwLevelUpExp && m_oTableMgr.PlayerLevelTable.GetPlayerLevelTableCfg((ushort)(oSummary.m_wLevel + 1)) != null)
+            {
+                oSummary.m_dwExp -= oCfg.m_dwLevelUpExp;
+                oSummary.m_wLevel++;
+            }
+            m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_PlayerExpChange { m_wLevel = oSummary.m_wLevel, m_dwCurExp = oSummary.m_dwExp, m_dwExpDelta = dwExp }, 0, true);
+            if (oSummary.m_wLevel != wLastLevel)
+            {
+                m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateBattleLevel { m_wCurBattleLevel = oSummary.m_wLevel, m_wLastBattleLevel = wLastLevel }, 0, true);
             }
         }
 

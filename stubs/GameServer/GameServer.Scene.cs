@@ -11,8 +11,10 @@
 //                          guild war (PtcC2GReq_EnterGuildWarMap) in the map and with the heroes it names
 //   PtcC2GNtf_NotifySceneLoadRate 100   PtcG2CNtf_AfterEnterScene (the same scene, map and notice) and
 //                          PtcG2CNtf_StartScene
-//   PtcC2BReq_WatchMatch   the enter notice for the settings' elite match map, its queue teams without the watcher
+//   PtcC2BReq_WatchMatch   the enter notice for the settings' elite match map, its queue teams without the watcher,
+//                          their account names; once it starts PtcG2CNtf_SyncAllUnitInfo with each player's hero
 //   PtcC2MReq_LeaveScene   PtcR2CNtf_LeaveScene for the scene left, then the home map again
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Security;
@@ -44,7 +46,7 @@ namespace GameServer
         }
 
         // A new account: the settings' heroes (template id, level, star, skill group:level pairs; kungfu at the first level,
-        // white), gold, yuan bao and shen level; openfeature.txt's features its level and vip level reach without a campaign.
+        // white), gems, gold, yuan bao and shen level; openfeature.txt's features its level and vip level reach without a campaign.
         private AccountInfo NewAccountInfo()
         {
             SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
@@ -65,6 +67,16 @@ namespace GameServer
                     oHeroInfo.m_oSkillLevel.Add(new SkillInfo { m_wSkillGroupID = ushort.Parse(aSkill[0]), m_wSkillLevel = ushort.Parse(aSkill[1]) });
                 }
                 oInfo.m_oAccountSummary.m_oHeroList[oHeroInfo.m_dwTemplateID] = oHeroInfo;
+            }
+            foreach (SecurityElement oGem in SecurityParser.GetAllChildElement(oAccount, "gem"))
+            {
+                GemstoneData oGemData = new GemstoneData { m_dwGUID = uint.Parse(oGem.Attribute("guid")), m_dwItemID = uint.Parse(oGem.Attribute("id")) };
+                foreach (string strAttr in oGem.Attribute("attrs").Split(' '))
+                {
+                    string[] aAttr = strAttr.Split(':');
+                    oGemData.m_oCommonAttributes.Add(new AttributeData { m_eAttrType = (EAttribute)Enum.Parse(typeof(EAttribute), aAttr[0]), m_nValue = int.Parse(aAttr[1]) });
+                }
+                oInfo.m_oAccountSummary.m_oGemstones[oGemData.m_dwGUID] = oGemData;
             }
             AccountSummaryInfo oSummary = oInfo.m_oAccountSummary.m_oAccountSummaryInfo;
             foreach (OpenFeatureCfg oCfg in m_oTableMgr.OpenFeatureTable.GetAllOpenFeatureCfg().Values)
@@ -100,6 +112,7 @@ namespace GameServer
             oPtc.m_oNtfEnterSceneInfo.m_oVecHeroID.AddRange(oVecHeroID);
             oPtc.m_oNtfEnterSceneInfo.m_oMapAccountName[qwAccountID] = m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
             oPtc.m_oNtfEnterSceneInfo.m_oVecQueueTeamInfo.AddRange(oVecQueueTeamInfo);
+            oVecQueueTeamInfo.ForEach(o => oPtc.m_oNtfEnterSceneInfo.m_oMapAccountName[o.m_qwAccountID] = o.m_strAccountName);
             m_oMapAccountScene[qwAccountID] = oPtc;
             m_oLoadingAccounts.Add(qwAccountID);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oPtc, 0, true);
@@ -112,6 +125,33 @@ namespace GameServer
             m_oLoadingAccounts.Remove(qwAccountID);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_AfterEnterScene { m_qwSceneID = oEnter.m_qwSceneID, m_wMapID = oEnter.m_wMapID, m_oNtfEnterSceneInfo = oEnter.m_oNtfEnterSceneInfo }, 0, true);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_StartScene(), 0, true);
+            if (oEnter.m_oNtfEnterSceneInfo.m_oVecQueueTeamInfo.Count > 0)
+            {
+                SendMatchUnits(oEnter.m_oNtfEnterSceneInfo.m_oVecQueueTeamInfo);
+            }
+        }
+
+        // A match's fighters: each player's hero (the settings' elite match players'), at the Role table's HP, side by side.
+        private void SendMatchUnits(List<CQueueTeamInfo> oVecQueueTeamInfo)
+        {
+            PtcG2CNtf_SyncAllUnitInfo oSync = new PtcG2CNtf_SyncAllUnitInfo();
+            foreach (SecurityElement oPlayer in SecurityParser.GetAllChildElement(SecurityParser.FirstChildElement(m_oSettings, "elitematch"), "player"))
+            {
+                CQueueTeamInfo oTeamInfo = oVecQueueTeamInfo.Find(o => o.m_qwAccountID == ulong.Parse(oPlayer.Attribute("account")));
+                if (oTeamInfo == null)
+                {
+                    continue;
+                }
+                uint dwHeroID = uint.Parse(oPlayer.Attribute("hero"));
+                int nHP = m_oTableMgr.RoleTable.GetRoleTableCfg(dwHeroID).m_nHP;
+                oSync.m_oVecUnitInfo.Add(new UnitInfo
+                {
+                    m_dwUnitID = (uint)oSync.m_oVecUnitInfo.Count + 1, m_bIsInScene = true, m_qwAccountID = oTeamInfo.m_qwAccountID, m_dwRoleTemplateID = dwHeroID,
+                    m_oHeroInfo = new HeroInfo { m_dwTemplateID = dwHeroID, m_wLevel = 1, m_wStarLevel = 1 }, m_oPos = new FloatVector3 { m_fX = 18 + 4 * oSync.m_oVecUnitInfo.Count, m_fZ = 20 },
+                    m_nMaxHP = nHP, m_nHP = nHP, m_strAccountName = oTeamInfo.m_strAccountName
+                });
+            }
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oSync, 0, true);
         }
 
         private void OnEnterScene(uint dwProtocolID, object oProtocol, object oExtra)

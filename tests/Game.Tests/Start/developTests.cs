@@ -123,5 +123,29 @@ namespace Game.Tests.Start
                 Assert.Equal(false, w.Global("again"));
             }
         }
+
+        [Fact]
+        public void C7_Two_acupoints_are_unlocked_and_a_held_gem_inlaid_shows_on_the_hero_an_unheld_one_is_refused()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                Func<uint> fAttack = () => BRAVANIA.Player.Instance.GetHeroAttributes(1001).Single(a => a.attrIndex == EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK).extraValue;
+                uint nAttack = fAttack();
+                Func<HeroInfo> fHero = () => w.Core.Account.GetRawSingleHero(1001);
+                w.Lua(StartWorld.LuaUI + "Acupoint = luanet.import_type('core.unit.develop.CAcupoint')\ninlaid = {}\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1296, function(id, arg, res) inlaid[#inlaid + 1] = res.m_eResult end)\nunlocked = Acupoint.Unlock(1001)", "unlocked");
+                Assert.Equal(true, w.Global("unlocked"));
+                Assert.True(w.FramesUntil(() => fHero().m_oAcupointInfo.Count == 1));
+                w.Lua("Acupoint.Unlock(1001)");
+                Assert.True(w.FramesUntil(() => fHero().m_oAcupointInfo.Count == 2));
+                // The account's gem 1 goes into the acupoint its index names (the second); a gem it doesn't hold is refused.
+                w.Lua("Acupoint.Inlay(1001, 99)\nAcupoint.Inlay(1001, 1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("inlaid")).Values.Count == 2));
+                Assert.Equal(new object[] { ECliRetCode.ECRC_GEMSTONE_NOT_FOUND, ECliRetCode.ECRC_SUCCESS }, ((NLua.LuaTable)w.Global("inlaid")).Values.Cast<object>());
+                Assert.Equal(1u, core.unit.develop.CAcupoint.GetInlaidGemstone(1001, 1).m_dwGUID);
+                Assert.Equal(nAttack + 8, fAttack());
+            }
+        }
     }
 }

@@ -20,6 +20,16 @@ namespace Game.Tests.Start
                 // A line typed in the spectator's chat box and sent comes back from the match's server as a row under
                 // the two hidden row templates.
                 Transform oJYZ = GameObject.Find("UI_JYZ(Clone)").transform;
+                // The match's two fighters come in: each side's first portrait holds its hero, lit, with its player's name
+                // and full HP, past the 5 s after which a portrait with no fighter goes dark.
+                w.Host.Run(6f, () => false);
+                foreach ((string strSide, string strName) in new[] { ("AP_Head_SL/Head_SL/Grid", "blue1"), ("AP_Head_SR/Head_SR/Grid", "red1") })
+                {
+                    Transform oHead = oJYZ.Find(strSide).GetChild(0);
+                    Assert.Equal(strName, JobWorld.Label(oHead.gameObject, "Name"));
+                    Assert.Equal("Hero_Head(Clone)", oHead.Find("Hero_Head").GetChild(0).name);
+                    Assert.Equal(1f, oHead.Find("HP/pr_bg").GetComponent<UIProgressBar>().value);
+                }
                 BRAVANIA.Client.UIProxy.SetInputboxText(oJYZ.Find("Message_bn01/TextMessage/Inputbox").gameObject, "go blue");
                 UICamera.Notify(oJYZ.Find("Message_bn01/TextMessage/Send_bn").gameObject, "OnClick", null);
                 Transform oTable = oJYZ.Find("Player_Message/Scroll View/Table");

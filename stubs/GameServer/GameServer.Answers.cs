@@ -36,8 +36,11 @@
 //                          (ECRC_FRIEND_TARGET_NOT_EXIST), a mail claim or delete of a mail the account doesn't hold
 //                          (ECRC_MAIL_NOT_EXIST), a task prize of a task it doesn't hold (ECRC_TASK_NOT_AVAIL); the
 //                          level ranking lists the held accounts by level with the asker's place (its first, the
-//                          first of the first ranks); a tower reset is counted on the account; the team's leave
-//                          names who leaves (the asker, or the member kicked out)
+//                          first of the first ranks); a tower reset is counted on the account, and refused above
+//                          the VIP table's reset limit for its VIP level (ECRC_TOWERS_OVER_RESET); the team's leave
+//                          names who leaves (the asker, or the member kicked out); the arena's match list holds
+//                          the other arena entrants with their ranks
+//   RpcC2GReq_FinishScene  a won tower floor of the account's layer raises it, told in PtcG2CNtf_UpdateTowersLayer
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 using System;
 using System.Collections.Generic;
@@ -168,11 +171,19 @@ namespace GameServer
                 case PtcM2CNtf_GetTheFirstRank oFirst:
                     oFirst.m_oTheFirstRank[ERankType.ERT_RANK_LEVEL] = LevelRankInfo(m_oMapAccountInfo.Values.OrderByDescending(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel).First(), 0);
                     break;
+                case PtcG2CAck_ResetHundredsTowers oAck when oAccount.m_oAccountMainData.m_oHundredsTowersInfo.m_dwResetCount >= ResetLimit(oAccount):
+                    oAck.m_eResult = ECliRetCode.ECRC_TOWERS_OVER_RESET;
+                    break;
                 case PtcG2CAck_ResetHundredsTowers oAck:
                     HundredsTowersInfo oTowers = oAccount.m_oAccountMainData.m_oHundredsTowersInfo;
                     oTowers.m_dwCurrentLayer = 1;
+                    oTowers.m_dwLeftCount = 1;
                     oAck.m_dwResetCount = ++oTowers.m_dwResetCount;
                     oAck.m_dwLeftCount = oTowers.m_dwLeftCount;
+                    break;
+                case PtcM2CNtf_GetMatchInfo oMatch:
+                    oMatch.m_oMatchedPlayers = ArenaEntrants().Where(a => a != oAccount).Select(a => new RankInfo { m_qwAccountID = a.m_qwAccountID, m_strName = a.m_oAccountSummary.m_oAccountSummaryInfo.m_strName,
+                        m_wLevel = a.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel, m_dwRank = a.m_oAccountSummary.m_oArenaData.m_dwArenaRank, m_dwHeroCount = (uint)a.m_oAccountSummary.m_oHeroList.Count }).ToList();
                     break;
                 case PtcM2CNtf_Chat oChat:
                     oChat.m_qwSourceID = oAccount.m_qwAccountID;
@@ -209,6 +220,13 @@ namespace GameServer
                     oAck.m_eErrCode = ECliRetCode.ECRC_VIP_LEVEL_NOT_ENOUGH;
                     break;
             }
+        }
+
+        // The VIP table's tower reset limit for the account's VIP level (none without a row).
+        private uint ResetLimit(AccountInfo oAccount)
+        {
+            VipTableCfg oVip = m_oTableMgr.VipTable.GetVipTableCfg(oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_btVipLevel);
+            return oVip == null ? 0 : oVip.m_dwMaxTowersResetCount;
         }
 
         // The level ranking's entry of an account at a place (from 0): its name, level and head.
@@ -558,6 +576,17 @@ namespace GameServer
                     oGainer.m_qwGold += oReward.m_dwGold;
                     m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oGainer.m_qwGold, m_nGoldDelta = (int)oReward.m_dwGold }, 0, true);
                     ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oReward.m_dwItemID, oReward.m_wItemCount } }, true);
+                    break;
+                case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_HUNDREDS_TOWERS && oArg.m_oFinishSceneInfo.m_bIsWin:
+                    // A won floor of the account's layer (the tower map's nine maps a layer from the base map) raises it.
+                    HundredsTowersInfo oTowers = oAccount.m_oAccountMainData.m_oHundredsTowersInfo;
+                    uint dwLayer = (uint)(m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID - m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_wHundredsTowersBaseMap) / 9 + 1;
+                    if (dwLayer == oTowers.m_dwCurrentLayer)
+                    {
+                        oTowers.m_dwLastLayer = dwLayer;
+                        oTowers.m_dwCurrentLayer++;
+                        m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateTowersLayer { m_dwCurrentLayer = oTowers.m_dwCurrentLayer, m_dwLastLayer = dwLayer }, 0, true);
+                    }
                     break;
                 case SaoDangArg oArg:
                     // Each battle swept drops what a mission drops, and no account experience.

@@ -12,9 +12,15 @@
 //   PtcC2GNtf_NotifySceneLoadRate 100   PtcG2CNtf_AfterEnterScene (the same scene, map and notice) and
 //                          PtcG2CNtf_StartScene
 //   PtcC2BReq_WatchMatch   the enter notice for the settings' elite match map, its queue teams without the watcher
+//   the arena              entered (PtcC2GReq_EnterScene of an EMT_OFFLINE_ARENA map) against the entrant at the
+//                          request's rank, whose heroes the enter notice holds; PtcC2GReq_FinishArena: a win over an
+//                          entrant ranked above takes its rank, and PtcM2CNtf_UpdateArenaRankInfo sends the account's
+//                          arena data and rank
 //   PtcC2MReq_LeaveScene   PtcR2CNtf_LeaveScene for the scene left, then the home map again
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security;
 using OBBENOR;
 
@@ -28,12 +34,22 @@ namespace GameServer
         private HashSet<ulong> m_oLoadingAccounts = new HashSet<ulong>();
         private ulong m_qwNextSceneID = 1;
         private SecurityElement m_oSettings;
+        // The settings' arena opponents, by rank.
+        private List<AccountInfo> m_oArenaOpponents = new List<AccountInfo>();
 
         private void RegisterSceneHandlers(CServerProtocolCfgMgr oCfgMgr)
         {
             SecurityParser oParser = new SecurityParser();
             oParser.LoadXml(File.ReadAllText(Program.SettingsFile()));
             m_oSettings = oParser.ToXml();
+            foreach (SecurityElement oOpponent in SecurityParser.GetAllChildElement(SecurityParser.FirstChildElement(m_oSettings, "arena"), "opponent"))
+            {
+                AccountInfo oInfo = new AccountInfo { m_qwAccountID = ulong.Parse(oOpponent.Attribute("account")) };
+                oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_strName = oOpponent.Attribute("name");
+                oInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank = (uint)m_oArenaOpponents.Count + 1;
+                AddHeroes(oInfo, oOpponent);
+                m_oArenaOpponents.Add(oInfo);
+            }
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterScene.PROTOCOL_TYPE, OnEnterScene);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterGuildCampMap.PROTOCOL_TYPE, (id, p, r) => EnterMap(MapOfType(EMapType.EMT_GUILD_CAMP), new List<uint> { ((PtcC2GReq_EnterGuildCampMap)p).m_dwHeroID }));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterGuildBossMap.PROTOCOL_TYPE, (id, p, r) => EnterMap(MapOfType(EMapType.EMT_GUILD_BOSS), ((PtcC2GReq_EnterGuildBossMap)p).m_oHeroID));
@@ -41,10 +57,12 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GNtf_NotifySceneLoadRate.PROTOCOL_TYPE, OnNotifySceneLoadRate);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_WatchMatch.PROTOCOL_TYPE, OnWatchMatch);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_LeaveScene.PROTOCOL_TYPE, OnLeaveScene);
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_FinishArena.PROTOCOL_TYPE, OnFinishArena);
         }
 
-        // A new account: the settings' heroes (template id, level, star, skill group:level pairs; kungfu at the first level,
-        // white), gold, yuan bao and shen level; openfeature.txt's features its level and vip level reach without a campaign.
+        // A new account: the settings' heroes, gold, yuan bao and shen level; openfeature.txt's features its level and vip
+        // level reach without a campaign; the arena rank after the ranked ones; the tower at its first layer with one
+        // climb left, as a day's refresh leaves it.
         private AccountInfo NewAccountInfo()
         {
             SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
@@ -52,6 +70,25 @@ namespace GameServer
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold = ulong.Parse(oAccount.Attribute("gold"));
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao.m_qwSystemPresentYuanBao = ulong.Parse(oAccount.Attribute("yuanbao"));
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wShenLevel = ushort.Parse(oAccount.Attribute("shenlevel"));
+            oInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank = oInfo.m_oAccountSummary.m_oArenaData.m_dwMaxRank = (uint)ArenaEntrants().Count() + 1;
+            oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwCurrentLayer = 1;
+            oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwLeftCount = 1;
+            AddHeroes(oInfo, oAccount);
+            AccountSummaryInfo oSummary = oInfo.m_oAccountSummary.m_oAccountSummaryInfo;
+            foreach (OpenFeatureCfg oCfg in m_oTableMgr.OpenFeatureTable.GetAllOpenFeatureCfg().Values)
+            {
+                if (oCfg.m_wOpenLevel <= oSummary.m_wLevel && oCfg.m_btVipLevel <= oSummary.m_btVipLevel && oCfg.m_wCampaignID == 0)
+                {
+                    oSummary.m_oOpenFeature.Add(oCfg.m_eFeatureType);
+                }
+            }
+            return oInfo;
+        }
+
+        // The heroes a settings element names (template id, level, star, skill group:level pairs; kungfu at the first
+        // level, white).
+        private static void AddHeroes(AccountInfo oInfo, SecurityElement oAccount)
+        {
             foreach (SecurityElement oHero in SecurityParser.GetAllChildElement(oAccount, "hero"))
             {
                 HeroInfo oHeroInfo = new HeroInfo();
@@ -66,15 +103,12 @@ namespace GameServer
                 }
                 oInfo.m_oAccountSummary.m_oHeroList[oHeroInfo.m_dwTemplateID] = oHeroInfo;
             }
-            AccountSummaryInfo oSummary = oInfo.m_oAccountSummary.m_oAccountSummaryInfo;
-            foreach (OpenFeatureCfg oCfg in m_oTableMgr.OpenFeatureTable.GetAllOpenFeatureCfg().Values)
-            {
-                if (oCfg.m_wOpenLevel <= oSummary.m_wLevel && oCfg.m_btVipLevel <= oSummary.m_btVipLevel && oCfg.m_wCampaignID == 0)
-                {
-                    oSummary.m_oOpenFeature.Add(oCfg.m_eFeatureType);
-                }
-            }
-            return oInfo;
+        }
+
+        // Who is ranked in the arena: the settings' opponents and the held accounts.
+        private IEnumerable<AccountInfo> ArenaEntrants()
+        {
+            return m_oArenaOpponents.Concat(m_oMapAccountInfo.Values);
         }
 
         private ulong CurAccountID()
@@ -90,7 +124,7 @@ namespace GameServer
             StartScene(qwAccountID);
         }
 
-        private void SendEnterScene(ulong qwAccountID, ushort wMapID, List<uint> oVecHeroID, List<CQueueTeamInfo> oVecQueueTeamInfo)
+        private void SendEnterScene(ulong qwAccountID, ushort wMapID, List<uint> oVecHeroID, List<CQueueTeamInfo> oVecQueueTeamInfo, AccountInfo oEnemy = null)
         {
             PtcR2CNtf_EnterScene oPtc = new PtcR2CNtf_EnterScene();
             oPtc.m_qwSceneID = m_qwNextSceneID++;
@@ -100,6 +134,12 @@ namespace GameServer
             oPtc.m_oNtfEnterSceneInfo.m_oVecHeroID.AddRange(oVecHeroID);
             oPtc.m_oNtfEnterSceneInfo.m_oMapAccountName[qwAccountID] = m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
             oPtc.m_oNtfEnterSceneInfo.m_oVecQueueTeamInfo.AddRange(oVecQueueTeamInfo);
+            if (oEnemy != null)
+            {
+                oPtc.m_oNtfEnterSceneInfo.m_qwEnemyAccountID = oEnemy.m_qwAccountID;
+                oPtc.m_oNtfEnterSceneInfo.m_oEnemyHeros.AddRange(oEnemy.m_oAccountSummary.m_oHeroList.Values.Take(4));
+                oPtc.m_oNtfEnterSceneInfo.m_oMapAccountName[oEnemy.m_qwAccountID] = oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
+            }
             m_oMapAccountScene[qwAccountID] = oPtc;
             m_oLoadingAccounts.Add(qwAccountID);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oPtc, 0, true);
@@ -117,7 +157,49 @@ namespace GameServer
         private void OnEnterScene(uint dwProtocolID, object oProtocol, object oExtra)
         {
             PtcC2GReq_EnterScene oReq = (PtcC2GReq_EnterScene)oProtocol;
-            EnterMap(oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID);
+            MapCfg oMapCfg = m_oTableMgr.MapCfgTable.GetMapCfg(oReq.m_wMapID);
+            if (oMapCfg == null || oMapCfg.m_eMapType != EMapType.EMT_OFFLINE_ARENA)
+            {
+                EnterMap(oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID);
+                return;
+            }
+            // The arena: against the entrant at the rank asked for, if another holds it.
+            ulong qwAccountID = CurAccountID();
+            AccountInfo oEnemy = ArenaEntrants().FirstOrDefault(a => a.m_qwAccountID != qwAccountID && a.m_oAccountSummary.m_oArenaData.m_dwArenaRank == oReq.m_oEnterSceneInfo.m_dwRank);
+            if (oEnemy == null)
+            {
+                Log("account {0}: no arena rank {1} to fight", qwAccountID, oReq.m_oEnterSceneInfo.m_dwRank);
+                return;
+            }
+            SendEnterScene(qwAccountID, oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID, new List<CQueueTeamInfo>(), oEnemy);
+        }
+
+        // The arena's result: a win over the entrant ranked above takes its rank, which takes the account's; the account's
+        // arena data (rank, the rank before, its best, the rise, its wins and this battle) goes back.
+        private void OnFinishArena(uint dwProtocolID, object oProtocol, object oExtra)
+        {
+            ulong qwAccountID = CurAccountID();
+            PtcR2CNtf_EnterScene oEnter = m_oMapAccountScene[qwAccountID];
+            AccountInfo oEnemy = ArenaEntrants().FirstOrDefault(a => a.m_qwAccountID == oEnter.m_oNtfEnterSceneInfo.m_qwEnemyAccountID);
+            if (oEnemy == null)
+            {
+                return;
+            }
+            bool bWin = ((PtcC2GReq_FinishArena)oProtocol).m_bResult;
+            ArenaDBData oData = m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oArenaData;
+            ArenaDBData oEnemyData = oEnemy.m_oAccountSummary.m_oArenaData;
+            oData.m_dwLastArenaRank = oData.m_dwArenaRank;
+            if (bWin && oEnemyData.m_dwArenaRank < oData.m_dwArenaRank)
+            {
+                oData.m_dwArenaRank = oEnemyData.m_dwArenaRank;
+                oEnemyData.m_dwArenaRank = oData.m_dwLastArenaRank;
+            }
+            oData.m_dwRaiseRank = oData.m_dwLastArenaRank - oData.m_dwArenaRank;
+            oData.m_dwMaxRank = Math.Min(oData.m_dwMaxRank, oData.m_dwArenaRank);
+            oData.m_dwArenaWinCount += bWin ? 1u : 0u;
+            oData.m_oArenaBattleInfoList.Add(new ArenaBattleInfo { m_qwEnemyAccountID = oEnemy.m_qwAccountID, m_strEnemyName = oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName, m_btBeWinner = (byte)(bWin ? 1 : 0), m_dwBattleTime = CSecTime.GetCurTime().GetTimeSec() });
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcM2CNtf_UpdateArenaRankInfo { m_oArenaData = (ArenaDBData)oData.Clone() }, 0, true);
+            Log("account {0} {1} the arena against {2}: rank {3}", qwAccountID, bWin ? "wins" : "loses", oEnemy.m_qwAccountID, oData.m_dwArenaRank);
         }
 
         // The map table's (first) map of the type.

@@ -35,5 +35,50 @@ namespace Game.Tests.Start
                 Assert.Null(Engine.LastException);
             }
         }
+
+        [Fact]
+        public void C8_An_arena_fight_against_the_listed_opponent_is_fought_by_the_arena_AI_and_its_result_and_rank_come_back()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                // The match list holds the settings' opponent at rank 1; a team of five is refused, two heroes fight it.
+                w.Lua(StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaHandler(MessageType.GetArenaMatchInfo, function(m) rival = acc.ArenaMgr:GetMatchInfo()[0] end)\nacc.ArenaMgr:GetMatchInfoReq()", "rival");
+                Assert.Equal(("rival", 1u), (w.Core.Account.ArenaMgr.RankInfo[0].m_strName, w.Core.Account.ArenaMgr.RankInfo[0].m_dwRank));
+                w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nfor _, id in ipairs({ 1001, 1002, 1001, 1002, 1001 }) do heroes:Add(id) end\ntooMany = core:GetArena():StartArena(rival.m_dwRank, heroes)\n"
+                    + "heroes:RemoveRange(2, 3)\nstarted = core:GetArena():StartArena(rival.m_dwRank, heroes)", "started");
+                Assert.Equal((false, true), ((bool)w.Global("tooMany"), (bool)w.Global("started")));
+                // Both sides' heroes are played by the arena AI until a side is dead; the win takes the rival's rank.
+                Assert.True(w.Host.Run(60f, () => w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_oArenaBattleInfoList.Count == 1));
+                Assert.Equal(EMapType.EMT_OFFLINE_ARENA, w.Core.Scene.MapCfg.MapType);
+                Assert.Equal((1u, 2u, 1u), (w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwLastArenaRank, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaWinCount));
+                Assert.Null(Engine.LastException);
+            }
+        }
+
+        [Fact]
+        public void C8_The_towers_first_floor_is_won_by_the_heroes_AI_raising_the_layer_and_a_reset_above_the_VIP_limit_is_refused()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                HundredsTowersInfo oTowers = w.Core.GetHundredsTowers().GetCurrentInfo();
+                // A new account's tower stands at layer 1; its first floor is fought by the heroes' AI and won.
+                string strFloor = StartWorld.LuaUI + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\n"
+                    + "local towers = core:GetHundredsTowers()\nfloor = towers:StartHundredsTowers(towers:ToMapID(0, 1, towers:GetCurrentInfo().m_dwCurrentLayer), heroes)";
+                Assert.Equal(true, w.Lua(strFloor, "floor"));
+                Assert.True(w.Host.Run(60f, () => oTowers.m_dwCurrentLayer == 2));
+                // The next floor starts, on layer 2's map.
+                w.Leave();
+                Assert.Equal(true, w.Lua(strFloor.Replace("floor =", "nextFloor ="), "nextFloor"));
+                Assert.True(w.Host.Run(20f, () => w.Core.Scene != null && w.Core.Scene.MapID == 20009));
+                // VIP 0 resets once a day: the first reset is taken, the second refused.
+                w.Lua(StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaProtocolHandler(581, function(p) resets = (resets or '') .. p.m_eResult:GetHashCode() .. ';' end)\n"
+                    + "core:GetHundredsTowers():ResetHundredsTowers()\ncore:GetHundredsTowers():ResetHundredsTowers()");
+                Assert.True(w.FramesUntil(() => "0;240;".Equals(w.Global("resets"))));
+                Assert.Equal((1u, 1u), (oTowers.m_dwCurrentLayer, oTowers.m_dwResetCount));
+                Assert.Null(Engine.LastException);
+            }
+        }
     }
 }

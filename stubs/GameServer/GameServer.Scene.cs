@@ -13,10 +13,15 @@
 //                          PtcG2CNtf_StartScene
 //   PtcC2BReq_WatchMatch   the enter notice for the settings' elite match map, its queue teams without the watcher,
 //                          their account names; once it starts PtcG2CNtf_SyncAllUnitInfo with each player's hero
+//   the arena              entered (PtcC2GReq_EnterScene of an EMT_OFFLINE_ARENA map) against the entrant at the
+//                          request's rank, whose heroes the enter notice holds; PtcC2GReq_FinishArena: a win over an
+//                          entrant ranked above takes its rank, and PtcM2CNtf_UpdateArenaRankInfo sends the account's
+//                          arena data and rank
 //   PtcC2MReq_LeaveScene   PtcR2CNtf_LeaveScene for the scene left, then the home map again
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security;
 using OBBENOR;
 
@@ -30,12 +35,22 @@ namespace GameServer
         private HashSet<ulong> m_oLoadingAccounts = new HashSet<ulong>();
         private ulong m_qwNextSceneID = 1;
         private SecurityElement m_oSettings;
+        // The settings' arena opponents, by rank.
+        private List<AccountInfo> m_oArenaOpponents = new List<AccountInfo>();
 
         private void RegisterSceneHandlers(CServerProtocolCfgMgr oCfgMgr)
         {
             SecurityParser oParser = new SecurityParser();
             oParser.LoadXml(File.ReadAllText(Program.SettingsFile()));
             m_oSettings = oParser.ToXml();
+            foreach (SecurityElement oOpponent in SecurityParser.GetAllChildElement(SecurityParser.FirstChildElement(m_oSettings, "arena"), "opponent"))
+            {
+                AccountInfo oInfo = new AccountInfo { m_qwAccountID = ulong.Parse(oOpponent.Attribute("account")) };
+                oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_strName = oOpponent.Attribute("name");
+                oInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank = (uint)m_oArenaOpponents.Count + 1;
+                AddHeroes(oInfo, oOpponent);
+                m_oArenaOpponents.Add(oInfo);
+            }
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterScene.PROTOCOL_TYPE, OnEnterScene);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterGuildCampMap.PROTOCOL_TYPE, (id, p, r) => EnterMap(MapOfType(EMapType.EMT_GUILD_CAMP), new List<uint> { ((PtcC2GReq_EnterGuildCampMap)p).m_dwHeroID }));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterGuildBossMap.PROTOCOL_TYPE, (id, p, r) => EnterMap(MapOfType(EMapType.EMT_GUILD_BOSS), ((PtcC2GReq_EnterGuildBossMap)p).m_oHeroID));
@@ -43,10 +58,12 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GNtf_NotifySceneLoadRate.PROTOCOL_TYPE, OnNotifySceneLoadRate);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_WatchMatch.PROTOCOL_TYPE, OnWatchMatch);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_LeaveScene.PROTOCOL_TYPE, OnLeaveScene);
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_FinishArena.PROTOCOL_TYPE, OnFinishArena);
         }
 
-        // A new account: the settings' heroes (template id, level, star, skill group:level pairs; kungfu at the first level,
-        // white), gems, gold, yuan bao and shen level; openfeature.txt's features its level and vip level reach without a campaign.
+        // A new account: the settings' heroes, gems, gold, yuan bao and shen level; openfeature.txt's features its level and
+        // vip level reach without a campaign; the arena rank after the ranked ones; the tower at its first layer with one
+        // climb left, as a day's refresh leaves it.
         private AccountInfo NewAccountInfo()
         {
             SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
@@ -54,20 +71,10 @@ namespace GameServer
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold = ulong.Parse(oAccount.Attribute("gold"));
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao.m_qwSystemPresentYuanBao = ulong.Parse(oAccount.Attribute("yuanbao"));
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wShenLevel = ushort.Parse(oAccount.Attribute("shenlevel"));
-            foreach (SecurityElement oHero in SecurityParser.GetAllChildElement(oAccount, "hero"))
-            {
-                HeroInfo oHeroInfo = new HeroInfo();
-                oHeroInfo.m_dwTemplateID = uint.Parse(oHero.Attribute("id"));
-                oHeroInfo.m_wLevel = ushort.Parse(oHero.Attribute("level"));
-                oHeroInfo.m_wStarLevel = ushort.Parse(oHero.Attribute("star"));
-                oHeroInfo.m_wKungfuLevel = (ushort)EQuality.QUALITY_WHITE;
-                foreach (string strSkill in oHero.Attribute("skills").Split(' '))
-                {
-                    string[] aSkill = strSkill.Split(':');
-                    oHeroInfo.m_oSkillLevel.Add(new SkillInfo { m_wSkillGroupID = ushort.Parse(aSkill[0]), m_wSkillLevel = ushort.Parse(aSkill[1]) });
-                }
-                oInfo.m_oAccountSummary.m_oHeroList[oHeroInfo.m_dwTemplateID] = oHeroInfo;
-            }
+            oInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank = oInfo.m_oAccountSummary.m_oArenaData.m_dwMaxRank = (uint)ArenaEntrants().Count() + 1;
+            oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwCurrentLayer = 1;
+            oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwLeftCount = 1;
+            AddHeroes(oInfo, oAccount);
             foreach (SecurityElement oGem in SecurityParser.GetAllChildElement(oAccount, "gem"))
             {
                 GemstoneData oGemData = new GemstoneData { m_dwGUID = uint.Parse(oGem.Attribute("guid")), m_dwItemID = uint.Parse(oGem.Attribute("id")) };
@@ -89,6 +96,32 @@ namespace GameServer
             return oInfo;
         }
 
+        // The heroes a settings element names (template id, level, star, skill group:level pairs; kungfu at the first
+        // level, white).
+        private static void AddHeroes(AccountInfo oInfo, SecurityElement oAccount)
+        {
+            foreach (SecurityElement oHero in SecurityParser.GetAllChildElement(oAccount, "hero"))
+            {
+                HeroInfo oHeroInfo = new HeroInfo();
+                oHeroInfo.m_dwTemplateID = uint.Parse(oHero.Attribute("id"));
+                oHeroInfo.m_wLevel = ushort.Parse(oHero.Attribute("level"));
+                oHeroInfo.m_wStarLevel = ushort.Parse(oHero.Attribute("star"));
+                oHeroInfo.m_wKungfuLevel = (ushort)EQuality.QUALITY_WHITE;
+                foreach (string strSkill in oHero.Attribute("skills").Split(' '))
+                {
+                    string[] aSkill = strSkill.Split(':');
+                    oHeroInfo.m_oSkillLevel.Add(new SkillInfo { m_wSkillGroupID = ushort.Parse(aSkill[0]), m_wSkillLevel = ushort.Parse(aSkill[1]) });
+                }
+                oInfo.m_oAccountSummary.m_oHeroList[oHeroInfo.m_dwTemplateID] = oHeroInfo;
+            }
+        }
+
+        // Who is ranked in the arena: the settings' opponents and the held accounts.
+        private IEnumerable<AccountInfo> ArenaEntrants()
+        {
+            return m_oArenaOpponents.Concat(m_oMapAccountInfo.Values);
+        }
+
         private ulong CurAccountID()
         {
             ulong qwAccountID;
@@ -102,7 +135,7 @@ namespace GameServer
             StartScene(qwAccountID);
         }
 
-        private void SendEnterScene(ulong qwAccountID, ushort wMapID, List<uint> oVecHeroID, List<CQueueTeamInfo> oVecQueueTeamInfo)
+        private void SendEnterScene(ulong qwAccountID, ushort wMapID, List<uint> oVecHeroID, List<CQueueTeamInfo> oVecQueueTeamInfo, AccountInfo oEnemy = null)
         {
             PtcR2CNtf_EnterScene oPtc = new PtcR2CNtf_EnterScene();
             oPtc.m_qwSceneID = m_qwNextSceneID++;
@@ -113,6 +146,12 @@ namespace GameServer
             oPtc.m_oNtfEnterSceneInfo.m_oMapAccountName[qwAccountID] = m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
             oPtc.m_oNtfEnterSceneInfo.m_oVecQueueTeamInfo.AddRange(oVecQueueTeamInfo);
             oVecQueueTeamInfo.ForEach(o => oPtc.m_oNtfEnterSceneInfo.m_oMapAccountName[o.m_qwAccountID] = o.m_strAccountName);
+            if (oEnemy != null)
+            {
+                oPtc.m_oNtfEnterSceneInfo.m_qwEnemyAccountID = oEnemy.m_qwAccountID;
+                oPtc.m_oNtfEnterSceneInfo.m_oEnemyHeros.AddRange(oEnemy.m_oAccountSummary.m_oHeroList.Values.Take(4));
+                oPtc.m_oNtfEnterSceneInfo.m_oMapAccountName[oEnemy.m_qwAccountID] = oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
+            }
             m_oMapAccountScene[qwAccountID] = oPtc;
             m_oLoadingAccounts.Add(qwAccountID);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oPtc, 0, true);
@@ -157,7 +196,49 @@ namespace GameServer
         private void OnEnterScene(uint dwProtocolID, object oProtocol, object oExtra)
         {
             PtcC2GReq_EnterScene oReq = (PtcC2GReq_EnterScene)oProtocol;
-            EnterMap(oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID);
+            MapCfg oMapCfg = m_oTableMgr.MapCfgTable.GetMapCfg(oReq.m_wMapID);
+            if (oMapCfg == null || oMapCfg.m_eMapType != EMapType.EMT_OFFLINE_ARENA)
+            {
+                EnterMap(oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID);
+                return;
+            }
+            // The arena: against the entrant at the rank asked for, if another holds it.
+            ulong qwAccountID = CurAccountID();
+            AccountInfo oEnemy = ArenaEntrants().FirstOrDefault(a => a.m_qwAccountID != qwAccountID && a.m_oAccountSummary.m_oArenaData.m_dwArenaRank == oReq.m_oEnterSceneInfo.m_dwRank);
+            if (oEnemy == null)
+            {
+                Log("account {0}: no arena rank {1} to fight", qwAccountID, oReq.m_oEnterSceneInfo.m_dwRank);
+                return;
+            }
+            SendEnterScene(qwAccountID, oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID, new List<CQueueTeamInfo>(), oEnemy);
+        }
+
+        // The arena's result: a win over the entrant ranked above takes its rank, which takes the account's; the account's
+        // arena data (rank, the rank before, its best, the rise, its wins and this battle) goes back.
+        private void OnFinishArena(uint dwProtocolID, object oProtocol, object oExtra)
+        {
+            ulong qwAccountID = CurAccountID();
+            PtcR2CNtf_EnterScene oEnter = m_oMapAccountScene[qwAccountID];
+            AccountInfo oEnemy = ArenaEntrants().FirstOrDefault(a => a.m_qwAccountID == oEnter.m_oNtfEnterSceneInfo.m_qwEnemyAccountID);
+            if (oEnemy == null)
+            {
+                return;
+            }
+            bool bWin = ((PtcC2GReq_FinishArena)oProtocol).m_bResult;
+            ArenaDBData oData = m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oArenaData;
+            ArenaDBData oEnemyData = oEnemy.m_oAccountSummary.m_oArenaData;
+            oData.m_dwLastArenaRank = oData.m_dwArenaRank;
+            if (bWin && oEnemyData.m_dwArenaRank < oData.m_dwArenaRank)
+            {
+                oData.m_dwArenaRank = oEnemyData.m_dwArenaRank;
+                oEnemyData.m_dwArenaRank = oData.m_dwLastArenaRank;
+            }
+            oData.m_dwRaiseRank = oData.m_dwLastArenaRank - oData.m_dwArenaRank;
+            oData.m_dwMaxRank = Math.Min(oData.m_dwMaxRank, oData.m_dwArenaRank);
+            oData.m_dwArenaWinCount += bWin ? 1u : 0u;
+            oData.m_oArenaBattleInfoList.Add(new ArenaBattleInfo { m_qwEnemyAccountID = oEnemy.m_qwAccountID, m_strEnemyName = oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName, m_btBeWinner = (byte)(bWin ? 1 : 0), m_dwBattleTime = CSecTime.GetCurTime().GetTimeSec() });
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcM2CNtf_UpdateArenaRankInfo { m_oArenaData = (ArenaDBData)oData.Clone() }, 0, true);
+            Log("account {0} {1} the arena against {2}: rank {3}", qwAccountID, bWin ? "wins" : "loses", oEnemy.m_qwAccountID, oData.m_dwArenaRank);
         }
 
         // The map table's (first) map of the type.

@@ -24,7 +24,9 @@
 //                          and given, told in PtcG2CNtf_GoldChange (PtcG2CNtf_YuanBaoChange) and PtcG2CNtf_ItemChange
 //   package claims         a first-charge, sum-charge, month-card or forever-card package is refused while the
 //                          account's charge doesn't pay for it (nothing charged, no running month card, no forever card)
-//                          and a VIP package above the account's VIP level is refused (ECRC_VIP_LEVEL_NOT_ENOUGH)
+//                          and a VIP package above the account's VIP level is refused (ECRC_VIP_LEVEL_NOT_ENOUGH), one
+//                          the VIP table has no row for too (ECRC_TABLE_ERROR); one bought is paid at the table's price
+//                          in yuan bao
 //   PtcC2GReq_PromoteFriendship   a hero's friendship with a friend up a level (not above the account's shen
 //                          level), paid with FriendshipLevel's items and gold
 //   RpcC2BReq_GetGuildWarStatus   each guild war map's scores (0: nobody scores) and player counts, the accounts
@@ -136,9 +138,9 @@ namespace GameServer
 
         // What an answer tells of the account: a chat's sender, the escort's data, a sublimate, a friendship; a package
         // claim is refused while the account's charge doesn't pay for it, a VIP package while the account's VIP level is
-        // below it; a friend application to no held account and a mail the account doesn't hold are refused; the level
-        // ranking lists the held accounts (its first is the level's first rank); a tower reset counts on the account; a
-        // team's leave names who leaves.
+        // below it or the VIP table has no row for it, and is paid at its price; a friend application to no held account
+        // and a mail the account doesn't hold are refused; the level ranking lists the held accounts (its first is the
+        // level's first rank); a tower reset counts on the account; a team's leave names who leaves.
         private void FromAccount(AccountInfo oAccount, CData oRequest, CProtocol oAnswer)
         {
             ChargeInfo oCharge = oAccount.m_oAccountSummary.m_oChargeInfo;
@@ -205,8 +207,18 @@ namespace GameServer
                 case GameCore.PtcG2CAck_EnchantSublimate oAck:
                     oAck.m_eResult = Sublimate(oAccount, oAck);
                     break;
-                case PtcG2CAck_BuyVipPackage oAck when oAck.m_wVipLevel > oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_btVipLevel:
-                    oAck.m_eErrCode = ECliRetCode.ECRC_VIP_LEVEL_NOT_ENOUGH;
+                case PtcG2CAck_BuyVipPackage oAck:
+                    // The VIP table's package of the level, not above the account's VIP level, bought once for its price.
+                    VipTableCfg oVip = m_oTableMgr.VipTable.GetVipTableCfg((byte)oAck.m_wVipLevel);
+                    OBBENOR.SortedSet<uint> oBought = oAccount.m_oAccountMainData.m_oSetHasBuyVipPackage;
+                    oAck.m_eErrCode = oVip == null ? ECliRetCode.ECRC_TABLE_ERROR
+                        : oAck.m_wVipLevel > oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_btVipLevel ? ECliRetCode.ECRC_VIP_LEVEL_NOT_ENOUGH
+                        : oBought.Contains(oAck.m_wVipLevel) ? ECliRetCode.ECRC_HAS_BUY_VIP_PACKAGE
+                        : PayYuanBao(m_dwCurTcpLinkID, oAccount, oVip.m_dwVipPackagePrice);
+                    if (oAck.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
+                    {
+                        oBought.Add(oAck.m_wVipLevel);
+                    }
                     break;
             }
         }

@@ -104,16 +104,17 @@ namespace Game.Tests.Start
                     + "onlineRewarded = acc.OnlineRewards:GetRewards()\n"
                     + "escort = core:GetYaBiao():RequestNewJieBiao()\n"
                     // The escort's refresh (PtcG2CNtf_UpdateYaBiaoData), and the package claims of the account, which
-                    // never paid: it has no first-charge package; first charge, sum charge, month card, forever card and
-                    // the VIP 1 package (its VIP level is 0) are each refused with its code.
+                    // never paid: it has no first-charge package; first charge, sum charge, month card, forever card, the
+                    // VIP 1 package (its VIP level is 0) and VIP 2's (no row in the VIP table) are each refused with its
+                    // code; the VIP 0 package is bought.
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(325, Hear('UpdateYaBiaoData'))\ncore:GetYaBiao():RequestRefreshYaBiaoData()\n"
                     + "hasChargePackage = acc:HasChargePackage()\n"
                     + "local function Claimed(p) claims = (claims or '') .. p.m_eErrCode:GetHashCode() .. ';' end\n"
                     + "for _, id in ipairs({ 537, 541, 544, 547, 535 }) do MessageHandler.Instance:RegisterLuaProtocolHandler(id, Claimed) end\n"
-                    + "acc:GiveChargePackage()\nacc:GiveSumChargePackage(0)\nacc:GiveMonthCardPackage()\nacc:GiveForeverCardPackage()\nacc:BuyVipPackage(1)\n";
+                    + "acc:GiveChargePackage()\nacc:GiveSumChargePackage(0)\nacc:GiveMonthCardPackage()\nacc:GiveForeverCardPackage()\nacc:BuyVipPackage(1)\nacc:BuyVipPackage(2)\nacc:BuyVipPackage(0)\n";
                 YaBiaoData oEscort = w.Core.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData;
                 w.Lua(strLua, "escort");
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 9 && w.Global("escortStarted") != null && "219;280;283;1;215;".Equals(w.Global("claims"))
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 9 && w.Global("escortStarted") != null && "219;280;283;1;215;70;0;".Equals(w.Global("claims"))
                     && w.Global("refused") != null && w.Global("refused").ToString().Split(';').Length == 4));
                 Assert.Equal(new string[] { "friend189", "mail75", "task65" }, w.Global("refused").ToString().Split(';').Where(r => r != "").OrderBy(r => r));
                 // The YaBiao processor took the refreshed data; no package is recorded as given or bought.
@@ -121,7 +122,10 @@ namespace Game.Tests.Start
                 Assert.Equal(false, w.Global("hasChargePackage"));
                 Assert.True(w.Core.Account.CanGiveChargePackage());
                 Assert.Empty(w.Core.Account.AccountInfo.m_oAccountMainData.m_oMapHasGaveSumCharge);
-                Assert.True(w.Core.Account.CanBuyVipPackage(1));
+                Assert.True(w.Core.Account.CanBuyVipPackage(1) && w.Core.Account.CanBuyVipPackage(2));
+                // The VIP 0 package is recorded and paid at the VIP table's price; the account stays at VIP 0.
+                Assert.False(w.Core.Account.CanBuyVipPackage(0));
+                Assert.Equal((2000ul - 100, 0), (w.Core.Account.GetYuanBao(), (int)w.Core.Account.GetVipLevel()));
                 Assert.Equal(true, w.Global("escortStarted"));
                 Assert.Equal(true, w.Global("removeRefused"));
                 // The one who left the team is the account.

@@ -41,6 +41,7 @@
 //                          first of the first ranks); a tower reset is counted on the account; the team's leave
 //                          names who leaves (the asker, or the member kicked out)
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
+//   the guild camp's quiz  see GameServer.Quiz.cs
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -383,6 +384,7 @@ namespace GameServer
             {
                 return;
             }
+            AnswerQuiz(dwTcpLinkID, CurAccountID(), roArg, roRes);
             SortedDictionary<uint, HeroInfo> oHeroes = oAccount.m_oAccountSummary.m_oHeroList;
             HeroInfo oHero = null;
             switch (roArg)

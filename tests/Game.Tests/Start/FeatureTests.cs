@@ -104,16 +104,17 @@ namespace Game.Tests.Start
                     + "onlineRewarded = acc.OnlineRewards:GetRewards()\n"
                     + "escort = core:GetYaBiao():RequestNewJieBiao()\n"
                     // The escort's refresh (PtcG2CNtf_UpdateYaBiaoData), and the package claims of the account, which
-                    // never paid: it has no first-charge package; first charge, sum charge, month card, forever card and
-                    // the VIP 1 package (its VIP level is 0) are each refused with its code.
+                    // never paid: it has no first-charge package; first charge, sum charge, month card, forever card, the
+                    // VIP 1 package (its VIP level is 0) and VIP 2's (no row in the VIP table) are each refused with its
+                    // code; the VIP 0 package is bought.
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(325, Hear('UpdateYaBiaoData'))\ncore:GetYaBiao():RequestRefreshYaBiaoData()\n"
                     + "hasChargePackage = acc:HasChargePackage()\n"
                     + "local function Claimed(p) claims = (claims or '') .. p.m_eErrCode:GetHashCode() .. ';' end\n"
                     + "for _, id in ipairs({ 537, 541, 544, 547, 535 }) do MessageHandler.Instance:RegisterLuaProtocolHandler(id, Claimed) end\n"
-                    + "acc:GiveChargePackage()\nacc:GiveSumChargePackage(0)\nacc:GiveMonthCardPackage()\nacc:GiveForeverCardPackage()\nacc:BuyVipPackage(1)\n";
+                    + "acc:GiveChargePackage()\nacc:GiveSumChargePackage(0)\nacc:GiveMonthCardPackage()\nacc:GiveForeverCardPackage()\nacc:BuyVipPackage(1)\nacc:BuyVipPackage(2)\nacc:BuyVipPackage(0)\n";
                 YaBiaoData oEscort = w.Core.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData;
                 w.Lua(strLua, "escort");
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 9 && w.Global("escortStarted") != null && "219;280;283;1;215;".Equals(w.Global("claims"))
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 9 && w.Global("escortStarted") != null && "219;280;283;1;215;70;0;".Equals(w.Global("claims"))
                     && w.Global("refused") != null && w.Global("refused").ToString().Split(';').Length == 4));
                 Assert.Equal(new string[] { "friend189", "mail75", "task65" }, w.Global("refused").ToString().Split(';').Where(r => r != "").OrderBy(r => r));
                 // The YaBiao processor took the refreshed data; no package is recorded as given or bought.
@@ -121,7 +122,10 @@ namespace Game.Tests.Start
                 Assert.Equal(false, w.Global("hasChargePackage"));
                 Assert.True(w.Core.Account.CanGiveChargePackage());
                 Assert.Empty(w.Core.Account.AccountInfo.m_oAccountMainData.m_oMapHasGaveSumCharge);
-                Assert.True(w.Core.Account.CanBuyVipPackage(1));
+                Assert.True(w.Core.Account.CanBuyVipPackage(1) && w.Core.Account.CanBuyVipPackage(2));
+                // The VIP 0 package is recorded and paid at the VIP table's price; the account stays at VIP 0.
+                Assert.False(w.Core.Account.CanBuyVipPackage(0));
+                Assert.Equal((2000ul - 100, 0), (w.Core.Account.GetYuanBao(), (int)w.Core.Account.GetVipLevel()));
                 Assert.Equal(true, w.Global("escortStarted"));
                 Assert.Equal(true, w.Global("removeRefused"));
                 // The one who left the team is the account.
@@ -221,6 +225,31 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => w.Global("given") != null));
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("given"));
                 Assert.Equal(BRAVANIA.MultiLang.GetText("发送成功"), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
+                // The camp's quiz, started as the guild UI starts it: each question shows, and the hero's answer is the
+                // area it stands in when the question's time is up: area 1 answers A (right: it scores), between the areas
+                // nothing is sent, area 2 answers B (wrong: no score); the quiz ends after its last question.
+                Transform oTips = BRAVANIA.PVEState.Instance.BattleUI.transform.Find("Guild_Bonfire/TipsAP").GetChild(0);
+                Func<string, bool> fShows = strText => JobWorld.Label(oTips.gameObject, "Text/Text").EndsWith(strText);
+                BRAVANIA.Role oHero = BRAVANIA.UserControl.Instance.CurrentHero;
+                Func<float, float, string, bool> fWalk = (fX, fZ, strLua) =>
+                {
+                    w.Lua("UserControl.Instance.CurrentHero.Move:StartMoveByPoint(Vector2(" + fX + ", " + fZ + "), true)\n" + strLua);
+                    return w.FramesUntil(() => Vector2.Distance(oHero.GetHorizontalPosition(), new Vector2(fX, fZ)) < 0.5f);
+                };
+                Assert.True(fWalk(16, 24, "MessageHandler.Instance:RegisterLuaRpcHandler(869, function(id, arg, res) answers = (answers or '') .. arg.m_strAnswer .. res.m_dwScore .. ';' end)\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(843, Hear('finished'))"));
+                w.Lua("core.GuildProcessor:RequestStartAnswerQuestion()");
+                Assert.True(w.FramesUntil(() => fShows("What does the Swordsman fight with?")));
+                Assert.True(w.FramesUntil(() => "A10;".Equals(w.Global("answers"))));
+                Assert.True(fWalk(20, 24, ""));
+                Assert.True(w.Host.Run(10f, () => fShows("Where is the quiz held?")));
+                Assert.True(fWalk(24, 24, ""));
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard"))["finished"] != null));
+                Assert.Equal("A10;B0;", w.Global("answers"));
+                Assert.False(w.Core.GuildProcessor.isQuestionRunning());
+                // The rank poll: the account's score, and two answers given of the five it may give.
+                Assert.True(w.FramesUntil(() => JobWorld.Label(oInfo.gameObject, "UI_Guild_Bonfire_TopRank/Player/Number/Number") == "10"
+                    && JobWorld.Label(oInfo.gameObject, "UI_Guild_Bonfire_TopRank/Player/Time/Number") == "3"));
                 // The camp's exit button leaves it for the home map.
                 UICamera.Notify(oInfo.Find("Quit_bn").gameObject, "OnClick", null);
                 w.Home();

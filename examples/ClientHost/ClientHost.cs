@@ -1,9 +1,9 @@
 // The host's part of the client's start, which the Unity engine does for the game: the player's data folder
 // (Application.persistentDataPath) is a writable copy of the shipped data, the platform is set, the scene's objects
 // are made (the UI root tagged UIRoot with its UIRoot component and the children UIAttach, "Panel - HUD" and the UI
-// camera "Camera" tagged UICamera with its Camera, NGUI's UICamera and the blur effect), the loading screen's blank
-// prefab (UI/Standalone/UI_Loading_Fade) gets its SceneFadeTransition, GameManager is added to an object, and frames
-// are run.
+// camera "Camera" tagged UICamera with its Camera, NGUI's UICamera and the blur effect), blank prefabs get what their
+// art holds and the code needs (the loading screen's SceneFadeTransition, the HUD's two HUDTexts, the zone picker's
+// account row), GameManager is added to an object, and frames are run.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -54,6 +54,11 @@ namespace ClientHost
             oUICamera.AddComponent<BlurEffect>();
             // The loading screen's prefab carries its transition (art is not shipped: the blank prefab gets it).
             Resources.Load<GameObject>("UI/Standalone/UI_Loading_Fade").AddComponent<SceneFadeTransition>();
+            // So do the role HUD's floating texts (normal, then critical) and the zone picker's account row to copy.
+            GameObject oHudText = Resources.Load<GameObject>("UI/Battle/UI_HUD").transform.Find("Text").gameObject;
+            oHudText.AddComponent<HUDText>();
+            oHudText.AddComponent<HUDText>();
+            Resources.Load<GameObject>("UI/UI_Servicer").transform.Find("Servicer_Team/Scroll View/Grid").GetChild(0);
             GameObject oGame = new GameObject("GameManager");
             oGame.AddComponent<GameManager>();
             Log("GameManager started: Client {0}, PlatformManager {1}", oGame.GetComponent<Client>() != null, oGame.GetComponent<PlatformManager>() != null);

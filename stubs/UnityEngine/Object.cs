@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Object: names, the engine's null (a destroyed object compares equal to null),
 // Instantiate (clones a GameObject hierarchy with its components), Destroy, DontDestroyOnLoad, FindObjectsOfType.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -84,7 +85,8 @@ namespace UnityEngine
         }
 
         // Clones go and its children; fields of the cloned components that point into the hierarchy are pointed at the
-        // clones. The clone's behaviours get Awake and OnEnable once the whole hierarchy stands, as in the engine.
+        // clones, and each clone has its own lists and arrays (the engine copies a component's data into the clone). The
+        // clone's behaviours get Awake and OnEnable once the whole hierarchy stands, as in the engine.
         private static GameObject CloneHierarchy(GameObject original, Dictionary<object, object> map)
         {
             if (map == null)
@@ -134,9 +136,18 @@ namespace UnityEngine
             {
                 foreach (FieldInfo fi in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
+                    object value = fi.GetValue(comp);
+                    if (value is Array)
+                        fi.SetValue(comp, ((Array)value).Clone());
+                    else if (value is IList)
+                    {
+                        IList copy = (IList)Activator.CreateInstance(value.GetType(), true);
+                        foreach (object item in (IList)value)
+                            copy.Add(item);
+                        fi.SetValue(comp, copy);
+                    }
                     if (!typeof(Object).IsAssignableFrom(fi.FieldType))
                         continue;
-                    object value = fi.GetValue(comp);
                     object mapped;
                     if (value != null && map.TryGetValue(value, out mapped))
                         fi.SetValue(comp, mapped);

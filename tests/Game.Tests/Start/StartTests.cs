@@ -243,6 +243,11 @@ namespace Game.Tests.Start
                 IAttributes oHeroAttr = UserControl.Instance.CurrentHero.RoleAttribute;
                 CUnit oNpc = oCore.Scene.GetAllUnits().First(u => u.UnitType == EUnitType.EUT_NPC);
                 Assert.True(w.Host.Run(10f, () => oHeroAttr[EAttribute.ATTR_HP] < oHeroAttr[EAttribute.ATTR_MAX_HP] && Vector2.Distance(((Role)oNpc.ClientRole).GetHorizontalPosition(), oHero.GetHorizontalPosition()) < 3f));
+                // Each hit floats the HP the hero lost on its HUD (UI/Battle/UI_HUD's Text), and on no other HUD.
+                ILookup<bool, HUDText> oTexts = UnityEngine.Object.FindObjectsOfType<UIFollowTarget>().Where(f => f.target != null && f.target.name == "UI_HUDLocater")
+                    .SelectMany(f => f.transform.Find("Text").gameObject.GetComponents<HUDText>().Select(t => (f.target.parent == oHero.transform, t))).ToLookup(p => p.Item1, p => p.Item2);
+                Assert.Equal(oHeroAttr[EAttribute.ATTR_MAX_HP] - oHeroAttr[EAttribute.ATTR_HP], oTexts[true].Sum(t => t.entries.Sum(e => int.Parse(e.text))));
+                Assert.All(oTexts[false], t => Assert.Empty(t.entries));
 
                 // Skill button 1 holds the hero's skill group 1 (skill 102): a click casts it, and its buff lands on the NPC.
                 BuffList oNpcBuffs = (BuffList)oNpc.GetComponent(EUnitComponentType.BuffList);

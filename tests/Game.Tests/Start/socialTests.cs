@@ -34,8 +34,6 @@ namespace Game.Tests.Start
             using (StartWorld w = new StartWorld())
             {
                 w.LogIn();
-                // The picker's prefab is art: its account page's grid holds one row to copy.
-                Resources.Load<GameObject>("UI/UI_Servicer").transform.Find("Servicer_Team/Scroll View/Grid").GetChild(0);
                 // Back at the login screen: the zone list asks the server for the user's accounts and shows them.
                 string strLua = StartWorld.LuaUI + "local function Nop() end\n"
                     + "CoreCallBack.Instance:RegisterLoginCallback(Nop, Nop, Nop, Nop, function(nRetCode) loginCode = nRetCode end, function(oInfo) loggedOut = true end)\n"

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.GameObject (Unity 4 API): components, activity, tags, Find, and the blank placeholder
 // that stands for missing art. A placeholder (what Resources.Load gives for a prefab that isn't on disk) answers
 // the lookups the code makes on a real prefab: Transform.Find of a path or GetChild makes blank children, and
-// GetComponent of a concrete component type adds a blank one.
+// GetComponent of a concrete engine or NGUI component type adds a blank one (of a game script: none, as the engine).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -210,7 +210,9 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(comp) && !comp.m_destroyed)
                     return comp;
             }
-            if (m_isPlaceholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
+            // Art is made of the engine's and NGUI's components; the game's own scripts on it are those the game adds.
+            if (m_isPlaceholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type)
+                && (type.Assembly == typeof(GameObject).Assembly || type.Assembly.GetName().Name == "NGUI"))
                 return AddComponent(type);
             return null;
         }

@@ -163,6 +163,30 @@ namespace Game.Tests.Start
         }
 
         [Fact]
+        public void B11_A_story_with_a_character_shows_it_and_its_line_and_one_click_ends_it()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                // A story in the data's Tables/Stories.txt that brings the bandit (role 2001) on screen as it speaks.
+                string strStories = Path.Combine(Application.persistentDataPath, "Data", "Tables", "Stories.txt");
+                File.WriteAllText(strStories, File.ReadAllText(strStories).Replace("StorySystem\tend", string.Join("\r\n", "Story\tbegin", "\tname\thalt",
+                    "\tGroup\tbegin", "\t\tTrace\tbegin", "\t\t\tRoleCreateEvent\tbegin", "\t\t\t\troleID\t2001", "\t\t\t\tisLeftRole\tTrue", "\t\t\tRoleCreateEvent\tend",
+                    "\t\t\tLineEvent\tbegin", "\t\t\t\tspeakerName\tBandit", "\t\t\t\tline\tHalt!", "\t\t\tLineEvent\tend", "\t\tTrace\tend", "\tGroup\tend", "Story\tend", "StorySystem\tend")));
+                Assert.Equal(true, w.Lua(StartWorld.LuaUI + "StoryPlayer.Instance:ReloadStoryFile()\nplayed = StoryPlayer.Instance:Play('halt', false)", "played"));
+                // The bandit stands in the left dialog's role holder, its name and line shown, until a click
+                // (the line's click prompt shows).
+                Transform oStory = null;
+                Assert.True(w.FramesUntil(() => (oStory = GameObject.Find("UI_Story(Clone)")?.transform) != null && oStory.Find("Foreground/Dialog/NPC_01/Textwidget/Skip").gameObject.activeSelf));
+                Transform oDialog = oStory.Find("Foreground/Dialog/NPC_01");
+                Assert.Equal(1, oDialog.Find("Hero_model/Role").childCount);
+                Assert.Equal(("Bandit", "Halt!"), (JobWorld.Label(oDialog.gameObject, "Textwidget/title/text"), JobWorld.Label(oDialog.gameObject, "Textwidget/Text")));
+                UICamera.Notify(oStory.Find("ClickableArea").gameObject, "OnClick", null);
+                Assert.True(w.FramesUntil(() => !StoryPlayer.Instance.IsPlaying()));
+            }
+        }
+
+        [Fact]
         public void B8_B9_A_mission_started_in_Lua_after_the_login_is_fought_won_left_swept_then_lost_and_an_elite_match_is_watched()
         {
             using (StartWorld w = new StartWorld())

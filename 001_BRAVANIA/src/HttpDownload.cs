@@ -91,7 +91,7 @@ public class HttpDownload
             m_errMsg = string.Empty;
         }
         // The worker is created once and then polls every 100 ms between downloads. Disabling
-        // aborts it and clears it, so a later call starts a new one.
+        // clears it and it ends at its next pass, so a later call starts a new one.
         if (m_thread == null)
         {
             m_thread = new Thread(Down);
@@ -159,7 +159,9 @@ public class HttpDownload
             var isNeedDown = false;
             lock (m_lockObj)
             {
-                if (!m_enable)
+                // A worker that disabling cleared ends even when the downloader is on again, so that no
+                // two of them take the same download.
+                if (!m_enable || m_thread != Thread.CurrentThread)
                 {
                     break;
                 }

@@ -70,13 +70,25 @@ namespace Game.Tests.Client
         public readonly List<string> Ranges = new List<string>();
         public readonly List<string> Requests = new List<string>();
         public readonly string Url;
-        private readonly HttpListener m_listener = new HttpListener();
+        private readonly HttpListener m_listener;
 
         public LocalHttp()
         {
-            Url = string.Format("http://127.0.0.1:{0}/", ClientKit.FreePort());
-            m_listener.Prefixes.Add(Url);
-            m_listener.Start();
+            // A probed port can be taken before it is bound (by another program's connection): then another.
+            for (int i = 0; m_listener == null; i++)
+            {
+                HttpListener listener = new HttpListener();
+                Url = string.Format("http://127.0.0.1:{0}/", ClientKit.FreePort());
+                listener.Prefixes.Add(Url);
+                try
+                {
+                    listener.Start();
+                    m_listener = listener;
+                }
+                catch (HttpListenerException) when (i < 4)
+                {
+                }
+            }
             new Thread(Serve) { IsBackground = true }.Start();
         }
 

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using BRAVANIA;
 using core.buff;
 using core.unit;
@@ -24,21 +26,39 @@ namespace Game.Tests.Start
     // game-server stand-in, and the host on a copy of the shipped data, logged in as "tester".
     public sealed class StartWorld : IDisposable
     {
-        public readonly CGameServer Server = new CGameServer();
+        public readonly CGameServer Server;
         public readonly CClientHost Host;
         private readonly string m_strPatch = Path.Combine(Path.GetTempPath(), "patch-" + Guid.NewGuid().ToString("N"));
 
         public StartWorld()
         {
-            int nPort = ClientKit.FreePort();
-            int nHttpPort = ClientKit.FreePort();
+            // A probed port can be taken before the server binds it (by another program's connection, or probed twice):
+            // then the server starts on others.
+            int nPort = 0, nHttpPort = 0;
+            for (int i = 0; Server == null; i++)
+            {
+                nPort = ClientKit.FreePort();
+                nHttpPort = ClientKit.FreePort();
+                CGameServer oServer = new CGameServer();
+                try
+                {
+                    Assert.True(oServer.Start((ushort)nPort, nHttpPort, m_strPatch));
+                    Server = oServer;
+                }
+                catch (HttpListenerException) when (i < 4)
+                {
+                    oServer.Stop();
+                }
+                catch (SocketException) when (i < 4)
+                {
+                }
+            }
             string strShipped = Path.Combine(CClientHost.FindFolder(Path.Combine("stubs", "GameServer", "patch")), "StandaloneWindows");
             Directory.CreateDirectory(Path.Combine(m_strPatch, "StandaloneWindows"));
             foreach (string strFile in Directory.GetFiles(strShipped))
             {
                 File.WriteAllText(Path.Combine(m_strPatch, "StandaloneWindows", Path.GetFileName(strFile)), File.ReadAllText(strFile).Replace("port=\"9100\"", "port=\"" + nPort + "\""));
             }
-            Assert.True(Server.Start((ushort)nPort, nHttpPort, m_strPatch));
             PlayerPrefs.SetString("UserName", "tester");
             // As in a new process: no objects or core left from other tests, no loading screen tips read, the
             // downloader on (a client's quit switches it off).

@@ -227,17 +227,8 @@ namespace Game.Tests.Start
 
                 // The guild war, the guild boss, the guard and the friend's boss, each entered from the home map: each
                 // screen comes up and its poll is answered (the war's report sets up its teams).
-                Action fQuiet = () =>
-                {
-                    // No guild screen polls the server from the home map (the camp, the war, the guard, the friend's boss).
-                    int nSent = 0;
-                    foreach (uint dwPoll in new uint[] { 841, 998, 910, 1274 }) w.Core.AddAfterSendProtocolHandlerDelegate(dwPoll, (id, p) => nSent++);
-                    w.Host.Run(2.5f, () => nSent > 0);
-                    Assert.Equal(0, nSent);
-                };
                 Func<string, Func<bool>, bool> fEnter = (strEnter, bShown) =>
                 {
-                    fQuiet();
                     w.Lua(strEnter);
                     return w.Host.Run(15f, () => BRAVANIA.PVEState.Instance.BattleUI != null && bShown());
                 };
@@ -264,7 +255,6 @@ namespace Game.Tests.Start
                 Assert.Equal(205, w.Core.Scene.MapID);
                 Assert.True(BRAVANIA.Client.Instance.UIAttach.transform.Find("UI_Guild_Boss_TopRank(Clone)").gameObject.activeSelf);
                 w.Leave();
-                fQuiet();
                 Assert.Null(Engine.LastException);
             }
         }

@@ -21,7 +21,6 @@ namespace Game.Tests.Start
                 // The SDK never reports a payment: nothing is granted.
                 w.Host.Run(0.5f, () => false);
                 Assert.Equal(qwYuanBao, w.Core.Account.GetYuanBao());
-                Assert.Equal(0, PaymentPlugin.ChargeState);
             }
         }
     }

@@ -183,7 +183,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void B8_B9_A_mission_started_in_Lua_after_the_login_is_fought_won_left_swept_then_lost_and_an_elite_match_is_watched()
+        public void B8_B9_A_mission_started_in_Lua_after_the_login_is_fought_won_left_swept_then_lost()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -318,13 +318,6 @@ namespace Game.Tests.Start
                 }));
                 Assert.False(PveFinishUI.Instance.IsSuccessed);
                 Assert.True(oCore.Account.IsAllHeroDead());
-                w.Leave();
-
-                // Watching an elite match enters its map as a spectator: the watcher is in neither team.
-                w.Lua("EliteProcessor.WatchMatch(CoreProxy.GetGameCore():GetAccount():GetAccountID(), 1, 0, luanet.import_type('EEliteMatchType').Group1)");
-                Assert.True(w.Host.Run(15f, () => SpectatorUI.Instance != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
-                Assert.True(PVEState.Instance.IsSpectator);
-                Assert.Equal(102, oCore.Scene.MapID);
                 w.Leave();
                 Assert.Null(Engine.LastException);
             }

@@ -17,6 +17,9 @@ namespace Game.Tests.Start
                 w.LogIn();
                 w.Lua("EliteProcessor.WatchMatch(CoreProxy.GetGameCore():GetAccount():GetAccountID(), 1, 0, luanet.import_type('EEliteMatchType').Group1)");
                 Assert.True(w.Host.Run(15f, () => BRAVANIA.SpectatorUI.Instance != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                // The watcher is in the match's map and in neither team.
+                Assert.True(BRAVANIA.PVEState.Instance.IsSpectator);
+                Assert.Equal(102, w.Core.Scene.MapID);
                 // A line typed in the spectator's chat box and sent comes back from the match's server as a row under
                 // the two hidden row templates.
                 Transform oJYZ = GameObject.Find("UI_JYZ(Clone)").transform;

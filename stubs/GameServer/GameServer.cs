@@ -157,9 +157,8 @@ namespace GameServer
                     AccountSummaryInfo oHeld = m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oAccountSummaryInfo;
                     oList.m_oVecAccountBriefInfo.Add(new AccountBriefInfo
                     {
-                        m_qwAccountID = qwAccountID, m_wSrcZoneID = oHeld.m_wSrcZoneID, m_wBirthZoneID = oHeld.m_wSrcZoneID,
-                        m_strUserIdentity = oArg.m_strUserIdentity, m_strAccountName = oHeld.m_strName,
-                        m_dwHeadImageID = oHeld.m_dwHeadImageID, m_wLevel = oHeld.m_wLevel, m_btVipLevel = oHeld.m_btVipLevel
+                        m_wBirthZoneID = oHeld.m_wSrcZoneID, m_strAccountName = oHeld.m_strName,
+                        m_dwHeadImageID = oHeld.m_dwHeadImageID, m_wLevel = oHeld.m_wLevel
                     });
                 }
                 m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oList, 0, true);

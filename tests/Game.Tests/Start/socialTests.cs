@@ -28,6 +28,8 @@ namespace Game.Tests.Start
                 Transform oTable = oJYZ.Find("Player_Message/Scroll View/Table");
                 Assert.True(w.FramesUntil(() => oTable.childCount == 3));
                 Assert.Equal(("tester:", "go blue"), (JobWorld.Label(oTable.GetChild(2).gameObject, "Name"), JobWorld.Label(oTable.GetChild(2).gameObject, "Text")));
+                // Leaving the watched match drops the spectator's UI with the match's level.
+                w.Leave();
             }
         }
 

@@ -17,6 +17,9 @@ namespace Game.Tests.Start
                 w.LogIn();
                 w.Lua("EliteProcessor.WatchMatch(CoreProxy.GetGameCore():GetAccount():GetAccountID(), 1, 0, luanet.import_type('EEliteMatchType').Group1)");
                 Assert.True(w.Host.Run(15f, () => BRAVANIA.SpectatorUI.Instance != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                // The watcher is in the match's map and in neither team.
+                Assert.True(BRAVANIA.PVEState.Instance.IsSpectator);
+                Assert.Equal(102, w.Core.Scene.MapID);
                 // A line typed in the spectator's chat box and sent comes back from the match's server as a row under
                 // the two hidden row templates.
                 Transform oJYZ = GameObject.Find("UI_JYZ(Clone)").transform;
@@ -35,6 +38,8 @@ namespace Game.Tests.Start
                 Transform oTable = oJYZ.Find("Player_Message/Scroll View/Table");
                 Assert.True(w.FramesUntil(() => oTable.childCount == 3));
                 Assert.Equal(("tester:", "go blue"), (JobWorld.Label(oTable.GetChild(2).gameObject, "Name"), JobWorld.Label(oTable.GetChild(2).gameObject, "Text")));
+                // Leaving the watched match drops the spectator's UI with the match's level.
+                w.Leave();
             }
         }
 

@@ -40,7 +40,8 @@ namespace UnityEngine
                 Time.Advance(deltaTime);
                 Input.NextFrame();
 
-                while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
+                // A paused game (time scale and fixed step 0) runs no FixedUpdate, as in the engine.
+                while (Time.fixedDeltaTime > 0f && Time.fixedTime + Time.fixedDeltaTime <= Time.time)
                 {
                     Time.fixedTime += Time.fixedDeltaTime;
                     foreach (MonoBehaviour mb in Live())

@@ -242,7 +242,9 @@ namespace Game.Tests.Start
                     return w.Host.Run(15f, () => BRAVANIA.PVEState.Instance.BattleUI != null && bShown());
                 };
                 Func<string, bool> fHeard = id => ((NLua.LuaTable)w.Global("heard"))[id] != null;
-                Assert.True(fEnter("core.GuildProcessor:ReqEnterWar(9986, heroes)", () => BRAVANIA.WarUI.Instance != null && BRAVANIA.WarUI.Instance.IsTeamInited));
+                // The war's pause button is shown only once the scene starts, which may come after the war's report.
+                Assert.True(fEnter("core.GuildProcessor:ReqEnterWar(9986, heroes)", () => BRAVANIA.WarUI.Instance != null && BRAVANIA.WarUI.Instance.IsTeamInited
+                    && BRAVANIA.PVEState.Instance.BattleUI.transform.Find("Center_bn/Grid/pause").gameObject.activeSelf));
                 // The war's pause menu polls the war's status and shows its three maps (the account in the first); its
                 // resume button closes it, its main menu button leaves the war.
                 Transform oBattle = BRAVANIA.PVEState.Instance.BattleUI.transform;

@@ -35,5 +35,43 @@ namespace Game.Tests.Start
                 Assert.Null(Engine.LastException);
             }
         }
+
+        [Fact]
+        public void B8_In_a_mission_the_pause_menu_stops_the_battle_resumes_it_and_leaves()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nCoreProxy.GetGameCore():GetCampaign():StartMission(101, heroes)");
+                Transform oUI = null;
+                Assert.True(w.Host.Run(15f, () =>
+                {
+                    GameObject oStory = GameObject.Find("UI_Story(Clone)");
+                    if (oStory != null) UICamera.Notify(oStory.transform.Find("ClickableArea").gameObject, "OnClick", null);
+                    oUI = PVEState.Instance.BattleUI?.transform;
+                    return oStory == null && !StoryPlayer.Instance.IsPlaying() && oUI != null && oUI.Find("pause").gameObject.activeSelf;
+                }));
+
+                // The pause button opens the menu and stops the game's time; the frames go on.
+                UICamera.Notify(oUI.Find("pause").gameObject, "OnClick", null);
+                Transform oPause = oUI.Find("UI_pause(Clone)");
+                Assert.True(oPause.gameObject.activeSelf);
+                float fTime = Time.time;
+                int nFrame = Time.frameCount;
+                w.Host.Run(0.3f, () => false);
+                Assert.Equal(fTime, Time.time);
+                Assert.True(Time.frameCount > nFrame);
+                // Return closes it and the time runs again; the main menu button leaves the mission.
+                UICamera.Notify(oPause.Find("Return_bn").gameObject, "OnClick", null);
+                w.Host.Run(0.3f, () => false);
+                Assert.False(oPause.gameObject.activeSelf);
+                Assert.True(Time.time > fTime);
+                UICamera.Notify(oUI.Find("pause").gameObject, "OnClick", null);
+                UICamera.Notify(oPause.Find("main_bn").gameObject, "OnClick", null);
+                w.Home();
+                Assert.Equal(1f, Time.timeScale);
+                Assert.Null(Engine.LastException);
+            }
+        }
     }
 }

@@ -37,7 +37,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void B8_In_a_mission_the_pause_menu_stops_the_battle_resumes_it_and_leaves()
+        public void B8_In_a_mission_skill_1_shows_its_area_and_the_pause_menu_stops_the_battle_resumes_it_and_leaves()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -51,6 +51,14 @@ namespace Game.Tests.Start
                     oUI = PVEState.Instance.BattleUI?.transform;
                     return oStory == null && !StoryPlayer.Instance.IsPlaying() && oUI != null && oUI.Find("pause").gameObject.activeSelf;
                 }));
+
+                // A press on skill button 1 shows skill 102's area (Skill.txt's AreaType) under the hero; the release hides it.
+                Role oHero = UserControl.Instance.CurrentHero;
+                GameObject oSkill1 = PVEState.Instance.GetSkillButton().GetSkillButtonUI(0);
+                Func<GameObject> fArea = () => UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(o => o.name.Contains("FX_Sign_area_shanxing_90"));
+                Assert.True(w.Host.Run(3f, () => { UICamera.Notify(oSkill1, "OnPress", true); return fArea() != null && fArea().transform.position == oHero.transform.position; }));
+                UICamera.Notify(oSkill1, "OnPress", false);
+                Assert.True(w.Host.Run(1f, () => fArea() == null));
 
                 // The pause button opens the menu and stops the game's time; the frames go on.
                 UICamera.Notify(oUI.Find("pause").gameObject, "OnClick", null);

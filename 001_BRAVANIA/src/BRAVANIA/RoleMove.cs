@@ -171,9 +171,9 @@ namespace BRAVANIA
         {
             if(RequestMoveState == (int)MOVE_STATE.MS_REQUEST_TWO)
             {
-                // Hit fly, jump back, hit rush and hit back end on a timer rather than on reaching
-                // a target.
-                if((m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITFLY || m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_SKILLCHARGE ||
+                // Hit fly, hit rush and hit back (the core's one backward rush, the jump back too)
+                // end on a timer rather than on reaching a target.
+                if((m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITFLY ||
                     m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITRUSH || m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITBACK)
                     )
                 {
@@ -860,11 +860,11 @@ namespace BRAVANIA
 
         public void StopHitBack()
         {
-            if(m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_SKILLCHARGE)
+            if(m_role.CoreUnit.GetMoveState() == EMoveState.MOVE_STATE_HITBACK)
             {
                 // Moving all three times 100000 ms back puts the end in the past. This holds even
                 // when FixedUpdate rebuilds it from TickCount plus m_nHitRushAddTime, so the next
-                // tick ends the knock-back. Only a jump-back is cut short this way.
+                // tick ends the knock-back. Only a jump back (the core's hit back) is cut short this way.
                 m_nHitRushStartTime -= 100000;
                 m_nHitRushEndTime -= 100000;
                 m_nHitRushAddTime -= 100000;

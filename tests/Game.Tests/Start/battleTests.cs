@@ -37,7 +37,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void B8_In_a_mission_skill_1_shows_its_area_and_the_pause_menu_stops_the_battle_resumes_it_and_leaves()
+        public void B8_C5_In_a_mission_skill_1_shows_its_area_the_pause_menu_stops_and_resumes_the_battle_a_skill_charge_runs_unbroken_and_the_menu_leaves()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -69,11 +69,27 @@ namespace Game.Tests.Start
                 w.Host.Run(0.3f, () => false);
                 Assert.Equal(fTime, Time.time);
                 Assert.True(Time.frameCount > nFrame);
-                // Return closes it and the time runs again; the main menu button leaves the mission.
+                // Return closes it and the time runs again.
                 UICamera.Notify(oPause.Find("Return_bn").gameObject, "OnClick", null);
                 w.Host.Run(0.3f, () => false);
                 Assert.False(oPause.gameObject.activeSelf);
                 Assert.True(Time.time > fTime);
+
+                // A free skill charge (a skill's SkillCharge, ESCT_FREE) runs the hero the held stick's way at its speed in
+                // RoleMove's MOVE_STATE_SKILLCHARGE steps: at 5 m/s, 3 m in about 0.6 s of game time; steps cut on
+                // a jump back's rush timer or by the stick took twice that.
+                oHero.CoreUnit.UnitAiMgr.StartFreeCharge(102, true, oHero.CoreUnit.GetRunSpeed() * 10000f, -1f);
+                w.Lua("import('UnityEngine')\nEngine.PressMouse(200, 300)");
+                Assert.True(w.Host.Run(1f, () => Input.GetMouseButton(0)));
+                w.Lua("Engine.MoveMouse(400, 300)");
+                Vector2 vFrom = oHero.GetHorizontalPosition();
+                fTime = Time.time;
+                Assert.True(w.Host.Run(3f, () => Vector2.Distance(vFrom, oHero.GetHorizontalPosition()) > 3f));
+                Assert.True(Time.time - fTime < 0.9f, (Time.time - fTime).ToString());
+                w.Lua("Engine.ReleaseMouse()");
+                oHero.CoreUnit.UnitAiMgr.StopSkillCharge();
+
+                // The main menu button leaves the mission.
                 UICamera.Notify(oUI.Find("pause").gameObject, "OnClick", null);
                 UICamera.Notify(oPause.Find("main_bn").gameObject, "OnClick", null);
                 w.Home();

@@ -84,5 +84,67 @@ namespace Game.Tests.Start
                 Assert.Null(Engine.LastException);
             }
         }
+
+        [Fact]
+        public void B8_C5_In_a_mission_skill_1_shows_its_area_the_pause_menu_stops_and_resumes_the_battle_a_skill_charge_runs_unbroken_and_the_menu_leaves()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nCoreProxy.GetGameCore():GetCampaign():StartMission(101, heroes)");
+                Transform oUI = null;
+                Assert.True(w.Host.Run(15f, () =>
+                {
+                    GameObject oStory = GameObject.Find("UI_Story(Clone)");
+                    if (oStory != null) UICamera.Notify(oStory.transform.Find("ClickableArea").gameObject, "OnClick", null);
+                    oUI = PVEState.Instance.BattleUI?.transform;
+                    return oStory == null && !StoryPlayer.Instance.IsPlaying() && oUI != null && oUI.Find("pause").gameObject.activeSelf;
+                }));
+
+                // A press on skill button 1 shows skill 102's area (Skill.txt's AreaType) under the hero; the release hides it.
+                Role oHero = UserControl.Instance.CurrentHero;
+                GameObject oSkill1 = PVEState.Instance.GetSkillButton().GetSkillButtonUI(0);
+                Func<GameObject> fArea = () => UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(o => o.name.Contains("FX_Sign_area_shanxing_90"));
+                Assert.True(w.Host.Run(3f, () => { UICamera.Notify(oSkill1, "OnPress", true); return fArea() != null && fArea().transform.position == oHero.transform.position; }));
+                UICamera.Notify(oSkill1, "OnPress", false);
+                Assert.True(w.Host.Run(1f, () => fArea() == null));
+
+                // The pause button opens the menu and stops the game's time; the frames go on.
+                UICamera.Notify(oUI.Find("pause").gameObject, "OnClick", null);
+                Transform oPause = oUI.Find("UI_pause(Clone)");
+                Assert.True(oPause.gameObject.activeSelf);
+                float fTime = Time.time;
+                int nFrame = Time.frameCount;
+                w.Host.Run(0.3f, () => false);
+                Assert.Equal(fTime, Time.time);
+                Assert.True(Time.frameCount > nFrame);
+                // Return closes it and the time runs again.
+                UICamera.Notify(oPause.Find("Return_bn").gameObject, "OnClick", null);
+                w.Host.Run(0.3f, () => false);
+                Assert.False(oPause.gameObject.activeSelf);
+                Assert.True(Time.time > fTime);
+
+                // A free skill charge (a skill's SkillCharge, ESCT_FREE) runs the hero the held stick's way at its speed in
+                // RoleMove's MOVE_STATE_SKILLCHARGE steps: at 5 m/s, 3 m in about 0.6 s of game time; steps cut on
+                // a jump back's rush timer or by the stick took twice that.
+                oHero.CoreUnit.UnitAiMgr.StartFreeCharge(102, true, oHero.CoreUnit.GetRunSpeed() * 10000f, -1f);
+                w.Lua("import('UnityEngine')\nEngine.PressMouse(200, 300)");
+                Assert.True(w.Host.Run(1f, () => Input.GetMouseButton(0)));
+                w.Lua("Engine.MoveMouse(400, 300)");
+                Vector2 vFrom = oHero.GetHorizontalPosition();
+                fTime = Time.time;
+                Assert.True(w.Host.Run(3f, () => Vector2.Distance(vFrom, oHero.GetHorizontalPosition()) > 3f));
+                Assert.True(Time.time - fTime < 0.9f, (Time.time - fTime).ToString());
+                w.Lua("Engine.ReleaseMouse()");
+                oHero.CoreUnit.UnitAiMgr.StopSkillCharge();
+
+                // The main menu button leaves the mission.
+                UICamera.Notify(oUI.Find("pause").gameObject, "OnClick", null);
+                UICamera.Notify(oPause.Find("main_bn").gameObject, "OnClick", null);
+                w.Home();
+                Assert.Equal(1f, Time.timeScale);
+                Assert.Null(Engine.LastException);
+            }
+        }
     }
 }

@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests.Start
 {
     [Collection("Start")]
-    public class battleTests
+    public class BattleTests
     {
         [Fact]
         public void C10_The_battle_UI_auto_button_hands_the_hero_to_its_auto_play_AI_which_fights_the_NPCs()

@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests.Start
 {
     [Collection("Start")]
-    public class developTests
+    public class DevelopTests
     {
         [Fact]
         public void C7_B14_A_hero_learns_a_bought_kungfu_in_each_slot_and_goes_up_a_kungfu_level()

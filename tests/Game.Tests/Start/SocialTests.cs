@@ -7,7 +7,7 @@ namespace Game.Tests.Start
 {
     // Spectating and the login screen's zone list from the start, as the game's Lua UI reaches them.
     [Collection("Start")]
-    public class socialTests
+    public class SocialTests
     {
         [Fact]
         public void B10_The_spectator_of_the_elite_match_sends_a_chat_line_that_shows_with_its_name()

@@ -1016,7 +1016,7 @@ namespace BRAVANIA {
                 }
                 else
                 {
-                    if (startMoveEvent.MoveState == EMoveState.EMoveState_HitTarget)
+                    if (startMoveEvent.MoveState == EMoveState.MOVE_STATE_SKILLCHARGE)
                     {
                         Move.StartMoveByPoint(new Vector2(startMoveEvent.DstPos.m_fX, startMoveEvent.DstPos.m_fZ), false, true);
                     }

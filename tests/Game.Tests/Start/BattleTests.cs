@@ -86,7 +86,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void B8_C5_In_a_mission_skill_1_shows_its_area_the_pause_menu_stops_and_resumes_the_battle_a_skill_charge_runs_unbroken_and_the_menu_leaves()
+        public void B8_C5_In_a_mission_skill_1_shows_its_area_the_pause_menu_stops_and_resumes_the_battle_skill_charges_run_unbroken_and_to_their_target_and_the_menu_leaves()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -136,6 +136,18 @@ namespace Game.Tests.Start
                 Assert.True(w.Host.Run(3f, () => Vector2.Distance(vFrom, oHero.GetHorizontalPosition()) > 3f));
                 Assert.True(Time.time - fTime < 0.9f, (Time.time - fTime).ToString());
                 w.Lua("Engine.ReleaseMouse()");
+                oHero.CoreUnit.UnitAiMgr.StopSkillCharge();
+
+                // A charge at a unit (a skill's SkillCharge at its target): the AI's StartMove action asks the core's
+                // MOVE_STATE_SKILLCHARGE start, which runs the hero to the NPC's spot at the charge's speed (three times its
+                // run: 1.4 m in about 0.15 s); read as a plain start it walked there, in about 0.35 s.
+                CUnit oNpc = w.Core.Scene.GetAllUnits().Where(u => u.UnitType == EUnitType.EUT_NPC).OrderBy(u => CGeometry2D.Distance(u.Position.Coordinate, oHero.CoreUnit.Position.Coordinate)).First();
+                Vector2 vTo = new Vector2(oNpc.Position.Coordinate.m_fX, oNpc.Position.Coordinate.m_fZ);
+                Assert.True(oHero.CoreUnit.UnitAiMgr.StartSkillCharge(oNpc.UnitID, 102, true, oHero.CoreUnit.GetRunSpeed() * 30000f));
+                fTime = Time.time;
+                Assert.True(oHero.CoreUnit.UnitAiMgr.StartMove(vTo.x, vTo.y, oNpc.UnitID));
+                Assert.True(w.Host.Run(2f, () => Vector2.Distance(vTo, oHero.GetHorizontalPosition()) < 0.1f));
+                Assert.True(Time.time - fTime < 0.25f, (Time.time - fTime).ToString());
                 oHero.CoreUnit.UnitAiMgr.StopSkillCharge();
 
                 // The main menu button leaves the mission.

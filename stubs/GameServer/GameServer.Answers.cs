@@ -44,9 +44,11 @@
 //                          the other arena entrants with their ranks
 //   RpcC2GReq_FinishScene  a won tower floor of the account's layer raises it, told in PtcG2CNtf_UpdateTowersLayer
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
-//   acupoints and gems     an unlock opens the hero's next acupoint; a gem the account holds is inlaid in the acupoint
-//                          its GemstoneIndex names (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold)
-//   RpcC2GReq_FinishScene  a won mission gives the settings' experience, the level raised by the player level table
+//   acupoints and gems     an unlock opens the hero's next acupoint (ECRC_TABLE_ERROR past AcupointUnlock's rows); a
+//                          gem the account holds is inlaid in the acupoint its GemstoneIndex names
+//                          (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold)
+//   RpcC2GReq_FinishScene  a won mission gives its map's stamina costs (enter and finish) as experience, as the finish
+//                          UI shows it, the level raised by the player level table
 //                          (PtcG2CNtf_PlayerExpChange, PtcG2CNtf_UpdateBattleLevel)
 //   the guild camp's quiz  see GameServer.Quiz.cs
 using System;
@@ -596,9 +598,13 @@ namespace GameServer
                     ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oReward.m_dwItemID, oReward.m_wItemCount } }, true);
                     break;
                 case UnlockAcupointArg oArg:
-                    // The hero's next acupoint, at level 1 (the client adds it as the reply comes).
+                    // The hero's next acupoint, at level 1 (the client adds it as the reply comes), if AcupointUnlock has its row.
                     HeroInfo oOpened;
-                    if (oHeroes.TryGetValue(oArg.m_dwHeroID, out oOpened))
+                    if (oHeroes.TryGetValue(oArg.m_dwHeroID, out oOpened) && m_oTableMgr.AcupointUnlockTable.GetAcupointUnlock(oOpened.m_oAcupointInfo.Count) == null)
+                    {
+                        ((ECliRetCodeRes)roRes).m_eResult = ECliRetCode.ECRC_TABLE_ERROR;
+                    }
+                    else if (oOpened != null)
                     {
                         oOpened.m_oAcupointInfo.Add(new AcupointData { m_nIndex = oOpened.m_oAcupointInfo.Count, m_wLevel = 1 });
                     }
@@ -607,7 +613,8 @@ namespace GameServer
                     ((ECliRetCodeRes)roRes).m_eResult = Inlay(oAccount, oArg);
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_bIsWin && oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_CAMPAIGN:
-                    GainExp(dwTcpLinkID, oAccount, uint.Parse(SecurityParser.FirstChildElement(m_oSettings, "drops").Attribute("exp")));
+                    MapCfg oWon = m_oTableMgr.MapCfgTable.GetMapCfg(m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID);
+                    GainExp(dwTcpLinkID, oAccount, oWon.m_dwEnterTiLiCost + oWon.m_dwFinishTiLiCost);
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_HUNDREDS_TOWERS && oArg.m_oFinishSceneInfo.m_bIsWin:
                     // A won floor of the account's layer (the tower map's nine maps a layer from the base map) raises it.

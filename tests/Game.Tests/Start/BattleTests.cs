@@ -32,8 +32,11 @@ namespace Game.Tests.Start
                 // With no other input the hero walks to the NPCs and casts its skills until the room clears.
                 Func<string> fGold = () => PveFinishUI.Instance == null ? null : PveFinishUI.Instance.transform.Find("Loot_Item/Loot/Grid/Gold/number_have").GetComponent<UILabel>().text;
                 Assert.True(w.Host.Run(60f, () => fGold() == "300"));
-                // The won mission's experience raises the account's level: the finish UI shows it, the device's SDK hears it.
+                // The won mission's experience, its map's stamina costs (50 + 100), raises the account's level: the finish UI
+                // shows both, the device's SDK hears it.
                 Assert.True(w.Host.Run(5f, () => Game.Tests.ClientJobs.JobWorld.Label(PveFinishUI.Instance.gameObject, "Hero_Info/Grid/Team_Title/Team_Level/number") == "1"));
+                Assert.True(w.Host.Run(5f, () => Game.Tests.ClientJobs.JobWorld.Label(PveFinishUI.Instance.gameObject, "Hero_Info/Grid/Team_Title/Team_EXP/number") == "+150"));
+                Assert.Equal(50u, oCore.Account.GetExp());
                 Assert.Equal(1, oCore.Account.GetLevel());
                 Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.SubmitUserInfoOnRoleLvChange", AndroidJavaObject.Calls);
                 Assert.Null(Engine.LastException);

@@ -41,7 +41,7 @@
 //                          first of the first ranks); a tower reset is counted on the account, and refused above
 //                          the VIP table's reset limit for its VIP level (ECRC_TOWERS_OVER_RESET); the team's leave
 //                          names who leaves (the asker, or the member kicked out); the arena's match list holds
-//                          the other arena entrants with their ranks
+//                          the other arena entrants with their ranks; an arena team set is the account's defence team
 //   RpcC2GReq_FinishScene  a won tower floor of the account's layer raises it, told in PtcG2CNtf_UpdateTowersLayer
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 //   acupoints and gems     an unlock opens the hero's next acupoint (ECRC_TABLE_ERROR past AcupointUnlock's rows); a
@@ -189,6 +189,9 @@ namespace GameServer
                     oTowers.m_dwLeftCount = 1;
                     oAck.m_dwResetCount = ++oTowers.m_dwResetCount;
                     oAck.m_dwLeftCount = oTowers.m_dwLeftCount;
+                    break;
+                case PtcM2CAck_SetArenaTeam oTeam:
+                    oAccount.m_oAccountSummary.m_oArenaData.m_oArenaDefenceHeros = new List<uint>(oTeam.m_oArenaTeam);
                     break;
                 case PtcM2CNtf_GetMatchInfo oMatch:
                     oMatch.m_oMatchedPlayers = ArenaEntrants().Where(a => a != oAccount).Select(a => new RankInfo { m_qwAccountID = a.m_qwAccountID, m_strName = a.m_oAccountSummary.m_oAccountSummaryInfo.m_strName,

@@ -14,9 +14,9 @@
 //   PtcC2BReq_WatchMatch   the enter notice for the settings' elite match map, its queue teams without the watcher,
 //                          their account names; once it starts PtcG2CNtf_SyncAllUnitInfo with each player's hero
 //   the arena              entered (PtcC2GReq_EnterScene of an EMT_OFFLINE_ARENA map) against the entrant at the
-//                          request's rank, whose heroes the enter notice holds; PtcC2GReq_FinishArena: a win over an
-//                          entrant ranked above takes its rank, and PtcM2CNtf_UpdateArenaRankInfo sends the account's
-//                          arena data and rank
+//                          request's rank, whose defence team (else its first four heroes) the enter notice holds;
+//                          PtcC2GReq_FinishArena: a win over an entrant ranked above takes its rank, and
+//                          PtcM2CNtf_UpdateArenaRankInfo sends the account's arena data and rank
 //   PtcC2MReq_LeaveScene   PtcR2CNtf_LeaveScene for the scene left, then the home map again
 using System;
 using System.Collections.Generic;
@@ -149,7 +149,9 @@ namespace GameServer
             if (oEnemy != null)
             {
                 oPtc.m_oNtfEnterSceneInfo.m_qwEnemyAccountID = oEnemy.m_qwAccountID;
-                oPtc.m_oNtfEnterSceneInfo.m_oEnemyHeros.AddRange(oEnemy.m_oAccountSummary.m_oHeroList.Values.Take(4));
+                SortedDictionary<uint, HeroInfo> oHeroes = oEnemy.m_oAccountSummary.m_oHeroList;
+                List<uint> oTeam = oEnemy.m_oAccountSummary.m_oArenaData.m_oArenaDefenceHeros;
+                oPtc.m_oNtfEnterSceneInfo.m_oEnemyHeros.AddRange(oTeam.Count > 0 ? oTeam.Where(oHeroes.ContainsKey).Select(id => oHeroes[id]) : oHeroes.Values.Take(4));
                 oPtc.m_oNtfEnterSceneInfo.m_oMapAccountName[oEnemy.m_qwAccountID] = oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
             }
             m_oMapAccountScene[qwAccountID] = oPtc;

@@ -59,6 +59,16 @@ namespace Game.Tests.Start
                 Assert.True(w.Host.Run(60f, () => w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_oArenaBattleInfoList.Count == 1));
                 Assert.Equal(EMapType.EMT_OFFLINE_ARENA, w.Core.Scene.MapCfg.MapType);
                 Assert.Equal((1u, 2u, 1u), (w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwLastArenaRank, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaWinCount));
+                // The winner's defence team (hero 1002) is what another user, tester2 (rank 3), fights at its rank.
+                w.Leave();
+                w.Lua(StartWorld.LuaUI + "local team = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nteam:Add(1002)\nacc.ArenaMgr:SetArenaTeamReq(team)\n"
+                    + "local function Nop() end\nCoreCallBack.Instance:RegisterLoginCallback(Nop, Nop, Nop, Nop, Nop, function(oInfo) CoreProxy.RequestLoginAccount(ServerManager.Instance:GetDefaultServer().m_wZoneID, 'tester2', '', '') end)\n"
+                    + "MessageHandler.Instance:RegisterLuaHandler(MessageType.SetArenaTeam, function(m) core:Logout() end)");
+                ulong qwTester = w.Core.Account.GetAccountID();
+                Assert.True(w.Host.Run(30f, () => w.Core.Account.GetAccountID() != qwTester && w.Core.Scene != null && w.Core.Scene.MapID == 1));
+                w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\ncore:GetArena():StartArena(1, heroes)");
+                Assert.True(w.Host.Run(20f, () => w.Core.Scene != null && w.Core.Scene.SceneController is CArenaSceneController c && c.GetHeroTeamInfo().Count > 0));
+                Assert.Equal(new uint[] { 1002 }, ((CArenaSceneController)w.Core.Scene.SceneController).GetHeroTeamInfo().Select(h => h.m_dwTemplateID));
                 Assert.Null(Engine.LastException);
             }
         }

@@ -32,8 +32,11 @@ namespace Game.Tests.Start
                 // With no other input the hero walks to the NPCs and casts its skills until the room clears.
                 Func<string> fGold = () => PveFinishUI.Instance == null ? null : PveFinishUI.Instance.transform.Find("Loot_Item/Loot/Grid/Gold/number_have").GetComponent<UILabel>().text;
                 Assert.True(w.Host.Run(60f, () => fGold() == "300"));
-                // The won mission's experience raises the account's level: the finish UI shows it, the device's SDK hears it.
+                // The won mission's experience, its map's stamina costs (50 + 100), raises the account's level: the finish UI
+                // shows both, the device's SDK hears it.
                 Assert.True(w.Host.Run(5f, () => Game.Tests.ClientJobs.JobWorld.Label(PveFinishUI.Instance.gameObject, "Hero_Info/Grid/Team_Title/Team_Level/number") == "1"));
+                Assert.True(w.Host.Run(5f, () => Game.Tests.ClientJobs.JobWorld.Label(PveFinishUI.Instance.gameObject, "Hero_Info/Grid/Team_Title/Team_EXP/number") == "+150"));
+                Assert.Equal(50u, oCore.Account.GetExp());
                 Assert.Equal(1, oCore.Account.GetLevel());
                 Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.SubmitUserInfoOnRoleLvChange", AndroidJavaObject.Calls);
                 Assert.Null(Engine.LastException);
@@ -56,6 +59,16 @@ namespace Game.Tests.Start
                 Assert.True(w.Host.Run(60f, () => w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_oArenaBattleInfoList.Count == 1));
                 Assert.Equal(EMapType.EMT_OFFLINE_ARENA, w.Core.Scene.MapCfg.MapType);
                 Assert.Equal((1u, 2u, 1u), (w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwLastArenaRank, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaWinCount));
+                // The winner's defence team (hero 1002) is what another user, tester2 (rank 3), fights at its rank.
+                w.Leave();
+                w.Lua(StartWorld.LuaUI + "local team = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nteam:Add(1002)\nacc.ArenaMgr:SetArenaTeamReq(team)\n"
+                    + "local function Nop() end\nCoreCallBack.Instance:RegisterLoginCallback(Nop, Nop, Nop, Nop, Nop, function(oInfo) CoreProxy.RequestLoginAccount(ServerManager.Instance:GetDefaultServer().m_wZoneID, 'tester2', '', '') end)\n"
+                    + "MessageHandler.Instance:RegisterLuaHandler(MessageType.SetArenaTeam, function(m) core:Logout() end)");
+                ulong qwTester = w.Core.Account.GetAccountID();
+                Assert.True(w.Host.Run(30f, () => w.Core.Account.GetAccountID() != qwTester && w.Core.Scene != null && w.Core.Scene.MapID == 1));
+                w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\ncore:GetArena():StartArena(1, heroes)");
+                Assert.True(w.Host.Run(20f, () => w.Core.Scene != null && w.Core.Scene.SceneController is CArenaSceneController c && c.GetHeroTeamInfo().Count > 0));
+                Assert.Equal(new uint[] { 1002 }, ((CArenaSceneController)w.Core.Scene.SceneController).GetHeroTeamInfo().Select(h => h.m_dwTemplateID));
                 Assert.Null(Engine.LastException);
             }
         }

@@ -31,7 +31,8 @@
 //                          level), paid with FriendshipLevel's items and gold
 //   RpcC2BReq_GetGuildWarStatus   each guild war map's scores (0: nobody scores) and player counts, the accounts
 //                          in it on the asker's (red) side
-//   RpcC2GReq_SaoDang      a sweep's battles, as many as asked for, each dropping the settings' drops
+//   RpcC2GReq_SaoDang      a sweep's battles, as many as asked for, each dropping the settings' drops, given to the
+//                          account and counted in the mission's status
 //   RpcC2MReq_GetChargeSn  a charge's serial: the account's id, '_', the serial's number (no charge is ever credited)
 //   RpcC2GReq_GetOnlineRewards    the online reward the account is at, paid as the online rewards table gives it
 //   from what it holds     a friend application to a name or id no held account has is refused
@@ -46,7 +47,8 @@
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 //   acupoints and gems     an unlock opens the hero's next acupoint; a gem the account holds is inlaid in the acupoint
 //                          its GemstoneIndex names (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold)
-//   RpcC2GReq_FinishScene  a won mission gives the settings' experience, the level raised by the player level table
+//   RpcC2GReq_FinishScene  a won mission gives the settings' drops and experience, the level raised by the player level
+//                          table, and holds the mission won (its status: best grade, today's count)
 //                          (PtcG2CNtf_PlayerExpChange, PtcG2CNtf_UpdateBattleLevel)
 //   the guild camp's quiz  see GameServer.Quiz.cs
 using System;
@@ -608,6 +610,7 @@ namespace GameServer
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_bIsWin && oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_CAMPAIGN:
                     GainExp(dwTcpLinkID, oAccount, uint.Parse(SecurityParser.FirstChildElement(m_oSettings, "drops").Attribute("exp")));
+                    GainDrops(dwTcpLinkID, oAccount, m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID, oArg.m_oFinishSceneInfo.m_dwGrade, 1);
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_HUNDREDS_TOWERS && oArg.m_oFinishSceneInfo.m_bIsWin:
                     // A won floor of the account's layer (the tower map's nine maps a layer from the base map) raises it.
@@ -627,6 +630,7 @@ namespace GameServer
                         ((SaoDangRes)roRes).m_oVecAccountExp.Add(0);
                         ((SaoDangRes)roRes).m_oVecBattleDropInfo.Add(SettingsDrops());
                     }
+                    GainDrops(dwTcpLinkID, oAccount, oArg.m_wMapID, 0, oArg.m_dwCount);
                     break;
             }
             if (oHero != null)
@@ -676,6 +680,37 @@ namespace GameServer
             {
                 m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateBattleLevel { m_wCurBattleLevel = oSummary.m_wLevel, m_wLastBattleLevel = wLastLevel }, 0, true);
             }
+        }
+
+        // A won mission's or a sweep's battles: the settings' drops given for each (PtcG2CNtf_GoldChange,
+        // PtcG2CNtf_ItemChange), and the mission's status (its best grade, today's count from the day's flush hour, as
+        // CampaignProcessor counts it) told in PtcG2CNtf_ChangeCampaignMissionStatus.
+        private void GainDrops(uint dwTcpLinkID, AccountInfo oAccount, ushort wMapID, uint dwGrade, uint dwCount)
+        {
+            BattleDropInfo oDrops = SettingsDrops();
+            AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
+            oSummary.m_qwGold += (ulong)oDrops.m_nGold * dwCount;
+            m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oSummary.m_qwGold, m_nGoldDelta = (int)(oDrops.m_nGold * dwCount) }, 0, true);
+            ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oDrops.m_oItems.ToDictionary(i => i.m_dwItemID, i => i.m_wItemDelta * dwCount)), true);
+            CampaignMissionStatus oStatus;
+            SortedDictionary<ushort, CampaignMissionStatus> oMissions = oAccount.m_oAccountMainData.m_oCampaignMissionInfo.m_oMapCampaignMissionStatus;
+            if (!oMissions.TryGetValue(wMapID, out oStatus))
+            {
+                oMissions[wMapID] = oStatus = new CampaignMissionStatus();
+            }
+            CSecTime oDay = new CSecTime();
+            oDay.SetTime(CSecTime.GetCurTime().GetTimeSec() - m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_wEveryDayFlushTime * 60u * 60u);
+            oDay.SetTime(oDay.GetTimeModDay());
+            if (oStatus.m_dwDayTime != oDay.GetTimeSec())
+            {
+                oStatus.m_dwDayTime = oDay.GetTimeSec();
+                oStatus.m_dwCountToday = 0;
+                oStatus.m_dwResetSaoDangCount = 0;
+            }
+            oStatus.m_btAccomplished = 1;
+            oStatus.m_dwGrade = Math.Max(oStatus.m_dwGrade, dwGrade);
+            oStatus.m_dwCountToday += dwCount;
+            m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_ChangeCampaignMissionStatus { m_wMapID = wMapID, m_oCampaignMissionStatus = (CampaignMissionStatus)oStatus.Clone() }, 0, true);
         }
 
         // The settings' drops (gold and items), what a mission or a swept battle drops.

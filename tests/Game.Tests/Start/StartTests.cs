@@ -322,8 +322,14 @@ namespace Game.Tests.Start
                 Assert.True(w.Host.Run(5f, () => oReady.activeSelf));
                 Assert.True(w.Host.Run(10f, () => CoreProxy.GetRemainJumpTimes() > 0));
 
-                // Leaving returns to the home map, and the battle state is left.
-                w.Leave();
+                // The star's condition, as the Map table names it, is shown met; the drops are the account's and the
+                // mission is held won once today.
+                Assert.Equal("Victory: every enemy defeated", JobWorld.Label(PveFinishUI.Instance.gameObject, "Medal_Requirement/Requirement_Grid/Requirement_Info/Complete/Info"));
+                Assert.True(w.Host.Run(5f, () => oCore.Account.GetGold() == 10300 && oCore.Account.ItemBag.GetItemCount(5001) == 2 && oCore.GetCampaign().GetMaxSaoDangCount(101) == 9));
+
+                // The finish screen's exit returns to the home map, and the battle state is left.
+                UICamera.Notify(PveFinishUI.Instance.transform.Find("Loot_Item/Loot/bn").gameObject, "OnClick", null);
+                w.Home();
                 Assert.Null(PVEState.Instance.GetSkillButton());
 
                 // A sweep of map 101, twice: the sweep dialog lists two battles, each with the settings' drops.
@@ -336,15 +342,15 @@ namespace Game.Tests.Start
                     Assert.Equal("300", JobWorld.Label(fSweep().GetChild(i).gameObject, "Gold/Number"));
                     Assert.Equal("5001", fSweep().GetChild(i).Find("Grid").GetChild(0).GetChild(0).GetComponent<ExtraData>().KeyValList["ItemID"]);
                 }
+                // Both battles' drops are the account's, and they count in today's battles of the mission.
+                Assert.True(w.Host.Run(5f, () => oCore.Account.GetGold() == 10900 && oCore.Account.ItemBag.GetItemCount(5001) == 6 && oCore.GetCampaign().GetMaxSaoDangCount(101) == 7));
 
-                // The mission again with one hero, left to die: the room fails the campaign and the failure UI shows.
+                // The mission again with one hero, left to die: won before, its story chat is not played again; the room
+                // fails the campaign and the failure UI shows.
                 w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nCoreProxy.GetGameCore():GetCampaign():StartMission(101, heroes)");
-                Assert.True(w.Host.Run(40f, () =>
-                {
-                    GameObject oStory = GameObject.Find("UI_Story(Clone)");
-                    if (oStory != null) UICamera.Notify(oStory.transform.Find("ClickableArea").gameObject, "OnClick", null);
-                    return GameObject.Find("UI_BattleFailure(Clone)") != null;
-                }));
+                bool bStory = false;
+                Assert.True(w.Host.Run(40f, () => (bStory |= GameObject.Find("UI_Story(Clone)") != null) || GameObject.Find("UI_BattleFailure(Clone)") != null));
+                Assert.False(bStory);
                 Assert.False(PveFinishUI.Instance.IsSuccessed);
                 Assert.True(oCore.Account.IsAllHeroDead());
                 w.Leave();

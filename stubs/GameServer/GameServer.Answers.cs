@@ -36,7 +36,8 @@
 //   RpcC2GReq_GetOnlineRewards    the online reward the account is at, paid as the online rewards table gives it
 //   from what it holds     a friend application to a name or id no held account has is refused
 //                          (ECRC_FRIEND_TARGET_NOT_EXIST), a mail claim or delete of a mail the account doesn't hold
-//                          (ECRC_MAIL_NOT_EXIST), a task prize of a task it doesn't hold (ECRC_TASK_NOT_AVAIL); the
+//                          (ECRC_MAIL_NOT_EXIST), a held mail's claim gives its gold and items (a new account holds the
+//                          settings' mails), a task prize of a task it doesn't hold (ECRC_TASK_NOT_AVAIL); the
 //                          level ranking lists the held accounts by level with the asker's place (its first, the
 //                          first of the first ranks); a tower reset is counted on the account, and refused above
 //                          the VIP table's reset limit for its VIP level (ECRC_TOWERS_OVER_RESET); the team's leave
@@ -47,7 +48,11 @@
 //   acupoints and gems     an unlock opens the hero's next acupoint; a gem the account holds is inlaid in the acupoint
 //                          its GemstoneIndex names (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold)
 //   RpcC2GReq_FinishScene  a won mission gives the settings' experience, the level raised by the player level table
-//                          (PtcG2CNtf_PlayerExpChange, PtcG2CNtf_UpdateBattleLevel)
+//                          (PtcG2CNtf_PlayerExpChange, PtcG2CNtf_UpdateBattleLevel), and counts for the held tasks to
+//                          pass its map (PtcG2CNtf_TaskDataChange)
+//   tasks                  a new account holds the task table's tasks its level is in, sent at the login
+//                          (PtcG2CNtf_UpdateTaskList); a finished one's prize is the table's gold and item, and it ends
+//                          (PtcG2CNtf_TaskStateChange); one not finished is refused (ECRC_TASK_NOT_FINISH)
 //   the guild camp's quiz  see GameServer.Quiz.cs
 using System;
 using System.Collections.Generic;
@@ -147,7 +152,7 @@ namespace GameServer
         // What an answer tells of the account: a chat's sender, the escort's data, a sublimate, a friendship; a package
         // claim is refused while the account's charge doesn't pay for it, a VIP package while the account's VIP level is
         // below it or the VIP table has no row for it, and is paid at its price; a friend application to no held account
-        // and a mail the account doesn't hold are refused; the level ranking lists the held accounts (its first is the
+        // and a mail the account doesn't hold are refused, a held one's gold and items given; the level ranking lists the held accounts (its first is the
         // level's first rank); a tower reset counts on the account; a team's leave names who leaves.
         private void FromAccount(AccountInfo oAccount, CData oRequest, CProtocol oAnswer)
         {
@@ -164,6 +169,19 @@ namespace GameServer
                     break;
                 case PtcG2CAck_GetMailAttachment oAck when !oAck.m_oMailIDList.TrueForAll(oMails.ContainsKey):
                     oAck.m_eErrCode = ECliRetCode.ECRC_MAIL_NOT_EXIST;
+                    break;
+                case PtcG2CAck_GetMailAttachment oAck:
+                    // Each mail's gold and items given, and taken off the mail (as the client clears it).
+                    foreach (uint dwMailID in oAck.m_oMailIDList)
+                    {
+                        MailDataInfo oMail = oMails[dwMailID];
+                        AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
+                        oSummary.m_qwGold += (ulong)oMail.m_nGold;
+                        m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oSummary.m_qwGold, m_nGoldDelta = oMail.m_nGold }, 0, true);
+                        ChangeItems(m_dwCurTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oMail.m_oAttachment.ToDictionary(kv => kv.Key, kv => (uint)kv.Value)), true);
+                        oMail.m_nGold = 0;
+                        oMail.m_oAttachment.Clear();
+                    }
                     break;
                 case PtcM2CNtf_GetRankList oRank when oRank.m_eRankType == ERankType.ERT_RANK_LEVEL:
                     List<AccountInfo> oByLevel = m_oMapAccountInfo.Values.OrderByDescending(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel).ToList();
@@ -580,6 +598,23 @@ namespace GameServer
                     // A task the account doesn't hold has no prize.
                     ((DrawTaskReqRes)roRes).m_eErrCode = ECliRetCode.ECRC_TASK_NOT_AVAIL;
                     break;
+                case DrawTaskReqArg oArg when oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask[oArg.m_wTaskID].m_eState != ETaskState.TASK_STATE_CAN_REWARD:
+                    ((DrawTaskReqRes)roRes).m_eErrCode = ECliRetCode.ECRC_TASK_NOT_FINISH;
+                    break;
+                case DrawTaskReqArg oArg:
+                    // A finished task's prize, the task table's gold and item; the task ends (the client ends a daily one
+                    // itself as the reply comes).
+                    TaskTableCfg oTask = m_oTableMgr.TaskTable.GetTaskTableCfg(oArg.m_wTaskID);
+                    oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask.Remove(oArg.m_wTaskID);
+                    AccountSummaryInfo oRewarded = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
+                    oRewarded.m_qwGold += (ulong)oTask.m_nGold;
+                    m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oRewarded.m_qwGold, m_nGoldDelta = oTask.m_nGold }, 0, true);
+                    ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oTask.m_dwItemID, oTask.m_wItemCount } }, true);
+                    if (oTask.m_eTaskType != ETaskType.TASK_TYPE_DAILY)
+                    {
+                        m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_TaskStateChange { m_wTaskID = oArg.m_wTaskID, m_eTaskState = ETaskState.TASK_STATE_END }, 0, true);
+                    }
+                    break;
                 case GetOnlineRewardsArg:
                     // The online reward the account is at (its day's, else day 0's), paid as the table gives it.
                     OnlineRewardsInfo oOnline = oAccount.m_oAccountMainData.m_oOnlineRewards;
@@ -608,6 +643,7 @@ namespace GameServer
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_bIsWin && oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_CAMPAIGN:
                     GainExp(dwTcpLinkID, oAccount, uint.Parse(SecurityParser.FirstChildElement(m_oSettings, "drops").Attribute("exp")));
+                    PassGate(dwTcpLinkID, oAccount, m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID);
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_HUNDREDS_TOWERS && oArg.m_oFinishSceneInfo.m_bIsWin:
                     // A won floor of the account's layer (the tower map's nine maps a layer from the base map) raises it.
@@ -676,6 +712,42 @@ namespace GameServer
             {
                 m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateBattleLevel { m_wCurBattleLevel = oSummary.m_wLevel, m_wLastBattleLevel = wLastLevel }, 0, true);
             }
+        }
+
+        // A won mission counts for each held task to pass its map (TASK_FINISH_PASS_GATE, FinishParam1), which can be
+        // rewarded once passed FinishParam2 times; told in PtcG2CNtf_TaskDataChange.
+        private void PassGate(uint dwTcpLinkID, AccountInfo oAccount, ushort wMapID)
+        {
+            foreach (KeyValuePair<ushort, TaskDataInfo> kv in oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask)
+            {
+                TaskTableCfg oTask = m_oTableMgr.TaskTable.GetTaskTableCfg(kv.Key);
+                if (oTask == null || oTask.m_eFinishCondition != ETaskFinishType.TASK_FINISH_PASS_GATE || oTask.m_dwFinishParam1 != wMapID || kv.Value.m_eState != ETaskState.TASK_STATE_ACCEPTED)
+                {
+                    continue;
+                }
+                ushort wCount;
+                kv.Value.m_oPassGateCount.TryGetValue(wMapID, out wCount);
+                kv.Value.m_oPassGateCount[wMapID] = ++wCount;
+                if (wCount >= oTask.m_dwFinishParam2)
+                {
+                    kv.Value.m_eState = ETaskState.TASK_STATE_CAN_REWARD;
+                }
+                m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_TaskDataChange { m_wTaskID = kv.Key, m_oTaskData = TaskShow(kv.Key, kv.Value) }, 0, true);
+            }
+        }
+
+        // A held task as the client shows it: its state, and for one to pass a map, the times passed and needed.
+        private TaskShowData TaskShow(ushort wTaskID, TaskDataInfo oData)
+        {
+            TaskTableCfg oTask = m_oTableMgr.TaskTable.GetTaskTableCfg(wTaskID);
+            TaskShowData oShow = new TaskShowData { m_eTaskState = oData.m_eState };
+            ushort wCount;
+            if (oTask != null && oTask.m_eFinishCondition == ETaskFinishType.TASK_FINISH_PASS_GATE && oData.m_oPassGateCount.TryGetValue((ushort)oTask.m_dwFinishParam1, out wCount))
+            {
+                oShow.m_dwCurCount = wCount;
+            }
+            oShow.m_dwCountReq = oTask == null ? 0 : oTask.m_dwFinishParam2;
+            return oShow;
         }
 
         // The settings' drops (gold and items), what a mission or a swept battle drops.

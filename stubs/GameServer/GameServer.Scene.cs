@@ -61,8 +61,8 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_FinishArena.PROTOCOL_TYPE, OnFinishArena);
         }
 
-        // A new account: the settings' heroes, gems, gold, yuan bao and shen level; openfeature.txt's features its level and
-        // vip level reach without a campaign; the arena rank after the ranked ones; the tower at its first layer with one
+        // A new account: the settings' heroes, gems, mails (numbered from 1), gold, yuan bao and shen level; the task table's tasks its level is in,
+        // accepted; openfeature.txt's features its level and vip level reach without a campaign; the arena rank after the ranked ones; the tower at its first layer with one
         // climb left, as a day's refresh leaves it.
         private AccountInfo NewAccountInfo()
         {
@@ -85,7 +85,25 @@ namespace GameServer
                 }
                 oInfo.m_oAccountSummary.m_oGemstones[oGemData.m_dwGUID] = oGemData;
             }
+            MailBagDBData oMailBag = oInfo.m_oAccountSummary.m_oMailBag;
+            foreach (SecurityElement oMail in SecurityParser.GetAllChildElement(oAccount, "mail"))
+            {
+                MailDataInfo oMailData = new MailDataInfo { m_dwMailID = ++oMailBag.m_dwMaxMailID, m_strMailName = oMail.Attribute("name"), m_strSenderName = oMail.Attribute("sender"),
+                    m_strMailContent = oMail.Attribute("content"), m_dwSendTime = CSecTime.GetCurTime().GetTimeSec(), m_btCanDelete = 1, m_nGold = int.Parse(oMail.Attribute("gold")) };
+                foreach (SecurityElement oItem in SecurityParser.GetAllChildElement(oMail, "item"))
+                {
+                    oMailData.m_oAttachment[uint.Parse(oItem.Attribute("id"))] = ushort.Parse(oItem.Attribute("count"));
+                }
+                oMailBag.m_oMailList[oMailData.m_dwMailID] = oMailData;
+            }
             AccountSummaryInfo oSummary = oInfo.m_oAccountSummary.m_oAccountSummaryInfo;
+            foreach (TaskTableCfg oTask in m_oTableMgr.TaskTable.GetAllTaskTableCfg().Values)
+            {
+                if (oTask.m_wLevelReq <= oSummary.m_wLevel && oSummary.m_wLevel <= oTask.m_wLevelMax)
+                {
+                    oInfo.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask[oTask.m_wTaskID] = new TaskDataInfo { m_eState = ETaskState.TASK_STATE_ACCEPTED };
+                }
+            }
             foreach (OpenFeatureCfg oCfg in m_oTableMgr.OpenFeatureTable.GetAllOpenFeatureCfg().Values)
             {
                 if (oCfg.m_wOpenLevel <= oSummary.m_wLevel && oCfg.m_btVipLevel <= oSummary.m_btVipLevel && oCfg.m_wCampaignID == 0)

@@ -183,6 +183,12 @@ namespace GameServer
             oRes.m_dwLoginServerTime = CSecTime.GetCurTime().GetTimeSec();
             oRes.m_nUtcOffsetSecond = CSecTime.m_nUtcOffsetSecond;
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oAck, 0, true);
+            PtcG2CNtf_UpdateTaskList oTasks = new PtcG2CNtf_UpdateTaskList();
+            foreach (KeyValuePair<ushort, TaskDataInfo> kv in oRes.m_oAccountInfo.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask)
+            {
+                oTasks.m_oCurTask[kv.Key] = TaskShow(kv.Key, kv.Value);
+            }
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oTasks, 0, true);
             Log("login of \"{0}\" to zone {1}: account {2}", oArg.m_strUserIdentity, oArg.m_strServerName, qwAccountID);
             EnterHomeMap(qwAccountID);
         }

@@ -11,12 +11,20 @@ namespace Game.Tests.Start
     public class BattleTests
     {
         [Fact]
-        public void C10_The_battle_UI_auto_button_hands_the_hero_to_its_auto_play_AI_which_fights_the_NPCs()
+        public void C10_C8_The_battle_UI_auto_button_hands_the_hero_to_its_auto_play_AI_which_fights_the_NPCs_and_passes_the_task_whose_prize_is_given()
         {
             using (StartWorld w = new StartWorld())
             {
                 w.LogIn();
                 CCore oCore = w.Core;
+                // The task screen lists the account's tasks: task 2 (pass map 101 once) taken, not passed; its prize is
+                // refused until it is.
+                w.Lua(StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaHandler(MessageType.TaskList, function(l) tasks = l.Count .. ':' .. l[0].ID .. ':' .. l[0].Data.m_dwCurCount .. '/' .. l[0].Data.m_dwCountReq end)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(218, function(id, arg, res) drawn = (drawn or '') .. res.m_eErrCode:GetHashCode() .. ';' end)\n"
+                    + "MessageHandler.Instance:RegisterLuaHandler(MessageType.TaskDrawPrizeResult, function(id, item, count, tiLi, gold) prize = id .. ':' .. item .. 'x' .. count .. ':' .. gold end)\n"
+                    + "Player.Instance:RequestTaskList()\nPlayer.Instance:RequesDrawTaskPrize(2)", "tasks");
+                Assert.Equal("1:2:0/1", w.Global("tasks"));
+                Assert.True(w.FramesUntil(() => "66;".Equals(w.Global("drawn"))));
                 // Mission 101 with the two heroes; the room's story chat is clicked away.
                 w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nheroes:Add(1002)\nCoreProxy.GetGameCore():GetCampaign():StartMission(101, heroes)");
                 Assert.True(w.Host.Run(20f, () => GameObject.Find("UI_Story(Clone)") != null));
@@ -36,6 +44,13 @@ namespace Game.Tests.Start
                 Assert.True(w.Host.Run(5f, () => Game.Tests.ClientJobs.JobWorld.Label(PveFinishUI.Instance.gameObject, "Hero_Info/Grid/Team_Title/Team_Level/number") == "1"));
                 Assert.Equal(1, oCore.Account.GetLevel());
                 Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.SubmitUserInfoOnRoleLvChange", AndroidJavaObject.Calls);
+                // The won mission passed task 2, whose prize is now given: the task table's gold and item; the task ends.
+                Assert.Equal(ETaskState.TASK_STATE_CAN_REWARD, oCore.Account.TaskBag.GetTaskByTaskID(2).m_eTaskState);
+                ulong qwGold = Player.Instance.GetGold();
+                w.Lua("Player.Instance:RequestTaskList()\nPlayer.Instance:RequesDrawTaskPrize(2)", "prize");
+                Assert.Equal(("1:2:1/1", "2:5001x1:200"), (w.Global("tasks"), w.Global("prize")));
+                Assert.True(w.FramesUntil(() => oCore.Account.TaskBag.GetTaskByTaskID(2) == null && Player.Instance.GetGold() == qwGold + 200));
+                Assert.True(oCore.Account.TaskBag.IsTaskFinish(2));
                 Assert.Null(Engine.LastException);
             }
         }

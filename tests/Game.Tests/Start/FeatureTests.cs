@@ -89,10 +89,10 @@ namespace Game.Tests.Start
                 strLua += "acc.ShopBag:SendOpenShopReq(3)\nacc.RankMgr:GetRankListReq(ERankType.ERT_RANK_LEVEL)\nacc.RankMgr:GetTheFirstRankReq()\nacc.ArenaMgr:GetMatchInfoReq()\n"
                     + "acc.MailBag:ReadMailReq(1)\ncore:GetHundredsTowers():ResetHundredsTowers()\ncore.FriendProcessor:UpdateFriends()\n"
                     + "core.GuildProcessor:ApplyForGuild(40)\ncore.GuildProcessor:CreateGuild('Sword', 1, 'ad', 'notice')\n"
-                    // What the server holds: no account is named 'someone', no mail 1 nor task 1 is the account's.
+                    // What the server holds: no account is named 'someone', no mail 9 nor task 1 is the account's.
                     + "local function Refused(name, code) return function(m) refused = (refused or '') .. name .. m[code]:GetHashCode() .. ';' end end\n"
                     + "MessageHandler.Instance:RegisterLuaHandler(MessageType.AfterApplyForFriend, Refused('friend', 'Result'))\ncore.FriendProcessor:ApplyForFriend('someone')\n"
-                    + "MessageHandler.Instance:RegisterLuaHandler(MessageType.GetMailAttachment, Refused('mail', 'Code'))\nacc.MailBag:GetMailAttachmentReq(1)\n"
+                    + "MessageHandler.Instance:RegisterLuaHandler(MessageType.GetMailAttachment, Refused('mail', 'Code'))\nacc.MailBag:GetMailAttachmentReq(9)\n"
                     + "MessageHandler.Instance:RegisterLuaRpcHandler(218, function(id, arg, res) Refused('task', 'm_eErrCode')(res) end)\nacc.TaskBag:SendDrawTaskPrizeReq(1)\n"
                     // The team's leave (PtcM2CNtf_TeamMemberLeave) and the escort's start (PtcG2CAck_StartYaBiao) as the UI hears them.
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(257, function(p) heard.TeamMemberLeave = p.m_qwLeaveMemberRoleID == acc:GetAccountID() end)\ncore.RelationProcessor:LeaveTeam()\n"
@@ -145,6 +145,13 @@ namespace Game.Tests.Start
                 Assert.Equal(10200ul, BRAVANIA.Player.Instance.GetGold());
                 Assert.Null(oAccount.OnlineRewards.QueryCurrentRewards());
                 Assert.Equal(1000, w.Core.GetYaBiao().GetNewJieBiaoCost());
+                // The mail the account holds (the settings' welcome mail): its claim gives its gold and item, and it stays
+                // listed, emptied.
+                w.Lua("local mails = acc.MailBag:GetMailList()\nwelcome = mails.Count .. ':' .. mails[0].m_strMailName\nacc.MailBag:GetAllAttachmentReq()", "welcome");
+                Assert.Equal("1:Welcome", w.Global("welcome"));
+                Assert.True(w.FramesUntil(() => w.Global("refused").ToString().EndsWith("mail0;")));
+                Assert.Equal((10300ul, 2), (BRAVANIA.Player.Instance.GetGold(), (int)BRAVANIA.Player.Instance.GetItemCount(5001)));
+                Assert.Equal(0, oAccount.MailBag.GetMailList().Single().m_nGold);
             }
         }
 

@@ -4,7 +4,9 @@
 //   CPtcSendSessionID      answered with CPtcNewSessionSuccess (or CPtcReconnectSessionSuccess for a known session)
 //   CPtcReqRecvSeq         answered with CPtcAckRecvSeq (the last sequence received on the link)
 //   PtcC2RReq_Login        answered with PtcR2CAck_Login: success, the account the login names, the server clock;
-//                          one for the account list with PtcB2CNtf_GetAllAccountBriefInfo: the user's held account
+//                          one for the account list with PtcB2CNtf_GetAllAccountBriefInfo: the user's held account;
+//                          after it the account's tasks (PtcG2CNtf_UpdateTaskList) and the elite match's division,
+//                          the held accounts' zones (PtcM2CNtf_EliteMatchDivisionMap)
 //   every RPC              answered with its own result object: ECliRetCode fields and bool m_bSuccess fields say
 //                          success, and each field the argument also carries is echoed back
 //   scenes                 see GameServer.Scene.cs: the home map after the login, a mission, its load, drops and
@@ -14,6 +16,7 @@
 // HTTP beside it (CPatchServer).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -189,6 +192,10 @@ namespace GameServer
                 oTasks.m_oCurTask[kv.Key] = TaskShow(kv.Key, kv.Value);
             }
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oTasks, 0, true);
+            // The elite match's divisions: one, of the held accounts' zones.
+            PtcM2CNtf_EliteMatchDivisionMap oDivisions = new PtcM2CNtf_EliteMatchDivisionMap();
+            oDivisions.m_oDivisionMap[1] = m_oMapAccountInfo.Values.Select(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wSrcZoneID).Distinct().ToList();
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oDivisions, 0, true);
             Log("login of \"{0}\" to zone {1}: account {2}", oArg.m_strUserIdentity, oArg.m_strServerName, qwAccountID);
             EnterHomeMap(qwAccountID);
         }

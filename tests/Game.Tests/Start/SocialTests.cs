@@ -15,7 +15,9 @@ namespace Game.Tests.Start
             using (StartWorld w = new StartWorld())
             {
                 w.LogIn();
-                w.Lua("EliteProcessor.WatchMatch(CoreProxy.GetGameCore():GetAccount():GetAccountID(), 1, 0, luanet.import_type('EEliteMatchType').Group1)");
+                // The elite screen's division, the one of the account's zone the server's division map names.
+                Assert.Equal(1, Convert.ToInt32(w.Lua(StartWorld.LuaUI + "division = EliteProcessor.GetDivisionID(acc.AccountInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wSrcZoneID)", "division")));
+                w.Lua("EliteProcessor.WatchMatch(CoreProxy.GetGameCore():GetAccount():GetAccountID(), division, 0, luanet.import_type('EEliteMatchType').Group1)");
                 Assert.True(w.Host.Run(15f, () => BRAVANIA.SpectatorUI.Instance != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
                 // The watcher is in the match's map and in neither team.
                 Assert.True(BRAVANIA.PVEState.Instance.IsSpectator);

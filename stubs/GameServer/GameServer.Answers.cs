@@ -48,12 +48,14 @@
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 //   acupoints and gems     an unlock opens the hero's next acupoint (ECRC_TABLE_ERROR past AcupointUnlock's rows); a
 //                          gem the account holds is inlaid in the acupoint its GemstoneIndex names
-//                          (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold)
+//                          (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold); a level-up is paid at AcupointLevel's
+//                          next level row (ECRC_ACUPOINT_LEVEL_FULL past its rows)
 //   RpcC2GReq_FinishScene  a won mission gives its map's stamina costs (enter and finish) as experience, as the finish
 //                          UI shows it, and the settings' drops; the level raised by the player level table, and the
 //                          mission held won (its status: best grade, today's count)
 //                          (PtcG2CNtf_PlayerExpChange, PtcG2CNtf_UpdateBattleLevel), and counts for the held tasks to
-//                          pass its map (PtcG2CNtf_TaskDataChange)
+//                          pass its map (PtcG2CNtf_TaskDataChange); the heroes that fought get its HeroExp, their levels
+//                          raised by HeroGrow (PtcG2CNtf_UpdateHeroLevel); a first win pays its FirstRewardYuanBao
 //   tasks                  a new account holds the task table's tasks its level is in, sent at the login
 //                          (PtcG2CNtf_UpdateTaskList); a finished one's prize is the table's gold and item, and it ends
 //                          (PtcG2CNtf_TaskStateChange); one not finished is refused (ECRC_TASK_NOT_FINISH)
@@ -649,12 +651,23 @@ namespace GameServer
                         oOpened.m_oAcupointInfo.Add(new AcupointData { m_nIndex = oOpened.m_oAcupointInfo.Count, m_wLevel = 1 });
                     }
                     break;
+                case LevelUpAcupointArg oArg:
+                    ((ECliRetCodeRes)roRes).m_eResult = LevelUpAcupoint(dwTcpLinkID, oAccount, oArg);
+                    break;
                 case InlayGemstoneArg oArg:
                     ((ECliRetCodeRes)roRes).m_eResult = Inlay(oAccount, oArg);
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_bIsWin && oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_CAMPAIGN:
                     MapCfg oWon = m_oTableMgr.MapCfgTable.GetMapCfg(m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID);
                     GainExp(dwTcpLinkID, oAccount, oWon.m_dwEnterTiLiCost + oWon.m_dwFinishTiLiCost);
+                    GainHeroExp(dwTcpLinkID, oAccount, m_oMapAccountScene[oAccount.m_qwAccountID].m_oNtfEnterSceneInfo.m_oVecHeroID, oWon.m_dwHeroExp);
+                    if (!oAccount.m_oAccountMainData.m_oCampaignMissionInfo.m_oMapCampaignMissionStatus.ContainsKey(oWon.m_wMapID) && oWon.m_dwFirstRewardYuanBao > 0)
+                    {
+                        // The first win's yuan bao, as the finish UI shows it for a mission with no status before.
+                        YuanBao oFirst = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
+                        oFirst.m_qwSystemPresentYuanBao += oWon.m_dwFirstRewardYuanBao;
+                        m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_YuanBaoChange { m_oYuanBao = (YuanBao)oFirst.Clone(), m_nYuanBaoDelta = (int)oWon.m_dwFirstRewardYuanBao }, 0, true);
+                    }
                     GainDrops(dwTcpLinkID, oAccount, m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID, oArg.m_oFinishSceneInfo.m_dwGrade, 1);
                     PassGate(dwTcpLinkID, oAccount, m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID);
                     break;
@@ -707,6 +720,54 @@ namespace GameServer
             return ECliRetCode.ECRC_SUCCESS;
         }
 
+        // An unlocked acupoint up a level (the client raises its own as the reply comes), paid at AcupointLevel.txt's row
+        // for the next level: its gold, yuan bao and compound item; ECRC_ACUPOINT_LEVEL_FULL where it has no such row.
+        private ECliRetCode LevelUpAcupoint(uint dwTcpLinkID, AccountInfo oAccount, LevelUpAcupointArg oArg)
+        {
+            HeroInfo oHero;
+            if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oArg.m_dwHeroID, out oHero) || oArg.m_nIndex < 0 || oArg.m_nIndex >= oHero.m_oAcupointInfo.Count)
+            {
+                return ECliRetCode.ECRC_ACUPOINT_LOCKED;
+            }
+            AcupointData oAcupoint = oHero.m_oAcupointInfo[oArg.m_nIndex];
+            TxtTabFile oFile = new TxtTabFile(false);
+            oFile.LoadContent(new CTextFileReader().ReadFile(Program.DataFolder() + "Tables/AcupointLevel.txt"));
+            for (int i = 0; i < oFile.GetRowCount(); i++)
+            {
+                int nIndex, nGold, nYuanBao;
+                ushort wLevel, wItemDelta;
+                uint dwItemID;
+                oFile.GetValue(i, "Index", -1, out nIndex);
+                oFile.GetValue(i, "Level", (ushort)0, out wLevel);
+                if (nIndex != oAcupoint.m_nIndex || wLevel != oAcupoint.m_wLevel + 1)
+                {
+                    continue;
+                }
+                oFile.GetValue(i, "Gold", 0, out nGold);
+                oFile.GetValue(i, "Yuanbao", 0, out nYuanBao);
+                oFile.GetValue(i, "CompoundItemID", 0u, out dwItemID);
+                oFile.GetValue(i, "CompoundItemDelta", (ushort)0, out wItemDelta);
+                YuanBao oYuanBao = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
+                if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)nGold)
+                {
+                    return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
+                }
+                if (oYuanBao.m_qwSystemPresentYuanBao - oYuanBao.m_qwUseSystemYuanBao < (ulong)nYuanBao)
+                {
+                    return ECliRetCode.ECRC_NOT_ENOUGH_YUANBAO;
+                }
+                if (dwItemID != 0 && wItemDelta != 0 && !ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { dwItemID, wItemDelta } }, false))
+                {
+                    return ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
+                }
+                PayGold(dwTcpLinkID, oAccount, (ulong)nGold);
+                PayYuanBao(dwTcpLinkID, oAccount, (ulong)nYuanBao);
+                oAcupoint.m_wLevel++;
+                return ECliRetCode.ECRC_SUCCESS;
+            }
+            return ECliRetCode.ECRC_ACUPOINT_LEVEL_FULL;
+        }
+
         // The account's experience, its level raised as far as the player level table's LevelUpExp takes it; told in
         // PtcG2CNtf_PlayerExpChange, and a new level in PtcG2CNtf_UpdateBattleLevel.
         private void GainExp(uint dwTcpLinkID, AccountInfo oAccount, uint dwExp)
@@ -726,6 +787,31 @@ namespace GameServer
             {
                 m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateBattleLevel { m_wCurBattleLevel = oSummary.m_wLevel, m_wLastBattleLevel = wLastLevel }, 0, true);
             }
+        }
+
+        // The map's hero experience for each held hero that fought, its level raised as far as HeroGrow's NeededExp
+        // takes it; told in PtcG2CNtf_UpdateHeroLevel.
+        private void GainHeroExp(uint dwTcpLinkID, AccountInfo oAccount, List<uint> oVecHeroID, uint dwExp)
+        {
+            PtcG2CNtf_UpdateHeroLevel oUpdate = new PtcG2CNtf_UpdateHeroLevel();
+            foreach (uint dwHeroID in oVecHeroID)
+            {
+                HeroInfo oHero;
+                if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(dwHeroID, out oHero))
+                {
+                    continue;
+                }
+                oHero.m_dwHeroExp += dwExp;
+                HeroGrowCfg oCfg;
+                while ((oCfg = m_oTableMgr.HeroGrowTable.GetHeroGrowCfg(oHero.m_wLevel)) != null && oCfg.m_dwNeededExp > 0
+                    && oHero.m_dwHeroExp >= oCfg.m_dwNeededExp && m_oTableMgr.HeroGrowTable.GetHeroGrowCfg((ushort)(oHero.m_wLevel + 1)) != null)
+                {
+                    oHero.m_dwHeroExp -= oCfg.m_dwNeededExp;
+                    oHero.m_wLevel++;
+                }
+                oUpdate.m_oHeroLevel.Add(new HeroLevelInfo { m_dwHeroID = dwHeroID, m_wLevel = oHero.m_wLevel, m_dwExp = oHero.m_dwHeroExp });
+            }
+            m_pNetServerProcessor.Send(dwTcpLinkID, oUpdate, 0, true);
         }
 
         // A won mission's or a sweep's battles: the settings' drops given for each (PtcG2CNtf_GoldChange,

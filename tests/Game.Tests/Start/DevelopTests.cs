@@ -150,6 +150,14 @@ namespace Game.Tests.Start
                 Assert.Equal(new object[] { ECliRetCode.ECRC_GEMSTONE_NOT_FOUND, ECliRetCode.ECRC_SUCCESS }, ((NLua.LuaTable)w.Global("inlaid")).Values.Cast<object>());
                 Assert.Equal(1u, core.unit.develop.CAcupoint.GetInlaidGemstone(1001, 1).m_dwGUID);
                 Assert.Equal(nAttack + 8, fAttack());
+                // Acupoint 0 goes up to AcupointLevel's top, level 2, for its 100 gold; a level past it is refused.
+                ulong qwGold = w.Core.Account.GetGold();
+                w.Lua("up = {}\nMessageHandler.Instance:RegisterLuaRpcHandler(1288, function(id, arg, res) up[#up + 1] = res.m_eResult end)\nAcupoint.LevelUp(1001, 0)");
+                Assert.True(w.FramesUntil(() => fHero().m_oAcupointInfo[0].m_wLevel == 2));
+                w.Lua("Acupoint.LevelUp(1001, 0)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("up")).Values.Count == 2));
+                Assert.Equal(new object[] { ECliRetCode.ECRC_SUCCESS, ECliRetCode.ECRC_ACUPOINT_LEVEL_FULL }, ((NLua.LuaTable)w.Global("up")).Values.Cast<object>());
+                Assert.Equal((qwGold - 100, (ushort)2), (w.Core.Account.GetGold(), fHero().m_oAcupointInfo[0].m_wLevel));
             }
         }
     }

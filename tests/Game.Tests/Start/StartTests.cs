@@ -326,6 +326,8 @@ namespace Game.Tests.Start
                 // mission is held won once today.
                 Assert.Equal("Victory: every enemy defeated", JobWorld.Label(PveFinishUI.Instance.gameObject, "Medal_Requirement/Requirement_Grid/Requirement_Info/Complete/Info"));
                 Assert.True(w.Host.Run(5f, () => oCore.Account.GetGold() == 10300 && oCore.Account.ItemBag.GetItemCount(5001) == 2 && oCore.GetCampaign().GetMaxSaoDangCount(101) == 9));
+                // The heroes that fought have the map's 600 experience, 500 of it HeroGrow's level 5 up; the first win pays 50 yuan bao, as its popup shows.
+                Assert.True(w.Host.Run(5f, () => oCore.Account.GetYuanBao() == 2050 && GameObject.Find("UI_GetGem(Clone)") != null && JobWorld.Label(GameObject.Find("UI_GetGem(Clone)"), "GetGem/Number/Number") == "50" && new uint[] { 1001, 1002 }.All(h => oCore.Account.GetRawSingleHero(h).m_wLevel == 6 && oCore.Account.GetRawSingleHero(h).m_dwHeroExp == 100)));
 
                 // The finish screen's exit returns to the home map, and the battle state is left.
                 UICamera.Notify(PveFinishUI.Instance.transform.Find("Loot_Item/Loot/bn").gameObject, "OnClick", null);
@@ -341,6 +343,7 @@ namespace Game.Tests.Start
                 {
                     Assert.Equal("300", JobWorld.Label(fSweep().GetChild(i).gameObject, "Gold/Number"));
                     Assert.Equal("5001", fSweep().GetChild(i).Find("Grid").GetChild(0).GetChild(0).GetComponent<ExtraData>().KeyValList["ItemID"]);
+                    Assert.Equal("Battle " + i, JobWorld.Label(fSweep().GetChild(i).gameObject, "Title/Text"));
                 }
                 // Both battles' drops are the account's, and they count in today's battles of the mission.
                 Assert.True(w.Host.Run(5f, () => oCore.Account.GetGold() == 10900 && oCore.Account.ItemBag.GetItemCount(5001) == 6 && oCore.GetCampaign().GetMaxSaoDangCount(101) == 7));

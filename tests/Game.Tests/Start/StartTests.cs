@@ -345,6 +345,7 @@ namespace Game.Tests.Start
                     Assert.Equal("5001", fSweep().GetChild(i).Find("Grid").GetChild(0).GetChild(0).GetComponent<ExtraData>().KeyValList["ItemID"]);
                     Assert.Equal("Battle " + i, JobWorld.Label(fSweep().GetChild(i).gameObject, "Title/Text"));
                 }
+                Assert.True(w.Host.Run(5f, () => JobWorld.Label(fSweep().GetChild(3).gameObject, "Title/Text") == "Extra reward" && JobWorld.Label(fSweep().parent.parent.gameObject, "Info") == "Sweep finished"));
                 // Both battles' drops are the account's, and they count in today's battles of the mission.
                 Assert.True(w.Host.Run(5f, () => oCore.Account.GetGold() == 10900 && oCore.Account.ItemBag.GetItemCount(5001) == 6 && oCore.GetCampaign().GetMaxSaoDangCount(101) == 7));
 

@@ -34,6 +34,8 @@
 //   RpcC2GReq_SaoDang      a sweep's battles, as many as asked for, each dropping the settings' drops, given to the
 //                          account and counted in the mission's status
 //   RpcC2MReq_GetChargeSn  a charge's serial: the account's id, '_', the serial's number (no charge is ever credited)
+//   RpcC2GReq_BuyLevelReward      a level reward of LevelRewards.txt the account's level reached and it hasn't bought,
+//                          paid at its price in yuan bao, its drop's (Drop.txt) gold and items given; else refused
 //   RpcC2GReq_GetOnlineRewards    the online reward the account is at, paid as the online rewards table gives it
 //   from what it holds     a friend application to a name or id no held account has is refused
 //                          (ECRC_FRIEND_TARGET_NOT_EXIST), a mail claim or delete of a mail the account doesn't hold
@@ -55,7 +57,7 @@
 //                          (PtcG2CNtf_PlayerExpChange, PtcG2CNtf_UpdateBattleLevel), and counts for the held tasks to
 //                          pass its map (PtcG2CNtf_TaskDataChange)
 //   tasks                  a new account holds the task table's tasks its level is in, sent at the login
-//                          (PtcG2CNtf_UpdateTaskList); a finished one's prize is the table's gold and item, and it ends
+//                          (PtcG2CNtf_UpdateTaskList), a raised level those it reaches (PtcG2CNtf_TaskStateChange); a finished one's prize is the table's gold and item, and it ends
 //                          (PtcG2CNtf_TaskStateChange); one not finished is refused (ECRC_TASK_NOT_FINISH)
 //   the guild camp's quiz  see GameServer.Quiz.cs
 using System;
@@ -637,6 +639,24 @@ namespace GameServer
                     m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oGainer.m_qwGold, m_nGoldDelta = (int)oReward.m_dwGold }, 0, true);
                     ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oReward.m_dwItemID, oReward.m_wItemCount } }, true);
                     break;
+                case BuyLevelRewardArg oArg:
+                    // The level reward of a level the account reached, bought once at the table's price in yuan bao;
+                    // its drop's gold and items (as CoreProxy.GetDropInfo reads it) given.
+                    LevelRewardsCfg oLevelReward = m_oTableMgr.LevelRewardsTable.GetLevelRewardsCfg(oArg.m_wLevel);
+                    OBBENOR.SortedSet<ushort> oBoughtLevels = oAccount.m_oAccountMainData.m_oLevelRewards.m_oBoughtLevels;
+                    if (oLevelReward == null || oArg.m_wLevel > oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel || oBoughtLevels.Contains(oArg.m_wLevel)
+                        || PayYuanBao(dwTcpLinkID, oAccount, oLevelReward.m_dwPrice) != ECliRetCode.ECRC_SUCCESS)
+                    {
+                        ((BuyLevelRewardRes)roRes).m_bSucceed = false;
+                        break;
+                    }
+                    oBoughtLevels.Add(oArg.m_wLevel);
+                    DropConf oRewardDrop = m_oTableMgr.DropTable.GetDropConf((ushort)oLevelReward.m_dwDropID) ?? new DropConf();
+                    AccountSummaryInfo oBuyer = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
+                    oBuyer.m_qwGold += (ulong)oRewardDrop.m_nGold;
+                    m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oBuyer.m_qwGold, m_nGoldDelta = oRewardDrop.m_nGold }, 0, true);
+                    ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oRewardDrop.m_oVecDropsItem.ToDictionary(i => i.m_dwItemID, i => (uint)i.m_wItemNumRand1)), true);
+                    break;
                 case UnlockAcupointArg oArg:
                     // The hero's next acupoint, at level 1 (the client adds it as the reply comes), if AcupointUnlock has its row.
                     HeroInfo oOpened;
@@ -708,7 +728,8 @@ namespace GameServer
         }
 
         // The account's experience, its level raised as far as the player level table's LevelUpExp takes it; told in
-        // PtcG2CNtf_PlayerExpChange, and a new level in PtcG2CNtf_UpdateBattleLevel.
+        // PtcG2CNtf_PlayerExpChange, a new level in PtcG2CNtf_UpdateBattleLevel, and the tasks it reaches in
+        // PtcG2CNtf_TaskStateChange.
         private void GainExp(uint dwTcpLinkID, AccountInfo oAccount, uint dwExp)
         {
             AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
@@ -725,6 +746,12 @@ namespace GameServer
             if (oSummary.m_wLevel != wLastLevel)
             {
                 m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateBattleLevel { m_wCurBattleLevel = oSummary.m_wLevel, m_wLastBattleLevel = wLastLevel }, 0, true);
+            }
+            // The task table's tasks whose level the account now reaches, accepted, each told as a new one.
+            foreach (TaskTableCfg oTask in m_oTableMgr.TaskTable.GetAllTaskTableCfg().Values.Where(t => t.m_wLevelReq > wLastLevel && t.m_wLevelReq <= oSummary.m_wLevel && oSummary.m_wLevel <= t.m_wLevelMax))
+            {
+                oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask[oTask.m_wTaskID] = new TaskDataInfo { m_eState = ETaskState.TASK_STATE_ACCEPTED };
+                m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_TaskStateChange { m_wTaskID = oTask.m_wTaskID, m_eTaskState = ETaskState.TASK_STATE_ACCEPTED }, 0, true);
             }
         }
 

@@ -57,8 +57,9 @@
 //                          (PtcG2CNtf_PlayerExpChange, PtcG2CNtf_UpdateBattleLevel), and counts for the held tasks to
 //                          pass its map (PtcG2CNtf_TaskDataChange)
 //   tasks                  a new account holds the task table's tasks its level is in, sent at the login
-//                          (PtcG2CNtf_UpdateTaskList), a raised level those it reaches (PtcG2CNtf_TaskStateChange); a finished one's prize is the table's gold and item, and it ends
-//                          (PtcG2CNtf_TaskStateChange); one not finished is refused (ECRC_TASK_NOT_FINISH)
+//                          (PtcG2CNtf_UpdateTaskList), a raised level those it reaches (PtcG2CNtf_TaskStateChange); a
+//                          finished one's prize is the table's gold and item, and it ends (PtcG2CNtf_TaskStateChange);
+//                          one not finished is refused (ECRC_TASK_NOT_FINISH)
 //   the guild camp's quiz  see GameServer.Quiz.cs
 using System;
 using System.Collections.Generic;

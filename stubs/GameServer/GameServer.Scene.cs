@@ -17,6 +17,9 @@
 //                          request's rank, whose defence team (else its first four heroes) the enter notice holds;
 //                          PtcC2GReq_FinishArena: a win over an entrant ranked above takes its rank, and
 //                          PtcM2CNtf_UpdateArenaRankInfo sends the account's arena data and rank
+//   the zheng ba           entered (PtcC2GReq_EnterScene of an EMT_ZHENGBA map) while a challenge of the day is left,
+//                          against global.txt's ZhengBaDefaultHeroID heroes; PtcC2GReq_FinishZhengBa takes a challenge
+//                          and adds its damage to the day's (PtcM2CNtf_UpdateZhengBaData, PtcG2CNtf_UpdateZhengBaDayBuyTimes)
 //   PtcC2MReq_LeaveScene   PtcR2CNtf_LeaveScene for the scene left, then the home map again
 using System;
 using System.Collections.Generic;
@@ -59,11 +62,12 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_WatchMatch.PROTOCOL_TYPE, OnWatchMatch);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_LeaveScene.PROTOCOL_TYPE, OnLeaveScene);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_FinishArena.PROTOCOL_TYPE, OnFinishArena);
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_FinishZhengBa.PROTOCOL_TYPE, OnFinishZhengBa);
         }
 
         // A new account: the settings' heroes, gems, mails (numbered from 1), gold, yuan bao and shen level; the task table's tasks its level is in,
         // accepted; openfeature.txt's features its level and vip level reach without a campaign; the arena rank after the ranked ones; the tower at its first layer with one
-        // climb left, as a day's refresh leaves it.
+        // climb left and zhengba.txt's daily challenges, as a day's refresh leaves them.
         private AccountInfo NewAccountInfo()
         {
             SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
@@ -74,6 +78,7 @@ namespace GameServer
             oInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank = oInfo.m_oAccountSummary.m_oArenaData.m_dwMaxRank = (uint)ArenaEntrants().Count() + 1;
             oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwCurrentLayer = 1;
             oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwLeftCount = 1;
+            oInfo.m_oAccountSummary.m_oZhengBaData.m_wRemainTimes = m_oTableMgr.ZhengBaTable.GetZhengBaConf(1).m_wZhengBaDayTimes;
             AddHeroes(oInfo, oAccount);
             foreach (SecurityElement oGem in SecurityParser.GetAllChildElement(oAccount, "gem"))
             {
@@ -166,6 +171,8 @@ namespace GameServer
             oVecQueueTeamInfo.ForEach(o => oPtc.m_oNtfEnterSceneInfo.m_oMapAccountName[o.m_qwAccountID] = o.m_strAccountName);
             if (oEnemy != null)
             {
+                // A fight against another side's heroes drops nothing (the finish screen reads the map's drops).
+                m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_BattleDrops { m_wMapID = wMapID }, 0, true);
                 oPtc.m_oNtfEnterSceneInfo.m_qwEnemyAccountID = oEnemy.m_qwAccountID;
                 SortedDictionary<uint, HeroInfo> oHeroes = oEnemy.m_oAccountSummary.m_oHeroList;
                 List<uint> oTeam = oEnemy.m_oAccountSummary.m_oArenaData.m_oArenaDefenceHeros;
@@ -217,6 +224,11 @@ namespace GameServer
         {
             PtcC2GReq_EnterScene oReq = (PtcC2GReq_EnterScene)oProtocol;
             MapCfg oMapCfg = m_oTableMgr.MapCfgTable.GetMapCfg(oReq.m_wMapID);
+            if (oMapCfg != null && oMapCfg.m_eMapType == EMapType.EMT_ZHENGBA)
+            {
+                EnterZhengBa(oMapCfg, oReq.m_oEnterSceneInfo.m_oVecHeroID);
+                return;
+            }
             if (oMapCfg == null || oMapCfg.m_eMapType != EMapType.EMT_OFFLINE_ARENA)
             {
                 EnterMap(oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID);
@@ -231,6 +243,47 @@ namespace GameServer
                 return;
             }
             SendEnterScene(qwAccountID, oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID, new List<CQueueTeamInfo>(), oEnemy);
+        }
+
+        // The zheng ba, while the account has a challenge left today: against its boss, global.txt's ZhengBaDefaultHeroID
+        // heroes (level 1, star 1, skill group 1 at level 1).
+        private void EnterZhengBa(MapCfg oMapCfg, List<uint> oVecHeroID)
+        {
+            ulong qwAccountID = CurAccountID();
+            if (m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oZhengBaData.m_wRemainTimes == 0)
+            {
+                Log("account {0}: no zheng ba challenge left today", qwAccountID);
+                return;
+            }
+            AccountInfo oBoss = new AccountInfo();
+            oBoss.m_oAccountSummary.m_oAccountSummaryInfo.m_strName = oMapCfg.m_strMapName;
+            foreach (uint dwHeroID in m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_oZhengBaDefaultHeroID)
+            {
+                HeroInfo oHero = new HeroInfo { m_dwTemplateID = dwHeroID, m_wLevel = 1, m_wStarLevel = 1, m_wKungfuLevel = (ushort)EQuality.QUALITY_WHITE };
+                oHero.m_oSkillLevel.Add(new SkillInfo { m_wSkillGroupID = 1, m_wSkillLevel = 1 });
+                oBoss.m_oAccountSummary.m_oHeroList[dwHeroID] = oHero;
+            }
+            SendEnterScene(qwAccountID, oMapCfg.m_wMapID, oVecHeroID, new List<CQueueTeamInfo>(), oBoss);
+        }
+
+        // A zheng ba challenge's damage: one challenge of the day taken, the day's damage and best damage raised
+        // (PtcM2CNtf_UpdateZhengBaData, PtcG2CNtf_UpdateZhengBaDayBuyTimes).
+        private void OnFinishZhengBa(uint dwProtocolID, object oProtocol, object oExtra)
+        {
+            ulong qwAccountID = CurAccountID();
+            ZhengBaData oData = m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oZhengBaData;
+            MapCfg oMapCfg = m_oTableMgr.MapCfgTable.GetMapCfg(m_oMapAccountScene[qwAccountID].m_wMapID);
+            if (oMapCfg == null || oMapCfg.m_eMapType != EMapType.EMT_ZHENGBA || oData.m_wRemainTimes == 0)
+            {
+                return;
+            }
+            uint dwDamage = ((PtcC2GReq_FinishZhengBa)oProtocol).m_dwDamageValue;
+            oData.m_wRemainTimes--;
+            oData.m_dwDayAllDamage += dwDamage;
+            oData.m_dwDayMaxDamage = Math.Max(oData.m_dwDayMaxDamage, dwDamage);
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcM2CNtf_UpdateZhengBaData { m_dwDayAllDamage = oData.m_dwDayAllDamage, m_dwDayMaxDamage = oData.m_dwDayMaxDamage }, 0, true);
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_UpdateZhengBaDayBuyTimes { m_wRemainTimes = oData.m_wRemainTimes, m_wBuyCount = oData.m_wBuyCount }, 0, true);
+            Log("account {0} deals {1} zheng ba damage: {2} challenges left", qwAccountID, dwDamage, oData.m_wRemainTimes);
         }
 
         // The arena's result: a win over the entrant ranked above takes its rank, which takes the account's; the account's

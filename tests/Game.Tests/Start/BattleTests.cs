@@ -114,6 +114,27 @@ namespace Game.Tests.Start
         }
 
         [Fact]
+        public void C8_A_zheng_ba_challenge_against_the_global_tables_boss_is_fought_by_the_arena_AI_and_its_damage_is_the_days()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                ZhengBaData oData = w.Core.Account.AccountInfo.m_oAccountSummary.m_oZhengBaData;
+                Assert.Equal(1, oData.m_wRemainTimes);
+                w.Lua(StartWorld.LuaUI + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nstarted = core:GetZhengBa():StartZhengBa(heroes)", "started");
+                Assert.Equal(true, w.Global("started"));
+                // The boss (hero 1002) and the hero fight until a side is dead; the damage dealt is the day's, and the challenge is taken.
+                Assert.True(w.Host.Run(60f, () => oData.m_wRemainTimes == 0));
+                CArenaSceneController oScene = (CArenaSceneController)w.Core.Scene.SceneController;
+                Assert.Equal(new uint[] { 1002 }, oScene.GetHeroTeamInfo().Select(h => h.m_dwTemplateID));
+                Assert.True(oScene.AllDamage > 0);
+                Assert.Equal((oScene.AllDamage, oScene.AllDamage), (oData.m_dwDayAllDamage, oData.m_dwDayMaxDamage));
+                Assert.True(w.Host.Run(20f, () => PveFinishUI.Instance != null && Game.Tests.ClientJobs.JobWorld.Label(PveFinishUI.Instance.gameObject, "Loot_Item/Loot/QXZB/Number") == oScene.AllDamage.ToString()));
+                Assert.Null(Engine.LastException);
+            }
+        }
+
+        [Fact]
         public void B8_C5_In_a_mission_skill_1_shows_its_area_the_pause_menu_stops_and_resumes_the_battle_skill_charges_run_unbroken_and_to_their_target_and_the_menu_leaves()
         {
             using (StartWorld w = new StartWorld())

@@ -45,6 +45,7 @@
 //                          names who leaves (the asker, or the member kicked out); the arena's match list holds
 //                          the other arena entrants with their ranks; an arena team set is the account's defence team
 //   RpcC2GReq_FinishScene  a won tower floor of the account's layer raises it, told in PtcG2CNtf_UpdateTowersLayer
+//   RpcC2GReq_FinishScene  a wu shuang challenge counts on the day for its type, told in PtcG2CNtf_UpdateWuShuangInfo
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 //   acupoints and gems     an unlock opens the hero's next acupoint (ECRC_TABLE_ERROR past AcupointUnlock's rows); a
 //                          gem the account holds is inlaid in the acupoint its GemstoneIndex names
@@ -668,6 +669,16 @@ namespace GameServer
                         oTowers.m_dwCurrentLayer++;
                         m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateTowersLayer { m_dwCurrentLayer = oTowers.m_dwCurrentLayer, m_dwLastLayer = dwLayer }, 0, true);
                     }
+                    break;
+                case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_WUSHUANG:
+                    // A wu shuang challenge counts on the day for the type whose wushuang.txt maps hold the scene's map.
+                    WuShuangCfg oWuShuang = m_oTableMgr.WuShuangTable.GetWuShuangCfg(1);
+                    WuShuangInfo oPlayed = oAccount.m_oAccountMainData.m_oWuShuangInfo;
+                    ushort wWuShuangMap = m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID;
+                    oPlayed.m_nYCHGCount += oWuShuang.m_oYCHGMapID.Contains(wWuShuangMap) ? 1 : 0;
+                    oPlayed.m_nDNWFCount += oWuShuang.m_oDNWFMapID.Contains(wWuShuangMap) ? 1 : 0;
+                    oPlayed.m_nZZDMCount += oWuShuang.m_oZZDMMapID.Contains(wWuShuangMap) ? 1 : 0;
+                    m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateWuShuangInfo { m_oWuShuangInfo = (WuShuangInfo)oPlayed.Clone() }, 0, true);
                     break;
                 case SaoDangArg oArg:
                     // Each battle swept drops what a mission drops, and no account experience.

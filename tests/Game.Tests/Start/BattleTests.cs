@@ -135,6 +135,30 @@ namespace Game.Tests.Start
         }
 
         [Fact]
+        public void C8_A_wu_shuang_challenge_of_the_heroes_type_is_won_by_their_auto_play_AI_and_counted_on_the_day()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                // Level 0 of the strength type (wushuang.txt: hero 1001, map 401); the agility hero 1002 is refused.
+                string strStart = StartWorld.LuaUI + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1002)\nwrongType = core:GetWuShuang():StartWuShuang(0, 0, heroes)\n"
+                    + "heroes:Clear()\nheroes:Add(1001)\nstarted = core:GetWuShuang():StartWuShuang(0, 0, heroes)";
+                w.Lua(strStart, "started");
+                Assert.Equal((false, true), ((bool)w.Global("wrongType"), (bool)w.Global("started")));
+                Assert.True(w.Host.Run(20f, () => PVEState.Instance.BattleUI != null && w.Core.Scene != null && w.Core.Scene.MapID == 401));
+                GameObject oAuto = PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
+                UICamera.Notify(oAuto, "OnClick", null);
+                UICamera.Notify(oAuto, "OnClick", null);
+                // The auto button hands the hero to its auto-play AI, which clears the room; the won challenge is counted.
+                Assert.True(w.Host.Run(60f, () => w.Core.GetWuShuang().GetTimesPlayed(0) == 1));
+                // wushuang.txt allows one a day: the next is refused.
+                w.Lua(strStart.Replace("started =", "again ="), "again");
+                Assert.Equal(false, w.Global("again"));
+                Assert.Null(Engine.LastException);
+            }
+        }
+
+        [Fact]
         public void B8_C5_In_a_mission_skill_1_shows_its_area_the_pause_menu_stops_and_resumes_the_battle_skill_charges_run_unbroken_and_to_their_target_and_the_menu_leaves()
         {
             using (StartWorld w = new StartWorld())

@@ -67,7 +67,7 @@ namespace GameServer
 
         // A new account: the settings' heroes, gems, mails (numbered from 1), gold, yuan bao and shen level; the task table's tasks its level is in,
         // accepted; openfeature.txt's features its level and vip level reach without a campaign; the arena rank after the ranked ones; the tower at its first layer with one
-        // climb left and zhengba.txt's daily challenges, as a day's refresh leaves them.
+        // climb left, zhengba.txt's daily challenges and enchou.txt's en chou type of the weekday (from Monday) with each type's last level 0, as a day's refresh leaves them.
         private AccountInfo NewAccountInfo()
         {
             SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
@@ -79,6 +79,11 @@ namespace GameServer
             oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwCurrentLayer = 1;
             oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwLeftCount = 1;
             oInfo.m_oAccountSummary.m_oZhengBaData.m_wRemainTimes = m_oTableMgr.ZhengBaTable.GetZhengBaConf(1).m_wZhengBaDayTimes;
+            oInfo.m_oAccountMainData.m_oEnChouInfo.m_eTypeToday = m_oTableMgr.EnChouTable.GetEnChouCfg(1).m_oWeekOpenType[((int)DateTime.Now.DayOfWeek + 6) % 7];
+            for (byte i = 0; i < (byte)EEnChouType.EECT_COUNT; i++)
+            {
+                oInfo.m_oAccountMainData.m_oEnChouInfo.m_oLastLevel[i] = 0;
+            }
             AddHeroes(oInfo, oAccount);
             foreach (SecurityElement oGem in SecurityParser.GetAllChildElement(oAccount, "gem"))
             {

@@ -159,6 +159,28 @@ namespace Game.Tests.Start
         }
 
         [Fact]
+        public void C8_An_en_chou_challenge_of_the_days_type_is_won_by_the_heroes_auto_play_AI_and_counted_on_the_day()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                // Today's type (enchou.txt's type of the weekday) starts; another type is refused.
+                string strStart = StartWorld.LuaUI + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nlocal enchou = core:GetEnChou()\n"
+                    + "otherType = enchou:StartEnChou((enchou:GetTypeToday() + 1) % 7, 0, heroes)\nstarted = enchou:StartEnChou(enchou:GetTypeToday(), 0, heroes)";
+                w.Lua(strStart, "started");
+                Assert.Equal((false, true), ((bool)w.Global("otherType"), (bool)w.Global("started")));
+                Assert.True(w.Host.Run(20f, () => PVEState.Instance.BattleUI != null && w.Core.Scene != null && w.Core.Scene.MapCfg.MapType == EMapType.EMT_ENCHOU));
+                GameObject oAuto = PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
+                UICamera.Notify(oAuto, "OnClick", null);
+                UICamera.Notify(oAuto, "OnClick", null);
+                // The hero's auto-play AI clears the room; the won challenge is counted and the day's one is taken.
+                Assert.True(w.Host.Run(60f, () => w.Core.GetEnChou().GetTimesPlayed(0) == 1));
+                Assert.Equal(false, w.Lua(strStart.Replace("started =", "again ="), "again"));
+                Assert.Null(Engine.LastException);
+            }
+        }
+
+        [Fact]
         public void B8_C5_In_a_mission_skill_1_shows_its_area_the_pause_menu_stops_and_resumes_the_battle_skill_charges_run_unbroken_and_to_their_target_and_the_menu_leaves()
         {
             using (StartWorld w = new StartWorld())

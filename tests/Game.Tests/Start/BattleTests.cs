@@ -122,6 +122,73 @@ namespace Game.Tests.Start
         }
 
         [Fact]
+        public void C8_A_zheng_ba_challenge_against_the_global_tables_boss_is_fought_by_the_arena_AI_and_its_damage_is_the_days()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                ZhengBaData oData = w.Core.Account.AccountInfo.m_oAccountSummary.m_oZhengBaData;
+                Assert.Equal(1, oData.m_wRemainTimes);
+                w.Lua(StartWorld.LuaUI + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nstarted = core:GetZhengBa():StartZhengBa(heroes)", "started");
+                Assert.Equal(true, w.Global("started"));
+                // The boss (hero 1002) and the hero fight until a side is dead; the damage dealt is the day's, and the challenge is taken.
+                Assert.True(w.Host.Run(60f, () => oData.m_wRemainTimes == 0));
+                CArenaSceneController oScene = (CArenaSceneController)w.Core.Scene.SceneController;
+                Assert.Equal(new uint[] { 1002 }, oScene.GetHeroTeamInfo().Select(h => h.m_dwTemplateID));
+                Assert.True(oScene.AllDamage > 0);
+                Assert.Equal((oScene.AllDamage, oScene.AllDamage), (oData.m_dwDayAllDamage, oData.m_dwDayMaxDamage));
+                Assert.True(w.Host.Run(20f, () => PveFinishUI.Instance != null && Game.Tests.ClientJobs.JobWorld.Label(PveFinishUI.Instance.gameObject, "Loot_Item/Loot/QXZB/Number") == oScene.AllDamage.ToString()));
+                Assert.Null(Engine.LastException);
+            }
+        }
+
+        [Fact]
+        public void C8_A_wu_shuang_challenge_of_the_heroes_type_is_won_by_their_auto_play_AI_and_counted_on_the_day()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                // Level 0 of the strength type (wushuang.txt: hero 1001, map 401); the agility hero 1002 is refused.
+                string strStart = StartWorld.LuaUI + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1002)\nwrongType = core:GetWuShuang():StartWuShuang(0, 0, heroes)\n"
+                    + "heroes:Clear()\nheroes:Add(1001)\nstarted = core:GetWuShuang():StartWuShuang(0, 0, heroes)";
+                w.Lua(strStart, "started");
+                Assert.Equal((false, true), ((bool)w.Global("wrongType"), (bool)w.Global("started")));
+                Assert.True(w.Host.Run(20f, () => PVEState.Instance.BattleUI != null && w.Core.Scene != null && w.Core.Scene.MapID == 401));
+                GameObject oAuto = PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
+                UICamera.Notify(oAuto, "OnClick", null);
+                UICamera.Notify(oAuto, "OnClick", null);
+                // The auto button hands the hero to its auto-play AI, which clears the room; the won challenge is counted.
+                Assert.True(w.Host.Run(60f, () => w.Core.GetWuShuang().GetTimesPlayed(0) == 1));
+                // wushuang.txt allows one a day: the next is refused.
+                w.Lua(strStart.Replace("started =", "again ="), "again");
+                Assert.Equal(false, w.Global("again"));
+                Assert.Null(Engine.LastException);
+            }
+        }
+
+        [Fact]
+        public void C8_An_en_chou_challenge_of_the_days_type_is_won_by_the_heroes_auto_play_AI_and_counted_on_the_day()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                // Today's type (enchou.txt's type of the weekday) starts; another type is refused.
+                string strStart = StartWorld.LuaUI + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nlocal enchou = core:GetEnChou()\n"
+                    + "otherType = enchou:StartEnChou((enchou:GetTypeToday() + 1) % 7, 0, heroes)\nstarted = enchou:StartEnChou(enchou:GetTypeToday(), 0, heroes)";
+                w.Lua(strStart, "started");
+                Assert.Equal((false, true), ((bool)w.Global("otherType"), (bool)w.Global("started")));
+                Assert.True(w.Host.Run(20f, () => PVEState.Instance.BattleUI != null && w.Core.Scene != null && w.Core.Scene.MapCfg.MapType == EMapType.EMT_ENCHOU));
+                GameObject oAuto = PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
+                UICamera.Notify(oAuto, "OnClick", null);
+                UICamera.Notify(oAuto, "OnClick", null);
+                // The hero's auto-play AI clears the room; the won challenge is counted and the day's one is taken.
+                Assert.True(w.Host.Run(60f, () => w.Core.GetEnChou().GetTimesPlayed(0) == 1));
+                Assert.Equal(false, w.Lua(strStart.Replace("started =", "again ="), "again"));
+                Assert.Null(Engine.LastException);
+            }
+        }
+
+        [Fact]
         public void B8_C5_In_a_mission_skill_1_shows_its_area_the_pause_menu_stops_and_resumes_the_battle_skill_charges_run_unbroken_and_to_their_target_and_the_menu_leaves()
         {
             using (StartWorld w = new StartWorld())

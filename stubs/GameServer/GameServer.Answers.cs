@@ -186,9 +186,7 @@ namespace GameServer
                     foreach (uint dwMailID in oAck.m_oMailIDList)
                     {
                         MailDataInfo oMail = oMails[dwMailID];
-                        AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
-                        oSummary.m_qwGold += (ulong)oMail.m_nGold;
-                        m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oSummary.m_qwGold, m_nGoldDelta = oMail.m_nGold }, 0, true);
+                        GainGold(m_dwCurTcpLinkID, oAccount, oMail.m_nGold);
                         ChangeItems(m_dwCurTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oMail.m_oAttachment.ToDictionary(kv => kv.Key, kv => (uint)kv.Value)), true);
                         oMail.m_nGold = 0;
                         oMail.m_oAttachment.Clear();
@@ -620,9 +618,7 @@ namespace GameServer
                     // itself as the reply comes).
                     TaskTableCfg oTask = m_oTableMgr.TaskTable.GetTaskTableCfg(oArg.m_wTaskID);
                     oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask.Remove(oArg.m_wTaskID);
-                    AccountSummaryInfo oRewarded = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
-                    oRewarded.m_qwGold += (ulong)oTask.m_nGold;
-                    m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oRewarded.m_qwGold, m_nGoldDelta = oTask.m_nGold }, 0, true);
+                    GainGold(dwTcpLinkID, oAccount, oTask.m_nGold);
                     ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oTask.m_dwItemID, oTask.m_wItemCount } }, true);
                     if (oTask.m_eTaskType != ETaskType.TASK_TYPE_DAILY)
                     {
@@ -639,9 +635,7 @@ namespace GameServer
                         break;
                     }
                     OnlineRewardsCfg oReward = oDay.m_oOnlineRewardsCfg[oOnline.m_wLastReceivedIndex++];
-                    AccountSummaryInfo oGainer = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
-                    oGainer.m_qwGold += oReward.m_dwGold;
-                    m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oGainer.m_qwGold, m_nGoldDelta = (int)oReward.m_dwGold }, 0, true);
+                    GainGold(dwTcpLinkID, oAccount, (int)oReward.m_dwGold);
                     ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oReward.m_dwItemID, oReward.m_wItemCount } }, true);
                     break;
                 case BuyLevelRewardArg oArg:
@@ -657,9 +651,7 @@ namespace GameServer
                     }
                     oBoughtLevels.Add(oArg.m_wLevel);
                     DropConf oRewardDrop = m_oTableMgr.DropTable.GetDropConf((ushort)oLevelReward.m_dwDropID) ?? new DropConf();
-                    AccountSummaryInfo oBuyer = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
-                    oBuyer.m_qwGold += (ulong)oRewardDrop.m_nGold;
-                    m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oBuyer.m_qwGold, m_nGoldDelta = oRewardDrop.m_nGold }, 0, true);
+                    GainGold(dwTcpLinkID, oAccount, oRewardDrop.m_nGold);
                     ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oRewardDrop.m_oVecDropsItem.ToDictionary(i => i.m_dwItemID, i => (uint)i.m_wItemNumRand1)), true);
                     break;
                 case UnlockAcupointArg oArg:
@@ -865,9 +857,7 @@ namespace GameServer
         private void GainDrops(uint dwTcpLinkID, AccountInfo oAccount, ushort wMapID, uint dwGrade, uint dwCount)
         {
             BattleDropInfo oDrops = SettingsDrops();
-            AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
-            oSummary.m_qwGold += (ulong)oDrops.m_nGold * dwCount;
-            m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oSummary.m_qwGold, m_nGoldDelta = (int)(oDrops.m_nGold * dwCount) }, 0, true);
+            GainGold(dwTcpLinkID, oAccount, (int)(oDrops.m_nGold * dwCount));
             ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oDrops.m_oItems.ToDictionary(i => i.m_dwItemID, i => i.m_wItemDelta * dwCount)), true);
             CampaignMissionStatus oStatus;
             SortedDictionary<ushort, CampaignMissionStatus> oMissions = oAccount.m_oAccountMainData.m_oCampaignMissionInfo.m_oMapCampaignMissionStatus;
@@ -957,6 +947,14 @@ namespace GameServer
             }
             ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oGoods.m_dwItemID, (uint)oGoods.m_wItemCount * oArg.m_wCount } }, true);
             return ECliRetCode.ECRC_SUCCESS;
+        }
+
+        // Gold given to the account, told in PtcG2CNtf_GoldChange.
+        private void GainGold(uint dwTcpLinkID, AccountInfo oAccount, int nGold)
+        {
+            AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
+            oSummary.m_qwGold += (ulong)nGold;
+            m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oSummary.m_qwGold, m_nGoldDelta = nGold }, 0, true);
         }
 
         // Gold taken from the account, told in PtcG2CNtf_GoldChange; ECRC_NOT_ENOUGH_GOLD, and nothing taken, where it

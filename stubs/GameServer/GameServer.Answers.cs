@@ -683,8 +683,8 @@ namespace GameServer
                         oFirst.m_qwSystemPresentYuanBao += oWon.m_dwFirstRewardYuanBao;
                         m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_YuanBaoChange { m_oYuanBao = (YuanBao)oFirst.Clone(), m_nYuanBaoDelta = (int)oWon.m_dwFirstRewardYuanBao }, 0, true);
                     }
-                    GainDrops(dwTcpLinkID, oAccount, m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID, oArg.m_oFinishSceneInfo.m_dwGrade, 1);
-                    PassGate(dwTcpLinkID, oAccount, m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID);
+                    GainDrops(dwTcpLinkID, oAccount, oWon.m_wMapID, oArg.m_oFinishSceneInfo.m_dwGrade, 1);
+                    PassGate(dwTcpLinkID, oAccount, oWon.m_wMapID);
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_HUNDREDS_TOWERS && oArg.m_oFinishSceneInfo.m_bIsWin:
                     // A won floor of the account's layer (the tower map's nine maps a layer from the base map) raises it.
@@ -818,12 +818,20 @@ namespace GameServer
             {
                 m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateBattleLevel { m_wCurBattleLevel = oSummary.m_wLevel, m_wLastBattleLevel = wLastLevel }, 0, true);
             }
-            // The task table's tasks whose level the account now reaches, accepted, each told as a new one.
-            foreach (TaskTableCfg oTask in m_oTableMgr.TaskTable.GetAllTaskTableCfg().Values.Where(t => t.m_wLevelReq > wLastLevel && t.m_wLevelReq <= oSummary.m_wLevel && oSummary.m_wLevel <= t.m_wLevelMax))
+            // The tasks the account's new level reaches, each told as a new one.
+            foreach (TaskTableCfg oTask in AcceptTasks(oAccount, wLastLevel))
             {
-                oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask[oTask.m_wTaskID] = new TaskDataInfo { m_eState = ETaskState.TASK_STATE_ACCEPTED };
                 m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_TaskStateChange { m_wTaskID = oTask.m_wTaskID, m_eTaskState = ETaskState.TASK_STATE_ACCEPTED }, 0, true);
             }
+        }
+
+        // The task table's tasks the account's level is in that need a level above nAboveLevel, accepted on the account.
+        private List<TaskTableCfg> AcceptTasks(AccountInfo oAccount, int nAboveLevel)
+        {
+            ushort wLevel = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel;
+            List<TaskTableCfg> oTasks = m_oTableMgr.TaskTable.GetAllTaskTableCfg().Values.Where(t => t.m_wLevelReq > nAboveLevel && t.m_wLevelReq <= wLevel && wLevel <= t.m_wLevelMax).ToList();
+            oTasks.ForEach(t => oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask[t.m_wTaskID] = new TaskDataInfo { m_eState = ETaskState.TASK_STATE_ACCEPTED });
+            return oTasks;
         }
 
         // The map's hero experience for each held hero that fought, its level raised as far as HeroGrow's NeededExp

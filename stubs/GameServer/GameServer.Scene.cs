@@ -107,13 +107,7 @@ namespace GameServer
                 oMailBag.m_oMailList[oMailData.m_dwMailID] = oMailData;
             }
             AccountSummaryInfo oSummary = oInfo.m_oAccountSummary.m_oAccountSummaryInfo;
-            foreach (TaskTableCfg oTask in m_oTableMgr.TaskTable.GetAllTaskTableCfg().Values)
-            {
-                if (oTask.m_wLevelReq <= oSummary.m_wLevel && oSummary.m_wLevel <= oTask.m_wLevelMax)
-                {
-                    oInfo.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask[oTask.m_wTaskID] = new TaskDataInfo { m_eState = ETaskState.TASK_STATE_ACCEPTED };
-                }
-            }
+            AcceptTasks(oInfo, -1);
             foreach (OpenFeatureCfg oCfg in m_oTableMgr.OpenFeatureTable.GetAllOpenFeatureCfg().Values)
             {
                 if (oCfg.m_wOpenLevel <= oSummary.m_wLevel && oCfg.m_btVipLevel <= oSummary.m_btVipLevel && oCfg.m_wCampaignID == 0)

@@ -46,7 +46,8 @@
 //                          the VIP table's reset limit for its VIP level (ECRC_TOWERS_OVER_RESET); the team's leave
 //                          names who leaves (the asker, or the member kicked out); the arena's match list holds
 //                          the other arena entrants with their ranks; an arena team set is the account's defence team
-//   RpcC2GReq_FinishScene  a won tower floor of the account's layer raises it, told in PtcG2CNtf_UpdateTowersLayer
+//   RpcC2GReq_FinishScene  a won tower floor of the account's layer raises it and gives its grade in stars (see
+//                          GameServer.Tower.cs), told in PtcG2CNtf_UpdateTowersLayer
 //   RpcC2GReq_FinishScene  a wu shuang challenge counts on the day for its type, told in PtcG2CNtf_UpdateWuShuangInfo
 //   RpcC2GReq_FinishScene  an en chou challenge counts on the day, told in PtcG2CNtf_UpdateEnChouInfo
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
@@ -267,6 +268,7 @@ namespace GameServer
                     }
                     break;
             }
+            AnswerTowers(m_dwCurTcpLinkID, oAccount, oRequest, oAnswer);
         }
 
         // The VIP table's tower reset limit for the account's VIP level (none without a row).
@@ -694,7 +696,7 @@ namespace GameServer
                     {
                         oTowers.m_dwLastLayer = dwLayer;
                         oTowers.m_dwCurrentLayer++;
-                        m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateTowersLayer { m_dwCurrentLayer = oTowers.m_dwCurrentLayer, m_dwLastLayer = dwLayer }, 0, true);
+                        m_pNetServerProcessor.Send(dwTcpLinkID, TowersLayer(oAccount, dwLayer, m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID, oArg.m_oFinishSceneInfo.m_dwGrade), 0, true);
                     }
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_WUSHUANG:

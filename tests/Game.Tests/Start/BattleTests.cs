@@ -108,15 +108,39 @@ namespace Game.Tests.Start
                     + "local towers = core:GetHundredsTowers()\nfloor = towers:StartHundredsTowers(towers:ToMapID(0, 1, towers:GetCurrentInfo().m_dwCurrentLayer), heroes)";
                 Assert.Equal(true, w.Lua(strFloor, "floor"));
                 Assert.True(w.Host.Run(60f, () => oTowers.m_dwCurrentLayer == 2));
+                // Its grade is three stars (Map.txt's conditions): they buy the first of layer 2's buffs (TowersBuffTable.txt), once.
+                HundredsTowersProcessor oProcessor = w.Core.GetHundredsTowers();
+                Assert.Equal((3u, 3u), (oTowers.m_dwTotalStars, oProcessor.GetStarsForAward()));
+                w.Lua("core:GetHundredsTowers():RequestAttributeForBuy()");
+                Assert.True(w.FramesUntil(() => oProcessor.GetAttributeForBuy().Count == 3));
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Lua("bought = core:GetHundredsTowers():BuyTowersBuff(0)", "bought"));
+                Assert.True(w.FramesUntil(() => oTowers.m_dwTotalStars == 0 && oTowers.m_oBuffList.Count == 1 && oTowers.m_oBuffList[0].m_nvalue == 10));
+                Assert.Equal(ECliRetCode.ECRC_TOWERS_NOT_ENOUGH_STARS, w.Lua("boughtAgain = core:GetHundredsTowers():BuyTowersBuff(0)", "boughtAgain"));
+                // The three stars open the first stars box (TowersStarsPrizeTable.txt) for its drop, once.
+                ulong qwGold = w.Core.Account.GetGold();
+                Assert.Equal(true, w.Lua("box = core:GetHundredsTowers():OpenStarsBox(1)", "box"));
+                Assert.True(w.FramesUntil(() => oTowers.m_oStarBoxInfo.Contains(1) && w.Core.Account.GetGold() == qwGold + 100));
+                Assert.Equal(false, w.Lua("boxAgain = core:GetHundredsTowers():OpenStarsBox(1)", "boxAgain"));
                 // The next floor starts, on layer 2's map.
                 w.Leave();
                 Assert.Equal(true, w.Lua(strFloor.Replace("floor =", "nextFloor ="), "nextFloor"));
                 Assert.True(w.Host.Run(20f, () => w.Core.Scene != null && w.Core.Scene.MapID == 20009));
+                w.Leave();
                 // VIP 0 resets once a day: the first reset is taken, the second refused.
                 w.Lua(StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaProtocolHandler(581, function(p) resets = (resets or '') .. p.m_eResult:GetHashCode() .. ';' end)\n"
                     + "core:GetHundredsTowers():ResetHundredsTowers()\ncore:GetHundredsTowers():ResetHundredsTowers()");
                 Assert.True(w.FramesUntil(() => "0;240;".Equals(w.Global("resets"))));
                 Assert.Equal((1u, 1u), (oTowers.m_dwCurrentLayer, oTowers.m_dwResetCount));
+                // Layer 1, won before, is won again at once with its three stars; layer 2, never won, is refused; it is
+                // jumped to layer 3, the map table's last, which can't be.
+                w.Lua("for _, id in ipairs({ 697, 668, 583, 701 }) do MessageHandler.Instance:RegisterLuaProtocolHandler(id, function(p) towerCodes = (towerCodes or '') .. id .. ':' .. p.m_eResult:GetHashCode() .. ';' end) end\n"
+                    + "local towers = core:GetHundredsTowers()\ntowers:WinOneTowerLayer()\ntowers:WinOneTowerLayer()\ntowers:JumpTower()\ntowers:JumpTower()");
+                Assert.True(w.FramesUntil(() => "697:0;697:257;668:0;668:257;".Equals(w.Global("towerCodes"))));
+                Assert.Equal((3u, 3u, 3u), (oTowers.m_dwCurrentLayer, oTowers.m_dwTotalStars, oTowers.m_dwCurrentTotalStars));
+                // No layer has all nine stars to climb at once; the sweep takes the day's climb, then has none left.
+                w.Lua("towerCodes = ''\nlocal towers = core:GetHundredsTowers()\ntowers:ToTheTopTower()\ntowers:SaoDangTower()\ntowers:SaoDangTower()");
+                Assert.True(w.FramesUntil(() => "583:256;701:0;701:262;".Equals(w.Global("towerCodes"))));
+                Assert.Equal((0u, 0u, 3u), (oTowers.m_dwCurrentLayer, oTowers.m_dwLeftCount, oTowers.m_dwCurrentTotalStars));
                 Assert.Null(Engine.LastException);
             }
         }

@@ -269,6 +269,7 @@ namespace GameServer
                     break;
             }
             AnswerTowers(m_dwCurTcpLinkID, oAccount, oRequest, oAnswer);
+            AnswerCampaign(m_dwCurTcpLinkID, oAccount, oRequest, oAnswer);
         }
 
         // The VIP table's tower reset limit for the account's VIP level (none without a row).
@@ -724,6 +725,7 @@ namespace GameServer
                     GainDrops(dwTcpLinkID, oAccount, oArg.m_wMapID, 0, oArg.m_dwCount);
                     break;
             }
+            ChangeCampaign(dwTcpLinkID, oAccount, roArg, roRes);
             if (oHero != null)
             {
                 PtcG2CNtf_UpdateHero oUpdate = new PtcG2CNtf_UpdateHero();

@@ -178,6 +178,7 @@ namespace GameServer
                 oPtc.m_oNtfEnterSceneInfo.m_oEnemyHeros.AddRange(oTeam.Count > 0 ? oTeam.Where(oHeroes.ContainsKey).Select(id => oHeroes[id]) : oHeroes.Values.Take(4));
                 oPtc.m_oNtfEnterSceneInfo.m_oMapAccountName[oEnemy.m_qwAccountID] = oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
             }
+            SendHeroTeam(qwAccountID, wMapID, oVecHeroID);
             m_oMapAccountScene[qwAccountID] = oPtc;
             m_oLoadingAccounts.Add(qwAccountID);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oPtc, 0, true);

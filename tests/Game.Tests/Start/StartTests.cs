@@ -329,6 +329,16 @@ namespace Game.Tests.Start
                 // The heroes that fought have the map's 600 experience, 500 of it HeroGrow's level 5 up; the first win pays 50 yuan bao, as its popup shows.
                 Assert.True(w.Host.Run(5f, () => oCore.Account.GetYuanBao() == 2050 && GameObject.Find("UI_GetGem(Clone)") != null && JobWorld.Label(GameObject.Find("UI_GetGem(Clone)"), "GetGem/Number/Number") == "50" && new uint[] { 1001, 1002 }.All(h => oCore.Account.GetRawSingleHero(h).m_wLevel == 6 && oCore.Account.GetRawSingleHero(h).m_dwHeroExp == 100)));
 
+                // The finish screen lists the team that fought (the stand-in's team of the campaign), each hero with the map's experience.
+                Transform oHeroGrid = PveFinishUI.Instance.transform.Find("Hero_Info/Hero_Grid");
+                Assert.True(w.Host.Run(5f, () => oHeroGrid.childCount == 2 && JobWorld.Label(oHeroGrid.GetChild(1).gameObject, "EXP/number") == "+600"));
+                // Closing the first-win popup offers the gift hero (role 2, not owned) at the fragments held.
+                UICamera.Notify(GameObject.Find("UI_GetGem(Clone)").transform.Find("black_bg").gameObject, "OnClick", null);
+                Assert.True(w.FramesUntil(() => GameObject.Find("UI_Herogift(Clone)") != null));
+                Assert.Equal("0", JobWorld.Label(GameObject.Find("UI_Herogift(Clone)"), "Herogift/Number/01"));
+                // The mission's star reached chapter 1's first box (CampaignChapter.txt), which the stand-in sent.
+                Assert.Equal(0, oCore.GetCampaign().GetCurStarBaoBoxIndex(1, 1));
+
                 // The finish screen's exit returns to the home map, and the battle state is left.
                 UICamera.Notify(PveFinishUI.Instance.transform.Find("Loot_Item/Loot/bn").gameObject, "OnClick", null);
                 w.Home();
@@ -348,6 +358,16 @@ namespace Game.Tests.Start
                 Assert.True(w.Host.Run(5f, () => JobWorld.Label(fSweep().GetChild(3).gameObject, "Title/Text") == "Extra reward" && JobWorld.Label(fSweep().parent.parent.gameObject, "Info") == "Sweep finished"));
                 // Both battles' drops are the account's, and they count in today's battles of the mission.
                 Assert.True(w.Host.Run(5f, () => oCore.Account.GetGold() == 10900 && oCore.Account.ItemBag.GetItemCount(5001) == 6 && oCore.GetCampaign().GetMaxSaoDangCount(101) == 7));
+                // Chapter 1's box opens once, for its drop (battle/Drop.txt's 100 gold and a 5001).
+                Assert.Equal(true, w.Lua("box = core:GetCampaign():OpenStarBaoBox(1, 1, 0)", "box"));
+                Assert.True(w.FramesUntil(() => oCore.Account.GetGold() == 11000 && oCore.Account.ItemBag.GetItemCount(5001) == 7 && oCore.GetCampaign().GetCurStarBaoBoxIndex(1, 1) == -1));
+                Assert.Equal(false, w.Lua("boxAgain = core:GetCampaign():OpenStarBaoBox(1, 1, 0)", "boxAgain"));
+                // VIP 0 resets a mission's sweeps once a day (vip.txt's ResetSaoDangCount): today's battles are none again;
+                // the second reset is refused.
+                w.Lua("MessageHandler.Instance:RegisterLuaProtocolHandler(483, function(p) sweepResets = (sweepResets or '') .. p.m_eResult:GetHashCode() .. ';' end)\n"
+                    + "core:GetCampaign():ResetSaoDangCount(101)\ncore:GetCampaign():ResetSaoDangCount(101)");
+                Assert.True(w.FramesUntil(() => "0;221;".Equals(w.Global("sweepResets"))));
+                Assert.Equal(10u, oCore.GetCampaign().GetMaxSaoDangCount(101));
 
                 // The mission again with one hero, left to die: won before, its story chat is not played again; the room
                 // fails the campaign and the failure UI shows.

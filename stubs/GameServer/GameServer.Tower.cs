@@ -36,15 +36,6 @@ namespace GameServer
             return oDetail == null ? 0u : (uint)(oDetail.m_wStarNumber1 + oDetail.m_wStarNumber2 + oDetail.m_wStarNumber3);
         }
 
-        // Stars added to the held tower: for buying buffs, the climb's and the ranking's.
-        private static void AddTowersStars(AccountInfo oAccount, uint dwStars)
-        {
-            HundredsTowersInfo oTowers = oAccount.m_oAccountMainData.m_oHundredsTowersInfo;
-            oTowers.m_dwTotalStars += dwStars;
-            oTowers.m_dwCurrentTotalStars += dwStars;
-            oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_dwHundredsTowersStars += dwStars;
-        }
-
         // The layer's buffs to buy: TowersBuffTable.txt's rows in turn, the first at its three-star value, the second at
         // its six-star, the third at its nine-star.
         private List<TowersBuffValueInfo> TowersBuffs()
@@ -70,12 +61,28 @@ namespace GameServer
                 oTowers.m_oHundredsTowersDetails[dwLayer] = oDetail = new HundredsTowersDetailInfo();
             }
             int nNpc = (wMapID - m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_wHundredsTowersBaseMap) % 9 / 3;
+            // The NPC's best stars and the time it was last won.
             ushort wStars = (ushort)dwStars;
             uint dwTime = CSecTime.GetCurTime().GetTimeSec();
-            if (nNpc == 0 && wStars >= oDetail.m_wStarNumber1) { oDetail.m_wStarNumber1 = wStars; oDetail.m_dwLastChallengeTime1 = dwTime; }
-            if (nNpc == 1 && wStars >= oDetail.m_wStarNumber2) { oDetail.m_wStarNumber2 = wStars; oDetail.m_dwLastChallengeTime2 = dwTime; }
-            if (nNpc == 2 && wStars >= oDetail.m_wStarNumber3) { oDetail.m_wStarNumber3 = wStars; oDetail.m_dwLastChallengeTime3 = dwTime; }
-            AddTowersStars(oAccount, dwStars);
+            if (nNpc == 0 && wStars >= oDetail.m_wStarNumber1)
+            {
+                oDetail.m_wStarNumber1 = wStars;
+                oDetail.m_dwLastChallengeTime1 = dwTime;
+            }
+            if (nNpc == 1 && wStars >= oDetail.m_wStarNumber2)
+            {
+                oDetail.m_wStarNumber2 = wStars;
+                oDetail.m_dwLastChallengeTime2 = dwTime;
+            }
+            if (nNpc == 2 && wStars >= oDetail.m_wStarNumber3)
+            {
+                oDetail.m_wStarNumber3 = wStars;
+                oDetail.m_dwLastChallengeTime3 = dwTime;
+            }
+            // The stars for buying buffs, the climb's and the ranking's.
+            oTowers.m_dwTotalStars += dwStars;
+            oTowers.m_dwCurrentTotalStars += dwStars;
+            oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_dwHundredsTowersStars += dwStars;
             oTowers.m_oRandomBuffList = TowersBuffs();
             oTowers.m_bAlreadyBuy = false;
             oTowers.m_bAlreadyTop = m_oTableMgr.MapCfgTable.GetMapCfg(TowersMapID(oTowers.m_dwCurrentLayer, 0)) == null;

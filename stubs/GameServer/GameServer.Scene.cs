@@ -76,6 +76,7 @@ namespace GameServer
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao.m_qwSystemPresentYuanBao = ulong.Parse(oAccount.Attribute("yuanbao"));
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wShenLevel = ushort.Parse(oAccount.Attribute("shenlevel"));
             oInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank = oInfo.m_oAccountSummary.m_oArenaData.m_dwMaxRank = (uint)ArenaEntrants().Count() + 1;
+            oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_dwAbsoluteDayFromCreate = 1;
             oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwCurrentLayer = 1;
             oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwLeftCount = 1;
             oInfo.m_oAccountSummary.m_oZhengBaData.m_wRemainTimes = m_oTableMgr.ZhengBaTable.GetZhengBaConf(1).m_wZhengBaDayTimes;

@@ -73,6 +73,7 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(3, OnSendSessionID);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2RReq_Login.PROTOCOL_TYPE, OnLogin);
             RegisterSceneHandlers(oCfgMgr);
+            RegisterEconomy(oCfgMgr);
             RegisterAnswers(oCfgMgr);
             Log("listening on 127.0.0.1:{0}", m_pListener.Port);
             if (nHttpPort > 0)

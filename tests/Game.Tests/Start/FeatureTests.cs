@@ -296,5 +296,63 @@ namespace Game.Tests.Start
                 Assert.Null(Engine.LastException);
             }
         }
+
+        [Fact]
+        public void C8_Dian_jin_box_rush_sign_in_seven_days_lottery_and_stamina_pay_and_give_as_their_tables_say_and_refuse_a_second_time()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                CAccount oAccount = w.Core.Account;
+                Func<string, string> fCodes = strName => (string)((NLua.LuaTable)w.Global("codes"))[strName];
+                Func<(ulong, ulong, uint)> fHeld = () => (BRAVANIA.Player.Instance.GetGold(), oAccount.GetYuanBao(), BRAVANIA.Player.Instance.GetItemCount(5001));
+                // Each answer's code is kept under its job's name; a request only the Lua UI sends goes as its template.
+                w.Lua(StartWorld.LuaUI + "codes = {}\nfunction Code(name, field) return function(p) codes[name] = (codes[name] or '') .. p[field]:GetHashCode() .. ';' end end\n"
+                    + "function Send(id, fields) local p = core:GetSendProtocolTemplate(id) for k, v in pairs(fields or {}) do p[k] = v end core:SendProtocol(p, false) end\n"
+                    + "function OnRpc(id, name, field) MessageHandler.Instance:RegisterLuaRpcHandler(id, function(i, arg, res) Code(name, field)(res) end) end\n"
+                    // Dian jin: one a day at VIP 0, the second refused.
+                    + "MessageHandler.Instance:RegisterLuaHandler(MessageType.DianJinResult, function(m) codes.dianJin = (codes.dianJin or '') .. m.m_oDianJinRes.m_eResult:GetHashCode() .. ';' end)\n"
+                    + "core.DianJinProcessor:DianJin(1)\ncore.DianJinProcessor:DianJin(1)\n");
+                Assert.Equal((1u, 10u, 1000u), (w.Core.DianJinProcessor.GetMaxDianJinCount(), w.Core.DianJinProcessor.GetDianJinSpendYuanBaoCount(1), w.Core.DianJinProcessor.GetDianJinGoldCount(1)));
+                Assert.True(w.FramesUntil(() => fCodes("dianJin") == "0;210;"));
+                Assert.Equal((11000ul, 1990ul, 0u), fHeld());
+                Assert.Equal((1u, 1), (w.Core.DianJinProcessor.GetAccountDianJinInfo().m_dwDianJinCount, w.Core.DianJinProcessor.DianJinrRecord.Count));
+                // The box rush is open; one box is paid in yuan bao for its drop, ten have no row.
+                w.Lua("box = core:GetCrazyOpenBox()\nboxOpen = box:IsOpen()\nOnRpc(1459, 'box', 'm_eResult')\nbox:OpenBox(1)\nbox:OpenBox(10)\nbox:GetAccountInfo()\n");
+                Assert.True(w.FramesUntil(() => fCodes("box") == "0;70;" && w.Core.GetCrazyOpenBox().GetDailyCount() == 1));
+                Assert.Equal(true, w.Global("boxOpen"));
+                Assert.Equal((11100ul, 1970ul, 1u), fHeld());
+                Assert.Equal(100, w.Core.GetCrazyOpenBox().LastOpenBoxDropInfo.m_nGold);
+                // Sign-in: the month's first day's gold; a second sign the same day refused.
+                w.Lua("MessageHandler.Instance:RegisterLuaProtocolHandler(499, Code('sign', 'm_eErrCode'))\nSend(447)\nSend(447)\n");
+                Assert.True(w.FramesUntil(() => fCodes("sign") == "0;216;" && !oAccount.CanSignNotice()));
+                Assert.Equal(1, oAccount.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo.m_wSignCount);
+                Assert.Equal((11200ul, 1970ul, 1u), fHeld());
+                // The seven days: day 1's login reward once, its charge reward unpaid; day 1's package bought, day 2's has no row.
+                w.Lua("MessageHandler.Instance:RegisterLuaProtocolHandler(455, Code('login', 'm_eResult'))\nMessageHandler.Instance:RegisterLuaProtocolHandler(789, Code('package', 'm_eErrCode'))\n"
+                    + "Send(454, { m_wDay = 1 })\nSend(454, { m_wDay = 1 })\nSend(454, { m_wDay = 1, m_bIsCharge = true })\nSend(788, { m_wDay = 1 })\nSend(788, { m_wDay = 2 })\n");
+                Assert.True(w.FramesUntil(() => fCodes("login") == "0;218;219;" && fCodes("package") == "0;70;" && !oAccount.CanDailyBenefitNotice(1)));
+                Assert.True(w.FramesUntil(() => fHeld() == (11500ul, 1920ul, 3u)));
+                Assert.False(oAccount.CanBuyPackageNotice(1));
+                // The lottery: a yuan bao draw paid for its drop; ten gold draws want ten tickets.
+                w.Lua("MessageHandler.Instance:RegisterLuaHandler(MessageType.Lottery, Code('lottery', 'Code'))\n"
+                    + "Send(192, { m_eLotteryType = ELotteryType.ELT_USE_YUANBAO_ONCE })\nSend(192, { m_eLotteryType = ELotteryType.ELT_USE_GOLD_TEN })\n");
+                Assert.True(w.FramesUntil(() => fCodes("lottery") == "0;84;" && oAccount.AccountInfo.m_oAccountMainData.m_oLottery.m_dwUseYuanbaoCount == 1));
+                Assert.True(w.FramesUntil(() => fHeld() == (11600ul, 1820ul, 4u)));
+                // Stamina: a time's claim once, a buy once at VIP 0; no past day to buy back; the history answered.
+                w.Lua("MessageHandler.Instance:RegisterLuaProtocolHandler(610, Code('claim', 'm_eErrCode'))\nSend(609, { m_wTimeID = 1 })\nSend(609, { m_wTimeID = 1 })\n"
+                    + "OnRpc(216, 'buy', 'm_eErrCode')\ncore:CallRpc(216, core:GetSendProtocolTemplate(216), false)\ncore:CallRpc(216, core:GetSendProtocolTemplate(216), false)\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(1209, Code('rebuy', 'm_eResult'))\ncore.CReBuyMgr:BuyTiLi(1)\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(1206, Hear('history'))\ncore.CReBuyMgr:RefreshData()\n"
+                    // The other requests a screen waits for: the national welfare (no row), the first charge's reward, the collection.
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(568, Code('welfare', 'm_eResult'))\nSend(566, { m_dwPeopleCount = 10 })\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(433, Hear('chargeReward'))\nSend(434)\nMessageHandler.Instance:RegisterLuaProtocolHandler(680, Hear('collection'))\nSend(727)\n");
+                Assert.True(w.FramesUntil(() => fCodes("claim") == "0;218;" && fCodes("buy") == "0;71;" && fCodes("rebuy") == "1;" && fCodes("welfare") == "269;"
+                    && ((NLua.LuaTable)w.Global("heard")).Values.Count == 3));
+                Assert.Equal((120, 1), ((int)oAccount.GetTili(), (int)oAccount.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo.m_wTodayBuyTiLiCount));
+                Assert.Equal((11600ul, 1770ul, 4u), fHeld());
+                Assert.Null(Engine.LastException);
+            }
+        }
     }
 }

@@ -32,7 +32,10 @@
 //                          without a NationalWelfareTable.txt row, past its people count of fund buyers (none here)
 //                          or taken before), the first charge's reward (PtcC2GReq_ChargeReward: the account's charge
 //                          reward, nothing while it never charged), the account's collection
-//                          (PtcC2MReq_GetMyCollection: PtcM2CNtf_MyCollection, none); a hidden VIP (PtcC2GReq_HideVip)
+//                          (PtcC2MReq_GetMyCollection: PtcM2CNtf_MyCollection, none), a guild war hero revived outside
+//                          (PtcC2GReq_ReviveHero: PtcG2CNtf_ReviveGuildWarHeroOutside, up to GuildWarMaxReviveCount), a
+//                          guild challenge's yuan bao (PtcC2GReq_AddChallengeYuanBao: paid, PtcM2CNtf_AddChallengeYuanBao),
+//                          a watched match's flowers and boxes (PtcC2GReq_WatchingBattleInfo: none); a hidden VIP (PtcC2GReq_HideVip)
 //                          and a god-bless item seen (PtcC2GReq_TouchGodblessItem) are held, unanswered as the client
 //                          sets them itself
 using System;
@@ -56,7 +59,7 @@ namespace GameServer
         private void RegisterEconomy(CServerProtocolCfgMgr oCfgMgr)
         {
             foreach (uint dwID in new uint[] { PtcC2GReq_Sign.PROTOCOL_TYPE, PtcC2GReq_ActivityReceive.PROTOCOL_TYPE, PtcC2GReq_ActivityPackage.PROTOCOL_TYPE,
-                PtcC2GReq_Lottery.PROTOCOL_TYPE, PtcC2GReq_TiliReceive.PROTOCOL_TYPE, PtcC2GReq_ReBuyTiLi.PROTOCOL_TYPE, 1231, 566, 434, 727, 654, 1399 })
+                PtcC2GReq_Lottery.PROTOCOL_TYPE, PtcC2GReq_TiliReceive.PROTOCOL_TYPE, PtcC2GReq_ReBuyTiLi.PROTOCOL_TYPE, 1231, 566, 434, 727, 654, 1399, 774, 992, 1227 })
             {
                 oCfgMgr.AddProtocolHandlerDelegate(dwID, OnEconomy);
             }
@@ -190,6 +193,25 @@ namespace GameServer
                     break;
                 case PtcC2MReq_GetMyCollection:
                     oAnswer = new PtcM2CNtf_MyCollection();
+                    break;
+                case PtcC2GReq_ReviveHero oRevive:
+                    // A held hero revived outside the guild war's map, up to global.txt's GuildWarMaxReviveCount.
+                    SortedDictionary<uint, ushort> oRevives = oAccount.m_oAccountMainData.m_oGuildWarHeroList.m_oReviveCount;
+                    ushort wRevived;
+                    oRevives.TryGetValue(oRevive.m_dwRoleID, out wRevived);
+                    if (!oAccount.m_oAccountSummary.m_oHeroList.ContainsKey(oRevive.m_dwRoleID) || wRevived >= m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_dwGuildWarMaxReviveCount)
+                    {
+                        return;
+                    }
+                    oRevives[oRevive.m_dwRoleID] = (ushort)(wRevived + 1);
+                    oAnswer = new PtcG2CNtf_ReviveGuildWarHeroOutside { m_dwRoleID = oRevive.m_dwRoleID };
+                    break;
+                case PtcC2GReq_AddChallengeYuanBao oChallenge:
+                    oAnswer = new PtcM2CNtf_AddChallengeYuanBao { m_eResult = PayYuanBao(dwLink, oAccount, oChallenge.m_dwYuanBao) };
+                    break;
+                case PtcC2GReq_WatchingBattleInfo:
+                    // The watched match's flowers and boxes: none is given or bought here.
+                    oAnswer = new PtcG2CNtf_UpdateWatchingBattleInfo();
                     break;
                 case PtcC2GReq_HideVip oHide:
                     oSummary.m_bHideVip = oHide.m_bHideVip;

@@ -346,11 +346,15 @@ namespace Game.Tests.Start
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(1206, Hear('history'))\ncore.CReBuyMgr:RefreshData()\n"
                     // The other requests a screen waits for: the national welfare (no row), the first charge's reward, the collection.
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(568, Code('welfare', 'm_eResult'))\nSend(566, { m_dwPeopleCount = 10 })\n"
-                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(433, Hear('chargeReward'))\nSend(434)\nMessageHandler.Instance:RegisterLuaProtocolHandler(680, Hear('collection'))\nSend(727)\n");
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(433, Hear('chargeReward'))\nSend(434)\nMessageHandler.Instance:RegisterLuaProtocolHandler(680, Hear('collection'))\nSend(727)\n"
+                    // A guild war hero revived outside, and a guild challenge's yuan bao paid.
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(1014, Hear('revive'))\ncore.GuildProcessor:ReviveHero(1001)\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(957, Code('challenge', 'm_eResult'))\ncore.GuildProcessor:ReqAddChallengeYuanBao(10)\n");
                 Assert.True(w.FramesUntil(() => fCodes("claim") == "0;218;" && fCodes("buy") == "0;71;" && fCodes("rebuy") == "1;" && fCodes("welfare") == "269;"
-                    && ((NLua.LuaTable)w.Global("heard")).Values.Count == 3));
+                    && fCodes("challenge") == "0;" && ((NLua.LuaTable)w.Global("heard")).Values.Count == 4));
                 Assert.Equal((120, 1), ((int)oAccount.GetTili(), (int)oAccount.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo.m_wTodayBuyTiLiCount));
-                Assert.Equal((11600ul, 1770ul, 4u), fHeld());
+                Assert.Equal((11600ul, 1760ul, 4u), fHeld());
+                Assert.Equal(1, oAccount.AccountInfo.m_oAccountMainData.m_oGuildWarHeroList.m_oReviveCount[1001]);
                 Assert.Null(Engine.LastException);
             }
         }

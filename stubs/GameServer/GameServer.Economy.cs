@@ -18,6 +18,8 @@
 //                          its PackagePrice in yuan bao for package.txt's gold, yuan bao and items, refused without a
 //                          row (ECRC_TABLE_ERROR) or bought before (ECRC_ALREADY_BUY_THE_PACKAGE);
 //                          PtcG2CNtf_UpdateActivityInfo after each
+//   PtcC2GReq_DrawBoxPrize a daily task activity box of dailytaskactivity.txt the account's activity reaches gives its
+//                          gold, yuan bao and items once (PtcG2CNtf_UpdateBoxActivity); else ECRC_ACTIVITY_NOT_ENOUGH
 //   PtcC2GReq_Lottery      the lottery.txt row of the account's level: a yuan bao draw paid at OnceYuanbaoCount
 //                          (TenTimesYunabaoCount for ten), a gold draw with GoldOnceItemID tickets from the bag (one a
 //                          draw; else ECRC_LOTTERY_TICKET_NOT_EXIST), each draw its normal lib's drop
@@ -49,17 +51,17 @@ namespace GameServer
     {
         // The box rush's boxes opened by all accounts.
         private uint m_dwGlobalOpenBoxCount;
-        // Per account: the day (its start, see EconomyDay) of its sign, of its box count and of its stamina claims, the
-        // boxes opened and the stamina times claimed that day, and its stamina buys today.
-        private Dictionary<ulong, uint> m_oMapSignDay = new Dictionary<ulong, uint>();
-        private Dictionary<ulong, KeyValuePair<uint, uint>> m_oMapDailyOpenBox = new Dictionary<ulong, KeyValuePair<uint, uint>>();
-        private Dictionary<ulong, KeyValuePair<uint, HashSet<ushort>>> m_oMapTiLiClaims = new Dictionary<ulong, KeyValuePair<uint, HashSet<ushort>>>();
+        // Per account: the day its daily counts are of (its start, see EconomyDay), the boxes it opened and the stamina
+        // times it claimed that day.
+        private Dictionary<ulong, uint> m_oMapEconomyDay = new Dictionary<ulong, uint>();
+        private Dictionary<ulong, uint> m_oMapDailyOpenBox = new Dictionary<ulong, uint>();
+        private Dictionary<ulong, HashSet<ushort>> m_oMapTiLiClaims = new Dictionary<ulong, HashSet<ushort>>();
 
         // The request protocols answered here, registered before the answers of the same name.
         private void RegisterEconomy(CServerProtocolCfgMgr oCfgMgr)
         {
             foreach (uint dwID in new uint[] { PtcC2GReq_Sign.PROTOCOL_TYPE, PtcC2GReq_ActivityReceive.PROTOCOL_TYPE, PtcC2GReq_ActivityPackage.PROTOCOL_TYPE,
-                PtcC2GReq_Lottery.PROTOCOL_TYPE, PtcC2GReq_TiliReceive.PROTOCOL_TYPE, PtcC2GReq_ReBuyTiLi.PROTOCOL_TYPE, 1231, 566, 434, 727, 654, 1399, 774, 992, 1227 })
+                PtcC2GReq_Lottery.PROTOCOL_TYPE, PtcC2GReq_TiliReceive.PROTOCOL_TYPE, PtcC2GReq_ReBuyTiLi.PROTOCOL_TYPE, PtcC2GReq_DrawBoxPrize.PROTOCOL_TYPE, 1231, 566, 434, 727, 654, 1399, 774, 992, 1227 })
             {
                 oCfgMgr.AddProtocolHandlerDelegate(dwID, OnEconomy);
             }
@@ -73,6 +75,22 @@ namespace GameServer
             return oDay.GetTimeModDay();
         }
 
+        // A new day for the account: no sign, stamina buy, stamina claim or box today.
+        private void PassDay(AccountInfo oAccount)
+        {
+            uint dwDay;
+            uint dwToday = EconomyDay(CSecTime.GetCurTime().GetTimeSec());
+            if (m_oMapEconomyDay.TryGetValue(oAccount.m_qwAccountID, out dwDay) && dwDay == dwToday)
+            {
+                return;
+            }
+            m_oMapEconomyDay[oAccount.m_qwAccountID] = dwToday;
+            oAccount.m_oAccountMainData.m_oPlayerBasicInfo.m_btSignToday = 0;
+            oAccount.m_oAccountMainData.m_oPlayerBasicInfo.m_wTodayBuyTiLiCount = 0;
+            m_oMapDailyOpenBox[oAccount.m_qwAccountID] = 0;
+            m_oMapTiLiClaims[oAccount.m_qwAccountID] = new HashSet<ushort>();
+        }
+
         private void OnEconomy(uint dwProtocolID, object oProtocol, object oExtra)
         {
             AccountInfo oAccount;
@@ -81,23 +99,21 @@ namespace GameServer
                 return;
             }
             uint dwLink = m_dwCurTcpLinkID;
-            uint dwNow = CSecTime.GetCurTime().GetTimeSec();
             AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
             PlayerBasicInfo oBasic = oAccount.m_oAccountMainData.m_oPlayerBasicInfo;
             ActivityInfo oActivity = oAccount.m_oAccountMainData.m_oActivityInfo;
             CProtocol oAnswer = null;
+            PassDay(oAccount);
             switch (oProtocol)
             {
                 case PtcC2GReq_Sign:
-                    uint dwSignDay;
                     PtcG2CAck_Sign oSign = new PtcG2CAck_Sign();
-                    if (m_oMapSignDay.TryGetValue(oAccount.m_qwAccountID, out dwSignDay) && dwSignDay == EconomyDay(dwNow) && oBasic.m_btSignToday != 0)
+                    if (oBasic.m_btSignToday != 0)
                     {
                         oSign.m_eErrCode = ECliRetCode.ECRC_TODAY_SIGNED;
                         oAnswer = oSign;
                         break;
                     }
-                    m_oMapSignDay[oAccount.m_qwAccountID] = EconomyDay(dwNow);
                     oBasic.m_btSignToday = 1;
                     oBasic.m_wSignCount++;
                     SignConf oMonth = m_oTableMgr.SignTable.GetSignConf((ushort)DateTime.Now.Month);
@@ -155,14 +171,9 @@ namespace GameServer
                     oAnswer = Lottery(dwLink, oAccount, oDraw.m_eLotteryType);
                     break;
                 case PtcC2GReq_TiliReceive oClaim:
-                    KeyValuePair<uint, HashSet<ushort>> oClaims;
-                    if (!m_oMapTiLiClaims.TryGetValue(oAccount.m_qwAccountID, out oClaims) || oClaims.Key != EconomyDay(dwNow))
-                    {
-                        m_oMapTiLiClaims[oAccount.m_qwAccountID] = oClaims = new KeyValuePair<uint, HashSet<ushort>>(EconomyDay(dwNow), new HashSet<ushort>());
-                    }
                     TiLiTableCfg oTiLiCfg = m_oTableMgr.TiLiTable.GetTiLiTableCfg(oSummary.m_wLevel);
                     PtcG2CAck_TiliReceive oClaimed = new PtcG2CAck_TiliReceive();
-                    oClaimed.m_eErrCode = oTiLiCfg == null ? ECliRetCode.ECRC_TABLE_ERROR : !oClaims.Value.Add(oClaim.m_wTimeID) ? ECliRetCode.ECRC_ALREADY_RECEIVE : ECliRetCode.ECRC_SUCCESS;
+                    oClaimed.m_eErrCode = oTiLiCfg == null ? ECliRetCode.ECRC_TABLE_ERROR : !m_oMapTiLiClaims[oAccount.m_qwAccountID].Add(oClaim.m_wTimeID) ? ECliRetCode.ECRC_ALREADY_RECEIVE : ECliRetCode.ECRC_SUCCESS;
                     m_pNetServerProcessor.Send(dwLink, oClaimed, 0, true);
                     if (oClaimed.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
                     {
@@ -172,6 +183,21 @@ namespace GameServer
                 case PtcC2GReq_ReBuyTiLi oReBuy:
                     // A past day's stamina, bought back only for a day the account's history holds.
                     oAnswer = new PtcG2CAck_ReBuyTiLi { m_eResult = oAccount.m_oAccountMainData.m_oTiLiHistoryBuyInfo.ContainsKey(oReBuy.m_dwTime) ? ECliRetCode.ECRC_SUCCESS : ECliRetCode.ECRC_FAIL };
+                    break;
+                case PtcC2GReq_DrawBoxPrize oBoxPrize:
+                    // A daily task activity box (dailytaskactivity.txt) the account's activity reaches, once.
+                    TaskBagDBData oTaskBag = oAccount.m_oAccountMainData.m_oTaskBagDBData;
+                    DailyTaskActivityConf oBoxCfg = m_oTableMgr.DailyTaskActivityTable.GetDailyTaskActivityConf(oBoxPrize.m_wBoxID);
+                    PtcG2CAck_DrawBoxPrize oDrawn = new PtcG2CAck_DrawBoxPrize { m_wBoxID = oBoxPrize.m_wBoxID };
+                    oDrawn.m_eErrCode = oBoxCfg == null ? ECliRetCode.ECRC_TABLE_ERROR : (oTaskBag.m_btBoxReceive & (1 << oBoxPrize.m_wBoxID)) != 0 ? ECliRetCode.ECRC_ALREADY_RECEIVE
+                        : oTaskBag.m_wCurActivity < oBoxCfg.m_wNeedActivity ? ECliRetCode.ECRC_ACTIVITY_NOT_ENOUGH : ECliRetCode.ECRC_SUCCESS;
+                    if (oDrawn.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
+                    {
+                        oTaskBag.m_btBoxReceive |= (byte)(1 << oBoxPrize.m_wBoxID);
+                        Give(dwLink, oAccount, oBoxCfg.m_nGold, oBoxCfg.m_dwYuanBao, oBoxCfg.m_oLevelItems.Where(i => i.m_wPlayerLevel <= oSummary.m_wLevel).Select(i => i.m_oItems).ToList());
+                        m_pNetServerProcessor.Send(dwLink, new PtcG2CNtf_UpdateBoxActivity { m_wCurActivity = oTaskBag.m_wCurActivity, m_btBoxReceive = oTaskBag.m_btBoxReceive }, 0, true);
+                    }
+                    oAnswer = oDrawn;
                     break;
                 case PtcC2GReq_GetHistoryBuyInfo:
                     oAnswer = new PtcG2CNtf_HistoryBuyInfo { m_oTiLiHistoryBuyInfo = new SortedDictionary<uint, TiLiDayBuyInfo>(oAccount.m_oAccountMainData.m_oTiLiHistoryBuyInfo),
@@ -305,11 +331,7 @@ namespace GameServer
             uint dwNow = CSecTime.GetCurTime().GetTimeSec();
             AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
             VipTableCfg oVip = m_oTableMgr.VipTable.GetVipTableCfg(oSummary.m_btVipLevel);
-            KeyValuePair<uint, uint> oDailyBox;
-            if (!m_oMapDailyOpenBox.TryGetValue(oAccount.m_qwAccountID, out oDailyBox) || oDailyBox.Key != EconomyDay(dwNow))
-            {
-                oDailyBox = new KeyValuePair<uint, uint>(EconomyDay(dwNow), 0);
-            }
+            PassDay(oAccount);
             CrazyOpenBoxTimeCfg oSeason = m_oTableMgr.CrazyOpenBoxTimeTable.GetAllCrazyOpenBoxTimeCfg().Values.FirstOrDefault(c =>
             {
                 CSecTime oBegin = new CSecTime();
@@ -351,8 +373,8 @@ namespace GameServer
                 case GetCrazyOpenBoxAccountInfoRes oRes:
                     oRes.m_eResult = oSeason == null ? ECliRetCode.ECRC_SYSTEM_NOT_OPEN : ECliRetCode.ECRC_SUCCESS;
                     oRes.m_dwSeasonID = oSeason == null ? 0 : oSeason.m_dwID;
-                    oRes.m_dwDailyID = oDailyBox.Key;
-                    oRes.m_dwDailyOpenBoxCount = oDailyBox.Value;
+                    oRes.m_dwDailyID = m_oMapEconomyDay[oAccount.m_qwAccountID];
+                    oRes.m_dwDailyOpenBoxCount = m_oMapDailyOpenBox[oAccount.m_qwAccountID];
                     break;
                 case GetCrazyOpenBoxGlobalInfoRes oRes:
                     oRes.m_dwGlobalOpenBoxCount = m_dwGlobalOpenBoxCount;
@@ -372,7 +394,7 @@ namespace GameServer
                     oRes.m_oDropInfo.m_oItems = oDrop.m_oVecDropsItem.Select(d => new ItemChangeInfo { m_dwItemID = d.m_dwItemID, m_wItemDelta = d.m_wItemNumRand1 }).ToList();
                     Give(dwLink, oAccount, oDrop.m_nGold, 0, oRes.m_oDropInfo.m_oItems);
                     m_dwGlobalOpenBoxCount += dwBoxes;
-                    m_oMapDailyOpenBox[oAccount.m_qwAccountID] = new KeyValuePair<uint, uint>(oDailyBox.Key, oDailyBox.Value + dwBoxes);
+                    m_oMapDailyOpenBox[oAccount.m_qwAccountID] += dwBoxes;
                     break;
                 case BuyTiLiReqRes oRes:
                     PlayerBasicInfo oBasic = oAccount.m_oAccountMainData.m_oPlayerBasicInfo;

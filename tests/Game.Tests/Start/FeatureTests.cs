@@ -330,8 +330,10 @@ namespace Game.Tests.Start
                 Assert.Equal((11200ul, 1970ul, 1u), fHeld());
                 // The seven days: day 1's login reward once, its charge reward unpaid; day 1's package bought, day 2's has no row.
                 w.Lua("MessageHandler.Instance:RegisterLuaProtocolHandler(455, Code('login', 'm_eResult'))\nMessageHandler.Instance:RegisterLuaProtocolHandler(789, Code('package', 'm_eErrCode'))\n"
-                    + "Send(454, { m_wDay = 1 })\nSend(454, { m_wDay = 1 })\nSend(454, { m_wDay = 1, m_bIsCharge = true })\nSend(788, { m_wDay = 1 })\nSend(788, { m_wDay = 2 })\n");
-                Assert.True(w.FramesUntil(() => fCodes("login") == "0;218;219;" && fCodes("package") == "0;70;" && !oAccount.CanDailyBenefitNotice(1)));
+                    + "Send(454, { m_wDay = 1 })\nSend(454, { m_wDay = 1 })\nSend(454, { m_wDay = 1, m_bIsCharge = true })\nSend(788, { m_wDay = 1 })\nSend(788, { m_wDay = 2 })\n"
+                    // The daily tasks' first activity box: the account has no activity yet.
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(531, Code('activityBox', 'm_eErrCode'))\nacc.TaskBag:DrawBoxPrizeReq(1)\n");
+                Assert.True(w.FramesUntil(() => fCodes("login") == "0;218;219;" && fCodes("package") == "0;70;" && fCodes("activityBox") == "273;" && !oAccount.CanDailyBenefitNotice(1)));
                 Assert.True(w.FramesUntil(() => fHeld() == (11500ul, 1920ul, 3u)));
                 Assert.False(oAccount.CanBuyPackageNotice(1));
                 // The lottery: a yuan bao draw paid for its drop; ten gold draws want ten tickets.

@@ -36,10 +36,10 @@
 //                          reward, nothing while it never charged), the account's collection
 //                          (PtcC2MReq_GetMyCollection: PtcM2CNtf_MyCollection, none), a guild war hero revived outside
 //                          (PtcC2GReq_ReviveHero: PtcG2CNtf_ReviveGuildWarHeroOutside, up to GuildWarMaxReviveCount), a
-//                          guild challenge's yuan bao (PtcC2GReq_AddChallengeYuanBao: paid, PtcM2CNtf_AddChallengeYuanBao),
-//                          a watched match's flowers and boxes (PtcC2GReq_WatchingBattleInfo: none); a hidden VIP (PtcC2GReq_HideVip)
-//                          and a god-bless item seen (PtcC2GReq_TouchGodblessItem) are held, unanswered as the client
-//                          sets them itself
+//                          guild challenge's yuan bao (PtcC2GReq_AddChallengeYuanBao: paid,
+//                          PtcM2CNtf_AddChallengeYuanBao), a watched match's flowers and boxes
+//                          (PtcC2GReq_WatchingBattleInfo: none); a hidden VIP (PtcC2GReq_HideVip) and a god-bless item
+//                          seen (PtcC2GReq_TouchGodblessItem) are held, unanswered as the client sets them itself
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,7 +57,9 @@ namespace GameServer
         private Dictionary<ulong, uint> m_oMapDailyOpenBox = new Dictionary<ulong, uint>();
         private Dictionary<ulong, HashSet<ushort>> m_oMapTiLiClaims = new Dictionary<ulong, HashSet<ushort>>();
 
-        // The request protocols answered here, registered before the answers of the same name.
+        // The request protocols answered here, registered before the answers of the same name (by id: the stamina
+        // history, national welfare, charge reward, collection, hide VIP, god-bless touch, revive, challenge yuan bao
+        // and watching battle info requests).
         private void RegisterEconomy(CServerProtocolCfgMgr oCfgMgr)
         {
             foreach (uint dwID in new uint[] { PtcC2GReq_Sign.PROTOCOL_TYPE, PtcC2GReq_ActivityReceive.PROTOCOL_TYPE, PtcC2GReq_ActivityPackage.PROTOCOL_TYPE,

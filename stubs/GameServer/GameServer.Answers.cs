@@ -437,6 +437,7 @@ namespace GameServer
                 return;
             }
             AnswerQuiz(dwTcpLinkID, CurAccountID(), roArg, roRes);
+            AnswerElite(dwTcpLinkID, oAccount, roArg, roRes);
             SortedDictionary<uint, HeroInfo> oHeroes = oAccount.m_oAccountSummary.m_oHeroList;
             HeroInfo oHero = null;
             switch (roArg)

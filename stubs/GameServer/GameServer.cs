@@ -6,7 +6,7 @@
 //   PtcC2RReq_Login        answered with PtcR2CAck_Login: success, the account the login names, the server clock;
 //                          one for the account list with PtcB2CNtf_GetAllAccountBriefInfo: the user's held account;
 //                          after it the account's tasks (PtcG2CNtf_UpdateTaskList) and the elite match's division,
-//                          the held accounts' zones (PtcM2CNtf_EliteMatchDivisionMap)
+//                          the held accounts' zones (PtcM2CNtf_EliteMatchDivisionMap), and its season (GameServer.Elite.cs)
 //   every RPC              answered with its own result object: ECliRetCode fields and bool m_bSuccess fields say
 //                          success, and each field the argument also carries is echoed back
 //   scenes                 see GameServer.Scene.cs: the home map after the login, a mission, its load, drops and
@@ -73,6 +73,7 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(3, OnSendSessionID);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2RReq_Login.PROTOCOL_TYPE, OnLogin);
             RegisterSceneHandlers(oCfgMgr);
+            RegisterElite(oCfgMgr);
             RegisterAnswers(oCfgMgr);
             Log("listening on 127.0.0.1:{0}", m_pListener.Port);
             if (nHttpPort > 0)
@@ -196,6 +197,7 @@ namespace GameServer
             PtcM2CNtf_EliteMatchDivisionMap oDivisions = new PtcM2CNtf_EliteMatchDivisionMap();
             oDivisions.m_oDivisionMap[1] = m_oMapAccountInfo.Values.Select(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wSrcZoneID).Distinct().ToList();
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oDivisions, 0, true);
+            SendEliteSeason();
             Log("login of \"{0}\" to zone {1}: account {2}", oArg.m_strUserIdentity, oArg.m_strServerName, qwAccountID);
             EnterHomeMap(qwAccountID);
         }

@@ -66,5 +66,53 @@ namespace Game.Tests.Start
                 Assert.Equal(1, Convert.ToInt32(w.Global("chosen")));
             }
         }
+    
+
+        [Fact]
+        public void C8_The_elite_match_signs_up_and_follows_the_champion_lists_its_participant_and_the_camp_war_enters_a_cell()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                // The elite screen: the season the server sent opens the sign-up; a division not in the map has no match
+                // playing, the account's has; the status, the qualifiers and a followed match name the match's players.
+                w.Lua(StartWorld.LuaUI + "elite = {}\ndivision = EliteProcessor.DivisionID\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1307, function(id, arg, res) elite.signup = res.m_eResult:GetHashCode() end)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1306, function(id, arg, res) elite.playing = (elite.playing or '') .. tostring(EliteProcessor.IsMatchOpened()) .. ';' end)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1310, function(id, arg, res) local g = res.m_oGameResults[0]; elite.status = res.m_btCurrentGameRound .. ':' .. res.m_dwSecondsLeft .. ':' .. g.m_oRedPlayers[0] .. ':' .. g.m_oBluePlayers[0] end)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1308, function(id, arg, res) elite.qualifiers = res.m_oRegisters[0].m_strAccountName .. ':' .. res.m_oQualifiers[1].m_strAccountName end)\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(1320, function(p) elite.follow = p.m_oPlayers[0].m_strName .. ':' .. p.m_oPlayers[1].m_strName end)\n"
+                    + "canRegister = EliteProcessor.CanRegister()\nEliteProcessor.SignUp()\nEliteProcessor.GetDivisionInfo(2)\nEliteProcessor.GetDivisionInfo(division)\n"
+                    + "local group1 = luanet.import_type('EEliteMatchType').Group1\nEliteProcessor.GetEliteMatchStatus(division, group1)\nEliteProcessor.GetEliteMatchQualifiers()\nEliteProcessor.FollowMatch(division, group1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("elite"))["follow"] != null));
+                NLua.LuaTable oElite = (NLua.LuaTable)w.Global("elite");
+                Assert.Equal(true, w.Global("canRegister"));
+                Assert.Equal((0L, "false;true;"), (Convert.ToInt64(oElite["signup"]), Convert.ToString(oElite["playing"])));
+                Assert.Equal(("1:300:90002:90001", "tester:red1", "blue1:red1"), (Convert.ToString(oElite["status"]), Convert.ToString(oElite["qualifiers"]), Convert.ToString(oElite["follow"])));
+                // The champion: nobody is a candidate until the account takes part; then the lists hold it and its heroes.
+                w.Lua("champion = {}\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1405, function(id, arg, res) champion.counts = (champion.counts or '') .. res.m_oCandidates.Count .. ';' end)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1409, function(id, arg, res) champion.heroes = res.m_oHeroList[1].m_strAccountName .. ':' .. res.m_oHeroList[1].m_oHeroList.Count end)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1356, function(id, arg, res) champion.place = online1v1Processor.GetLevel(res) .. ':' .. tostring(res.m_bIsAlive) end)\n"
+                    + "online1v1Processor.GetChampionCandidate()\nonline1v1Processor.ParticipateChampion()\nonline1v1Processor.GetChampionCandidate()\n"
+                    + "online1v1Processor.GetChampionHeroList()\nonline1v1Processor.GetEliminationInfo()");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("champion"))["place"] != null));
+                NLua.LuaTable oChampion = (NLua.LuaTable)w.Global("champion");
+                Assert.Equal(("0;1;", "tester:2", "1:true"), (Convert.ToString(oChampion["counts"]), Convert.ToString(oChampion["heroes"]), Convert.ToString(oChampion["place"])));
+                // The camp war: a revive's cost is the camp table's next one; a cell entered before a camp is chosen is
+                // refused, and after it the cell's map is entered.
+                w.Lua("camp = core.CampaignWarProcessor\ncampwar = { cost = camp:GetBuyCost() }\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1502, function(id, arg, res) campwar.bought = res.m_eResult:GetHashCode() .. ':' .. camp:GetBuyCost() end)\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(1489, function(p) campwar.cell = p.m_oCellInfo[1].m_dwMapID end)\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(1468, function(p) campwar.entered = (campwar.entered or '') .. p.m_eResult:GetHashCode() .. ';' end)\n"
+                    + "heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\n"
+                    + "camp:BuyCampWarReviveTimes()\ncamp:GetCamignWarInfo()\ncamp:EnterCellMap(1, heroes)\ncamp:RegisterGuildCamp(luanet.import_type('ECellCamp').ECC_RED)\ncamp:EnterCellMap(1, heroes)");
+                Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 9991 && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                NLua.LuaTable oCamp = (NLua.LuaTable)w.Global("campwar");
+                Assert.Equal((100L, "0:200", 9991L), (Convert.ToInt64(oCamp["cost"]), Convert.ToString(oCamp["bought"]), Convert.ToInt64(oCamp["cell"])));
+                Assert.Equal((int)ECliRetCode.ECRC_CAMP_WAR_NO_CAMP + ";0;", Convert.ToString(oCamp["entered"]));
+                w.Leave();
+            }
+        }
     }
 }

@@ -36,7 +36,7 @@ namespace GameServer
         private void RegisterElite(CServerProtocolCfgMgr oCfgMgr)
         {
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_FollowMatch.PROTOCOL_TYPE, OnFollowMatch);
-            oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_ParticipateChampion.PROTOCOL_TYPE, (id, p, r) => { if (!m_oChampions.Contains(CurAccountID())) m_oChampions.Add(CurAccountID()); });
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_ParticipateChampion.PROTOCOL_TYPE, OnParticipateChampion);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_RegisterGuildCamp.PROTOCOL_TYPE, OnRegisterGuildCamp);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_GetCampWarInfo.PROTOCOL_TYPE, OnGetCampWarInfo);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterCellMap.PROTOCOL_TYPE, OnEnterCellMap);
@@ -59,8 +59,7 @@ namespace GameServer
         // The settings' elite match players of a team.
         private List<ulong> ElitePlayers(uint dwTeamID)
         {
-            return SecurityParser.GetAllChildElement(SecurityParser.FirstChildElement(m_oSettings, "elitematch"), "player")
-                .Where(o => uint.Parse(o.Attribute("team")) == dwTeamID).Select(o => ulong.Parse(o.Attribute("account"))).ToList();
+            return ElitePlayerElements().Where(o => uint.Parse(o.Attribute("team")) == dwTeamID).Select(o => ulong.Parse(o.Attribute("account"))).ToList();
         }
 
         private IEnumerable<SecurityElement> ElitePlayerElements()
@@ -149,6 +148,14 @@ namespace GameServer
                 oChanged.m_oPlayers = ElitePlayerElements().Select(o => new EliteMatchPlayerInfo { m_qwAccountID = ulong.Parse(o.Attribute("account")), m_strName = o.Attribute("name") }).ToList();
             }
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oChanged, 0, true);
+        }
+
+        private void OnParticipateChampion(uint dwProtocolID, object oProtocol, object oExtra)
+        {
+            if (!m_oChampions.Contains(CurAccountID()))
+            {
+                m_oChampions.Add(CurAccountID());
+            }
         }
 
         private void OnRegisterGuildCamp(uint dwProtocolID, object oProtocol, object oExtra)

@@ -441,6 +441,7 @@ namespace GameServer
             }
             AnswerQuiz(dwTcpLinkID, CurAccountID(), roArg, roRes);
             EconomyRpc(dwTcpLinkID, oAccount, roArg, roRes);
+            AnswerElite(dwTcpLinkID, oAccount, roArg, roRes);
             SortedDictionary<uint, HeroInfo> oHeroes = oAccount.m_oAccountSummary.m_oHeroList;
             HeroInfo oHero = null;
             switch (roArg)

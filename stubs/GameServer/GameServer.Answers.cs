@@ -49,6 +49,7 @@
 //   RpcC2GReq_FinishScene  a won tower floor of the account's layer raises it, told in PtcG2CNtf_UpdateTowersLayer
 //   RpcC2GReq_FinishScene  a wu shuang challenge counts on the day for its type, told in PtcG2CNtf_UpdateWuShuangInfo
 //   RpcC2GReq_FinishScene  an en chou challenge counts on the day, told in PtcG2CNtf_UpdateEnChouInfo
+//   RpcC2GReq_FinishScene  a tao hua fight: see GameServer.TaoHua.cs
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 //   acupoints and gems     an unlock opens the hero's next acupoint (ECRC_TABLE_ERROR past AcupointUnlock's rows); a
 //                          gem the account holds is inlaid in the acupoint its GemstoneIndex names
@@ -711,6 +712,9 @@ namespace GameServer
                     // An en chou challenge (of today's type) counts on the day.
                     oAccount.m_oAccountMainData.m_oEnChouInfo.m_nPlayedCount++;
                     m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateEnChouInfo { m_oEnChouInfo = (EnChouInfo)oAccount.m_oAccountMainData.m_oEnChouInfo.Clone() }, 0, true);
+                    break;
+                case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_TAOHUA:
+                    FinishTaoHua(dwTcpLinkID, oAccount, oArg.m_oFinishSceneInfo);
                     break;
                 case SaoDangArg oArg:
                     // Each battle swept drops what a mission drops, and no account experience.

@@ -63,6 +63,8 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_LeaveScene.PROTOCOL_TYPE, OnLeaveScene);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_FinishArena.PROTOCOL_TYPE, OnFinishArena);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_FinishZhengBa.PROTOCOL_TYPE, OnFinishZhengBa);
+            RegisterArenaHandlers(oCfgMgr);
+            RegisterTaoHuaHandlers(oCfgMgr);
         }
 
         // A new account: the settings' heroes, gems, mails (numbered from 1), gold, yuan bao and shen level; the task table's tasks its level is in,
@@ -157,7 +159,7 @@ namespace GameServer
             StartScene(qwAccountID);
         }
 
-        private void SendEnterScene(ulong qwAccountID, ushort wMapID, List<uint> oVecHeroID, List<CQueueTeamInfo> oVecQueueTeamInfo, AccountInfo oEnemy = null)
+        private void SendEnterScene(ulong qwAccountID, ushort wMapID, List<uint> oVecHeroID, List<CQueueTeamInfo> oVecQueueTeamInfo, AccountInfo oEnemy = null, bool bIsRevenge = false)
         {
             PtcR2CNtf_EnterScene oPtc = new PtcR2CNtf_EnterScene();
             oPtc.m_qwSceneID = m_qwNextSceneID++;
@@ -173,9 +175,8 @@ namespace GameServer
                 // A fight against another side's heroes drops nothing (the finish screen reads the map's drops).
                 m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_BattleDrops { m_wMapID = wMapID }, 0, true);
                 oPtc.m_oNtfEnterSceneInfo.m_qwEnemyAccountID = oEnemy.m_qwAccountID;
-                SortedDictionary<uint, HeroInfo> oHeroes = oEnemy.m_oAccountSummary.m_oHeroList;
-                List<uint> oTeam = oEnemy.m_oAccountSummary.m_oArenaData.m_oArenaDefenceHeros;
-                oPtc.m_oNtfEnterSceneInfo.m_oEnemyHeros.AddRange(oTeam.Count > 0 ? oTeam.Where(oHeroes.ContainsKey).Select(id => oHeroes[id]) : oHeroes.Values.Take(4));
+                oPtc.m_oNtfEnterSceneInfo.m_bIsRevenge = bIsRevenge;
+                oPtc.m_oNtfEnterSceneInfo.m_oEnemyHeros.AddRange(ArenaTeam(oEnemy));
                 oPtc.m_oNtfEnterSceneInfo.m_oMapAccountName[oEnemy.m_qwAccountID] = oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
             }
             m_oMapAccountScene[qwAccountID] = oPtc;
@@ -228,20 +229,25 @@ namespace GameServer
                 EnterZhengBa(oMapCfg, oReq.m_oEnterSceneInfo.m_oVecHeroID);
                 return;
             }
+            if (oMapCfg != null && oMapCfg.m_eMapType == EMapType.EMT_TAOHUA)
+            {
+                EnterTaoHuaMap(oMapCfg, oReq.m_oEnterSceneInfo);
+                return;
+            }
             if (oMapCfg == null || oMapCfg.m_eMapType != EMapType.EMT_OFFLINE_ARENA)
             {
                 EnterMap(oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID);
                 return;
             }
-            // The arena: against the entrant at the rank asked for, if another holds it.
+            // The arena: against the entrant at the rank asked for, if another holds it (a revenge: GameServer.Arena.cs).
             ulong qwAccountID = CurAccountID();
-            AccountInfo oEnemy = ArenaEntrants().FirstOrDefault(a => a.m_qwAccountID != qwAccountID && a.m_oAccountSummary.m_oArenaData.m_dwArenaRank == oReq.m_oEnterSceneInfo.m_dwRank);
+            AccountInfo oEnemy = ArenaEnemy(qwAccountID, oReq.m_oEnterSceneInfo);
             if (oEnemy == null)
             {
                 Log("account {0}: no arena rank {1} to fight", qwAccountID, oReq.m_oEnterSceneInfo.m_dwRank);
                 return;
             }
-            SendEnterScene(qwAccountID, oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID, new List<CQueueTeamInfo>(), oEnemy);
+            SendEnterScene(qwAccountID, oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID, new List<CQueueTeamInfo>(), oEnemy, oReq.m_oEnterSceneInfo.m_qwEnemyAccountID != 0);
         }
 
         // The zheng ba, while the account has a challenge left today: against its boss, global.txt's ZhengBaDefaultHeroID

@@ -82,6 +82,13 @@ namespace Game.Tests.Start
                 Assert.True(w.Host.Run(60f, () => w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_oArenaBattleInfoList.Count == 1));
                 Assert.Equal(EMapType.EMT_OFFLINE_ARENA, w.Core.Scene.MapCfg.MapType);
                 Assert.Equal((1u, 2u, 1u), (w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwLastArenaRank, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaWinCount));
+                // A revenge on that battle's enemy (the battle list's account) is fought on the revenge map; the win keeps rank 1.
+                w.Leave();
+                w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nheroes:Add(1002)\n"
+                    + "revenge = core:GetArena():StartRevenge(acc.AccountInfo.m_oAccountSummary.m_oArenaData.m_oArenaBattleInfoList[0].m_qwEnemyAccountID, heroes)", "revenge");
+                Assert.True(w.Host.Run(60f, () => w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_oArenaBattleInfoList.Count == 2));
+                Assert.True(w.Core.Scene.MapID == 59 && ((CArenaSceneController)w.Core.Scene.SceneController).IsRevenge);
+                Assert.Equal((1u, 2u, "rival"), (w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaWinCount, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_oArenaBattleInfoList[1].m_strEnemyName));
                 // The winner's defence team (hero 1002) is what another user, tester2 (rank 3), fights at its rank.
                 w.Leave();
                 w.Lua(StartWorld.LuaUI + "local team = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nteam:Add(1002)\nacc.ArenaMgr:SetArenaTeamReq(team)\n"
@@ -258,6 +265,38 @@ namespace Game.Tests.Start
                 UICamera.Notify(oPause.Find("main_bn").gameObject, "OnClick", null);
                 w.Home();
                 Assert.Equal(1f, Time.timeScale);
+                Assert.Null(Engine.LastException);
+            }
+        }
+
+        [Fact]
+        public void C8_A_tao_hua_enemy_is_beaten_by_the_heroes_AI_and_counted_the_high_level_opens_once_and_a_refresh_draws_anew()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                TaoHuaProcessor oTaoHua = w.Core.GetTaoHua();
+                // The enter brings ten enemies (the arena's rival in turn); level 0 fights the first five only.
+                w.Lua(StartWorld.LuaUI + "core:GetTaoHua():EnterTaoHua()");
+                Assert.True(w.FramesUntil(() => oTaoHua.GetTaoHuaData().m_oEnemys.Count == 10));
+                w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nheroes:Add(1002)\nlocal taohua = core:GetTaoHua()\n"
+                    + "otherHalf = taohua:StartTaoHua(0, heroes, 5)\nstarted = taohua:StartTaoHua(0, heroes, 0)", "started");
+                Assert.Equal((false, true), ((bool)w.Global("otherHalf"), (bool)w.Global("started")));
+                Assert.True(w.Host.Run(20f, () => PVEState.Instance.BattleUI != null && w.Core.Scene != null && w.Core.Scene.MapCfg.MapType == EMapType.EMT_TAOHUA));
+                GameObject oAuto = PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
+                UICamera.Notify(oAuto, "OnClick", null);
+                UICamera.Notify(oAuto, "OnClick", null);
+                // The heroes' AI beats the rival's team; the data sent back counts it.
+                Assert.True(w.Host.Run(60f, () => oTaoHua.GetPlayedCount() == 1));
+                Assert.True(oTaoHua.GetEnemyByIndex(0).m_bBeated && oTaoHua.GetCurFiveEnemy() != null);
+                // The high level opens for taohua.txt's gold, once: a second request before the data comes is refused.
+                ulong qwGold = w.Core.Account.GetGold();
+                w.Lua("MessageHandler.Instance:RegisterLuaProtocolHandler(424, function(p) opened = (opened or '') .. tostring(p.m_bSuccess) .. ';' end)\ncore:GetTaoHua():OpenHigh()\ncore:GetTaoHua():OpenHigh()");
+                Assert.True(w.FramesUntil(() => "true;false;".Equals(w.Global("opened")) && oTaoHua.IsOpenHigh()));
+                Assert.Equal(qwGold - 100, w.Core.Account.GetGold());
+                // A refresh draws the enemies anew, nothing played.
+                Assert.Equal(true, w.Lua("refreshed = core:GetTaoHua():RefreshTaoHua(false)", "refreshed"));
+                Assert.True(w.FramesUntil(() => oTaoHua.GetRefreshTimes() == 1 && oTaoHua.GetPlayedCount() == 0 && !oTaoHua.GetEnemyByIndex(0).m_bBeated));
                 Assert.Null(Engine.LastException);
             }
         }

@@ -16,7 +16,8 @@
 //   the arena              entered (PtcC2GReq_EnterScene of an EMT_OFFLINE_ARENA map) against the entrant at the
 //                          request's rank, whose defence team (else its first four heroes) the enter notice holds;
 //                          PtcC2GReq_FinishArena: a win over an entrant ranked above takes its rank, and
-//                          PtcM2CNtf_UpdateArenaRankInfo sends the account's arena data and rank
+//                          PtcM2CNtf_UpdateArenaRankInfo sends the account's arena data and rank; the revenge: see
+//                          GameServer.Arena.cs; tao hua (an EMT_TAOHUA map): see GameServer.TaoHua.cs
 //   the zheng ba           entered (PtcC2GReq_EnterScene of an EMT_ZHENGBA map) while a challenge of the day is left,
 //                          against global.txt's ZhengBaDefaultHeroID heroes; PtcC2GReq_FinishZhengBa takes a challenge
 //                          and adds its damage to the day's (PtcM2CNtf_UpdateZhengBaData, PtcG2CNtf_UpdateZhengBaDayBuyTimes)

@@ -14,6 +14,7 @@
 //                          BigDropAfterLevel, reached by the enemies beaten) is recorded as picked, else refused
 //   PtcC2GReq_SaoDangTaoHua  after a week's pass, beats the enemies left (else ECRC_SAODANG_NEED_PASS)
 // Each change is answered with its ack and PtcG2CNtf_UpdateTaoHuaData.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBENOR;
@@ -117,7 +118,7 @@ namespace GameServer
             {
                 oEnemy.m_bBeated = true;
                 oData.m_dwPlayedCount++;
-                oData.m_dwMaxPlayedCount = System.Math.Max(oData.m_dwMaxPlayedCount, oData.m_dwPlayedCount);
+                oData.m_dwMaxPlayedCount = Math.Max(oData.m_dwMaxPlayedCount, oData.m_dwPlayedCount);
                 oData.m_dwWeekPassTimes += oData.m_dwPlayedCount == 10 ? 1u : 0u;
             }
             m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateTaoHuaData { m_oTaoHuaData = (TaoHuaData)oData.Clone() }, 0, true);

@@ -87,6 +87,7 @@ namespace GameServer
             { "PtcC2MReq_AcceptApply", "PtcM2CNtf_TeamMemberJoin" },
             { "PtcC2MReq_RejectApply", "PtcM2CNtf_RemoveTeamApply" },
             { "PtcC2MReq_GetApplyList", "PtcM2CNtf_TeamApplyList" },
+            { "PtcC2MReq_RejectAllApply", "PtcM2CNtf_TeamApplyList" },
             { "PtcC2GReq_ReFreshYaBiaoData", "PtcG2CNtf_UpdateYaBiaoData" },
         };
 
@@ -437,6 +438,7 @@ namespace GameServer
                 return;
             }
             AnswerQuiz(dwTcpLinkID, CurAccountID(), roArg, roRes);
+            AnswerBlackList(roArg, roRes);
             SortedDictionary<uint, HeroInfo> oHeroes = oAccount.m_oAccountSummary.m_oHeroList;
             HeroInfo oHero = null;
             switch (roArg)

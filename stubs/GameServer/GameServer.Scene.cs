@@ -63,6 +63,8 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_LeaveScene.PROTOCOL_TYPE, OnLeaveScene);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_FinishArena.PROTOCOL_TYPE, OnFinishArena);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_FinishZhengBa.PROTOCOL_TYPE, OnFinishZhengBa);
+            RegisterEscort(oCfgMgr);
+            RegisterTeam(oCfgMgr);
         }
 
         // A new account: the settings' heroes, gems, mails (numbered from 1), gold, yuan bao and shen level; the task table's tasks its level is in,

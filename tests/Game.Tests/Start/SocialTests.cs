@@ -1,5 +1,6 @@
 using System;
 using Game.Tests.ClientJobs;
+using GameCore;
 using UnityEngine;
 using Xunit;
 
@@ -64,6 +65,65 @@ namespace Game.Tests.Start
                 UICamera.Notify(fRow().gameObject, "OnClick", null);
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Lua("", "loginCode"));
                 Assert.Equal(1, Convert.ToInt32(w.Global("chosen")));
+            }
+        }
+
+        [Fact]
+        public void C8_An_escort_is_robbed_and_avenged_a_summoned_boss_entered_a_team_joined_and_the_black_list_kept()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                string strLua = StartWorld.LuaUI + "yabiao = core:GetYaBiao()\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(336, function(p) robbed = p.m_bSuccess and p.m_bWin end)\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(369, function(p) avenged = p.m_bSuccess and p.m_bWin end)\n"
+                    + "local List = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')\nheroes = List()\nheroes:Add(1001)\nheroes:Add(1002)\n"
+                    // A cart started in slot 0 with hero 1001 (the settings' courier robs it as it starts); a rob team set
+                    // and a new target asked for.
+                    + "local team = List()\nteam:Add(1001)\nyabiao:StartYaBiao(0, 1, true, team)\nyabiao:SetRobTeams(heroes)\nyabiao:RequestNewJieBiao()";
+                w.Lua(strLua);
+                YaBiaoProcessor oYaBiao = w.Core.GetYaBiao();
+                Assert.True(w.FramesUntil(() => oYaBiao.GetJieBiaoBiaoChe() != null && oYaBiao.GetRevengeInfo(0, 0) != null));
+                // The slot is taken: a second cart there is refused before a request. The target is the courier's cart,
+                // its reward the tenth of its 1000 gold biaoche.txt gives.
+                Assert.False(oYaBiao.CanYaBiao(0));
+                Assert.Equal(("courier", 100), (oYaBiao.ConvertToAnother(oYaBiao.GetJieBiaoBiaoChe()).name, oYaBiao.GetJieBiaoGoldLeast()));
+                // The rob is fought and won by the stronger team and pays the 100 gold; the revenge on the courier too,
+                // giving back what it robbed; a second revenge is refused.
+                w.Lua("yabiao:StartJieBiao()");
+                Assert.True(w.FramesUntil(() => true.Equals(w.Global("robbed")) && w.Core.Account.GetGold() == 10100));
+                Assert.Equal(1, w.Core.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData.m_btRobTimes);
+                w.Lua("yabiao:StartRevenge(0, 0)");
+                Assert.True(w.FramesUntil(() => true.Equals(w.Global("avenged")) && w.Core.Account.GetGold() == 10200 && oYaBiao.GetRevengeInfo(0, 0).m_dwHasRevenge == 1));
+                Assert.Equal(false, w.Lua("again = yabiao:StartRevenge(0, 0)", "again"));
+
+                // The summoned boss: the simple one is summoned and its map entered; a hard one (no SummonBoss.txt row) is refused.
+                w.Lua("local MongoliaWar = luanet.import_type('GameCore.MongoliaWarProcessor')\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(1244, function(p) summoned = (summoned or '') .. tostring(p.m_eResult) .. ';' if p.m_qwMissionID > 0 then MongoliaWar.EnterSummonBossMap(p.m_qwMissionID, heroes) end end)\n"
+                    + "MongoliaWar.StartSummonBossMap(luanet.import_type('ESummonBossDifficulty').ESBD_HARD)\nMongoliaWar.StartSummonBossMap(luanet.import_type('ESummonBossDifficulty').ESBD_SIMPLE)");
+                Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 205 && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                Assert.Equal("ECRC_TABLE_ERROR: 70;ECRC_SUCCESS: 0;", w.Global("summoned"));
+                w.Leave();
+
+                // Team: joining an unknown account is refused; joining the courier makes its team, the rival invited joins
+                // it, an unknown account invited is refused; the team's setting comes.
+                strLua = "MessageHandler.Instance:RegisterLuaProtocolHandler(265, function(p) refused = (refused or '') .. tostring(p.m_eReason) .. ';' end)\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(264, function(p) refused = (refused or '') .. tostring(p.m_eReason) .. ';' end)\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(260, function(p) setting = p.m_dwTeamID end)\n"
+                    + "core.RelationProcessor:JoinTeamByRoleID(777)\ncore.RelationProcessor:JoinTeamByRoleID(90004)\ncore.RelationProcessor:TeamInvite(90003)\ncore.RelationProcessor:TeamInvite(777)\n"
+                    + "core:SendProtocol(luanet.import_type('PtcC2MReq_GetTeamSetting')(), false)\n"
+                    // The black list: the rival put on it is in it once the list comes, and out once taken off; an unknown
+                    // account is refused.
+                    + "MessageHandler.Instance:RegisterLuaHandler(MessageType.AfterAddBlackList, function(m) black = (black or '') .. tostring(m.Result) .. ';' end)\n"
+                    + "MessageHandler.Instance:RegisterLuaHandler(MessageType.BlackAccountListUpdate, function(m) listed = (listed or '') .. tostring(core.FriendProcessor:IsInBlackList(90003)) .. ';' if listed == 'true;' then core.FriendProcessor:RemoveAccountFromBlackList(90003) core.FriendProcessor:UpdateBlackList() end end)\n"
+                    + "core.FriendProcessor:AddAccountToBlackList(90003)\ncore.FriendProcessor:AddAccountToBlackList(777)\ncore.FriendProcessor:UpdateBlackList()";
+                w.Lua(StartWorld.LuaUI + strLua);
+                CTeamInfoMgr oTeams = w.Core.RelationProcessor.GetTeamInfoMgr(ETeamType.ETT_NORMAL_TEAM);
+                Assert.True(w.FramesUntil(() => oTeams.GetTeamMemberDataByRoleID(90003) != null && w.Global("setting") != null && "true;false;".Equals(w.Global("listed"))));
+                Assert.Equal(("courier", "rival"), (oTeams.GetTeamMemberDataByRoleID(90004).m_strRoleName, oTeams.GetTeamMemberDataByRoleID(90003).m_strRoleName));
+                Assert.NotNull(oTeams.GetTeamInfoByRoleID(w.Core.Account.GetAccountID()));
+                Assert.Equal("ECRC_TEAM_NOT_EXIST: 99;ECRC_TEAM_INVITE_FAILED: 107;", w.Global("refused"));
+                Assert.Equal("ECRC_SUCCESS: 0;ECRC_FRIEND_TARGET_NOT_EXIST: 189;", w.Global("black"));
             }
         }
     }

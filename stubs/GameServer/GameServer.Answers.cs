@@ -202,6 +202,7 @@ namespace GameServer
                     // Who leaves: the member kicked out, else the asker.
                     oLeave.m_qwLeaveMemberRoleID = oRequest is PtcC2MReq_KickoutTeam oKick ? oKick.m_qwRoleID : oAccount.m_qwAccountID;
                     oLeave.m_eReason = oRequest is PtcC2MReq_KickoutTeam ? ELeaveTeamReason.ETLEAVE_KICKOUT : ELeaveTeamReason.ETLEAVE_NORMAL;
+                    LeaveTeam(oLeave.m_qwLeaveMemberRoleID);
                     break;
                 case PtcM2CNtf_GetTheFirstRank oFirst:
                     oFirst.m_oTheFirstRank[ERankType.ERT_RANK_LEVEL] = LevelRankInfo(m_oMapAccountInfo.Values.OrderByDescending(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel).First(), 0);

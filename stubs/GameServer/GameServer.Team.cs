@@ -7,6 +7,7 @@
 //                          (made if it leads none) or of that id (PtcM2CNtf_TeamFullData); an unknown account or team
 //                          is refused (PtcM2CNtf_TeamJoinFailReason: ECRC_TEAM_NOT_EXIST)
 //   PtcC2MReq_GetTeamSetting      the asker's team's setting (PtcM2CNtf_TeamConfig)
+//   the team's leave       the member leaving or kicked out is taken off its team
 //   PtcC2MReq_AddAccountToBlackList    a known account is put on the asker's black list (PtcM2CNtf_AfterAddBlackList);
 //                          an unknown one is refused as a friend application is (ECRC_FRIEND_TARGET_NOT_EXIST)
 //   PtcC2MReq_RemoveAccountFromBlackList   taken off the black list
@@ -108,6 +109,21 @@ namespace GameServer
             }
             oTeam.m_oAllMemberInfo.Add(TeamMember(oAccount));
             SendTeam(oTeam);
+        }
+
+        // The member leaves the team it is in (PtcC2MReq_LeaveTeam, PtcC2MReq_KickoutTeam); a team left empty is gone.
+        private void LeaveTeam(ulong qwRoleID)
+        {
+            TeamData oTeam = TeamOf(qwRoleID);
+            if (oTeam == null)
+            {
+                return;
+            }
+            oTeam.m_oAllMemberInfo.RemoveAll(m => m.m_qwRoleID == qwRoleID);
+            if (oTeam.m_oAllMemberInfo.Count == 0)
+            {
+                m_oMapTeam.Remove(oTeam.m_dwTeamID);
+            }
         }
 
         private void OnGetTeamSetting(uint dwProtocolID, object oProtocol, object oExtra)

@@ -7,6 +7,7 @@
 //                          (made if it leads none) or of that id (PtcM2CNtf_TeamFullData); an unknown account or team
 //                          is refused (PtcM2CNtf_TeamJoinFailReason: ECRC_TEAM_NOT_EXIST)
 //   PtcC2MReq_GetTeamSetting      the asker's team's setting (PtcM2CNtf_TeamConfig)
+//   PtcC2MReq_RejectAllApply      (GameServer.Answers.cs) the team's applications, none left (PtcM2CNtf_TeamApplyList)
 //   the team's leave       the member leaving or kicked out is taken off its team
 //   PtcC2MReq_AddAccountToBlackList    a known account is put on the asker's black list (PtcM2CNtf_AfterAddBlackList);
 //                          an unknown one is refused as a friend application is (ECRC_FRIEND_TARGET_NOT_EXIST)

@@ -106,11 +106,12 @@ namespace Game.Tests.Start
                 w.Leave();
 
                 // Team: joining an unknown account is refused; joining the courier makes its team, the rival invited joins
-                // it, an unknown account invited is refused; the team's setting comes.
+                // it, an unknown account invited is refused; all applications rejected leave none; the team's setting comes.
                 strLua = "MessageHandler.Instance:RegisterLuaProtocolHandler(265, function(p) refused = (refused or '') .. tostring(p.m_eReason) .. ';' end)\n"
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(264, function(p) refused = (refused or '') .. tostring(p.m_eReason) .. ';' end)\n"
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(260, function(p) setting = p.m_dwTeamID end)\n"
                     + "core.RelationProcessor:JoinTeamByRoleID(777)\ncore.RelationProcessor:JoinTeamByRoleID(90004)\ncore.RelationProcessor:TeamInvite(90003)\ncore.RelationProcessor:TeamInvite(777)\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(259, function(p) applies = p.m_oApplyList.Count end)\ncore.RelationProcessor:RejectAllApply()\n"
                     + "core:SendProtocol(luanet.import_type('PtcC2MReq_GetTeamSetting')(), false)\n"
                     // The black list: the rival put on it is in it once the list comes, and out once taken off; an unknown
                     // account is refused.
@@ -119,10 +120,11 @@ namespace Game.Tests.Start
                     + "core.FriendProcessor:AddAccountToBlackList(90003)\ncore.FriendProcessor:AddAccountToBlackList(777)\ncore.FriendProcessor:UpdateBlackList()";
                 w.Lua(StartWorld.LuaUI + strLua);
                 CTeamInfoMgr oTeams = w.Core.RelationProcessor.GetTeamInfoMgr(ETeamType.ETT_NORMAL_TEAM);
-                Assert.True(w.FramesUntil(() => oTeams.GetTeamMemberDataByRoleID(90003) != null && w.Global("setting") != null && "true;false;".Equals(w.Global("listed"))));
+                Assert.True(w.FramesUntil(() => oTeams.GetTeamMemberDataByRoleID(90003) != null && w.Global("setting") != null && w.Global("applies") != null && "true;false;".Equals(w.Global("listed"))));
                 Assert.Equal(("courier", "rival"), (oTeams.GetTeamMemberDataByRoleID(90004).m_strRoleName, oTeams.GetTeamMemberDataByRoleID(90003).m_strRoleName));
                 Assert.NotNull(oTeams.GetTeamInfoByRoleID(w.Core.Account.GetAccountID()));
                 Assert.Equal("ECRC_TEAM_NOT_EXIST: 99;ECRC_TEAM_INVITE_FAILED: 107;", w.Global("refused"));
+                Assert.Equal(0, Convert.ToInt32(w.Global("applies")));
                 Assert.Equal("ECRC_SUCCESS: 0;ECRC_FRIEND_TARGET_NOT_EXIST: 189;", w.Global("black"));
             }
         }

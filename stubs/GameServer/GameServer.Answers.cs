@@ -89,6 +89,7 @@ namespace GameServer
             { "PtcC2MReq_AcceptApply", "PtcM2CNtf_TeamMemberJoin" },
             { "PtcC2MReq_RejectApply", "PtcM2CNtf_RemoveTeamApply" },
             { "PtcC2MReq_GetApplyList", "PtcM2CNtf_TeamApplyList" },
+            { "PtcC2MReq_RejectAllApply", "PtcM2CNtf_TeamApplyList" },
             { "PtcC2GReq_ReFreshYaBiaoData", "PtcG2CNtf_UpdateYaBiaoData" },
         };
 
@@ -203,6 +204,7 @@ namespace GameServer
                     // Who leaves: the member kicked out, else the asker.
                     oLeave.m_qwLeaveMemberRoleID = oRequest is PtcC2MReq_KickoutTeam oKick ? oKick.m_qwRoleID : oAccount.m_qwAccountID;
                     oLeave.m_eReason = oRequest is PtcC2MReq_KickoutTeam ? ELeaveTeamReason.ETLEAVE_KICKOUT : ELeaveTeamReason.ETLEAVE_NORMAL;
+                    LeaveTeam(oLeave.m_qwLeaveMemberRoleID);
                     break;
                 case PtcM2CNtf_GetTheFirstRank oFirst:
                     oFirst.m_oTheFirstRank[ERankType.ERT_RANK_LEVEL] = LevelRankInfo(m_oMapAccountInfo.Values.OrderByDescending(a => a.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel).First(), 0);
@@ -443,6 +445,7 @@ namespace GameServer
             AnswerQuiz(dwTcpLinkID, CurAccountID(), roArg, roRes);
             EconomyRpc(dwTcpLinkID, oAccount, roArg, roRes);
             AnswerElite(dwTcpLinkID, oAccount, roArg, roRes);
+            AnswerBlackList(roArg, roRes);
             SortedDictionary<uint, HeroInfo> oHeroes = oAccount.m_oAccountSummary.m_oHeroList;
             HeroInfo oHero = null;
             switch (roArg)

@@ -66,6 +66,8 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_FinishZhengBa.PROTOCOL_TYPE, OnFinishZhengBa);
             RegisterArenaHandlers(oCfgMgr);
             RegisterTaoHuaHandlers(oCfgMgr);
+            RegisterEscort(oCfgMgr);
+            RegisterTeam(oCfgMgr);
         }
 
         // A new account: the settings' heroes, gems, mails (numbered from 1), gold, yuan bao and shen level; the task table's tasks its level is in,

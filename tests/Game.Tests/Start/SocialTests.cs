@@ -1,5 +1,6 @@
 using System;
 using Game.Tests.ClientJobs;
+using GameCore;
 using UnityEngine;
 using Xunit;
 
@@ -66,7 +67,6 @@ namespace Game.Tests.Start
                 Assert.Equal(1, Convert.ToInt32(w.Global("chosen")));
             }
         }
-    
 
         [Fact]
         public void C8_The_elite_match_signs_up_and_follows_the_champion_lists_its_participant_and_the_camp_war_enters_a_cell()

@@ -98,6 +98,10 @@ function gShowTeamLevelUpUI(teamName, preLevel, curLevel, preTili, curTili, preM
     Log(teamName .. ' levels up: ' .. tostring(preLevel) .. ' to ' .. tostring(curLevel))
 end
 
+function ShowErrorCodeTip(code, showType)
+    Log('server refuses: ' .. tostring(code))
+end
+
 function gSetItemInfo(attach, itemID, count, isItem)
     local item = Client.UIProxy:AttachtUI('UI/Widget/Item', attach)
     Client.UIProxy:SetItemInfoWithoutAttachPoint(item, CoreProxy.GetItemConf(itemID), count, count, true, attach, 0)

@@ -47,8 +47,7 @@
 //                          names who leaves (the asker, or the member kicked out); the arena's match list holds
 //                          the other arena entrants with their ranks; an arena team set is the account's defence team
 //   RpcC2GReq_FinishScene  a won tower floor of the account's layer raises it, told in PtcG2CNtf_UpdateTowersLayer
-//   RpcC2GReq_FinishScene  a wu shuang challenge counts on the day for its type, told in PtcG2CNtf_UpdateWuShuangInfo
-//   RpcC2GReq_FinishScene  an en chou challenge counts on the day, told in PtcG2CNtf_UpdateEnChouInfo
+//   zheng ba, wu shuang, en chou   see GameServer.Challenges.cs
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 //   acupoints and gems     an unlock opens the hero's next acupoint (ECRC_TABLE_ERROR past AcupointUnlock's rows); a
 //                          gem the account holds is inlaid in the acupoint its GemstoneIndex names
@@ -169,6 +168,7 @@ namespace GameServer
         {
             ChargeInfo oCharge = oAccount.m_oAccountSummary.m_oChargeInfo;
             SortedDictionary<uint, MailDataInfo> oMails = oAccount.m_oAccountSummary.m_oMailBag.m_oMailList;
+            AnswerChallenge(oAccount, oRequest, oAnswer);
             switch (oAnswer)
             {
                 case PtcM2CNtf_AfterApplyForFriend oApplied when !m_oMapAccountInfo.Values.Any(a => oRequest is PtcC2MReq_ApplyForFriend oByID
@@ -437,6 +437,7 @@ namespace GameServer
                 return;
             }
             AnswerQuiz(dwTcpLinkID, CurAccountID(), roArg, roRes);
+            FinishChallenge(dwTcpLinkID, oAccount, roArg);
             SortedDictionary<uint, HeroInfo> oHeroes = oAccount.m_oAccountSummary.m_oHeroList;
             HeroInfo oHero = null;
             switch (roArg)
@@ -696,21 +697,6 @@ namespace GameServer
                         oTowers.m_dwCurrentLayer++;
                         m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateTowersLayer { m_dwCurrentLayer = oTowers.m_dwCurrentLayer, m_dwLastLayer = dwLayer }, 0, true);
                     }
-                    break;
-                case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_WUSHUANG:
-                    // A wu shuang challenge counts on the day for the type whose wushuang.txt maps hold the scene's map.
-                    WuShuangCfg oWuShuang = m_oTableMgr.WuShuangTable.GetWuShuangCfg(1);
-                    WuShuangInfo oPlayed = oAccount.m_oAccountMainData.m_oWuShuangInfo;
-                    ushort wWuShuangMap = m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID;
-                    oPlayed.m_nYCHGCount += oWuShuang.m_oYCHGMapID.Contains(wWuShuangMap) ? 1 : 0;
-                    oPlayed.m_nDNWFCount += oWuShuang.m_oDNWFMapID.Contains(wWuShuangMap) ? 1 : 0;
-                    oPlayed.m_nZZDMCount += oWuShuang.m_oZZDMMapID.Contains(wWuShuangMap) ? 1 : 0;
-                    m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateWuShuangInfo { m_oWuShuangInfo = (WuShuangInfo)oPlayed.Clone() }, 0, true);
-                    break;
-                case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_ENCHOU:
-                    // An en chou challenge (of today's type) counts on the day.
-                    oAccount.m_oAccountMainData.m_oEnChouInfo.m_nPlayedCount++;
-                    m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateEnChouInfo { m_oEnChouInfo = (EnChouInfo)oAccount.m_oAccountMainData.m_oEnChouInfo.Clone() }, 0, true);
                     break;
                 case SaoDangArg oArg:
                     // Each battle swept drops what a mission drops, and no account experience.

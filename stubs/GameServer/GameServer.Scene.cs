@@ -17,7 +17,8 @@
 //                          request's rank, whose defence team (else its first four heroes) the enter notice holds;
 //                          PtcC2GReq_FinishArena: a win over an entrant ranked above takes its rank, and
 //                          PtcM2CNtf_UpdateArenaRankInfo sends the account's arena data and rank
-//   the zheng ba           entered (PtcC2GReq_EnterScene of an EMT_ZHENGBA map) while a challenge of the day is left,
+//   the zheng ba           entered (PtcC2GReq_EnterScene of an EMT_ZHENGBA map) while a challenge of the day is left
+//                          (else refused, PtcX2CNtf_ErrorMessage ECRC_ZHENGBA_DAY_NO_TIMES),
 //                          against global.txt's ZhengBaDefaultHeroID heroes; PtcC2GReq_FinishZhengBa takes a challenge
 //                          and adds its damage to the day's (PtcM2CNtf_UpdateZhengBaData, PtcG2CNtf_UpdateZhengBaDayBuyTimes)
 //   PtcC2MReq_LeaveScene   PtcR2CNtf_LeaveScene for the scene left, then the home map again
@@ -252,6 +253,7 @@ namespace GameServer
             if (m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oZhengBaData.m_wRemainTimes == 0)
             {
                 Log("account {0}: no zheng ba challenge left today", qwAccountID);
+                m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcX2CNtf_ErrorMessage { m_eErrorNo = ECliRetCode.ECRC_ZHENGBA_DAY_NO_TIMES }, 0, true);
                 return;
             }
             AccountInfo oBoss = new AccountInfo();

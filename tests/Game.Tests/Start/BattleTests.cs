@@ -138,6 +138,17 @@ namespace Game.Tests.Start
                 Assert.True(oScene.AllDamage > 0);
                 Assert.Equal((oScene.AllDamage, oScene.AllDamage), (oData.m_dwDayAllDamage, oData.m_dwDayMaxDamage));
                 Assert.True(w.Host.Run(20f, () => PveFinishUI.Instance != null && Game.Tests.ClientJobs.JobWorld.Label(PveFinishUI.Instance.gameObject, "Loot_Item/Loot/QXZB/Number") == oScene.AllDamage.ToString()));
+                // The boss's HP is zhengba.txt's less the day's damage; the next challenge is refused; one is bought at
+                // systembuycost.txt's cost (VIP 0 buys one: the second is refused) and swept for the day's best damage.
+                w.Leave();
+                w.Lua(StartWorld.LuaUI + "local handler = MessageHandler.Instance\nhandler:RegisterLuaProtocolHandler(362, function(p) bossHP = p.m_oZhengBaInfo.m_dwBossCurHP end)\n"
+                    + "handler:RegisterLuaProtocolHandler(267, function(p) refused = p.m_eErrorNo:GetHashCode() end)\nhandler:RegisterLuaProtocolHandler(354, function(p) buys = (buys or '') .. p.m_eErrorCode:GetHashCode() .. ';' end)\n"
+                    + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nlocal zhengba = core:GetZhengBa()\nzhengba:OpenZhengBaReq()\nzhengba:StartZhengBa(heroes)\n"
+                    + "cost = zhengba:GetBuyCost()\nzhengba:BuyZhengBaTimesReq()\nzhengba:BuyZhengBaTimesReq()", "cost");
+                Assert.True(w.FramesUntil(() => "0;188;".Equals(w.Global("buys")) && w.Global("refused") != null && w.Global("bossHP") != null));
+                Assert.Equal((10d, 187d, 100000d - oScene.AllDamage, 1, 1), ((double)w.Global("cost"), (double)w.Global("refused"), (double)w.Global("bossHP"), (int)oData.m_wRemainTimes, (int)oData.m_wBuyCount));
+                w.Lua("CSingletonCore.Instance().Core:GetZhengBa():SaoDang()");
+                Assert.True(w.FramesUntil(() => oData.m_wRemainTimes == 0 && oData.m_dwDayAllDamage == 2 * oScene.AllDamage));
                 Assert.Null(Engine.LastException);
             }
         }
@@ -159,7 +170,10 @@ namespace Game.Tests.Start
                 UICamera.Notify(oAuto, "OnClick", null);
                 // The auto button hands the hero to its auto-play AI, which clears the room; the won challenge is counted.
                 Assert.True(w.Host.Run(60f, () => w.Core.GetWuShuang().GetTimesPlayed(0) == 1));
-                // wushuang.txt allows one a day: the next is refused.
+                // Won with all three stars, the level is swept; wushuang.txt allows two a day: the next is refused.
+                Assert.Equal((3, 100), (w.Core.GetWuShuang().GetMaxStar(0, 0), w.Core.GetWuShuang().GetCanSaoDang(0, 0)));
+                w.Lua("CSingletonCore.Instance().Core:GetWuShuang():SaoDang(0, 0, 1)");
+                Assert.True(w.FramesUntil(() => w.Core.GetWuShuang().GetTimesPlayed(0) == 2));
                 w.Lua(strStart.Replace("started =", "again ="), "again");
                 Assert.Equal(false, w.Global("again"));
                 Assert.Null(Engine.LastException);
@@ -183,6 +197,12 @@ namespace Game.Tests.Start
                 UICamera.Notify(oAuto, "OnClick", null);
                 // The hero's auto-play AI clears the room; the won challenge is counted and the day's one is taken.
                 Assert.True(w.Host.Run(60f, () => w.Core.GetEnChou().GetTimesPlayed(0) == 1));
+                // The won level (three stars) is swept; the type changed for enchou.txt's first cost; two a day: the next is refused.
+                EnChouProcessor oEnChou = w.Core.GetEnChou();
+                int nType = oEnChou.GetTypeToday();
+                Assert.Equal((3u, 100, 10u), (oEnChou.GetMaxStar(nType, 0), oEnChou.GetCanSaoDang(nType, 0), oEnChou.GetChangeTypeCost()));
+                w.Lua("local enchou = CSingletonCore.Instance().Core:GetEnChou()\nenchou:SaoDang(enchou:GetTypeToday(), 0, 1)\nenchou:ChangeEnChouType()");
+                Assert.True(w.FramesUntil(() => oEnChou.GetTimesPlayed(0) == 2 && oEnChou.GetTypeToday() == (nType + 1) % 7 && oEnChou.GetChangeTypeCost() == 20));
                 Assert.Equal(false, w.Lua(strStart.Replace("started =", "again ="), "again"));
                 Assert.Null(Engine.LastException);
             }

@@ -1,7 +1,8 @@
 // Part of the game-server stand-in: the zheng ba, wu shuang and en chou past one challenge, answered from what the
 // account holds and the shipped tables.
 //   PtcC2MReq_GetZhengBaInfo      the boss: the zheng ba map's name, global.txt's ZhengBaDefaultHeroID heroes at the Role
-//                          table's HP, its HP zhengba.txt's BossBaseHP less the held accounts' damage of the day, and
+//                          table's HP, its HP zhengba.txt's BossBaseHP times zhengbaboss.txt's LifeCoef of boss 1, less
+//                          the held accounts' damage of the day, and
 //                          the asker's places by the day's best and whole damage
 //   PtcC2GReq_BuyZhengBaTimes     a challenge bought, up to vip.txt's BuyZhengbaTimesLimit of the account's VIP level
 //                          (else ECRC_ZHENGBA_BUY_NO_TIMES), paid in yuan bao at common/systembuycost.txt's ZhengBaCost
@@ -180,9 +181,10 @@ namespace GameServer
             List<ZhengBaData> oDays = m_oMapAccountInfo.Values.Select(a => a.m_oAccountSummary.m_oZhengBaData).ToList();
             ZhengBaData oData = oAccount.m_oAccountSummary.m_oZhengBaData;
             long lDamage = oDays.Sum(d => (long)d.m_dwDayAllDamage);
-            oInfo.m_dwBossMaxHP = m_oTableMgr.ZhengBaTable.GetZhengBaConf(1).m_dwBossBaseHP;
-            oInfo.m_dwBossCurHP = (uint)Math.Max(0, oInfo.m_dwBossMaxHP - lDamage);
+            ZhengBaBossCfg oBoss = m_oTableMgr.ZhengBaBossTable.GetZhengBaBossCfg(1);
             oInfo.m_dwCurBoss = 1;
+            oInfo.m_dwBossMaxHP = m_oTableMgr.ZhengBaTable.GetZhengBaConf(1).m_dwBossBaseHP * (oBoss == null ? 1u : oBoss.m_wLifeCoef);
+            oInfo.m_dwBossCurHP = (uint)Math.Max(0, oInfo.m_dwBossMaxHP - lDamage);
             oInfo.m_dwMaxDamageRank = (uint)oDays.Count(d => d.m_dwDayMaxDamage > oData.m_dwDayMaxDamage) + 1;
             oInfo.m_dwAllDamageRank = (uint)oDays.Count(d => d.m_dwDayAllDamage > oData.m_dwDayAllDamage) + 1;
         }

@@ -54,11 +54,14 @@ namespace ClientHost
             oUICamera.AddComponent<BlurEffect>();
             // The loading screen's prefab carries its transition (art is not shipped: the blank prefab gets it).
             Resources.Load<GameObject>("UI/Standalone/UI_Loading_Fade").AddComponent<SceneFadeTransition>();
-            // So do the role HUD's floating texts (normal, then critical) and the zone picker's account row to copy.
+            // So do the role HUD's floating texts (normal, then critical) and the zone picker's rows to copy: the
+            // account page's and the zone pages'.
             GameObject oHudText = Resources.Load<GameObject>("UI/Battle/UI_HUD").transform.Find("Text").gameObject;
             oHudText.AddComponent<HUDText>();
             oHudText.AddComponent<HUDText>();
-            Resources.Load<GameObject>("UI/UI_Servicer").transform.Find("Servicer_Team/Scroll View/Grid").GetChild(0);
+            Transform oServicer = Resources.Load<GameObject>("UI/UI_Servicer").transform;
+            oServicer.Find("Servicer_Team/Scroll View/Grid").GetChild(0);
+            oServicer.Find("Servicer/Grid").GetChild(0);
             GameObject oGame = new GameObject("GameManager");
             oGame.AddComponent<GameManager>();
             Log("GameManager started: Client {0}, PlatformManager {1}", oGame.GetComponent<Client>() != null, oGame.GetComponent<PlatformManager>() != null);

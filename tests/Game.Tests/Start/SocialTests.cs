@@ -46,7 +46,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void B6_The_login_screen_lists_the_users_account_on_its_zone_and_the_zone_chosen_logs_in()
+        public void B6_The_login_screen_lists_the_users_account_on_its_zone_and_the_zone_chosen_on_its_zone_page_logs_in()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -61,7 +61,12 @@ namespace Game.Tests.Start
                 Transform fRow() => GameObject.Find("UI_Servicer(Clone)").transform.Find("Servicer_Team/Scroll View/Grid").GetChild(0);
                 Assert.Equal("tester", JobWorld.Label(fRow().gameObject, "Title/Player_Name"));
                 Assert.Equal(BRAVANIA.MultiLang.GetTextF("{0:D3}服 {1}", 1, "Local"), JobWorld.Label(fRow().gameObject, "Text"));
-                UICamera.Notify(fRow().gameObject, "OnClick", null);
+                // A new user's way: the zone page "001--001服" lists the zone, and its row logs in to it.
+                Transform oPicker = GameObject.Find("UI_Servicer(Clone)").transform;
+                UICamera.Notify(oPicker.Find("Servicer_List/Scroll View/Grid/1").gameObject, "OnClick", null);
+                Transform oZone = oPicker.Find("Servicer/Grid").GetChild(0);
+                Assert.Equal(BRAVANIA.MultiLang.GetTextF("{0:D3}服 {1}", 1, "Local"), JobWorld.Label(oZone.gameObject, "Text"));
+                UICamera.Notify(oZone.gameObject, "OnClick", null);
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Lua("", "loginCode"));
                 Assert.Equal(1, Convert.ToInt32(w.Global("chosen")));
             }

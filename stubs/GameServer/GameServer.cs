@@ -173,6 +173,11 @@ namespace GameServer
                 m_oMapUser2AccountID[oArg.m_strUserIdentity] = qwAccountID;
                 m_oMapAccountInfo[qwAccountID] = NewAccountInfo();
             }
+            else
+            {
+                // An account held before: its login is no role creation (PaymentPlugin.OnLoginAccount).
+                m_oMapAccountInfo[qwAccountID].m_oAccountMainData.m_btFirstLogin = 1;
+            }
             m_oMapSessionID2AccountID[m_pNetServerProcessor.GetPeerLink(m_dwCurTcpLinkID).SessionID] = qwAccountID;
             PtcR2CAck_Login oAck = new PtcR2CAck_Login();
             LoginRes oRes = oAck.m_oLoginRes;

@@ -169,7 +169,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void C4_Logout_reaches_OnLogout_and_a_login_with_no_user_name_is_refused()
+        public void C4_Logout_reaches_OnLogout_a_returning_login_reports_no_role_creation_and_a_login_with_no_user_name_is_refused()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -178,7 +178,14 @@ namespace Game.Tests.Start
                     + "CoreCallBack.Instance:RegisterLoginCallback(Nop, Nop, Nop, Nop, function(nRetCode) loginCode = nRetCode end, function(oInfo) loggedOut = tostring(oInfo.m_eLogoutType) end)\n"
                     + "core:Logout()\n";
                 Assert.NotNull(w.Lua(strLua, "loggedOut"));
-                Assert.Equal(ECliRetCode.ECRC_NAME_CAN_NOT_BE_EMPTY, w.Lua("CoreProxy.RequestLoginAccount(ServerManager.Instance:GetDefaultServer().m_wZoneID, '', '', '')", "loginCode"));
+                // The account logs in again: the SDK hears a login, no role created.
+                AndroidJavaObject.Calls.Clear();
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Lua("CoreProxy.RequestLoginAccount(ServerManager.Instance:GetDefaultServer().m_wZoneID, 'tester', '', '')", "loginCode"));
+                Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.SubmitUserInfoOnLoginGame", AndroidJavaObject.Calls);
+                Assert.DoesNotContain("com.unity3d.player.UnityPlayer.currentActivity.SubmitUserInfoOnCreatRole", AndroidJavaObject.Calls);
+                // The login's task list comes after it.
+                Assert.True(w.FramesUntil(() => w.Core.Account.TaskBag.GetTaskByTaskID(2) != null));
+                Assert.Equal(ECliRetCode.ECRC_NAME_CAN_NOT_BE_EMPTY, w.Lua("loginCode = nil\nCoreProxy.RequestLoginAccount(ServerManager.Instance:GetDefaultServer().m_wZoneID, '', '', '')", "loginCode"));
             }
         }
 

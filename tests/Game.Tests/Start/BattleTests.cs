@@ -48,12 +48,12 @@ namespace Game.Tests.Start
                 Assert.Equal(1, oCore.Account.GetLevel());
                 Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.SubmitUserInfoOnRoleLvChange", AndroidJavaObject.Calls);
                 // The won mission passed task 2, whose prize is now given: the task table's gold and item; the task ends.
-                // Level 1 brought task 1 (its LevelReq), listed after it.
+                // Level 1 brought task 1 (its LevelReq), listed after it, and the win passed it too.
                 Assert.Equal(ETaskState.TASK_STATE_CAN_REWARD, oCore.Account.TaskBag.GetTaskByTaskID(2).m_eTaskState);
                 ulong qwGold = Player.Instance.GetGold();
                 w.Lua("Player.Instance:RequestTaskList()\nPlayer.Instance:RequesDrawTaskPrize(2)", "prize");
                 Assert.Equal(("2:2:1/1", "2:5001x1:200"), (w.Global("tasks"), w.Global("prize")));
-                Assert.Equal(ETaskState.TASK_STATE_ACCEPTED, oCore.Account.TaskBag.GetTaskByTaskID(1).m_eTaskState);
+                Assert.Equal(ETaskState.TASK_STATE_CAN_REWARD, oCore.Account.TaskBag.GetTaskByTaskID(1).m_eTaskState);
                 Assert.True(w.FramesUntil(() => oCore.Account.TaskBag.GetTaskByTaskID(2) == null && Player.Instance.GetGold() == qwGold + 200));
                 Assert.True(oCore.Account.TaskBag.IsTaskFinish(2));
                 // Level 1's reward (LevelRewards.txt) is bought once: 100 yuan bao for its drop's 100 gold and item 5001.

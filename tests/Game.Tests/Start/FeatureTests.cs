@@ -234,7 +234,7 @@ namespace Game.Tests.Start
                 Assert.Equal(BRAVANIA.MultiLang.GetText("发送成功"), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
                 // The camp's quiz, started as the guild UI starts it: each question shows, and the hero's answer is the
                 // area it stands in when the question's time is up: area 1 answers A (right: it scores), between the areas
-                // nothing is sent, area 2 answers B (wrong: no score); the quiz ends after its last question.
+                // nothing is sent, area 2 answers B (wrong: no score); the quiz ends after its last, counted (1/5) to (5/5).
                 Transform oTips = BRAVANIA.PVEState.Instance.BattleUI.transform.Find("Guild_Bonfire/TipsAP").GetChild(0);
                 Func<string, bool> fShows = strText => JobWorld.Label(oTips.gameObject, "Text/Text").EndsWith(strText);
                 BRAVANIA.Role oHero = BRAVANIA.UserControl.Instance.CurrentHero;
@@ -246,17 +246,18 @@ namespace Game.Tests.Start
                 Assert.True(fWalk(16, 24, "MessageHandler.Instance:RegisterLuaRpcHandler(869, function(id, arg, res) answers = (answers or '') .. arg.m_strAnswer .. res.m_dwScore .. ';' end)\n"
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(843, Hear('finished'))"));
                 w.Lua("core.GuildProcessor:RequestStartAnswerQuestion()");
-                Assert.True(w.FramesUntil(() => fShows("What does the Swordsman fight with?")));
+                Assert.True(w.FramesUntil(() => fShows("(1/5)What does the Swordsman fight with?")));
                 Assert.True(w.FramesUntil(() => "A10;".Equals(w.Global("answers"))));
                 Assert.True(fWalk(20, 24, ""));
                 Assert.True(w.Host.Run(10f, () => fShows("Where is the quiz held?")));
                 Assert.True(fWalk(24, 24, ""));
+                Assert.True(w.Host.Run(10f, () => fShows("(5/5)What does a right answer give?")));
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard"))["finished"] != null));
-                Assert.Equal("A10;B0;", w.Global("answers"));
+                Assert.Equal("A10;B0;B0;B0;", w.Global("answers"));
                 Assert.False(w.Core.GuildProcessor.isQuestionRunning());
-                // The rank poll: the account's score, and two answers given of the five it may give.
+                // The rank poll: the account's score, and four answers given of the five it may give.
                 Assert.True(w.FramesUntil(() => JobWorld.Label(oInfo.gameObject, "UI_Guild_Bonfire_TopRank/Player/Number/Number") == "10"
-                    && JobWorld.Label(oInfo.gameObject, "UI_Guild_Bonfire_TopRank/Player/Time/Number") == "3"));
+                    && JobWorld.Label(oInfo.gameObject, "UI_Guild_Bonfire_TopRank/Player/Time/Number") == "1"));
                 // The camp's exit button leaves it for the home map.
                 UICamera.Notify(oInfo.Find("Quit_bn").gameObject, "OnClick", null);
                 w.Home();

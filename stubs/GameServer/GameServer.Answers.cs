@@ -9,7 +9,7 @@
 //                          account that sent it)
 //   PtcC2RReq_Login        with no user identity refused (ECRC_NAME_CAN_NOT_BE_EMPTY)
 //   hero RPCs              a hero's level, star, skill level or equipment level up by one on the account the link
-//                          logged in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHero;
+//                          logged in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHeroList;
 //                          an equipment level is paid in gold at EquipLevel's cost and refused above the hero's level;
 //                          kungfu fed to an enchant slot (DoEnchant) is taken from the bag and its enchant value added;
 //                          meridian air (item 1100, from the bag) goes into the acupoints Meridian.txt lists, in order,
@@ -724,8 +724,9 @@ namespace GameServer
             }
             if (oHero != null)
             {
-                PtcG2CNtf_UpdateHero oUpdate = new PtcG2CNtf_UpdateHero();
-                oUpdate.m_oHeroInfo = (HeroInfo)oHero.Clone();
+                // A held hero's change (PtcG2CNtf_UpdateHero is a hero gained: its notice nodes are made once).
+                PtcG2CNtf_UpdateHeroList oUpdate = new PtcG2CNtf_UpdateHeroList();
+                oUpdate.m_oHeroList[oHero.m_dwTemplateID] = (HeroInfo)oHero.Clone();
                 m_pNetServerProcessor.Send(dwTcpLinkID, oUpdate, 0, true);
                 Log("hero {0} of account {1} sent back", oHero.m_dwTemplateID, oAccount.m_qwAccountID);
             }

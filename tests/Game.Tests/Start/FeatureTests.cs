@@ -76,11 +76,15 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void C8_Shop_rank_arena_mail_tower_team_friends_guild_task_escort_and_charge_package_requests_are_answered_and_tell_Lua()
+        public void C8_Red_dots_show_and_shop_rank_arena_mail_tower_team_friends_guild_task_escort_and_charge_package_requests_are_answered_and_tell_Lua()
         {
             using (StartWorld w = new StartWorld())
             {
                 w.LogIn();
+                // The red dots the home screen shows (noticetag.txt's tags), each counted up its parents to the root: the
+                // unread welcome mail, the day's sign-in, no level reward below level 1; a dot on each hero, in the menu.
+                Assert.Equal("110;112;34", w.Lua(StartWorld.LuaUI + "local function Dot(t, i) return core.NoticeProcessor:GetNoticeNode(ENoticeType['NOTICE_TYPE_' .. t], i or 0).NoticeValue end\n"
+                    + "dots = Dot('MAIL') .. Dot('SIGN') .. Dot('LEVEL_REWARD') .. ';' .. Dot('ONE_HERO', 1001) .. Dot('ONE_HERO', 1002) .. Dot('ALL_HEROS') .. ';' .. Dot('MENU') .. Dot('ROOT')", "dots"));
                 string strLua = StartWorld.LuaUI;
                 foreach (string strType in new string[] { "UpdateShopGoods", "GetRankList", "GetArenaMatchInfo", "ReadMail", "FriendListUpdate", "ApplyForGuildReturn", "CreateGuildReturn" })
                 {

@@ -2,15 +2,14 @@
 -- is not in the repository; this is only what sets the login going: the patch gate (Client.Login), the core start
 -- (Client.InitCore), then the SDK's login (PaymentPlugin.Login) and the login (CoreProxy.RequestLoginAccount) to the
 -- default zone with the user name from PlayerPrefs. CoreCallBack reports the link and the login to the functions
--- registered here. Then the start of the
--- battle flow: when the core reports a scene other than the home map, PVEState gets the map and the loading screen
--- changes the scene (it tells the server the load is done and waits for the scene's start); after the enter PVEState
--- gets the battle UI; when the scene starts it is entered, then updated each frame and left when the scene is. The
--- home map's level is loaded too when it is entered, which drops all that the battle's level held. The
--- globals the battle and finish UI call (gSetHeroInfo2, gSetItemInfo) hand on to Client.UIProxy (the team's level-up,
--- gShowTeamLevelUpUI, is logged); the story player,
--- which plays the rooms' story chats, the icon table (a dropped chest shows its item's icon) and the attribute table
--- (the hero screen's attributes) are started with the core.
+-- registered here. Then the start of the battle flow: when the core reports a scene other than the home map, PVEState
+-- gets the map and the loading screen changes the scene (it tells the server the load is done and waits for the
+-- scene's start); after the enter PVEState gets the battle UI; when the scene starts it is entered, then updated each
+-- frame and left when the scene is. The home map's level is loaded too when it is entered, which drops all that the
+-- battle's level held. The globals the battle and finish UI call (gSetHeroInfo2, gSetItemInfo) hand on to
+-- Client.UIProxy (the team's level-up, gShowTeamLevelUpUI, is logged); the story player, which plays the rooms' story
+-- chats, the icon table (a dropped chest shows its item's icon) and the attribute table (the hero screen's attributes)
+-- are started with the core.
 import('UnityEngine')
 import('BRAVANIA', 'BRAVANIA')
 import('BRAVANIA', 'BRAVANIA.Data')

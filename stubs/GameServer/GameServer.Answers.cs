@@ -55,11 +55,11 @@
 //                          (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold); a level-up is paid at AcupointLevel's
 //                          next level row (ECRC_ACUPOINT_LEVEL_FULL past its rows)
 //   RpcC2GReq_FinishScene  a won mission gives its map's stamina costs (enter and finish) as experience, as the finish
-//                          UI shows it, and the settings' drops; the level raised by the player level table, and the
-//                          mission held won (its status: best grade, today's count)
-//                          (PtcG2CNtf_PlayerExpChange, PtcG2CNtf_UpdateBattleLevel), and counts for the held tasks to
-//                          pass its map (PtcG2CNtf_TaskDataChange); the heroes that fought get its HeroExp, their levels
-//                          raised by HeroGrow (PtcG2CNtf_UpdateHeroLevel); a first win pays its FirstRewardYuanBao
+//                          UI shows it, the level raised by the player level table (PtcG2CNtf_PlayerExpChange,
+//                          PtcG2CNtf_UpdateBattleLevel), and the settings' drops; the mission is held won (its status:
+//                          best grade, today's count) and counts for the held tasks to pass its map
+//                          (PtcG2CNtf_TaskDataChange); the heroes that fought get its HeroExp, their levels raised by
+//                          HeroGrow (PtcG2CNtf_UpdateHeroLevel); a first win pays its FirstRewardYuanBao
 //   tasks                  a new account holds the task table's tasks its level is in, sent at the login
 //                          (PtcG2CNtf_UpdateTaskList), a raised level those it reaches (PtcG2CNtf_TaskStateChange); a
 //                          finished one's prize is the table's gold and item, and it ends (PtcG2CNtf_TaskStateChange);
@@ -163,8 +163,9 @@ namespace GameServer
         // What an answer tells of the account: a chat's sender, the escort's data, a sublimate, a friendship; a package
         // claim is refused while the account's charge doesn't pay for it, a VIP package while the account's VIP level is
         // below it or the VIP table has no row for it, and is paid at its price; a friend application to no held account
-        // and a mail the account doesn't hold are refused, a held one's gold and items given; the level ranking lists the held accounts (its first is the
-        // level's first rank); a tower reset counts on the account; a team's leave names who leaves.
+        // and a mail the account doesn't hold are refused, a held one's gold and items given; the level ranking lists
+        // the held accounts (its first is the level's first rank); a tower reset counts on the account; a team's leave
+        // names who leaves.
         private void FromAccount(AccountInfo oAccount, CData oRequest, CProtocol oAnswer)
         {
             ChargeInfo oCharge = oAccount.m_oAccountSummary.m_oChargeInfo;

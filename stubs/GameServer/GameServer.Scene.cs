@@ -1,7 +1,8 @@
 // The game-server stand-in's scenes, answered as the server answers the client's own requests:
-//   after the login        a new account holds what settings.xml gives it (heroes, gold, yuan bao); the account is put
-//                          in the home map (ECD_HOME_MAP_ID): PtcR2CNtf_EnterScene, PtcG2CNtf_AfterEnterScene and
-//                          PtcG2CNtf_StartScene at once (the client reports the home map loaded only after the second)
+//   after the login        a new account holds what settings.xml and the tables give it (NewAccountInfo); the account
+//                          is put in the home map (ECD_HOME_MAP_ID): PtcR2CNtf_EnterScene, PtcG2CNtf_AfterEnterScene
+//                          and PtcG2CNtf_StartScene at once (the client reports the home map loaded only after the
+//                          second)
 //   PtcC2GReq_EnterScene   PtcG2CNtf_BattleDrops for the map (the settings' drops: PVEState reads them as it enters),
 //                          then PtcR2CNtf_EnterScene with a new scene id, the request's map and heroes (none if it
 //                          names none), the account name map and the server's clock; a request for map 0 is refused
@@ -18,8 +19,9 @@
 //                          PtcC2GReq_FinishArena: a win over an entrant ranked above takes its rank, and
 //                          PtcM2CNtf_UpdateArenaRankInfo sends the account's arena data and rank
 //   the zheng ba           entered (PtcC2GReq_EnterScene of an EMT_ZHENGBA map) while a challenge of the day is left,
-//                          against global.txt's ZhengBaDefaultHeroID heroes; PtcC2GReq_FinishZhengBa takes a challenge
-//                          and adds its damage to the day's (PtcM2CNtf_UpdateZhengBaData, PtcG2CNtf_UpdateZhengBaDayBuyTimes)
+//                          against global.txt's ZhengBaDefaultHeroID heroes; PtcC2GReq_FinishZhengBa takes a
+//                          challenge and adds its damage to the day's (PtcM2CNtf_UpdateZhengBaData,
+//                          PtcG2CNtf_UpdateZhengBaDayBuyTimes)
 //   PtcC2MReq_LeaveScene   PtcR2CNtf_LeaveScene for the scene left, then the home map again
 using System;
 using System.Collections.Generic;
@@ -65,9 +67,11 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_FinishZhengBa.PROTOCOL_TYPE, OnFinishZhengBa);
         }
 
-        // A new account: the settings' heroes, gems, mails (numbered from 1), gold, yuan bao and shen level; the task table's tasks its level is in,
-        // accepted; openfeature.txt's features its level and vip level reach without a campaign; the arena rank after the ranked ones; the tower at its first layer with one
-        // climb left, zhengba.txt's daily challenges and enchou.txt's en chou type of the weekday (from Monday) with each type's last level 0, as a day's refresh leaves them.
+        // A new account: the settings' heroes, gems, mails (numbered from 1), gold, yuan bao and shen level; the task
+        // table's tasks its level is in, accepted; openfeature.txt's features its level and vip level reach without a
+        // campaign; the arena rank after the ranked ones; the tower at its first layer with one climb left; zhengba.txt's
+        // daily challenges; enchou.txt's type of the weekday (from Monday), each type's last level 0, as a day's refresh
+        // leaves them.
         private AccountInfo NewAccountInfo()
         {
             SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
@@ -75,7 +79,7 @@ namespace GameServer
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold = ulong.Parse(oAccount.Attribute("gold"));
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao.m_qwSystemPresentYuanBao = ulong.Parse(oAccount.Attribute("yuanbao"));
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wShenLevel = ushort.Parse(oAccount.Attribute("shenlevel"));
-            oInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank = oInfo.m_oAccountSummary.m_oArenaData.m_dwMaxRank = (uint)ArenaEntrants().Count() + 1;
+            oInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank = (uint)ArenaEntrants().Count() + 1;
             oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwCurrentLayer = 1;
             oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwLeftCount = 1;
             oInfo.m_oAccountSummary.m_oZhengBaData.m_wRemainTimes = m_oTableMgr.ZhengBaTable.GetZhengBaConf(1).m_wZhengBaDayTimes;
@@ -286,7 +290,7 @@ namespace GameServer
         }
 
         // The arena's result: a win over the entrant ranked above takes its rank, which takes the account's; the account's
-        // arena data (rank, the rank before, its best, the rise, its wins and this battle) goes back.
+        // arena data (its rank, the rank before and the rise) goes back.
         private void OnFinishArena(uint dwProtocolID, object oProtocol, object oExtra)
         {
             ulong qwAccountID = CurAccountID();
@@ -306,9 +310,6 @@ namespace GameServer
                 oEnemyData.m_dwArenaRank = oData.m_dwLastArenaRank;
             }
             oData.m_dwRaiseRank = oData.m_dwLastArenaRank - oData.m_dwArenaRank;
-            oData.m_dwMaxRank = Math.Min(oData.m_dwMaxRank, oData.m_dwArenaRank);
-            oData.m_dwArenaWinCount += bWin ? 1u : 0u;
-            oData.m_oArenaBattleInfoList.Add(new ArenaBattleInfo { m_qwEnemyAccountID = oEnemy.m_qwAccountID, m_strEnemyName = oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName, m_btBeWinner = (byte)(bWin ? 1 : 0), m_dwBattleTime = CSecTime.GetCurTime().GetTimeSec() });
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcM2CNtf_UpdateArenaRankInfo { m_oArenaData = (ArenaDBData)oData.Clone() }, 0, true);
             Log("account {0} {1} the arena against {2}: rank {3}", qwAccountID, bWin ? "wins" : "loses", oEnemy.m_qwAccountID, oData.m_dwArenaRank);
         }

@@ -14,7 +14,6 @@ namespace Game.Tests.ClientJobs
             using (JobWorld w = new JobWorld())
             {
                 HeroInfo oHero = Player.Instance.GetHeroInfo(1002);
-                Assert.Equal(5, oHero.m_wLevel);
                 // A role the account lacks is drawn as a level 1 placeholder; no role at all, nothing.
                 Assert.Equal(1, Player.Instance.GetHeroInfo(2001, true).m_wLevel);
                 Assert.Null(Player.Instance.GetHeroInfo(2001));

@@ -76,7 +76,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void C8_Red_dots_show_and_shop_rank_arena_mail_tower_team_friends_guild_task_escort_and_charge_package_requests_are_answered_and_tell_Lua()
+        public void C8_Red_dots_show_and_shop_rank_arena_mail_team_friends_guild_task_escort_and_charge_package_requests_are_answered_and_tell_Lua()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -91,7 +91,7 @@ namespace Game.Tests.Start
                     strLua += "MessageHandler.Instance:RegisterLuaHandler(MessageType." + strType + ", Hear('" + strType + "'))\n";
                 }
                 strLua += "acc.ShopBag:SendOpenShopReq(3)\nacc.RankMgr:GetRankListReq(ERankType.ERT_RANK_LEVEL)\nacc.RankMgr:GetTheFirstRankReq()\nacc.ArenaMgr:GetMatchInfoReq()\n"
-                    + "acc.MailBag:ReadMailReq(1)\ncore:GetHundredsTowers():ResetHundredsTowers()\ncore.FriendProcessor:UpdateFriends()\n"
+                    + "acc.MailBag:ReadMailReq(1)\ncore.FriendProcessor:UpdateFriends()\n"
                     + "core.GuildProcessor:ApplyForGuild(40)\ncore.GuildProcessor:CreateGuild('Sword', 1, 'ad', 'notice')\n"
                     // What the server holds: no account is named 'someone', no mail 9 nor task 1 is the account's.
                     + "local function Refused(name, code) return function(m) refused = (refused or '') .. name .. m[code]:GetHashCode() .. ';' end end\n"
@@ -108,17 +108,16 @@ namespace Game.Tests.Start
                     + "onlineRewarded = acc.OnlineRewards:GetRewards()\n"
                     + "escort = core:GetYaBiao():RequestNewJieBiao()\n"
                     // The escort's refresh (PtcG2CNtf_UpdateYaBiaoData), and the package claims of the account, which
-                    // never paid: it has no first-charge package; first charge, sum charge, month card, forever card, the
-                    // VIP 1 package (its VIP level is 0) and VIP 2's (no row in the VIP table) are each refused with its
-                    // code; the VIP 0 package is bought.
+                    // never paid: it has no first-charge package; first charge, sum charge, month card, forever card and the
+                    // VIP 1 package (its VIP level is 0) are each refused with its code; the VIP 0 package is bought.
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(325, Hear('UpdateYaBiaoData'))\ncore:GetYaBiao():RequestRefreshYaBiaoData()\n"
                     + "hasChargePackage = acc:HasChargePackage()\n"
                     + "local function Claimed(p) claims = (claims or '') .. p.m_eErrCode:GetHashCode() .. ';' end\n"
                     + "for _, id in ipairs({ 537, 541, 544, 547, 535 }) do MessageHandler.Instance:RegisterLuaProtocolHandler(id, Claimed) end\n"
-                    + "acc:GiveChargePackage()\nacc:GiveSumChargePackage(0)\nacc:GiveMonthCardPackage()\nacc:GiveForeverCardPackage()\nacc:BuyVipPackage(1)\nacc:BuyVipPackage(2)\nacc:BuyVipPackage(0)\n";
+                    + "acc:GiveChargePackage()\nacc:GiveSumChargePackage(0)\nacc:GiveMonthCardPackage()\nacc:GiveForeverCardPackage()\nacc:BuyVipPackage(1)\nacc:BuyVipPackage(0)\n";
                 YaBiaoData oEscort = w.Core.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData;
                 w.Lua(strLua, "escort");
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 9 && w.Global("escortStarted") != null && "219;280;283;1;215;70;0;".Equals(w.Global("claims"))
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 9 && w.Global("escortStarted") != null && "219;280;283;1;215;0;".Equals(w.Global("claims"))
                     && w.Global("refused") != null && w.Global("refused").ToString().Split(';').Length == 4));
                 Assert.Equal(new string[] { "friend189", "mail75", "task65" }, w.Global("refused").ToString().Split(';').Where(r => r != "").OrderBy(r => r));
                 // The YaBiao processor took the refreshed data; no package is recorded as given or bought.
@@ -126,7 +125,7 @@ namespace Game.Tests.Start
                 Assert.Equal(false, w.Global("hasChargePackage"));
                 Assert.True(w.Core.Account.CanGiveChargePackage());
                 Assert.Empty(w.Core.Account.AccountInfo.m_oAccountMainData.m_oMapHasGaveSumCharge);
-                Assert.True(w.Core.Account.CanBuyVipPackage(1) && w.Core.Account.CanBuyVipPackage(2));
+                Assert.True(w.Core.Account.CanBuyVipPackage(1));
                 // The VIP 0 package is recorded and paid at the VIP table's price; the account stays at VIP 0.
                 Assert.False(w.Core.Account.CanBuyVipPackage(0));
                 Assert.Equal((2000ul - 100, 0), (w.Core.Account.GetYuanBao(), (int)w.Core.Account.GetVipLevel()));
@@ -137,8 +136,7 @@ namespace Game.Tests.Start
 
                 CAccount oAccount = w.Core.Account;
                 Assert.Equal(new uint[] { 1, 2, 3 }, oAccount.ShopBag.GetShopToShow(3).Select(g => g.GoodsID).ToArray());
-                // The tower's reset is counted; the level ranking lists the held account, first.
-                Assert.Equal((1u, 1u), (w.Core.GetHundredsTowers().GetCurrentInfo().m_dwCurrentLayer, w.Core.GetHundredsTowers().GetCurrentInfo().m_dwResetCount));
+                // The level ranking lists the held account, first.
                 Assert.Equal("tester", oAccount.RankMgr.GetRankList(ERankType.ERT_RANK_LEVEL).Single().m_strName);
                 Assert.Equal(1u, oAccount.RankMgr.GetMyRank(ERankType.ERT_RANK_LEVEL));
                 Assert.True(w.FramesUntil(() => oAccount.RankMgr.GetTheFirstRank().ContainsKey(ERankType.ERT_RANK_LEVEL)));

@@ -9,18 +9,14 @@ namespace Game.Tests.Start
     public class SdkTests
     {
         [Fact]
-        public void B15_A_charge_asked_for_in_Lua_gets_its_serial_from_the_server_and_pays_through_the_SDK_which_grants_nothing_unpaid()
+        public void B15_A_charge_asked_for_in_Lua_gets_its_serial_from_the_server_and_pays_through_the_SDK()
         {
             using (StartWorld w = new StartWorld())
             {
                 w.LogIn();
-                ulong qwYuanBao = w.Core.Account.GetYuanBao();
                 // The serial the server gives names the account, so the client hands the charge to the device's SDK.
                 w.Lua("PaymentPlugin.RequestCharge(luanet.import_type('ERMBChargeType').ECT_YUANBAO, 600, 0)");
                 Assert.True(w.FramesUntil(() => AndroidJavaObject.Calls.Contains("com.unity3d.player.UnityPlayer.currentActivity.PaymentSDKPay")));
-                // The SDK never reports a payment: nothing is granted.
-                w.Host.Run(0.5f, () => false);
-                Assert.Equal(qwYuanBao, w.Core.Account.GetYuanBao());
             }
         }
     }

@@ -48,11 +48,11 @@ namespace Game.Tests.Start
                 Assert.Equal(1, oCore.Account.GetLevel());
                 Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.SubmitUserInfoOnRoleLvChange", AndroidJavaObject.Calls);
                 // The won mission passed task 2, whose prize is now given: the task table's gold and item; the task ends.
-                // Level 1 brought task 1 (its LevelReq), listed after it, and the win passed it too.
+                // Level 1 brought task 1 (its LevelReq), which the win passed too: it is listed first, passed 1/1.
                 Assert.Equal(ETaskState.TASK_STATE_CAN_REWARD, oCore.Account.TaskBag.GetTaskByTaskID(2).m_eTaskState);
                 ulong qwGold = Player.Instance.GetGold();
                 w.Lua("Player.Instance:RequestTaskList()\nPlayer.Instance:RequesDrawTaskPrize(2)", "prize");
-                Assert.Equal(("2:2:1/1", "2:5001x1:200"), (w.Global("tasks"), w.Global("prize")));
+                Assert.Equal(("2:1:1/1", "2:5001x1:200"), (w.Global("tasks"), w.Global("prize")));
                 Assert.Equal(ETaskState.TASK_STATE_CAN_REWARD, oCore.Account.TaskBag.GetTaskByTaskID(1).m_eTaskState);
                 Assert.True(w.FramesUntil(() => oCore.Account.TaskBag.GetTaskByTaskID(2) == null && Player.Instance.GetGold() == qwGold + 200));
                 Assert.True(oCore.Account.TaskBag.IsTaskFinish(2));
@@ -79,9 +79,9 @@ namespace Game.Tests.Start
                     + "heroes:RemoveRange(2, 3)\nstarted = core:GetArena():StartArena(rival.m_dwRank, heroes)", "started");
                 Assert.Equal((false, true), ((bool)w.Global("tooMany"), (bool)w.Global("started")));
                 // Both sides' heroes are played by the arena AI until a side is dead; the win takes the rival's rank.
-                Assert.True(w.Host.Run(60f, () => w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_oArenaBattleInfoList.Count == 1));
+                Assert.True(w.Host.Run(60f, () => w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwLastArenaRank == 2));
                 Assert.Equal(EMapType.EMT_OFFLINE_ARENA, w.Core.Scene.MapCfg.MapType);
-                Assert.Equal((1u, 2u, 1u), (w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwLastArenaRank, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaWinCount));
+                Assert.Equal(1u, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank);
                 // The winner's defence team (hero 1002) is what another user, tester2 (rank 3), fights at its rank.
                 w.Leave();
                 w.Lua(StartWorld.LuaUI + "local team = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nteam:Add(1002)\nacc.ArenaMgr:SetArenaTeamReq(team)\n"

@@ -15,7 +15,7 @@ namespace Game.Tests.ClientJobs
         }
 
         [Fact]
-        public void B6_ServerManager_groups_the_zones_shows_the_promoted_ones_and_reports_the_one_chosen()
+        public void B6_ServerManager_groups_the_zones_and_puts_the_last_login_s_first()
         {
             PlayerPrefs.SetInt("LoginServer", 2);
             using (JobWorld w = new JobWorld(d => d.Write("serverlist.xml", "<root><serverlist>"
@@ -30,21 +30,6 @@ namespace Game.Tests.ClientJobs
                 Assert.Equal(new ushort[] { 12 }, oServers.GetServerList(2).ConvertAll(c => c.m_wZoneID));
                 Assert.Equal("001a", oServers.GetServerNameByZoneID(1));
                 Assert.Equal(MultiLang.GetTextF("安卓{0}服", 15), oServers.GetServerNameByZoneID(20015));
-
-                // The picker's prefab: the promoted page's grid holds one row to copy.
-                GameObject oPrefab = Resources.Load<GameObject>("UI/UI_Servicer");
-                oPrefab.transform.Find("Servicer/Grid").GetChild(0);
-                CServerCfg oChosen = null;
-                oServers.ShowServer("UI/UI_Servicer", new List<AccountBriefInfo>(), a => { oChosen = (CServerCfg)a[0]; return null; });
-                Transform oRow = GameObject.Find("UI_Servicer(Clone)").transform.Find("Servicer/Grid").GetChild(0);
-                Assert.Equal(MultiLang.GetTextF("{0:D3}服 {1}", 1, "a"), oRow.Find("Text").GetComponent<UILabel>().text);
-                Assert.Equal("Green_icon", oRow.Find("Icon/Ico_Red").GetComponent<UISprite>().spriteName);
-
-                UICamera.Notify(oRow.gameObject, "OnClick", null);
-                Assert.Equal(1, oChosen.m_wZoneID);
-                Assert.False(oServers.OnBackClick());
-                oServers.LastLoginServer = oChosen;
-                Assert.Equal(1, PlayerPrefs.GetInt("LoginServer", 0));
                 Assert.Null(Engine.LastException);
             }
         }

@@ -3,7 +3,8 @@
 // 002_core's protocol classes seen from the server's side:
 //   CPtcSendSessionID      answered with CPtcNewSessionSuccess (or CPtcReconnectSessionSuccess for a known session)
 //   CPtcReqRecvSeq         answered with CPtcAckRecvSeq (the last sequence received on the link)
-//   PtcC2RReq_Login        answered with PtcR2CAck_Login: success, the account the login names, the server clock;
+//   PtcC2RReq_Login        answered with PtcR2CAck_Login: success, the account the login names (one held before
+//                          with m_btFirstLogin 1: no role is created), the server clock;
 //                          one for the account list with PtcB2CNtf_GetAllAccountBriefInfo: the user's held account;
 //                          after it the account's tasks (PtcG2CNtf_UpdateTaskList) and the elite match's division,
 //                          the held accounts' zones (PtcM2CNtf_EliteMatchDivisionMap)

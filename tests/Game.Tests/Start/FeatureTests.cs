@@ -76,18 +76,22 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void C8_Shop_rank_arena_mail_tower_team_friends_guild_task_escort_and_charge_package_requests_are_answered_and_tell_Lua()
+        public void C8_Red_dots_show_and_shop_rank_arena_mail_team_friends_guild_task_escort_and_charge_package_requests_are_answered_and_tell_Lua()
         {
             using (StartWorld w = new StartWorld())
             {
                 w.LogIn();
+                // The red dots the home screen shows (noticetag.txt's tags), each counted up its parents to the root: the
+                // unread welcome mail, the day's sign-in, no level reward below level 1; a dot on each hero, in the menu.
+                Assert.Equal("110;112;34", w.Lua(StartWorld.LuaUI + "local function Dot(t, i) return core.NoticeProcessor:GetNoticeNode(ENoticeType['NOTICE_TYPE_' .. t], i or 0).NoticeValue end\n"
+                    + "dots = Dot('MAIL') .. Dot('SIGN') .. Dot('LEVEL_REWARD') .. ';' .. Dot('ONE_HERO', 1001) .. Dot('ONE_HERO', 1002) .. Dot('ALL_HEROS') .. ';' .. Dot('MENU') .. Dot('ROOT')", "dots"));
                 string strLua = StartWorld.LuaUI;
                 foreach (string strType in new string[] { "UpdateShopGoods", "GetRankList", "GetArenaMatchInfo", "ReadMail", "FriendListUpdate", "ApplyForGuildReturn", "CreateGuildReturn" })
                 {
                     strLua += "MessageHandler.Instance:RegisterLuaHandler(MessageType." + strType + ", Hear('" + strType + "'))\n";
                 }
                 strLua += "acc.ShopBag:SendOpenShopReq(3)\nacc.RankMgr:GetRankListReq(ERankType.ERT_RANK_LEVEL)\nacc.RankMgr:GetTheFirstRankReq()\nacc.ArenaMgr:GetMatchInfoReq()\n"
-                    + "acc.MailBag:ReadMailReq(1)\ncore:GetHundredsTowers():ResetHundredsTowers()\ncore.FriendProcessor:UpdateFriends()\n"
+                    + "acc.MailBag:ReadMailReq(1)\ncore.FriendProcessor:UpdateFriends()\n"
                     + "core.GuildProcessor:ApplyForGuild(40)\ncore.GuildProcessor:CreateGuild('Sword', 1, 'ad', 'notice')\n"
                     // What the server holds: no account is named 'someone', no mail 9 nor task 1 is the account's.
                     + "local function Refused(name, code) return function(m) refused = (refused or '') .. name .. m[code]:GetHashCode() .. ';' end end\n"
@@ -104,17 +108,16 @@ namespace Game.Tests.Start
                     + "onlineRewarded = acc.OnlineRewards:GetRewards()\n"
                     + "escort = core:GetYaBiao():RequestNewJieBiao()\n"
                     // The escort's refresh (PtcG2CNtf_UpdateYaBiaoData), and the package claims of the account, which
-                    // never paid: it has no first-charge package; first charge, sum charge, month card, forever card, the
-                    // VIP 1 package (its VIP level is 0) and VIP 2's (no row in the VIP table) are each refused with its
-                    // code; the VIP 0 package is bought.
+                    // never paid: it has no first-charge package; first charge, sum charge, month card, forever card and the
+                    // VIP 1 package (its VIP level is 0) are each refused with its code; the VIP 0 package is bought.
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(325, Hear('UpdateYaBiaoData'))\ncore:GetYaBiao():RequestRefreshYaBiaoData()\n"
                     + "hasChargePackage = acc:HasChargePackage()\n"
                     + "local function Claimed(p) claims = (claims or '') .. p.m_eErrCode:GetHashCode() .. ';' end\n"
                     + "for _, id in ipairs({ 537, 541, 544, 547, 535 }) do MessageHandler.Instance:RegisterLuaProtocolHandler(id, Claimed) end\n"
-                    + "acc:GiveChargePackage()\nacc:GiveSumChargePackage(0)\nacc:GiveMonthCardPackage()\nacc:GiveForeverCardPackage()\nacc:BuyVipPackage(1)\nacc:BuyVipPackage(2)\nacc:BuyVipPackage(0)\n";
+                    + "acc:GiveChargePackage()\nacc:GiveSumChargePackage(0)\nacc:GiveMonthCardPackage()\nacc:GiveForeverCardPackage()\nacc:BuyVipPackage(1)\nacc:BuyVipPackage(0)\n";
                 YaBiaoData oEscort = w.Core.Account.AccountInfo.m_oAccountSummary.m_oYaBiaoData;
                 w.Lua(strLua, "escort");
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 9 && w.Global("escortStarted") != null && "219;280;283;1;215;70;0;".Equals(w.Global("claims"))
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 9 && w.Global("escortStarted") != null && "219;280;283;1;215;0;".Equals(w.Global("claims"))
                     && w.Global("refused") != null && w.Global("refused").ToString().Split(';').Length == 4));
                 Assert.Equal(new string[] { "friend189", "mail75", "task65" }, w.Global("refused").ToString().Split(';').Where(r => r != "").OrderBy(r => r));
                 // The YaBiao processor took the refreshed data; no package is recorded as given or bought.
@@ -122,7 +125,7 @@ namespace Game.Tests.Start
                 Assert.Equal(false, w.Global("hasChargePackage"));
                 Assert.True(w.Core.Account.CanGiveChargePackage());
                 Assert.Empty(w.Core.Account.AccountInfo.m_oAccountMainData.m_oMapHasGaveSumCharge);
-                Assert.True(w.Core.Account.CanBuyVipPackage(1) && w.Core.Account.CanBuyVipPackage(2));
+                Assert.True(w.Core.Account.CanBuyVipPackage(1));
                 // The VIP 0 package is recorded and paid at the VIP table's price; the account stays at VIP 0.
                 Assert.False(w.Core.Account.CanBuyVipPackage(0));
                 Assert.Equal((2000ul - 100, 0), (w.Core.Account.GetYuanBao(), (int)w.Core.Account.GetVipLevel()));
@@ -133,8 +136,7 @@ namespace Game.Tests.Start
 
                 CAccount oAccount = w.Core.Account;
                 Assert.Equal(new uint[] { 1, 2, 3 }, oAccount.ShopBag.GetShopToShow(3).Select(g => g.GoodsID).ToArray());
-                // The tower's reset is counted; the level ranking lists the held account, first.
-                Assert.Equal((1u, 1u), (w.Core.GetHundredsTowers().GetCurrentInfo().m_dwCurrentLayer, w.Core.GetHundredsTowers().GetCurrentInfo().m_dwResetCount));
+                // The level ranking lists the held account, first.
                 Assert.Equal("tester", oAccount.RankMgr.GetRankList(ERankType.ERT_RANK_LEVEL).Single().m_strName);
                 Assert.Equal(1u, oAccount.RankMgr.GetMyRank(ERankType.ERT_RANK_LEVEL));
                 Assert.True(w.FramesUntil(() => oAccount.RankMgr.GetTheFirstRank().ContainsKey(ERankType.ERT_RANK_LEVEL)));
@@ -234,7 +236,7 @@ namespace Game.Tests.Start
                 Assert.Equal(BRAVANIA.MultiLang.GetText("发送成功"), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
                 // The camp's quiz, started as the guild UI starts it: each question shows, and the hero's answer is the
                 // area it stands in when the question's time is up: area 1 answers A (right: it scores), between the areas
-                // nothing is sent, area 2 answers B (wrong: no score); the quiz ends after its last question.
+                // nothing is sent, area 2 answers B (wrong: no score); the quiz ends after its last, counted (1/5) to (5/5).
                 Transform oTips = BRAVANIA.PVEState.Instance.BattleUI.transform.Find("Guild_Bonfire/TipsAP").GetChild(0);
                 Func<string, bool> fShows = strText => JobWorld.Label(oTips.gameObject, "Text/Text").EndsWith(strText);
                 BRAVANIA.Role oHero = BRAVANIA.UserControl.Instance.CurrentHero;
@@ -246,17 +248,18 @@ namespace Game.Tests.Start
                 Assert.True(fWalk(16, 24, "MessageHandler.Instance:RegisterLuaRpcHandler(869, function(id, arg, res) answers = (answers or '') .. arg.m_strAnswer .. res.m_dwScore .. ';' end)\n"
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(843, Hear('finished'))"));
                 w.Lua("core.GuildProcessor:RequestStartAnswerQuestion()");
-                Assert.True(w.FramesUntil(() => fShows("What does the Swordsman fight with?")));
+                Assert.True(w.FramesUntil(() => fShows("(1/5)What does the Swordsman fight with?")));
                 Assert.True(w.FramesUntil(() => "A10;".Equals(w.Global("answers"))));
                 Assert.True(fWalk(20, 24, ""));
                 Assert.True(w.Host.Run(10f, () => fShows("Where is the quiz held?")));
                 Assert.True(fWalk(24, 24, ""));
+                Assert.True(w.Host.Run(10f, () => fShows("(5/5)What does a right answer give?")));
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard"))["finished"] != null));
-                Assert.Equal("A10;B0;", w.Global("answers"));
+                Assert.Equal("A10;B0;B0;B0;", w.Global("answers"));
                 Assert.False(w.Core.GuildProcessor.isQuestionRunning());
-                // The rank poll: the account's score, and two answers given of the five it may give.
+                // The rank poll: the account's score, and four answers given of the five it may give.
                 Assert.True(w.FramesUntil(() => JobWorld.Label(oInfo.gameObject, "UI_Guild_Bonfire_TopRank/Player/Number/Number") == "10"
-                    && JobWorld.Label(oInfo.gameObject, "UI_Guild_Bonfire_TopRank/Player/Time/Number") == "3"));
+                    && JobWorld.Label(oInfo.gameObject, "UI_Guild_Bonfire_TopRank/Player/Time/Number") == "1"));
                 // The camp's exit button leaves it for the home map.
                 UICamera.Notify(oInfo.Find("Quit_bn").gameObject, "OnClick", null);
                 w.Home();

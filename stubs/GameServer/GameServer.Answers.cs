@@ -65,6 +65,7 @@
 //                          finished one's prize is the table's gold and item, and it ends (PtcG2CNtf_TaskStateChange);
 //                          one not finished is refused (ECRC_TASK_NOT_FINISH)
 //   the guild camp's quiz  see GameServer.Quiz.cs
+//   queues, groups, teams  see GameServer.Queue.cs
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -155,6 +156,7 @@ namespace GameServer
             if (m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount))
             {
                 FromAccount(oAccount, oRequest, oAnswer);
+                AnswerQueue(oRequest, oAnswer);
             }
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oAnswer, 0, true);
             Log("{0} answered with {1} on link {2}", ((CProtocol)oRequest).GetName(), oAnswer.GetName(), m_dwCurTcpLinkID);
@@ -437,6 +439,7 @@ namespace GameServer
                 return;
             }
             AnswerQuiz(dwTcpLinkID, CurAccountID(), roArg, roRes);
+            AnswerQueue(roArg, roRes);
             SortedDictionary<uint, HeroInfo> oHeroes = oAccount.m_oAccountSummary.m_oHeroList;
             HeroInfo oHero = null;
             switch (roArg)

@@ -54,6 +54,7 @@ namespace GameServer
                 AddHeroes(oInfo, oOpponent);
                 m_oArenaOpponents.Add(oInfo);
             }
+            RegisterQueueHandlers(oCfgMgr);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterScene.PROTOCOL_TYPE, OnEnterScene);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterGuildCampMap.PROTOCOL_TYPE, (id, p, r) => EnterMap(MapOfType(EMapType.EMT_GUILD_CAMP), new List<uint> { ((PtcC2GReq_EnterGuildCampMap)p).m_dwHeroID }));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterGuildBossMap.PROTOCOL_TYPE, (id, p, r) => EnterMap(MapOfType(EMapType.EMT_GUILD_BOSS), ((PtcC2GReq_EnterGuildBossMap)p).m_oHeroID));

@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using BRAVANIA;
+using GameCore;
 using Game.Tests.ClientJobs;
 using UnityEngine;
 using Xunit;
@@ -64,6 +67,57 @@ namespace Game.Tests.Start
                 UICamera.Notify(fRow().gameObject, "OnClick", null);
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Lua("", "loginCode"));
                 Assert.Equal(1, Convert.ToInt32(w.Global("chosen")));
+            }
+        }
+
+        [Fact]
+        public void C8_Tian_ti_3v3_and_a_guard_group_are_matched_and_entered_and_a_shen_diao_team_is_joined_and_started()
+        {
+            using (StartWorld w = new StartWorld())
+            {
+                w.LogIn();
+                // Open all day as global.txt says; a queue row of another type is refused.
+                string strLua = StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaProtocolHandler(276, function(p) offer = p.m_qwSceneID end)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(290, function(id, arg, res) applied = res.m_eErrorCode end)\n"
+                    + "open = core.TianTiProcessor:DuringOpenTime() and core.PK3V3Processor:DuringOpenTime() and core.GuardProcessor:isOpenTime()\n"
+                    + "core.TianTiProcessor:ApplySingleQueue(3)";
+                Assert.Equal(ECliRetCode.ECRC_QUEUE_CANNOT_FIND_QUEUE, w.Lua(strLua, "applied"));
+                Assert.Equal(true, w.Global("open"));
+                // Each queue is matched with the settings' opponent, and its accept enters the queue row's map: tian ti and
+                // 3v3 against the opponent's heroes, the guard group's waves as a room.
+                Action<string, ushort> fEnter = (strAccept, wMapID) =>
+                {
+                    w.Lua(strAccept);
+                    Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == wMapID && PVEState.Instance.BattleUI != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                    if (w.Core.Scene.SceneController is CArenaSceneController oArena)
+                    {
+                        Assert.Equal(new uint[] { 1002 }, oArena.GetHeroTeamInfo().Select(h => h.m_dwTemplateID));
+                    }
+                    w.Leave();
+                };
+                w.Lua("offer = nil\ncore.TianTiProcessor:ApplySingleQueue(1)", "offer");
+                Assert.Equal("challenger", w.Core.TianTiProcessor.EnemyInfo.m_strName);
+                fEnter("core.TianTiProcessor:AcceptEnterScene(offer, false)", 601);
+                w.Lua("offer = nil\ncore.PK3V3Processor:CreateTeam(true, 'trio')\ncore.PK3V3Processor:ApplyPK3V3Queue(3)", "offer");
+                Assert.Equal(("trio", "tester", "challenger"), (w.Core.PK3V3Processor.TeamInfo.m_strCollectionName, w.Core.PK3V3Processor.TeamList1[0].m_strName, w.Core.PK3V3Processor.TeamList2[0].m_strName));
+                fEnter("core.PK3V3Processor:AcceptEnterScene(offer, false)", 603);
+                // The guard group: no match before a group is made; the group made is held and matched.
+                strLua = StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaRpcHandler(682, function(id, arg, res) matched = res.m_eResult end)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(579, function(id, arg, res) group = res.m_strGroupName end)\nguard = core.GuardProcessor\nguard:StartMatch()";
+                Assert.Equal(ECliRetCode.ECRC_QUEUE_NO_GROUP, w.Lua(strLua, "matched"));
+                Assert.Equal("guards", w.Lua("offer = nil\nguard:CreateGroup(true, 'guards')\nguard:GetMyGroup()\nguard:StartMatch()", "group"));
+                Assert.True(w.FramesUntil(() => w.Global("offer") != null));
+                Assert.Equal("tester", w.Core.GuardProcessor.groupInfo.groupMembers.Single().m_strAccountName);
+                fEnter("guard:GroupChallengeReady(true)", 602);
+                // Shen diao: no team for a map of no queue; the team found is joined, and its start enters its map.
+                strLua = "MessageHandler.Instance:RegisterLuaProtocolHandler(1081, function(p) found = p.m_oVecTeamData[0] end)\n"
+                    + "sd = core.ShenDiaoProcessor\nmade = sd:CreateTeam(101)\nsd:FindMapCopyTeam(sd:GetAllShenDiaoMultiMapCopy()[0])";
+                w.Lua(strLua, "found");
+                Assert.Equal(false, w.Global("made"));
+                w.Lua("sd:JoinTeam(found.m_oTeamSetting.m_wQueueCfgID, found.m_dwTeamID)");
+                Assert.True(w.FramesUntil(() => w.Core.RelationProcessor.GetTeamInfoMgr(ETeamType.ETT_MAP_COPY_TEAM).GetTeamInfoByRoleID(w.Core.Account.GetAccountID()) != null));
+                Assert.Equal("challenger", w.Core.ShenDiaoProcessor.GetPlayerName(90004));
+                fEnter("sd:StartMutiMapCopy(false)", 604);
             }
         }
     }

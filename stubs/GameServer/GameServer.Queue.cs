@@ -9,6 +9,12 @@
 //   PtcC2MAck_QueueEnterSceneConfirm, PtcC2MReq_GroupChallengeReady   the match's accept (or the group's ready) enters
 //                          the row's map with the account's heroes: a fight against the opponent's heroes, the guard
 //                          group's map as a room of its waves; a reject drops the match
+//   PtcC2BReq_ApplyPK2V2Queue   a 2v2 row (else ECRC_QUEUE_CANNOT_FIND_QUEUE) is matched the same way: its pick
+//                          (PtcB2CNtf_ReadyPick2V2Hero, the account blue, the opponent red, both's heroes to pick from;
+//                          PtcB2CNtf_StartPick2V2Hero, the account's turn; PtcC2BReq_GetPick2V2HeroStatus sends it again);
+//                          RpcC2BReq_Pick2V2Hero picks the hero at its position for the account and the opponent picks
+//                          the next one left (PtcB2CNtf_PK2V2HeroStatus each, then PtcB2CNtf_PK2V2FightReady); the
+//                          team's ready (PtcC2BReq_TeamReady) enters the row's map, the picked hero against the opponent's
 //   RpcC2MReq_CreateGroup, RpcC2MReq_CreateCollection   the group (3v3 team) made, led by the account, told in
 //                          PtcM2CNtf_MyCollection; RpcC2MReq_GetMyGroup answers with it (ECRC_GUILD_NOT_IN_GROUP if none)
 //   shen diao              PtcC2GReq_CreateMapCopyTeam makes the account's team for the row; PtcC2BReq_FindMapCopyTeam
@@ -30,6 +36,9 @@ namespace GameServer
             public QueueCfg m_oQueueCfg;
             public ulong m_qwSceneID;
             public AccountInfo m_oEnemy;
+            // A 2v2's pick, and the account's picked heroes.
+            public PtcB2CNtf_ReadyPick2V2Hero m_oPick;
+            public List<uint> m_oHeroes;
         }
 
         private Dictionary<ulong, CQueueMatch> m_oMapAccountMatch = new Dictionary<ulong, CQueueMatch>();
@@ -48,6 +57,8 @@ namespace GameServer
             AddHeroes(m_oQueueOpponent, oOpponent);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MAck_QueueEnterSceneConfirm.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2MAck_QueueEnterSceneConfirm)p).m_bAccepted));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_GroupChallengeReady.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2MReq_GroupChallengeReady)p).m_bIsReady));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_TeamReady.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2BReq_TeamReady)p).m_bReady));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_GetPick2V2HeroStatus.PROTOCOL_TYPE, (id, p, r) => SendPick(m_oMapAccountMatch.GetValueOrDefault(CurAccountID())));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_JoinMapCopyTeam.PROTOCOL_TYPE, (id, p, r) => JoinTeam(OpponentTeam(((PtcC2GReq_JoinMapCopyTeam)p).m_wQueueCfgID)));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_TeamMapCopyHero.PROTOCOL_TYPE, (id, p, r) => m_oMapAccountTeamHeroes[CurAccountID()] = ((PtcC2GReq_TeamMapCopyHero)p).m_oVecHeroID);
         }
@@ -66,6 +77,12 @@ namespace GameServer
                     break;
                 case PtcC2MReq_ApplyPK3V3Queue oReq:
                     ((PtcM2CAck_ApplyPK3V3Queue)oAnswer).m_eCliRetCode = OfferMatch(qwAccountID, m_oTableMgr.QueueTable.GetQueueCfg(oReq.m_wQueueCfgID), EQueueType.EQT_PK3V3);
+                    break;
+                case PtcC2BReq_ApplyPK2V2Queue oReq:
+                    ((PtcB2CAck_ApplyPK2V2Queue)oAnswer).m_eCliRetCode = OfferMatch(qwAccountID, m_oTableMgr.QueueTable.GetQueueCfg(oReq.m_wQueueCfgID), EQueueType.EQT_PK2V2);
+                    break;
+                case Pick2V2HeroArg oArg:
+                    PickHero(qwAccountID, oArg.m_nPosition);
                     break;
                 case DefendKaiFengMatchArg:
                     ((DefendKaiFengMatchRes)oAnswer).m_eResult = bGroup ? OfferMatch(qwAccountID, QueueOfType(EQueueType.EQT_GUILD_TEAM), EQueueType.EQT_GUILD_TEAM) : ECliRetCode.ECRC_QUEUE_NO_GROUP;
@@ -121,6 +138,11 @@ namespace GameServer
             CQueueMatch oMatch = new CQueueMatch { m_oQueueCfg = oQueueCfg, m_qwSceneID = m_qwNextSceneID++ };
             oMatch.m_oEnemy = m_oMapAccountInfo.Values.FirstOrDefault(a => a.m_qwAccountID != qwAccountID) ?? m_oQueueOpponent;
             m_oMapAccountMatch[qwAccountID] = oMatch;
+            if (eType == EQueueType.EQT_PK2V2)
+            {
+                StartPick(m_oMapAccountInfo[qwAccountID], oMatch);
+                return ECliRetCode.ECRC_SUCCESS;
+            }
             PtcM2CReq_QueueEnterSceneConfirm oPtc = new PtcM2CReq_QueueEnterSceneConfirm { m_dwQueueID = (uint)eType << 16 | oQueueCfg.m_wQueueCfgID, m_qwSceneID = oMatch.m_qwSceneID };
             oPtc.m_oVecRoleQueueData.Add(RoleQueue(m_oMapAccountInfo[qwAccountID], 1));
             if (eType != EQueueType.EQT_GUILD_TEAM)
@@ -155,7 +177,7 @@ namespace GameServer
                 return;
             }
             ushort wMapID = (ushort)oMatch.m_oQueueCfg.m_oVecMapID[0];
-            List<uint> oHeroes = m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oHeroList.Keys.Take(4).ToList();
+            List<uint> oHeroes = oMatch.m_oHeroes ?? m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oHeroList.Keys.Take(4).ToList();
             if (m_oTableMgr.MapLogicCfgTable.GetMapLogicCfg(m_oTableMgr.MapCfgTable.GetMapCfg(wMapID).m_eMapType).m_bIsArenaScene)
             {
                 SendEnterScene(qwAccountID, wMapID, oHeroes, new List<CQueueTeamInfo>(), oMatch.m_oEnemy);
@@ -164,6 +186,54 @@ namespace GameServer
             {
                 EnterMap(wMapID, oHeroes);
             }
+        }
+
+        // A 2v2's pick: the account blue, the opponent red, both's heroes to pick from; the account picks first.
+        private void StartPick(AccountInfo oAccount, CQueueMatch oMatch)
+        {
+            PtcB2CNtf_ReadyPick2V2Hero oPick = oMatch.m_oPick = new PtcB2CNtf_ReadyPick2V2Hero { m_dwMatchID = (uint)oMatch.m_qwSceneID, m_dwPickStage = 1, m_dwServerTime = CSecTime.GetCurTime().GetTimeSec() };
+            oPick.m_qwBlueAccountID1 = oAccount.m_qwAccountID;
+            oPick.m_strBlueAccountName1 = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
+            oPick.m_qwRedAccountID1 = oMatch.m_oEnemy.m_qwAccountID;
+            oPick.m_strRedAccountName1 = oMatch.m_oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
+            oPick.m_oHeroStatus.AddRange(oAccount.m_oAccountSummary.m_oHeroList.Keys.Concat(oMatch.m_oEnemy.m_oAccountSummary.m_oHeroList.Keys).Distinct().Select(id => new PK2V2Hero { m_dwHeroID = id }));
+            oPick.m_oStartPickAccountID.Add(oAccount.m_qwAccountID);
+            SendPick(oMatch);
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcB2CNtf_StartPick2V2Hero { m_dwPickStage = 1, m_oPickAccountID = new List<ulong> { oAccount.m_qwAccountID }, m_dwServerTime = oPick.m_dwServerTime }, 0, true);
+        }
+
+        private void SendPick(CQueueMatch oMatch)
+        {
+            if (oMatch != null && oMatch.m_oPick != null)
+            {
+                m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oMatch.m_oPick.Clone() as PtcB2CNtf_ReadyPick2V2Hero, 0, true);
+            }
+        }
+
+        // The account's pick of the hero at the position (one not picked), then the opponent's of the next one left; the
+        // fight is ready.
+        private void PickHero(ulong qwAccountID, int nPosition)
+        {
+            CQueueMatch oMatch = m_oMapAccountMatch.GetValueOrDefault(qwAccountID);
+            List<PK2V2Hero> oHeroes = oMatch?.m_oPick?.m_oHeroStatus;
+            if (oHeroes == null || nPosition < 0 || nPosition >= oHeroes.Count || oHeroes[nPosition].m_eHeroStatus != E2V2HeroStatus.EVHS_NORMAL)
+            {
+                return;
+            }
+            int nEnemyPosition = oHeroes.FindIndex(h => h.m_eHeroStatus == E2V2HeroStatus.EVHS_NORMAL && h != oHeroes[nPosition]);
+            foreach ((int nPicked, E2V2HeroStatus eStatus, ulong qwPicker) in new[] { (nPosition, E2V2HeroStatus.EVHS_BLUE1_PICK, qwAccountID), (nEnemyPosition, E2V2HeroStatus.EVHS_RED1_PICK, oMatch.m_oEnemy.m_qwAccountID) })
+            {
+                oHeroes[nPicked].m_eHeroStatus = eStatus;
+                m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcB2CNtf_PK2V2HeroStatus { m_qwAccountID = qwPicker, m_dwHeroID = oHeroes[nPicked].m_dwHeroID, m_eHeroStatus = eStatus, m_nPosition = nPicked }, 0, true);
+            }
+            oMatch.m_oHeroes = new List<uint> { oHeroes[nPosition].m_dwHeroID };
+            HeroInfo oEnemyHero = new HeroInfo { m_dwTemplateID = oHeroes[nEnemyPosition].m_dwHeroID, m_wLevel = 1, m_wStarLevel = 1, m_wKungfuLevel = (ushort)EQuality.QUALITY_WHITE };
+            oEnemyHero.m_oSkillLevel.Add(new SkillInfo { m_wSkillGroupID = 1, m_wSkillLevel = 1 });
+            AccountInfo oEnemy = new AccountInfo { m_qwAccountID = oMatch.m_oEnemy.m_qwAccountID };
+            oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName = oMatch.m_oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
+            oEnemy.m_oAccountSummary.m_oHeroList[oEnemyHero.m_dwTemplateID] = oEnemyHero;
+            oMatch.m_oEnemy = oEnemy;
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcB2CNtf_PK2V2FightReady { m_dwServerTime = CSecTime.GetCurTime().GetTimeSec() }, 0, true);
         }
 
         // A group led by the account, its only member (PtcM2CNtf_MyCollection).

@@ -71,7 +71,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void C8_Tian_ti_3v3_and_a_guard_group_are_matched_and_entered_and_a_shen_diao_team_is_joined_and_started()
+        public void C8_Tian_ti_3v3_2v2_and_a_guard_group_are_matched_and_entered_and_a_shen_diao_team_is_joined_and_started()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -91,7 +91,7 @@ namespace Game.Tests.Start
                     Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == wMapID && PVEState.Instance.BattleUI != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
                     if (w.Core.Scene.SceneController is CArenaSceneController oArena)
                     {
-                        Assert.Equal(new uint[] { 1002 }, oArena.GetHeroTeamInfo().Select(h => h.m_dwTemplateID));
+                        Assert.Equal(new uint[] { wMapID == 605 ? 1001u : 1002u }, oArena.GetHeroTeamInfo().Select(h => h.m_dwTemplateID));
                     }
                     w.Leave();
                 };
@@ -101,6 +101,15 @@ namespace Game.Tests.Start
                 w.Lua("offer = nil\ncore.PK3V3Processor:CreateTeam(true, 'trio')\ncore.PK3V3Processor:ApplyPK3V3Queue(3)", "offer");
                 Assert.Equal(("trio", "tester", "challenger"), (w.Core.PK3V3Processor.TeamInfo.m_strCollectionName, w.Core.PK3V3Processor.TeamList1[0].m_strName, w.Core.PK3V3Processor.TeamList2[0].m_strName));
                 fEnter("core.PK3V3Processor:AcceptEnterScene(offer, false)", 603);
+                // 2v2: open all day; matched, the account picks the hero at position 1 and the opponent the next left, and the
+                // team's ready enters the row's map, the picked hero against the opponent's.
+                w.Lua("pk = core.PK2V2Processor\nopen2 = pk:DuringOpenTime()\npk:ApplyPK2V2Queue(5)", "open2");
+                Assert.Equal(true, w.Global("open2"));
+                Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_strRedAccountName1 == "challenger" && w.Core.PK2V2Processor.CurBPStatus.m_oStartPickAccountID.Count == 1));
+                w.Lua("pk:Pick2V2Hero(pk.CurBPStatus.m_dwMatchID, 1)");
+                Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_oRedHeroList1.Count == 1));
+                Assert.Equal((1002u, 1001u), (w.Core.PK2V2Processor.CurBPStatus.m_oBlueHeroList1.Single(), w.Core.PK2V2Processor.CurBPStatus.m_oRedHeroList1.Single()));
+                fEnter("pk:Pk2v2TeamReady(true)", 605);
                 // The guard group: no match before a group is made; the group made is held and matched.
                 strLua = StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaRpcHandler(682, function(id, arg, res) matched = res.m_eResult end)\n"
                     + "MessageHandler.Instance:RegisterLuaRpcHandler(579, function(id, arg, res) group = res.m_strGroupName end)\nguard = core.GuardProcessor\nguard:StartMatch()";

@@ -59,7 +59,7 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_GroupChallengeReady.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2MReq_GroupChallengeReady)p).m_bIsReady));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_TeamReady.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2BReq_TeamReady)p).m_bReady));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_GetPick2V2HeroStatus.PROTOCOL_TYPE, (id, p, r) => SendPick(m_oMapAccountMatch.GetValueOrDefault(CurAccountID())));
-            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_JoinMapCopyTeam.PROTOCOL_TYPE, (id, p, r) => JoinTeam(OpponentTeam(((PtcC2GReq_JoinMapCopyTeam)p).m_wQueueCfgID)));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_JoinMapCopyTeam.PROTOCOL_TYPE, (id, p, r) => JoinMapCopyTeam(OpponentTeam(((PtcC2GReq_JoinMapCopyTeam)p).m_wQueueCfgID)));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_TeamMapCopyHero.PROTOCOL_TYPE, (id, p, r) => m_oMapAccountTeamHeroes[CurAccountID()] = ((PtcC2GReq_TeamMapCopyHero)p).m_oVecHeroID);
         }
 
@@ -105,7 +105,7 @@ namespace GameServer
                     }
                     break;
                 case PtcC2GReq_CreateMapCopyTeam oReq:
-                    JoinTeam(new TeamData { m_dwTeamID = (uint)qwAccountID, m_qwTeamLeaderID = qwAccountID, m_oTeamSetting = new TeamSetting { m_wQueueCfgID = oReq.m_wQueueCfgID } });
+                    JoinMapCopyTeam(new TeamData { m_dwTeamID = (uint)qwAccountID, m_qwTeamLeaderID = qwAccountID, m_oTeamSetting = new TeamSetting { m_wQueueCfgID = oReq.m_wQueueCfgID } });
                     break;
                 case PtcC2BReq_FindMapCopyTeam oReq:
                     ((PtcB2CAck_FindMapCopyTeam)oAnswer).m_oVecTeamData.Add(OpponentTeam(oReq.m_wQueueCfgID));
@@ -251,22 +251,22 @@ namespace GameServer
         {
             TeamData oTeam = new TeamData { m_dwTeamID = (uint)m_oQueueOpponent.m_qwAccountID, m_qwTeamLeaderID = m_oQueueOpponent.m_qwAccountID, m_oTeamSetting = new TeamSetting { m_wQueueCfgID = wQueueCfgID } };
             oTeam.m_strTeamName = m_oQueueOpponent.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
-            oTeam.m_oAllMemberInfo.Add(TeamMember(m_oQueueOpponent));
+            oTeam.m_oAllMemberInfo.Add(MapCopyMember(m_oQueueOpponent));
             oTeam.m_oTeamLeaderMemberData = oTeam.m_oAllMemberInfo[0];
             return oTeam;
         }
 
-        private static TeamMemberData TeamMember(AccountInfo oAccount)
+        private static TeamMemberData MapCopyMember(AccountInfo oAccount)
         {
             AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
             return new TeamMemberData { m_qwRoleID = oAccount.m_qwAccountID, m_strRoleName = oSummary.m_strName, m_bIsOnline = true, m_wLevel = oSummary.m_wLevel, m_wShenLevel = oSummary.m_wShenLevel };
         }
 
         // The account joins the map copy team (told in PtcM2CNtf_TeamFullData).
-        private void JoinTeam(TeamData oTeam)
+        private void JoinMapCopyTeam(TeamData oTeam)
         {
             ulong qwAccountID = CurAccountID();
-            oTeam.m_oAllMemberInfo.Add(TeamMember(m_oMapAccountInfo[qwAccountID]));
+            oTeam.m_oAllMemberInfo.Add(MapCopyMember(m_oMapAccountInfo[qwAccountID]));
             foreach (TeamMemberData oMember in oTeam.m_oAllMemberInfo)
             {
                 oTeam.m_oTeamSetting.m_oMapAccountTeamSetting[oMember.m_qwRoleID] = new AccountTeamSetting { m_wMaxQueueCfgID = oTeam.m_oTeamSetting.m_wQueueCfgID };

@@ -91,16 +91,16 @@ namespace Game.Tests.Start
                     Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == wMapID && PVEState.Instance.BattleUI != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
                     if (w.Core.Scene.SceneController is CArenaSceneController oArena)
                     {
-                        Assert.Equal(new uint[] { wMapID == 605 ? 1001u : 1002u }, oArena.GetHeroTeamInfo().Select(h => h.m_dwTemplateID));
+                        Assert.Equal(new uint[] { wMapID == 705 ? 1001u : 1002u }, oArena.GetHeroTeamInfo().Select(h => h.m_dwTemplateID));
                     }
                     w.Leave();
                 };
                 w.Lua("offer = nil\ncore.TianTiProcessor:ApplySingleQueue(1)", "offer");
                 Assert.Equal("challenger", w.Core.TianTiProcessor.EnemyInfo.m_strName);
-                fEnter("core.TianTiProcessor:AcceptEnterScene(offer, false)", 601);
+                fEnter("core.TianTiProcessor:AcceptEnterScene(offer, false)", 701);
                 w.Lua("offer = nil\ncore.PK3V3Processor:CreateTeam(true, 'trio')\ncore.PK3V3Processor:ApplyPK3V3Queue(3)", "offer");
                 Assert.Equal(("trio", "tester", "challenger"), (w.Core.PK3V3Processor.TeamInfo.m_strCollectionName, w.Core.PK3V3Processor.TeamList1[0].m_strName, w.Core.PK3V3Processor.TeamList2[0].m_strName));
-                fEnter("core.PK3V3Processor:AcceptEnterScene(offer, false)", 603);
+                fEnter("core.PK3V3Processor:AcceptEnterScene(offer, false)", 703);
                 // 2v2: open all day; matched, the account picks the hero at position 1 and the opponent the next left, and the
                 // team's ready enters the row's map, the picked hero against the opponent's.
                 w.Lua("pk = core.PK2V2Processor\nopen2 = pk:DuringOpenTime()\npk:ApplyPK2V2Queue(5)", "open2");
@@ -109,7 +109,7 @@ namespace Game.Tests.Start
                 w.Lua("pk:Pick2V2Hero(pk.CurBPStatus.m_dwMatchID, 1)");
                 Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_oRedHeroList1.Count == 1));
                 Assert.Equal((1002u, 1001u), (w.Core.PK2V2Processor.CurBPStatus.m_oBlueHeroList1.Single(), w.Core.PK2V2Processor.CurBPStatus.m_oRedHeroList1.Single()));
-                fEnter("pk:Pk2v2TeamReady(true)", 605);
+                fEnter("pk:Pk2v2TeamReady(true)", 705);
                 // The guard group: no match before a group is made; the group made is held and matched.
                 strLua = StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaRpcHandler(682, function(id, arg, res) matched = res.m_eResult end)\n"
                     + "MessageHandler.Instance:RegisterLuaRpcHandler(579, function(id, arg, res) group = res.m_strGroupName end)\nguard = core.GuardProcessor\nguard:StartMatch()";
@@ -117,7 +117,7 @@ namespace Game.Tests.Start
                 Assert.Equal("guards", w.Lua("offer = nil\nguard:CreateGroup(true, 'guards')\nguard:GetMyGroup()\nguard:StartMatch()", "group"));
                 Assert.True(w.FramesUntil(() => w.Global("offer") != null));
                 Assert.Equal("tester", w.Core.GuardProcessor.groupInfo.groupMembers.Single().m_strAccountName);
-                fEnter("guard:GroupChallengeReady(true)", 602);
+                fEnter("guard:GroupChallengeReady(true)", 702);
                 // Shen diao: no team for a map of no queue; the team found is joined, and its start enters its map.
                 strLua = "MessageHandler.Instance:RegisterLuaProtocolHandler(1081, function(p) found = p.m_oVecTeamData[0] end)\n"
                     + "sd = core.ShenDiaoProcessor\nmade = sd:CreateTeam(101)\nsd:FindMapCopyTeam(sd:GetAllShenDiaoMultiMapCopy()[0])";
@@ -126,7 +126,7 @@ namespace Game.Tests.Start
                 w.Lua("sd:JoinTeam(found.m_oTeamSetting.m_wQueueCfgID, found.m_dwTeamID)");
                 Assert.True(w.FramesUntil(() => w.Core.RelationProcessor.GetTeamInfoMgr(ETeamType.ETT_MAP_COPY_TEAM).GetTeamInfoByRoleID(w.Core.Account.GetAccountID()) != null));
                 Assert.Equal("challenger", w.Core.ShenDiaoProcessor.GetPlayerName(90004));
-                fEnter("sd:StartMutiMapCopy(false)", 604);
+                fEnter("sd:StartMutiMapCopy(false)", 704);
             }
         }
     }

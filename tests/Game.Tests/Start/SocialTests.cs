@@ -93,6 +93,16 @@ namespace Game.Tests.Start
                     {
                         Assert.Equal(new uint[] { wMapID == 705 ? 1001u : 1002u }, oArena.GetHeroTeamInfo().Select(h => h.m_dwTemplateID));
                     }
+                    if (wMapID == 702)
+                    {
+                        // The guard group's room: the mode button's auto hands the hero to its auto-play AI, which clears the
+                        // waves; the client's finish screen shows the win (PveFinishUI reports it with FinishGuard).
+                        GameObject oAuto = PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
+                        UICamera.Notify(oAuto, "OnClick", null);
+                        UICamera.Notify(oAuto, "OnClick", null);
+                        Assert.True(w.Host.Run(30f, () => PveFinishUI.Instance != null));
+                        Assert.True(PveFinishUI.Instance.IsSuccessed);
+                    }
                     w.Leave();
                 };
                 w.Lua("offer = nil\ncore.TianTiProcessor:ApplySingleQueue(1)", "offer");

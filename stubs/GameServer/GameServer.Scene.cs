@@ -78,7 +78,7 @@ namespace GameServer
         // table's tasks its level is in, accepted; openfeature.txt's features its level and vip level reach without a
         // campaign; the arena rank after the ranked ones; the tower at its first layer with one climb left; zhengba.txt's
         // daily challenges; enchou.txt's type of the weekday (from Monday), each type's last level 0, as a day's refresh
-        // leaves them.
+        // leaves them; the settings' tao hua week's passes.
         private AccountInfo NewAccountInfo()
         {
             SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
@@ -90,6 +90,7 @@ namespace GameServer
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_dwAbsoluteDayFromCreate = 1;
             oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwCurrentLayer = 1;
             oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwLeftCount = 1;
+            oInfo.m_oAccountMainData.m_oTaoHuaData.m_dwWeekPassTimes = uint.Parse(oAccount.Attribute("taohuaweekpass"));
             oInfo.m_oAccountSummary.m_oZhengBaData.m_wRemainTimes = m_oTableMgr.ZhengBaTable.GetZhengBaConf(1).m_wZhengBaDayTimes;
             oInfo.m_oAccountMainData.m_oEnChouInfo.m_eTypeToday = m_oTableMgr.EnChouTable.GetEnChouCfg(1).m_oWeekOpenType[((int)DateTime.Now.DayOfWeek + 6) % 7];
             for (byte i = 0; i < (byte)EEnChouType.EECT_COUNT; i++)

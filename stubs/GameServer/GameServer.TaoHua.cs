@@ -11,8 +11,10 @@
 //   PtcC2GReq_RequestRefreshTaohua  new enemies, nothing played, while the refreshes of the day are fewer than the client's
 //                          limit (two from global.txt's TaoHuaRefreshVip VIP level, else one)
 //   PtcC2GReq_CheckBaoBox, PtcC2GReq_CheckBigBaoBox  a box the client can pick (taohua.txt's DropAfterLevel and
-//                          BigDropAfterLevel, reached by the enemies beaten) is recorded as picked, else refused
-//   PtcC2GReq_SaoDangTaoHua  after a week's pass, beats the enemies left (else ECRC_SAODANG_NEED_PASS)
+//                          BigDropAfterLevel, reached by the enemies beaten) is recorded as picked and gives the drops
+//                          (battle/Drop.txt) of taohuadrop.txt's rows of its drop level and the account's level, else refused
+//   PtcC2GReq_SaoDangTaoHua  after a week's pass (a new account holds the settings'), beats the enemies left (else
+//                          ECRC_SAODANG_NEED_PASS)
 // Each change is answered with its ack and PtcG2CNtf_UpdateTaoHuaData.
 using System;
 using System.Collections.Generic;
@@ -31,8 +33,16 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterTaoHua.PROTOCOL_TYPE, (id, p, r) => AnswerTaoHua(new PtcG2CAck_EnterTaoHua { m_bSuccess = true, m_oTaoHuaData = TaoHuaDataOf(CurAccountID()) }));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_OpenHighTaoHua.PROTOCOL_TYPE, (id, p, r) => AnswerTaoHua(new PtcG2CAck_OpenHighTaoHua { m_bSuccess = OpenHighTaoHua() }));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_RequestRefreshTaohua.PROTOCOL_TYPE, (id, p, r) => AnswerTaoHua(new PtcG2CAck_RequestRefreshTaohua { m_bSuccess = RefreshTaoHua() }));
-            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_CheckBaoBox.PROTOCOL_TYPE, (id, p, r) => AnswerTaoHua(new PtcG2CAck_CheckBaoBox { m_bSuccess = PickTaoHuaBox(((PtcC2GReq_CheckBaoBox)p).m_btBaoBoxIndex, false) }));
-            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_CheckBigBaoBox.PROTOCOL_TYPE, (id, p, r) => AnswerTaoHua(new PtcG2CAck_CheckBigBaoBox { m_bSuccess = PickTaoHuaBox(((PtcC2GReq_CheckBigBaoBox)p).m_btBaoBoxIndex, true) }));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_CheckBaoBox.PROTOCOL_TYPE, (id, p, r) =>
+            {
+                BattleDropInfo oDrop = PickTaoHuaBox(((PtcC2GReq_CheckBaoBox)p).m_btBaoBoxIndex, false);
+                AnswerTaoHua(new PtcG2CAck_CheckBaoBox { m_bSuccess = oDrop != null, m_oBattleDropInfo = oDrop ?? new BattleDropInfo() });
+            });
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_CheckBigBaoBox.PROTOCOL_TYPE, (id, p, r) =>
+            {
+                BattleDropInfo oDrop = PickTaoHuaBox(((PtcC2GReq_CheckBigBaoBox)p).m_btBaoBoxIndex, true);
+                AnswerTaoHua(new PtcG2CAck_CheckBigBaoBox { m_bSuccess = oDrop != null, m_oBattleDropInfo = oDrop ?? new BattleDropInfo() });
+            });
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_SaoDangTaoHua.PROTOCOL_TYPE, (id, p, r) => AnswerTaoHua(new PtcG2CAck_SaoDangTaoHua { m_eResult = SaoDangTaoHua() }));
         }
 
@@ -159,20 +169,33 @@ namespace GameServer
             return true;
         }
 
-        // As TaoHuaProcessor.IsThisBaoBoxCanPick and IsThisBigBaoBoxCanPick.
-        private bool PickTaoHuaBox(byte btIndex, bool bBig)
+        // As TaoHuaProcessor.IsThisBaoBoxCanPick and IsThisBigBaoBoxCanPick; a box picked gives the drops of its level's
+        // taohuadrop.txt rows for the account's level, as InitBigBaoBoxCfgs reads them (null: refused).
+        private BattleDropInfo PickTaoHuaBox(byte btIndex, bool bBig)
         {
-            TaoHuaData oData = m_oMapAccountInfo[CurAccountID()].m_oAccountMainData.m_oTaoHuaData;
+            AccountInfo oAccount = m_oMapAccountInfo[CurAccountID()];
+            TaoHuaData oData = oAccount.m_oAccountMainData.m_oTaoHuaData;
             TaoHua oCfg = m_oTableMgr.TaoHuaTable.GetTaoHua(1);
             List<int> oAfterLevel = bBig ? oCfg.m_oBigDropAfterLevel : oCfg.m_oDropAfterLevel;
             SortedDictionary<byte, byte> oPicked = bBig ? oData.m_oBigBoxInfo : oData.m_oBoxInfo;
             bool bReached = bBig ? oData.m_dwPlayedCount > btIndex : oData.m_oEnemys.Any(e => e.m_bBeated && e.m_nBaoBoxIndex == btIndex);
             if (btIndex >= oAfterLevel.Count || oAfterLevel[btIndex] == 0 || !bReached || oPicked.ContainsKey(btIndex))
             {
-                return false;
+                return null;
             }
             oPicked[btIndex] = 1;
-            return true;
+            ushort wLevel = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel;
+            BattleDropInfo oInfo = new BattleDropInfo();
+            foreach (TaoHuaDrop oRow in m_oTableMgr.TaoHuaDropTable.GetAllTaoHuaDrop().Values.Where(d => d.m_nDropLevel == oAfterLevel[btIndex] && d.m_wMinLevel <= wLevel && d.m_wMaxLevel >= wLevel))
+            {
+                foreach (ushort wDropID in oRow.m_oDropBagID)
+                {
+                    BattleDropInfo oDrop = GainDrop(m_dwCurTcpLinkID, oAccount, wDropID);
+                    oInfo.m_nGold += oDrop.m_nGold;
+                    oInfo.m_oItems.AddRange(oDrop.m_oItems);
+                }
+            }
+            return oInfo;
         }
 
         private ECliRetCode SaoDangTaoHua()

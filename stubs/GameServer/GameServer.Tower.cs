@@ -16,6 +16,8 @@
 //                          (ECRC_TOWERS_NOT_SAO_DANG_CHANCE with none left, ECRC_TOWERS_CAN_NOT_SAO_DANG with no layer won)
 //   PtcC2GReq_ToTheTopTower       once a climb, up past the layers won with all nine stars from the first
 //                          (ECRC_TOWERS_ALREADY_WIN_TOP where the layer is past them)
+//                          Each layer these pass gives its TowersLayerPrizeTable.txt drop (battle/Drop.txt), in the ack's
+//                          money and items (a jump's in PtcG2CNtf_DisplayTowersLayerPrize)
 //   a reset                clears the climb's stars and buffs, as the client does
 using System.Collections.Generic;
 using System.Linq;
@@ -160,6 +162,7 @@ namespace GameServer
                     oAck.m_oBuffList = oWon.m_oBuffList;
                     oAck.m_wAddedStars = (ushort)LayerStars(oDetail);
                     oAck.m_dwCurrentTotalStars = oTowers.m_dwCurrentTotalStars;
+                    oAck.m_oItems = LayersPrize(dwTcpLinkID, oAccount, dwLayer, dwLayer, out oAck.m_dwMoney);
                     break;
                 case PtcG2CAck_JumpTower oAck:
                     if (dwLayer == 0 || m_oTableMgr.MapCfgTable.GetMapCfg(TowersMapID(dwLayer + 1, 0)) == null)
@@ -170,6 +173,10 @@ namespace GameServer
                     oTowers.m_dwLastLayer = dwLayer;
                     oTowers.m_dwCurrentLayer++;
                     m_pNetServerProcessor.Send(dwTcpLinkID, TowersLayer(oAccount, dwLayer, TowersMapID(dwLayer, 0), 0), 0, true);
+                    PtcG2CNtf_DisplayTowersLayerPrize oPrize = new PtcG2CNtf_DisplayTowersLayerPrize { m_dwLayer = dwLayer };
+                    oPrize.m_oDropInfo.m_oItems = LayersPrize(dwTcpLinkID, oAccount, dwLayer, dwLayer, out uint dwJumpGold);
+                    oPrize.m_oDropInfo.m_nGold = (int)dwJumpGold;
+                    m_pNetServerProcessor.Send(dwTcpLinkID, oPrize, 0, true);
                     break;
                 case PtcG2CAck_SaoDangTower oAck:
                     // The best layer won, and the stars of the layers up to it.
@@ -190,6 +197,7 @@ namespace GameServer
                     oAck.m_dwMaxWinLayer = dwBest;
                     oAck.m_dwCurrentLayer = dwBest + 1;
                     oAck.m_dwCurrentTotalStars = oTowers.m_dwCurrentTotalStars;
+                    oAck.m_oItems = LayersPrize(dwTcpLinkID, oAccount, 1, dwBest, out oAck.m_dwMoney);
                     break;
                 case PtcG2CAck_ToTheTopTower oAck:
                     // As HundredsTowersProcessor.GetTopTowerLayer counts them: the layers from the first won with all nine stars.
@@ -212,6 +220,7 @@ namespace GameServer
                     oAck.m_dwTopLayer = oTowers.m_dwCurrentLayer;
                     oAck.m_oBuffList = new List<TowersBuffValueInfo>(oTowers.m_oBuffList);
                     oAck.m_wAddedStars = (ushort)oTowers.m_dwCurrentTotalStars;
+                    oAck.m_oItems = LayersPrize(dwTcpLinkID, oAccount, dwLayer, dwTop, out oAck.m_dwMoney);
                     break;
                 case PtcG2CAck_ResetHundredsTowers oAck when oAck.m_eResult == ECliRetCode.ECRC_SUCCESS:
                     oTowers.m_bUsedToTheTop = false;
@@ -222,6 +231,24 @@ namespace GameServer
                     oTowers.m_oRandomBuffList.Clear();
                     break;
             }
+        }
+
+        // The TowersLayerPrizeTable.txt drops of layers dwFrom to dwTo given to the account: their items, and their gold.
+        private List<ItemChangeInfo> LayersPrize(uint dwTcpLinkID, AccountInfo oAccount, uint dwFrom, uint dwTo, out uint dwGold)
+        {
+            List<ItemChangeInfo> oItems = new List<ItemChangeInfo>();
+            dwGold = 0;
+            for (uint dwLayer = dwFrom; dwLayer <= dwTo; dwLayer++)
+            {
+                TowersLayerPrizeCfg oPrize = m_oTableMgr.TowersLayerPrizeTable.GetTowersLayerPrizeCfg(dwLayer);
+                if (oPrize != null)
+                {
+                    BattleDropInfo oDrop = GainDrop(dwTcpLinkID, oAccount, oPrize.m_wDropID);
+                    dwGold += (uint)oDrop.m_nGold;
+                    oItems.AddRange(oDrop.m_oItems);
+                }
+            }
+            return oItems;
         }
 
         // A drop of battle/Drop.txt given to the account: its gold and items.

@@ -139,15 +139,19 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => "0;240;".Equals(w.Global("resets"))));
                 Assert.Equal((1u, 1u), (oTowers.m_dwCurrentLayer, oTowers.m_dwResetCount));
                 // Layer 1, won before, is won again at once with its three stars; layer 2, never won, is refused; it is
-                // jumped to layer 3, the map table's last, which can't be.
+                // jumped to layer 3, the map table's last, which can't be. Each layer passed gives its TowersLayerPrizeTable.txt drop.
+                qwGold = w.Core.Account.GetGold();
                 w.Lua("for _, id in ipairs({ 697, 668, 583, 701 }) do MessageHandler.Instance:RegisterLuaProtocolHandler(id, function(p) towerCodes = (towerCodes or '') .. id .. ':' .. p.m_eResult:GetHashCode() .. ';' end) end\n"
                     + "local towers = core:GetHundredsTowers()\ntowers:WinOneTowerLayer()\ntowers:WinOneTowerLayer()\ntowers:JumpTower()\ntowers:JumpTower()");
                 Assert.True(w.FramesUntil(() => "697:0;697:257;668:0;668:257;".Equals(w.Global("towerCodes"))));
                 Assert.Equal((3u, 3u, 3u), (oTowers.m_dwCurrentLayer, oTowers.m_dwTotalStars, oTowers.m_dwCurrentTotalStars));
-                // No layer has all nine stars to climb at once; the sweep takes the day's climb, then has none left.
+                Assert.True(w.FramesUntil(() => w.Core.Account.GetGold() == qwGold + 200 && oProcessor.NeedOpenBoxLayer == 2));
+                Assert.Equal(100, oProcessor.GetThroughorSaoDangDropConf().m_nGold);
+                // No layer has all nine stars to climb at once; the sweep takes the day's climb (layer 1's drop), then has none left.
                 w.Lua("towerCodes = ''\nlocal towers = core:GetHundredsTowers()\ntowers:ToTheTopTower()\ntowers:SaoDangTower()\ntowers:SaoDangTower()");
                 Assert.True(w.FramesUntil(() => "583:256;701:0;701:262;".Equals(w.Global("towerCodes"))));
                 Assert.Equal((0u, 0u, 3u), (oTowers.m_dwCurrentLayer, oTowers.m_dwLeftCount, oTowers.m_dwCurrentTotalStars));
+                Assert.True(w.FramesUntil(() => w.Core.Account.GetGold() == qwGold + 300));
                 Assert.Null(Engine.LastException);
             }
         }
@@ -341,6 +345,17 @@ namespace Game.Tests.Start
                 // A refresh draws the enemies anew, nothing played.
                 Assert.Equal(true, w.Lua("refreshed = core:GetTaoHua():RefreshTaoHua(false)", "refreshed"));
                 Assert.True(w.FramesUntil(() => oTaoHua.GetRefreshTimes() == 1 && oTaoHua.GetPlayedCount() == 0 && !oTaoHua.GetEnemyByIndex(0).m_bBeated));
+                // The settings' week pass opens the sweep, which beats all ten; a box of each is picked once for taohuadrop.txt's
+                // drop (battle/Drop.txt's 100 gold), as is the big box after the fifth; global.txt's TaoHuaRefreshVip (VIP 1)
+                // leaves VIP 0 one refresh: the next is refused.
+                Assert.Equal(true, w.Lua("swept = core:GetTaoHua():SaoDang(1)", "swept"));
+                Assert.True(w.FramesUntil(() => oTaoHua.GetPlayedCount() == 10 && oTaoHua.CanPickAnyBaoBox()));
+                qwGold = w.Core.Account.GetGold();
+                w.Lua("MessageHandler.Instance:RegisterLuaProtocolHandler(419, function(p) refreshes = tostring(p.m_bSuccess) end)\nlocal taohua = core:GetTaoHua()\n"
+                    + "picked = tostring(taohua:PickBaoBox(0)) .. tostring(taohua:PickBigBaoBox(4))\ntaohua:RefreshTaoHua(false)", "picked");
+                Assert.Equal("truetrue", w.Global("picked"));
+                Assert.True(w.FramesUntil(() => "false".Equals(w.Global("refreshes")) && w.Core.Account.GetGold() == qwGold + 200 && !oTaoHua.IsThisBaoBoxCanPick(0) && !oTaoHua.IsThisBigBaoBoxCanPick(4)));
+                Assert.Equal(1u, oTaoHua.GetRefreshTimes());
                 Assert.Null(Engine.LastException);
             }
         }

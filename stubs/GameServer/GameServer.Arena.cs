@@ -2,7 +2,8 @@
 // enter and result (GameServer.Scene.cs):
 //   PtcC2GReq_EnterScene     of an EMT_OFFLINE_ARENA map naming an enemy account (m_qwEnemyAccountID): entered against
 //                          that entrant, the enter notice a revenge (m_bIsRevenge); none is entered against the account
-//                          itself or an account the arena doesn't hold
+//                          itself or an account the arena doesn't hold (refused, PtcX2CNtf_ErrorMessage
+//                          ECRC_ARENA_ILLEGAL_RANK, as a rank no entrant holds)
 //   PtcC2GReq_FinishRevenge  answered as PtcC2GReq_FinishArena: a win over an entrant ranked above takes its rank, and
 //                          PtcM2CNtf_UpdateArenaRankInfo sends the account's arena data and rank
 using System.Collections.Generic;

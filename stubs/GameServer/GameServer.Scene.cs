@@ -15,7 +15,8 @@
 //   PtcC2BReq_WatchMatch   the enter notice for the settings' elite match map, its queue teams without the watcher,
 //                          their account names; once it starts PtcG2CNtf_SyncAllUnitInfo with each player's hero
 //   the arena              entered (PtcC2GReq_EnterScene of an EMT_OFFLINE_ARENA map) against the entrant at the
-//                          request's rank, whose defence team (else its first four heroes) the enter notice holds;
+//                          request's rank, whose defence team (else its first four heroes) the enter notice holds
+//                          (a rank no entrant holds refused, PtcX2CNtf_ErrorMessage ECRC_ARENA_ILLEGAL_RANK);
 //                          PtcC2GReq_FinishArena: a win over an entrant ranked above takes its rank, and
 //                          PtcM2CNtf_UpdateArenaRankInfo sends the account's arena data and rank; the revenge: see
 //                          GameServer.Arena.cs; tao hua (an EMT_TAOHUA map): see GameServer.TaoHua.cs
@@ -257,6 +258,7 @@ namespace GameServer
             if (oEnemy == null)
             {
                 Log("account {0}: no arena rank {1} to fight", qwAccountID, oReq.m_oEnterSceneInfo.m_dwRank);
+                m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcX2CNtf_ErrorMessage { m_eErrorNo = ECliRetCode.ECRC_ARENA_ILLEGAL_RANK }, 0, true);
                 return;
             }
             SendEnterScene(qwAccountID, oReq.m_wMapID, oReq.m_oEnterSceneInfo.m_oVecHeroID, new List<CQueueTeamInfo>(), oEnemy, oReq.m_oEnterSceneInfo.m_qwEnemyAccountID != 0);

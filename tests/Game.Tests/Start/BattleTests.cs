@@ -89,8 +89,13 @@ namespace Game.Tests.Start
                 Assert.True(w.Host.Run(60f, () => w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_oArenaBattleInfoList.Count == 2));
                 Assert.True(w.Core.Scene.MapID == 59 && ((CArenaSceneController)w.Core.Scene.SceneController).IsRevenge);
                 Assert.Equal((1u, "rival"), (w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank, w.Core.Account.AccountInfo.m_oAccountSummary.m_oArenaData.m_oArenaBattleInfoList[1].m_strEnemyName));
-                // The winner's defence team (hero 1002) is what another user, tester2 (rank 3), fights at its rank.
+                // A revenge on an account the arena doesn't hold is refused.
                 w.Leave();
+                w.Lua("MessageHandler.Instance:RegisterLuaProtocolHandler(267, function(p) illegal = p.m_eErrorNo:GetHashCode() end)\n"
+                    + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\ncore:GetArena():StartRevenge(12345, heroes)");
+                Assert.True(w.FramesUntil(() => w.Global("illegal") != null));
+                Assert.Equal(181d, (double)w.Global("illegal"));
+                // The winner's defence team (hero 1002) is what another user, tester2 (rank 3), fights at its rank.
                 w.Lua(StartWorld.LuaUI + "local team = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nteam:Add(1002)\nacc.ArenaMgr:SetArenaTeamReq(team)\n"
                     + "local function Nop() end\nCoreCallBack.Instance:RegisterLoginCallback(Nop, Nop, Nop, Nop, Nop, function(oInfo) CoreProxy.RequestLoginAccount(ServerManager.Instance:GetDefaultServer().m_wZoneID, 'tester2', '', '') end)\n"
                     + "MessageHandler.Instance:RegisterLuaHandler(MessageType.SetArenaTeam, function(m) core:Logout() end)");

@@ -133,7 +133,7 @@ namespace ClientHost
         }
 
         // The app's folder beside the player's data folder.
-        private static string AppFolder(string strPersistentDataPath)
+        public static string AppFolder(string strPersistentDataPath)
         {
             return strPersistentDataPath + "-app";
         }

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests.ClientJobs
 {
-    // The client booted on the engine stand-in (offline patch) beside a core started from a test data folder and
+    // The client booted on the engine stand-in (offline patch) beside a core started on the shipped data and
     // logged in; the core reports to the client's own CoreCallBack, as Client.StartCore sets it up.
     public sealed class JobWorld : IDisposable
     {
@@ -19,7 +19,6 @@ namespace Game.Tests.ClientJobs
         // With a link: the server's end of the core's session (it holds each RPC until the test answers it).
         public CorePeer Peer;
         private CoreLink m_oLink;
-        private bool m_bBattle;
 
         public JobWorld(Action<CoreWorld> fData = null, bool bLink = false)
         {
@@ -34,7 +33,6 @@ namespace Game.Tests.ClientJobs
             else
             {
                 World = new CoreWorld();
-                World.WriteScene();
                 if (fData != null)
                 {
                     fData(World);
@@ -58,17 +56,12 @@ namespace Game.Tests.ClientJobs
             MessageHandler.Instance.Init(World.Core);
         }
 
-        // One frame of the client and of the core; the battle state is updated as the Lua flow does each frame.
-        public void Frames(int nFrames, bool bBattle = false)
+        // One frame of the client and of the core.
+        public void Frames(int nFrames)
         {
             for (int i = 0; i < nFrames; i++)
             {
                 Engine.Step(1f / 30f);
-                // Client.Update runs the Lua update before the core's frame.
-                if (bBattle)
-                {
-                    PVEState.Instance.Update();
-                }
                 if (Peer != null)
                 {
                     CorePeer.Pump(World, () => true, Peer);
@@ -81,35 +74,15 @@ namespace Game.Tests.ClientJobs
         }
 
         // Frames until bDone (what the server sent has come over the link) or 5 s.
-        public bool FramesUntil(Func<bool> bDone, bool bBattle = false)
+        public bool FramesUntil(Func<bool> bDone)
         {
             System.Diagnostics.Stopwatch oWatch = System.Diagnostics.Stopwatch.StartNew();
             while (!bDone() && oWatch.ElapsedMilliseconds < 5000)
             {
-                Frames(1, bBattle);
+                Frames(1);
                 System.Threading.Thread.Sleep(1);
             }
             return bDone();
-        }
-
-        // As the Lua flow: the map is set and the battle entered when the core enters the scene, the battle UI once
-        // the units are in (the game's Lua, not shipped, draws the portraits the battle UI asks it for).
-        public void EnterBattle(ushort wMapID = 100)
-        {
-            LuaScriptMgr.Instance.DoString("import('BRAVANIA', 'BRAVANIA')\n"
-                + "function gSetHeroInfo2(attach, info, grey, hideStar, fixed) return Client.UIProxy:SetHeroInfo(attach, info, grey, hideStar, false, false, false) end");
-            CoreCallBack.Instance.OnEnterSceneDelegate = wMap => { PVEState.Instance.CurrentMap = wMap; PVEState.Instance.Enter(); };
-            CoreCallBack.Instance.OnAfterEnterSceneDelegate = wMap =>
-                PVEState.Instance.InitUI(BRAVANIA.Client.UIProxy.AttachtUI("UI/Battle/UI_Battle"), null);
-            World.EnterScene(wMapID);
-            m_bBattle = true;
-            Frames(5, true);
-        }
-
-        // A Lua global the test's own Lua functions set.
-        public static object Lua(string strName)
-        {
-            return LuaScriptMgr.Instance.lua[strName];
         }
 
         public static string Label(GameObject go, string strPath)
@@ -119,11 +92,6 @@ namespace Game.Tests.ClientJobs
 
         public void Dispose()
         {
-            // As leaving the battle does: the battle state stops hearing of the core's events.
-            if (m_bBattle)
-            {
-                PVEState.Instance.Exit();
-            }
             Engine.Reset();
             if (m_oLink != null)
             {

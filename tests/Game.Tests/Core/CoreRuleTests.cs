@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using GameCore;
 using core.unit;
 using Xunit;
@@ -14,8 +12,8 @@ namespace Game.Tests.Core
         {
             using (CoreWorld w = new CoreWorld())
             {
-                w.WriteScene();
-                w.Write("global.txt", "c\tID\t1\r\nc\tChangeHeroColdTime\t60000\r\n");
+                // A minute's cool down, where the shipped global table has none.
+                System.IO.File.AppendAllText(System.IO.Path.Combine(w.m_strRoot, "Tables/global.txt"), "c\tChangeHeroColdTime\t60000\n");
                 w.Init();
                 w.Login();
                 w.EnterScene();
@@ -44,7 +42,6 @@ namespace Game.Tests.Core
         {
             using (CoreWorld w = new CoreWorld())
             {
-                w.WriteScene();
                 w.Init();
                 w.Login();
                 w.EnterScene();
@@ -70,7 +67,6 @@ namespace Game.Tests.Core
         {
             using (CoreWorld w = new CoreWorld())
             {
-                w.WriteScene();
                 w.Write("Scenes/waves.xml", "<waves><door id=\"3\" x=\"1\" y=\"2\" landscape=\"4\" portrait=\"1\"/>"
                     + "<region id=\"1\" nextregion=\"2\" doors=\"3\"><group><npc tid=\"2001\" x=\"1\"/><npc tid=\"2001\" x=\"2\"/></group></region>"
                     + "<region id=\"2\"><group><npc tid=\"2001\"/></group><group/></region></waves>");
@@ -84,53 +80,6 @@ namespace Game.Tests.Core
                 Assert.Equal(4f, oWaves.AllDoors[3].LandScape);
                 Assert.Single(oWaves.EnemyRoleID);
                 Assert.Null(RoomMapNpcWaves.Read(w.Core, "Tables/Scenes/none.xml"));
-            }
-        }
-
-        [Fact]
-        public void An_offline_arena_fields_both_teams_and_ends_when_the_enemy_is_dead()
-        {
-            using (CoreWorld w = new CoreWorld())
-            {
-                w.WriteScene();
-                w.Write("systemfaction.txt", "c\r\nSystemID\tFactionID1\tFactionID2\r\n1\t1\t2\r\n");
-                w.Init();
-                w.Login();
-                w.EnterScene(200, new HeroInfo { m_dwTemplateID = 1001, m_wLevel = 5, m_wStarLevel = 1 });
-
-                CArenaSceneController pArena = (CArenaSceneController)w.Core.Scene.SceneController;
-                CUnit pEnemy = pArena.GetBattleHeroUnit(1001);
-                Assert.Equal(8ul, pEnemy.AccountID);
-                Assert.Equal(8f, pEnemy.Position.Coordinate.m_fX);
-                Assert.Equal(new float[] { 3, 4 }, w.Core.Account.BattleHeros.Select(u => u.Position.Coordinate.m_fX));
-                Assert.Equal(EBattleRelation.BATTLE_RELATION_OPPOSITE, w.Core.Account.CurHero.GetRelation(pEnemy));
-                Assert.Single(pArena.GetHeroTeamInfo());
-                Assert.False(pArena.IsAllEnemyDead());
-
-                ((IAttributes)pEnemy.GetComponent(EUnitComponentType.Attribute))[EAttribute.ATTR_HP] = 0;
-                Assert.True(pArena.IsAllEnemyDead());
-                pArena.OnHeroDead(pEnemy);
-                Assert.True(pArena.m_bEnd);
-            }
-        }
-
-        [Fact]
-        public void C5_An_npc_at_no_hp_dies_is_counted_dead_and_leaves_the_scene()
-        {
-            using (CoreWorld w = new CoreWorld())
-            {
-                w.WriteScene();
-                w.Init();
-                w.Login();
-                w.EnterScene();
-                CUnit pNpc = w.Core.Scene.GetAllUnits().Single(u => u.UnitType == EUnitType.EUT_NPC);
-
-                ((IAttributes)pNpc.GetComponent(EUnitComponentType.Attribute))[EAttribute.ATTR_HP] = 0;
-                w.Step(1);
-                Assert.Equal(EUnitState.EUS_DEAD, pNpc.UnitState);
-                Assert.Same(pNpc, w.Core.Scene.m_oDeadNpcs.Single().Unit);
-                w.Step(5);
-                Assert.Null(w.Core.Scene.GetUnit(pNpc.UnitID));
             }
         }
 

@@ -67,22 +67,12 @@ namespace Game.Tests.Core
         public override bool Log(string strLogText) { m_oLines.Add(strLogText); return true; }
     }
 
-    // A data folder the test writes, the core started on it as the client starts it, and the steps into a scene.
+    // The core on the shipped data (001_BRAVANIA/Data) as a new install has it: the tables AutoPatch.CheckTable unpacks
+    // from the app's Tables.zip at the first start. It is started as the client starts it, and steps into a scene.
     public sealed class CoreWorld : IDisposable
     {
-        // Tables CCore.Init reads and cannot do without; an empty table is enough for these.
-        public static readonly string[] InitTables = {
-            "battle/Faction", "AttributeGrow", "guild/constructreward", "Meridian", "collaterals", "Enchant", "QingYuanRestrictionTable",
-            "item/AttributePackage", "item/WeaponAttr", "item/WeaponCompound", "item/WeaponBreakThrough", "item/FashionCompound",
-            "vipgrowth", "vipshengrowth", "FriendshipEffect", "AcupointLevel", "item/GemstoneAttrLevel", "item/GemstoneSuit",
-            "CampaignChapter", "queue/QueueConfig", "Role", "Map" };
-        // What logging in and entering a scene read besides.
-        public static readonly string[] SceneTables = {
-            "NationalWelfareTable", "TowersStarsPrizeTable", "charge/rewardcharge", "common/LevelRewards", "common/activity",
-            "common/noticetag", "item/Fashion", "item/WeaponModel", "item/useitem", "lottery", "shop/shop", "swordtomb",
-            "task/dailytaskactivity", "task/festivaltask", "vip", "SkillLevel", "HeroEvolution", "herochain" };
-
-        public string m_strRoot = Path.Combine(Path.GetTempPath(), "coretest-" + Guid.NewGuid().ToString("N"));
+        private readonly string m_strPdp = ClientHost.CClientHost.MakePersistentDataPath(ClientHost.CClientHost.FindFolder("001_BRAVANIA"));
+        public string m_strRoot;
         public TestCoreCallBack m_oCallBack = new TestCoreCallBack();
         public LogLines m_oLog = new LogLines();
         public uint m_dwTick = 1000;
@@ -90,23 +80,10 @@ namespace Game.Tests.Core
 
         public CoreWorld()
         {
+            m_strRoot = Path.Combine(m_strPdp, "Data");
+            System.IO.Compression.ZipFile.ExtractToDirectory(Path.Combine(ClientHost.CClientHost.AppFolder(m_strPdp), "Resources", BRAVANIA.AutoPatch.c_TableZip + ".bytes"), m_strRoot);
             m_oCallBack.m_strRoot = m_strRoot;
             CLogProcessor.Instance().RegisterLogActor(m_oLog);
-            Write("serverlist.xml", "<root><serverlist><server name=\"local\" zoneid=\"1\" order=\"1\" ip=\"127.0.0.1\" port=\"9000\"/></serverlist></root>");
-            Write("ai/ailist.txt", "c\r\nAiMachineName\tPath\r\nroomscene\troomscene.xml\r\nnpccommonai\tnpccommonai.xml\r\n");
-            Write("ai/roomscene.xml", "<aimachine InitState=\"A\"><state name=\"A\"></state></aimachine>");
-            Write("ai/npccommonai.xml", "<aimachine InitState=\"A\"><state name=\"A\"></state></aimachine>");
-            Write("global.txt", "c\tID\t1\r\n");
-            Write("FightingGradeScript.txt", "var $rate := 1;\r\n");
-            WriteSkillTable("c\r\nID\tDuration\r\n101\t10\r\n");
-            WriteScript("BuffBinary.bytes", "");
-            WriteScript("skill/SkillFunction.z.bytes", "");
-            foreach (string strTable in InitTables)
-            {
-                Write(strTable + ".txt", "c\r\nID\r\n");
-            }
-            // The login's notices read the small festival item, as the shipped table holds one.
-            Write("common/festivalitem.txt", "c\r\nItemID\tPrice\r\n1\t0\r\n");
         }
 
         public void Write(string strPath, string strContent)
@@ -114,24 +91,6 @@ namespace Game.Tests.Core
             string f = Path.Combine(m_strRoot, "Tables", strPath);
             Directory.CreateDirectory(Path.GetDirectoryName(f));
             File.WriteAllText(f, strContent);
-        }
-
-        // The skill table ships LZ4-packed and RC4-sealed with the skill manager's key, as SkillManager.SaveSkillTable writes it.
-        public void WriteSkillTable(string strContent)
-        {
-            COctetsStream os = new COctetsStream();
-            os.Marshalstring(strContent);
-            Write("skill/Skill.z.bytes", "");
-            File.WriteAllBytes(Path.Combine(m_strRoot, "Tables/skill/Skill.z.bytes"), global::core.utility.Extensions.EncryptedString(os, new byte[5]));
-        }
-
-        // Scripts ship as the parser's token stream.
-        public void WriteScript(string strPath, string strCode)
-        {
-            COctetsStream os = new COctetsStream();
-            Assert.True(new global::core.script.ScriptParser().Tokenize(strCode, os));
-            Write(strPath, "");
-            File.WriteAllBytes(Path.Combine(m_strRoot, "Tables", strPath), os.Data().AsSpan(0, (int)os.Size()).ToArray());
         }
 
         // As Client.StartCore: the table manager in tab form, then the core's init stepped to its end.
@@ -150,40 +109,6 @@ namespace Game.Tests.Core
                 m_dwTick += 33;
                 CSingletonCore.Instance().ProcessMsg(m_dwTick, false);
             }
-        }
-
-        // A map 100 whose room has one NPC, a hero 1001 with skill 101 and an NPC 2001 that walks to (9, 5).
-        public void WriteScene()
-        {
-            foreach (string strTable in SceneTables)
-            {
-                Write(strTable + ".txt", "c\r\nID\r\n");
-            }
-            Write("battle/Faction.txt", "c\r\nFactionID\tOppositeFactions\r\n1\t2\r\n2\t1\r\n");
-            Write("Role.txt", "c\r\nID\tUnitType\tNpcType\tHP\tFactionID\tRegularSkill\tStarLevel\tAiCfgID\r\n"
-                + "1001\tEUT_HERO\tENT_INVALID_NPC\t1000\t1\t101\t1\t0\r\n1002\tEUT_HERO\tENT_INVALID_NPC\t800\t1\t101\t1\t0\r\n"
-                + "2001\tEUT_NPC\tENT_NORMAL_NPC\t500\t2\t0\t1\t1\r\n");
-            Write("ai/aitable.txt", "c\r\nID\r\n1\r\n");
-            Write("ai/npccommonai.xml", "<aimachine InitState=\"A\"><state name=\"A\"><init><action name=\"MoveTo(9, 5)\"/></init></state></aimachine>");
-            Write("ai/roomscene.xml", "<aimachine InitState=\"A\"><state name=\"A\"><init><action name=\"CreateStaticNpc(0)\"/></init></state></aimachine>");
-            Write("ai/ailist.txt", "c\r\nAiMachineName\tPath\r\nroomscene\troomscene.xml\r\nnpccommonai\tnpccommonai.xml\r\narenascene\tarenascene.xml\r\n");
-            Write("ai/arenascene.xml", "<aimachine InitState=\"A\"><state name=\"A\"></state></aimachine>");
-            // Map 200 is an offline arena: both teams fight at the map's hero and enemy positions.
-            Write("Map.txt", "c\r\nMapID\tMapType\tNpcWavePath\tBornPosition.X\tBornPosition.Z\tHeroPosition1.X\tHeroPosition2.X\tEnemyPosition1.X\tEnemyPosition1.Z\r\n"
-                + "100\tEMT_MAP_COPY\tScenes/100.xml\t5\t5\t0\t0\t0\t0\r\n200\tEMT_OFFLINE_ARENA\t\t0\t0\t3\t4\t8\t2\r\n");
-            Write("MapLogic.txt", "c\r\nMapType\tIsRoomScene\tIsArenaScene\tCreateLocalHero\tCreateMultiLocalHero\r\n"
-                + "EMT_MAP_COPY\t1\t0\t1\t0\r\nEMT_OFFLINE_ARENA\t0\t1\t1\t1\r\n");
-            Write("Scenes/100.xml", "<waves><region id=\"1\"><staticnpc tid=\"2001\" x=\"7\" y=\"5\"/></region></waves>");
-            Write("wushuang.txt", "c\r\nID\tLevelCount\r\n1\t0\r\n");
-            Write("enchou.txt", "c\r\nID\tLevelCount\tWeekOpenType\r\n1\t0\t1|1|1|1|1|1|1\r\n");
-            Write("taohua.txt", "c\r\nID\tDropAfterLevel\tBigDropAfterLevel\r\n1\t0|0|0|0|0|0|0|0|0|0\t0|0|0|0|0|0|0|0|0|0\r\n");
-            Write("yabiao.txt", "c\r\nID\r\n1\r\n");
-            Write("SkillLevel.txt", "c\r\nSkillLevel\tCostMoney\r\n1\t50\r\n");
-            // Skill 101 hits every opposing unit within 10 of the caster for 100.
-            WriteScript("skill/00101.z.bytes", "CreateSkill(101, 0, [], <>(var $caster) {\n"
-                + "  var $units := FindUnits($caster, CreateCircleArea(GetUnitPos($caster), 10), CreateSceneUnitFinder($caster), 10,"
-                + " <>(var $c, var $u) { return GetRelation($c, $u) = EBattleRelation.BATTLE_RELATION_OPPOSITE; }, null);\n"
-                + "  foreach (var $u; $units) { Attack($caster, $u, 100, EDamageType.Physical, 0, ESkillResult.Success); }\n});\n");
         }
 
         // As the client does after its login request went out: the account object, then the server's answer.
@@ -208,7 +133,7 @@ namespace Game.Tests.Core
         }
 
         // The server's enter-scene notice, the client's walkable ground, then the after-enter and start notices.
-        public void EnterScene(ushort wMapID = 100, params HeroInfo[] aEnemy)
+        public void EnterScene(ushort wMapID = 101, params HeroInfo[] aEnemy)
         {
             PtcR2CNtf_EnterScene oEnter = new PtcR2CNtf_EnterScene();
             oEnter.m_qwSceneID = 1;
@@ -230,7 +155,10 @@ namespace Game.Tests.Core
         {
             CLogProcessor.Instance().UnRegisterLogActor(m_oLog);
             CSingletonCore.Instance().Core = null;
-            try { Directory.Delete(m_strRoot, true); } catch (IOException) { }
+            foreach (string strFolder in new[] { m_strPdp, ClientHost.CClientHost.AppFolder(m_strPdp) })
+            {
+                try { Directory.Delete(strFolder, true); } catch (IOException) { }
+            }
         }
     }
 }

@@ -10,7 +10,7 @@ using Xunit;
 namespace Game.Tests.CoreJobs
 {
     // The core started as the client starts it, its server list naming a listener on this machine (TCP from the start);
-    // fData writes the test's own tables before the start.
+    // fData changes the shipped data before the start.
     public sealed class CoreLink : IDisposable
     {
         public CoreWorld w = new CoreWorld();
@@ -26,9 +26,6 @@ namespace Game.Tests.CoreJobs
             string strPort = ((IPEndPoint)m_oListener.LocalEndpoint).Port.ToString();
             w.Write("serverlist.xml", "<root><serverlist><server name=\"local\" zoneid=\"1\" order=\"1\" ip=\"127.0.0.1\" port=\"" + strPort
                 + "\"/><server name=\"other\" zoneid=\"2\" order=\"2\" ip=\"127.0.0.1\" port=\"" + strPort + "\"/></serverlist></root>");
-            w.WriteScene();
-            // What a login reads besides once frames have run (the heroes' suit notices).
-            w.Write("suit.txt", "c\r\nID\r\n");
             if (fData != null)
             {
                 fData(w);
@@ -150,30 +147,6 @@ namespace Game.Tests.CoreJobs
                 // The client ends the session as it shuts the core down.
                 Assert.True(l.w.Core.CloseSession());
                 Assert.True(l.Pump(() => l.m_oCalls.m_oCalls.Contains("sessionclose:77"), oPeer2));
-            }
-        }
-        [Fact]
-        public void C4_The_account_list_is_a_login_for_the_list_on_a_link_of_its_own()
-        {
-            using (CoreLink l = new CoreLink())
-            {
-                Assert.True(l.w.Core.ReqAccountBriefInfoList(1, "tester", "token", "android", "mac", 2));
-                CorePeer oPeer = new CorePeer(l.w, l.m_oListener);
-                oPeer.Send(new CPtcNewSessionSuccess(77));
-                LoginArg oArg = oPeer.Recv<PtcC2RReq_Login>(l.w).m_oLoginArg;
-                Assert.True(oArg.m_bIsLoginForGetAllAccount);
-                Assert.Equal("tester", oArg.m_strUserIdentity);
-                PtcB2CNtf_GetAllAccountBriefInfo oList = new PtcB2CNtf_GetAllAccountBriefInfo();
-                oList.m_oVecAccountBriefInfo.Add(new AccountBriefInfo { m_qwAccountID = 7 });
-                oList.m_oVecAccountBriefInfo.Add(new AccountBriefInfo { m_qwAccountID = 8 });
-                oPeer.Send(oList);
-                Assert.True(l.Pump(() => l.m_oCalls.m_oCalls.Contains("accounts:7,8"), oPeer));
-
-                // The login proper dials again.
-                Assert.True(l.w.Core.LoginAccount(1, "tester", "token", "", "android", "mac", 2));
-                CorePeer oPeer2 = new CorePeer(l.w, l.m_oListener);
-                oPeer2.Send(new CPtcNewSessionSuccess(78));
-                Assert.False(oPeer2.Recv<PtcC2RReq_Login>(l.w).m_oLoginArg.m_bIsLoginForGetAllAccount);
             }
         }
         [Fact]

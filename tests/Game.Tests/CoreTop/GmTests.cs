@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Reflection;
 using Game.Tests.ClientJobs;
 using Game.Tests.Core;
@@ -22,7 +21,6 @@ namespace Game.Tests.CoreTop
         {
             using (CoreWorld w = new CoreWorld())
             {
-                w.WriteScene();
                 w.Init();
                 w.Login();
                 w.EnterScene();
@@ -30,14 +28,15 @@ namespace Game.Tests.CoreTop
                 w.Core.m_oGmProcessor = new CGmProcessor();
                 Assert.True(w.Core.m_oGmProcessor.Init());
 
-                CUnit pNpc = w.Core.Scene.GetAllUnits().Single(u => u.UnitType == EUnitType.EUT_NPC);
-                w.Core.SendGMCmd("SetHP " + pNpc.UnitID + " 50");
-                Assert.Equal(250, Hp(pNpc));
+                CUnit pHero = w.Core.Account.CurHero;
+                int nHalf = ((IAttributes)pHero.GetComponent(EUnitComponentType.Attribute))[EAttribute.ATTR_MAX_HP] / 2;
+                w.Core.SendGMCmd("SetHP " + pHero.UnitID + " 50");
+                Assert.Equal(nHalf, Hp(pHero));
 
                 // A unit that is not in the scene changes nothing.
                 string strRes;
                 Assert.False(w.Core.GmProcessor.Execute(w.Core, "SetHP 999 20", out strRes));
-                Assert.Equal(250, Hp(pNpc));
+                Assert.Equal(nHalf, Hp(pHero));
             }
         }
 

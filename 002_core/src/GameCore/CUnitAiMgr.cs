@@ -482,6 +482,7 @@ namespace GameCore
             }
             else if (EUnitType.EUT_HERO == eut &&
                      emt != EMapType.EMT_OFFLINE_ARENA &&
+                     emt != EMapType.EMT_REAL_ARENA &&
                      emt != EMapType.EMT_ZHENGBA &&
                      emt != EMapType.EMT_TAOHUA)
             {
@@ -550,6 +551,7 @@ namespace GameCore
             }
             else if (EUnitType.EUT_HERO == eut &&
                      (emt == EMapType.EMT_OFFLINE_ARENA ||
+                      emt == EMapType.EMT_REAL_ARENA ||
                       emt == EMapType.EMT_ZHENGBA ||
                       emt == EMapType.EMT_TAOHUA))
             {

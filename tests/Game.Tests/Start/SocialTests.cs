@@ -196,8 +196,11 @@ namespace Game.Tests.Start
                     + "core.TianTiProcessor:ApplySingleQueue(3)";
                 Assert.Equal(ECliRetCode.ECRC_QUEUE_CANNOT_FIND_QUEUE, w.Lua(strLua, "applied"));
                 Assert.Equal(true, w.Global("open"));
-                // Each queue is matched with the settings' opponent, and its accept enters the queue row's map: tian ti and
-                // 3v3 against the opponent's heroes, the guard group's waves as a room.
+                // Each queue is matched with the settings' opponent, and its accept enters the queue row's map: tian ti, 3v3
+                // and 2v2 against the opponent's heroes, the guard group's and shen diao's waves as rooms. Each is fought to
+                // its end through the client's own finish (the arena's FinishArena, the room's win): where the map has
+                // controls, the mode button's auto hands the hero to its auto-play AI (tian ti has none: both sides fight by
+                // the arena's AI).
                 Action<string, ushort> fEnter = (strAccept, wMapID) =>
                 {
                     w.Lua(strAccept);
@@ -206,14 +209,17 @@ namespace Game.Tests.Start
                     {
                         Assert.Equal(new uint[] { wMapID == 705 ? 1001u : 1002u }, oArena.GetHeroTeamInfo().Select(h => h.m_dwTemplateID));
                     }
-                    if (wMapID == 702)
+                    if (PVEState.Instance.GetSkillButton() != null)
                     {
-                        // The guard group's room: the mode button's auto hands the hero to its auto-play AI, which clears the
-                        // waves; the client's finish screen shows the win (PveFinishUI reports it with FinishGuard).
                         GameObject oAuto = PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
                         UICamera.Notify(oAuto, "OnClick", null);
                         UICamera.Notify(oAuto, "OnClick", null);
-                        Assert.True(w.Host.Run(30f, () => PveFinishUI.Instance != null));
+                    }
+                    Assert.True(w.Host.Run(30f, () => w.Core.Scene.SceneController is CArenaSceneController oEnd ? oEnd.m_bEnd && oEnd.IsAllEnemyDead() : ((CRoomSceneController)w.Core.Scene.SceneController).Win));
+                    if (wMapID == 702)
+                    {
+                        // PveFinishUI reports the guard's win with FinishGuard.
+                        Assert.True(w.Host.Run(10f, () => PveFinishUI.Instance != null));
                         Assert.True(PveFinishUI.Instance.IsSuccessed);
                     }
                     w.Leave();

@@ -310,7 +310,8 @@ namespace GameServer
             ulong qwAccountID = CurAccountID();
             PtcR2CNtf_EnterScene oEnter = m_oMapAccountScene[qwAccountID];
             AccountInfo oEnemy = ArenaEntrants().FirstOrDefault(a => a.m_qwAccountID == oEnter.m_oNtfEnterSceneInfo.m_qwEnemyAccountID);
-            if (oEnemy == null)
+            // A queue's fight (in its row's map: tian ti, 3v3, 2v2) ends as an arena's in the client but moves no rank.
+            if (oEnemy == null || m_oTableMgr.QueueTable.GetAllQueueCfg().Values.Any(c => c.m_oVecMapID.Contains(oEnter.m_wMapID)))
             {
                 return;
             }

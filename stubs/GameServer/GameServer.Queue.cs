@@ -9,8 +9,8 @@
 //   PtcC2MAck_QueueEnterSceneConfirm, PtcC2MReq_GroupChallengeReady   the match's accept (or the group's ready) enters
 //                          the row's map with the account's heroes: a fight against the opponent's heroes, the guard
 //                          group's map as a room of its waves; a reject drops the match. Where the map has controls (not
-//                          tian ti's), the client fights it as an
-//                          arena's (or a room's) and ends it itself: its PtcC2GReq_FinishArena moves no arena rank
+//                          tian ti's), the client fights it as an arena's (or a room's) and ends it itself: its
+//                          PtcC2GReq_FinishArena moves no arena rank
 //   PtcC2BReq_ApplyPK2V2Queue   a 2v2 row (else ECRC_QUEUE_CANNOT_FIND_QUEUE) is matched the same way: its pick
 //                          (PtcB2CNtf_ReadyPick2V2Hero, the account blue, the opponent red, both's heroes to pick from;
 //                          PtcB2CNtf_StartPick2V2Hero, the account's turn; PtcC2BReq_GetPick2V2HeroStatus sends it again);

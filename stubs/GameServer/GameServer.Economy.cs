@@ -33,8 +33,8 @@
 //                          national welfare (PtcC2MReq_GetNationalWelfare: PtcG2CNtf_GetNationalWelfare, refused
 //                          without a NationalWelfareTable.txt row, past its people count of fund buyers (none here)
 //                          or taken before), the first charge's reward (PtcC2GReq_ChargeReward: the account's charge
-//                          reward, nothing while it never charged), the account's collection
-//                          (PtcC2MReq_GetMyCollection: PtcM2CNtf_MyCollection, none), a guild war hero revived outside
+//                          reward, nothing while it never charged), the account's group
+//                          (PtcC2MReq_GetMyCollection: PtcM2CNtf_MyCollection, the guard group it leads), a guild war hero revived outside
 //                          (PtcC2GReq_ReviveHero: PtcG2CNtf_ReviveGuildWarHeroOutside, up to GuildWarMaxReviveCount), a
 //                          guild challenge's yuan bao (PtcC2GReq_AddChallengeYuanBao: paid,
 //                          PtcM2CNtf_AddChallengeYuanBao), a watched match's flowers and boxes
@@ -220,7 +220,9 @@ namespace GameServer
                         m_oSetFirstChargeRecord = oCharge.m_oSetFirstChargeRecord };
                     break;
                 case PtcC2MReq_GetMyCollection:
-                    oAnswer = new PtcM2CNtf_MyCollection();
+                    // The guard group the account leads (GameServer.Queue.cs), else none.
+                    string strGroup;
+                    oAnswer = m_oMapAccountGroup.TryGetValue((oAccount.m_qwAccountID, ECollectionType.COLLECTION_DEFEND_KAIFENG), out strGroup) ? MyGroup(oAccount, strGroup) : new PtcM2CNtf_MyCollection();
                     break;
                 case PtcC2GReq_ReviveHero oRevive:
                     // A held hero revived outside the guild war's map, up to global.txt's GuildWarMaxReviveCount.

@@ -242,10 +242,15 @@ namespace GameServer
         private void MakeGroup(AccountInfo oAccount, ECollectionType eType, string strName)
         {
             m_oMapAccountGroup[(oAccount.m_qwAccountID, eType)] = strName;
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, MyGroup(oAccount, strName), 0, true);
+        }
+
+        private static PtcM2CNtf_MyCollection MyGroup(AccountInfo oAccount, string strName)
+        {
             AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
             PtcM2CNtf_MyCollection oPtc = new PtcM2CNtf_MyCollection { m_qwLeaderID = oAccount.m_qwAccountID, m_strCollectionName = strName };
             oPtc.m_oMembers.Add(new CollectionClientMember { m_qwAccountID = oAccount.m_qwAccountID, m_strAccountName = oSummary.m_strName, m_wLevel = oSummary.m_wLevel });
-            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oPtc, 0, true);
+            return oPtc;
         }
 
         // The opponent's map copy team of a queue row, led by it.

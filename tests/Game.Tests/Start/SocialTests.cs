@@ -243,7 +243,9 @@ namespace Game.Tests.Start
                 strLua = StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaRpcHandler(682, function(id, arg, res) matched = res.m_eResult end)\n"
                     + "MessageHandler.Instance:RegisterLuaRpcHandler(579, function(id, arg, res) group = res.m_strGroupName end)\nguard = core.GuardProcessor\nguard:StartMatch()";
                 Assert.Equal(ECliRetCode.ECRC_QUEUE_NO_GROUP, w.Lua(strLua, "matched"));
-                Assert.Equal("guards", w.Lua("offer = nil\nguard:CreateGroup(true, 'guards')\nguard:GetMyGroup()\nguard:StartMatch()", "group"));
+                Assert.Equal("guards", w.Lua("offer = nil\nguard:CreateGroup(true, 'guards')\nguard:RequestGroupInfo()\nguard:GetMyGroup()", "group"));
+                Assert.Equal("guards", w.Core.GuardProcessor.groupInfo.groupName);
+                w.Lua("guard:StartMatch()");
                 Assert.True(w.FramesUntil(() => w.Global("offer") != null));
                 Assert.Equal("tester", w.Core.GuardProcessor.groupInfo.groupMembers.Single().m_strAccountName);
                 fEnter("guard:GroupChallengeReady(true)", 702);

@@ -8,8 +8,9 @@
 //                          battle's PtcC2GReq_Chat as PtcG2CNtf_Chat, with its channel, text and voice, from the
 //                          account that sent it)
 //   PtcC2RReq_Login        with no user identity refused (ECRC_NAME_CAN_NOT_BE_EMPTY)
-//   hero RPCs              a hero's level, star, skill level or equipment level up by one on the account the link
-//                          logged in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHero;
+//   hero RPCs              a hero's level (not past the account's: ECRC_HERO_LEVEL_FULL), star, skill level or
+//                          equipment level up by one on the account the link logged in to, answered in the RPC's
+//                          result, and the hero sent back in PtcG2CNtf_UpdateHero;
 //                          an equipment level is paid in gold at EquipLevel's cost and refused above the hero's level;
 //                          kungfu fed to an enchant slot (DoEnchant) is taken from the bag and its enchant value added;
 //                          meridian air (item 1100, from the bag) goes into the acupoints Meridian.txt lists, in order,
@@ -53,8 +54,9 @@
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
 //   acupoints and gems     an unlock opens the hero's next acupoint (ECRC_TABLE_ERROR past AcupointUnlock's rows); a
 //                          gem the account holds is inlaid in the acupoint its GemstoneIndex names
-//                          (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold); a level-up is paid at AcupointLevel's
-//                          next level row (ECRC_ACUPOINT_LEVEL_FULL past its rows)
+//                          (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold, ECRC_GEMSTONE_LOCKED for one already
+//                          inlaid); a level-up is paid at AcupointLevel's next level row (ECRC_ACUPOINT_LEVEL_FULL
+//                          past its rows)
 //   RpcC2GReq_FinishScene  a won mission gives its map's stamina costs (enter and finish) as experience, as the finish
 //                          UI shows it, and the settings' drops; the level raised by the player level table, and the
 //                          mission held won (its status: best grade, today's count)
@@ -445,7 +447,13 @@ namespace GameServer
             switch (roArg)
             {
                 case HeroLevelupReqArg oArg:
-                    if (oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero))
+                    // A hero's level can't pass the account's (the client's CanHeroLevelUp).
+                    if (oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero) && oHero.m_wLevel >= oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel)
+                    {
+                        ((HeroLevelupReqRes)roRes).m_eErrCode = ECliRetCode.ECRC_HERO_LEVEL_FULL;
+                        oHero = null;
+                    }
+                    else if (oHero != null)
                     {
                         oHero.m_wLevel++;
                     }
@@ -743,6 +751,10 @@ namespace GameServer
             if (!oAccount.m_oAccountSummary.m_oGemstones.TryGetValue(oArg.m_dwGUID, out oGem) || !oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oArg.m_dwHeroID, out oHero))
             {
                 return ECliRetCode.ECRC_GEMSTONE_NOT_FOUND;
+            }
+            if (oGem.m_dwInlaidHeroID != 0)
+            {
+                return ECliRetCode.ECRC_GEMSTONE_LOCKED;
             }
             GemstoneIndexCfg oIndex = m_oTableMgr.GemstoneIndexTable.GetGemstoneIndexCfg(oGem.m_dwItemID);
             if (oIndex == null || oIndex.m_nIndex < 0 || oIndex.m_nIndex >= oHero.m_oAcupointInfo.Count)

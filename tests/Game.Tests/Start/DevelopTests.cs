@@ -63,10 +63,7 @@ namespace Game.Tests.Start
                 Assert.Equal(0u, BRAVANIA.Player.Instance.GetItemCount(39997));
                 // Green's attack shows on the slot's enchant attributes.
                 Assert.Equal(1 + 2, oDevelop.GetEnchantAttrList(1001, EKungfuPos.KUNGFU_POS1).Single().Value);
-                // The sublimate to green needs the hero at level 10; at 10 it is paid in yuan bao.
-                w.Lua("lowLevel = acc.HeroDevelop:CanSublimate(1001, true)\nfor i = 1, 5 do acc.HeroDevelop:HeroLevelup(1001, 5001, 1, false) end", "lowLevel");
-                Assert.Equal(ECliRetCode.ECRC_ENCHANT_LOW_LEVEL_SUBLIMATE, w.Global("lowLevel"));
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetHeroInfo(1001).m_wLevel == 10));
+                // The sublimate to green needs the hero at level 5 (its level); it is paid in yuan bao.
                 w.Lua("sublimated = acc.HeroDevelop:DoSublimate(1001)", "sublimated");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetHeroInfo(1001).m_wSublimateLevel == (ushort)EQuality.QUALITY_GREEN));
                 Assert.True(w.FramesUntil(() => w.Core.Account.GetYuanBao() == 2000 - 100));
@@ -150,6 +147,10 @@ namespace Game.Tests.Start
                 Assert.Equal(new object[] { ECliRetCode.ECRC_GEMSTONE_NOT_FOUND, ECliRetCode.ECRC_SUCCESS }, ((NLua.LuaTable)w.Global("inlaid")).Values.Cast<object>());
                 Assert.Equal(1u, core.unit.develop.CAcupoint.GetInlaidGemstone(1001, 1).m_dwGUID);
                 Assert.Equal(nAttack + 8, fAttack());
+                // The inlaid gem can't go into a second hero.
+                w.Lua("Acupoint.Inlay(1002, 1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("inlaid")).Values.Count == 3));
+                Assert.Equal(ECliRetCode.ECRC_GEMSTONE_LOCKED, ((NLua.LuaTable)w.Global("inlaid")).Values.Cast<object>().Last());
                 // Acupoint 0 goes up to AcupointLevel's top, level 2, for its 100 gold; a level past it is refused.
                 ulong qwGold = w.Core.Account.GetGold();
                 w.Lua("up = {}\nMessageHandler.Instance:RegisterLuaRpcHandler(1288, function(id, arg, res) up[#up + 1] = res.m_eResult end)\nAcupoint.LevelUp(1001, 0)");

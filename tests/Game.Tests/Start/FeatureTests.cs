@@ -19,7 +19,8 @@ namespace Game.Tests.Start
             {
                 w.LogIn();
                 string strLua = StartWorld.LuaUI
-                    + "Player.Instance:RegisterLuaHandler(MessageType.HeroLevelup, Hear('level'))\n"
+                    + "Player.Instance:RegisterLuaHandler(MessageType.HeroLevelup, function(m) heard.level = 1; levelCode = m.Code end)\n"
+                    + "capped = acc.HeroDevelop:CanHeroLevelUp(1001)\n"
                     + "Player.Instance:RegisterLuaHandler(MessageType.HeroEvolution, Hear('star'))\n"
                     + "Player.Instance:RegisterLuaHandler(MessageType.SkillLevelup, function(m) heard.skill = 1; skillOf9 = acc.HeroDevelop:CanSkillLevelup(1001, 9) end)\n"
                     + "acc.HeroDevelop:HeroLevelup(1001, 5001, 1, false)\n"
@@ -29,8 +30,10 @@ namespace Game.Tests.Start
                 Assert.Equal(ECliRetCode.ECRC_SKILL_NOT_EXIST, w.Lua(strLua, "skillOf9"));
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 3));
 
+                // The hero's level 5 is past the account's: the client's check and the stand-in refuse the level-up.
                 HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
-                Assert.Equal(new int[] { 6, 2, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
+                Assert.Equal((false, ECliRetCode.ECRC_HERO_LEVEL_FULL), (w.Global("capped"), w.Global("levelCode")));
+                Assert.Equal(new int[] { 5, 2, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
                 // An equipment bought from shop 3 with gold comes into the bag, and the hero wears it on its part; a
                 // part it wears nothing on can't be levelled up.
                 // The hero screen's attributes, those of the attribute table.
@@ -69,7 +72,7 @@ namespace Game.Tests.Start
                     + "Client.UIProxy:SetItemInfoWithoutAttachPoint(fragments, CoreProxy.GetItemConf(frag), Player.Instance:GetItemCount(frag), 0, false, nil, "
                     + "core.TableMgr.HeroEvolutionTable:GetHeroEvolutionCfg(h.m_wStarLevel + 1).m_dwNeededSoulNum)\n"
                     + "Client.UIProxy:ShowGetItemTip(5001, 2)", "fragments");
-                Assert.Equal("6", JobWorld.Label((GameObject)w.Global("head"), "Lv/Number"));
+                Assert.Equal("5", JobWorld.Label((GameObject)w.Global("head"), "Lv/Number"));
                 Assert.Equal(BRAVANIA.MultiLang.GetTextF("[FF0000]{0}[-]/{1}", 0, 40), JobWorld.Label((GameObject)w.Global("fragments"), "Number02"));
                 Assert.Equal(BRAVANIA.Client.UIProxy.GetItemString("小还丹", 2), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
             }

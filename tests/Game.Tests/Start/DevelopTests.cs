@@ -118,6 +118,26 @@ namespace Game.Tests.Start
                 Assert.Equal(nAttack + 7, fAttack());
                 w.Lua("again = Friendship.CanPromoteFriendship(1001, 1002)", "again");
                 Assert.Equal(false, w.Global("again"));
+                // The hero's yoke with 1002 (YokeSkillSet.txt) goes up to 1002's star for HeroEvolution.txt's 100 gold; the
+                // hero's suit to suit.txt's first row, whose attack (KungfuGrowExtra.txt) counts. A second of each is
+                // refused and keeps the hero's yoke and suit.
+                w.Lua("yoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nsuit = acc.HeroDevelop:CanSuitNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 1002)\nacc.HeroDevelop:LevelupSuitReq(1001)", "suit");
+                Assert.Equal((true, true), ((bool)w.Global("yoke"), (bool)w.Global("suit")));
+                Assert.True(w.FramesUntil(() => w.Core.Account.HeroDevelop.GetYokeLevel(1001, 1002) == 1 && w.Core.Account.HeroDevelop.GetCurrentSuitLevel(1001) == 1));
+                Assert.Equal((nAttack + 7 + 30, 9800ul), (fAttack(), BRAVANIA.Player.Instance.GetGold()));
+                w.Lua("yoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nsuit = acc.HeroDevelop:CanSuitNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 1002)\nacc.HeroDevelop:LevelupSuitReq(1001)", "suit");
+                Assert.Equal((false, false), ((bool)w.Global("yoke"), (bool)w.Global("suit")));
+                // Role 2 is called for ten of its fragments (shop 4's goods 7) and HeroEvolution.txt's 1000 gold; a second
+                // call is refused.
+                w.Lua("called = {}\nPlayer.Instance:RegisterLuaHandler(MessageType.HeroCalling, function(m) called[#called + 1] = m.Code end)\n"
+                    + "unheld = acc.HeroDevelop:CanHeroCalling(2)\nacc.ShopBag:SendShopBuyGoodsReq(4, 7, 3, 1)", "unheld");
+                Assert.Equal(ECliRetCode.ECRC_HERO_NOT_ENOUGH_SOUL, w.Global("unheld"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5003) == 10));
+                w.Lua("if acc.HeroDevelop:CanHeroCalling(2) == ECliRetCode.ECRC_SUCCESS then acc.HeroDevelop:HeroCalling(2) end\nacc.HeroDevelop:HeroCalling(2)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("called")).Values.Count == 2));
+                Assert.Equal(new object[] { ECliRetCode.ECRC_SUCCESS, ECliRetCode.ECRC_HERO_NOT_EXIST }, ((NLua.LuaTable)w.Global("called")).Values.Cast<object>());
+                Assert.Equal((1, 0u, 8700ul), (BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel, BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
+                Assert.Equal((1, 1), (w.Core.Account.HeroDevelop.GetYokeLevel(1001, 1002), w.Core.Account.HeroDevelop.GetCurrentSuitLevel(1001)));
             }
         }
 

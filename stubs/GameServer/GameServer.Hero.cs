@@ -1,0 +1,108 @@
+// Part of the game-server stand-in: the rest of hero development, answered from the account's held heroes and items
+// and the shipped tables, each changed hero sent back in PtcG2CNtf_UpdateHero:
+//   PtcC2GReq_LearnYokeSkill      the hero's yoke with another (YokeSkillSet.txt's row for the hero) up a level, not past
+//                          the other's star (ECRC_HERO_NO_STAR_LEVEL), paid with HeroEvolution.txt's YokeCostMoney of the
+//                          level; answered with all the hero's yokes
+//   PtcC2GReq_LevelupSuit  the hero's suit up to suit.txt's next row where its skills, kungfu level and equipment levels
+//                          reach the row's (ECRC_TABLE_ERROR past the rows, ECRC_HERO_LEVEL_NOT_ENOUGH short of them)
+//   PtcC2GReq_HeroCalling  a hero of the Role table the account doesn't own, for the fragments (useitem.txt's
+//                          EIUT_HERO_EVOLUTION item of the role) and gold HeroEvolution.txt's rows up to its star sum to,
+//                          made at the role's level and star (ECRC_HERO_NOT_ENOUGH_SOUL, ECRC_NOT_ENOUGH_GOLD)
+using System.Collections.Generic;
+using System.Linq;
+using OBBENOR;
+
+namespace GameServer
+{
+    public partial class CGameServer
+    {
+        private void AnswerHero(uint dwTcpLinkID, AccountInfo oAccount, CData oRequest, CProtocol oAnswer)
+        {
+            SortedDictionary<uint, HeroInfo> oHeroes = oAccount.m_oAccountSummary.m_oHeroList;
+            HeroInfo oHero = null;
+            switch (oAnswer)
+            {
+                case GameCore.PtcG2CAck_LearnYokeSkill oAck:
+                    oAck.m_eErrCode = LearnYoke(dwTcpLinkID, oAccount, (PtcC2GReq_LearnYokeSkill)oRequest, out oHero);
+                    oAck.m_oYokeSkill = oHero == null ? new SortedDictionary<uint, ushort>() : new SortedDictionary<uint, ushort>(oHero.m_oYokeSkill);
+                    break;
+                case GameCore.PtcG2CAck_LevelupSuit oAck:
+                    if (!oHeroes.TryGetValue(oAck.m_dwHeroID, out oHero))
+                    {
+                        oAck.m_eErrCode = ECliRetCode.ECRC_HERO_NOT_EXIST;
+                        break;
+                    }
+                    SuitCfg oSuit = m_oTableMgr.SuitTable.GetSuitCfg((ushort)(oHero.m_wSuitID + 1));
+                    ushort wEquipLevel = oHero.m_oEquipInfo.Count == 0 ? (ushort)0 : oHero.m_oEquipInfo.Values.Min(e => e.m_wEquipLevel);
+                    oAck.m_eErrCode = oSuit == null ? ECliRetCode.ECRC_TABLE_ERROR
+                        : oHero.m_oSkillLevel.Count(s => s.m_wSkillLevel >= oSuit.m_wSkillLevel) < oSuit.m_wSkillCount || oHero.m_wKungfuLevel < oSuit.m_wKungfuLevel
+                            || wEquipLevel < oSuit.m_wEquipLevel ? ECliRetCode.ECRC_HERO_LEVEL_NOT_ENOUGH : ECliRetCode.ECRC_SUCCESS;
+                    if (oAck.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
+                    {
+                        oAck.m_wSuitID = ++oHero.m_wSuitID;
+                    }
+                    else
+                    {
+                        oAck.m_wSuitID = oHero.m_wSuitID;
+                        oHero = null;
+                    }
+                    break;
+                case GameCore.PtcG2CAck_HeroCalling oAck:
+                    oAck.m_eErrCode = CallHero(dwTcpLinkID, oAccount, oAck.m_dwRoleID, out oHero);
+                    break;
+            }
+            if (oHero != null)
+            {
+                m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateHero { m_oHeroInfo = (HeroInfo)oHero.Clone() }, 0, true);
+            }
+        }
+
+        private ECliRetCode LearnYoke(uint dwTcpLinkID, AccountInfo oAccount, PtcC2GReq_LearnYokeSkill oReq, out HeroInfo oHero)
+        {
+            HeroInfo oYokeHero;
+            YokeSkillCfg oYoke = m_oTableMgr.YokeSkillTable.GetYokeSkillCfg(oReq.m_dwHeroID);
+            if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oReq.m_dwHeroID, out oHero)
+                || !oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oReq.m_dwYokeHeroID, out oYokeHero))
+            {
+                return ECliRetCode.ECRC_HERO_NOT_EXIST;
+            }
+            ushort wLevel;
+            oHero.m_oYokeSkill.TryGetValue(oReq.m_dwYokeHeroID, out wLevel);
+            HeroEvolutionCfg oCost = m_oTableMgr.HeroEvolutionTable.GetHeroEvolutionCfg((ushort)(wLevel + 1));
+            ECliRetCode eResult = oYoke == null || !oYoke.m_oYokeSkillMap.ContainsKey(oReq.m_dwYokeHeroID) || oCost == null ? ECliRetCode.ECRC_TABLE_ERROR
+                : oYokeHero.m_wStarLevel <= wLevel ? ECliRetCode.ECRC_HERO_NO_STAR_LEVEL
+                : PayGold(dwTcpLinkID, oAccount, (ulong)oCost.m_nYokeCostMoney);
+            if (eResult == ECliRetCode.ECRC_SUCCESS)
+            {
+                oHero.m_oYokeSkill[oReq.m_dwYokeHeroID] = (ushort)(wLevel + 1);
+            }
+            return eResult;
+        }
+
+        private ECliRetCode CallHero(uint dwTcpLinkID, AccountInfo oAccount, uint dwRoleID, out HeroInfo oHero)
+        {
+            oHero = null;
+            RoleTableCfg oRole = m_oTableMgr.RoleTable.GetRoleTableCfg(dwRoleID);
+            ItemUseCfg oFragment = m_oTableMgr.ItemUseTable.GetAllItemUseCfg().Values.FirstOrDefault(u => u.m_eUseType == EItemUseType.EIUT_HERO_EVOLUTION && u.m_dwNumerical == dwRoleID);
+            if (oRole == null || oFragment == null || oAccount.m_oAccountSummary.m_oHeroList.ContainsKey(dwRoleID))
+            {
+                return ECliRetCode.ECRC_HERO_NOT_EXIST;
+            }
+            List<HeroEvolutionCfg> oRows = m_oTableMgr.HeroEvolutionTable.GetAllHeroEvolutionCfg().Values.Where(r => r.m_wHeroStarLevel <= oRole.m_wStarLevel).ToList();
+            uint dwSouls = (uint)oRows.Sum(r => r.m_dwNeededSoulNum);
+            ulong qwGold = (ulong)oRows.Sum(r => r.m_nCostMoney);
+            if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < qwGold)
+            {
+                return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
+            }
+            if (!ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oFragment.m_dwItemID, dwSouls } }, false))
+            {
+                return ECliRetCode.ECRC_HERO_NOT_ENOUGH_SOUL;
+            }
+            PayGold(dwTcpLinkID, oAccount, qwGold);
+            oHero = new HeroInfo { m_dwTemplateID = dwRoleID, m_wLevel = oRole.m_wLevel, m_wStarLevel = oRole.m_wStarLevel, m_wKungfuLevel = (ushort)EQuality.QUALITY_WHITE };
+            oAccount.m_oAccountSummary.m_oHeroList[dwRoleID] = oHero;
+            return ECliRetCode.ECRC_SUCCESS;
+        }
+    }
+}

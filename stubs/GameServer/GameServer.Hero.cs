@@ -8,6 +8,9 @@
 //   PtcC2GReq_HeroCalling  a hero of the Role table the account doesn't own, for the fragments (useitem.txt's
 //                          EIUT_HERO_EVOLUTION item of the role) and gold HeroEvolution.txt's rows up to its star sum to,
 //                          made at the role's level and star (ECRC_HERO_NOT_ENOUGH_SOUL, ECRC_NOT_ENOUGH_GOLD)
+//   PtcC2GReq_ItemCompound an item made of its itemcompound.txt parts, taken from the bag, and its gold
+//                          (ECRC_ITEM_NOT_ENOUGH_ITEM, ECRC_NOT_ENOUGH_GOLD, ECRC_TABLE_ERROR with no row)
+//   PtcC2GReq_ItemDecompose       each item taken from the bag for the items itemdecompose.txt breaks it into
 using System.Collections.Generic;
 using System.Linq;
 using OBBENOR;
@@ -50,6 +53,12 @@ namespace GameServer
                 case GameCore.PtcG2CAck_HeroCalling oAck:
                     oAck.m_eErrCode = CallHero(dwTcpLinkID, oAccount, oAck.m_dwRoleID, out oHero);
                     break;
+                case PtcG2CAck_ItemCompound oAck:
+                    oAck.m_eErrCode = Compound(dwTcpLinkID, oAccount, ((PtcC2GReq_ItemCompound)oRequest).m_dwItemID);
+                    break;
+                case PtcG2CAck_ItemDecompose oAck:
+                    oAck.m_eErrCode = Decompose(dwTcpLinkID, oAccount, ((PtcC2GReq_ItemDecompose)oRequest).m_oItems);
+                    break;
             }
             if (oHero != null)
             {
@@ -77,6 +86,52 @@ namespace GameServer
                 oHero.m_oYokeSkill[oReq.m_dwYokeHeroID] = (ushort)(wLevel + 1);
             }
             return eResult;
+        }
+
+        // The item made of its itemcompound.txt parts and gold.
+        private ECliRetCode Compound(uint dwTcpLinkID, AccountInfo oAccount, uint dwItemID)
+        {
+            ItemCompoundCfg oCfg = m_oTableMgr.ItemCompoundTable.GetItemCompoundCfg(dwItemID);
+            if (oCfg == null)
+            {
+                return ECliRetCode.ECRC_TABLE_ERROR;
+            }
+            if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)oCfg.m_nGold)
+            {
+                return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
+            }
+            SortedDictionary<uint, uint> oParts = new SortedDictionary<uint, uint>();
+            oCfg.m_oCompoundItem.ForEach(p => oParts[p.m_dwItemID] = (oParts.ContainsKey(p.m_dwItemID) ? oParts[p.m_dwItemID] : 0) + p.m_wItemDelta);
+            if (!ChangeItems(dwTcpLinkID, oAccount, oParts, false))
+            {
+                return ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
+            }
+            PayGold(dwTcpLinkID, oAccount, (ulong)oCfg.m_nGold);
+            ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { dwItemID, 1 } }, true);
+            return ECliRetCode.ECRC_SUCCESS;
+        }
+
+        // Each item taken for itemdecompose.txt's items it breaks into.
+        private ECliRetCode Decompose(uint dwTcpLinkID, AccountInfo oAccount, SortedDictionary<uint, ushort> oItems)
+        {
+            SortedDictionary<uint, uint> oTaken = new SortedDictionary<uint, uint>();
+            SortedDictionary<uint, uint> oGiven = new SortedDictionary<uint, uint>();
+            foreach (KeyValuePair<uint, ushort> kv in oItems)
+            {
+                ItemDecomposeCfg oCfg = m_oTableMgr.ItemDecomposeTable.GetItemDecomposeCfg(kv.Key);
+                if (oCfg == null)
+                {
+                    return ECliRetCode.ECRC_TABLE_ERROR;
+                }
+                oTaken[kv.Key] = kv.Value;
+                oGiven[oCfg.m_dwDstItemID] = (oGiven.ContainsKey(oCfg.m_dwDstItemID) ? oGiven[oCfg.m_dwDstItemID] : 0) + (uint)oCfg.m_wDstItemCount * kv.Value;
+            }
+            if (!ChangeItems(dwTcpLinkID, oAccount, oTaken, false))
+            {
+                return ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
+            }
+            ChangeItems(dwTcpLinkID, oAccount, oGiven, true);
+            return ECliRetCode.ECRC_SUCCESS;
         }
 
         private ECliRetCode CallHero(uint dwTcpLinkID, AccountInfo oAccount, uint dwRoleID, out HeroInfo oHero)

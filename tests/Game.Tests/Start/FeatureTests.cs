@@ -75,6 +75,17 @@ namespace Game.Tests.Start
                 Assert.Equal("5", JobWorld.Label((GameObject)w.Global("head"), "Lv/Number"));
                 Assert.Equal(BRAVANIA.MultiLang.GetTextF("[FF0000]{0}[-]/{1}", 0, 40), JobWorld.Label((GameObject)w.Global("fragments"), "Number02"));
                 Assert.Equal(BRAVANIA.Client.UIProxy.GetItemString("小还丹", 2), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
+                // Two bought 5001 and 100 gold make a 5002 (item/itemcompound.txt); a second is refused with none left; the
+                // 5002 breaks into a 5001 (item/itemdecompose.txt).
+                (ulong qwGold, uint dwMedicine) = (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001));
+                w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 2)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 2));
+                w.Lua("acc.ItemBag:ItemCompoundReq(5002, 0)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 1));
+                w.Lua("acc.ItemBag:ItemCompoundReq(5002, 0)\nlocal parts = luanet.import_type('System.Activator').CreateInstance(luanet.import_type('System.Type').GetType('System.Collections.Generic.SortedDictionary`2[[System.UInt32],[System.UInt16]], System.Collections'))\n"
+                    + "parts:Add(5002, 1)\nacc.ItemBag:ItemDecomposeReq(parts, nil)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 0));
+                Assert.Equal((qwGold - 200 - 100, dwMedicine + 1), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
             }
         }
 

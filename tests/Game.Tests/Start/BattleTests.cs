@@ -30,6 +30,12 @@ namespace Game.Tests.Start
                 Assert.True(w.Host.Run(20f, () => GameObject.Find("UI_Story(Clone)") != null));
                 GameObject oClickable = GameObject.Find("UI_Story(Clone)").transform.Find("ClickableArea").gameObject;
                 Assert.True(w.Host.Run(5f, () => { UICamera.Notify(oClickable, "OnClick", null); return !StoryPlayer.Instance.IsPlaying(); }));
+                // A swap from 1001 to 1002 chains (herochain.txt's row), as the battle UI's change message carries it.
+                HeroChainConf oChain = null;
+                oCore.MessageDispatcher.AddHandler(core.message.MessageType.HeroChange, m => oChain = ((HeroChangeMessage)m).ChainConf);
+                Assert.Equal(EChangeHeroResult.Success, w.Lua("swapped = acc:ChangeHero(1002, false, false)", "swapped"));
+                Assert.True(w.FramesUntil(() => oChain != null));
+                Assert.Equal((1001u, 1002u), (oChain.m_dwPreHeroID, oChain.m_dwNextHeroID));
                 // The stand-in opened openfeature.txt's assist and auto features: two clicks of the mode button go from
                 // normal through assist to auto, which hands the hero to its auto-play AI (the "autoplay" machine).
                 GameObject oAuto = PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;

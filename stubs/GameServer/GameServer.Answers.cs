@@ -133,6 +133,7 @@ namespace GameServer
                     oCfgMgr.AddProtocolHandlerDelegate(dwID, (id, p, r) => Answer((CData)p, (CProtocol)oAnswerTemplate.CreateData()));
                 }
             }
+            RegisterHero(oCfgMgr);
         }
 
         // The one Ptc?2CAck_Foo, whichever server sends it.
@@ -443,6 +444,7 @@ namespace GameServer
                 return;
             }
             AnswerQuiz(dwTcpLinkID, CurAccountID(), roArg, roRes);
+            AnswerHeroRpc(dwTcpLinkID, oAccount, roArg, roRes);
             SortedDictionary<uint, HeroInfo> oHeroes = oAccount.m_oAccountSummary.m_oHeroList;
             HeroInfo oHero = null;
             switch (roArg)

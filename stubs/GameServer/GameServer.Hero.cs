@@ -11,6 +11,10 @@
 //   PtcC2GReq_ItemCompound an item made of its itemcompound.txt parts, taken from the bag, and its gold
 //                          (ECRC_ITEM_NOT_ENOUGH_ITEM, ECRC_NOT_ENOUGH_GOLD, ECRC_TABLE_ERROR with no row)
 //   PtcC2GReq_ItemDecompose       each item taken from the bag for the items itemdecompose.txt breaks it into
+//   RpcC2GReq_FashionCompound     a fashion (item/Fashion.txt) into its hero's wardrobe, or a star up, for the gold and
+//                          items of item/FashionCompound.txt's row of the star (ECRC_TABLE_ERROR past its rows)
+//   PtcC2GReq_PutOnFashion, PtcC2GReq_TakeOffFashion   the fashion of the hero's wardrobe held worn or taken off (the
+//                          client wears it at once and waits for no answer)
 using System.Collections.Generic;
 using System.Linq;
 using OBBENOR;
@@ -19,6 +23,83 @@ namespace GameServer
 {
     public partial class CGameServer
     {
+        // Called after the other answers are registered.
+        private void RegisterHero(CServerProtocolCfgMgr oCfgMgr)
+        {
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_PutOnFashion.PROTOCOL_TYPE, (id, p, r) => WearFashion(((PtcC2GReq_PutOnFashion)p).m_dwFashionID, true));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_TakeOffFashion.PROTOCOL_TYPE, (id, p, r) => WearFashion(((PtcC2GReq_TakeOffFashion)p).m_dwFashionID, false));
+        }
+
+        private void WearFashion(uint dwFashionID, bool bPutOn)
+        {
+            AccountInfo oAccount;
+            HeroInfo oHero;
+            FashionCfg oCfg = m_oTableMgr.FashionTable.GetFashionCfg(dwFashionID);
+            if (m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount) && oCfg != null
+                && oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oCfg.m_dwHeroID, out oHero) && oHero.m_oWardrobe.ContainsKey(dwFashionID))
+            {
+                oHero.m_dwFashionID = bPutOn ? dwFashionID : 0;
+            }
+        }
+
+        // The hero RPCs of this part, answered in their result.
+        private void AnswerHeroRpc(uint dwTcpLinkID, AccountInfo oAccount, CData roArg, CData roRes)
+        {
+            if (roArg is FashionIDArg oFashion)
+            {
+                ((FashionResultRes)roRes).m_eResult = CompoundFashion(dwTcpLinkID, oAccount, oFashion.m_dwFashionID);
+            }
+        }
+
+        private ECliRetCode CompoundFashion(uint dwTcpLinkID, AccountInfo oAccount, uint dwFashionID)
+        {
+            FashionCfg oCfg = m_oTableMgr.FashionTable.GetFashionCfg(dwFashionID);
+            HeroInfo oHero;
+            if (oCfg == null || !oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oCfg.m_dwHeroID, out oHero))
+            {
+                return ECliRetCode.ECRC_HERO_NOT_EXIST;
+            }
+            FashionInfo oHeld;
+            oHero.m_oWardrobe.TryGetValue(dwFashionID, out oHeld);
+            ushort wStar = (ushort)(oHeld == null ? 1 : oHeld.m_wStarCount + 1);
+            TxtTabFile oFile = new TxtTabFile(false);
+            oFile.LoadContent(new CTextFileReader().ReadFile(Program.DataFolder() + "Tables/item/FashionCompound.txt"));
+            for (int i = 0; i < oFile.GetRowCount(); i++)
+            {
+                uint dwID, dwItemID;
+                ushort wRowStar, wItemDelta;
+                int nGold;
+                oFile.GetValue(i, "ID", 0u, out dwID);
+                oFile.GetValue(i, "Star", (ushort)0, out wRowStar);
+                if (dwID != dwFashionID || wRowStar != wStar)
+                {
+                    continue;
+                }
+                oFile.GetValue(i, "Gold", 0, out nGold);
+                oFile.GetValue(i, "CompoundItemID", 0u, out dwItemID);
+                oFile.GetValue(i, "CompoundItemDelta", (ushort)0, out wItemDelta);
+                if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)nGold)
+                {
+                    return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
+                }
+                if (dwItemID != 0 && !ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { dwItemID, wItemDelta } }, false))
+                {
+                    return ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
+                }
+                PayGold(dwTcpLinkID, oAccount, (ulong)nGold);
+                if (oHeld == null)
+                {
+                    oHero.m_oWardrobe[dwFashionID] = new FashionInfo { m_dwID = dwFashionID, m_wStarCount = 1 };
+                }
+                else
+                {
+                    oHeld.m_wStarCount++;
+                }
+                return ECliRetCode.ECRC_SUCCESS;
+            }
+            return ECliRetCode.ECRC_TABLE_ERROR;
+        }
+
         private void AnswerHero(uint dwTcpLinkID, AccountInfo oAccount, CData oRequest, CProtocol oAnswer)
         {
             SortedDictionary<uint, HeroInfo> oHeroes = oAccount.m_oAccountSummary.m_oHeroList;

@@ -11,6 +11,8 @@
 //   PtcC2GReq_ItemCompound an item made of its itemcompound.txt parts, taken from the bag, and its gold
 //                          (ECRC_ITEM_NOT_ENOUGH_ITEM, ECRC_NOT_ENOUGH_GOLD, ECRC_TABLE_ERROR with no row)
 //   PtcC2GReq_ItemDecompose       each item taken from the bag for the items itemdecompose.txt breaks it into
+//   PtcC2GReq_HeroDecompose       hero fragments taken from the bag for global.txt's HeroDecomposeItemID, herodecompose.txt's
+//                          ItemCount a fragment
 //   RpcC2GReq_FashionCompound     a fashion (item/Fashion.txt) into its hero's wardrobe, or a star up, for the gold and
 //                          items of item/FashionCompound.txt's row of the star (ECRC_TABLE_ERROR past its rows)
 //   PtcC2GReq_PutOnFashion, PtcC2GReq_TakeOffFashion   the fashion of the hero's wardrobe held worn or taken off (the
@@ -137,6 +139,9 @@ namespace GameServer
                 case PtcG2CAck_ItemCompound oAck:
                     oAck.m_eErrCode = Compound(dwTcpLinkID, oAccount, ((PtcC2GReq_ItemCompound)oRequest).m_dwItemID);
                     break;
+                case GameCore.PtcG2CAck_HeroDecompose oAck:
+                    oAck.m_eErrCode = DecomposeFragments(dwTcpLinkID, oAccount, ((PtcC2GReq_HeroDecompose)oRequest).m_oHeroFragment);
+                    break;
                 case PtcG2CAck_ItemDecompose oAck:
                     oAck.m_eErrCode = Decompose(dwTcpLinkID, oAccount, ((PtcC2GReq_ItemDecompose)oRequest).m_oItems);
                     break;
@@ -212,6 +217,27 @@ namespace GameServer
                 return ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
             }
             ChangeItems(dwTcpLinkID, oAccount, oGiven, true);
+            return ECliRetCode.ECRC_SUCCESS;
+        }
+
+        // Hero fragments taken for global.txt's HeroDecomposeItemID, herodecompose.txt's ItemCount a fragment.
+        private ECliRetCode DecomposeFragments(uint dwTcpLinkID, AccountInfo oAccount, SortedDictionary<uint, ushort> oFragments)
+        {
+            uint dwGiven = 0;
+            foreach (KeyValuePair<uint, ushort> kv in oFragments)
+            {
+                HeroDecomposeCfg oCfg = m_oTableMgr.HeroDecomposeTable.GetHeroDecomposeCfg(kv.Key);
+                if (oCfg == null)
+                {
+                    return ECliRetCode.ECRC_TABLE_ERROR;
+                }
+                dwGiven += (uint)oCfg.m_wItemCount * kv.Value;
+            }
+            if (!ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oFragments.ToDictionary(kv => kv.Key, kv => (uint)kv.Value)), false))
+            {
+                return ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
+            }
+            ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_dwHeroDecomposeItemID, dwGiven } }, true);
             return ECliRetCode.ECRC_SUCCESS;
         }
 

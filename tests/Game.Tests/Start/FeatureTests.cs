@@ -86,6 +86,14 @@ namespace Game.Tests.Start
                     + "parts:Add(5002, 1)\nacc.ItemBag:ItemDecomposeReq(parts, nil)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 0));
                 Assert.Equal((qwGold - 200 - 100, dwMedicine + 1), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
+                // A bought fragment of 1001 breaks into herodecompose.txt's two 5100 (global.txt's HeroDecomposeItemID).
+                w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 2, 1, 1)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 1));
+                Assert.Equal(2, BRAVANIA.Player.Instance.GetHeroDevelop().GetHeroFragmentExchangeValue(5002));
+                w.Lua("local fragments = luanet.import_type('System.Activator').CreateInstance(luanet.import_type('System.Type').GetType('System.Collections.Generic.SortedDictionary`2[[System.UInt32],[System.UInt16]], System.Collections'))\n"
+                    + "fragments:Add(5002, 1)\nacc.HeroDevelop:HeroDecompose(fragments)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5100) == 2));
+                Assert.Equal(0u, BRAVANIA.Player.Instance.GetItemCount(5002));
             }
         }
 

@@ -10,6 +10,9 @@
 //                          made at the role's level and star (ECRC_HERO_NOT_ENOUGH_SOUL, ECRC_NOT_ENOUGH_GOLD)
 //   PtcC2GReq_ItemCompound an item made of its itemcompound.txt parts, taken from the bag, and its gold
 //                          (ECRC_ITEM_NOT_ENOUGH_ITEM, ECRC_NOT_ENOUGH_GOLD, ECRC_TABLE_ERROR with no row)
+//   PtcC2GReq_AwakeEquip, PtcC2GReq_AwakeKungfu   the hero's exclusive equipment or kungfu (heroawake.txt's) at level
+//                          1, once, for its item's compound (itemcompound.txt's parts and gold)
+//   PtcC2GReq_HeroAwake    a hero with both, at heroawake.txt's AwakeNeedLevel, awake
 //   PtcC2GReq_ItemDecompose       each item taken from the bag for the items itemdecompose.txt breaks it into
 //   PtcC2GReq_HeroDecompose       hero fragments taken from the bag for global.txt's HeroDecomposeItemID, herodecompose.txt's
 //                          ItemCount a fragment
@@ -138,6 +141,31 @@ namespace GameServer
                     break;
                 case PtcG2CAck_ItemCompound oAck:
                     oAck.m_eErrCode = Compound(dwTcpLinkID, oAccount, ((PtcC2GReq_ItemCompound)oRequest).m_dwItemID);
+                    if (oAck.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
+                    {
+                        ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { ((PtcC2GReq_ItemCompound)oRequest).m_dwItemID, 1 } }, true);
+                    }
+                    break;
+                case PtcG2CAck_AwakeEquip oAck:
+                    oAck.m_eErrCode = AwakeExclusive(dwTcpLinkID, oAccount, oAck.m_dwHeroID, true);
+                    break;
+                case PtcG2CAck_AwakeKungfu oAck:
+                    oAck.m_eErrCode = AwakeExclusive(dwTcpLinkID, oAccount, oAck.m_dwHeroID, false);
+                    break;
+                case GameCore.PtcG2CAck_HeroAwake oAck:
+                    HeroAwakeCfg oAwake = m_oTableMgr.HeroAwakeTable.GetHeroAwakeCfg(oAck.m_dwHeroID);
+                    oAck.m_eErrCode = !oHeroes.TryGetValue(oAck.m_dwHeroID, out oHero) || oHero.m_bIsAwake ? ECliRetCode.ECRC_HERO_NOT_EXIST
+                        : oAwake == null ? ECliRetCode.ECRC_TABLE_ERROR
+                        : oHero.m_wLevel < oAwake.m_wAwakeNeedLevel || oHero.m_wExclusiveEquipLevel == 0 || oHero.m_wExclusiveKungfuLevel == 0 ? ECliRetCode.ECRC_HERO_LEVEL_NOT_ENOUGH
+                        : ECliRetCode.ECRC_SUCCESS;
+                    if (oAck.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
+                    {
+                        oHero.m_bIsAwake = true;
+                    }
+                    else
+                    {
+                        oHero = null;
+                    }
                     break;
                 case GameCore.PtcG2CAck_HeroDecompose oAck:
                     oAck.m_eErrCode = DecomposeFragments(dwTcpLinkID, oAccount, ((PtcC2GReq_HeroDecompose)oRequest).m_oHeroFragment);
@@ -174,7 +202,32 @@ namespace GameServer
             return eResult;
         }
 
-        // The item made of its itemcompound.txt parts and gold.
+        // The hero's exclusive equipment or kungfu (heroawake.txt's item) at level 1, made of the item's compound.
+        private ECliRetCode AwakeExclusive(uint dwTcpLinkID, AccountInfo oAccount, uint dwHeroID, bool bEquip)
+        {
+            HeroInfo oHero;
+            HeroAwakeCfg oAwake = m_oTableMgr.HeroAwakeTable.GetHeroAwakeCfg(dwHeroID);
+            if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(dwHeroID, out oHero) || oAwake == null)
+            {
+                return ECliRetCode.ECRC_HERO_NOT_EXIST;
+            }
+            if ((bEquip ? oHero.m_wExclusiveEquipLevel : oHero.m_wExclusiveKungfuLevel) > 0)
+            {
+                return ECliRetCode.ECRC_FAIL;
+            }
+            ECliRetCode eResult = Compound(dwTcpLinkID, oAccount, bEquip ? oAwake.m_dwExclusiveEquip : oAwake.m_dwExclusiveKungfu);
+            if (eResult == ECliRetCode.ECRC_SUCCESS && bEquip)
+            {
+                oHero.m_wExclusiveEquipLevel = 1;
+            }
+            else if (eResult == ECliRetCode.ECRC_SUCCESS)
+            {
+                oHero.m_wExclusiveKungfuLevel = 1;
+            }
+            return eResult;
+        }
+
+        // What the item is made of, its itemcompound.txt parts and gold, taken.
         private ECliRetCode Compound(uint dwTcpLinkID, AccountInfo oAccount, uint dwItemID)
         {
             ItemCompoundCfg oCfg = m_oTableMgr.ItemCompoundTable.GetItemCompoundCfg(dwItemID);
@@ -193,7 +246,6 @@ namespace GameServer
                 return ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
             }
             PayGold(dwTcpLinkID, oAccount, (ulong)oCfg.m_nGold);
-            ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { dwItemID, 1 } }, true);
             return ECliRetCode.ECRC_SUCCESS;
         }
 

@@ -94,6 +94,16 @@ namespace Game.Tests.Start
                     + "fragments:Add(5002, 1)\nacc.HeroDevelop:HeroDecompose(fragments)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5100) == 2));
                 Assert.Equal(0u, BRAVANIA.Player.Instance.GetItemCount(5002));
+                // 1001's exclusive equipment and kungfu (heroawake.txt) come for their compounds' 300 gold each, a second
+                // equipment is refused; with both, at level 5, the hero awakes.
+                qwGold = BRAVANIA.Player.Instance.GetGold();
+                w.Lua("canAwake = acc.HeroDevelop:CanAwakeEquip(1001) and acc.HeroDevelop:CanAwakeKungfu(1001)\nacc.HeroDevelop:AwakeEquipReq(1001)\nacc.HeroDevelop:AwakeKungfuReq(1001)", "canAwake");
+                Assert.Equal(true, w.Global("canAwake"));
+                Func<HeroInfo> fHero = () => w.Core.Account.GetRawSingleHero(1001);
+                Assert.True(w.FramesUntil(() => fHero().m_wExclusiveEquipLevel == 1 && fHero().m_wExclusiveKungfuLevel == 1));
+                w.Lua("acc.HeroDevelop:AwakeEquipReq(1001)\nacc.HeroDevelop:HeroAwakeReq(1001)");
+                Assert.True(w.FramesUntil(() => fHero().m_bIsAwake));
+                Assert.Equal(qwGold - 600, BRAVANIA.Player.Instance.GetGold());
             }
         }
 

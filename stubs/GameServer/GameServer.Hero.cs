@@ -20,6 +20,8 @@
 //                          items of item/FashionCompound.txt's row of the star (ECRC_TABLE_ERROR past its rows)
 //   PtcC2GReq_PutOnFashion, PtcC2GReq_TakeOffFashion   the fashion of the hero's wardrobe held worn or taken off (the
 //                          client wears it at once and waits for no answer)
+//   PtcC2GReq_BuyNeidan    the account's next neidan, paid at common/neidangenarate.txt's row, told in
+//                          PtcG2CNtf_GiveNeidan (nothing past its rows or unpaid)
 using System.Collections.Generic;
 using System.Linq;
 using OBBENOR;
@@ -33,6 +35,35 @@ namespace GameServer
         {
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_PutOnFashion.PROTOCOL_TYPE, (id, p, r) => WearFashion(((PtcC2GReq_PutOnFashion)p).m_dwFashionID, true));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_TakeOffFashion.PROTOCOL_TYPE, (id, p, r) => WearFashion(((PtcC2GReq_TakeOffFashion)p).m_dwFashionID, false));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_BuyNeidan.PROTOCOL_TYPE, (id, p, r) => BuyNeidan());
+        }
+
+        // The account's next neidan, paid at common/neidangenarate.txt's row for it, told in PtcG2CNtf_GiveNeidan; nothing
+        // past its rows or unpaid.
+        private void BuyNeidan()
+        {
+            AccountInfo oAccount;
+            if (!m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount))
+            {
+                return;
+            }
+            List<NeidanData> oStore = oAccount.m_oAccountSummary.m_oNeidanStore;
+            NeidanGenarateCfg oCfg = m_oTableMgr.NeidanGenarateTable.GetNeidanGenarateCfg((uint)oStore.Count + 1);
+            YuanBao oYuanBao = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
+            if (oCfg == null || oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)oCfg.m_nGold
+                || oYuanBao.m_qwSystemPresentYuanBao - oYuanBao.m_qwUseSystemYuanBao < oCfg.m_dwYuanbao
+                || !ChangeItems(m_dwCurTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oCfg.m_oItems.ToDictionary(i => i.m_dwItemID, i => (uint)i.m_wItemDelta)), false))
+            {
+                return;
+            }
+            PayGold(m_dwCurTcpLinkID, oAccount, (ulong)oCfg.m_nGold);
+            if (oCfg.m_dwYuanbao > 0)
+            {
+                PayYuanBao(m_dwCurTcpLinkID, oAccount, oCfg.m_dwYuanbao);
+            }
+            NeidanData oNeidan = new NeidanData { m_dwLevel = 1 };
+            oStore.Add(oNeidan);
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_GiveNeidan { m_dwNeidanID = (uint)oStore.Count, m_oNeidanData = (NeidanData)oNeidan.Clone() }, 0, true);
         }
 
         private void WearFashion(uint dwFashionID, bool bPutOn)

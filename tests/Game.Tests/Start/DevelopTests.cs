@@ -98,6 +98,12 @@ namespace Game.Tests.Start
                 Assert.Equal(new object[] { ECliRetCode.ECRC_MERIDIAN_AIR_SUCCESS, ECliRetCode.ECRC_MERIDIAN_SUCCESS, ECliRetCode.ECRC_MERIDIAN_LOW_HERO_LEVEL },
                     ((NLua.LuaTable)w.Global("meridian")).Values.Cast<object>());
                 Assert.Equal(4, BRAVANIA.Player.Instance.GetHeroInfo(1001).m_nMeridianAir);
+                // The first neidan (common/neidangenarate.txt) is bought for 1000 gold; there is no second to buy.
+                ulong qwGold = w.Core.Account.GetGold();
+                w.Lua("Neidan = acc.HeroDevelop.Neidan\ncanBuy = Neidan:CanBuyNeidan()\nNeidan:BuyNeidan(1)", "canBuy");
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("canBuy"));
+                Assert.True(w.FramesUntil(() => w.Core.Account.AccountInfo.m_oAccountSummary.m_oNeidanStore.Count == 1 && w.Core.Account.GetGold() == qwGold - 1000));
+                Assert.Equal(ECliRetCode.ECRC_NEIDAN_GOT_MAX, w.Lua("full = Neidan:CanBuyNeidan()", "full"));
             }
         }
 

@@ -20,8 +20,14 @@
 //                          items of item/FashionCompound.txt's row of the star (ECRC_TABLE_ERROR past its rows)
 //   PtcC2GReq_PutOnFashion, PtcC2GReq_TakeOffFashion   the fashion of the hero's wardrobe held worn or taken off (the
 //                          client wears it at once and waits for no answer)
+//   RpcC2GReq_CollateralsExChangeItem   meridian air (1100) for global.txt's CollateralsItemID, its
+//                          CollateralsItemExchangeCount an item
+//   RpcC2GReq_CollateralsUp       the hero's collaterals stage (collaterals.txt's rows of the role's CollateralsRoleID)
+//                          fed its CollateralsCost of those items up to its total, then the next stage; answered with
+//                          the hero's collaterals (ECRC_COLLATERALS_ITEM_NOT_ENOUGH, ECRC_COLLATERALS_CANNOT_UP)
 //   PtcC2GReq_BuyNeidan    the account's next neidan, paid at common/neidangenarate.txt's row, told in
 //                          PtcG2CNtf_GiveNeidan (nothing past its rows or unpaid)
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using OBBENOR;
@@ -85,6 +91,67 @@ namespace GameServer
             {
                 ((FashionResultRes)roRes).m_eResult = CompoundFashion(dwTcpLinkID, oAccount, oFashion.m_dwFashionID);
             }
+            else if (roArg is CollateralsExChangeItemArg oExchange)
+            {
+                // Meridian air (item 1100), global.txt's CollateralsItemExchangeCount a collaterals item.
+                GlobalCfg oGlobal = m_oTableMgr.GlobalTable.GetGlobalCfg(1);
+                bool bPaid = oExchange.m_dwItemCount > 0 && ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { 1100, oGlobal.m_dwCollateralsItemExchangeCount * oExchange.m_dwItemCount } }, false);
+                if (bPaid)
+                {
+                    ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oGlobal.m_dwCollateralsItemID, oExchange.m_dwItemCount } }, true);
+                }
+                ((CollateralsExChangeItemRes)roRes).m_eResult = bPaid ? ECliRetCode.ECRC_SUCCESS : ECliRetCode.ECRC_MERIDIAN_AIR_NOT_ENOUGH;
+            }
+            else if (roArg is CollateralsUpArg oUp)
+            {
+                CollateralsUpRes oUpRes = (CollateralsUpRes)roRes;
+                oUpRes.m_eResult = CollateralsUp(dwTcpLinkID, oAccount, oUp.m_dwRoleID);
+                HeroInfo oHero;
+                if (oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oUp.m_dwRoleID, out oHero))
+                {
+                    oUpRes.m_oCollateralsInfo = (CollateralsInfo)oHero.m_oCollateralsInfo.Clone();
+                }
+            }
+        }
+
+        // The hero's collaterals stage (collaterals.txt's row of the role's CollateralsRoleID and the stage's index) takes
+        // its CollateralsCost of global.txt's CollateralsItemID, up to its CollateralsTotalCost; the next stage follows a
+        // full one.
+        private ECliRetCode CollateralsUp(uint dwTcpLinkID, AccountInfo oAccount, uint dwRoleID)
+        {
+            HeroInfo oHero;
+            if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(dwRoleID, out oHero))
+            {
+                return ECliRetCode.ECRC_HERO_NOT_EXIST;
+            }
+            CollateralsInfo oInfo = oHero.m_oCollateralsInfo;
+            CollateralsCfg oCfg = m_oTableMgr.CollateralsTable.GetCollateralsCfg(m_oTableMgr.RoleTable.GetRoleTableCfg(dwRoleID).m_dwCollateralsRoleID);
+            oInfo.m_dwIndex = Math.Max(oInfo.m_dwIndex, 1);
+            CollateralsDataCfg oStage;
+            if (oCfg == null || !oCfg.m_oDataCfgMap.TryGetValue(oInfo.m_dwIndex, out oStage))
+            {
+                return ECliRetCode.ECRC_COLLATERALS_CONFIG_NOT_EXIST;
+            }
+            if (oInfo.m_dwCurrentCost >= oStage.m_dwTotalCost && oCfg.m_oDataCfgMap.TryGetValue(oInfo.m_dwIndex + 1, out oStage))
+            {
+                oInfo.m_dwIndex++;
+                oInfo.m_dwCurrentCost = 0;
+            }
+            if (oHero.m_wLevel < oStage.m_dwHeroLevel)
+            {
+                return ECliRetCode.ECRC_HERO_LEVEL_NOT_ENOUGH;
+            }
+            if (oInfo.m_dwCurrentCost >= oStage.m_dwTotalCost)
+            {
+                return ECliRetCode.ECRC_COLLATERALS_CANNOT_UP;
+            }
+            if (!ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_dwCollateralsItemID, oStage.m_dwCost } }, false))
+            {
+                return ECliRetCode.ECRC_COLLATERALS_ITEM_NOT_ENOUGH;
+            }
+            oInfo.m_dwCurrentCost += oStage.m_dwCost;
+            oInfo.m_dwTotalCost += oStage.m_dwCost;
+            return ECliRetCode.ECRC_SUCCESS;
         }
 
         private ECliRetCode CompoundFashion(uint dwTcpLinkID, AccountInfo oAccount, uint dwFashionID)

@@ -104,6 +104,17 @@ namespace Game.Tests.Start
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("canBuy"));
                 Assert.True(w.FramesUntil(() => w.Core.Account.AccountInfo.m_oAccountSummary.m_oNeidanStore.Count == 1 && w.Core.Account.GetGold() == qwGold - 1000));
                 Assert.Equal(ECliRetCode.ECRC_NEIDAN_GOT_MAX, w.Lua("full = Neidan:CanBuyNeidan()", "full"));
+                // The two air left become two collaterals items (global.txt); with its first meridian full, 1001's collaterals
+                // stage (collaterals.txt) takes one a time up to its two, its attack counting; a third is refused.
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Lua("exchanged = acc.HeroDevelop:DoCollateralsExchange(2)", "exchanged"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5101) == 2 && BRAVANIA.Player.Instance.GetItemCount(1100) == 0));
+                Func<uint> fCost = () => BRAVANIA.Player.Instance.GetHeroInfo(1001).m_oCollateralsInfo.m_dwCurrentCost;
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Lua("up = acc.HeroDevelop:DoCollateralsUp(1001)", "up"));
+                Assert.True(w.FramesUntil(() => fCost() == 1));
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Lua("up = nil\nup = acc.HeroDevelop:DoCollateralsUp(1001)", "up"));
+                Assert.True(w.FramesUntil(() => fCost() == 2));
+                Assert.Equal((nAttack + 20 + 10, 0u), (fAttack(), BRAVANIA.Player.Instance.GetItemCount(5101)));
+                Assert.Equal(ECliRetCode.ECRC_COLLATERALS_CANNOT_UP, w.Lua("up = nil\nup = acc.HeroDevelop:DoCollateralsUp(1001)", "up"));
             }
         }
 

@@ -13,6 +13,8 @@
 //   PtcC2GReq_AwakeEquip, PtcC2GReq_AwakeKungfu   the hero's exclusive equipment or kungfu (heroawake.txt's) at level
 //                          1, once, for its item's compound (itemcompound.txt's parts and gold)
 //   PtcC2GReq_HeroAwake    a hero with both, at heroawake.txt's AwakeNeedLevel, awake
+//   PtcC2GReq_ExclusiveEquipLevelup      an awake hero's exclusive equipment up a level, not past the hero's, paid at
+//                          exclusiveequipattr.txt's row of the role's ExclusiveEquipNumber (ECRC_TABLE_ERROR past its rows)
 //   PtcC2GReq_ItemDecompose       each item taken from the bag for the items itemdecompose.txt breaks it into
 //   PtcC2GReq_HeroDecompose       hero fragments taken from the bag for global.txt's HeroDecomposeItemID, herodecompose.txt's
 //                          ItemCount a fragment
@@ -250,6 +252,9 @@ namespace GameServer
                 case PtcG2CAck_AwakeKungfu oAck:
                     oAck.m_eErrCode = AwakeExclusive(dwTcpLinkID, oAccount, oAck.m_dwHeroID, false);
                     break;
+                case GameCore.PtcG2CAck_ExclusiveEquipLevelup oAck:
+                    oAck.m_eErrCode = ExclusiveEquipLevelup(dwTcpLinkID, oAccount, oAck.m_dwHeroID);
+                    break;
                 case GameCore.PtcG2CAck_HeroAwake oAck:
                     HeroAwakeCfg oAwake = m_oTableMgr.HeroAwakeTable.GetHeroAwakeCfg(oAck.m_dwHeroID);
                     oAck.m_eErrCode = !oHeroes.TryGetValue(oAck.m_dwHeroID, out oHero) || oHero.m_bIsAwake ? ECliRetCode.ECRC_HERO_NOT_EXIST
@@ -323,6 +328,48 @@ namespace GameServer
                 oHero.m_wExclusiveKungfuLevel = 1;
             }
             return eResult;
+        }
+
+        // An awake hero's exclusive equipment up a level, not past the hero's, paid at exclusiveequipattr.txt's row of the
+        // role's ExclusiveEquipNumber for the level: its items, its special items (heroawake.txt's EquipCostItemID) and gold.
+        private ECliRetCode ExclusiveEquipLevelup(uint dwTcpLinkID, AccountInfo oAccount, uint dwHeroID)
+        {
+            HeroInfo oHero;
+            if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(dwHeroID, out oHero) || !oHero.m_bIsAwake)
+            {
+                return ECliRetCode.ECRC_HERO_NOT_EXIST;
+            }
+            ExclusiveEquipAttrCfg oCfg = m_oTableMgr.ExclusiveEquipAttrTable.GetExclusiveEquipAttrCfg(m_oTableMgr.RoleTable.GetRoleTableCfg(dwHeroID).m_wExclusiveEquipNumber);
+            ExclusiveEquipData oNext;
+            if (oCfg == null || !oCfg.m_oEquipData.TryGetValue((ushort)(oHero.m_wExclusiveEquipLevel + 1), out oNext))
+            {
+                return ECliRetCode.ECRC_TABLE_ERROR;
+            }
+            if (oHero.m_wExclusiveEquipLevel >= oHero.m_wLevel)
+            {
+                return ECliRetCode.ECRC_HERO_LEVEL_NOT_ENOUGH;
+            }
+            if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)oNext.m_nCostGold)
+            {
+                return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
+            }
+            List<uint> oSpecial = m_oTableMgr.HeroAwakeTable.GetHeroAwakeCfg(dwHeroID).m_oEquipCostItemID;
+            SortedDictionary<uint, uint> oItems = new SortedDictionary<uint, uint>();
+            for (int i = 0; i < oNext.m_oCostItemID.Count; i++)
+            {
+                oItems[oNext.m_oCostItemID[i]] = (uint)oNext.m_oCostItemCount[i];
+            }
+            for (int i = 0; i < oSpecial.Count; i++)
+            {
+                oItems[oSpecial[i]] = (uint)oNext.m_oCostSpecialItemCount[i];
+            }
+            if (oItems.Count > 0 && !ChangeItems(dwTcpLinkID, oAccount, oItems, false))
+            {
+                return ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
+            }
+            PayGold(dwTcpLinkID, oAccount, (ulong)oNext.m_nCostGold);
+            oHero.m_wExclusiveEquipLevel++;
+            return ECliRetCode.ECRC_SUCCESS;
         }
 
         // What the item is made of, its itemcompound.txt parts and gold, taken.

@@ -27,6 +27,11 @@
 //   RpcC2GReq_CollateralsUp       the hero's collaterals stage (collaterals.txt's rows of the role's CollateralsRoleID)
 //                          fed its CollateralsCost of those items up to its total, then the next stage; answered with
 //                          the hero's collaterals (ECRC_COLLATERALS_ITEM_NOT_ENOUGH, ECRC_COLLATERALS_CANNOT_UP)
+//   RpcC2GReq_WeaponCompound      a weapon into the account's weapon store, or a star up, for item/WeaponCompound.txt's
+//                          row of the star
+//   PtcC2GReq_EquipWeapon, PtcC2GReq_UnEquipWeapon, PtcC2GReq_HideWeapon, PtcC2GReq_ShowWeapon   a stored weapon held
+//                          on the hero (off the one that held it), taken off, hidden or shown (the client changes its own
+//                          at once and waits for no answer)
 //   PtcC2GReq_BuyNeidan    the account's next neidan, paid at common/neidangenarate.txt's row, told in
 //                          PtcG2CNtf_GiveNeidan (nothing past its rows or unpaid)
 using System;
@@ -44,6 +49,51 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_PutOnFashion.PROTOCOL_TYPE, (id, p, r) => WearFashion(((PtcC2GReq_PutOnFashion)p).m_dwFashionID, true));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_TakeOffFashion.PROTOCOL_TYPE, (id, p, r) => WearFashion(((PtcC2GReq_TakeOffFashion)p).m_dwFashionID, false));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_BuyNeidan.PROTOCOL_TYPE, (id, p, r) => BuyNeidan());
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EquipWeapon.PROTOCOL_TYPE, (id, p, r) => WearWeapon(((PtcC2GReq_EquipWeapon)p).m_dwHeroID, ((PtcC2GReq_EquipWeapon)p).m_dwWeaponID));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_UnEquipWeapon.PROTOCOL_TYPE, (id, p, r) => WearWeapon(((PtcC2GReq_UnEquipWeapon)p).m_dwHeroID, 0));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_HideWeapon.PROTOCOL_TYPE, (id, p, r) => HideWeapon(((PtcC2GReq_HideWeapon)p).m_dwRoleID, true));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_ShowWeapon.PROTOCOL_TYPE, (id, p, r) => HideWeapon(((PtcC2GReq_ShowWeapon)p).m_dwRoleID, false));
+        }
+
+        // The RPC being answered (CEchoRpc.OnCall), where RPCs share their argument's type.
+        public uint m_dwCurRpcID;
+
+        // A weapon of the account's store held on the hero (0: none), taken off the hero that held it, as WeaponMgr does.
+        private void WearWeapon(uint dwHeroID, uint dwWeaponID)
+        {
+            AccountInfo oAccount;
+            HeroInfo oHero;
+            WeaponInfo oWeapon = null;
+            if (!m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount) || !oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(dwHeroID, out oHero)
+                || (dwWeaponID != 0 && !oAccount.m_oAccountSummary.m_oWeaponStore.TryGetValue(dwWeaponID, out oWeapon)))
+            {
+                return;
+            }
+            foreach (HeroInfo oHolder in oAccount.m_oAccountSummary.m_oHeroList.Values.Where(h => h == oHero || (dwWeaponID != 0 && h.m_dwWeaponID == dwWeaponID)))
+            {
+                WeaponInfo oWorn;
+                if (oAccount.m_oAccountSummary.m_oWeaponStore.TryGetValue(oHolder.m_dwWeaponID, out oWorn))
+                {
+                    oWorn.m_dwEquippedHeroID = 0;
+                }
+                oHolder.m_dwWeaponID = 0;
+            }
+            if (oWeapon != null)
+            {
+                oWeapon.m_dwEquippedHeroID = dwHeroID;
+                oHero.m_dwWeaponID = dwWeaponID;
+                oHero.m_oWeapon = oWeapon;
+            }
+        }
+
+        private void HideWeapon(uint dwHeroID, bool bHide)
+        {
+            AccountInfo oAccount;
+            HeroInfo oHero;
+            if (m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount) && oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(dwHeroID, out oHero))
+            {
+                oHero.m_bHideWeapon = bHide;
+            }
         }
 
         // The account's next neidan, paid at common/neidangenarate.txt's row for it, told in PtcG2CNtf_GiveNeidan; nothing
@@ -92,6 +142,10 @@ namespace GameServer
             if (roArg is FashionIDArg oFashion)
             {
                 ((FashionResultRes)roRes).m_eResult = CompoundFashion(dwTcpLinkID, oAccount, oFashion.m_dwFashionID);
+            }
+            else if (roArg is WeaponIDArg oWeapon && m_dwCurRpcID == RpcC2GReq_WeaponCompound.PROTOCOL_TYPE)
+            {
+                ((WeaponResultRes)roRes).m_eResult = CompoundWeapon(dwTcpLinkID, oAccount, oWeapon.m_dwWeaponID);
             }
             else if (roArg is CollateralsExChangeItemArg oExchange)
             {
@@ -166,17 +220,50 @@ namespace GameServer
             }
             FashionInfo oHeld;
             oHero.m_oWardrobe.TryGetValue(dwFashionID, out oHeld);
-            ushort wStar = (ushort)(oHeld == null ? 1 : oHeld.m_wStarCount + 1);
+            ECliRetCode eResult = PayStarCompound(dwTcpLinkID, oAccount, "Tables/item/FashionCompound.txt", dwFashionID, (ushort)(oHeld == null ? 1 : oHeld.m_wStarCount + 1));
+            if (eResult == ECliRetCode.ECRC_SUCCESS && oHeld == null)
+            {
+                oHero.m_oWardrobe[dwFashionID] = new FashionInfo { m_dwID = dwFashionID, m_wStarCount = 1 };
+            }
+            else if (eResult == ECliRetCode.ECRC_SUCCESS)
+            {
+                oHeld.m_wStarCount++;
+            }
+            return eResult;
+        }
+
+        // A weapon into the account's weapon store at level 1, or a star up, paid at item/WeaponCompound.txt's row.
+        private ECliRetCode CompoundWeapon(uint dwTcpLinkID, AccountInfo oAccount, uint dwWeaponID)
+        {
+            SortedDictionary<uint, WeaponInfo> oStore = oAccount.m_oAccountSummary.m_oWeaponStore;
+            WeaponInfo oHeld;
+            oStore.TryGetValue(dwWeaponID, out oHeld);
+            ECliRetCode eResult = PayStarCompound(dwTcpLinkID, oAccount, "Tables/item/WeaponCompound.txt", dwWeaponID, (ushort)(oHeld == null ? 1 : oHeld.m_wStarCount + 1));
+            if (eResult == ECliRetCode.ECRC_SUCCESS && oHeld == null)
+            {
+                oStore[dwWeaponID] = new WeaponInfo { m_dwID = dwWeaponID, m_wLevel = 1, m_wStarCount = 1 };
+            }
+            else if (eResult == ECliRetCode.ECRC_SUCCESS)
+            {
+                oHeld.m_wStarCount++;
+            }
+            return eResult;
+        }
+
+        // The gold and item of a star compound table's row (ID, Star, Gold, CompoundItemID, CompoundItemDelta) for the star,
+        // taken; ECRC_TABLE_ERROR where the table has no such row.
+        private ECliRetCode PayStarCompound(uint dwTcpLinkID, AccountInfo oAccount, string strTable, uint dwID, ushort wStar)
+        {
             TxtTabFile oFile = new TxtTabFile(false);
-            oFile.LoadContent(new CTextFileReader().ReadFile(Program.DataFolder() + "Tables/item/FashionCompound.txt"));
+            oFile.LoadContent(new CTextFileReader().ReadFile(Program.DataFolder() + strTable));
             for (int i = 0; i < oFile.GetRowCount(); i++)
             {
-                uint dwID, dwItemID;
+                uint dwRowID, dwItemID;
                 ushort wRowStar, wItemDelta;
                 int nGold;
-                oFile.GetValue(i, "ID", 0u, out dwID);
+                oFile.GetValue(i, "ID", 0u, out dwRowID);
                 oFile.GetValue(i, "Star", (ushort)0, out wRowStar);
-                if (dwID != dwFashionID || wRowStar != wStar)
+                if (dwRowID != dwID || wRowStar != wStar)
                 {
                     continue;
                 }
@@ -192,14 +279,6 @@ namespace GameServer
                     return ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
                 }
                 PayGold(dwTcpLinkID, oAccount, (ulong)nGold);
-                if (oHeld == null)
-                {
-                    oHero.m_oWardrobe[dwFashionID] = new FashionInfo { m_dwID = dwFashionID, m_wStarCount = 1 };
-                }
-                else
-                {
-                    oHeld.m_wStarCount++;
-                }
                 return ECliRetCode.ECRC_SUCCESS;
             }
             return ECliRetCode.ECRC_TABLE_ERROR;

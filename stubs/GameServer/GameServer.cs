@@ -295,6 +295,7 @@ namespace GameServer
         public override void OnCall(INetworkCallBack pNetworkCallBack, uint dwTcpLinkID, CData roArg, CData roRes)
         {
             Echo(roArg, roRes);
+            ((CGameServer)pNetworkCallBack).m_dwCurRpcID = GetProtocolID();
             ((CGameServer)pNetworkCallBack).ChangeAccount(dwTcpLinkID, roArg, roRes);
             CGameServer.Log("rpc {0} ({1}) answered on link {2}", GetName(), GetProtocolID(), dwTcpLinkID);
         }

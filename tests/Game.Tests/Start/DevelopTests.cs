@@ -136,18 +136,23 @@ namespace Game.Tests.Start
                 w.Lua("again = Friendship.CanPromoteFriendship(1001, 1002)", "again");
                 Assert.Equal(false, w.Global("again"));
                 // Fashion 1 (item/Fashion.txt) comes into 1001's wardrobe for item/FashionCompound.txt's 500 gold, and its
-                // attack (item/AttributePackage.txt) counts; worn, the stand-in holds it through the hero's next update.
+                // attack (item/AttributePackage.txt) counts; worn, the stand-in holds it through the hero's next update (below).
                 w.Lua("Wardrobe = luanet.import_type('core.item.Wardrobe')\ncompounded = Wardrobe.Compound(1)", "compounded");
                 Assert.True(w.FramesUntil(() => core.item.Wardrobe.GetFashionInfo(1) != null));
                 Assert.Equal((nAttack + 7 + 15, 9400ul), (fAttack(), BRAVANIA.Player.Instance.GetGold()));
                 Assert.Equal(true, w.Lua("worn = Wardrobe.PutOn(1)", "worn"));
+                // Weapon 1 (item/WeaponCompound.txt) comes into the account's store for 500 gold; held on 1001, the stand-in
+                // keeps it there too.
+                w.Lua("Weapons = luanet.import_type('core.item.WeaponMgr')\nforged = Weapons.Compound(1)", "forged");
+                Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1) != null));
+                Assert.Equal((true, 8900ul), (w.Lua("held = Weapons.Equip(1001, 1)", "held"), BRAVANIA.Player.Instance.GetGold()));
                 // The hero's yoke with 1002 (YokeSkillSet.txt) goes up to 1002's star for HeroEvolution.txt's 100 gold; the
                 // hero's suit to suit.txt's first row, whose attack (KungfuGrowExtra.txt) counts. A second of each is
                 // refused and keeps the hero's yoke and suit.
                 w.Lua("yoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nsuit = acc.HeroDevelop:CanSuitNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 1002)\nacc.HeroDevelop:LevelupSuitReq(1001)", "suit");
                 Assert.Equal((true, true), ((bool)w.Global("yoke"), (bool)w.Global("suit")));
                 Assert.True(w.FramesUntil(() => w.Core.Account.HeroDevelop.GetYokeLevel(1001, 1002) == 1 && w.Core.Account.HeroDevelop.GetCurrentSuitLevel(1001) == 1));
-                Assert.Equal((nAttack + 7 + 15 + 30, 9300ul, 1u), (fAttack(), BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwFashionID));
+                Assert.Equal((nAttack + 7 + 15 + 30, 8800ul, 1u, 1u), (fAttack(), BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwFashionID, BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwWeaponID));
                 w.Lua("yoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nsuit = acc.HeroDevelop:CanSuitNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 1002)\nacc.HeroDevelop:LevelupSuitReq(1001)", "suit");
                 Assert.Equal((false, false), ((bool)w.Global("yoke"), (bool)w.Global("suit")));
                 // Role 2 is called for ten of its fragments (shop 4's goods 7) and HeroEvolution.txt's 1000 gold; a second
@@ -159,7 +164,7 @@ namespace Game.Tests.Start
                 w.Lua("if acc.HeroDevelop:CanHeroCalling(2) == ECliRetCode.ECRC_SUCCESS then acc.HeroDevelop:HeroCalling(2) end\nacc.HeroDevelop:HeroCalling(2)");
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("called")).Values.Count == 2));
                 Assert.Equal(new object[] { ECliRetCode.ECRC_SUCCESS, ECliRetCode.ECRC_HERO_NOT_EXIST }, ((NLua.LuaTable)w.Global("called")).Values.Cast<object>());
-                Assert.Equal((1, 0u, 8200ul), (BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel, BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
+                Assert.Equal((1, 0u, 7700ul), (BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel, BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
                 Assert.Equal((1, 1), (w.Core.Account.HeroDevelop.GetYokeLevel(1001, 1002), w.Core.Account.HeroDevelop.GetCurrentSuitLevel(1001)));
             }
         }

@@ -13,8 +13,9 @@
 //   PtcC2GReq_AwakeEquip, PtcC2GReq_AwakeKungfu   the hero's exclusive equipment or kungfu (heroawake.txt's) at level
 //                          1, once, for its item's compound (itemcompound.txt's parts and gold)
 //   PtcC2GReq_HeroAwake    a hero with both, at heroawake.txt's AwakeNeedLevel, awake
-//   PtcC2GReq_ExclusiveEquipLevelup      an awake hero's exclusive equipment up a level, not past the hero's, paid at
-//                          exclusiveequipattr.txt's row of the role's ExclusiveEquipNumber (ECRC_TABLE_ERROR past its rows)
+//   PtcC2GReq_ExclusiveEquipLevelup, PtcC2GReq_ExclusiveKungfuLevelup   an awake hero's exclusive equipment (kungfu) up
+//                          a level, not past the hero's, paid at exclusiveequipattr.txt's (exclusivekungfu.txt's) row of
+//                          the role's ExclusiveEquipNumber (ExclusiveKungfuNumber) (ECRC_TABLE_ERROR past its rows)
 //   PtcC2GReq_ItemDecompose       each item taken from the bag for the items itemdecompose.txt breaks it into
 //   PtcC2GReq_HeroDecompose       hero fragments taken from the bag for global.txt's HeroDecomposeItemID, herodecompose.txt's
 //                          ItemCount a fragment
@@ -332,7 +333,10 @@ namespace GameServer
                     oAck.m_eErrCode = AwakeExclusive(dwTcpLinkID, oAccount, oAck.m_dwHeroID, false);
                     break;
                 case GameCore.PtcG2CAck_ExclusiveEquipLevelup oAck:
-                    oAck.m_eErrCode = ExclusiveEquipLevelup(dwTcpLinkID, oAccount, oAck.m_dwHeroID);
+                    oAck.m_eErrCode = ExclusiveLevelup(dwTcpLinkID, oAccount, oAck.m_dwHeroID, true);
+                    break;
+                case GameCore.PtcG2CAck_ExclusiveKungfuLevelup oAck:
+                    oAck.m_eErrCode = ExclusiveLevelup(dwTcpLinkID, oAccount, oAck.m_dwHeroID, false);
                     break;
                 case GameCore.PtcG2CAck_HeroAwake oAck:
                     HeroAwakeCfg oAwake = m_oTableMgr.HeroAwakeTable.GetHeroAwakeCfg(oAck.m_dwHeroID);
@@ -409,45 +413,63 @@ namespace GameServer
             return eResult;
         }
 
-        // An awake hero's exclusive equipment up a level, not past the hero's, paid at exclusiveequipattr.txt's row of the
-        // role's ExclusiveEquipNumber for the level: its items, its special items (heroawake.txt's EquipCostItemID) and gold.
-        private ECliRetCode ExclusiveEquipLevelup(uint dwTcpLinkID, AccountInfo oAccount, uint dwHeroID)
+        // An awake hero's exclusive equipment (or kungfu) up a level, not past the hero's, paid at exclusiveequipattr.txt's
+        // (exclusivekungfu.txt's) row of the role's ExclusiveEquipNumber (ExclusiveKungfuNumber) for the level: its items,
+        // its special items (heroawake.txt's EquipCostItemID, KungfuCostItemID) and gold.
+        private ECliRetCode ExclusiveLevelup(uint dwTcpLinkID, AccountInfo oAccount, uint dwHeroID, bool bEquip)
         {
             HeroInfo oHero;
             if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(dwHeroID, out oHero) || !oHero.m_bIsAwake)
             {
                 return ECliRetCode.ECRC_HERO_NOT_EXIST;
             }
-            ExclusiveEquipAttrCfg oCfg = m_oTableMgr.ExclusiveEquipAttrTable.GetExclusiveEquipAttrCfg(m_oTableMgr.RoleTable.GetRoleTableCfg(dwHeroID).m_wExclusiveEquipNumber);
-            ExclusiveEquipData oNext;
-            if (oCfg == null || !oCfg.m_oEquipData.TryGetValue((ushort)(oHero.m_wExclusiveEquipLevel + 1), out oNext))
+            RoleTableCfg oRole = m_oTableMgr.RoleTable.GetRoleTableCfg(dwHeroID);
+            HeroAwakeCfg oAwake = m_oTableMgr.HeroAwakeTable.GetHeroAwakeCfg(dwHeroID);
+            ushort wLevel = bEquip ? oHero.m_wExclusiveEquipLevel : oHero.m_wExclusiveKungfuLevel;
+            ExclusiveEquipAttrCfg oEquipCfg = m_oTableMgr.ExclusiveEquipAttrTable.GetExclusiveEquipAttrCfg(oRole.m_wExclusiveEquipNumber);
+            ExclusiveKungfuCfg oKungfuCfg = m_oTableMgr.ExclusiveKungfuTable.GetExclusiveKungfuCfg(oRole.m_wExclusiveKungfuNumber);
+            ExclusiveEquipData oEquip = null;
+            ExclusiveKungfuData oKungfu = null;
+            if (bEquip ? oEquipCfg == null || !oEquipCfg.m_oEquipData.TryGetValue((ushort)(wLevel + 1), out oEquip)
+                : oKungfuCfg == null || !oKungfuCfg.m_oKungfuData.TryGetValue((ushort)(wLevel + 1), out oKungfu))
             {
                 return ECliRetCode.ECRC_TABLE_ERROR;
             }
-            if (oHero.m_wExclusiveEquipLevel >= oHero.m_wLevel)
+            if (wLevel >= oHero.m_wLevel)
             {
                 return ECliRetCode.ECRC_HERO_LEVEL_NOT_ENOUGH;
             }
-            if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)oNext.m_nCostGold)
+            int nGold = bEquip ? oEquip.m_nCostGold : oKungfu.m_nCostGold;
+            if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)nGold)
             {
                 return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
             }
-            List<uint> oSpecial = m_oTableMgr.HeroAwakeTable.GetHeroAwakeCfg(dwHeroID).m_oEquipCostItemID;
+            List<uint> oCostID = bEquip ? oEquip.m_oCostItemID : oKungfu.m_oCostItemID;
+            List<ushort> oCostCount = bEquip ? oEquip.m_oCostItemCount : oKungfu.m_oCostItemCount;
+            List<uint> oSpecialID = bEquip ? oAwake.m_oEquipCostItemID : oAwake.m_oKungfuCostItemID;
+            List<ushort> oSpecialCount = bEquip ? oEquip.m_oCostSpecialItemCount : oKungfu.m_oCostSpecialItemCount;
             SortedDictionary<uint, uint> oItems = new SortedDictionary<uint, uint>();
-            for (int i = 0; i < oNext.m_oCostItemID.Count; i++)
+            for (int i = 0; i < oCostID.Count; i++)
             {
-                oItems[oNext.m_oCostItemID[i]] = (uint)oNext.m_oCostItemCount[i];
+                oItems[oCostID[i]] = oCostCount[i];
             }
-            for (int i = 0; i < oSpecial.Count; i++)
+            for (int i = 0; i < oSpecialID.Count; i++)
             {
-                oItems[oSpecial[i]] = (uint)oNext.m_oCostSpecialItemCount[i];
+                oItems[oSpecialID[i]] = oSpecialCount[i];
             }
             if (oItems.Count > 0 && !ChangeItems(dwTcpLinkID, oAccount, oItems, false))
             {
                 return ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
             }
-            PayGold(dwTcpLinkID, oAccount, (ulong)oNext.m_nCostGold);
-            oHero.m_wExclusiveEquipLevel++;
+            PayGold(dwTcpLinkID, oAccount, (ulong)nGold);
+            if (bEquip)
+            {
+                oHero.m_wExclusiveEquipLevel++;
+            }
+            else
+            {
+                oHero.m_wExclusiveKungfuLevel++;
+            }
             return ECliRetCode.ECRC_SUCCESS;
         }
 

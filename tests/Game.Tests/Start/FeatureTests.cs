@@ -104,16 +104,17 @@ namespace Game.Tests.Start
                 w.Lua("acc.HeroDevelop:AwakeEquipReq(1001)\nacc.HeroDevelop:HeroAwakeReq(1001)");
                 Assert.True(w.FramesUntil(() => fHero().m_bIsAwake));
                 Assert.Equal(qwGold - 600, BRAVANIA.Player.Instance.GetGold());
-                // The awake hero's exclusive equipment goes to level 2 (exclusiveequipattr.txt) for 100 gold, its attack
-                // counting; no level 3 is shipped, and one asked for is refused.
+                // The awake hero's exclusive equipment and kungfu go to level 2 (exclusiveequipattr.txt, exclusivekungfu.txt)
+                // for 100 gold each, their attack counting; no level 3 is shipped, and one asked for is refused.
                 uint dwAttack = fAttack();
-                w.Lua("canUp = acc.HeroDevelop:CanExclusiveEquipNotice(1001)\nacc.HeroDevelop:ExclusiveEquipLevelup(1001)", "canUp");
+                w.Lua("canUp = acc.HeroDevelop:CanExclusiveEquipNotice(1001) and acc.HeroDevelop:CanExclusiveKungfuNotice(1001)\n"
+                    + "acc.HeroDevelop:ExclusiveEquipLevelup(1001)\nacc.HeroDevelop:ExclusiveKungfuLevelup(1001)", "canUp");
                 Assert.Equal(true, w.Global("canUp"));
-                Assert.True(w.FramesUntil(() => fHero().m_wExclusiveEquipLevel == 2));
-                Assert.Equal((dwAttack + 10, qwGold - 700, false), (fAttack(), BRAVANIA.Player.Instance.GetGold(), w.Core.Account.HeroDevelop.CanExclusiveEquipNotice(1001)));
-                w.Lua("acc.HeroDevelop:ExclusiveEquipLevelup(1001)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == qwGold - 800));
-                Assert.Equal(2, fHero().m_wExclusiveEquipLevel);
+                Assert.True(w.FramesUntil(() => fHero().m_wExclusiveEquipLevel == 2 && fHero().m_wExclusiveKungfuLevel == 2));
+                Assert.Equal((dwAttack + 20, qwGold - 800, false), (fAttack(), BRAVANIA.Player.Instance.GetGold(), w.Core.Account.HeroDevelop.CanExclusiveEquipNotice(1001)));
+                w.Lua("acc.HeroDevelop:ExclusiveEquipLevelup(1001)\nacc.HeroDevelop:ExclusiveKungfuLevelup(1001)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == qwGold - 900));
+                Assert.Equal(((ushort)2, (ushort)2), (fHero().m_wExclusiveEquipLevel, fHero().m_wExclusiveKungfuLevel));
             }
         }
 

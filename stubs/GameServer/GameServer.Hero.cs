@@ -1,24 +1,25 @@
 // Part of the game-server stand-in: the rest of hero development, answered from the account's held heroes and items
 // and the shipped tables, each changed hero sent back in PtcG2CNtf_UpdateHero:
-//   PtcC2GReq_LearnYokeSkill      the hero's yoke with another (YokeSkillSet.txt's row for the hero) up a level, not past
-//                          the other's star (ECRC_HERO_NO_STAR_LEVEL), paid with HeroEvolution.txt's YokeCostMoney of the
-//                          level; answered with all the hero's yokes
-//   PtcC2GReq_LevelupSuit  the hero's suit up to suit.txt's next row where its skills, kungfu level and equipment levels
-//                          reach the row's (ECRC_TABLE_ERROR past the rows, ECRC_HERO_LEVEL_NOT_ENOUGH short of them)
+//   PtcC2GReq_LearnYokeSkill      the hero's yoke with another (YokeSkillSet.txt's row for the hero) up a level, not
+//                          past the other's star (ECRC_HERO_NO_STAR_LEVEL), paid with HeroEvolution.txt's YokeCostMoney
+//                          of the level; answered with all the hero's yokes
+//   PtcC2GReq_LevelupSuit  the hero's suit up to suit.txt's next row where its skills, kungfu level and equipment
+//                          levels reach the row's (ECRC_TABLE_ERROR past the rows, ECRC_HERO_LEVEL_NOT_ENOUGH short of
+//                          them)
 //   PtcC2GReq_HeroCalling  a hero of the Role table the account doesn't own, for the fragments (useitem.txt's
-//                          EIUT_HERO_EVOLUTION item of the role) and gold HeroEvolution.txt's rows up to its star sum to,
-//                          made at the role's level and star (ECRC_HERO_NOT_ENOUGH_SOUL, ECRC_NOT_ENOUGH_GOLD)
+//                          EIUT_HERO_EVOLUTION item of the role) and gold HeroEvolution.txt's rows up to its star sum
+//                          to, made at the role's level and star (ECRC_HERO_NOT_ENOUGH_SOUL, ECRC_NOT_ENOUGH_GOLD)
 //   PtcC2GReq_ItemCompound an item made of its itemcompound.txt parts, taken from the bag, and its gold
 //                          (ECRC_ITEM_NOT_ENOUGH_ITEM, ECRC_NOT_ENOUGH_GOLD, ECRC_TABLE_ERROR with no row)
 //   PtcC2GReq_AwakeEquip, PtcC2GReq_AwakeKungfu   the hero's exclusive equipment or kungfu (heroawake.txt's) at level
 //                          1, once, for its item's compound (itemcompound.txt's parts and gold)
 //   PtcC2GReq_HeroAwake    a hero with both, at heroawake.txt's AwakeNeedLevel, awake
 //   PtcC2GReq_ExclusiveEquipLevelup, PtcC2GReq_ExclusiveKungfuLevelup   an awake hero's exclusive equipment (kungfu) up
-//                          a level, not past the hero's, paid at exclusiveequipattr.txt's (exclusivekungfu.txt's) row of
-//                          the role's ExclusiveEquipNumber (ExclusiveKungfuNumber) (ECRC_TABLE_ERROR past its rows)
+//                          a level, not past the hero's, paid at exclusiveequipattr.txt's (exclusivekungfu.txt's) row
+//                          of the role's ExclusiveEquipNumber (ExclusiveKungfuNumber) (ECRC_TABLE_ERROR past its rows)
 //   PtcC2GReq_ItemDecompose       each item taken from the bag for the items itemdecompose.txt breaks it into
-//   PtcC2GReq_HeroDecompose       hero fragments taken from the bag for global.txt's HeroDecomposeItemID, herodecompose.txt's
-//                          ItemCount a fragment
+//   PtcC2GReq_HeroDecompose       hero fragments taken from the bag for global.txt's HeroDecomposeItemID,
+//                          herodecompose.txt's ItemCount a fragment
 //   RpcC2GReq_FashionCompound     a fashion (item/Fashion.txt) into its hero's wardrobe, or a star up, for the gold and
 //                          items of item/FashionCompound.txt's row of the star (ECRC_TABLE_ERROR past its rows)
 //   PtcC2GReq_PutOnFashion, PtcC2GReq_TakeOffFashion   the fashion of the hero's wardrobe held worn or taken off (the
@@ -31,8 +32,8 @@
 //   RpcC2GReq_WeaponCompound      a weapon into the account's weapon store, or a star up, for item/WeaponCompound.txt's
 //                          row of the star
 //   PtcC2GReq_EquipWeapon, PtcC2GReq_UnEquipWeapon, PtcC2GReq_HideWeapon, PtcC2GReq_ShowWeapon   a stored weapon held
-//                          on the hero (off the one that held it), taken off, hidden or shown (the client changes its own
-//                          at once and waits for no answer)
+//                          on the hero (off the one that held it), taken off, hidden or shown (the client changes its
+//                          own at once and waits for no answer)
 //   PtcC2GReq_BuyNeidan    the account's next neidan, paid at common/neidangenarate.txt's row, told in
 //                          PtcG2CNtf_GiveNeidan (nothing past its rows or unpaid)
 using System;
@@ -111,7 +112,7 @@ namespace GameServer
             YuanBao oYuanBao = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
             if (oCfg == null || oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)oCfg.m_nGold
                 || oYuanBao.m_qwSystemPresentYuanBao - oYuanBao.m_qwUseSystemYuanBao < oCfg.m_dwYuanbao
-                || !ChangeItems(m_dwCurTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oCfg.m_oItems.ToDictionary(i => i.m_dwItemID, i => (uint)i.m_wItemDelta)), false))
+                || (oCfg.m_oItems.Count > 0 && !ChangeItems(m_dwCurTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oCfg.m_oItems.ToDictionary(i => i.m_dwItemID, i => (uint)i.m_wItemDelta)), false)))
             {
                 return;
             }

@@ -1,5 +1,6 @@
 // Part of the game-server stand-in: the rest of hero development, answered from the account's held heroes and items
-// and the shipped tables, each changed hero sent back in PtcG2CNtf_UpdateHero:
+// and the shipped tables, each changed hero sent back in PtcG2CNtf_UpdateHeroList (a called one in
+// PtcG2CNtf_UpdateHero):
 //   PtcC2GReq_LearnYokeSkill      the hero's yoke with another (YokeSkillSet.txt's row for the hero) up a level, not
 //                          past the other's star (ECRC_HERO_NO_STAR_LEVEL), paid with HeroEvolution.txt's YokeCostMoney
 //                          of the level; answered with all the hero's yokes
@@ -361,9 +362,17 @@ namespace GameServer
                     oAck.m_eErrCode = Decompose(dwTcpLinkID, oAccount, ((PtcC2GReq_ItemDecompose)oRequest).m_oItems);
                     break;
             }
-            if (oHero != null)
+            // A called hero comes in PtcG2CNtf_UpdateHero, which makes its notice nodes; a held one's change in
+            // PtcG2CNtf_UpdateHeroList, as the other hero answers send it.
+            if (oHero != null && oAnswer is GameCore.PtcG2CAck_HeroCalling)
             {
                 m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateHero { m_oHeroInfo = (HeroInfo)oHero.Clone() }, 0, true);
+            }
+            else if (oHero != null)
+            {
+                PtcG2CNtf_UpdateHeroList oUpdate = new PtcG2CNtf_UpdateHeroList();
+                oUpdate.m_oHeroList[oHero.m_dwTemplateID] = (HeroInfo)oHero.Clone();
+                m_pNetServerProcessor.Send(dwTcpLinkID, oUpdate, 0, true);
             }
         }
 

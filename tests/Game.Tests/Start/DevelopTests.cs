@@ -40,6 +40,16 @@ namespace Game.Tests.Start
                 HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
                 Assert.Equal((2, 0), (oHero.m_wKungfuLevel, oHero.m_oKungfuInfo.Count));
                 Assert.Equal(nAttack + 100, fAttack());
+                // Kungfu level 2 reaches suit.txt's first row: the hero's suit goes to it and its attack (KungfuGrowExtra.txt)
+                // counts; a second is refused and keeps the suit.
+                w.Lua("suit = acc.HeroDevelop:CanSuitNotice(1001)\nacc.HeroDevelop:LevelupSuitReq(1001)", "suit");
+                Assert.Equal(true, w.Global("suit"));
+                Assert.True(w.FramesUntil(() => w.Core.Account.HeroDevelop.GetCurrentSuitLevel(1001) == 1));
+                Assert.Equal(nAttack + 100 + 30, fAttack());
+                w.Lua("suit = nil\nsuit = acc.HeroDevelop:CanSuitNotice(1001)\nacc.HeroDevelop:LevelupSuitReq(1001)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)", "suit");
+                Assert.Equal(false, w.Global("suit"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == 1));
+                Assert.Equal(1, w.Core.Account.HeroDevelop.GetCurrentSuitLevel(1001));
             }
         }
 
@@ -146,15 +156,6 @@ namespace Game.Tests.Start
                 w.Lua("Weapons = luanet.import_type('core.item.WeaponMgr')\nforged = Weapons.Compound(1)", "forged");
                 Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1) != null));
                 Assert.Equal((true, 8900ul), (w.Lua("held = Weapons.Equip(1001, 1)", "held"), BRAVANIA.Player.Instance.GetGold()));
-                // The hero's yoke with 1002 (YokeSkillSet.txt) goes up to 1002's star for HeroEvolution.txt's 100 gold; the
-                // hero's suit to suit.txt's first row, whose attack (KungfuGrowExtra.txt) counts. A second of each is
-                // refused and keeps the hero's yoke and suit.
-                w.Lua("yoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nsuit = acc.HeroDevelop:CanSuitNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 1002)\nacc.HeroDevelop:LevelupSuitReq(1001)", "suit");
-                Assert.Equal((true, true), ((bool)w.Global("yoke"), (bool)w.Global("suit")));
-                Assert.True(w.FramesUntil(() => w.Core.Account.HeroDevelop.GetYokeLevel(1001, 1002) == 1 && w.Core.Account.HeroDevelop.GetCurrentSuitLevel(1001) == 1));
-                Assert.Equal((nAttack + 7 + 15 + 30, 8800ul, 1u, 1u), (fAttack(), BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwFashionID, BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwWeaponID));
-                w.Lua("yoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nsuit = acc.HeroDevelop:CanSuitNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 1002)\nacc.HeroDevelop:LevelupSuitReq(1001)", "suit");
-                Assert.Equal((false, false), ((bool)w.Global("yoke"), (bool)w.Global("suit")));
                 // Role 2 is called for ten of its fragments (shop 4's goods 7) and HeroEvolution.txt's 1000 gold; a second
                 // call is refused.
                 w.Lua("called = {}\nPlayer.Instance:RegisterLuaHandler(MessageType.HeroCalling, function(m) called[#called + 1] = m.Code end)\n"
@@ -164,8 +165,17 @@ namespace Game.Tests.Start
                 w.Lua("if acc.HeroDevelop:CanHeroCalling(2) == ECliRetCode.ECRC_SUCCESS then acc.HeroDevelop:HeroCalling(2) end\nacc.HeroDevelop:HeroCalling(2)");
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("called")).Values.Count == 2));
                 Assert.Equal(new object[] { ECliRetCode.ECRC_SUCCESS, ECliRetCode.ECRC_HERO_NOT_EXIST }, ((NLua.LuaTable)w.Global("called")).Values.Cast<object>());
-                Assert.Equal((1, 0u, 7700ul), (BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel, BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
-                Assert.Equal((1, 1), (w.Core.Account.HeroDevelop.GetYokeLevel(1001, 1002), w.Core.Account.HeroDevelop.GetCurrentSuitLevel(1001)));
+                Assert.Equal((1, 0u, 7800ul), (BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel, BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
+                // 1001's yoke with the called hero (YokeSkillSet.txt) goes up to its star for HeroEvolution.txt's 100 gold,
+                // the hero's update keeping its fashion and weapon; a second is refused and keeps the yoke.
+                w.Lua("yoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)", "yoke");
+                Assert.Equal(true, w.Global("yoke"));
+                Assert.True(w.FramesUntil(() => w.Core.Account.HeroDevelop.GetYokeLevel(1001, 2) == 1));
+                Assert.Equal((7700ul, 1u, 1u), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwFashionID, BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwWeaponID));
+                w.Lua("yoke = nil\nyoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)", "yoke");
+                Assert.Equal(false, w.Global("yoke"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 7600));
+                Assert.Equal(1, w.Core.Account.HeroDevelop.GetYokeLevel(1001, 2));
             }
         }
 

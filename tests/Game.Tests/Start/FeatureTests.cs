@@ -94,8 +94,10 @@ namespace Game.Tests.Start
                     + "fragments:Add(5002, 1)\nacc.HeroDevelop:HeroDecompose(fragments)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5100) == 2));
                 Assert.Equal(0u, BRAVANIA.Player.Instance.GetItemCount(5002));
-                // 1001's exclusive equipment and kungfu (heroawake.txt) come for their compounds' 300 gold each, a second
-                // equipment is refused; with both, at level 5, the hero awakes.
+                // 1001's exclusive equipment and kungfu (heroawake.txt) come for their compounds' 5001 and 300 gold each, a
+                // second equipment is refused; with both, at level 5, the hero awakes.
+                w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 2));
                 qwGold = BRAVANIA.Player.Instance.GetGold();
                 w.Lua("canAwake = acc.HeroDevelop:CanAwakeEquip(1001) and acc.HeroDevelop:CanAwakeKungfu(1001)\nacc.HeroDevelop:AwakeEquipReq(1001)\nacc.HeroDevelop:AwakeKungfuReq(1001)", "canAwake");
                 Assert.Equal(true, w.Global("canAwake"));
@@ -103,7 +105,7 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => fHero().m_wExclusiveEquipLevel == 1 && fHero().m_wExclusiveKungfuLevel == 1));
                 w.Lua("acc.HeroDevelop:AwakeEquipReq(1001)\nacc.HeroDevelop:HeroAwakeReq(1001)");
                 Assert.True(w.FramesUntil(() => fHero().m_bIsAwake));
-                Assert.Equal(qwGold - 600, BRAVANIA.Player.Instance.GetGold());
+                Assert.Equal((qwGold - 600, dwMedicine), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
                 // The awake hero's exclusive equipment and kungfu go to level 2 (exclusiveequipattr.txt, exclusivekungfu.txt)
                 // for 100 gold each, their attack counting; no level 3 is shipped, and one asked for is refused.
                 uint dwAttack = fAttack();

@@ -40,6 +40,16 @@ namespace Game.Tests.Start
                 HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
                 Assert.Equal((2, 0), (oHero.m_wKungfuLevel, oHero.m_oKungfuInfo.Count));
                 Assert.Equal(nAttack + 100, fAttack());
+                // Kungfu level 2 reaches suit.txt's first row: the hero's suit goes to it and its attack (KungfuGrowExtra.txt)
+                // counts; a second is refused and keeps the suit.
+                w.Lua("suit = acc.HeroDevelop:CanSuitNotice(1001)\nacc.HeroDevelop:LevelupSuitReq(1001)", "suit");
+                Assert.Equal(true, w.Global("suit"));
+                Assert.True(w.FramesUntil(() => w.Core.Account.HeroDevelop.GetCurrentSuitLevel(1001) == 1));
+                Assert.Equal(nAttack + 100 + 30, fAttack());
+                w.Lua("suit = nil\nsuit = acc.HeroDevelop:CanSuitNotice(1001)\nacc.HeroDevelop:LevelupSuitReq(1001)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)", "suit");
+                Assert.Equal(false, w.Global("suit"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == 1));
+                Assert.Equal(1, w.Core.Account.HeroDevelop.GetCurrentSuitLevel(1001));
             }
         }
 
@@ -63,10 +73,7 @@ namespace Game.Tests.Start
                 Assert.Equal(0u, BRAVANIA.Player.Instance.GetItemCount(39997));
                 // Green's attack shows on the slot's enchant attributes.
                 Assert.Equal(1 + 2, oDevelop.GetEnchantAttrList(1001, EKungfuPos.KUNGFU_POS1).Single().Value);
-                // The sublimate to green needs the hero at level 10; at 10 it is paid in yuan bao.
-                w.Lua("lowLevel = acc.HeroDevelop:CanSublimate(1001, true)\nfor i = 1, 5 do acc.HeroDevelop:HeroLevelup(1001, 5001, 1, false) end", "lowLevel");
-                Assert.Equal(ECliRetCode.ECRC_ENCHANT_LOW_LEVEL_SUBLIMATE, w.Global("lowLevel"));
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetHeroInfo(1001).m_wLevel == 10));
+                // The sublimate to green needs the hero at level 5 (its level); it is paid in yuan bao.
                 w.Lua("sublimated = acc.HeroDevelop:DoSublimate(1001)", "sublimated");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetHeroInfo(1001).m_wSublimateLevel == (ushort)EQuality.QUALITY_GREEN));
                 Assert.True(w.FramesUntil(() => w.Core.Account.GetYuanBao() == 2000 - 100));
@@ -101,6 +108,23 @@ namespace Game.Tests.Start
                 Assert.Equal(new object[] { ECliRetCode.ECRC_MERIDIAN_AIR_SUCCESS, ECliRetCode.ECRC_MERIDIAN_SUCCESS, ECliRetCode.ECRC_MERIDIAN_LOW_HERO_LEVEL },
                     ((NLua.LuaTable)w.Global("meridian")).Values.Cast<object>());
                 Assert.Equal(4, BRAVANIA.Player.Instance.GetHeroInfo(1001).m_nMeridianAir);
+                // The first neidan (common/neidangenarate.txt) is bought for 1000 gold; there is no second to buy.
+                ulong qwGold = w.Core.Account.GetGold();
+                w.Lua("Neidan = acc.HeroDevelop.Neidan\ncanBuy = Neidan:CanBuyNeidan()\nNeidan:BuyNeidan(1)", "canBuy");
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("canBuy"));
+                Assert.True(w.FramesUntil(() => w.Core.Account.AccountInfo.m_oAccountSummary.m_oNeidanStore.Count == 1 && w.Core.Account.GetGold() == qwGold - 1000));
+                Assert.Equal(ECliRetCode.ECRC_NEIDAN_GOT_MAX, w.Lua("full = Neidan:CanBuyNeidan()", "full"));
+                // The two air left become two collaterals items (global.txt); with its first meridian full, 1001's collaterals
+                // stage (collaterals.txt) takes one a time up to its two, its attack counting; a third is refused.
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Lua("exchanged = acc.HeroDevelop:DoCollateralsExchange(2)", "exchanged"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5101) == 2 && BRAVANIA.Player.Instance.GetItemCount(1100) == 0));
+                Func<uint> fCost = () => BRAVANIA.Player.Instance.GetHeroInfo(1001).m_oCollateralsInfo.m_dwCurrentCost;
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Lua("up = acc.HeroDevelop:DoCollateralsUp(1001)", "up"));
+                Assert.True(w.FramesUntil(() => fCost() == 1));
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Lua("up = nil\nup = acc.HeroDevelop:DoCollateralsUp(1001)", "up"));
+                Assert.True(w.FramesUntil(() => fCost() == 2));
+                Assert.Equal((nAttack + 20 + 10, 0u), (fAttack(), BRAVANIA.Player.Instance.GetItemCount(5101)));
+                Assert.Equal(ECliRetCode.ECRC_COLLATERALS_CANNOT_UP, w.Lua("up = nil\nup = acc.HeroDevelop:DoCollateralsUp(1001)", "up"));
             }
         }
 
@@ -121,6 +145,40 @@ namespace Game.Tests.Start
                 Assert.Equal(nAttack + 7, fAttack());
                 w.Lua("again = Friendship.CanPromoteFriendship(1001, 1002)", "again");
                 Assert.Equal(false, w.Global("again"));
+                // Fashion 1 (item/Fashion.txt) comes into 1001's wardrobe for item/FashionCompound.txt's 5001 (bought) and
+                // 500 gold; its attack (item/AttributePackage.txt) counts; worn, the stand-in holds it through the hero's next
+                // update (below).
+                w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == 1));
+                w.Lua("Wardrobe = luanet.import_type('core.item.Wardrobe')\ncompounded = Wardrobe.Compound(1)", "compounded");
+                Assert.True(w.FramesUntil(() => core.item.Wardrobe.GetFashionInfo(1) != null));
+                Assert.Equal((nAttack + 7 + 15, 9300ul), (fAttack(), BRAVANIA.Player.Instance.GetGold()));
+                Assert.Equal(true, w.Lua("worn = Wardrobe.PutOn(1)", "worn"));
+                // Weapon 1 (item/WeaponCompound.txt) comes into the account's store for 500 gold; held on 1001, the stand-in
+                // keeps it there too.
+                w.Lua("Weapons = luanet.import_type('core.item.WeaponMgr')\nforged = Weapons.Compound(1)", "forged");
+                Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1) != null));
+                Assert.Equal((true, 8800ul), (w.Lua("held = Weapons.Equip(1001, 1)", "held"), BRAVANIA.Player.Instance.GetGold()));
+                // Role 2 is called for ten of its fragments (shop 4's goods 7) and HeroEvolution.txt's 1000 gold; a second
+                // call is refused.
+                w.Lua("called = {}\nPlayer.Instance:RegisterLuaHandler(MessageType.HeroCalling, function(m) called[#called + 1] = m.Code end)\n"
+                    + "unheld = acc.HeroDevelop:CanHeroCalling(2)\nacc.ShopBag:SendShopBuyGoodsReq(4, 7, 3, 1)", "unheld");
+                Assert.Equal(ECliRetCode.ECRC_HERO_NOT_ENOUGH_SOUL, w.Global("unheld"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5003) == 10));
+                w.Lua("if acc.HeroDevelop:CanHeroCalling(2) == ECliRetCode.ECRC_SUCCESS then acc.HeroDevelop:HeroCalling(2) end\nacc.HeroDevelop:HeroCalling(2)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("called")).Values.Count == 2));
+                Assert.Equal(new object[] { ECliRetCode.ECRC_SUCCESS, ECliRetCode.ECRC_HERO_NOT_EXIST }, ((NLua.LuaTable)w.Global("called")).Values.Cast<object>());
+                Assert.Equal((1, 0u, 7700ul), (BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel, BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
+                // 1001's yoke with the called hero (YokeSkillSet.txt) goes up to its star for HeroEvolution.txt's 100 gold,
+                // the hero's update keeping its fashion and weapon; a second is refused and keeps the yoke.
+                w.Lua("yoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)", "yoke");
+                Assert.Equal(true, w.Global("yoke"));
+                Assert.True(w.FramesUntil(() => w.Core.Account.HeroDevelop.GetYokeLevel(1001, 2) == 1));
+                Assert.Equal((7600ul, 1u, 1u), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwFashionID, BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwWeaponID));
+                w.Lua("yoke = nil\nyoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)", "yoke");
+                Assert.Equal(false, w.Global("yoke"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 7500));
+                Assert.Equal(1, w.Core.Account.HeroDevelop.GetYokeLevel(1001, 2));
             }
         }
 
@@ -150,6 +208,10 @@ namespace Game.Tests.Start
                 Assert.Equal(new object[] { ECliRetCode.ECRC_GEMSTONE_NOT_FOUND, ECliRetCode.ECRC_SUCCESS }, ((NLua.LuaTable)w.Global("inlaid")).Values.Cast<object>());
                 Assert.Equal(1u, core.unit.develop.CAcupoint.GetInlaidGemstone(1001, 1).m_dwGUID);
                 Assert.Equal(nAttack + 8, fAttack());
+                // The inlaid gem can't go into a second hero.
+                w.Lua("Acupoint.Inlay(1002, 1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("inlaid")).Values.Count == 3));
+                Assert.Equal(ECliRetCode.ECRC_GEMSTONE_LOCKED, ((NLua.LuaTable)w.Global("inlaid")).Values.Cast<object>().Last());
                 // Acupoint 0 goes up to AcupointLevel's top, level 2, for its 100 gold; a level past it is refused.
                 ulong qwGold = w.Core.Account.GetGold();
                 w.Lua("up = {}\nMessageHandler.Instance:RegisterLuaRpcHandler(1288, function(id, arg, res) up[#up + 1] = res.m_eResult end)\nAcupoint.LevelUp(1001, 0)");

@@ -19,7 +19,8 @@ namespace Game.Tests.Start
             {
                 w.LogIn();
                 string strLua = StartWorld.LuaUI
-                    + "Player.Instance:RegisterLuaHandler(MessageType.HeroLevelup, Hear('level'))\n"
+                    + "Player.Instance:RegisterLuaHandler(MessageType.HeroLevelup, function(m) heard.level = 1; levelCode = m.Code end)\n"
+                    + "capped = acc.HeroDevelop:CanHeroLevelUp(1001)\n"
                     + "Player.Instance:RegisterLuaHandler(MessageType.HeroEvolution, Hear('star'))\n"
                     + "Player.Instance:RegisterLuaHandler(MessageType.SkillLevelup, function(m) heard.skill = 1; skillOf9 = acc.HeroDevelop:CanSkillLevelup(1001, 9) end)\n"
                     + "acc.HeroDevelop:HeroLevelup(1001, 5001, 1, false)\n"
@@ -29,8 +30,10 @@ namespace Game.Tests.Start
                 Assert.Equal(ECliRetCode.ECRC_SKILL_NOT_EXIST, w.Lua(strLua, "skillOf9"));
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 3));
 
+                // The hero's level 5 is past the account's: the client's check and the stand-in refuse the level-up.
                 HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
-                Assert.Equal(new int[] { 6, 2, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
+                Assert.Equal((false, ECliRetCode.ECRC_HERO_LEVEL_FULL), (w.Global("capped"), w.Global("levelCode")));
+                Assert.Equal(new int[] { 5, 2, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
                 // An equipment bought from shop 3 with gold comes into the bag, and the hero wears it on its part; a
                 // part it wears nothing on can't be levelled up.
                 // The hero screen's attributes, those of the attribute table.
@@ -69,9 +72,51 @@ namespace Game.Tests.Start
                     + "Client.UIProxy:SetItemInfoWithoutAttachPoint(fragments, CoreProxy.GetItemConf(frag), Player.Instance:GetItemCount(frag), 0, false, nil, "
                     + "core.TableMgr.HeroEvolutionTable:GetHeroEvolutionCfg(h.m_wStarLevel + 1).m_dwNeededSoulNum)\n"
                     + "Client.UIProxy:ShowGetItemTip(5001, 2)", "fragments");
-                Assert.Equal("6", JobWorld.Label((GameObject)w.Global("head"), "Lv/Number"));
+                Assert.Equal("5", JobWorld.Label((GameObject)w.Global("head"), "Lv/Number"));
                 Assert.Equal(BRAVANIA.MultiLang.GetTextF("[FF0000]{0}[-]/{1}", 0, 40), JobWorld.Label((GameObject)w.Global("fragments"), "Number02"));
                 Assert.Equal(BRAVANIA.Client.UIProxy.GetItemString("小还丹", 2), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
+                // Two bought 5001 and 100 gold make a 5002 (item/itemcompound.txt); a second is refused with none left; the
+                // 5002 breaks into a 5001 (item/itemdecompose.txt).
+                (ulong qwGold, uint dwMedicine) = (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001));
+                w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 2)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 2));
+                w.Lua("acc.ItemBag:ItemCompoundReq(5002, 0)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 1));
+                w.Lua("acc.ItemBag:ItemCompoundReq(5002, 0)\nlocal parts = luanet.import_type('System.Activator').CreateInstance(luanet.import_type('System.Type').GetType('System.Collections.Generic.SortedDictionary`2[[System.UInt32],[System.UInt16]], System.Collections'))\n"
+                    + "parts:Add(5002, 1)\nacc.ItemBag:ItemDecomposeReq(parts, nil)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 0));
+                Assert.Equal((qwGold - 200 - 100, dwMedicine + 1), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
+                // A bought fragment of 1001 breaks into herodecompose.txt's two 5100 (global.txt's HeroDecomposeItemID).
+                w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 2, 1, 1)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 1));
+                Assert.Equal(2, BRAVANIA.Player.Instance.GetHeroDevelop().GetHeroFragmentExchangeValue(5002));
+                w.Lua("local fragments = luanet.import_type('System.Activator').CreateInstance(luanet.import_type('System.Type').GetType('System.Collections.Generic.SortedDictionary`2[[System.UInt32],[System.UInt16]], System.Collections'))\n"
+                    + "fragments:Add(5002, 1)\nacc.HeroDevelop:HeroDecompose(fragments)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5100) == 2));
+                Assert.Equal(0u, BRAVANIA.Player.Instance.GetItemCount(5002));
+                // 1001's exclusive equipment and kungfu (heroawake.txt) come for their compounds' 5001 and 300 gold each, a
+                // second equipment is refused; with both, at level 5, the hero awakes.
+                w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 2));
+                qwGold = BRAVANIA.Player.Instance.GetGold();
+                w.Lua("canAwake = acc.HeroDevelop:CanAwakeEquip(1001) and acc.HeroDevelop:CanAwakeKungfu(1001)\nacc.HeroDevelop:AwakeEquipReq(1001)\nacc.HeroDevelop:AwakeKungfuReq(1001)", "canAwake");
+                Assert.Equal(true, w.Global("canAwake"));
+                Func<HeroInfo> fHero = () => w.Core.Account.GetRawSingleHero(1001);
+                Assert.True(w.FramesUntil(() => fHero().m_wExclusiveEquipLevel == 1 && fHero().m_wExclusiveKungfuLevel == 1));
+                w.Lua("acc.HeroDevelop:AwakeEquipReq(1001)\nacc.HeroDevelop:HeroAwakeReq(1001)");
+                Assert.True(w.FramesUntil(() => fHero().m_bIsAwake));
+                Assert.Equal((qwGold - 600, dwMedicine), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
+                // The awake hero's exclusive equipment and kungfu go to level 2 (exclusiveequipattr.txt, exclusivekungfu.txt)
+                // for 100 gold each, their attack counting; no level 3 is shipped, and one asked for is refused.
+                uint dwAttack = fAttack();
+                w.Lua("canUp = acc.HeroDevelop:CanExclusiveEquipNotice(1001) and acc.HeroDevelop:CanExclusiveKungfuNotice(1001)\n"
+                    + "acc.HeroDevelop:ExclusiveEquipLevelup(1001)\nacc.HeroDevelop:ExclusiveKungfuLevelup(1001)", "canUp");
+                Assert.Equal(true, w.Global("canUp"));
+                Assert.True(w.FramesUntil(() => fHero().m_wExclusiveEquipLevel == 2 && fHero().m_wExclusiveKungfuLevel == 2));
+                Assert.Equal((dwAttack + 20, qwGold - 800, false), (fAttack(), BRAVANIA.Player.Instance.GetGold(), w.Core.Account.HeroDevelop.CanExclusiveEquipNotice(1001)));
+                w.Lua("acc.HeroDevelop:ExclusiveEquipLevelup(1001)\nacc.HeroDevelop:ExclusiveKungfuLevelup(1001)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == qwGold - 900));
+                Assert.Equal(((ushort)2, (ushort)2), (fHero().m_wExclusiveEquipLevel, fHero().m_wExclusiveKungfuLevel));
             }
         }
 

@@ -8,6 +8,9 @@
 //   RpcC2BReq_EliteMatchStatus     round 1 of the settings' match, elitematch.txt's GameSeconds left, its players on
 //                          the table's red and blue teams
 //   RpcC2MReq_GetEliteMatchQualifiers  the signed-up accounts and the settings' match players
+//   RpcC2BReq_AddEliteMatchPlayer  a signed-up account (else ECRC_ELITE_MATCH_PLAYER_NOT_QUALIFIED) with heroes (else
+//                          ECRC_ELITE_MATCH_PLAYER_HERO_EMPTY) enters the table's map as a player of its blue team
+//                          beside the settings' match players
 //   PtcC2BReq_FollowMatch  the follow held, answered with the followed match's players (PtcB2CNtf_EliteMatchPlayerChanged)
 //   PtcC2BReq_ParticipateChampion  the account held as a champion participant
 //   RpcC2BReq_GetChampionCandidate, RpcC2BReq_GetChampionHeroList, RpcC2BReq_GetEliminationInfo   the participants, their
@@ -122,6 +125,17 @@ namespace GameServer
                     oElimination.m_dwServerTime = CSecTime.GetCurTime().GetTimeSec();
                     oElimination.m_dwMatchCount = (uint)m_oChampions.Count;
                     oElimination.m_bIsAlive = m_oChampions.Contains(oAccount.m_qwAccountID);
+                    break;
+                case AddEliteMatchPlayerArg oArg:
+                    ECliRetCode eAdded = !m_oEliteRegisters.Contains(oArg.m_qwAccountID) || oElite == null ? ECliRetCode.ECRC_ELITE_MATCH_PLAYER_NOT_QUALIFIED
+                        : oArg.m_oHeros.Count == 0 ? ECliRetCode.ECRC_ELITE_MATCH_PLAYER_HERO_EMPTY : ECliRetCode.ECRC_SUCCESS;
+                    ((AddEliteMatchPlayerRes)roRes).m_eResult = eAdded;
+                    if (eAdded == ECliRetCode.ECRC_SUCCESS)
+                    {
+                        List<CQueueTeamInfo> oTeams = ElitePlayerElements().Select(o => new CQueueTeamInfo { m_qwAccountID = ulong.Parse(o.Attribute("account")), m_strAccountName = o.Attribute("name"), m_dwBattleTeamID = uint.Parse(o.Attribute("team")) }).ToList();
+                        oTeams.Add(new CQueueTeamInfo { m_qwAccountID = oArg.m_qwAccountID, m_strAccountName = Summary(oArg.m_qwAccountID).m_strName, m_dwBattleTeamID = oElite.m_dwBlueTeamID });
+                        SendEnterScene(oAccount.m_qwAccountID, oElite.m_wMapID, oArg.m_oHeros, oTeams);
+                    }
                     break;
                 case BuyCampWarReviveTimesArg:
                     CampBossHeroInfo oCampHeroes = oAccount.m_oAccountMainData.m_oCampBossHeroList;

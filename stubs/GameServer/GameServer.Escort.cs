@@ -16,7 +16,10 @@
 //   PtcC2GReq_StartSummonBossMap  a summoned boss of summon/SummonBoss.txt's row of the difficulty, held as the
 //                          account's mission (PtcG2CNtf_StartSummonBossMap with its id, PtcG2CNtf_MySummonBossInfo);
 //                          a difficulty with no row is refused (ECRC_TABLE_ERROR)
-//   PtcC2GReq_EnterSummonBossMap  a held mission's map entered with the heroes it names (as PtcC2GReq_EnterScene)
+//   PtcC2GReq_EnterSummonBossMap  a held or invited mission's map entered with the heroes it names (as PtcC2GReq_EnterScene)
+//   PtcC2MReq_GetMyInvite  the account's invites (PtcM2CNtf_GetMyInvite): the escort rival summons SummonBoss.txt's first
+//                          boss and invites the account to it on its first ask
+//   PtcC2MReq_ReadSummonBossInvite  the invite marked read, the invites told again
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,6 +35,8 @@ namespace GameServer
         private ulong m_qwNextBiaoCheID = 1;
         // The summoned bosses' missions and their maps.
         private Dictionary<ulong, ushort> m_oMapSummonBossMission = new Dictionary<ulong, ushort>();
+        // The summoned bosses each account is invited to.
+        private Dictionary<ulong, List<MissionDetail>> m_oMapAccountInvites = new Dictionary<ulong, List<MissionDetail>>();
 
         private void RegisterEscort(CServerProtocolCfgMgr oCfgMgr)
         {
@@ -47,6 +52,29 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_StartRevenge.PROTOCOL_TYPE, OnStartRevenge);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_StartSummonBossMap.PROTOCOL_TYPE, OnStartSummonBossMap);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterSummonBossMap.PROTOCOL_TYPE, OnEnterSummonBossMap);
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_GetMyInvite.PROTOCOL_TYPE, (id, p, r) => SendInvites(null));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_ReadSummonBossInvite.PROTOCOL_TYPE, (id, p, r) => SendInvites(((PtcC2MReq_ReadSummonBossInvite)p).m_qwMissionID));
+        }
+
+        // The account's invites, the one of the mission read marked read; the escort rival's boss the first time.
+        private void SendInvites(ulong? qwReadMissionID)
+        {
+            List<MissionDetail> oInvites;
+            SummonBossCfg oCfg = m_oTableMgr.SummonBossTable.GetAllSummonBossCfg().Values.FirstOrDefault();
+            if (!m_oMapAccountInvites.TryGetValue(CurAccountID(), out oInvites))
+            {
+                oInvites = m_oMapAccountInvites[CurAccountID()] = new List<MissionDetail>();
+                if (oCfg != null)
+                {
+                    ulong qwMissionID = (ulong)m_oMapSummonBossMission.Count + 1;
+                    m_oMapSummonBossMission[qwMissionID] = oCfg.m_wMapID;
+                    AccountSummaryInfo oRival = m_oEscortRival.m_oAccountSummary.m_oAccountSummaryInfo;
+                    oInvites.Add(new MissionDetail { m_qwMissionID = qwMissionID, m_qwOwnerID = m_oEscortRival.m_qwAccountID, m_strOwnerName = oRival.m_strName, m_wOwnerLevel = oRival.m_wLevel,
+                        m_wMapID = oCfg.m_wMapID, m_eDifficulty = oCfg.m_eDifficulty, m_dwStartTime = CSecTime.GetCurTime().GetTimeSec() });
+                }
+            }
+            oInvites.Where(o => o.m_qwMissionID == qwReadMissionID).ToList().ForEach(o => o.m_bIsRead = true);
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcM2CNtf_GetMyInvite { m_oInviteMission = oInvites.Select(o => (MissionDetail)o.Clone()).ToList() }, 0, true);
         }
 
         // biaoche.txt's row for the cart level and its team, as the client looks it up: the heroes' levels added up and
@@ -233,7 +261,8 @@ namespace GameServer
             PtcC2GReq_EnterSummonBossMap oReq = (PtcC2GReq_EnterSummonBossMap)oProtocol;
             MySummonBossInfo oInfo = m_oMapAccountInfo[CurAccountID()].m_oAccountMainData.m_oMySummonBossInfo;
             ushort wMapID;
-            if (!oInfo.m_oStartMission.Contains(oReq.m_qwMissionID) || !m_oMapSummonBossMission.TryGetValue(oReq.m_qwMissionID, out wMapID))
+            bool bInvited = m_oMapAccountInvites.GetValueOrDefault(CurAccountID())?.Any(o => o.m_qwMissionID == oReq.m_qwMissionID) == true;
+            if (!oInfo.m_oStartMission.Contains(oReq.m_qwMissionID) && !bInvited || !m_oMapSummonBossMission.TryGetValue(oReq.m_qwMissionID, out wMapID))
             {
                 Log("account {0}: no summoned boss {1} to enter", CurAccountID(), oReq.m_qwMissionID);
                 return;

@@ -14,7 +14,9 @@
 //                          PtcB2CNtf_StartPick2V2Hero, the account's turn; PtcC2BReq_GetPick2V2HeroStatus sends it again);
 //                          RpcC2BReq_Pick2V2Hero picks the hero at its position for the account and the opponent picks
 //                          the next one left (PtcB2CNtf_PK2V2HeroStatus each, then PtcB2CNtf_PK2V2FightReady); the
-//                          team's ready (PtcC2BReq_TeamReady) enters the row's map, the picked hero against the opponent's
+//                          team's ready (PtcC2BReq_TeamReady) enters the row's map, the picked hero against the opponent's;
+//                          RpcC2BReq_Select2V2Hero tells the account's selection (PtcB2CNtf_Select2V2Hero) and
+//                          PtcC2BReq_Deselect2V2Hero drops it (PtcB2CNtf_Deselect2v2Hero)
 //   RpcC2MReq_CreateGroup, RpcC2MReq_CreateCollection   the group (3v3 team) made, led by the account, told in
 //                          PtcM2CNtf_MyCollection; RpcC2MReq_GetMyGroup answers with it (ECRC_GUILD_NOT_IN_GROUP if none)
 //   shen diao              PtcC2GReq_CreateMapCopyTeam makes the account's team for the row; PtcC2BReq_FindMapCopyTeam
@@ -58,6 +60,7 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MAck_QueueEnterSceneConfirm.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2MAck_QueueEnterSceneConfirm)p).m_bAccepted));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_GroupChallengeReady.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2MReq_GroupChallengeReady)p).m_bIsReady));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_TeamReady.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2BReq_TeamReady)p).m_bReady));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_Deselect2V2Hero.PROTOCOL_TYPE, (id, p, r) => m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcB2CNtf_Deselect2v2Hero { m_qwAccountID = CurAccountID() }, 0, true));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_GetPick2V2HeroStatus.PROTOCOL_TYPE, (id, p, r) => SendPick(m_oMapAccountMatch.GetValueOrDefault(CurAccountID())));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_JoinMapCopyTeam.PROTOCOL_TYPE, (id, p, r) => JoinMapCopyTeam(OpponentTeam(((PtcC2GReq_JoinMapCopyTeam)p).m_wQueueCfgID)));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_TeamMapCopyHero.PROTOCOL_TYPE, (id, p, r) => m_oMapAccountTeamHeroes[CurAccountID()] = ((PtcC2GReq_TeamMapCopyHero)p).m_oVecHeroID);
@@ -83,6 +86,9 @@ namespace GameServer
                     break;
                 case Pick2V2HeroArg oArg:
                     PickHero(qwAccountID, oArg.m_nPosition);
+                    break;
+                case Select2V2HeroArg oArg:
+                    m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcB2CNtf_Select2V2Hero { m_qwAccountID = qwAccountID, m_nPosition = oArg.m_nPosition }, 0, true);
                     break;
                 case DefendKaiFengMatchArg:
                     ((DefendKaiFengMatchRes)oAnswer).m_eResult = bGroup ? OfferMatch(qwAccountID, QueueOfType(EQueueType.EQT_GUILD_TEAM), EQueueType.EQT_GUILD_TEAM) : ECliRetCode.ECRC_QUEUE_NO_GROUP;

@@ -96,6 +96,14 @@ namespace Game.Tests.Start
                 Assert.Equal(true, w.Global("canRegister"));
                 Assert.Equal((0L, "false;true;"), (Convert.ToInt64(oElite["signup"]), Convert.ToString(oElite["playing"])));
                 Assert.Equal(("1:300:90002:90001", "tester:red1", "blue1:red1"), (Convert.ToString(oElite["status"]), Convert.ToString(oElite["qualifiers"]), Convert.ToString(oElite["follow"])));
+                // The signed-up account enters a game of the match with its heroes (none is refused) as a player of the blue team.
+                w.Lua("MessageHandler.Instance:RegisterLuaRpcHandler(1314, function(id, arg, res) elite.added = (elite.added or '') .. res.m_eResult:GetHashCode() .. ';' end)\n"
+                    + "local id = acc:GetAccountID()\nlocal heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\n"
+                    + "EliteProcessor.AddEliteMatchPlayer(id, 1, heroes)\nheroes:Add(1001)\nEliteProcessor.AddEliteMatchPlayer(id, 1, heroes)");
+                Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 102 && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                Assert.Equal((false, 102u), (PVEState.Instance.IsSpectator, PVEState.Instance.MyTeamId));
+                Assert.Equal((int)ECliRetCode.ECRC_ELITE_MATCH_PLAYER_HERO_EMPTY + ";0;", Convert.ToString(oElite["added"]));
+                w.Leave();
                 // The champion: nobody is a candidate until the account takes part; then the lists hold it and its heroes.
                 w.Lua("champion = {}\n"
                     + "MessageHandler.Instance:RegisterLuaRpcHandler(1405, function(id, arg, res) champion.counts = (champion.counts or '') .. res.m_oCandidates.Count .. ';' end)\n"
@@ -157,6 +165,11 @@ namespace Game.Tests.Start
                     + "MongoliaWar.StartSummonBossMap(luanet.import_type('ESummonBossDifficulty').ESBD_HARD)\nMongoliaWar.StartSummonBossMap(luanet.import_type('ESummonBossDifficulty').ESBD_SIMPLE)");
                 Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 205 && GameObject.Find("UI_Loading_Fade(Clone)") == null));
                 Assert.Equal("ECRC_TABLE_ERROR: 70;ECRC_SUCCESS: 0;", w.Global("summoned"));
+                // The courier's invite to its summoned boss is listed unread, and read once the account reads it.
+                w.Lua("local MongoliaWar = luanet.import_type('GameCore.MongoliaWarProcessor')\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(1260, function(p) local m = p.m_oInviteMission[0] invites = (invites or '') .. m.m_strOwnerName .. ':' .. tostring(m.m_bIsRead) .. ';' if not m.m_bIsRead then MongoliaWar.ReadSummonBossInvite(m.m_qwMissionID) end end)\n"
+                    + "MongoliaWar.GetMyInvite()");
+                Assert.True(w.FramesUntil(() => "courier:false;courier:true;".Equals(w.Global("invites"))));
                 w.Leave();
 
                 // Team: joining an unknown account is refused; joining the courier makes its team, the rival invited joins
@@ -250,6 +263,13 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => w.Core.RelationProcessor.GetTeamInfoMgr(ETeamType.ETT_MAP_COPY_TEAM).GetTeamInfoByRoleID(w.Core.Account.GetAccountID()) != null));
                 Assert.Equal("challenger", w.Core.ShenDiaoProcessor.GetPlayerName(90005));
                 fEnter("sd:StartMutiMapCopy(false)", 704);
+                // 2v2: a hero selected in a new match's pick is deselected.
+                w.Lua("pk:ApplyPK2V2Queue(5)");
+                Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_oBlueHeroList1.Count == 0 && w.Core.PK2V2Processor.CurBPStatus.m_oStartPickAccountID.Count == 1));
+                w.Lua("pk:Select2V2Hero(pk.CurBPStatus.m_dwMatchID, 1)");
+                Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_nBlueSelectPosition1 == 1));
+                w.Lua("pk:Deselect2V2Hero(pk.CurBPStatus.m_dwMatchID)");
+                Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_nBlueSelectPosition1 == -1));
             }
         }
     }

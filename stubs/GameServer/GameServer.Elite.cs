@@ -13,6 +13,15 @@
 //                          beside the settings' match players
 //   PtcC2BReq_FollowMatch  the follow held, answered with the followed match's players (PtcB2CNtf_EliteMatchPlayerChanged)
 //   PtcC2BReq_ParticipateChampion  the account held as a champion participant
+//   the champion's fight   a participant is ready to ban and pick (PtcB2CNtf_ChampionBanPickReady) against another
+//                          participant, else the settings' champion opponent; RpcC2BReq_GetBanPickStatus names the sides
+//                          (the account red) and the account's ban (PtcB2CNtf_StartBanHero); RpcC2BReq_BanHero bans one
+//                          of the opponent's heroes (else ECRC_CHAMPION_INVALID_HERO_COUNT, ECRC_CHAMPION_NO_HERO,
+//                          ECRC_CHAMPION_ALREADY_BAN; PtcB2CNtf_HeroStatus) and starts the pick (PtcM2CNtf_StartPickHero);
+//                          PtcC2MReq_PickHero picks one of the account's heroes (PtcM2CNtf_PickHero, refused the same
+//                          way), the opponent its first hero not banned, and the fight (PtcB2CNtf_ChampionFightReady) is
+//                          entered in global.txt's ChampionMapID, the picked hero against the opponent's; its end
+//                          (PtcC2GReq_FinishArena) is told as PtcG2CNtf_ChampionResult
 //   RpcC2BReq_GetChampionCandidate, RpcC2BReq_GetChampionHeroList, RpcC2BReq_GetEliminationInfo   the participants, their
 //                          heroes, and their places (the asker alive while it participates)
 //   PtcC2MReq_RegisterGuildCamp    the camp held (PtcM2CAck_RegisterGuildCamp)
@@ -34,12 +43,26 @@ namespace GameServer
         private List<ulong> m_oEliteRegisters = new List<ulong>();
         private List<ulong> m_oChampions = new List<ulong>();
         private Dictionary<ulong, ECellCamp> m_oMapAccountCamp = new Dictionary<ulong, ECellCamp>();
+        // A champion participant's fight: its opponent, the opponent's hero banned and the account's hero picked.
+        private class CChampionFight
+        {
+            public AccountInfo m_oEnemy;
+            public uint m_dwBanned;
+            public uint m_dwPicked;
+        }
+        private AccountInfo m_oChampionOpponent;
+        private Dictionary<ulong, CChampionFight> m_oMapAccountChampion = new Dictionary<ulong, CChampionFight>();
 
         // Registered before the answers by name.
         private void RegisterElite(CServerProtocolCfgMgr oCfgMgr)
         {
+            SecurityElement oOpponent = SecurityParser.FirstChildElement(SecurityParser.FirstChildElement(m_oSettings, "champion"), "opponent");
+            m_oChampionOpponent = new AccountInfo { m_qwAccountID = ulong.Parse(oOpponent.Attribute("account")) };
+            m_oChampionOpponent.m_oAccountSummary.m_oAccountSummaryInfo.m_strName = oOpponent.Attribute("name");
+            AddHeroes(m_oChampionOpponent, oOpponent);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_FollowMatch.PROTOCOL_TYPE, OnFollowMatch);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_ParticipateChampion.PROTOCOL_TYPE, OnParticipateChampion);
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_PickHero.PROTOCOL_TYPE, OnPickChampionHero);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_RegisterGuildCamp.PROTOCOL_TYPE, OnRegisterGuildCamp);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_GetCampWarInfo.PROTOCOL_TYPE, OnGetCampWarInfo);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterCellMap.PROTOCOL_TYPE, OnEnterCellMap);
@@ -137,6 +160,30 @@ namespace GameServer
                         SendEnterScene(oAccount.m_qwAccountID, oElite.m_wMapID, oArg.m_oHeros, oTeams);
                     }
                     break;
+                case GetBanPickStatusArg when m_oMapAccountChampion.ContainsKey(oAccount.m_qwAccountID):
+                    CChampionFight oFight = m_oMapAccountChampion[oAccount.m_qwAccountID];
+                    GetBanPickStatusRes oBanPick = (GetBanPickStatusRes)roRes;
+                    oBanPick.m_qwRedAccountID = oAccount.m_qwAccountID;
+                    oBanPick.m_strRedAccountName = Summary(oAccount.m_qwAccountID).m_strName;
+                    oBanPick.m_qwBlueAccountID = oFight.m_oEnemy.m_qwAccountID;
+                    oBanPick.m_strBlueAccountName = oFight.m_oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
+                    oBanPick.m_dwCurrentMatch = oBanPick.m_dwMatchCount = oBanPick.m_dwBanStage = oBanPick.m_dwBanCount = 1;
+                    oBanPick.m_qwBanAccountID = oAccount.m_qwAccountID;
+                    oBanPick.m_bCanEnter = true;
+                    m_pNetServerProcessor.Send(dwTcpLinkID, new PtcB2CNtf_StartBanHero { m_dwBanStage = 1, m_qwBanAccountID = oAccount.m_qwAccountID, m_dwBanCount = 1 }, 0, true);
+                    break;
+                case BanHeroArg oArg when m_oMapAccountChampion.ContainsKey(oAccount.m_qwAccountID):
+                    CChampionFight oBanFight = m_oMapAccountChampion[oAccount.m_qwAccountID];
+                    ECliRetCode eBanned = oArg.m_oHeroID.Count != 1 ? ECliRetCode.ECRC_CHAMPION_INVALID_HERO_COUNT : oBanFight.m_dwBanned != 0 ? ECliRetCode.ECRC_CHAMPION_ALREADY_BAN
+                        : !oBanFight.m_oEnemy.m_oAccountSummary.m_oHeroList.ContainsKey(oArg.m_oHeroID[0]) ? ECliRetCode.ECRC_CHAMPION_NO_HERO : ECliRetCode.ECRC_SUCCESS;
+                    ((BanHeroRes)roRes).m_eResult = eBanned;
+                    if (eBanned == ECliRetCode.ECRC_SUCCESS)
+                    {
+                        oBanFight.m_dwBanned = oArg.m_oHeroID[0];
+                        m_pNetServerProcessor.Send(dwTcpLinkID, new PtcB2CNtf_HeroStatus { m_qwAccountID = oAccount.m_qwAccountID, m_dwHeroID = oBanFight.m_dwBanned, m_eHeroStatus = EHeroStatus.EHS_RED_BAN }, 0, true);
+                        m_pNetServerProcessor.Send(dwTcpLinkID, new PtcM2CNtf_StartPickHero { m_dwPickStage = 1, m_dwPickCount = 1, m_qwPickAccountID = oAccount.m_qwAccountID }, 0, true);
+                    }
+                    break;
                 case BuyCampWarReviveTimesArg:
                     CampBossHeroInfo oCampHeroes = oAccount.m_oAccountMainData.m_oCampBossHeroList;
                     uint dwCost;
@@ -170,6 +217,52 @@ namespace GameServer
             {
                 m_oChampions.Add(CurAccountID());
             }
+            AccountInfo oEnemy = m_oChampions.Where(id => id != CurAccountID()).Select(id => m_oMapAccountInfo[id]).FirstOrDefault() ?? m_oChampionOpponent;
+            m_oMapAccountChampion[CurAccountID()] = new CChampionFight { m_oEnemy = oEnemy };
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcB2CNtf_ChampionBanPickReady { m_dwServerTime = CSecTime.GetCurTime().GetTimeSec() }, 0, true);
+        }
+
+        // The account's pick, then the opponent's; the fight is entered, the picked hero against the opponent's.
+        private void OnPickChampionHero(uint dwProtocolID, object oProtocol, object oExtra)
+        {
+            ulong qwAccountID = CurAccountID();
+            List<uint> oPicked = ((PtcC2MReq_PickHero)oProtocol).m_oHeroID;
+            CChampionFight oFight;
+            if (!m_oMapAccountChampion.TryGetValue(qwAccountID, out oFight))
+            {
+                return;
+            }
+            PtcM2CNtf_PickHero oAck = new PtcM2CNtf_PickHero();
+            oAck.m_eResult = oPicked.Count != 1 ? ECliRetCode.ECRC_CHAMPION_INVALID_HERO_COUNT : oFight.m_dwPicked != 0 ? ECliRetCode.ECRC_CHAMPION_ALREADY_PICK
+                : !m_oMapAccountInfo[qwAccountID].m_oAccountSummary.m_oHeroList.ContainsKey(oPicked[0]) ? ECliRetCode.ECRC_CHAMPION_NO_HERO : ECliRetCode.ECRC_SUCCESS;
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oAck, 0, true);
+            HeroInfo oEnemyHero = oFight.m_oEnemy.m_oAccountSummary.m_oHeroList.Values.FirstOrDefault(h => h.m_dwTemplateID != oFight.m_dwBanned);
+            if (oAck.m_eResult != ECliRetCode.ECRC_SUCCESS || oEnemyHero == null)
+            {
+                return;
+            }
+            oFight.m_dwPicked = oPicked[0];
+            List<uint> oRed = new List<uint> { oFight.m_dwPicked }, oBlue = new List<uint> { oEnemyHero.m_dwTemplateID };
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcB2CNtf_HeroStatus { m_qwAccountID = qwAccountID, m_dwHeroID = oFight.m_dwPicked, m_eHeroStatus = EHeroStatus.EHS_RED_PICK, m_oRedHeroList = oRed, m_oBlueHeroList = oBlue }, 0, true);
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcB2CNtf_HeroStatus { m_qwAccountID = oFight.m_oEnemy.m_qwAccountID, m_dwHeroID = oEnemyHero.m_dwTemplateID, m_eHeroStatus = EHeroStatus.EHS_BLUE_PICK, m_oRedHeroList = oRed, m_oBlueHeroList = oBlue }, 0, true);
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcB2CNtf_ChampionFightReady(), 0, true);
+            AccountInfo oEnemy = new AccountInfo { m_qwAccountID = oFight.m_oEnemy.m_qwAccountID };
+            oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName = oFight.m_oEnemy.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
+            oEnemy.m_oAccountSummary.m_oHeroList[oEnemyHero.m_dwTemplateID] = oEnemyHero;
+            List<CQueueTeamInfo> oTeams = new List<CQueueTeamInfo> { new CQueueTeamInfo { m_qwAccountID = qwAccountID, m_strAccountName = Summary(qwAccountID).m_strName } };
+            SendEnterScene(qwAccountID, (ushort)m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_dwChampionMapID, oRed, oTeams, oEnemy);
+        }
+
+        // A champion fight's end, told as its result; false for a scene of another map.
+        private bool FinishChampion(PtcR2CNtf_EnterScene oEnter, bool bWin)
+        {
+            if (m_oTableMgr.MapCfgTable.GetMapCfg(oEnter.m_wMapID).m_eMapType != EMapType.EMT_CHAMPION)
+            {
+                return false;
+            }
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_ChampionResult { m_bIsWin = bWin }, 0, true);
+            m_oMapAccountChampion.Remove(CurAccountID());
+            return true;
         }
 
         private void OnRegisterGuildCamp(uint dwProtocolID, object oProtocol, object oExtra)

@@ -310,7 +310,7 @@ namespace GameServer
             ulong qwAccountID = CurAccountID();
             PtcR2CNtf_EnterScene oEnter = m_oMapAccountScene[qwAccountID];
             AccountInfo oEnemy = ArenaEntrants().FirstOrDefault(a => a.m_qwAccountID == oEnter.m_oNtfEnterSceneInfo.m_qwEnemyAccountID);
-            if (oEnemy == null)
+            if (FinishChampion(oEnter, ((PtcC2GReq_FinishArena)oProtocol).m_bResult) || oEnemy == null)
             {
                 return;
             }

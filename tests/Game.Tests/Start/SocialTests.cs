@@ -114,6 +114,21 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("champion"))["place"] != null));
                 NLua.LuaTable oChampion = (NLua.LuaTable)w.Global("champion");
                 Assert.Equal(("0;1;", "tester:2", "1:true"), (Convert.ToString(oChampion["counts"]), Convert.ToString(oChampion["heroes"]), Convert.ToString(oChampion["place"])));
+                // The champion's fight: the account bans one of the opponent's heroes (none is refused) and picks its own,
+                // the fight is entered in global.txt's ChampionMapID as a fighter, and its end leaves for the home map.
+                w.Lua("MessageHandler.Instance:RegisterLuaRpcHandler(1360, function(id, arg, res) champion.sides = res.m_strRedAccountName .. ':' .. res.m_strBlueAccountName end)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1358, function(id, arg, res) champion.bans = (champion.bans or '') .. res.m_eResult:GetHashCode() .. ';' end)\n"
+                    + "local List = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')\nlocal ban, pick = List(), List()\nban:Add(1001)\npick:Add(1002)\n"
+                    + "online1v1Processor.GetBanPickStatus()\nonline1v1Processor.BanHero(List())\nonline1v1Processor.BanHero(ban)\nonline1v1Processor.PickHero(pick)");
+                Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 706 && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                Assert.False(PVEState.Instance.IsChampionSpectator);
+                GetBanPickStatusRes oBanPick = online1v1Processor.CurStatus.status;
+                Assert.Equal((EHeroStatus.EHS_RED_BAN, 1002u, 1002u), (oBanPick.m_oHeroStatus[1001], oBanPick.m_oRedHeroList.Single(), oBanPick.m_oBlueHeroList.Single()));
+                Assert.Equal(("tester:champ", (int)ECliRetCode.ECRC_CHAMPION_INVALID_HERO_COUNT + ";0;"), (Convert.ToString(oChampion["sides"]), Convert.ToString(oChampion["bans"])));
+                GameObject oAuto = PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
+                UICamera.Notify(oAuto, "OnClick", null);
+                UICamera.Notify(oAuto, "OnClick", null);
+                Assert.True(w.Host.Run(60f, () => w.Core.Scene != null && w.Core.Scene.MapID == 1));
                 // The camp war: a revive's cost is the camp table's next one; a cell entered before a camp is chosen is
                 // refused, and after it the cell's map is entered.
                 w.Lua("camp = core.CampaignWarProcessor\ncampwar = { cost = camp:GetBuyCost() }\n"

@@ -96,6 +96,14 @@ namespace Game.Tests.Start
                 Assert.Equal(true, w.Global("canRegister"));
                 Assert.Equal((0L, "false;true;"), (Convert.ToInt64(oElite["signup"]), Convert.ToString(oElite["playing"])));
                 Assert.Equal(("1:300:90002:90001", "tester:red1", "blue1:red1"), (Convert.ToString(oElite["status"]), Convert.ToString(oElite["qualifiers"]), Convert.ToString(oElite["follow"])));
+                // The signed-up account enters a game of the match with its heroes (none is refused) as a player of the blue team.
+                w.Lua("MessageHandler.Instance:RegisterLuaRpcHandler(1314, function(id, arg, res) elite.added = (elite.added or '') .. res.m_eResult:GetHashCode() .. ';' end)\n"
+                    + "local id = acc:GetAccountID()\nlocal heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\n"
+                    + "EliteProcessor.AddEliteMatchPlayer(id, 1, heroes)\nheroes:Add(1001)\nEliteProcessor.AddEliteMatchPlayer(id, 1, heroes)");
+                Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 102 && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                Assert.Equal((false, 102u), (PVEState.Instance.IsSpectator, PVEState.Instance.MyTeamId));
+                Assert.Equal((int)ECliRetCode.ECRC_ELITE_MATCH_PLAYER_HERO_EMPTY + ";0;", Convert.ToString(oElite["added"]));
+                w.Leave();
                 // The champion: nobody is a candidate until the account takes part; then the lists hold it and its heroes.
                 w.Lua("champion = {}\n"
                     + "MessageHandler.Instance:RegisterLuaRpcHandler(1405, function(id, arg, res) champion.counts = (champion.counts or '') .. res.m_oCandidates.Count .. ';' end)\n"
@@ -106,6 +114,21 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("champion"))["place"] != null));
                 NLua.LuaTable oChampion = (NLua.LuaTable)w.Global("champion");
                 Assert.Equal(("0;1;", "tester:2", "1:true"), (Convert.ToString(oChampion["counts"]), Convert.ToString(oChampion["heroes"]), Convert.ToString(oChampion["place"])));
+                // The champion's fight: the account bans one of the opponent's heroes (none is refused) and picks its own,
+                // the fight is entered in global.txt's ChampionMapID as a fighter, and its end leaves for the home map.
+                w.Lua("MessageHandler.Instance:RegisterLuaRpcHandler(1360, function(id, arg, res) champion.sides = res.m_strRedAccountName .. ':' .. res.m_strBlueAccountName end)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1358, function(id, arg, res) champion.bans = (champion.bans or '') .. res.m_eResult:GetHashCode() .. ';' end)\n"
+                    + "local List = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')\nlocal ban, pick = List(), List()\nban:Add(1001)\npick:Add(1002)\n"
+                    + "online1v1Processor.GetBanPickStatus()\nonline1v1Processor.BanHero(List())\nonline1v1Processor.BanHero(ban)\nonline1v1Processor.PickHero(pick)");
+                Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 706 && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                Assert.False(PVEState.Instance.IsChampionSpectator);
+                GetBanPickStatusRes oBanPick = online1v1Processor.CurStatus.status;
+                Assert.Equal((EHeroStatus.EHS_RED_BAN, 1002u, 1002u), (oBanPick.m_oHeroStatus[1001], oBanPick.m_oRedHeroList.Single(), oBanPick.m_oBlueHeroList.Single()));
+                Assert.Equal(("tester:champ", (int)ECliRetCode.ECRC_CHAMPION_INVALID_HERO_COUNT + ";0;"), (Convert.ToString(oChampion["sides"]), Convert.ToString(oChampion["bans"])));
+                GameObject oAuto = PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
+                UICamera.Notify(oAuto, "OnClick", null);
+                UICamera.Notify(oAuto, "OnClick", null);
+                Assert.True(w.Host.Run(60f, () => w.Core.Scene != null && w.Core.Scene.MapID == 1));
                 // The camp war: a revive's cost is the camp table's next one; a cell entered before a camp is chosen is
                 // refused, and after it the cell's map is entered.
                 w.Lua("camp = core.CampaignWarProcessor\ncampwar = { cost = camp:GetBuyCost() }\n"
@@ -157,6 +180,11 @@ namespace Game.Tests.Start
                     + "MongoliaWar.StartSummonBossMap(luanet.import_type('ESummonBossDifficulty').ESBD_HARD)\nMongoliaWar.StartSummonBossMap(luanet.import_type('ESummonBossDifficulty').ESBD_SIMPLE)");
                 Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == 205 && GameObject.Find("UI_Loading_Fade(Clone)") == null));
                 Assert.Equal("ECRC_TABLE_ERROR: 70;ECRC_SUCCESS: 0;", w.Global("summoned"));
+                // The courier's invite to its summoned boss is listed unread, and read once the account reads it.
+                w.Lua("local MongoliaWar = luanet.import_type('GameCore.MongoliaWarProcessor')\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(1260, function(p) local m = p.m_oInviteMission[0] invites = (invites or '') .. m.m_strOwnerName .. ':' .. tostring(m.m_bIsRead) .. ';' if not m.m_bIsRead then MongoliaWar.ReadSummonBossInvite(m.m_qwMissionID) end end)\n"
+                    + "MongoliaWar.GetMyInvite()");
+                Assert.True(w.FramesUntil(() => "courier:false;courier:true;".Equals(w.Global("invites"))));
                 w.Leave();
 
                 // Team: joining an unknown account is refused; joining the courier makes its team, the rival invited joins
@@ -258,6 +286,13 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => w.Core.RelationProcessor.GetTeamInfoMgr(ETeamType.ETT_MAP_COPY_TEAM).GetTeamInfoByRoleID(w.Core.Account.GetAccountID()) != null));
                 Assert.Equal("challenger", w.Core.ShenDiaoProcessor.GetPlayerName(90005));
                 fEnter("sd:StartMutiMapCopy(false)", 704);
+                // 2v2: a hero selected in a new match's pick is deselected.
+                w.Lua("pk:ApplyPK2V2Queue(5)");
+                Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_oBlueHeroList1.Count == 0 && w.Core.PK2V2Processor.CurBPStatus.m_oStartPickAccountID.Count == 1));
+                w.Lua("pk:Select2V2Hero(pk.CurBPStatus.m_dwMatchID, 1)");
+                Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_nBlueSelectPosition1 == 1));
+                w.Lua("pk:Deselect2V2Hero(pk.CurBPStatus.m_dwMatchID)");
+                Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_nBlueSelectPosition1 == -1));
             }
         }
     }

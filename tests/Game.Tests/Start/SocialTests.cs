@@ -246,9 +246,11 @@ namespace Game.Tests.Start
                     Assert.True(wMapID == 701 || w.Host.Run(30f, () => w.Core.Scene.SceneController is CArenaSceneController oEnd ? oEnd.m_bEnd && oEnd.IsAllEnemyDead() : ((CRoomSceneController)w.Core.Scene.SceneController).Win));
                     if (wMapID == 702)
                     {
-                        // PveFinishUI reports the guard's win with FinishGuard.
+                        // PveFinishUI reports the guard's win with FinishGuard and shows the day's guild contribution
+                        // (guild/DefendKaiFeng.txt) as currency 107.
                         Assert.True(w.Host.Run(10f, () => PveFinishUI.Instance != null));
                         Assert.True(PveFinishUI.Instance.IsSuccessed);
+                        Assert.True(w.Host.Run(10f, () => PveFinishUI.Instance.transform.Find("Loot_Item/Loot/Grid/Currency/number_have").GetComponent<UILabel>().text == "10"));
                     }
                     w.Leave();
                 };

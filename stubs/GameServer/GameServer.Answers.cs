@@ -675,9 +675,7 @@ namespace GameServer
                         break;
                     }
                     oBoughtLevels.Add(oArg.m_wLevel);
-                    DropConf oRewardDrop = m_oTableMgr.DropTable.GetDropConf((ushort)oLevelReward.m_dwDropID) ?? new DropConf();
-                    GainGold(dwTcpLinkID, oAccount, oRewardDrop.m_nGold);
-                    ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oRewardDrop.m_oVecDropsItem.ToDictionary(i => i.m_dwItemID, i => (uint)i.m_wItemNumRand1)), true);
+                    GainDrop(dwTcpLinkID, oAccount, (ushort)oLevelReward.m_dwDropID);
                     break;
                 case UnlockAcupointArg oArg:
                     // The hero's next acupoint, at level 1 (the client adds it as the reply comes), if AcupointUnlock has its row.
@@ -977,6 +975,24 @@ namespace GameServer
         }
 
         // Gold given to the account, told in PtcG2CNtf_GoldChange.
+        // A drop of battle/Drop.txt: its gold and items.
+        private BattleDropInfo DropInfo(ushort wDropID)
+        {
+            DropConf oDrop = m_oTableMgr.DropTable.GetDropConf(wDropID) ?? new DropConf();
+            BattleDropInfo oInfo = new BattleDropInfo { m_nGold = oDrop.m_nGold };
+            oInfo.m_oItems.AddRange(oDrop.m_oVecDropsItem.Select(i => new ItemChangeInfo { m_dwItemID = i.m_dwItemID, m_wItemDelta = i.m_wItemNumRand1 }));
+            return oInfo;
+        }
+
+        // A drop of battle/Drop.txt given to the account.
+        private BattleDropInfo GainDrop(uint dwTcpLinkID, AccountInfo oAccount, ushort wDropID)
+        {
+            BattleDropInfo oInfo = DropInfo(wDropID);
+            GainGold(dwTcpLinkID, oAccount, oInfo.m_nGold);
+            ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oInfo.m_oItems.ToDictionary(i => i.m_dwItemID, i => (uint)i.m_wItemDelta)), true);
+            return oInfo;
+        }
+
         private void GainGold(uint dwTcpLinkID, AccountInfo oAccount, int nGold)
         {
             AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;

@@ -65,10 +65,7 @@ namespace GameServer
                     List<StarBaoBoxInfo> oBoxes = StarBoxes(oAccount, oWon.m_wChapterID, oWon.m_wDifficulty);
                     foreach (KeyValuePair<uint, ushort> kv in oChapter.m_oStarBaoBoxDropInfo.Skip(oBoxes.Count).Where(b => b.Key <= dwStars))
                     {
-                        DropConf oDrop = m_oTableMgr.DropTable.GetDropConf(kv.Value) ?? new DropConf();
-                        StarBaoBoxInfo oBox = new StarBaoBoxInfo { m_eStarBaoBoxState = EStarBaoBoxState.ESBBS_CAN_OPEN };
-                        oBox.m_oBattleDropInfo.m_nGold = oDrop.m_nGold;
-                        oBox.m_oBattleDropInfo.m_oItems.AddRange(oDrop.m_oVecDropsItem.Select(i => new ItemChangeInfo { m_dwItemID = i.m_dwItemID, m_wItemDelta = i.m_wItemNumRand1 }));
+                        StarBaoBoxInfo oBox = new StarBaoBoxInfo { m_eStarBaoBoxState = EStarBaoBoxState.ESBBS_CAN_OPEN, m_oBattleDropInfo = DropInfo(kv.Value) };
                         oBoxes.Add(oBox);
                         m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_AddStarBaoBoxInfo { m_wChapterID = oWon.m_wChapterID, m_wDifficult = oWon.m_wDifficulty, m_oStarBaoBoxInfo = (StarBaoBoxInfo)oBox.Clone() }, 0, true);
                     }

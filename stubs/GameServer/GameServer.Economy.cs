@@ -277,11 +277,11 @@ namespace GameServer
             {
                 return oAck;
             }
-            DropConf oDrop = m_oTableMgr.DropTable.GetDropConf((ushort)(bGold ? oConf.m_dwGoldNormalLibID : oConf.m_dwYuanbaoNormalLibID)) ?? new DropConf();
+            BattleDropInfo oDrop = DropInfo((ushort)(bGold ? oConf.m_dwGoldNormalLibID : oConf.m_dwYuanbaoNormalLibID));
             for (uint i = 0; i < dwCount; i++)
             {
                 oAck.m_oLotteryDropInfo.m_nGold += oDrop.m_nGold;
-                oAck.m_oLotteryDropInfo.m_oItems.AddRange(oDrop.m_oVecDropsItem.Select(d => new ItemChangeInfo { m_dwItemID = d.m_dwItemID, m_wItemDelta = d.m_wItemNumRand1 }));
+                oAck.m_oLotteryDropInfo.m_oItems.AddRange(oDrop.m_oItems);
             }
             Give(dwLink, oAccount, oAck.m_oLotteryDropInfo.m_nGold, 0, oAck.m_oLotteryDropInfo.m_oItems);
             if (bGold)
@@ -393,10 +393,7 @@ namespace GameServer
                     {
                         break;
                     }
-                    DropConf oDrop = m_oTableMgr.DropTable.GetDropConf((ushort)oBox.m_dwDropID) ?? new DropConf();
-                    oRes.m_oDropInfo.m_nGold = oDrop.m_nGold;
-                    oRes.m_oDropInfo.m_oItems = oDrop.m_oVecDropsItem.Select(d => new ItemChangeInfo { m_dwItemID = d.m_dwItemID, m_wItemDelta = d.m_wItemNumRand1 }).ToList();
-                    Give(dwLink, oAccount, oDrop.m_nGold, 0, oRes.m_oDropInfo.m_oItems);
+                    oRes.m_oDropInfo = GainDrop(dwLink, oAccount, (ushort)oBox.m_dwDropID);
                     m_dwGlobalOpenBoxCount += dwBoxes;
                     m_oMapDailyOpenBox[oAccount.m_qwAccountID] += dwBoxes;
                     break;

@@ -250,16 +250,5 @@ namespace GameServer
             }
             return oItems;
         }
-
-        // A drop of battle/Drop.txt given to the account: its gold and items.
-        private BattleDropInfo GainDrop(uint dwTcpLinkID, AccountInfo oAccount, ushort wDropID)
-        {
-            DropConf oDrop = m_oTableMgr.DropTable.GetDropConf(wDropID) ?? new DropConf();
-            BattleDropInfo oInfo = new BattleDropInfo { m_nGold = oDrop.m_nGold };
-            oInfo.m_oItems.AddRange(oDrop.m_oVecDropsItem.Select(i => new ItemChangeInfo { m_dwItemID = i.m_dwItemID, m_wItemDelta = i.m_wItemNumRand1 }));
-            GainGold(dwTcpLinkID, oAccount, oDrop.m_nGold);
-            ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oInfo.m_oItems.ToDictionary(i => i.m_dwItemID, i => (uint)i.m_wItemDelta)), true);
-            return oInfo;
-        }
     }
 }

@@ -479,15 +479,9 @@ namespace GameServer
                     }
                     break;
                 case SkillLevelupReqArg oArg:
-                    if (oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero))
+                    if (oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero) && !SkillLevelup(dwTcpLinkID, oAccount, oHero, oArg.m_wSkillGroupID, (SkillLevelupReqRes)roRes))
                     {
-                        SkillInfo oSkill = oHero.m_oSkillLevel.Find(s => s.m_wSkillGroupID == oArg.m_wSkillGroupID);
-                        if (oSkill == null)
-                        {
-                            oHero = null;
-                            break;
-                        }
-                        ((SkillLevelupReqRes)roRes).m_wSkillLevel = ++oSkill.m_wSkillLevel;
+                        oHero = null;
                     }
                     break;
                 case EquipLevelupReqArg oArg:

@@ -1,6 +1,8 @@
 // Part of the game-server stand-in: the rest of hero development, answered from the account's held heroes and items
 // and the shipped tables, each changed hero sent back in PtcG2CNtf_UpdateHeroList (a called one in
 // PtcG2CNtf_UpdateHero):
+//   RpcC2GReq_SkillLevelup        the hero's skill up a level, not past the hero's, for a skill point (the settings'
+//                          skillpoints a new account holds) and SkillLevel.txt's CostMoney of its level
 //   PtcC2GReq_LearnYokeSkill      the hero's yoke with another (YokeSkillSet.txt's row for the hero) up a level, not
 //                          past the other's star (ECRC_HERO_NO_STAR_LEVEL), paid with HeroEvolution.txt's YokeCostMoney
 //                          of the level; answered with all the hero's yokes
@@ -60,6 +62,28 @@ namespace GameServer
 
         // The RPC being answered (CEchoRpc.OnCall), where RPCs share their argument's type.
         public uint m_dwCurRpcID;
+
+        // The hero's skill up a level, not past the hero's, for one of the account's skill points and SkillLevel.txt's
+        // CostMoney of its level (the client's CanSkillLevelup); the points left told in PtcG2CNtf_UpdateSkillPoint.
+        private bool SkillLevelup(uint dwTcpLinkID, AccountInfo oAccount, HeroInfo oHero, ushort wSkillGroupID, SkillLevelupReqRes oRes)
+        {
+            SkillInfo oSkill = oHero.m_oSkillLevel.Find(s => s.m_wSkillGroupID == wSkillGroupID);
+            PlayerBasicInfo oBasic = oAccount.m_oAccountMainData.m_oPlayerBasicInfo;
+            SkillLevelCfg oCost = oSkill == null ? null : m_oTableMgr.SkillLevelTable.GetSkillLevelCfg(oSkill.m_wSkillLevel);
+            oRes.m_eErrCode = oSkill == null ? ECliRetCode.ECRC_SKILL_NOT_EXIST
+                : oSkill.m_wSkillLevel >= oHero.m_wLevel ? ECliRetCode.ECRC_HERO_LEVEL_NOT_ENOUGH
+                : oBasic.m_wSkillPoint == 0 ? ECliRetCode.ECRC_SKILL_POINT_NOT_ENOUGH
+                : oCost == null ? ECliRetCode.ECRC_TABLE_ERROR : PayGold(dwTcpLinkID, oAccount, (ulong)oCost.m_nCostMoney);
+            if (oRes.m_eErrCode != ECliRetCode.ECRC_SUCCESS)
+            {
+                return false;
+            }
+            oRes.m_wSkillLevel = ++oSkill.m_wSkillLevel;
+            oBasic.m_wSkillPoint--;
+            m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateSkillPoint { m_wSkillPoint = oBasic.m_wSkillPoint, m_dwAddPointTime = oBasic.m_dwAddSkillPointTime,
+                m_wBuySkillPointTimes = oBasic.m_wBuySkillPointTimes }, 0, true);
+            return true;
+        }
 
         // A weapon of the account's store held on the hero (0: none), taken off the hero that held it, as WeaponMgr does.
         private void WearWeapon(uint dwHeroID, uint dwWeaponID)

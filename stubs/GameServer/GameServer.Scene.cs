@@ -87,6 +87,7 @@ namespace GameServer
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold = ulong.Parse(oAccount.Attribute("gold"));
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao.m_qwSystemPresentYuanBao = ulong.Parse(oAccount.Attribute("yuanbao"));
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_wShenLevel = ushort.Parse(oAccount.Attribute("shenlevel"));
+            oInfo.m_oAccountMainData.m_oPlayerBasicInfo.m_wSkillPoint = ushort.Parse(oAccount.Attribute("skillpoints"));
             oInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank = (uint)ArenaEntrants().Count() + 1;
             oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_dwAbsoluteDayFromCreate = 1;
             oInfo.m_oAccountMainData.m_oHundredsTowersInfo.m_dwCurrentLayer = 1;

@@ -34,6 +34,9 @@ namespace Game.Tests.Start
                 HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
                 Assert.Equal((false, ECliRetCode.ECRC_HERO_LEVEL_FULL), (w.Global("capped"), w.Global("levelCode")));
                 Assert.Equal(new int[] { 5, 2, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
+                // The skill level took one of the account's 20 skill points and SkillLevel.txt's 100 gold of level 1.
+                Assert.True(w.FramesUntil(() => w.Core.Account.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo.m_wSkillPoint == 19));
+                Assert.Equal(9900ul, BRAVANIA.Player.Instance.GetGold());
                 // An equipment bought from shop 3 with gold comes into the bag, and the hero wears it on its part; a
                 // part it wears nothing on can't be levelled up.
                 // The hero screen's attributes, those of the attribute table.
@@ -51,7 +54,7 @@ namespace Game.Tests.Start
                 Assert.Equal((EEquipPart.EQUIP_PART_WEAPON, 6001u), (oWorn.Key, oWorn.Value.m_dwEquipID));
                 // The equipment's attack counts in the hero's attributes.
                 Assert.Equal(nAttack + 20, fAttack());
-                Assert.Equal((0u, 9500ul), (BRAVANIA.Player.Instance.GetItemCount(6001), BRAVANIA.Player.Instance.GetGold()));
+                Assert.Equal((0u, 9400ul), (BRAVANIA.Player.Instance.GetItemCount(6001), BRAVANIA.Player.Instance.GetGold()));
                 // The worn weapon levels up: the client's check reads the next level's cost from the equipment level table.
                 w.Lua("Player.Instance:RegisterLuaHandler(MessageType.EquipLevelup, function(m) levelled = m.Code end)\n"
                     + "weapon = acc.HeroDevelop:CanEquipLevelup(1001, EEquipPart.EQUIP_PART_WEAPON)\n"
@@ -60,7 +63,7 @@ namespace Game.Tests.Start
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("levelled"));
                 Assert.Equal(1, BRAVANIA.HeroDevelopProxy.GetEquipData(1001).Single().Value.m_wEquipLevel);
                 // The level is paid in gold at that cost.
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 9500 - 100));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 9400 - 100));
                 // Each level adds the equipment's attack per level.
                 Assert.Equal(nAttack + 20 + 10, fAttack());
                 // The hero screen lists the account's heroes, owned ones and those of the hero item table.

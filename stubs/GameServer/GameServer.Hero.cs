@@ -3,6 +3,9 @@
 // PtcG2CNtf_UpdateHero):
 //   RpcC2GReq_SkillLevelup        the hero's skill up a level, not past the hero's, for a skill point (the settings'
 //                          skillpoints a new account holds) and SkillLevel.txt's CostMoney of its level
+//   PtcC2GReq_BuySkillPoint       the skill points refilled to global.txt's MaxSkillPoint once all are spent
+//                          (ECRC_SKILL_POINT_EXIST), vip.txt's BuySkillPointLimit a day, paid at common/systembuycost.txt's
+//                          SkillPointCost of the buy
 //   PtcC2GReq_LearnYokeSkill      the hero's yoke with another (YokeSkillSet.txt's row for the hero) up a level, not
 //                          past the other's star (ECRC_HERO_NO_STAR_LEVEL), paid with HeroEvolution.txt's YokeCostMoney
 //                          of the level; answered with all the hero's yokes
@@ -83,6 +86,27 @@ namespace GameServer
             m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateSkillPoint { m_wSkillPoint = oBasic.m_wSkillPoint, m_dwAddPointTime = oBasic.m_dwAddSkillPointTime,
                 m_wBuySkillPointTimes = oBasic.m_wBuySkillPointTimes }, 0, true);
             return true;
+        }
+
+        // The skill points refilled to global.txt's MaxSkillPoint once all are spent, up to the VIP level's
+        // BuySkillPointLimit a day, for common/systembuycost.txt's SkillPointCost of the buy (its last row past them).
+        private ECliRetCode BuySkillPoint(uint dwTcpLinkID, AccountInfo oAccount, PtcG2CAck_BuySkillPoint oAck)
+        {
+            PlayerBasicInfo oBasic = oAccount.m_oAccountMainData.m_oPlayerBasicInfo;
+            VipTableCfg oVip = m_oTableMgr.VipTable.GetVipTableCfg(oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_btVipLevel);
+            SystemBuyCostCfg oCost = m_oTableMgr.SystemBuyCostTable.GetSystemBuyCostCfg((ushort)(oBasic.m_wBuySkillPointTimes + 1)) ?? m_oTableMgr.SystemBuyCostTable.GetAllSystemBuyCostCfg().Values.LastOrDefault();
+            oAck.m_wBuySkillPointTimes = oBasic.m_wBuySkillPointTimes;
+            ECliRetCode eResult = oBasic.m_wSkillPoint > 0 ? ECliRetCode.ECRC_SKILL_POINT_EXIST
+                : oVip == null || oBasic.m_wBuySkillPointTimes >= oVip.m_wBuySkillPointLimit ? ECliRetCode.ECRC_BUY_SKILL_POINT_TIMES_NOT_ENOUGH
+                : oCost == null ? ECliRetCode.ECRC_TABLE_ERROR : PayYuanBao(dwTcpLinkID, oAccount, oCost.m_dwSkillPointCost);
+            if (eResult == ECliRetCode.ECRC_SUCCESS)
+            {
+                oAck.m_wBuySkillPointTimes = ++oBasic.m_wBuySkillPointTimes;
+                oBasic.m_wSkillPoint = m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_wMaxSkillPoint;
+                m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateSkillPoint { m_wSkillPoint = oBasic.m_wSkillPoint, m_dwAddPointTime = oBasic.m_dwAddSkillPointTime,
+                    m_wBuySkillPointTimes = oBasic.m_wBuySkillPointTimes }, 0, true);
+            }
+            return eResult;
         }
 
         // A weapon of the account's store held on the hero (0: none), taken off the hero that held it, as WeaponMgr does.
@@ -320,6 +344,9 @@ namespace GameServer
                 case GameCore.PtcG2CAck_LearnYokeSkill oAck:
                     oAck.m_eErrCode = LearnYoke(dwTcpLinkID, oAccount, (PtcC2GReq_LearnYokeSkill)oRequest, out oHero);
                     oAck.m_oYokeSkill = oHero == null ? new SortedDictionary<uint, ushort>() : new SortedDictionary<uint, ushort>(oHero.m_oYokeSkill);
+                    break;
+                case PtcG2CAck_BuySkillPoint oAck:
+                    oAck.m_eErrCode = BuySkillPoint(dwTcpLinkID, oAccount, oAck);
                     break;
                 case GameCore.PtcG2CAck_LevelupSuit oAck:
                     if (!oHeroes.TryGetValue(oAck.m_dwHeroID, out oHero))

@@ -34,9 +34,14 @@ namespace Game.Tests.Start
                 HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
                 Assert.Equal((false, ECliRetCode.ECRC_HERO_LEVEL_FULL), (w.Global("capped"), w.Global("levelCode")));
                 Assert.Equal(new int[] { 5, 2, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
-                // The skill level took one of the account's 20 skill points and SkillLevel.txt's 100 gold of level 1.
-                Assert.True(w.FramesUntil(() => w.Core.Account.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo.m_wSkillPoint == 19));
+                // The skill level took the account's one skill point and SkillLevel.txt's 100 gold of level 1; with none left,
+                // a buy refills them to global.txt's 20 for common/systembuycost.txt's 20 yuan bao.
+                PlayerBasicInfo oBasic = w.Core.Account.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo;
+                Assert.True(w.FramesUntil(() => oBasic.m_wSkillPoint == 0));
                 Assert.Equal(9900ul, BRAVANIA.Player.Instance.GetGold());
+                w.Lua("Player.Instance:RegisterLuaHandler(MessageType.BuySkillPoint, function(m) bought = m.Code end)\nacc.HeroDevelop:BuySkillPoint()", "bought");
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("bought"));
+                Assert.True(w.FramesUntil(() => oBasic.m_wSkillPoint == 20 && oBasic.m_wBuySkillPointTimes == 1 && w.Core.Account.GetYuanBao() == 2000 - 20));
                 // An equipment bought from shop 3 with gold comes into the bag, and the hero wears it on its part; a
                 // part it wears nothing on can't be levelled up.
                 // The hero screen's attributes, those of the attribute table.

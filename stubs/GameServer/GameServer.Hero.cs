@@ -37,6 +37,10 @@
 //                          the hero's collaterals (ECRC_COLLATERALS_ITEM_NOT_ENOUGH, ECRC_COLLATERALS_CANNOT_UP)
 //   RpcC2GReq_WeaponCompound      a weapon into the account's weapon store, or a star up, for item/WeaponCompound.txt's
 //                          row of the star
+//   RpcC2GReq_WeaponLevelup       a stored weapon up a level, not past the account's, paid at item/WeaponLevel.txt's
+//                          row of its level (ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH, ECRC_WEAPON_LEVEL_FULL past its rows)
+//   RpcC2GReq_WeaponBreakThrough  a weapon at its breakthrough star on to item/WeaponBreakThrough.txt's next, paid at
+//                          the row it waits at; its star can't go up while it waits (ECRC_WEAPON_STAR_NEED_BREAK_THROUGH)
 //   PtcC2GReq_EquipWeapon, PtcC2GReq_UnEquipWeapon, PtcC2GReq_HideWeapon, PtcC2GReq_ShowWeapon   a stored weapon held
 //                          on the hero (off the one that held it), taken off, hidden or shown (the client changes its
 //                          own at once and waits for no answer)
@@ -198,6 +202,14 @@ namespace GameServer
             {
                 ((WeaponResultRes)roRes).m_eResult = CompoundWeapon(dwTcpLinkID, oAccount, oWeapon.m_dwWeaponID);
             }
+            else if (roArg is WeaponIDArg oLevelup && m_dwCurRpcID == RpcC2GReq_WeaponLevelup.PROTOCOL_TYPE)
+            {
+                ((WeaponResultRes)roRes).m_eResult = LevelupWeapon(dwTcpLinkID, oAccount, oLevelup.m_dwWeaponID);
+            }
+            else if (roArg is WeaponIDArg oBreak && m_dwCurRpcID == RpcC2GReq_WeaponBreakThrough.PROTOCOL_TYPE)
+            {
+                ((WeaponResultRes)roRes).m_eResult = BreakThroughWeapon(dwTcpLinkID, oAccount, oBreak.m_dwWeaponID);
+            }
             else if (roArg is CollateralsExChangeItemArg oExchange)
             {
                 // Meridian air (item 1100), global.txt's CollateralsItemExchangeCount a collaterals item.
@@ -289,16 +301,93 @@ namespace GameServer
             SortedDictionary<uint, WeaponInfo> oStore = oAccount.m_oAccountSummary.m_oWeaponStore;
             WeaponInfo oHeld;
             oStore.TryGetValue(dwWeaponID, out oHeld);
+            if (oHeld != null && oHeld.m_wBreakThroughStar == oHeld.m_wStarCount)
+            {
+                return ECliRetCode.ECRC_WEAPON_STAR_NEED_BREAK_THROUGH;
+            }
             ECliRetCode eResult = PayStarCompound(dwTcpLinkID, oAccount, "Tables/item/WeaponCompound.txt", dwWeaponID, (ushort)(oHeld == null ? 1 : oHeld.m_wStarCount + 1));
             if (eResult == ECliRetCode.ECRC_SUCCESS && oHeld == null)
             {
-                oStore[dwWeaponID] = new WeaponInfo { m_dwID = dwWeaponID, m_wLevel = 1, m_wStarCount = 1 };
+                oStore[dwWeaponID] = new WeaponInfo { m_dwID = dwWeaponID, m_wLevel = 1, m_wStarCount = 1, m_wBreakThroughStar = NextBreakThroughStar(dwWeaponID, 0) };
             }
             else if (eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 oHeld.m_wStarCount++;
             }
             return eResult;
+        }
+
+        // A stored weapon up a level, not past the account's, paid at item/WeaponLevel.txt's row of its level (the
+        // client's CanLevelNotice).
+        private ECliRetCode LevelupWeapon(uint dwTcpLinkID, AccountInfo oAccount, uint dwWeaponID)
+        {
+            WeaponInfo oWeapon;
+            if (!oAccount.m_oAccountSummary.m_oWeaponStore.TryGetValue(dwWeaponID, out oWeapon))
+            {
+                return ECliRetCode.ECRC_WEAPON_NO_WEAPON;
+            }
+            WeaponLevelCfg oCfg = m_oTableMgr.WeaponLevelTable.GetWeaponLevelCfg(oWeapon.m_wLevel);
+            if (oWeapon.m_wLevel >= oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel)
+            {
+                return ECliRetCode.ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH;
+            }
+            if (oCfg == null)
+            {
+                return ECliRetCode.ECRC_WEAPON_LEVEL_FULL;
+            }
+            if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)oCfg.m_nGold)
+            {
+                return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
+            }
+            if (oCfg.m_oCompoundItem.Count > 0 && !ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oCfg.m_oCompoundItem.ToDictionary(i => i.m_dwItemID, i => (uint)i.m_wItemDelta)), false))
+            {
+                return ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
+            }
+            PayGold(dwTcpLinkID, oAccount, (ulong)oCfg.m_nGold);
+            oWeapon.m_wLevel++;
+            return ECliRetCode.ECRC_SUCCESS;
+        }
+
+        // A weapon waiting at its breakthrough star (its star count) breaks through to item/WeaponBreakThrough.txt's next
+        // star, paid at the row of the star it waits at (the client's CanBreakThroughNotice).
+        private ECliRetCode BreakThroughWeapon(uint dwTcpLinkID, AccountInfo oAccount, uint dwWeaponID)
+        {
+            WeaponInfo oWeapon;
+            if (!oAccount.m_oAccountSummary.m_oWeaponStore.TryGetValue(dwWeaponID, out oWeapon))
+            {
+                return ECliRetCode.ECRC_WEAPON_NO_WEAPON;
+            }
+            ushort wNext = NextBreakThroughStar(dwWeaponID, oWeapon.m_wBreakThroughStar);
+            if (oWeapon.m_wBreakThroughStar != oWeapon.m_wStarCount || wNext == 0)
+            {
+                return ECliRetCode.ECRC_WEAPON_STAR_FULL;
+            }
+            ECliRetCode eResult = PayStarCompound(dwTcpLinkID, oAccount, "Tables/item/WeaponBreakThrough.txt", dwWeaponID, oWeapon.m_wBreakThroughStar);
+            if (eResult == ECliRetCode.ECRC_SUCCESS)
+            {
+                oWeapon.m_wBreakThroughStar = wNext;
+            }
+            return eResult;
+        }
+
+        // The first star past the given one of item/WeaponBreakThrough.txt's rows of the weapon (0: none).
+        private ushort NextBreakThroughStar(uint dwWeaponID, ushort wStar)
+        {
+            TxtTabFile oFile = new TxtTabFile(false);
+            oFile.LoadContent(new CTextFileReader().ReadFile(Program.DataFolder() + "Tables/item/WeaponBreakThrough.txt"));
+            ushort wNext = 0;
+            for (int i = 0; i < oFile.GetRowCount(); i++)
+            {
+                uint dwRowID;
+                ushort wRowStar;
+                oFile.GetValue(i, "ID", 0u, out dwRowID);
+                oFile.GetValue(i, "Star", (ushort)0, out wRowStar);
+                if (dwRowID == dwWeaponID && wRowStar > wStar && (wNext == 0 || wRowStar < wNext))
+                {
+                    wNext = wRowStar;
+                }
+            }
+            return wNext;
         }
 
         // The gold and item of a star compound table's row (ID, Star, Gold, CompoundItemID, CompoundItemDelta) for the star,

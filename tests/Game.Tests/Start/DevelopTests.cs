@@ -179,6 +179,13 @@ namespace Game.Tests.Start
                 Assert.Equal(false, w.Global("yoke"));
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 7500));
                 Assert.Equal(1, w.Core.Account.HeroDevelop.GetYokeLevel(1001, 2));
+                // Weapon 1 can't level up past the account's level 1 (item/WeaponLevel.txt); waiting at its breakthrough star 1
+                // (item/WeaponBreakThrough.txt), it breaks through to star 3 for 300 gold.
+                w.Lua("weapon = {}\nMessageHandler.Instance:RegisterLuaRpcHandler(1005, function(id, arg, res) weapon.level = res.m_eResult end)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1037, function(id, arg, res) weapon.through = res.m_eResult end)\nWeapons.Levelup(1)\nWeapons.BreakThrough(1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("weapon")).Values.Count == 2));
+                Assert.Equal((ECliRetCode.ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH, ECliRetCode.ECRC_SUCCESS), (((NLua.LuaTable)w.Global("weapon"))["level"], ((NLua.LuaTable)w.Global("weapon"))["through"]));
+                Assert.Equal((1, 3, 7200ul), (core.item.WeaponMgr.GetWeaponInfo(1).m_wLevel, core.item.WeaponMgr.GetWeaponInfo(1).m_wBreakThroughStar, BRAVANIA.Player.Instance.GetGold()));
             }
         }
 

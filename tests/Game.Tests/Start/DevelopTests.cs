@@ -171,9 +171,12 @@ namespace Game.Tests.Start
                 Assert.Equal((1, 0u, 7700ul), (BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel, BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
                 // 1001's yoke with the called hero (YokeSkillSet.txt) goes up to its star for HeroEvolution.txt's 100 gold,
                 // the hero's update keeping its fashion and weapon; a second is refused and keeps the yoke.
+                // The yoke's level counts YokeBuffEffect.txt's attack of its yoke skill.
+                uint dwUnyoked = fAttack();
                 w.Lua("yoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)", "yoke");
                 Assert.Equal(true, w.Global("yoke"));
                 Assert.True(w.FramesUntil(() => w.Core.Account.HeroDevelop.GetYokeLevel(1001, 2) == 1));
+                Assert.Equal(dwUnyoked + 6, fAttack());
                 Assert.Equal((7600ul, 1u, 1u), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwFashionID, BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwWeaponID));
                 w.Lua("yoke = nil\nyoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)", "yoke");
                 Assert.Equal(false, w.Global("yoke"));

@@ -41,6 +41,8 @@
 //                          row of its level (ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH, ECRC_WEAPON_LEVEL_FULL past its rows)
 //   RpcC2GReq_WeaponBreakThrough  a weapon at its breakthrough star on to item/WeaponBreakThrough.txt's next, paid at
 //                          the row it waits at; its star can't go up while it waits (ECRC_WEAPON_STAR_NEED_BREAK_THROUGH)
+//   PtcC2GReq_Godcast      a stored weapon's godcast (from level 1) up a level for item/godcastlevel.txt's gold and
+//                          items of its level, told in PtcG2CNtf_UpdateGodcast (nothing past its rows or unpaid)
 //   PtcC2GReq_EquipWeapon, PtcC2GReq_UnEquipWeapon, PtcC2GReq_HideWeapon, PtcC2GReq_ShowWeapon   a stored weapon held
 //                          on the hero (off the one that held it), taken off, hidden or shown (the client changes its
 //                          own at once and waits for no answer)
@@ -65,6 +67,7 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_UnEquipWeapon.PROTOCOL_TYPE, (id, p, r) => WearWeapon(((PtcC2GReq_UnEquipWeapon)p).m_dwHeroID, 0));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_HideWeapon.PROTOCOL_TYPE, (id, p, r) => HideWeapon(((PtcC2GReq_HideWeapon)p).m_dwRoleID, true));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_ShowWeapon.PROTOCOL_TYPE, (id, p, r) => HideWeapon(((PtcC2GReq_ShowWeapon)p).m_dwRoleID, false));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_Godcast.PROTOCOL_TYPE, (id, p, r) => Godcast(((PtcC2GReq_Godcast)p).m_dwWeaponID));
         }
 
         // The RPC being answered (CEchoRpc.OnCall), where RPCs share their argument's type.
@@ -308,7 +311,8 @@ namespace GameServer
             ECliRetCode eResult = PayStarCompound(dwTcpLinkID, oAccount, "Tables/item/WeaponCompound.txt", dwWeaponID, (ushort)(oHeld == null ? 1 : oHeld.m_wStarCount + 1));
             if (eResult == ECliRetCode.ECRC_SUCCESS && oHeld == null)
             {
-                oStore[dwWeaponID] = new WeaponInfo { m_dwID = dwWeaponID, m_wLevel = 1, m_wStarCount = 1, m_wBreakThroughStar = NextBreakThroughStar(dwWeaponID, 0) };
+                oStore[dwWeaponID] = new WeaponInfo { m_dwID = dwWeaponID, m_wLevel = 1, m_wStarCount = 1, m_wBreakThroughStar = NextBreakThroughStar(dwWeaponID, 0),
+                    m_oGodcastInfo = new GodcastInfo { m_dwLevel = 1 } };
             }
             else if (eResult == ECliRetCode.ECRC_SUCCESS)
             {
@@ -368,6 +372,37 @@ namespace GameServer
                 oWeapon.m_wBreakThroughStar = wNext;
             }
             return eResult;
+        }
+
+        // A stored weapon's godcast up a level for item/godcastlevel.txt's gold and items ("id,count|id,count") of its
+        // level, told in PtcG2CNtf_UpdateGodcast; nothing past its rows or unpaid.
+        private void Godcast(uint dwWeaponID)
+        {
+            AccountInfo oAccount;
+            WeaponInfo oWeapon;
+            if (!m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount) || !oAccount.m_oAccountSummary.m_oWeaponStore.TryGetValue(dwWeaponID, out oWeapon))
+            {
+                return;
+            }
+            GodcastLevelCfg oCfg = m_oTableMgr.GodcastLevelTable.GetGodcastLevelCfg(dwWeaponID);
+            GodcastLevelCost oCost;
+            if (oCfg == null || !oCfg.m_oGodcastLevelCost.TryGetValue(oWeapon.m_oGodcastInfo.m_dwLevel, out oCost)
+                || oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < oCost.m_dwCostGold)
+            {
+                return;
+            }
+            SortedDictionary<uint, uint> oItems = new SortedDictionary<uint, uint>();
+            foreach (string[] oPart in oCost.m_strItems.Split('|').Select(i => i.Split(',')).Where(i => i.Length == 2))
+            {
+                oItems[uint.Parse(oPart[0])] = uint.Parse(oPart[1]);
+            }
+            if (oItems.Count > 0 && !ChangeItems(m_dwCurTcpLinkID, oAccount, oItems, false))
+            {
+                return;
+            }
+            PayGold(m_dwCurTcpLinkID, oAccount, oCost.m_dwCostGold);
+            oWeapon.m_oGodcastInfo.m_dwLevel++;
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_UpdateGodcast { m_dwWeaponID = dwWeaponID, m_oGodcastInfo = (GodcastInfo)oWeapon.m_oGodcastInfo.Clone() }, 0, true);
         }
 
         // The first star past the given one of item/WeaponBreakThrough.txt's rows of the weapon (0: none).

@@ -189,6 +189,9 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("weapon")).Values.Count == 2));
                 Assert.Equal((ECliRetCode.ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH, ECliRetCode.ECRC_SUCCESS), (((NLua.LuaTable)w.Global("weapon"))["level"], ((NLua.LuaTable)w.Global("weapon"))["through"]));
                 Assert.Equal((1, 3, 7200ul), (core.item.WeaponMgr.GetWeaponInfo(1).m_wLevel, core.item.WeaponMgr.GetWeaponInfo(1).m_wBreakThroughStar, BRAVANIA.Player.Instance.GetGold()));
+                // Its godcast goes from level 1 to 2 for item/godcastlevel.txt's 200 gold.
+                w.Lua("Weapons.Godcast(1)");
+                Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1).m_oGodcastInfo.m_dwLevel == 2 && BRAVANIA.Player.Instance.GetGold() == 7000));
             }
         }
 

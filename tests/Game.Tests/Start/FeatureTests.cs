@@ -71,6 +71,9 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 9400 - 100));
                 // Each level adds the equipment's attack per level.
                 Assert.Equal(nAttack + 20 + 10, fAttack());
+                // The inherit screen's price (inheritlevel.txt, inheritquality.txt): the hero's level 5, white kungfu, the worn
+                // equipment's level 1 and green quality and the skill's level 2.
+                Assert.Equal(500 + 100 + 20 + 100 + 20, Convert.ToInt32(w.Lua("inheritCost = acc.HeroDevelop:GetInheritCost(1001)", "inheritCost")));
                 // The hero screen lists the account's heroes, owned ones and those of the hero item table.
                 w.Lua("all = Player.Instance:GetAllHeroIDList(EHeroType.EHERO_TYPE_END, true)", "all");
                 Assert.Equal(new uint[] { 1001, 1002 }, ((System.Collections.Generic.List<uint>)w.Global("all")).OrderBy(i => i));

@@ -1,6 +1,11 @@
 // Part of the game-server stand-in: the rest of hero development, answered from the account's held heroes and items
 // and the shipped tables, each changed hero sent back in PtcG2CNtf_UpdateHeroList (a called one in
 // PtcG2CNtf_UpdateHero):
+//   RpcC2GReq_SkillLevelup        the hero's skill up a level, not past the hero's, for a skill point (the settings'
+//                          skillpoints a new account holds) and SkillLevel.txt's CostMoney of its level
+//   PtcC2GReq_BuySkillPoint       the skill points refilled to global.txt's MaxSkillPoint once all are spent
+//                          (ECRC_SKILL_POINT_EXIST), vip.txt's BuySkillPointLimit a day, paid at common/systembuycost.txt's
+//                          SkillPointCost of the buy
 //   PtcC2GReq_LearnYokeSkill      the hero's yoke with another (YokeSkillSet.txt's row for the hero) up a level, not
 //                          past the other's star (ECRC_HERO_NO_STAR_LEVEL), paid with HeroEvolution.txt's YokeCostMoney
 //                          of the level; answered with all the hero's yokes
@@ -32,6 +37,12 @@
 //                          the hero's collaterals (ECRC_COLLATERALS_ITEM_NOT_ENOUGH, ECRC_COLLATERALS_CANNOT_UP)
 //   RpcC2GReq_WeaponCompound      a weapon into the account's weapon store, or a star up, for item/WeaponCompound.txt's
 //                          row of the star
+//   RpcC2GReq_WeaponLevelup       a stored weapon up a level, not past the account's, paid at item/WeaponLevel.txt's
+//                          row of its level (ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH, ECRC_WEAPON_LEVEL_FULL past its rows)
+//   RpcC2GReq_WeaponBreakThrough  a weapon at its breakthrough star on to item/WeaponBreakThrough.txt's next, paid at
+//                          the row it waits at; its star can't go up while it waits (ECRC_WEAPON_STAR_NEED_BREAK_THROUGH)
+//   PtcC2GReq_Godcast      a stored weapon's godcast (from level 1) up a level for item/godcastlevel.txt's gold and
+//                          items of its level, told in PtcG2CNtf_UpdateGodcast (nothing past its rows or unpaid)
 //   PtcC2GReq_EquipWeapon, PtcC2GReq_UnEquipWeapon, PtcC2GReq_HideWeapon, PtcC2GReq_ShowWeapon   a stored weapon held
 //                          on the hero (off the one that held it), taken off, hidden or shown (the client changes its
 //                          own at once and waits for no answer)
@@ -56,10 +67,54 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_UnEquipWeapon.PROTOCOL_TYPE, (id, p, r) => WearWeapon(((PtcC2GReq_UnEquipWeapon)p).m_dwHeroID, 0));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_HideWeapon.PROTOCOL_TYPE, (id, p, r) => HideWeapon(((PtcC2GReq_HideWeapon)p).m_dwRoleID, true));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_ShowWeapon.PROTOCOL_TYPE, (id, p, r) => HideWeapon(((PtcC2GReq_ShowWeapon)p).m_dwRoleID, false));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_Godcast.PROTOCOL_TYPE, (id, p, r) => Godcast(((PtcC2GReq_Godcast)p).m_dwWeaponID));
         }
 
         // The RPC being answered (CEchoRpc.OnCall), where RPCs share their argument's type.
         public uint m_dwCurRpcID;
+
+        // The hero's skill up a level, not past the hero's, for one of the account's skill points and SkillLevel.txt's
+        // CostMoney of its level (the client's CanSkillLevelup); the points left told in PtcG2CNtf_UpdateSkillPoint.
+        private bool SkillLevelup(uint dwTcpLinkID, AccountInfo oAccount, HeroInfo oHero, ushort wSkillGroupID, SkillLevelupReqRes oRes)
+        {
+            SkillInfo oSkill = oHero.m_oSkillLevel.Find(s => s.m_wSkillGroupID == wSkillGroupID);
+            PlayerBasicInfo oBasic = oAccount.m_oAccountMainData.m_oPlayerBasicInfo;
+            SkillLevelCfg oCost = oSkill == null ? null : m_oTableMgr.SkillLevelTable.GetSkillLevelCfg(oSkill.m_wSkillLevel);
+            oRes.m_eErrCode = oSkill == null ? ECliRetCode.ECRC_SKILL_NOT_EXIST
+                : oSkill.m_wSkillLevel >= oHero.m_wLevel ? ECliRetCode.ECRC_HERO_LEVEL_NOT_ENOUGH
+                : oBasic.m_wSkillPoint == 0 ? ECliRetCode.ECRC_SKILL_POINT_NOT_ENOUGH
+                : oCost == null ? ECliRetCode.ECRC_TABLE_ERROR : PayGold(dwTcpLinkID, oAccount, (ulong)oCost.m_nCostMoney);
+            if (oRes.m_eErrCode != ECliRetCode.ECRC_SUCCESS)
+            {
+                return false;
+            }
+            oRes.m_wSkillLevel = ++oSkill.m_wSkillLevel;
+            oBasic.m_wSkillPoint--;
+            m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateSkillPoint { m_wSkillPoint = oBasic.m_wSkillPoint, m_dwAddPointTime = oBasic.m_dwAddSkillPointTime,
+                m_wBuySkillPointTimes = oBasic.m_wBuySkillPointTimes }, 0, true);
+            return true;
+        }
+
+        // The skill points refilled to global.txt's MaxSkillPoint once all are spent, up to the VIP level's
+        // BuySkillPointLimit a day, for common/systembuycost.txt's SkillPointCost of the buy (its last row past them).
+        private ECliRetCode BuySkillPoint(uint dwTcpLinkID, AccountInfo oAccount, PtcG2CAck_BuySkillPoint oAck)
+        {
+            PlayerBasicInfo oBasic = oAccount.m_oAccountMainData.m_oPlayerBasicInfo;
+            VipTableCfg oVip = m_oTableMgr.VipTable.GetVipTableCfg(oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_btVipLevel);
+            SystemBuyCostCfg oCost = m_oTableMgr.SystemBuyCostTable.GetSystemBuyCostCfg((ushort)(oBasic.m_wBuySkillPointTimes + 1)) ?? m_oTableMgr.SystemBuyCostTable.GetAllSystemBuyCostCfg().Values.LastOrDefault();
+            oAck.m_wBuySkillPointTimes = oBasic.m_wBuySkillPointTimes;
+            ECliRetCode eResult = oBasic.m_wSkillPoint > 0 ? ECliRetCode.ECRC_SKILL_POINT_EXIST
+                : oVip == null || oBasic.m_wBuySkillPointTimes >= oVip.m_wBuySkillPointLimit ? ECliRetCode.ECRC_BUY_SKILL_POINT_TIMES_NOT_ENOUGH
+                : oCost == null ? ECliRetCode.ECRC_TABLE_ERROR : PayYuanBao(dwTcpLinkID, oAccount, oCost.m_dwSkillPointCost);
+            if (eResult == ECliRetCode.ECRC_SUCCESS)
+            {
+                oAck.m_wBuySkillPointTimes = ++oBasic.m_wBuySkillPointTimes;
+                oBasic.m_wSkillPoint = m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_wMaxSkillPoint;
+                m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateSkillPoint { m_wSkillPoint = oBasic.m_wSkillPoint, m_dwAddPointTime = oBasic.m_dwAddSkillPointTime,
+                    m_wBuySkillPointTimes = oBasic.m_wBuySkillPointTimes }, 0, true);
+            }
+            return eResult;
+        }
 
         // A weapon of the account's store held on the hero (0: none), taken off the hero that held it, as WeaponMgr does.
         private void WearWeapon(uint dwHeroID, uint dwWeaponID)
@@ -149,6 +204,14 @@ namespace GameServer
             else if (roArg is WeaponIDArg oWeapon && m_dwCurRpcID == RpcC2GReq_WeaponCompound.PROTOCOL_TYPE)
             {
                 ((WeaponResultRes)roRes).m_eResult = CompoundWeapon(dwTcpLinkID, oAccount, oWeapon.m_dwWeaponID);
+            }
+            else if (roArg is WeaponIDArg oLevelup && m_dwCurRpcID == RpcC2GReq_WeaponLevelup.PROTOCOL_TYPE)
+            {
+                ((WeaponResultRes)roRes).m_eResult = LevelupWeapon(dwTcpLinkID, oAccount, oLevelup.m_dwWeaponID);
+            }
+            else if (roArg is WeaponIDArg oBreak && m_dwCurRpcID == RpcC2GReq_WeaponBreakThrough.PROTOCOL_TYPE)
+            {
+                ((WeaponResultRes)roRes).m_eResult = BreakThroughWeapon(dwTcpLinkID, oAccount, oBreak.m_dwWeaponID);
             }
             else if (roArg is CollateralsExChangeItemArg oExchange)
             {
@@ -241,16 +304,125 @@ namespace GameServer
             SortedDictionary<uint, WeaponInfo> oStore = oAccount.m_oAccountSummary.m_oWeaponStore;
             WeaponInfo oHeld;
             oStore.TryGetValue(dwWeaponID, out oHeld);
+            if (oHeld != null && oHeld.m_wBreakThroughStar == oHeld.m_wStarCount)
+            {
+                return ECliRetCode.ECRC_WEAPON_STAR_NEED_BREAK_THROUGH;
+            }
             ECliRetCode eResult = PayStarCompound(dwTcpLinkID, oAccount, "Tables/item/WeaponCompound.txt", dwWeaponID, (ushort)(oHeld == null ? 1 : oHeld.m_wStarCount + 1));
             if (eResult == ECliRetCode.ECRC_SUCCESS && oHeld == null)
             {
-                oStore[dwWeaponID] = new WeaponInfo { m_dwID = dwWeaponID, m_wLevel = 1, m_wStarCount = 1 };
+                oStore[dwWeaponID] = new WeaponInfo { m_dwID = dwWeaponID, m_wLevel = 1, m_wStarCount = 1, m_wBreakThroughStar = NextBreakThroughStar(dwWeaponID, 0),
+                    m_oGodcastInfo = new GodcastInfo { m_dwLevel = 1 } };
             }
             else if (eResult == ECliRetCode.ECRC_SUCCESS)
             {
                 oHeld.m_wStarCount++;
             }
             return eResult;
+        }
+
+        // A stored weapon up a level, not past the account's, paid at item/WeaponLevel.txt's row of its level (the
+        // client's CanLevelNotice).
+        private ECliRetCode LevelupWeapon(uint dwTcpLinkID, AccountInfo oAccount, uint dwWeaponID)
+        {
+            WeaponInfo oWeapon;
+            if (!oAccount.m_oAccountSummary.m_oWeaponStore.TryGetValue(dwWeaponID, out oWeapon))
+            {
+                return ECliRetCode.ECRC_WEAPON_NO_WEAPON;
+            }
+            WeaponLevelCfg oCfg = m_oTableMgr.WeaponLevelTable.GetWeaponLevelCfg(oWeapon.m_wLevel);
+            if (oWeapon.m_wLevel >= oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel)
+            {
+                return ECliRetCode.ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH;
+            }
+            if (oCfg == null)
+            {
+                return ECliRetCode.ECRC_WEAPON_LEVEL_FULL;
+            }
+            if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)oCfg.m_nGold)
+            {
+                return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
+            }
+            if (oCfg.m_oCompoundItem.Count > 0 && !ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oCfg.m_oCompoundItem.ToDictionary(i => i.m_dwItemID, i => (uint)i.m_wItemDelta)), false))
+            {
+                return ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
+            }
+            PayGold(dwTcpLinkID, oAccount, (ulong)oCfg.m_nGold);
+            oWeapon.m_wLevel++;
+            return ECliRetCode.ECRC_SUCCESS;
+        }
+
+        // A weapon waiting at its breakthrough star (its star count) breaks through to item/WeaponBreakThrough.txt's next
+        // star, paid at the row of the star it waits at (the client's CanBreakThroughNotice).
+        private ECliRetCode BreakThroughWeapon(uint dwTcpLinkID, AccountInfo oAccount, uint dwWeaponID)
+        {
+            WeaponInfo oWeapon;
+            if (!oAccount.m_oAccountSummary.m_oWeaponStore.TryGetValue(dwWeaponID, out oWeapon))
+            {
+                return ECliRetCode.ECRC_WEAPON_NO_WEAPON;
+            }
+            ushort wNext = NextBreakThroughStar(dwWeaponID, oWeapon.m_wBreakThroughStar);
+            if (oWeapon.m_wBreakThroughStar != oWeapon.m_wStarCount || wNext == 0)
+            {
+                return ECliRetCode.ECRC_WEAPON_STAR_FULL;
+            }
+            ECliRetCode eResult = PayStarCompound(dwTcpLinkID, oAccount, "Tables/item/WeaponBreakThrough.txt", dwWeaponID, oWeapon.m_wBreakThroughStar);
+            if (eResult == ECliRetCode.ECRC_SUCCESS)
+            {
+                oWeapon.m_wBreakThroughStar = wNext;
+            }
+            return eResult;
+        }
+
+        // A stored weapon's godcast up a level for item/godcastlevel.txt's gold and items ("id,count|id,count") of its
+        // level, told in PtcG2CNtf_UpdateGodcast; nothing past its rows or unpaid.
+        private void Godcast(uint dwWeaponID)
+        {
+            AccountInfo oAccount;
+            WeaponInfo oWeapon;
+            if (!m_oMapAccountInfo.TryGetValue(CurAccountID(), out oAccount) || !oAccount.m_oAccountSummary.m_oWeaponStore.TryGetValue(dwWeaponID, out oWeapon))
+            {
+                return;
+            }
+            GodcastLevelCfg oCfg = m_oTableMgr.GodcastLevelTable.GetGodcastLevelCfg(dwWeaponID);
+            GodcastLevelCost oCost;
+            if (oCfg == null || !oCfg.m_oGodcastLevelCost.TryGetValue(oWeapon.m_oGodcastInfo.m_dwLevel, out oCost)
+                || oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < oCost.m_dwCostGold)
+            {
+                return;
+            }
+            SortedDictionary<uint, uint> oItems = new SortedDictionary<uint, uint>();
+            foreach (string[] oPart in oCost.m_strItems.Split('|').Select(i => i.Split(',')).Where(i => i.Length == 2))
+            {
+                oItems[uint.Parse(oPart[0])] = uint.Parse(oPart[1]);
+            }
+            if (oItems.Count > 0 && !ChangeItems(m_dwCurTcpLinkID, oAccount, oItems, false))
+            {
+                return;
+            }
+            PayGold(m_dwCurTcpLinkID, oAccount, oCost.m_dwCostGold);
+            oWeapon.m_oGodcastInfo.m_dwLevel++;
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_UpdateGodcast { m_dwWeaponID = dwWeaponID, m_oGodcastInfo = (GodcastInfo)oWeapon.m_oGodcastInfo.Clone() }, 0, true);
+        }
+
+        // The first star past the given one of item/WeaponBreakThrough.txt's rows of the weapon (0: none).
+        private ushort NextBreakThroughStar(uint dwWeaponID, ushort wStar)
+        {
+            TxtTabFile oFile = new TxtTabFile(false);
+            oFile.LoadContent(new CTextFileReader().ReadFile(Program.DataFolder() + "Tables/item/WeaponBreakThrough.txt"));
+            ushort wNext = 0;
+            for (int i = 0; i < oFile.GetRowCount(); i++)
+            {
+                uint dwRowID;
+                ushort wRowStar;
+                oFile.GetValue(i, "ID", 0u, out dwRowID);
+                oFile.GetValue(i, "Star", (ushort)0, out wRowStar);
+                if (dwRowID == dwWeaponID && wRowStar > wStar && (wNext == 0 || wRowStar < wNext))
+                {
+                    wNext = wRowStar;
+                }
+            }
+            return wNext;
         }
 
         // The gold and item of a star compound table's row (ID, Star, Gold, CompoundItemID, CompoundItemDelta) for the star,
@@ -296,6 +468,9 @@ namespace GameServer
                 case GameCore.PtcG2CAck_LearnYokeSkill oAck:
                     oAck.m_eErrCode = LearnYoke(dwTcpLinkID, oAccount, (PtcC2GReq_LearnYokeSkill)oRequest, out oHero);
                     oAck.m_oYokeSkill = oHero == null ? new SortedDictionary<uint, ushort>() : new SortedDictionary<uint, ushort>(oHero.m_oYokeSkill);
+                    break;
+                case PtcG2CAck_BuySkillPoint oAck:
+                    oAck.m_eErrCode = BuySkillPoint(dwTcpLinkID, oAccount, oAck);
                     break;
                 case GameCore.PtcG2CAck_LevelupSuit oAck:
                     if (!oHeroes.TryGetValue(oAck.m_dwHeroID, out oHero))

@@ -171,14 +171,27 @@ namespace Game.Tests.Start
                 Assert.Equal((1, 0u, 7700ul), (BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel, BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
                 // 1001's yoke with the called hero (YokeSkillSet.txt) goes up to its star for HeroEvolution.txt's 100 gold,
                 // the hero's update keeping its fashion and weapon; a second is refused and keeps the yoke.
+                // The yoke's level counts YokeBuffEffect.txt's attack of its yoke skill.
+                uint dwUnyoked = fAttack();
                 w.Lua("yoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)", "yoke");
                 Assert.Equal(true, w.Global("yoke"));
                 Assert.True(w.FramesUntil(() => w.Core.Account.HeroDevelop.GetYokeLevel(1001, 2) == 1));
+                Assert.Equal(dwUnyoked + 6, fAttack());
                 Assert.Equal((7600ul, 1u, 1u), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwFashionID, BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwWeaponID));
                 w.Lua("yoke = nil\nyoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)", "yoke");
                 Assert.Equal(false, w.Global("yoke"));
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 7500));
                 Assert.Equal(1, w.Core.Account.HeroDevelop.GetYokeLevel(1001, 2));
+                // Weapon 1 can't level up past the account's level 1 (item/WeaponLevel.txt); waiting at its breakthrough star 1
+                // (item/WeaponBreakThrough.txt), it breaks through to star 3 for 300 gold.
+                w.Lua("weapon = {}\nMessageHandler.Instance:RegisterLuaRpcHandler(1005, function(id, arg, res) weapon.level = res.m_eResult end)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1037, function(id, arg, res) weapon.through = res.m_eResult end)\nWeapons.Levelup(1)\nWeapons.BreakThrough(1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("weapon")).Values.Count == 2));
+                Assert.Equal((ECliRetCode.ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH, ECliRetCode.ECRC_SUCCESS), (((NLua.LuaTable)w.Global("weapon"))["level"], ((NLua.LuaTable)w.Global("weapon"))["through"]));
+                Assert.Equal((1, 3, 7200ul), (core.item.WeaponMgr.GetWeaponInfo(1).m_wLevel, core.item.WeaponMgr.GetWeaponInfo(1).m_wBreakThroughStar, BRAVANIA.Player.Instance.GetGold()));
+                // Its godcast goes from level 1 to 2 for item/godcastlevel.txt's 200 gold.
+                w.Lua("Weapons.Godcast(1)");
+                Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1).m_oGodcastInfo.m_dwLevel == 2 && BRAVANIA.Player.Instance.GetGold() == 7000));
             }
         }
 

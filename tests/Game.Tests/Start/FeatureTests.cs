@@ -34,6 +34,14 @@ namespace Game.Tests.Start
                 HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
                 Assert.Equal((false, ECliRetCode.ECRC_HERO_LEVEL_FULL), (w.Global("capped"), w.Global("levelCode")));
                 Assert.Equal(new int[] { 5, 2, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
+                // The skill level took the account's one skill point and SkillLevel.txt's 100 gold of level 1; with none left,
+                // a buy refills them to global.txt's 20 for common/systembuycost.txt's 20 yuan bao.
+                PlayerBasicInfo oBasic = w.Core.Account.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo;
+                Assert.True(w.FramesUntil(() => oBasic.m_wSkillPoint == 0));
+                Assert.Equal(9900ul, BRAVANIA.Player.Instance.GetGold());
+                w.Lua("Player.Instance:RegisterLuaHandler(MessageType.BuySkillPoint, function(m) bought = m.Code end)\nacc.HeroDevelop:BuySkillPoint()", "bought");
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("bought"));
+                Assert.True(w.FramesUntil(() => oBasic.m_wSkillPoint == 20 && oBasic.m_wBuySkillPointTimes == 1 && w.Core.Account.GetYuanBao() == 2000 - 20));
                 // An equipment bought from shop 3 with gold comes into the bag, and the hero wears it on its part; a
                 // part it wears nothing on can't be levelled up.
                 // The hero screen's attributes, those of the attribute table.
@@ -51,7 +59,7 @@ namespace Game.Tests.Start
                 Assert.Equal((EEquipPart.EQUIP_PART_WEAPON, 6001u), (oWorn.Key, oWorn.Value.m_dwEquipID));
                 // The equipment's attack counts in the hero's attributes.
                 Assert.Equal(nAttack + 20, fAttack());
-                Assert.Equal((0u, 9500ul), (BRAVANIA.Player.Instance.GetItemCount(6001), BRAVANIA.Player.Instance.GetGold()));
+                Assert.Equal((0u, 9400ul), (BRAVANIA.Player.Instance.GetItemCount(6001), BRAVANIA.Player.Instance.GetGold()));
                 // The worn weapon levels up: the client's check reads the next level's cost from the equipment level table.
                 w.Lua("Player.Instance:RegisterLuaHandler(MessageType.EquipLevelup, function(m) levelled = m.Code end)\n"
                     + "weapon = acc.HeroDevelop:CanEquipLevelup(1001, EEquipPart.EQUIP_PART_WEAPON)\n"
@@ -60,9 +68,12 @@ namespace Game.Tests.Start
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("levelled"));
                 Assert.Equal(1, BRAVANIA.HeroDevelopProxy.GetEquipData(1001).Single().Value.m_wEquipLevel);
                 // The level is paid in gold at that cost.
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 9500 - 100));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 9400 - 100));
                 // Each level adds the equipment's attack per level.
                 Assert.Equal(nAttack + 20 + 10, fAttack());
+                // The inherit screen's price (inheritlevel.txt, inheritquality.txt): the hero's level 5, white kungfu, the worn
+                // equipment's level 1 and green quality and the skill's level 2.
+                Assert.Equal(500 + 100 + 20 + 100 + 20, Convert.ToInt32(w.Lua("inheritCost = acc.HeroDevelop:GetInheritCost(1001)", "inheritCost")));
                 // The hero screen lists the account's heroes, owned ones and those of the hero item table.
                 w.Lua("all = Player.Instance:GetAllHeroIDList(EHeroType.EHERO_TYPE_END, true)", "all");
                 Assert.Equal(new uint[] { 1001, 1002 }, ((System.Collections.Generic.List<uint>)w.Global("all")).OrderBy(i => i));

@@ -875,9 +875,7 @@ namespace GameServer
         // CampaignProcessor counts it) told in PtcG2CNtf_ChangeCampaignMissionStatus.
         private void GainDrops(uint dwTcpLinkID, AccountInfo oAccount, ushort wMapID, uint dwGrade, uint dwCount)
         {
-            BattleDropInfo oDrops = SettingsDrops();
-            GainGold(dwTcpLinkID, oAccount, (int)(oDrops.m_nGold * dwCount));
-            ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oDrops.m_oItems.ToDictionary(i => i.m_dwItemID, i => i.m_wItemDelta * dwCount)), true);
+            GiveDrop(dwTcpLinkID, oAccount, SettingsDrops(), dwCount);
             CampaignMissionStatus oStatus;
             SortedDictionary<ushort, CampaignMissionStatus> oMissions = oAccount.m_oAccountMainData.m_oCampaignMissionInfo.m_oMapCampaignMissionStatus;
             if (!oMissions.TryGetValue(wMapID, out oStatus))
@@ -982,9 +980,15 @@ namespace GameServer
         private BattleDropInfo GainDrop(uint dwTcpLinkID, AccountInfo oAccount, ushort wDropID)
         {
             BattleDropInfo oInfo = DropInfo(wDropID);
-            GainGold(dwTcpLinkID, oAccount, oInfo.m_nGold);
-            ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oInfo.m_oItems.ToDictionary(i => i.m_dwItemID, i => (uint)i.m_wItemDelta)), true);
+            GiveDrop(dwTcpLinkID, oAccount, oInfo, 1);
             return oInfo;
+        }
+
+        // A drop's gold and items, times over, given to the account.
+        private void GiveDrop(uint dwTcpLinkID, AccountInfo oAccount, BattleDropInfo oDrop, uint dwTimes)
+        {
+            GainGold(dwTcpLinkID, oAccount, (int)(oDrop.m_nGold * dwTimes));
+            ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oDrop.m_oItems.ToDictionary(i => i.m_dwItemID, i => i.m_wItemDelta * dwTimes)), true);
         }
 
         private void GainGold(uint dwTcpLinkID, AccountInfo oAccount, int nGold)

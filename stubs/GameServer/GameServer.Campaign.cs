@@ -81,8 +81,7 @@ namespace GameServer
                     }
                     StarBaoBoxInfo oOpened = oHeld[(int)oArg.m_dwIndex];
                     oOpened.m_eStarBaoBoxState = EStarBaoBoxState.ESBBS_OPENED;
-                    GainGold(dwTcpLinkID, oAccount, oOpened.m_oBattleDropInfo.m_nGold);
-                    ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oOpened.m_oBattleDropInfo.m_oItems.ToDictionary(i => i.m_dwItemID, i => (uint)i.m_wItemDelta)), true);
+                    GiveDrop(dwTcpLinkID, oAccount, oOpened.m_oBattleDropInfo, 1);
                     oRes.m_oBattleDropInfo = (BattleDropInfo)oOpened.m_oBattleDropInfo.Clone();
                     break;
             }

@@ -193,8 +193,7 @@ namespace GameServer
         private BattleDropInfo GainChallengeDrops(AccountInfo oAccount, int nTimes)
         {
             BattleDropInfo oDrops = SettingsDrops();
-            GainGold(m_dwCurTcpLinkID, oAccount, oDrops.m_nGold * nTimes);
-            ChangeItems(m_dwCurTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oDrops.m_oItems.ToDictionary(i => i.m_dwItemID, i => (uint)(i.m_wItemDelta * nTimes))), true);
+            GiveDrop(m_dwCurTcpLinkID, oAccount, oDrops, (uint)nTimes);
             return oDrops;
         }
 

@@ -128,6 +128,17 @@ namespace Game.Tests.Start
                 w.Lua("acc.HeroDevelop:ExclusiveEquipLevelup(1001)\nacc.HeroDevelop:ExclusiveKungfuLevelup(1001)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == qwGold - 900));
                 Assert.Equal(((ushort)2, (ushort)2), (fHero().m_wExclusiveEquipLevel, fHero().m_wExclusiveKungfuLevel));
+                // A reroll of the equipment's attack (exclusiveequip.txt, the role's ExclusiveEquipAttrNumber) for cost type 1's
+                // 100 gold draws +1 to +5 or -3 to -1, kept from 0 to level 2's cap 20 (exclusiveequipattr.txt); the change adds
+                // it to the hero's attack. 1002, not awake, is refused.
+                dwAttack = fAttack();
+                w.Lua("acc.HeroDevelop:ExclusiveEquipUpgrade(1001, 1, 1)");
+                Assert.True(w.FramesUntil(() => fHero().m_oExclusiveEquipAttrChange.Count == 1));
+                int nChange = fHero().m_oExclusiveEquipAttrChange[EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK];
+                Assert.InRange(nChange, 0, 5);
+                w.Lua("acc.HeroDevelop:ExclusiveEquipChange(1001)\nacc.HeroDevelop:ExclusiveEquipUpgrade(1002, 1, 1)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 2));
+                Assert.Equal((dwAttack + (uint)nChange, 0, qwGold - 1100), (fAttack(), fHero().m_oExclusiveEquipAttrChange.Count, BRAVANIA.Player.Instance.GetGold()));
             }
         }
 

@@ -456,6 +456,7 @@ namespace GameServer
             FinishChallenge(dwTcpLinkID, oAccount, roArg);
             AnswerQueue(roArg, roRes);
             AnswerHeroRpc(dwTcpLinkID, oAccount, roArg, roRes);
+            AnswerWeaponDecompose(dwTcpLinkID, oAccount, roArg, roRes);
             SortedDictionary<uint, HeroInfo> oHeroes = oAccount.m_oAccountSummary.m_oHeroList;
             HeroInfo oHero = null;
             switch (roArg)

@@ -192,6 +192,17 @@ namespace Game.Tests.Start
                 // Its godcast goes from level 1 to 2 for item/godcastlevel.txt's 200 gold.
                 w.Lua("Weapons.Godcast(1)");
                 Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1).m_oGodcastInfo.m_dwLevel == 2 && BRAVANIA.Player.Instance.GetGold() == 7000));
+                // A weapon not held can't be decomposed; weapon 1's preview gives back what its breakthrough and godcast cost, and
+                // its decompose gives it for global.txt's 50 yuan bao, the weapon back at level 1, star 1, godcast 1 and
+                // breakthrough star 1 (a second preview gives nothing back).
+                w.Lua("parts = {}\nMessageHandler.Instance:RegisterLuaRpcHandler(1123, function(id, arg, res) parts[#parts + 1] = res.m_llGold end)\n"
+                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1120, function(id, arg, res) parts[#parts + 1] = res.m_eResult end)\n"
+                    + "Weapons.Decompose(2)\nWeapons.GetDecomposeItems(1)\nWeapons.Decompose(1)\nWeapons.GetDecomposeItems(1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("parts")).Values.Count == 4));
+                Assert.Equal(new object[] { ECliRetCode.ECRC_WEAPON_NO_WEAPON, 500L, ECliRetCode.ECRC_SUCCESS, 0L }, ((NLua.LuaTable)w.Global("parts")).Values.Cast<object>());
+                WeaponInfo oWeapon = core.item.WeaponMgr.GetWeaponInfo(1);
+                Assert.Equal((1, 1, 1u, 1), (oWeapon.m_wLevel, oWeapon.m_wStarCount, oWeapon.m_oGodcastInfo.m_dwLevel, oWeapon.m_wBreakThroughStar));
+                Assert.Equal((7500ul, 2000ul - 50), (BRAVANIA.Player.Instance.GetGold(), w.Core.Account.GetYuanBao()));
             }
         }
 

@@ -55,8 +55,8 @@
 //   acupoints and gems     an unlock opens the hero's next acupoint (ECRC_TABLE_ERROR past AcupointUnlock's rows); a
 //                          gem the account holds is inlaid in the acupoint its GemstoneIndex names
 //                          (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold, ECRC_GEMSTONE_LOCKED for one already
-//                          inlaid); a level-up is paid at AcupointLevel's next level row (ECRC_ACUPOINT_LEVEL_FULL
-//                          past its rows)
+//                          inlaid, until it is extracted); a level-up is paid at AcupointLevel's next level row
+//                          (ECRC_ACUPOINT_LEVEL_FULL past its rows)
 //   RpcC2GReq_FinishScene  a won mission gives its map's stamina costs (enter and finish) as experience, as the finish
 //                          UI shows it, the level raised by the player level table (PtcG2CNtf_PlayerExpChange,
 //                          PtcG2CNtf_UpdateBattleLevel), and the settings' drops; the mission is held won (its status:
@@ -688,6 +688,19 @@ namespace GameServer
                     break;
                 case InlayGemstoneArg oArg:
                     ((ECliRetCodeRes)roRes).m_eResult = Inlay(oAccount, oArg);
+                    break;
+                case ExtractGemstoneArg oArg:
+                    // The gem of the hero's acupoint taken out, free for another (the client frees its own as the reply comes).
+                    HeroInfo oInlaid;
+                    GemstoneData oOut;
+                    if (!oHeroes.TryGetValue(oArg.m_dwHeroID, out oInlaid) || oArg.m_nIndex < 0 || oArg.m_nIndex >= oInlaid.m_oAcupointInfo.Count
+                        || !oAccount.m_oAccountSummary.m_oGemstones.TryGetValue(oInlaid.m_oAcupointInfo[oArg.m_nIndex].m_dwInlaidGuid, out oOut))
+                    {
+                        ((ECliRetCodeRes)roRes).m_eResult = ECliRetCode.ECRC_GEMSTONE_NOT_FOUND;
+                        break;
+                    }
+                    oOut.m_dwInlaidHeroID = 0;
+                    oInlaid.m_oAcupointInfo[oArg.m_nIndex].m_dwInlaidGuid = 0;
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_bIsWin && oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_CAMPAIGN:
                     MapCfg oWon = m_oTableMgr.MapCfgTable.GetMapCfg(m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID);

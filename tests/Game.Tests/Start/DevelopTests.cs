@@ -221,10 +221,13 @@ namespace Game.Tests.Start
                 Assert.Equal(new object[] { ECliRetCode.ECRC_GEMSTONE_NOT_FOUND, ECliRetCode.ECRC_SUCCESS }, ((NLua.LuaTable)w.Global("inlaid")).Values.Cast<object>());
                 Assert.Equal(1u, core.unit.develop.CAcupoint.GetInlaidGemstone(1001, 1).m_dwGUID);
                 Assert.Equal(nAttack + 8, fAttack());
-                // The inlaid gem can't go into a second hero.
+                // The inlaid gem can't go into a second hero; extracted, it is free and goes in again.
                 w.Lua("Acupoint.Inlay(1002, 1)");
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("inlaid")).Values.Count == 3));
                 Assert.Equal(ECliRetCode.ECRC_GEMSTONE_LOCKED, ((NLua.LuaTable)w.Global("inlaid")).Values.Cast<object>().Last());
+                w.Lua("Acupoint.Extract(1001, 1)\nAcupoint.Inlay(1001, 1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("inlaid")).Values.Count == 4));
+                Assert.Equal((ECliRetCode.ECRC_SUCCESS, nAttack + 8), (((NLua.LuaTable)w.Global("inlaid")).Values.Cast<object>().Last(), fAttack()));
                 // Acupoint 0 goes up to AcupointLevel's top, level 2, for its 100 gold; a level past it is refused.
                 ulong qwGold = w.Core.Account.GetGold();
                 w.Lua("up = {}\nMessageHandler.Instance:RegisterLuaRpcHandler(1288, function(id, arg, res) up[#up + 1] = res.m_eResult end)\nAcupoint.LevelUp(1001, 0)");

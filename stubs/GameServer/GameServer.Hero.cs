@@ -42,7 +42,8 @@
 //   RpcC2GReq_WeaponBreakThrough  a weapon at its breakthrough star on to item/WeaponBreakThrough.txt's next, paid at
 //                          the row it waits at; its star can't go up while it waits (ECRC_WEAPON_STAR_NEED_BREAK_THROUGH)
 //   PtcC2GReq_Godcast      a stored weapon's godcast (from level 1) up a level for item/godcastlevel.txt's gold and
-//                          items of its level, told in PtcG2CNtf_UpdateGodcast (nothing past its rows or unpaid)
+//                          items of its level (the row keyed by the level, as the client reads it), told in
+//                          PtcG2CNtf_UpdateGodcast (nothing past its rows or unpaid)
 //   PtcC2GReq_EquipWeapon, PtcC2GReq_UnEquipWeapon, PtcC2GReq_HideWeapon, PtcC2GReq_ShowWeapon   a stored weapon held
 //                          on the hero (off the one that held it), taken off, hidden or shown (the client changes its
 //                          own at once and waits for no answer)
@@ -375,7 +376,8 @@ namespace GameServer
         }
 
         // A stored weapon's godcast up a level for item/godcastlevel.txt's gold and items ("id,count|id,count") of its
-        // level, told in PtcG2CNtf_UpdateGodcast; nothing past its rows or unpaid.
+        // level, at the row the client reads (WeaponMgr.CanGodcastNotice: the row keyed by the godcast level), told in
+        // PtcG2CNtf_UpdateGodcast; nothing past its rows or unpaid.
         private void Godcast(uint dwWeaponID)
         {
             AccountInfo oAccount;
@@ -384,7 +386,7 @@ namespace GameServer
             {
                 return;
             }
-            GodcastLevelCfg oCfg = m_oTableMgr.GodcastLevelTable.GetGodcastLevelCfg(dwWeaponID);
+            GodcastLevelCfg oCfg = m_oTableMgr.GodcastLevelTable.GetGodcastLevelCfg(oWeapon.m_oGodcastInfo.m_dwLevel);
             GodcastLevelCost oCost;
             if (oCfg == null || !oCfg.m_oGodcastLevelCost.TryGetValue(oWeapon.m_oGodcastInfo.m_dwLevel, out oCost)
                 || oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < oCost.m_dwCostGold)

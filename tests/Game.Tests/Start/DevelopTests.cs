@@ -189,9 +189,10 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("weapon")).Values.Count == 2));
                 Assert.Equal((ECliRetCode.ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH, ECliRetCode.ECRC_SUCCESS), (((NLua.LuaTable)w.Global("weapon"))["level"], ((NLua.LuaTable)w.Global("weapon"))["through"]));
                 Assert.Equal((1, 3, 7200ul), (core.item.WeaponMgr.GetWeaponInfo(1).m_wLevel, core.item.WeaponMgr.GetWeaponInfo(1).m_wBreakThroughStar, BRAVANIA.Player.Instance.GetGold()));
-                // Its godcast goes from level 1 to 2 for item/godcastlevel.txt's 200 gold.
-                w.Lua("Weapons.Godcast(1)");
-                Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1).m_oGodcastInfo.m_dwLevel == 2 && BRAVANIA.Player.Instance.GetGold() == 7000));
+                // Its godcast goes from level 1 to 2 for item/godcastlevel.txt's 200 gold; with no row for level 2 a second is
+                // refused (the level-up's refusal answers after it).
+                w.Lua("weapon.level = nil\nWeapons.Godcast(1)\nWeapons.Godcast(1)\nWeapons.Levelup(1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("weapon"))["level"] != null && core.item.WeaponMgr.GetWeaponInfo(1).m_oGodcastInfo.m_dwLevel == 2 && BRAVANIA.Player.Instance.GetGold() == 7000 && !core.item.WeaponMgr.CanGodcastNotice(1)));
             }
         }
 

@@ -146,19 +146,19 @@ namespace Game.Tests.Start
                 w.Lua("again = Friendship.CanPromoteFriendship(1001, 1002)", "again");
                 Assert.Equal(false, w.Global("again"));
                 // Fashion 1 (item/Fashion.txt) comes into 1001's wardrobe for item/FashionCompound.txt's 5001 (bought) and
-                // 500 gold; its attack (item/AttributePackage.txt) counts; worn, the stand-in holds it through the hero's next
-                // update (below).
+                // 500 gold; its attack (item/AttributePackage.txt) counts; a second star (no row) isn't asked for; worn, the
+                // stand-in holds it through the hero's next update (below).
                 w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == 1));
                 w.Lua("Wardrobe = luanet.import_type('core.item.Wardrobe')\ncompounded = Wardrobe.Compound(1)", "compounded");
                 Assert.True(w.FramesUntil(() => core.item.Wardrobe.GetFashionInfo(1) != null));
                 Assert.Equal((nAttack + 7 + 15, 9300ul), (fAttack(), BRAVANIA.Player.Instance.GetGold()));
-                Assert.Equal(true, w.Lua("worn = Wardrobe.PutOn(1)", "worn"));
-                // Weapon 1 (item/WeaponCompound.txt) comes into the account's store for 500 gold; held on 1001, the stand-in
-                // keeps it there too.
-                w.Lua("Weapons = luanet.import_type('core.item.WeaponMgr')\nforged = Weapons.Compound(1)", "forged");
+                Assert.Equal((false, true), (w.Lua("again = Wardrobe.Compound(1)", "again"), w.Lua("worn = Wardrobe.PutOn(1)", "worn")));
+                // Weapon 1 can't be held before it comes into the account's store (item/WeaponCompound.txt) for 500 gold; held
+                // on 1001, the stand-in keeps it there too.
+                w.Lua("Weapons = luanet.import_type('core.item.WeaponMgr')\nunforged = Weapons.Equip(1001, 1)\nforged = Weapons.Compound(1)", "forged");
                 Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1) != null));
-                Assert.Equal((true, 8800ul), (w.Lua("held = Weapons.Equip(1001, 1)", "held"), BRAVANIA.Player.Instance.GetGold()));
+                Assert.Equal((false, true, 8800ul), (w.Global("unforged"), w.Lua("held = Weapons.Equip(1001, 1)", "held"), BRAVANIA.Player.Instance.GetGold()));
                 // Role 2 is called for ten of its fragments (shop 4's goods 7) and HeroEvolution.txt's 1000 gold; a second
                 // call is refused.
                 w.Lua("called = {}\nPlayer.Instance:RegisterLuaHandler(MessageType.HeroCalling, function(m) called[#called + 1] = m.Code end)\n"
@@ -170,14 +170,15 @@ namespace Game.Tests.Start
                 Assert.Equal(new object[] { ECliRetCode.ECRC_SUCCESS, ECliRetCode.ECRC_HERO_NOT_EXIST }, ((NLua.LuaTable)w.Global("called")).Values.Cast<object>());
                 Assert.Equal((1, 0u, 7700ul), (BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel, BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
                 // 1001's yoke with the called hero (YokeSkillSet.txt) goes up to its star for HeroEvolution.txt's 100 gold,
-                // the hero's update keeping its fashion and weapon; a second is refused and keeps the yoke.
+                // the hero's update keeping its fashion and its weapon, hidden; a second is refused and keeps the yoke.
                 // The yoke's level counts YokeBuffEffect.txt's attack of its yoke skill.
                 uint dwUnyoked = fAttack();
-                w.Lua("yoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)", "yoke");
+                w.Lua("Weapons.HideWeapon(1001)\nyoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)", "yoke");
                 Assert.Equal(true, w.Global("yoke"));
                 Assert.True(w.FramesUntil(() => w.Core.Account.HeroDevelop.GetYokeLevel(1001, 2) == 1));
                 Assert.Equal(dwUnyoked + 6, fAttack());
-                Assert.Equal((7600ul, 1u, 1u), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwFashionID, BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwWeaponID));
+                HeroInfo oYoked = BRAVANIA.Player.Instance.GetHeroInfo(1001);
+                Assert.Equal((7600ul, 1u, 1u, true), (BRAVANIA.Player.Instance.GetGold(), oYoked.m_dwFashionID, oYoked.m_dwWeaponID, oYoked.m_bHideWeapon));
                 w.Lua("yoke = nil\nyoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)", "yoke");
                 Assert.Equal(false, w.Global("yoke"));
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 7500));

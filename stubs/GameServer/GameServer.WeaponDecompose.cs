@@ -101,11 +101,17 @@ namespace GameServer
                     }
                 }
             }
-            GodcastLevelCfg oGodcast = m_oTableMgr.GodcastLevelTable.GetGodcastLevelCfg(oWeapon.m_dwID);
-            foreach (KeyValuePair<uint, GodcastLevelCost> kv in oGodcast == null ? Enumerable.Empty<KeyValuePair<uint, GodcastLevelCost>>() : oGodcast.m_oGodcastLevelCost.Where(c => c.Key < oWeapon.m_oGodcastInfo.m_dwLevel))
+            // Each godcast level's row is keyed by the level, as the client and the godcast answer read it.
+            for (uint dwLevel = 1; dwLevel < oWeapon.m_oGodcastInfo.m_dwLevel; dwLevel++)
             {
-                llGold += kv.Value.m_dwCostGold;
-                foreach (string[] oPart in kv.Value.m_strItems.Split('|').Select(i => i.Split(',')).Where(i => i.Length == 2))
+                GodcastLevelCfg oGodcast = m_oTableMgr.GodcastLevelTable.GetGodcastLevelCfg(dwLevel);
+                GodcastLevelCost oCost;
+                if (oGodcast == null || !oGodcast.m_oGodcastLevelCost.TryGetValue(dwLevel, out oCost))
+                {
+                    continue;
+                }
+                llGold += oCost.m_dwCostGold;
+                foreach (string[] oPart in oCost.m_strItems.Split('|').Select(i => i.Split(',')).Where(i => i.Length == 2))
                 {
                     fAdd(uint.Parse(oPart[0]), uint.Parse(oPart[1]));
                 }

@@ -146,19 +146,19 @@ namespace Game.Tests.Start
                 w.Lua("again = Friendship.CanPromoteFriendship(1001, 1002)", "again");
                 Assert.Equal(false, w.Global("again"));
                 // Fashion 1 (item/Fashion.txt) comes into 1001's wardrobe for item/FashionCompound.txt's 5001 (bought) and
-                // 500 gold; its attack (item/AttributePackage.txt) counts; worn, the stand-in holds it through the hero's next
-                // update (below).
+                // 500 gold; its attack (item/AttributePackage.txt) counts; a second star (no row) isn't asked for; worn, the
+                // stand-in holds it through the hero's next update (below).
                 w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == 1));
                 w.Lua("Wardrobe = luanet.import_type('core.item.Wardrobe')\ncompounded = Wardrobe.Compound(1)", "compounded");
                 Assert.True(w.FramesUntil(() => core.item.Wardrobe.GetFashionInfo(1) != null));
                 Assert.Equal((nAttack + 7 + 15, 9300ul), (fAttack(), BRAVANIA.Player.Instance.GetGold()));
-                Assert.Equal(true, w.Lua("worn = Wardrobe.PutOn(1)", "worn"));
-                // Weapon 1 (item/WeaponCompound.txt) comes into the account's store for 500 gold; held on 1001, the stand-in
-                // keeps it there too.
-                w.Lua("Weapons = luanet.import_type('core.item.WeaponMgr')\nforged = Weapons.Compound(1)", "forged");
+                Assert.Equal((false, true), (w.Lua("again = Wardrobe.Compound(1)", "again"), w.Lua("worn = Wardrobe.PutOn(1)", "worn")));
+                // Weapon 1 can't be held before it comes into the account's store (item/WeaponCompound.txt) for 500 gold; held
+                // on 1001, the stand-in keeps it there too.
+                w.Lua("Weapons = luanet.import_type('core.item.WeaponMgr')\nunforged = Weapons.Equip(1001, 1)\nforged = Weapons.Compound(1)", "forged");
                 Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1) != null));
-                Assert.Equal((true, 8800ul), (w.Lua("held = Weapons.Equip(1001, 1)", "held"), BRAVANIA.Player.Instance.GetGold()));
+                Assert.Equal((false, true, 8800ul), (w.Global("unforged"), w.Lua("held = Weapons.Equip(1001, 1)", "held"), BRAVANIA.Player.Instance.GetGold()));
                 // Role 2 is called for ten of its fragments (shop 4's goods 7) and HeroEvolution.txt's 1000 gold; a second
                 // call is refused.
                 w.Lua("called = {}\nPlayer.Instance:RegisterLuaHandler(MessageType.HeroCalling, function(m) called[#called + 1] = m.Code end)\n"
@@ -170,14 +170,15 @@ namespace Game.Tests.Start
                 Assert.Equal(new object[] { ECliRetCode.ECRC_SUCCESS, ECliRetCode.ECRC_HERO_NOT_EXIST }, ((NLua.LuaTable)w.Global("called")).Values.Cast<object>());
                 Assert.Equal((1, 0u, 7700ul), (BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel, BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
                 // 1001's yoke with the called hero (YokeSkillSet.txt) goes up to its star for HeroEvolution.txt's 100 gold,
-                // the hero's update keeping its fashion and weapon; a second is refused and keeps the yoke.
+                // the hero's update keeping its fashion and its weapon, hidden; a second is refused and keeps the yoke.
                 // The yoke's level counts YokeBuffEffect.txt's attack of its yoke skill.
                 uint dwUnyoked = fAttack();
-                w.Lua("yoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)", "yoke");
+                w.Lua("Weapons.HideWeapon(1001)\nyoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)", "yoke");
                 Assert.Equal(true, w.Global("yoke"));
                 Assert.True(w.FramesUntil(() => w.Core.Account.HeroDevelop.GetYokeLevel(1001, 2) == 1));
                 Assert.Equal(dwUnyoked + 6, fAttack());
-                Assert.Equal((7600ul, 1u, 1u), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwFashionID, BRAVANIA.Player.Instance.GetHeroInfo(1001).m_dwWeaponID));
+                HeroInfo oYoked = BRAVANIA.Player.Instance.GetHeroInfo(1001);
+                Assert.Equal((7600ul, 1u, 1u, true), (BRAVANIA.Player.Instance.GetGold(), oYoked.m_dwFashionID, oYoked.m_dwWeaponID, oYoked.m_bHideWeapon));
                 w.Lua("yoke = nil\nyoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)", "yoke");
                 Assert.Equal(false, w.Global("yoke"));
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 7500));
@@ -189,9 +190,10 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("weapon")).Values.Count == 2));
                 Assert.Equal((ECliRetCode.ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH, ECliRetCode.ECRC_SUCCESS), (((NLua.LuaTable)w.Global("weapon"))["level"], ((NLua.LuaTable)w.Global("weapon"))["through"]));
                 Assert.Equal((1, 3, 7200ul), (core.item.WeaponMgr.GetWeaponInfo(1).m_wLevel, core.item.WeaponMgr.GetWeaponInfo(1).m_wBreakThroughStar, BRAVANIA.Player.Instance.GetGold()));
-                // Its godcast goes from level 1 to 2 for item/godcastlevel.txt's 200 gold.
-                w.Lua("Weapons.Godcast(1)");
-                Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1).m_oGodcastInfo.m_dwLevel == 2 && BRAVANIA.Player.Instance.GetGold() == 7000));
+                // Its godcast goes from level 1 to 2 for item/godcastlevel.txt's 200 gold; with no row for level 2 a second is
+                // refused (the level-up's refusal answers after it).
+                w.Lua("weapon.level = nil\nWeapons.Godcast(1)\nWeapons.Godcast(1)\nWeapons.Levelup(1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("weapon"))["level"] != null && core.item.WeaponMgr.GetWeaponInfo(1).m_oGodcastInfo.m_dwLevel == 2 && BRAVANIA.Player.Instance.GetGold() == 7000 && !core.item.WeaponMgr.CanGodcastNotice(1)));
                 // A weapon not held can't be decomposed; weapon 1's preview gives back what its breakthrough and godcast cost, and
                 // its decompose gives it for global.txt's 50 yuan bao, the weapon back at level 1, star 1, godcast 1 and
                 // breakthrough star 1 (a second preview gives nothing back).
@@ -232,10 +234,13 @@ namespace Game.Tests.Start
                 Assert.Equal(new object[] { ECliRetCode.ECRC_GEMSTONE_NOT_FOUND, ECliRetCode.ECRC_SUCCESS }, ((NLua.LuaTable)w.Global("inlaid")).Values.Cast<object>());
                 Assert.Equal(1u, core.unit.develop.CAcupoint.GetInlaidGemstone(1001, 1).m_dwGUID);
                 Assert.Equal(nAttack + 8, fAttack());
-                // The inlaid gem can't go into a second hero.
+                // The inlaid gem can't go into a second hero; extracted, it is free and goes in again.
                 w.Lua("Acupoint.Inlay(1002, 1)");
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("inlaid")).Values.Count == 3));
                 Assert.Equal(ECliRetCode.ECRC_GEMSTONE_LOCKED, ((NLua.LuaTable)w.Global("inlaid")).Values.Cast<object>().Last());
+                w.Lua("Acupoint.Extract(1001, 1)\nAcupoint.Inlay(1001, 1)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("inlaid")).Values.Count == 4));
+                Assert.Equal((ECliRetCode.ECRC_SUCCESS, nAttack + 8), (((NLua.LuaTable)w.Global("inlaid")).Values.Cast<object>().Last(), fAttack()));
                 // Acupoint 0 goes up to AcupointLevel's top, level 2, for its 100 gold; a level past it is refused.
                 ulong qwGold = w.Core.Account.GetGold();
                 w.Lua("up = {}\nMessageHandler.Instance:RegisterLuaRpcHandler(1288, function(id, arg, res) up[#up + 1] = res.m_eResult end)\nAcupoint.LevelUp(1001, 0)");

@@ -407,32 +407,12 @@ namespace GameServer
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_UpdateGodcast { m_dwWeaponID = dwWeaponID, m_oGodcastInfo = (GodcastInfo)oWeapon.m_oGodcastInfo.Clone() }, 0, true);
         }
 
-        // The first star past the given one of item/WeaponBreakThrough.txt's rows of the weapon (0: none).
-        private ushort NextBreakThroughStar(uint dwWeaponID, ushort wStar)
-        {
-            TxtTabFile oFile = new TxtTabFile(false);
-            oFile.LoadContent(new CTextFileReader().ReadFile(Program.DataFolder() + "Tables/item/WeaponBreakThrough.txt"));
-            ushort wNext = 0;
-            for (int i = 0; i < oFile.GetRowCount(); i++)
-            {
-                uint dwRowID;
-                ushort wRowStar;
-                oFile.GetValue(i, "ID", 0u, out dwRowID);
-                oFile.GetValue(i, "Star", (ushort)0, out wRowStar);
-                if (dwRowID == dwWeaponID && wRowStar > wStar && (wNext == 0 || wRowStar < wNext))
-                {
-                    wNext = wRowStar;
-                }
-            }
-            return wNext;
-        }
-
-        // The gold and item of a star compound table's row (ID, Star, Gold, CompoundItemID, CompoundItemDelta) for the star,
-        // taken; ECRC_TABLE_ERROR where the table has no such row.
-        private ECliRetCode PayStarCompound(uint dwTcpLinkID, AccountInfo oAccount, string strTable, uint dwID, ushort wStar)
+        // The rows of a star compound table (ID, Star, Gold, CompoundItemID, CompoundItemDelta) of the id.
+        private List<(ushort wStar, int nGold, uint dwItemID, ushort wItemDelta)> StarCompoundRows(string strTable, uint dwID)
         {
             TxtTabFile oFile = new TxtTabFile(false);
             oFile.LoadContent(new CTextFileReader().ReadFile(Program.DataFolder() + strTable));
+            var oRows = new List<(ushort, int, uint, ushort)>();
             for (int i = 0; i < oFile.GetRowCount(); i++)
             {
                 uint dwRowID, dwItemID;
@@ -440,22 +420,38 @@ namespace GameServer
                 int nGold;
                 oFile.GetValue(i, "ID", 0u, out dwRowID);
                 oFile.GetValue(i, "Star", (ushort)0, out wRowStar);
-                if (dwRowID != dwID || wRowStar != wStar)
-                {
-                    continue;
-                }
                 oFile.GetValue(i, "Gold", 0, out nGold);
                 oFile.GetValue(i, "CompoundItemID", 0u, out dwItemID);
                 oFile.GetValue(i, "CompoundItemDelta", (ushort)0, out wItemDelta);
-                if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)nGold)
+                if (dwRowID == dwID)
+                {
+                    oRows.Add((wRowStar, nGold, dwItemID, wItemDelta));
+                }
+            }
+            return oRows;
+        }
+
+        // The first star past the given one of item/WeaponBreakThrough.txt's rows of the weapon (0: none).
+        private ushort NextBreakThroughStar(uint dwWeaponID, ushort wStar)
+        {
+            return StarCompoundRows("Tables/item/WeaponBreakThrough.txt", dwWeaponID).Select(r => r.wStar).Where(w => w > wStar).DefaultIfEmpty((ushort)0).Min();
+        }
+
+        // The gold and item of a star compound table's row for the star, taken; ECRC_TABLE_ERROR where the table has no
+        // such row.
+        private ECliRetCode PayStarCompound(uint dwTcpLinkID, AccountInfo oAccount, string strTable, uint dwID, ushort wStar)
+        {
+            foreach (var oRow in StarCompoundRows(strTable, dwID).Where(r => r.wStar == wStar).Take(1))
+            {
+                if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)oRow.nGold)
                 {
                     return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
                 }
-                if (dwItemID != 0 && !ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { dwItemID, wItemDelta } }, false))
+                if (oRow.dwItemID != 0 && !ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oRow.dwItemID, oRow.wItemDelta } }, false))
                 {
                     return ECliRetCode.ECRC_ITEM_NOT_ENOUGH_ITEM;
                 }
-                PayGold(dwTcpLinkID, oAccount, (ulong)nGold);
+                PayGold(dwTcpLinkID, oAccount, (ulong)oRow.nGold);
                 return ECliRetCode.ECRC_SUCCESS;
             }
             return ECliRetCode.ECRC_TABLE_ERROR;

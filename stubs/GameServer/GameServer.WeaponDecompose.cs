@@ -75,30 +75,14 @@ namespace GameServer
                 llGold += oLevel == null ? 0 : oLevel.m_nGold;
                 oLevel?.m_oCompoundItem.ForEach(i => fAdd(i.m_dwItemID, i.m_wItemDelta));
             }
-            foreach ((string strTable, Func<ushort, bool> fPaid) in new (string, Func<ushort, bool>)[] {
-                ("Tables/item/WeaponCompound.txt", s => s > 1 && s <= oWeapon.m_wStarCount), ("Tables/item/WeaponBreakThrough.txt", s => s < oWeapon.m_wBreakThroughStar) })
+            var oPaid = StarCompoundRows("Tables/item/WeaponCompound.txt", oWeapon.m_dwID).Where(r => r.wStar > 1 && r.wStar <= oWeapon.m_wStarCount)
+                .Concat(StarCompoundRows("Tables/item/WeaponBreakThrough.txt", oWeapon.m_dwID).Where(r => r.wStar < oWeapon.m_wBreakThroughStar));
+            foreach (var oRow in oPaid)
             {
-                TxtTabFile oFile = new TxtTabFile(false);
-                oFile.LoadContent(new CTextFileReader().ReadFile(Program.DataFolder() + strTable));
-                for (int i = 0; i < oFile.GetRowCount(); i++)
+                llGold += oRow.nGold;
+                if (oRow.dwItemID != 0)
                 {
-                    uint dwRowID, dwItemID;
-                    ushort wRowStar, wItemDelta;
-                    int nGold;
-                    oFile.GetValue(i, "ID", 0u, out dwRowID);
-                    oFile.GetValue(i, "Star", (ushort)0, out wRowStar);
-                    if (dwRowID != oWeapon.m_dwID || !fPaid(wRowStar))
-                    {
-                        continue;
-                    }
-                    oFile.GetValue(i, "Gold", 0, out nGold);
-                    oFile.GetValue(i, "CompoundItemID", 0u, out dwItemID);
-                    oFile.GetValue(i, "CompoundItemDelta", (ushort)0, out wItemDelta);
-                    llGold += nGold;
-                    if (dwItemID != 0)
-                    {
-                        fAdd(dwItemID, wItemDelta);
-                    }
+                    fAdd(oRow.dwItemID, oRow.wItemDelta);
                 }
             }
             // Each godcast level's row is keyed by the level, as the client and the godcast answer read it.

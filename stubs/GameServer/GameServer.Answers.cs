@@ -280,6 +280,7 @@ namespace GameServer
             AnswerTowers(m_dwCurTcpLinkID, oAccount, oRequest, oAnswer);
             AnswerCampaign(m_dwCurTcpLinkID, oAccount, oRequest, oAnswer);
             AnswerHero(m_dwCurTcpLinkID, oAccount, oRequest, oAnswer);
+            AnswerInherit(m_dwCurTcpLinkID, oAccount, oRequest, oAnswer);
         }
 
         // The VIP table's tower reset limit for the account's VIP level (none without a row).

@@ -128,6 +128,15 @@ namespace Game.Tests.Start
                 w.Lua("acc.HeroDevelop:ExclusiveEquipLevelup(1001)\nacc.HeroDevelop:ExclusiveKungfuLevelup(1001)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == qwGold - 900));
                 Assert.Equal(((ushort)2, (ushort)2), (fHero().m_wExclusiveEquipLevel, fHero().m_wExclusiveKungfuLevel));
+                // An inherit of all (EHeroInheritType.ALL) from 1001 into 1002, paid in gold at GetInheritCost and global.txt's
+                // InheritAwakedHeroCost, hands 1002 the equipment, skill levels and awake part, 1001 takes 1002's; one into the
+                // master itself (the inherit list leaves it out) is refused.
+                qwGold = BRAVANIA.Player.Instance.GetGold() - Convert.ToUInt64(w.Lua("cost = acc.HeroDevelop:GetInheritCost(1001)", "cost")) - 200;
+                w.Lua("acc.HeroDevelop:HeroInheritReq(1001, 1001, false, 2)\nacc.HeroDevelop:HeroInheritReq(1001, 1002, false, 2)");
+                Func<HeroInfo> fApprentice = () => w.Core.Account.GetRawSingleHero(1002);
+                Assert.True(w.FramesUntil(() => fApprentice().m_bIsAwake && !fHero().m_bIsAwake));
+                Assert.Equal((qwGold, 6001u, (ushort)2, (ushort)2, 0, (ushort)1), (BRAVANIA.Player.Instance.GetGold(), fApprentice().m_oEquipInfo[EEquipPart.EQUIP_PART_WEAPON].m_dwEquipID,
+                    fApprentice().m_oSkillLevel[0].m_wSkillLevel, fApprentice().m_wExclusiveEquipLevel, fHero().m_oEquipInfo.Count, fHero().m_oSkillLevel[0].m_wSkillLevel));
             }
         }
 

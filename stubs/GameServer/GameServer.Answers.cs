@@ -281,6 +281,7 @@ namespace GameServer
             AnswerCampaign(m_dwCurTcpLinkID, oAccount, oRequest, oAnswer);
             AnswerHero(m_dwCurTcpLinkID, oAccount, oRequest, oAnswer);
             AnswerExclusiveEquip(m_dwCurTcpLinkID, oAccount, oRequest, oAnswer);
+            AnswerInherit(m_dwCurTcpLinkID, oAccount, oRequest, oAnswer);
         }
 
         // The VIP table's tower reset limit for the account's VIP level (none without a row).

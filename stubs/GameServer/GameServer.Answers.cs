@@ -8,9 +8,9 @@
 //                          battle's PtcC2GReq_Chat as PtcG2CNtf_Chat, with its channel, text and voice, from the
 //                          account that sent it)
 //   PtcC2RReq_Login        with no user identity refused (ECRC_NAME_CAN_NOT_BE_EMPTY)
-//   hero RPCs              a hero's level (not past the account's: ECRC_HERO_LEVEL_FULL), star, skill level or
-//                          equipment level up by one on the account the link logged in to, answered in the RPC's
-//                          result, and the hero sent back in PtcG2CNtf_UpdateHeroList;
+//   hero RPCs              a hero's level (not past the account's: ECRC_HERO_LEVEL_FULL), star (for HeroEvolution.txt's
+//                          fragments and gold), skill level or equipment level up by one on the account the link logged
+//                          in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHeroList;
 //                          an equipment level is paid in gold at EquipLevel's cost and refused above the hero's level;
 //                          kungfu fed to an enchant slot (DoEnchant) is taken from the bag and its enchant value added;
 //                          meridian air (item 1100, from the bag) goes into the acupoints Meridian.txt lists, in order,
@@ -475,10 +475,24 @@ namespace GameServer
                     }
                     break;
                 case HeroEvolutionReqArg oArg:
-                    if (oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero))
+                    // A star for HeroEvolution.txt's next row's NeededSoulNum of the hero's fragments (useitem.txt's
+                    // EIUT_HERO_EVOLUTION item of the role) and CostMoney, none past its rows (the client's CanHeroEvolution).
+                    HeroEvolutionCfg oStar = oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero) ? m_oTableMgr.HeroEvolutionTable.GetHeroEvolutionCfg((ushort)(oHero.m_wStarLevel + 1)) : null;
+                    ItemUseCfg oSoul = m_oTableMgr.ItemUseTable.GetAllItemUseCfg().Values.FirstOrDefault(u => u.m_eUseType == EItemUseType.EIUT_HERO_EVOLUTION && u.m_dwNumerical == oArg.m_dwRoleID);
+                    HeroEvolutionReqRes oStarRes = (HeroEvolutionReqRes)roRes;
+                    oStarRes.m_eErrCode = oHero == null ? ECliRetCode.ECRC_HERO_NOT_EXIST
+                        : oHero.m_wStarLevel >= m_oTableMgr.HeroEvolutionTable.GetAllHeroEvolutionCfg().Count ? ECliRetCode.ECRC_HERO_MAX_STAR_LEVEL
+                        : oStar == null ? ECliRetCode.ECRC_HERO_NO_STAR_LEVEL
+                        : oSoul == null ? ECliRetCode.ECRC_HERO_NOT_ENOUGH_SOUL
+                        : oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)oStar.m_nCostMoney ? ECliRetCode.ECRC_NOT_ENOUGH_GOLD
+                        : !ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oSoul.m_dwItemID, oStar.m_dwNeededSoulNum } }, false) ? ECliRetCode.ECRC_HERO_NOT_ENOUGH_SOUL
+                        : PayGold(dwTcpLinkID, oAccount, (ulong)oStar.m_nCostMoney);
+                    if (oStarRes.m_eErrCode != ECliRetCode.ECRC_SUCCESS)
                     {
-                        ((HeroEvolutionReqRes)roRes).m_wStarLevel = ++oHero.m_wStarLevel;
+                        oHero = null;
+                        break;
                     }
+                    oStarRes.m_wStarLevel = ++oHero.m_wStarLevel;
                     break;
                 case SkillLevelupReqArg oArg:
                     if (oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero) && !SkillLevelup(dwTcpLinkID, oAccount, oHero, oArg.m_wSkillGroupID, (SkillLevelupReqRes)roRes))

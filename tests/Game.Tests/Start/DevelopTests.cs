@@ -205,6 +205,13 @@ namespace Game.Tests.Start
                 WeaponInfo oWeapon = core.item.WeaponMgr.GetWeaponInfo(1);
                 Assert.Equal((1, 1, 1u, 1), (oWeapon.m_wLevel, oWeapon.m_wStarCount, oWeapon.m_oGodcastInfo.m_dwLevel, oWeapon.m_wBreakThroughStar));
                 Assert.Equal((7500ul, 2000ul - 50), (BRAVANIA.Player.Instance.GetGold(), w.Core.Account.GetYuanBao()));
+                // Role 2's second star comes for HeroEvolution.txt's 20 fragments (shop 4's goods 7, twice) and 5000 gold.
+                w.Lua("acc.ShopBag:SendShopBuyGoodsReq(4, 7, 3, 2)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5003) == 20));
+                w.Lua("starred = acc.HeroDevelop:CanHeroEvolution(2)\nacc.HeroDevelop:HeroEvolution(2)", "starred");
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("starred"));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel == 2));
+                Assert.Equal((0u, 7500ul - 200 - 5000), (BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
             }
         }
 

@@ -21,7 +21,7 @@ namespace Game.Tests.Start
                 string strLua = StartWorld.LuaUI
                     + "Player.Instance:RegisterLuaHandler(MessageType.HeroLevelup, function(m) heard.level = 1; levelCode = m.Code end)\n"
                     + "capped = acc.HeroDevelop:CanHeroLevelUp(1001)\n"
-                    + "Player.Instance:RegisterLuaHandler(MessageType.HeroEvolution, Hear('star'))\n"
+                    + "Player.Instance:RegisterLuaHandler(MessageType.HeroEvolution, function(c) heard.star = 1; starCode = c end)\n"
                     + "Player.Instance:RegisterLuaHandler(MessageType.SkillLevelup, function(m) heard.skill = 1; skillOf9 = acc.HeroDevelop:CanSkillLevelup(1001, 9) end)\n"
                     + "acc.HeroDevelop:HeroLevelup(1001, 5001, 1, false)\n"
                     + "acc.HeroDevelop:HeroEvolution(1001)\n"
@@ -30,10 +30,11 @@ namespace Game.Tests.Start
                 Assert.Equal(ECliRetCode.ECRC_SKILL_NOT_EXIST, w.Lua(strLua, "skillOf9"));
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 3));
 
-                // The hero's level 5 is past the account's: the client's check and the stand-in refuse the level-up.
+                // The hero's level 5 is past the account's: the client's check and the stand-in refuse the level-up; with no
+                // fragments held the star is refused too (HeroEvolution.txt's NeededSoulNum).
                 HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
-                Assert.Equal((false, ECliRetCode.ECRC_HERO_LEVEL_FULL), (w.Global("capped"), w.Global("levelCode")));
-                Assert.Equal(new int[] { 5, 2, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
+                Assert.Equal((false, ECliRetCode.ECRC_HERO_LEVEL_FULL, ECliRetCode.ECRC_HERO_NOT_ENOUGH_SOUL), (w.Global("capped"), w.Global("levelCode"), w.Global("starCode")));
+                Assert.Equal(new int[] { 5, 1, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
                 // The skill level took the account's one skill point and SkillLevel.txt's 100 gold of level 1; with none left,
                 // a buy refills them to global.txt's 20 for common/systembuycost.txt's 20 yuan bao.
                 PlayerBasicInfo oBasic = w.Core.Account.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo;
@@ -84,7 +85,7 @@ namespace Game.Tests.Start
                     + "core.TableMgr.HeroEvolutionTable:GetHeroEvolutionCfg(h.m_wStarLevel + 1).m_dwNeededSoulNum)\n"
                     + "Client.UIProxy:ShowGetItemTip(5001, 2)", "fragments");
                 Assert.Equal("5", JobWorld.Label((GameObject)w.Global("head"), "Lv/Number"));
-                Assert.Equal(BRAVANIA.MultiLang.GetTextF("[FF0000]{0}[-]/{1}", 0, 40), JobWorld.Label((GameObject)w.Global("fragments"), "Number02"));
+                Assert.Equal(BRAVANIA.MultiLang.GetTextF("[FF0000]{0}[-]/{1}", 0, 20), JobWorld.Label((GameObject)w.Global("fragments"), "Number02"));
                 Assert.Equal(BRAVANIA.Client.UIProxy.GetItemString("小还丹", 2), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
                 // Two bought 5001 and 100 gold make a 5002 (item/itemcompound.txt); a second is refused with none left; the
                 // 5002 breaks into a 5001 (item/itemdecompose.txt).

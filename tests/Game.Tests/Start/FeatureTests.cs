@@ -13,7 +13,7 @@ namespace Game.Tests.Start
     public class FeatureTests
     {
         [Fact]
-        public void C7_B14_A_hero_levels_up_gains_a_star_and_a_skill_level_wears_a_bought_equipment_levels_it_up_and_the_UI_shows_the_changed_hero()
+        public void C7_B14_A_hero_past_the_level_cap_and_short_of_fragments_gains_a_skill_level_wears_and_levels_up_bought_equipment_and_the_UI_shows_the_changed_hero()
         {
             using (StartWorld w = new StartWorld())
             {

@@ -8,7 +8,10 @@
 //                          boxes opened (RpcC2GReq_GetCrazyOpenBoxInfo, RpcC2BReq_GetCrazyOpenBoxInfo); a box opened
 //                          (RpcC2GReq_CrazyOpenBoxOpenBox) is crazyopenbox.txt's row of the count, paid in its
 //                          CurrencyID (an EShopCurrencyType: gold or yuan bao) and giving its battle/Drop.txt drop;
-//                          out of season ECRC_SYSTEM_NOT_OPEN, a count with no row ECRC_TABLE_ERROR
+//                          out of season ECRC_SYSTEM_NOT_OPEN, a count with no row ECRC_TABLE_ERROR; a global reward
+//                          (PtcC2BReq_GetCrazyOpenBoxGlobalReward) is crazyopenboxglobalreward.txt's drop of a count the
+//                          boxes of all accounts reach (else ECRC_CRAZY_OPEN_BOX_GLOBAL_COUNT_NOT_ENOUGH), once a season
+//                          (ECRC_CRAZY_OPEN_BOX_HAS_GOT_REWARD)
 //   PtcC2GReq_Sign         a second sign the same day refused (ECRC_TODAY_SIGNED); else the count goes up and
 //                          sign.txt's row of this month and the count's day is given; PtcG2CNtf_UpdateSignInfo
 //   the seven days         a day's login claim (PtcC2GReq_ActivityReceive) gives activity.txt's gold, yuan bao and
@@ -21,7 +24,7 @@
 //   PtcC2GReq_DrawBoxPrize a daily task activity box of dailytaskactivity.txt the account's activity reaches gives its
 //                          gold, yuan bao and items once (PtcG2CNtf_UpdateBoxActivity); else ECRC_ACTIVITY_NOT_ENOUGH
 //   PtcC2GReq_Lottery      the lottery.txt row of the account's level: a yuan bao draw paid at OnceYuanbaoCount
-//                          (TenTimesYunabaoCount for ten), a gold draw with GoldOnceItemID tickets from the bag (one a
+//                          (TenTimesYunabaoCount for ten; one free each FreeYuanbaoRefresh), a gold draw with GoldOnceItemID tickets from the bag (one a
 //                          draw; else ECRC_LOTTERY_TICKET_NOT_EXIST), each draw its normal lib's drop
 //                          (battle/Drop.txt); PtcG2CNtf_UpdateLotteryInfo with the counts
 //   stamina                a time's claim (PtcC2GReq_TiliReceive) gives tili.txt's RestoreTiLi of the account's
@@ -35,7 +38,8 @@
 //                          or taken before), the first charge's reward (PtcC2GReq_ChargeReward: the account's charge
 //                          reward, nothing while it never charged), the account's group
 //                          (PtcC2MReq_GetMyCollection: PtcM2CNtf_MyCollection, the guard group it leads), a guild war hero revived outside
-//                          (PtcC2GReq_ReviveHero: PtcG2CNtf_ReviveGuildWarHeroOutside, up to GuildWarMaxReviveCount), a
+//                          (PtcC2GReq_ReviveGuildWarHeroOutside: PtcG2CNtf_ReviveGuildWarHeroOutside, up to
+//                          GuildWarMaxReviveCount), a
 //                          guild challenge's yuan bao (PtcC2GReq_AddChallengeYuanBao: paid,
 //                          PtcM2CNtf_AddChallengeYuanBao), a watched match's flowers and boxes
 //                          (PtcC2GReq_WatchingBattleInfo: none); a hidden VIP (PtcC2GReq_HideVip) and a god-bless item
@@ -63,7 +67,8 @@ namespace GameServer
         private void RegisterEconomy(CServerProtocolCfgMgr oCfgMgr)
         {
             foreach (uint dwID in new uint[] { PtcC2GReq_Sign.PROTOCOL_TYPE, PtcC2GReq_ActivityReceive.PROTOCOL_TYPE, PtcC2GReq_ActivityPackage.PROTOCOL_TYPE,
-                PtcC2GReq_Lottery.PROTOCOL_TYPE, PtcC2GReq_TiliReceive.PROTOCOL_TYPE, PtcC2GReq_ReBuyTiLi.PROTOCOL_TYPE, PtcC2GReq_DrawBoxPrize.PROTOCOL_TYPE, 1231, 566, 434, 727, 654, 1399, 774, 992, 1227 })
+                PtcC2GReq_Lottery.PROTOCOL_TYPE, PtcC2GReq_TiliReceive.PROTOCOL_TYPE, PtcC2GReq_ReBuyTiLi.PROTOCOL_TYPE, PtcC2GReq_DrawBoxPrize.PROTOCOL_TYPE,
+                PtcC2BReq_GetCrazyOpenBoxGlobalReward.PROTOCOL_TYPE, 1231, 566, 434, 727, 654, 1399, 1013, 992, 1227 })
             {
                 oCfgMgr.AddProtocolHandlerDelegate(dwID, OnEconomy);
             }
@@ -201,6 +206,19 @@ namespace GameServer
                     }
                     oAnswer = oDrawn;
                     break;
+                case PtcC2BReq_GetCrazyOpenBoxGlobalReward oGlobal:
+                    CrazyOpenBoxTimeCfg oBoxSeason = BoxRushSeason(CSecTime.GetCurTime().GetTimeSec());
+                    CrazyOpenBoxGlobalRewardCfg oGlobalCfg = m_oTableMgr.CrazyOpenBoxGlobalRewardTable.GetCrazyOpenBoxGlobalRewardCfg(oGlobal.m_dwGlobalCount);
+                    PtcG2CAck_GetCrazyOpenBoxGlobalReward oGot = new PtcG2CAck_GetCrazyOpenBoxGlobalReward { m_dwSeasonID = oBoxSeason == null ? 0 : oBoxSeason.m_dwID };
+                    oGot.m_oHasGotOpenBoxGlobalRewardSet = BoxRushData(oAccount, oGot.m_dwSeasonID).m_oHasGotOpenBoxGlobalRewardSet;
+                    oGot.m_eResult = oBoxSeason == null ? ECliRetCode.ECRC_SYSTEM_NOT_OPEN : m_dwGlobalOpenBoxCount < oGlobal.m_dwGlobalCount ? ECliRetCode.ECRC_CRAZY_OPEN_BOX_GLOBAL_COUNT_NOT_ENOUGH
+                        : oGlobalCfg == null ? ECliRetCode.ECRC_TABLE_ERROR : !oGot.m_oHasGotOpenBoxGlobalRewardSet.Add(oGlobal.m_dwGlobalCount) ? ECliRetCode.ECRC_CRAZY_OPEN_BOX_HAS_GOT_REWARD : ECliRetCode.ECRC_SUCCESS;
+                    if (oGot.m_eResult == ECliRetCode.ECRC_SUCCESS)
+                    {
+                        oGot.m_oDropInfo = GainDrop(dwLink, oAccount, (ushort)oGlobalCfg.m_nDropID);
+                    }
+                    oAnswer = oGot;
+                    break;
                 case PtcC2GReq_GetHistoryBuyInfo:
                     oAnswer = new PtcG2CNtf_HistoryBuyInfo { m_oTiLiHistoryBuyInfo = new SortedDictionary<uint, TiLiDayBuyInfo>(oAccount.m_oAccountMainData.m_oTiLiHistoryBuyInfo),
                         m_dwTiLiFirstTime = oAccount.m_oAccountMainData.m_dwTiLiFirstTime };
@@ -224,7 +242,7 @@ namespace GameServer
                     string strGroup;
                     oAnswer = m_oMapAccountGroup.TryGetValue((oAccount.m_qwAccountID, ECollectionType.COLLECTION_DEFEND_KAIFENG), out strGroup) ? MyGroup(oAccount, strGroup) : new PtcM2CNtf_MyCollection();
                     break;
-                case PtcC2GReq_ReviveHero oRevive:
+                case PtcC2GReq_ReviveGuildWarHeroOutside oRevive:
                     // A held hero revived outside the guild war's map, up to global.txt's GuildWarMaxReviveCount.
                     SortedDictionary<uint, ushort> oRevives = oAccount.m_oAccountMainData.m_oGuildWarHeroList.m_oReviveCount;
                     ushort wRevived;
@@ -271,8 +289,11 @@ namespace GameServer
                 oAck.m_eErrCode = ECliRetCode.ECRC_LOTTERY_CONF_ERROR;
                 return oAck;
             }
+            // A single yuan bao draw is free once FreeYuanbaoRefresh has passed since the last free one (CanYuanbaoLotteryNotice).
+            uint dwNow = CSecTime.GetCurTime().GetTimeSec();
+            bool bFree = eType == ELotteryType.ELT_USE_YUANBAO_ONCE && dwNow >= oLottery.m_dwLastYuanbaoFreeTime + oConf.m_dwFreeYuanbaoRefresh;
             oAck.m_eErrCode = bGold ? (ChangeItems(dwLink, oAccount, new SortedDictionary<uint, uint> { { oConf.m_dwGoldOnceItemID, dwCount } }, false) ? ECliRetCode.ECRC_SUCCESS : ECliRetCode.ECRC_LOTTERY_TICKET_NOT_EXIST)
-                : PayYuanBao(dwLink, oAccount, dwCount == 1 ? oConf.m_dwOnceYuanbaoCount : oConf.m_dwTenTimesYunabaoCount);
+                : bFree ? ECliRetCode.ECRC_SUCCESS : PayYuanBao(dwLink, oAccount, dwCount == 1 ? oConf.m_dwOnceYuanbaoCount : oConf.m_dwTenTimesYunabaoCount);
             if (oAck.m_eErrCode != ECliRetCode.ECRC_SUCCESS)
             {
                 return oAck;
@@ -291,6 +312,7 @@ namespace GameServer
             else
             {
                 oLottery.m_dwUseYuanbaoCount += dwCount;
+                oLottery.m_dwLastYuanbaoFreeTime = bFree ? dwNow : oLottery.m_dwLastYuanbaoFreeTime;
             }
             m_pNetServerProcessor.Send(dwLink, new PtcG2CNtf_UpdateLotteryInfo { m_oLottery = (LotteryInfo)oLottery.Clone() }, 0, true);
             return oAck;
@@ -329,6 +351,29 @@ namespace GameServer
             m_pNetServerProcessor.Send(dwLink, new PtcG2CNtf_TiLiChange { m_oCurTiLi = (TiLi)oTiLi.Clone(), m_nTiLiDelta = nTiLi }, 0, true);
         }
 
+        // The box rush's season: the one whose crazyopenboxtime.txt window holds the time, else null.
+        private CrazyOpenBoxTimeCfg BoxRushSeason(uint dwNow)
+        {
+            return m_oTableMgr.CrazyOpenBoxTimeTable.GetAllCrazyOpenBoxTimeCfg().Values.FirstOrDefault(c =>
+            {
+                CSecTime oBegin = new CSecTime();
+                CSecTime oEnd = new CSecTime();
+                return oBegin.SetTime(c.m_strBeginTime) && oEnd.SetTime(c.m_strEndTime) && oBegin.GetTimeSec() < dwNow && dwNow < oEnd.GetTimeSec();
+            });
+        }
+
+        // The account's box rush data of a season (the global rewards it got), held on its summary.
+        private CrazyOpenBoxData BoxRushData(AccountInfo oAccount, uint dwSeasonID)
+        {
+            CrazyOpenBoxData oData;
+            if (!oAccount.m_oAccountSummary.m_oCrazyOpenBoxInfo.TryGetValue(dwSeasonID, out oData))
+            {
+                oData = new CrazyOpenBoxData();
+                oAccount.m_oAccountSummary.m_oCrazyOpenBoxInfo[dwSeasonID] = oData;
+            }
+            return oData;
+        }
+
         // The economy's RPCs, after the echo: dian jin, the box rush and the stamina buy.
         private void EconomyRpc(uint dwLink, AccountInfo oAccount, CData roArg, CData roRes)
         {
@@ -336,12 +381,7 @@ namespace GameServer
             AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
             VipTableCfg oVip = m_oTableMgr.VipTable.GetVipTableCfg(oSummary.m_btVipLevel);
             PassDay(oAccount);
-            CrazyOpenBoxTimeCfg oSeason = m_oTableMgr.CrazyOpenBoxTimeTable.GetAllCrazyOpenBoxTimeCfg().Values.FirstOrDefault(c =>
-            {
-                CSecTime oBegin = new CSecTime();
-                CSecTime oEnd = new CSecTime();
-                return oBegin.SetTime(c.m_strBeginTime) && oEnd.SetTime(c.m_strEndTime) && oBegin.GetTimeSec() < dwNow && dwNow < oEnd.GetTimeSec();
-            });
+            CrazyOpenBoxTimeCfg oSeason = BoxRushSeason(dwNow);
             switch (roRes)
             {
                 case DianJinRes oRes:
@@ -379,6 +419,7 @@ namespace GameServer
                     oRes.m_dwSeasonID = oSeason == null ? 0 : oSeason.m_dwID;
                     oRes.m_dwDailyID = m_oMapEconomyDay[oAccount.m_qwAccountID];
                     oRes.m_dwDailyOpenBoxCount = m_oMapDailyOpenBox[oAccount.m_qwAccountID];
+                    oRes.m_oHasGotOpenBoxGlobalRewardSet = BoxRushData(oAccount, oRes.m_dwSeasonID).m_oHasGotOpenBoxGlobalRewardSet;
                     break;
                 case GetCrazyOpenBoxGlobalInfoRes oRes:
                     oRes.m_dwGlobalOpenBoxCount = m_dwGlobalOpenBoxCount;

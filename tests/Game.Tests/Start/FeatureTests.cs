@@ -376,30 +376,37 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => fCodes("dianJin") == "0;210;"));
                 Assert.Equal((11000ul, 1990ul, 0u), fHeld());
                 Assert.Equal((1u, 1), (w.Core.DianJinProcessor.GetAccountDianJinInfo().m_dwDianJinCount, w.Core.DianJinProcessor.DianJinrRecord.Count));
-                // The box rush is open; one box is paid in yuan bao for its drop, ten have no row.
-                w.Lua("box = core:GetCrazyOpenBox()\nboxOpen = box:IsOpen()\nOnRpc(1459, 'box', 'm_eResult')\nbox:OpenBox(1)\nbox:OpenBox(10)\nbox:GetAccountInfo()\n");
-                Assert.True(w.FramesUntil(() => fCodes("box") == "0;70;" && w.Core.GetCrazyOpenBox().GetDailyCount() == 1));
+                // The box rush is open; one box is paid in yuan bao for its drop, ten have no row; the global reward of
+                // one box opened gives its drop, that of two, which no one opened, is refused.
+                w.Lua("box = core:GetCrazyOpenBox()\nboxOpen = box:IsOpen()\nOnRpc(1459, 'box', 'm_eResult')\nbox:OpenBox(1)\nbox:OpenBox(10)\n"
+                    + "box:GetGlobalReward(1)\nbox:GetGlobalReward(2)\nbox:GetAccountInfo()\nbox:GetGlobalInfo()\n");
+                Assert.True(w.FramesUntil(() => fCodes("box") == "0;70;" && w.Core.GetCrazyOpenBox().GetDailyCount() == 1 && w.Core.GetCrazyOpenBox().CanGetGlobalReward(1) == 2));
                 Assert.Equal(true, w.Global("boxOpen"));
-                Assert.Equal((11100ul, 1970ul, 1u), fHeld());
+                Assert.Equal(ECliRetCode.ECRC_CRAZY_OPEN_BOX_GLOBAL_COUNT_NOT_ENOUGH, w.Core.GetCrazyOpenBox().LastGetGlobalResult);
+                Assert.Equal((11200ul, 1970ul, 2u), fHeld());
                 Assert.Equal(100, w.Core.GetCrazyOpenBox().LastOpenBoxDropInfo.m_nGold);
-                // Sign-in: the month's first day's gold; a second sign the same day refused.
+                // Sign-in: the month's first day's gold, and the sign's red dot goes; a second sign the same day refused.
                 w.Lua("MessageHandler.Instance:RegisterLuaProtocolHandler(499, Code('sign', 'm_eErrCode'))\nSend(447)\nSend(447)\n");
                 Assert.True(w.FramesUntil(() => fCodes("sign") == "0;216;" && !oAccount.CanSignNotice()));
+                Assert.Equal(0, w.Core.NoticeProcessor.GetNoticeNode(ENoticeType.NOTICE_TYPE_SIGN).NoticeValue);
                 Assert.Equal(1, oAccount.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo.m_wSignCount);
-                Assert.Equal((11200ul, 1970ul, 1u), fHeld());
+                Assert.Equal((11300ul, 1970ul, 2u), fHeld());
                 // The seven days: day 1's login reward once, its charge reward unpaid; day 1's package bought, day 2's has no row.
                 w.Lua("MessageHandler.Instance:RegisterLuaProtocolHandler(455, Code('login', 'm_eResult'))\nMessageHandler.Instance:RegisterLuaProtocolHandler(789, Code('package', 'm_eErrCode'))\n"
                     + "Send(454, { m_wDay = 1 })\nSend(454, { m_wDay = 1 })\nSend(454, { m_wDay = 1, m_bIsCharge = true })\nSend(788, { m_wDay = 1 })\nSend(788, { m_wDay = 2 })\n"
                     // The daily tasks' first activity box: the account has no activity yet.
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(531, Code('activityBox', 'm_eErrCode'))\nacc.TaskBag:DrawBoxPrizeReq(1)\n");
                 Assert.True(w.FramesUntil(() => fCodes("login") == "0;218;219;" && fCodes("package") == "0;70;" && fCodes("activityBox") == "273;" && !oAccount.CanDailyBenefitNotice(1)));
-                Assert.True(w.FramesUntil(() => fHeld() == (11500ul, 1920ul, 3u)));
+                Assert.True(w.FramesUntil(() => fHeld() == (11600ul, 1920ul, 4u)));
                 Assert.False(oAccount.CanBuyPackageNotice(1));
-                // The lottery: a yuan bao draw paid for its drop; ten gold draws want ten tickets.
-                w.Lua("MessageHandler.Instance:RegisterLuaHandler(MessageType.Lottery, Code('lottery', 'Code'))\n"
-                    + "Send(192, { m_eLotteryType = ELotteryType.ELT_USE_YUANBAO_ONCE })\nSend(192, { m_eLotteryType = ELotteryType.ELT_USE_GOLD_TEN })\n");
-                Assert.True(w.FramesUntil(() => fCodes("lottery") == "0;84;" && oAccount.AccountInfo.m_oAccountMainData.m_oLottery.m_dwUseYuanbaoCount == 1));
-                Assert.True(w.FramesUntil(() => fHeld() == (11600ul, 1820ul, 4u)));
+                // The lottery: the day's free yuan bao draw (lottery.txt's FreeYuanbaoRefresh), then one paid, each for its
+                // drop; ten gold draws want ten tickets.
+                Assert.True(oAccount.CanYuanbaoLotteryNotice());
+                w.Lua("MessageHandler.Instance:RegisterLuaHandler(MessageType.Lottery, Code('lottery', 'Code'))\nfor i = 1, 2 do Send(192, { m_eLotteryType = ELotteryType.ELT_USE_YUANBAO_ONCE }) end\n"
+                    + "Send(192, { m_eLotteryType = ELotteryType.ELT_USE_GOLD_TEN })\n");
+                Assert.True(w.FramesUntil(() => fCodes("lottery") == "0;0;84;" && oAccount.AccountInfo.m_oAccountMainData.m_oLottery.m_dwUseYuanbaoCount == 2));
+                Assert.True(w.FramesUntil(() => fHeld() == (11800ul, 1820ul, 6u)));
+                Assert.False(oAccount.CanYuanbaoLotteryNotice());
                 // Stamina: a time's claim once, a buy once at VIP 0; no past day to buy back; the history answered.
                 w.Lua("MessageHandler.Instance:RegisterLuaProtocolHandler(610, Code('claim', 'm_eErrCode'))\nSend(609, { m_wTimeID = 1 })\nSend(609, { m_wTimeID = 1 })\n"
                     + "OnRpc(216, 'buy', 'm_eErrCode')\ncore:CallRpc(216, core:GetSendProtocolTemplate(216), false)\ncore:CallRpc(216, core:GetSendProtocolTemplate(216), false)\n"
@@ -408,14 +415,14 @@ namespace Game.Tests.Start
                     // The other requests a screen waits for: the national welfare (no row), the first charge's reward, the collection.
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(568, Code('welfare', 'm_eResult'))\nSend(566, { m_dwPeopleCount = 10 })\n"
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(433, Hear('chargeReward'))\nSend(434)\nMessageHandler.Instance:RegisterLuaProtocolHandler(680, Hear('collection'))\nSend(727)\n"
-                    // A guild war hero revived outside, and a guild challenge's yuan bao paid.
-                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(1014, Hear('revive'))\ncore.GuildProcessor:ReviveHero(1001)\n"
+                    // A guild war hero revived outside (a hero the account doesn't hold is not), and a guild challenge's yuan bao paid.
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(1014, Hear('revive'))\ncore.GuildProcessor:ReviveHeroOutSideWar(9)\ncore.GuildProcessor:ReviveHeroOutSideWar(1001)\n"
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(957, Code('challenge', 'm_eResult'))\ncore.GuildProcessor:ReqAddChallengeYuanBao(10)\n");
                 Assert.True(w.FramesUntil(() => fCodes("claim") == "0;218;" && fCodes("buy") == "0;71;" && fCodes("rebuy") == "1;" && fCodes("welfare") == "269;"
                     && fCodes("challenge") == "0;" && ((NLua.LuaTable)w.Global("heard")).Values.Count == 4));
                 Assert.Equal((120, 1), ((int)oAccount.GetTili(), (int)oAccount.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo.m_wTodayBuyTiLiCount));
-                Assert.Equal((11600ul, 1760ul, 4u), fHeld());
-                Assert.Equal(1, oAccount.AccountInfo.m_oAccountMainData.m_oGuildWarHeroList.m_oReviveCount[1001]);
+                Assert.Equal((11800ul, 1760ul, 6u), fHeld());
+                Assert.Equal((1001u, 1), oAccount.AccountInfo.m_oAccountMainData.m_oGuildWarHeroList.m_oReviveCount.Select(kv => (kv.Key, (int)kv.Value)).Single());
                 Assert.Null(Engine.LastException);
             }
         }

@@ -28,10 +28,11 @@
 //                          draw; else ECRC_LOTTERY_TICKET_NOT_EXIST), each draw its normal lib's drop
 //                          (battle/Drop.txt); PtcG2CNtf_UpdateLotteryInfo with the counts
 //   stamina                a time's claim (PtcC2GReq_TiliReceive) gives tili.txt's RestoreTiLi of the account's
-//                          level once a day (ECRC_ALREADY_RECEIVE after); a buy (RpcC2GReq_BuyTiLi) is paid at
-//                          systembuycost.txt's TiliCost of the day's next buy in yuan bao, refused past vip.txt's
-//                          BuyTiLiLimit (ECRC_BUYTILICOUNT_EXCEED); both told in PtcG2CNtf_TiLiChange; a past day's
-//                          buy (PtcC2GReq_ReBuyTiLi) is refused for a day the account holds no history of (ECRC_FAIL)
+//                          level once a day (ECRC_ALREADY_RECEIVE after; PtcG2CNtf_UpdateTimeReceive); a buy
+//                          (RpcC2GReq_BuyTiLi) is paid at systembuycost.txt's TiliCost of the day's next buy in yuan bao,
+//                          refused past vip.txt's BuyTiLiLimit (ECRC_BUYTILICOUNT_EXCEED); both told in
+//                          PtcG2CNtf_TiLiChange; a past day's buy (PtcC2GReq_ReBuyTiLi) is refused for a day the account
+//                          holds no history of (ECRC_FAIL)
 //   other requests         the stamina history (PtcC2GReq_GetHistoryBuyInfo: PtcG2CNtf_HistoryBuyInfo), the
 //                          national welfare (PtcC2MReq_GetNationalWelfare: PtcG2CNtf_GetNationalWelfare, refused
 //                          without a NationalWelfareTable.txt row, past its people count of fund buyers (none here)
@@ -55,11 +56,9 @@ namespace GameServer
     {
         // The box rush's boxes opened by all accounts.
         private uint m_dwGlobalOpenBoxCount;
-        // Per account: the day its daily counts are of (its start, see EconomyDay), the boxes it opened and the stamina
-        // times it claimed that day.
+        // Per account: the day its daily counts are of (its start, see EconomyDay) and the boxes it opened that day.
         private Dictionary<ulong, uint> m_oMapEconomyDay = new Dictionary<ulong, uint>();
         private Dictionary<ulong, uint> m_oMapDailyOpenBox = new Dictionary<ulong, uint>();
-        private Dictionary<ulong, HashSet<ushort>> m_oMapTiLiClaims = new Dictionary<ulong, HashSet<ushort>>();
 
         // The request protocols answered here, registered before the answers of the same name (by id: the stamina
         // history, national welfare, charge reward, collection, hide VIP, god-bless touch, revive, challenge yuan bao
@@ -95,7 +94,7 @@ namespace GameServer
             oAccount.m_oAccountMainData.m_oPlayerBasicInfo.m_btSignToday = 0;
             oAccount.m_oAccountMainData.m_oPlayerBasicInfo.m_wTodayBuyTiLiCount = 0;
             m_oMapDailyOpenBox[oAccount.m_qwAccountID] = 0;
-            m_oMapTiLiClaims[oAccount.m_qwAccountID] = new HashSet<ushort>();
+            oAccount.m_oAccountMainData.m_btTimeReceive = 0;
         }
 
         private void OnEconomy(uint dwProtocolID, object oProtocol, object oExtra)
@@ -180,13 +179,19 @@ namespace GameServer
                 case PtcC2GReq_TiliReceive oClaim:
                     TiLiTableCfg oTiLiCfg = m_oTableMgr.TiLiTable.GetTiLiTableCfg(oSummary.m_wLevel);
                     PtcG2CAck_TiliReceive oClaimed = new PtcG2CAck_TiliReceive();
-                    oClaimed.m_eErrCode = oTiLiCfg == null ? ECliRetCode.ECRC_TABLE_ERROR : !m_oMapTiLiClaims[oAccount.m_qwAccountID].Add(oClaim.m_wTimeID) ? ECliRetCode.ECRC_ALREADY_RECEIVE : ECliRetCode.ECRC_SUCCESS;
+                    // The times claimed today: bit m_wTimeID of the account's m_btTimeReceive, told in PtcG2CNtf_UpdateTimeReceive.
+                    byte btTime = (byte)(1 << oClaim.m_wTimeID);
+                    oClaimed.m_eErrCode = oTiLiCfg == null || oClaim.m_wTimeID > 7 ? ECliRetCode.ECRC_TABLE_ERROR
+                        : (oAccount.m_oAccountMainData.m_btTimeReceive & btTime) != 0 ? ECliRetCode.ECRC_ALREADY_RECEIVE : ECliRetCode.ECRC_SUCCESS;
                     m_pNetServerProcessor.Send(dwLink, oClaimed, 0, true);
-                    if (oClaimed.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
+                    if (oClaimed.m_eErrCode != ECliRetCode.ECRC_SUCCESS)
                     {
-                        GainTiLi(dwLink, oAccount, oTiLiCfg.m_wRestoreTiLi);
+                        return;
                     }
-                    return;
+                    oAccount.m_oAccountMainData.m_btTimeReceive |= btTime;
+                    GainTiLi(dwLink, oAccount, oTiLiCfg.m_wRestoreTiLi);
+                    oAnswer = new PtcG2CNtf_UpdateTimeReceive { m_btTimeReceive = oAccount.m_oAccountMainData.m_btTimeReceive };
+                    break;
                 case PtcC2GReq_ReBuyTiLi oReBuy:
                     // A past day's stamina, bought back only for a day the account's history holds.
                     oAnswer = new PtcG2CAck_ReBuyTiLi { m_eResult = oAccount.m_oAccountMainData.m_oTiLiHistoryBuyInfo.ContainsKey(oReBuy.m_dwTime) ? ECliRetCode.ECRC_SUCCESS : ECliRetCode.ECRC_FAIL };

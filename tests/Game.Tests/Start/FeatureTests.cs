@@ -420,7 +420,8 @@ namespace Game.Tests.Start
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(957, Code('challenge', 'm_eResult'))\ncore.GuildProcessor:ReqAddChallengeYuanBao(10)\n");
                 Assert.True(w.FramesUntil(() => fCodes("claim") == "0;218;" && fCodes("buy") == "0;71;" && fCodes("rebuy") == "1;" && fCodes("welfare") == "269;"
                     && fCodes("challenge") == "0;" && ((NLua.LuaTable)w.Global("heard")).Values.Count == 4));
-                Assert.Equal((120, 1), ((int)oAccount.GetTili(), (int)oAccount.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo.m_wTodayBuyTiLiCount));
+                // The stamina, the day's buys and the times claimed (bit 1: time 1) as the client keeps them.
+                Assert.Equal((120, 1, 2), ((int)oAccount.GetTili(), (int)oAccount.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo.m_wTodayBuyTiLiCount, (int)oAccount.AccountInfo.m_oAccountMainData.m_btTimeReceive));
                 Assert.Equal((11800ul, 1760ul, 6u), fHeld());
                 Assert.Equal((1001u, 1), oAccount.AccountInfo.m_oAccountMainData.m_oGuildWarHeroList.m_oReviveCount.Select(kv => (kv.Key, (int)kv.Value)).Single());
                 Assert.Null(Engine.LastException);

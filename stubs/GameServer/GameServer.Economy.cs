@@ -24,9 +24,9 @@
 //   PtcC2GReq_DrawBoxPrize a daily task activity box of dailytaskactivity.txt the account's activity reaches gives its
 //                          gold, yuan bao and items once (PtcG2CNtf_UpdateBoxActivity); else ECRC_ACTIVITY_NOT_ENOUGH
 //   PtcC2GReq_Lottery      the lottery.txt row of the account's level: a yuan bao draw paid at OnceYuanbaoCount
-//                          (TenTimesYunabaoCount for ten; one free each FreeYuanbaoRefresh), a gold draw with GoldOnceItemID tickets from the bag (one a
-//                          draw; else ECRC_LOTTERY_TICKET_NOT_EXIST), each draw its normal lib's drop
-//                          (battle/Drop.txt); PtcG2CNtf_UpdateLotteryInfo with the counts
+//                          (TenTimesYunabaoCount for ten; one free each FreeYuanbaoRefresh), a gold draw with
+//                          GoldOnceItemID tickets from the bag (one a draw; else ECRC_LOTTERY_TICKET_NOT_EXIST), each
+//                          draw its normal lib's drop (battle/Drop.txt); PtcG2CNtf_UpdateLotteryInfo with the counts
 //   stamina                a time's claim (PtcC2GReq_TiliReceive) gives tili.txt's RestoreTiLi of the account's
 //                          level once a day (ECRC_ALREADY_RECEIVE after; PtcG2CNtf_UpdateTimeReceive); a buy
 //                          (RpcC2GReq_BuyTiLi) is paid at systembuycost.txt's TiliCost of the day's next buy in yuan bao,
@@ -40,11 +40,12 @@
 //                          reward, nothing while it never charged), the account's group
 //                          (PtcC2MReq_GetMyCollection: PtcM2CNtf_MyCollection, the guard group it leads), a guild war hero revived outside
 //                          (PtcC2GReq_ReviveGuildWarHeroOutside: PtcG2CNtf_ReviveGuildWarHeroOutside, up to
-//                          GuildWarMaxReviveCount), a
-//                          guild challenge's yuan bao (PtcC2GReq_AddChallengeYuanBao: paid,
+//                          GuildWarMaxReviveCount), a guild challenge's yuan bao (PtcC2GReq_AddChallengeYuanBao: paid,
 //                          PtcM2CNtf_AddChallengeYuanBao), a watched match's flowers and boxes
 //                          (PtcC2GReq_WatchingBattleInfo: none); a hidden VIP (PtcC2GReq_HideVip) and a god-bless item
-//                          seen (PtcC2GReq_TouchGodblessItem) are held, unanswered as the client sets them itself
+//                          seen (PtcC2GReq_TouchGodblessItem) are held, unanswered as the client sets them itself; a
+//                          revive in the guild war's or boss's map (PtcC2GReq_ReviveHero) is not answered: its answer,
+//                          PtcG2CNtf_ReviveUnit, names the unit by the id the client gave it in its own scene
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -212,6 +213,7 @@ namespace GameServer
                     oAnswer = oDrawn;
                     break;
                 case PtcC2BReq_GetCrazyOpenBoxGlobalReward oGlobal:
+                    // A box rush's global reward, once the boxes all accounts opened reach its count; once a season.
                     CrazyOpenBoxTimeCfg oBoxSeason = BoxRushSeason(CSecTime.GetCurTime().GetTimeSec());
                     CrazyOpenBoxGlobalRewardCfg oGlobalCfg = m_oTableMgr.CrazyOpenBoxGlobalRewardTable.GetCrazyOpenBoxGlobalRewardCfg(oGlobal.m_dwGlobalCount);
                     PtcG2CAck_GetCrazyOpenBoxGlobalReward oGot = new PtcG2CAck_GetCrazyOpenBoxGlobalReward { m_dwSeasonID = oBoxSeason == null ? 0 : oBoxSeason.m_dwID };

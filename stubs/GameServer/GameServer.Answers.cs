@@ -643,6 +643,10 @@ namespace GameServer
                     {
                         m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_TaskStateChange { m_wTaskID = oArg.m_wTaskID, m_eTaskState = ETaskState.TASK_STATE_END }, 0, true);
                     }
+                    else
+                    {
+                        GainActivity(dwTcpLinkID, oAccount, oTask.m_wActivity);
+                    }
                     break;
                 case GetOnlineRewardsArg:
                     // The online reward the account is at (its day's, else day 0's), paid as the table gives it.

@@ -21,8 +21,9 @@
 //                          its PackagePrice in yuan bao for package.txt's gold, yuan bao and items, refused without a
 //                          row (ECRC_TABLE_ERROR) or bought before (ECRC_ALREADY_BUY_THE_PACKAGE);
 //                          PtcG2CNtf_UpdateActivityInfo after each
-//   PtcC2GReq_DrawBoxPrize a daily task activity box of dailytaskactivity.txt the account's activity reaches gives its
-//                          gold, yuan bao and items once (PtcG2CNtf_UpdateBoxActivity); else ECRC_ACTIVITY_NOT_ENOUGH
+//   PtcC2GReq_DrawBoxPrize a daily task activity box of dailytaskactivity.txt the account's activity (the day's daily
+//                          tasks' Activity, task.txt) reaches gives its gold, yuan bao and items once
+//                          (PtcG2CNtf_UpdateBoxActivity); else ECRC_ACTIVITY_NOT_ENOUGH
 //   PtcC2GReq_Lottery      the lottery.txt row of the account's level: a yuan bao draw paid at OnceYuanbaoCount
 //                          (TenTimesYunabaoCount for ten; one free each FreeYuanbaoRefresh), a gold draw with
 //                          GoldOnceItemID tickets from the bag (one a draw; else ECRC_LOTTERY_TICKET_NOT_EXIST), each
@@ -96,6 +97,8 @@ namespace GameServer
             oAccount.m_oAccountMainData.m_oPlayerBasicInfo.m_wTodayBuyTiLiCount = 0;
             m_oMapDailyOpenBox[oAccount.m_qwAccountID] = 0;
             oAccount.m_oAccountMainData.m_btTimeReceive = 0;
+            oAccount.m_oAccountMainData.m_oTaskBagDBData.m_wCurActivity = 0;
+            oAccount.m_oAccountMainData.m_oTaskBagDBData.m_btBoxReceive = 0;
         }
 
         private void OnEconomy(uint dwProtocolID, object oProtocol, object oExtra)
@@ -347,6 +350,15 @@ namespace GameServer
             {
                 ChangeItems(dwLink, oAccount, oGiven, true);
             }
+        }
+
+        // A daily task's activity (task.txt's Activity) added to the day's, told in PtcG2CNtf_UpdateBoxActivity.
+        private void GainActivity(uint dwLink, AccountInfo oAccount, ushort wActivity)
+        {
+            TaskBagDBData oTaskBag = oAccount.m_oAccountMainData.m_oTaskBagDBData;
+            PassDay(oAccount);
+            oTaskBag.m_wCurActivity += wActivity;
+            m_pNetServerProcessor.Send(dwLink, new PtcG2CNtf_UpdateBoxActivity { m_wCurActivity = oTaskBag.m_wCurActivity, m_btBoxReceive = oTaskBag.m_btBoxReceive }, 0, true);
         }
 
         // Stamina given to the account, told in PtcG2CNtf_TiLiChange.

@@ -62,11 +62,15 @@ namespace Game.Tests.Start
                 Assert.Equal(ETaskState.TASK_STATE_CAN_REWARD, oCore.Account.TaskBag.GetTaskByTaskID(1).m_eTaskState);
                 Assert.True(w.FramesUntil(() => oCore.Account.TaskBag.GetTaskByTaskID(2) == null && Player.Instance.GetGold() == qwGold + 200));
                 Assert.True(oCore.Account.TaskBag.IsTaskFinish(2));
+                // Daily task 1's prize (500 gold) adds its activity (task.txt's Activity, 10), which reaches the first daily
+                // activity box (dailytaskactivity.txt: 100 gold).
+                w.Lua("Player.Instance:RequesDrawTaskPrize(1)\nacc.TaskBag:DrawBoxPrizeReq(1)");
+                Assert.True(w.FramesUntil(() => oCore.Account.TaskBag.IsBoxReceived(1) && Player.Instance.GetGold() == qwGold + 800));
                 // Level 1's reward (LevelRewards.txt) is bought once: 100 yuan bao for its drop's 100 gold and item 5001.
                 (ulong qwYuanBao, uint dwItems) = (oCore.Account.GetYuanBao(), Player.Instance.GetItemCount(5001));
                 Assert.Equal(true, w.Lua("bought = acc.LevelRewards:Buy(1)", "bought"));
                 Assert.True(w.FramesUntil(() => oCore.Account.LevelRewards.CanBuy(1) == core.ativity.LevelRewards.ErrorCode.HasBought));
-                Assert.Equal((qwYuanBao - 100, qwGold + 300, dwItems + 1), (oCore.Account.GetYuanBao(), Player.Instance.GetGold(), Player.Instance.GetItemCount(5001)));
+                Assert.Equal((qwYuanBao - 100, qwGold + 900, dwItems + 1), (oCore.Account.GetYuanBao(), Player.Instance.GetGold(), Player.Instance.GetItemCount(5001)));
                 Assert.Equal(false, w.Lua("again = acc.LevelRewards:Buy(1)", "again"));
                 Assert.Null(Engine.LastException);
             }

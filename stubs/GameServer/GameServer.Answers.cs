@@ -476,10 +476,10 @@ namespace GameServer
                     }
                     break;
                 case HeroEvolutionReqArg oArg:
-                    // A star for HeroEvolution.txt's next row's NeededSoulNum of the hero's fragments (useitem.txt's
-                    // EIUT_HERO_EVOLUTION item of the role) and CostMoney, none past its rows (the client's CanHeroEvolution).
+                    // A star for HeroEvolution.txt's next row's NeededSoulNum of the hero's fragments and CostMoney, none past
+                    // its rows (the client's CanHeroEvolution).
                     HeroEvolutionCfg oStar = oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero) ? m_oTableMgr.HeroEvolutionTable.GetHeroEvolutionCfg((ushort)(oHero.m_wStarLevel + 1)) : null;
-                    ItemUseCfg oSoul = m_oTableMgr.ItemUseTable.GetAllItemUseCfg().Values.FirstOrDefault(u => u.m_eUseType == EItemUseType.EIUT_HERO_EVOLUTION && u.m_dwNumerical == oArg.m_dwRoleID);
+                    ItemUseCfg oSoul = HeroFragment(oArg.m_dwRoleID);
                     HeroEvolutionReqRes oStarRes = (HeroEvolutionReqRes)roRes;
                     oStarRes.m_eErrCode = oHero == null ? ECliRetCode.ECRC_HERO_NOT_EXIST
                         : oHero.m_wStarLevel >= m_oTableMgr.HeroEvolutionTable.GetAllHeroEvolutionCfg().Count ? ECliRetCode.ECRC_HERO_MAX_STAR_LEVEL

@@ -722,11 +722,17 @@ namespace GameServer
             return ECliRetCode.ECRC_SUCCESS;
         }
 
+        // The role's fragment: useitem.txt's EIUT_HERO_EVOLUTION item of the role (HeroDevelop's heroFragmentMap).
+        private ItemUseCfg HeroFragment(uint dwRoleID)
+        {
+            return m_oTableMgr.ItemUseTable.GetAllItemUseCfg().Values.FirstOrDefault(u => u.m_eUseType == EItemUseType.EIUT_HERO_EVOLUTION && u.m_dwNumerical == dwRoleID);
+        }
+
         private ECliRetCode CallHero(uint dwTcpLinkID, AccountInfo oAccount, uint dwRoleID, out HeroInfo oHero)
         {
             oHero = null;
             RoleTableCfg oRole = m_oTableMgr.RoleTable.GetRoleTableCfg(dwRoleID);
-            ItemUseCfg oFragment = m_oTableMgr.ItemUseTable.GetAllItemUseCfg().Values.FirstOrDefault(u => u.m_eUseType == EItemUseType.EIUT_HERO_EVOLUTION && u.m_dwNumerical == dwRoleID);
+            ItemUseCfg oFragment = HeroFragment(dwRoleID);
             if (oRole == null || oFragment == null || oAccount.m_oAccountSummary.m_oHeroList.ContainsKey(dwRoleID))
             {
                 return ECliRetCode.ECRC_HERO_NOT_EXIST;

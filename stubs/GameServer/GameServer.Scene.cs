@@ -65,6 +65,7 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterGuildBossMap.PROTOCOL_TYPE, (id, p, r) => EnterMap(MapOfType(EMapType.EMT_GUILD_BOSS), ((PtcC2GReq_EnterGuildBossMap)p).m_oHeroID));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterGuildWarMap.PROTOCOL_TYPE, (id, p, r) => EnterMap((ushort)((PtcC2GReq_EnterGuildWarMap)p).m_dwMapID, ((PtcC2GReq_EnterGuildWarMap)p).m_oHeroID));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GNtf_NotifySceneLoadRate.PROTOCOL_TYPE, OnNotifySceneLoadRate);
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_ReviveHero.PROTOCOL_TYPE, OnReviveHero);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_WatchMatch.PROTOCOL_TYPE, OnWatchMatch);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_LeaveScene.PROTOCOL_TYPE, OnLeaveScene);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_FinishArena.PROTOCOL_TYPE, OnFinishArena);
@@ -203,6 +204,7 @@ namespace GameServer
         {
             PtcR2CNtf_EnterScene oEnter = m_oMapAccountScene[qwAccountID];
             m_oLoadingAccounts.Remove(qwAccountID);
+            SendGuildHeroUnits(qwAccountID, oEnter);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_AfterEnterScene { m_qwSceneID = oEnter.m_qwSceneID, m_wMapID = oEnter.m_wMapID, m_oNtfEnterSceneInfo = oEnter.m_oNtfEnterSceneInfo }, 0, true);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_StartScene(), 0, true);
             if (oEnter.m_oNtfEnterSceneInfo.m_oVecQueueTeamInfo.Count > 0)

@@ -367,6 +367,13 @@ namespace Game.Tests.Start
                 UICamera.Notify(oPause.transform.Find("main_bn").gameObject, "OnClick", null);
                 w.Home();
                 Assert.True(fEnter("core.GuildProcessor:RequestEnterBossMap(1, heroes)", () => BRAVANIA.PVEState.Instance.IsGuildBoss() && fHeard("r740")));
+                // The boss's dead hero is revived in place for guild/GuildBossHeroRevive.txt's 10 yuan bao.
+                ulong qwYuanBao = w.Core.Account.GetYuanBao();
+                ((core.unit.IAttributes)w.Core.Account.BattleHeros.Single().GetComponent(core.unit.EUnitComponentType.Attribute))[EAttribute.ATTR_HP] = 0;
+                Transform oRevive = BRAVANIA.PVEState.Instance.BattleUI.transform.Find("UI_pause02(Clone)");
+                Assert.True(w.FramesUntil(() => oRevive.gameObject.activeSelf));
+                UICamera.Notify(oRevive.Find("Return_bn").gameObject, "OnClick", null);
+                Assert.True(w.FramesUntil(() => !oRevive.gameObject.activeSelf && w.Core.Account.GetYuanBao() == qwYuanBao - 10));
                 w.Leave();
                 Assert.True(fEnter("core.GuardProcessor:SingleChallengeEnterScene(204, heroes)", () => Screen<BRAVANIA.GuardUI>() != null && fHeard("r910")));
                 w.Leave();

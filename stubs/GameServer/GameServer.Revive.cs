@@ -1,0 +1,99 @@
+// Part of the game-server stand-in: the guild war's and the guild boss's heroes and their revive, answered from the
+// enter notice the account was sent, the account's held heroes and the shipped tables:
+//   the enter of an EMT_GUILD_WAR or EMT_GUILD_BOSS map   before the scene's start, PtcG2CNtf_SyncAllUnitInfo names the
+//                          entered heroes (the held HeroInfo, the Role table's HP) as the account's units, numbered by
+//                          their place in the enter notice from 1, the first on the field at the map's birth position:
+//                          the client lists these maps as online ones whose units the server gives (CUnitAiMgr's online
+//                          maps, GuildProcessor.GetUnits, PtcG2CNtf_AttributeChanged), so MapLogic.txt makes no local
+//                          hero there, and PtcG2CNtf_ReviveUnit names the unit by that number
+//   PtcC2GReq_ReviveHero   a hero of the enter notice revived: PtcG2CNtf_ReviveUnit with its unit, the hero counted
+//                          (the account's guild war or guild boss hero list, as the client counts it); a unit the
+//                          server gave stays on the field dead, and the client's revive makes it whole where it lies
+//                          (CUnitFactory.ReviveUnit, CUnit.Revive). The war's are refused past global.txt's GuildWarMaxReviveCount
+//                          (WarUI's slot offers no more), the boss's paid in yuan bao at guild/GuildBossHeroRevive.txt's
+//                          row of the revive, the last past its rows (BossControllerUI.SetCostToRevive), else refused.
+using System.Collections.Generic;
+using OBBENOR;
+
+namespace GameServer
+{
+    public partial class CGameServer
+    {
+        // The enter's heroes as units, the first on the field.
+        private void SendGuildHeroUnits(ulong qwAccountID, PtcR2CNtf_EnterScene oEnter)
+        {
+            MapCfg oMapCfg = m_oTableMgr.MapCfgTable.GetMapCfg(oEnter.m_wMapID);
+            if (oMapCfg == null || (oMapCfg.m_eMapType != EMapType.EMT_GUILD_WAR && oMapCfg.m_eMapType != EMapType.EMT_GUILD_BOSS))
+            {
+                return;
+            }
+            AccountInfo oAccount = m_oMapAccountInfo[qwAccountID];
+            List<uint> oVecHeroID = oEnter.m_oNtfEnterSceneInfo.m_oVecHeroID;
+            PtcG2CNtf_SyncAllUnitInfo oSync = new PtcG2CNtf_SyncAllUnitInfo();
+            for (int i = 0; i < oVecHeroID.Count; i++)
+            {
+                HeroInfo oHero;
+                if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oVecHeroID[i], out oHero))
+                {
+                    continue;
+                }
+                int nHP = m_oTableMgr.RoleTable.GetRoleTableCfg(oVecHeroID[i]).m_nHP;
+                oSync.m_oVecUnitInfo.Add(new UnitInfo
+                {
+                    m_dwUnitID = (uint)i + 1, m_bIsInScene = i == 0, m_qwAccountID = qwAccountID, m_dwRoleTemplateID = oVecHeroID[i], m_oHeroInfo = oHero,
+                    m_oPos = oMapCfg.BornPosition, m_fFaceTo = oMapCfg.m_fBornFaceTo, m_nMaxHP = nHP, m_nHP = nHP
+                });
+            }
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oSync, 0, true);
+        }
+
+        private void OnReviveHero(uint dwProtocolID, object oProtocol, object oExtra)
+        {
+            ulong qwAccountID = CurAccountID();
+            AccountInfo oAccount;
+            PtcR2CNtf_EnterScene oEnter;
+            if (!m_oMapAccountInfo.TryGetValue(qwAccountID, out oAccount) || !m_oMapAccountScene.TryGetValue(qwAccountID, out oEnter))
+            {
+                return;
+            }
+            uint dwRoleID = ((PtcC2GReq_ReviveHero)oProtocol).m_dwRoleID;
+            int nIndex = oEnter.m_oNtfEnterSceneInfo.m_oVecHeroID.IndexOf(dwRoleID);
+            MapCfg oMapCfg = m_oTableMgr.MapCfgTable.GetMapCfg(oEnter.m_wMapID);
+            if (nIndex < 0 || oMapCfg == null)
+            {
+                return;
+            }
+            SortedDictionary<uint, ushort> oRevives;
+            ushort wRevived;
+            if (oMapCfg.m_eMapType == EMapType.EMT_GUILD_WAR)
+            {
+                oRevives = oAccount.m_oAccountMainData.m_oGuildWarHeroList.m_oReviveCount;
+                oRevives.TryGetValue(dwRoleID, out wRevived);
+                if (wRevived >= m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_dwGuildWarMaxReviveCount)
+                {
+                    Log("account {0}: hero {1} has no guild war revive left", qwAccountID, dwRoleID);
+                    return;
+                }
+            }
+            else if (oMapCfg.m_eMapType == EMapType.EMT_GUILD_BOSS)
+            {
+                oRevives = oAccount.m_oAccountMainData.m_oGuildBossHeroList.m_oReviveCount;
+                oRevives.TryGetValue(dwRoleID, out wRevived);
+                SortedDictionary<ushort, GuildBossHeroReviveCfg> oRows = m_oTableMgr.GuildBossHeroReviveTable.GetAllGuildBossHeroReviveCfg();
+                ushort wRow = (ushort)System.Math.Min(wRevived + 1, oRows.Count);
+                if (oRows.Count == 0 || PayYuanBao(m_dwCurTcpLinkID, oAccount, oRows[wRow].m_dwCostYuanbao) != ECliRetCode.ECRC_SUCCESS)
+                {
+                    Log("account {0}: guild boss revive of hero {1} unpaid", qwAccountID, dwRoleID);
+                    return;
+                }
+            }
+            else
+            {
+                return;
+            }
+            oRevives[dwRoleID] = (ushort)(wRevived + 1);
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_ReviveUnit { m_dwUnitOrRoleID = (uint)nIndex + 1 }, 0, true);
+            Log("account {0}: hero {1} revived in map {2} ({3} revives)", qwAccountID, dwRoleID, oEnter.m_wMapID, wRevived + 1);
+        }
+    }
+}

@@ -1,17 +1,18 @@
 // Part of the game-server stand-in: the guild war's and the guild boss's heroes and their revive, answered from the
 // enter notice the account was sent, the account's held heroes and the shipped tables:
-//   the enter of an EMT_GUILD_WAR or EMT_GUILD_BOSS map   before the scene's start, PtcG2CNtf_SyncAllUnitInfo names the
-//                          entered heroes (the held HeroInfo, the Role table's HP) as the account's units, numbered by
-//                          their place in the enter notice from 1, the first on the field at the map's birth position:
-//                          the client lists these maps as online ones whose units the server gives (CUnitAiMgr's online
-//                          maps, GuildProcessor.GetUnits, PtcG2CNtf_AttributeChanged), so MapLogic.txt makes no local
-//                          hero there, and PtcG2CNtf_ReviveUnit names the unit by that number
-//   PtcC2GReq_ReviveHero   a hero of the enter notice revived: PtcG2CNtf_ReviveUnit with its unit, the hero counted
-//                          (the account's guild war or guild boss hero list, as the client counts it); a unit the
-//                          server gave stays on the field dead, and the client's revive makes it whole where it lies
-//                          (CUnitFactory.ReviveUnit, CUnit.Revive). The war's are refused past global.txt's GuildWarMaxReviveCount
-//                          (WarUI's slot offers no more), the boss's paid in yuan bao at guild/GuildBossHeroRevive.txt's
-//                          row of the revive, the last past its rows (BossControllerUI.SetCostToRevive), else refused.
+//   an EMT_GUILD_WAR or EMT_GUILD_BOSS map   PtcG2CNtf_SyncAllUnitInfo names the entered heroes (the held HeroInfo, the
+//                          Role table's HP) as the account's units, numbered by their place in the enter notice from 1:
+//                          before PtcG2CNtf_AfterEnterScene (the battle UI lists them), and again after
+//                          PtcG2CNtf_StartScene with the first on the field at the map's birth position (PVEState then
+//                          hears it come). The client's own code takes these maps' units from the server
+//                          (CUnitAiMgr's online maps, GuildProcessor.GetUnits, PtcG2CNtf_AttributeChanged's HP), so
+//                          MapLogic.txt makes no local hero there, and PtcG2CNtf_ReviveUnit names the unit by that number
+//   PtcC2GReq_ReviveHero   a hero of the enter notice revived: PtcG2CNtf_ReviveUnit with its unit and the hero counted
+//                          (the account's guild war or guild boss hero list, as the client counts it); the dead unit
+//                          stays on the field and the client's revive makes it whole there (CUnit.Revive). The war's
+//                          are refused past global.txt's GuildWarMaxReviveCount (WarUI's slot offers no more), the
+//                          boss's paid in yuan bao at guild/GuildBossHeroRevive.txt's row of the revive, the last past
+//                          its rows (BossControllerUI.SetCostToRevive), else refused.
 using System.Collections.Generic;
 using OBBENOR;
 
@@ -19,8 +20,9 @@ namespace GameServer
 {
     public partial class CGameServer
     {
-        // The enter's heroes as units, the first on the field.
-        private void SendGuildHeroUnits(ulong qwAccountID, PtcR2CNtf_EnterScene oEnter)
+        // The enter's heroes as units on the field; once the scene has started they are taken off and put back, so that
+        // the battle's view, which hears of units only from then on, makes them.
+        private void SendGuildHeroUnits(ulong qwAccountID, PtcR2CNtf_EnterScene oEnter, bool bStarted)
         {
             MapCfg oMapCfg = m_oTableMgr.MapCfgTable.GetMapCfg(oEnter.m_wMapID);
             if (oMapCfg == null || (oMapCfg.m_eMapType != EMapType.EMT_GUILD_WAR && oMapCfg.m_eMapType != EMapType.EMT_GUILD_BOSS))
@@ -37,10 +39,14 @@ namespace GameServer
                 {
                     continue;
                 }
+                if (bStarted)
+                {
+                    m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_RemoveUnitFromScene { m_dwUnitID = (uint)i + 1 }, 0, true);
+                }
                 int nHP = m_oTableMgr.RoleTable.GetRoleTableCfg(oVecHeroID[i]).m_nHP;
                 oSync.m_oVecUnitInfo.Add(new UnitInfo
                 {
-                    m_dwUnitID = (uint)i + 1, m_bIsInScene = i == 0, m_qwAccountID = qwAccountID, m_dwRoleTemplateID = oVecHeroID[i], m_oHeroInfo = oHero,
+                    m_dwUnitID = (uint)i + 1, m_bIsInScene = true, m_qwAccountID = qwAccountID, m_dwRoleTemplateID = oVecHeroID[i], m_oHeroInfo = oHero,
                     m_oPos = oMapCfg.BornPosition, m_fFaceTo = oMapCfg.m_fBornFaceTo, m_nMaxHP = nHP, m_nHP = nHP
                 });
             }

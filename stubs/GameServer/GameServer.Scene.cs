@@ -204,9 +204,10 @@ namespace GameServer
         {
             PtcR2CNtf_EnterScene oEnter = m_oMapAccountScene[qwAccountID];
             m_oLoadingAccounts.Remove(qwAccountID);
-            SendGuildHeroUnits(qwAccountID, oEnter);
+            SendGuildHeroUnits(qwAccountID, oEnter, false);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_AfterEnterScene { m_qwSceneID = oEnter.m_qwSceneID, m_wMapID = oEnter.m_wMapID, m_oNtfEnterSceneInfo = oEnter.m_oNtfEnterSceneInfo }, 0, true);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_StartScene(), 0, true);
+            SendGuildHeroUnits(qwAccountID, oEnter, true);
             if (oEnter.m_oNtfEnterSceneInfo.m_oVecQueueTeamInfo.Count > 0)
             {
                 SendMatchUnits(oEnter.m_oNtfEnterSceneInfo.m_oVecQueueTeamInfo);

@@ -366,14 +366,37 @@ namespace Game.Tests.Start
                 UICamera.Notify(oBattle.Find("Center_bn/Grid/pause").gameObject, "OnClick", null);
                 UICamera.Notify(oPause.transform.Find("main_bn").gameObject, "OnClick", null);
                 w.Home();
+                // Back in the war, its hero is the stand-in's unit: dead, its slot opens the team panel, and its revive
+                // (what the slot sends once the count-down is over) names that unit: the slot refreshed, the revive
+                // counted. Three (global.txt's GuildWarMaxReviveCount), the fourth refused.
+                Assert.True(fEnter("core.GuildProcessor:ReqEnterWar(9986, heroes)", () => BRAVANIA.WarUI.Instance != null && BRAVANIA.WarUI.Instance.IsTeamInited
+                    && w.Core.Account.BattleHeros.Single().ClientRole != null));
+                core.unit.IAttributes oHP = (core.unit.IAttributes)w.Core.Account.BattleHeros.Single().GetComponent(core.unit.EUnitComponentType.Attribute);
+                Transform oTeam = BRAVANIA.PVEState.Instance.BattleUI.transform.Find("UI_GuildWar_Mission_Team(Clone)");
+                Func<bool> fKill = () => { oHP[EAttribute.ATTR_HP] = 0; return w.FramesUntil(() => oTeam.gameObject.activeSelf); };
+                for (int i = 0; i < 3; i++)
+                {
+                    Assert.True(fKill());
+                    w.Lua("core.GuildProcessor:ReviveHero(1001)");
+                    Assert.True(w.FramesUntil(() => !oTeam.gameObject.activeSelf && !oHP.IsDead && oTeam.Find("HeroGrid").GetChild(0).Find("HP_pr").gameObject.activeSelf));
+                }
+                Assert.True(fKill());
+                w.Lua("core.GuildProcessor:ReviveHero(1001)");
+                Assert.False(w.Host.Run(1f, () => !oHP.IsDead));
+                Assert.Equal(BRAVANIA.MultiLang.GetTextF("复活次数 {0}/{1}", 0, 3), JobWorld.Label(oTeam.Find("HeroGrid").GetChild(0).gameObject, "Times/Text"));
+                Assert.Equal(3, w.Core.Account.AccountInfo.m_oAccountMainData.m_oGuildWarHeroList.m_oReviveCount[1001]);
+                w.Leave();
                 Assert.True(fEnter("core.GuildProcessor:RequestEnterBossMap(1, heroes)", () => BRAVANIA.PVEState.Instance.IsGuildBoss() && fHeard("r740")));
-                // The boss's dead hero is revived in place for guild/GuildBossHeroRevive.txt's 10 yuan bao.
+                // The boss's dead hero (once on the field) revived, as its revive button sends it, for
+                // guild/GuildBossHeroRevive.txt's 10 yuan bao.
+                Assert.True(w.FramesUntil(() => w.Core.Account.BattleHeros.Single().ClientRole != null));
                 ulong qwYuanBao = w.Core.Account.GetYuanBao();
-                ((core.unit.IAttributes)w.Core.Account.BattleHeros.Single().GetComponent(core.unit.EUnitComponentType.Attribute))[EAttribute.ATTR_HP] = 0;
-                Transform oRevive = BRAVANIA.PVEState.Instance.BattleUI.transform.Find("UI_pause02(Clone)");
-                Assert.True(w.FramesUntil(() => oRevive.gameObject.activeSelf));
-                UICamera.Notify(oRevive.Find("Return_bn").gameObject, "OnClick", null);
-                Assert.True(w.FramesUntil(() => !oRevive.gameObject.activeSelf && w.Core.Account.GetYuanBao() == qwYuanBao - 10));
+                oHP = (core.unit.IAttributes)w.Core.Account.BattleHeros.Single().GetComponent(core.unit.EUnitComponentType.Attribute);
+                oHP[EAttribute.ATTR_HP] = 0;
+                Assert.True(w.FramesUntil(() => oHP.IsDead));
+                w.Lua("core.GuildProcessor:ReviveHero(1001)");
+                Assert.True(w.FramesUntil(() => !oHP.IsDead && w.Core.Account.GetYuanBao() == qwYuanBao - 10
+                    && w.Core.Account.AccountInfo.m_oAccountMainData.m_oGuildBossHeroList.m_oReviveCount[1001] == 1));
                 w.Leave();
                 Assert.True(fEnter("core.GuardProcessor:SingleChallengeEnterScene(204, heroes)", () => Screen<BRAVANIA.GuardUI>() != null && fHeard("r910")));
                 w.Leave();

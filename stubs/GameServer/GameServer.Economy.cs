@@ -44,9 +44,8 @@
 //                          GuildWarMaxReviveCount), a guild challenge's yuan bao (PtcC2GReq_AddChallengeYuanBao: paid,
 //                          PtcM2CNtf_AddChallengeYuanBao), a watched match's flowers and boxes
 //                          (PtcC2GReq_WatchingBattleInfo: none); a hidden VIP (PtcC2GReq_HideVip) and a god-bless item
-//                          seen (PtcC2GReq_TouchGodblessItem) are held, unanswered as the client sets them itself; a
-//                          revive in the guild war's or boss's map (PtcC2GReq_ReviveHero) is not answered: its answer,
-//                          PtcG2CNtf_ReviveUnit, names the unit by the id the client gave it in its own scene
+//                          seen (PtcC2GReq_TouchGodblessItem) are held, unanswered as the client sets them itself (a
+//                          revive in the guild war's or boss's map, PtcC2GReq_ReviveHero, is GameServer.Revive.cs's)
 using System;
 using System.Collections.Generic;
 using System.Linq;

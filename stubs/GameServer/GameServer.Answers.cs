@@ -822,12 +822,11 @@ namespace GameServer
                 oFile.GetValue(i, "Yuanbao", 0, out nYuanBao);
                 oFile.GetValue(i, "CompoundItemID", 0u, out dwItemID);
                 oFile.GetValue(i, "CompoundItemDelta", (ushort)0, out wItemDelta);
-                YuanBao oYuanBao = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
                 if (oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)nGold)
                 {
                     return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
                 }
-                if (oYuanBao.m_qwSystemPresentYuanBao - oYuanBao.m_qwUseSystemYuanBao < (ulong)nYuanBao)
+                if (YuanBaoHeld(oAccount) < (ulong)nYuanBao)
                 {
                     return ECliRetCode.ECRC_NOT_ENOUGH_YUANBAO;
                 }
@@ -1046,12 +1045,19 @@ namespace GameServer
             return ECliRetCode.ECRC_SUCCESS;
         }
 
+        // The yuan bao the account holds: those given less those used.
+        private ulong YuanBaoHeld(AccountInfo oAccount)
+        {
+            YuanBao oYuanBao = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
+            return oYuanBao.m_qwSystemPresentYuanBao - oYuanBao.m_qwUseSystemYuanBao;
+        }
+
         // Yuan bao taken from the account, told in PtcG2CNtf_YuanBaoChange; ECRC_NOT_ENOUGH_YUANBAO, and nothing taken,
         // where it holds less.
         private ECliRetCode PayYuanBao(uint dwTcpLinkID, AccountInfo oAccount, ulong qwCost)
         {
             YuanBao oYuanBao = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
-            if (oYuanBao.m_qwSystemPresentYuanBao - oYuanBao.m_qwUseSystemYuanBao < qwCost)
+            if (YuanBaoHeld(oAccount) < qwCost)
             {
                 return ECliRetCode.ECRC_NOT_ENOUGH_YUANBAO;
             }

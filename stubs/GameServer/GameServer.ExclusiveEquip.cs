@@ -72,13 +72,13 @@ namespace GameServer
             ItemDBData oItem = null;
             oAccount.m_oAccountMainData.m_oItemBag.m_oItemTypes.Values.FirstOrDefault(t => t.m_oItems.TryGetValue(oCost.m_dwItemID, out oItem));
             ulong qwTimes = oReq.m_eUpgradeType == EUpgradeType.EUT_ONCE ? 1 : oReq.m_eUpgradeType == EUpgradeType.EUT_TEN ? 10
-                : Math.Max(1, new[] { (oSummary.m_qwGold, (ulong)oCost.m_nGold), (oSummary.m_oYuanBao.m_qwSystemPresentYuanBao - oSummary.m_oYuanBao.m_qwUseSystemYuanBao, oCost.m_dwYuanbao),
+                : Math.Max(1, new[] { (oSummary.m_qwGold, (ulong)oCost.m_nGold), (YuanBaoHeld(oAccount), oCost.m_dwYuanbao),
                     (oItem == null ? 0ul : oItem.m_dwItemNum, oCost.m_wItemCount) }.Where(p => p.Item2 > 0).Select(p => p.Item1 / p.Item2).DefaultIfEmpty(1ul).Min());
             if (oSummary.m_qwGold < (ulong)oCost.m_nGold * qwTimes)
             {
                 return ECliRetCode.ECRC_NOT_ENOUGH_GOLD;
             }
-            if (oSummary.m_oYuanBao.m_qwSystemPresentYuanBao - oSummary.m_oYuanBao.m_qwUseSystemYuanBao < oCost.m_dwYuanbao * qwTimes)
+            if (YuanBaoHeld(oAccount) < oCost.m_dwYuanbao * qwTimes)
             {
                 return ECliRetCode.ECRC_NOT_ENOUGH_YUANBAO;
             }

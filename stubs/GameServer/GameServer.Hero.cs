@@ -166,9 +166,8 @@ namespace GameServer
             }
             List<NeidanData> oStore = oAccount.m_oAccountSummary.m_oNeidanStore;
             NeidanGenarateCfg oCfg = m_oTableMgr.NeidanGenarateTable.GetNeidanGenarateCfg((uint)oStore.Count + 1);
-            YuanBao oYuanBao = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
             if (oCfg == null || oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < (ulong)oCfg.m_nGold
-                || oYuanBao.m_qwSystemPresentYuanBao - oYuanBao.m_qwUseSystemYuanBao < oCfg.m_dwYuanbao
+                || YuanBaoHeld(oAccount) < oCfg.m_dwYuanbao
                 || (oCfg.m_oItems.Count > 0 && !ChangeItems(m_dwCurTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oCfg.m_oItems.ToDictionary(i => i.m_dwItemID, i => (uint)i.m_wItemDelta)), false)))
             {
                 return;
@@ -375,8 +374,25 @@ namespace GameServer
             return eResult;
         }
 
-        // A stored weapon's godcast up a level for item/godcastlevel.txt's gold and items ("id,count|id,count") of its
-        // level, at the row the client reads (WeaponMgr.CanGodcastNotice: the row keyed by the godcast level), told in
+        // item/godcastlevel.txt's cost of a godcast level, at the row the client reads (WeaponMgr.CanGodcastNotice: the
+        // row keyed by the level), its items ("id,count|id,count") by id; null past its rows.
+        private GodcastLevelCost GodcastCost(uint dwLevel, out SortedDictionary<uint, uint> oItems)
+        {
+            GodcastLevelCfg oCfg = m_oTableMgr.GodcastLevelTable.GetGodcastLevelCfg(dwLevel);
+            GodcastLevelCost oCost;
+            oItems = new SortedDictionary<uint, uint>();
+            if (oCfg == null || !oCfg.m_oGodcastLevelCost.TryGetValue(dwLevel, out oCost))
+            {
+                return null;
+            }
+            foreach (string[] oPart in oCost.m_strItems.Split('|').Select(i => i.Split(',')).Where(i => i.Length == 2))
+            {
+                oItems[uint.Parse(oPart[0])] = uint.Parse(oPart[1]);
+            }
+            return oCost;
+        }
+
+        // A stored weapon's godcast up a level for the gold and items of its level's GodcastCost, told in
         // PtcG2CNtf_UpdateGodcast; nothing past its rows or unpaid.
         private void Godcast(uint dwWeaponID)
         {
@@ -386,17 +402,11 @@ namespace GameServer
             {
                 return;
             }
-            GodcastLevelCfg oCfg = m_oTableMgr.GodcastLevelTable.GetGodcastLevelCfg(oWeapon.m_oGodcastInfo.m_dwLevel);
-            GodcastLevelCost oCost;
-            if (oCfg == null || !oCfg.m_oGodcastLevelCost.TryGetValue(oWeapon.m_oGodcastInfo.m_dwLevel, out oCost)
-                || oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < oCost.m_dwCostGold)
+            SortedDictionary<uint, uint> oItems;
+            GodcastLevelCost oCost = GodcastCost(oWeapon.m_oGodcastInfo.m_dwLevel, out oItems);
+            if (oCost == null || oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_qwGold < oCost.m_dwCostGold)
             {
                 return;
-            }
-            SortedDictionary<uint, uint> oItems = new SortedDictionary<uint, uint>();
-            foreach (string[] oPart in oCost.m_strItems.Split('|').Select(i => i.Split(',')).Where(i => i.Length == 2))
-            {
-                oItems[uint.Parse(oPart[0])] = uint.Parse(oPart[1]);
             }
             if (oItems.Count > 0 && !ChangeItems(m_dwCurTcpLinkID, oAccount, oItems, false))
             {

@@ -85,19 +85,14 @@ namespace GameServer
                     fAdd(oRow.dwItemID, oRow.wItemDelta);
                 }
             }
-            // Each godcast level's row is keyed by the level, as the client and the godcast answer read it.
             for (uint dwLevel = 1; dwLevel < oWeapon.m_oGodcastInfo.m_dwLevel; dwLevel++)
             {
-                GodcastLevelCfg oGodcast = m_oTableMgr.GodcastLevelTable.GetGodcastLevelCfg(dwLevel);
-                GodcastLevelCost oCost;
-                if (oGodcast == null || !oGodcast.m_oGodcastLevelCost.TryGetValue(dwLevel, out oCost))
+                SortedDictionary<uint, uint> oLevelItems;
+                GodcastLevelCost oCost = GodcastCost(dwLevel, out oLevelItems);
+                llGold += oCost == null ? 0 : oCost.m_dwCostGold;
+                foreach (KeyValuePair<uint, uint> kv in oLevelItems)
                 {
-                    continue;
-                }
-                llGold += oCost.m_dwCostGold;
-                foreach (string[] oPart in oCost.m_strItems.Split('|').Select(i => i.Split(',')).Where(i => i.Length == 2))
-                {
-                    fAdd(uint.Parse(oPart[0]), uint.Parse(oPart[1]));
+                    fAdd(kv.Key, kv.Value);
                 }
             }
             return llGold;

@@ -371,14 +371,18 @@ namespace Game.Tests.Start
                 // counted. Three (global.txt's GuildWarMaxReviveCount), the fourth refused.
                 Assert.True(fEnter("core.GuildProcessor:ReqEnterWar(9986, heroes)", () => BRAVANIA.WarUI.Instance != null && BRAVANIA.WarUI.Instance.IsTeamInited
                     && w.Core.Account.BattleHeros.Single().ClientRole != null));
-                core.unit.IAttributes oHP = (core.unit.IAttributes)w.Core.Account.BattleHeros.Single().GetComponent(core.unit.EUnitComponentType.Attribute);
+                CUnit oUnit = w.Core.Account.BattleHeros.Single();
+                core.unit.IAttributes oHP = (core.unit.IAttributes)oUnit.GetComponent(core.unit.EUnitComponentType.Attribute);
                 Transform oTeam = BRAVANIA.PVEState.Instance.BattleUI.transform.Find("UI_GuildWar_Mission_Team(Clone)");
                 Func<bool> fKill = () => { oHP[EAttribute.ATTR_HP] = 0; return w.FramesUntil(() => oTeam.gameObject.activeSelf); };
+                // Past the second after its death (its dead timer run), the revived hero is in the scene and controlled.
+                Func<bool> fOnField = () => !oUnit.m_oDeadTimer.HasWait() && oUnit.Scene != null && oUnit.ClientRole != null
+                    && BRAVANIA.UserControl.Instance.CurrentHero == oUnit.ClientRole;
                 for (int i = 0; i < 3; i++)
                 {
                     Assert.True(fKill());
                     w.Lua("core.GuildProcessor:ReviveHero(1001)");
-                    Assert.True(w.FramesUntil(() => !oTeam.gameObject.activeSelf && !oHP.IsDead && oTeam.Find("HeroGrid").GetChild(0).Find("HP_pr").gameObject.activeSelf));
+                    Assert.True(w.FramesUntil(() => !oTeam.gameObject.activeSelf && !oHP.IsDead && oTeam.Find("HeroGrid").GetChild(0).Find("HP_pr").gameObject.activeSelf && fOnField()));
                 }
                 Assert.True(fKill());
                 w.Lua("core.GuildProcessor:ReviveHero(1001)");
@@ -391,12 +395,13 @@ namespace Game.Tests.Start
                 // guild/GuildBossHeroRevive.txt's 10 yuan bao.
                 Assert.True(w.FramesUntil(() => w.Core.Account.BattleHeros.Single().ClientRole != null));
                 ulong qwYuanBao = w.Core.Account.GetYuanBao();
-                oHP = (core.unit.IAttributes)w.Core.Account.BattleHeros.Single().GetComponent(core.unit.EUnitComponentType.Attribute);
+                oUnit = w.Core.Account.BattleHeros.Single();
+                oHP = (core.unit.IAttributes)oUnit.GetComponent(core.unit.EUnitComponentType.Attribute);
                 oHP[EAttribute.ATTR_HP] = 0;
                 Assert.True(w.FramesUntil(() => oHP.IsDead));
                 w.Lua("core.GuildProcessor:ReviveHero(1001)");
                 Assert.True(w.FramesUntil(() => !oHP.IsDead && w.Core.Account.GetYuanBao() == qwYuanBao - 10
-                    && w.Core.Account.AccountInfo.m_oAccountMainData.m_oGuildBossHeroList.m_oReviveCount[1001] == 1));
+                    && w.Core.Account.AccountInfo.m_oAccountMainData.m_oGuildBossHeroList.m_oReviveCount[1001] == 1 && fOnField()));
                 w.Leave();
                 Assert.True(fEnter("core.GuardProcessor:SingleChallengeEnterScene(204, heroes)", () => Screen<BRAVANIA.GuardUI>() != null && fHeard("r910")));
                 w.Leave();

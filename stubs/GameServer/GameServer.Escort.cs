@@ -17,6 +17,7 @@
 //                          account's mission (PtcG2CNtf_StartSummonBossMap with its id, PtcG2CNtf_MySummonBossInfo);
 //                          a difficulty with no row is refused (ECRC_TABLE_ERROR)
 //   PtcC2GReq_EnterSummonBossMap  a held or invited mission's map entered with the heroes it names (as PtcC2GReq_EnterScene)
+//   PtcC2GReq_GetMySummonBoss  the account's held missions, started and entered (PtcG2CNtf_GetMySummonBoss)
 //   PtcC2MReq_GetMyInvite  the account's invites (PtcM2CNtf_GetMyInvite): the escort rival summons SummonBoss.txt's first
 //                          boss and invites the account to it on its first ask
 //   PtcC2MReq_ReadSummonBossInvite  the invite marked read, the invites told again
@@ -33,8 +34,8 @@ namespace GameServer
         // The settings' escort rival: its cart is a rob target and it robs each cart started.
         private AccountInfo m_oEscortRival;
         private ulong m_qwNextBiaoCheID = 1;
-        // The summoned bosses' missions and their maps.
-        private Dictionary<ulong, ushort> m_oMapSummonBossMission = new Dictionary<ulong, ushort>();
+        // The summoned bosses' missions.
+        private Dictionary<ulong, MissionDetail> m_oMapSummonBossMission = new Dictionary<ulong, MissionDetail>();
         // The summoned bosses each account is invited to.
         private Dictionary<ulong, List<MissionDetail>> m_oMapAccountInvites = new Dictionary<ulong, List<MissionDetail>>();
 
@@ -52,6 +53,7 @@ namespace GameServer
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_StartRevenge.PROTOCOL_TYPE, OnStartRevenge);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_StartSummonBossMap.PROTOCOL_TYPE, OnStartSummonBossMap);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_EnterSummonBossMap.PROTOCOL_TYPE, OnEnterSummonBossMap);
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_GetMySummonBoss.PROTOCOL_TYPE, OnGetMySummonBoss);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_GetMyInvite.PROTOCOL_TYPE, (id, p, r) => SendInvites(null));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_ReadSummonBossInvite.PROTOCOL_TYPE, (id, p, r) => SendInvites(((PtcC2MReq_ReadSummonBossInvite)p).m_qwMissionID));
         }
@@ -66,11 +68,7 @@ namespace GameServer
                 oInvites = m_oMapAccountInvites[CurAccountID()] = new List<MissionDetail>();
                 if (oCfg != null)
                 {
-                    ulong qwMissionID = (ulong)m_oMapSummonBossMission.Count + 1;
-                    m_oMapSummonBossMission[qwMissionID] = oCfg.m_wMapID;
-                    AccountSummaryInfo oRival = m_oEscortRival.m_oAccountSummary.m_oAccountSummaryInfo;
-                    oInvites.Add(new MissionDetail { m_qwMissionID = qwMissionID, m_qwOwnerID = m_oEscortRival.m_qwAccountID, m_strOwnerName = oRival.m_strName, m_wOwnerLevel = oRival.m_wLevel,
-                        m_wMapID = oCfg.m_wMapID, m_eDifficulty = oCfg.m_eDifficulty, m_dwStartTime = CSecTime.GetCurTime().GetTimeSec() });
+                    oInvites.Add(NewSummonBossMission(m_oEscortRival, oCfg));
                 }
             }
             oInvites.Where(o => o.m_qwMissionID == qwReadMissionID).ToList().ForEach(o => o.m_bIsRead = true);
@@ -247,8 +245,7 @@ namespace GameServer
             if (oCfg != null)
             {
                 MySummonBossInfo oInfo = oAccount.m_oAccountMainData.m_oMySummonBossInfo;
-                oNtf.m_qwMissionID = (ulong)m_oMapSummonBossMission.Count + 1;
-                m_oMapSummonBossMission[oNtf.m_qwMissionID] = oCfg.m_wMapID;
+                oNtf.m_qwMissionID = NewSummonBossMission(oAccount, oCfg).m_qwMissionID;
                 oInfo.m_btStartSummonBossCount++;
                 oInfo.m_oStartMission.Add(oNtf.m_qwMissionID);
                 m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_MySummonBossInfo { m_oMySummonBossInfo = (MySummonBossInfo)oInfo.Clone() }, 0, true);
@@ -260,16 +257,33 @@ namespace GameServer
         {
             PtcC2GReq_EnterSummonBossMap oReq = (PtcC2GReq_EnterSummonBossMap)oProtocol;
             MySummonBossInfo oInfo = m_oMapAccountInfo[CurAccountID()].m_oAccountMainData.m_oMySummonBossInfo;
-            ushort wMapID;
+            MissionDetail oMission;
             bool bInvited = m_oMapAccountInvites.GetValueOrDefault(CurAccountID())?.Any(o => o.m_qwMissionID == oReq.m_qwMissionID) == true;
-            if (!oInfo.m_oStartMission.Contains(oReq.m_qwMissionID) && !bInvited || !m_oMapSummonBossMission.TryGetValue(oReq.m_qwMissionID, out wMapID))
+            if (!oInfo.m_oStartMission.Contains(oReq.m_qwMissionID) && !bInvited || !m_oMapSummonBossMission.TryGetValue(oReq.m_qwMissionID, out oMission))
             {
                 Log("account {0}: no summoned boss {1} to enter", CurAccountID(), oReq.m_qwMissionID);
                 return;
             }
             oInfo.m_btEnterSummonBossCount++;
             oInfo.m_oEnterMission.Add(oReq.m_qwMissionID);
-            EnterMap(wMapID, oReq.m_oHeroID);
+            EnterMap(oMission.m_wMapID, oReq.m_oHeroID);
+        }
+
+        // A summoned boss of the owner's, held as a new mission.
+        private MissionDetail NewSummonBossMission(AccountInfo oOwner, SummonBossCfg oCfg)
+        {
+            AccountSummaryInfo oSummary = oOwner.m_oAccountSummary.m_oAccountSummaryInfo;
+            MissionDetail oMission = new MissionDetail { m_qwMissionID = (ulong)m_oMapSummonBossMission.Count + 1, m_qwOwnerID = oOwner.m_qwAccountID, m_strOwnerName = oSummary.m_strName,
+                m_wOwnerLevel = oSummary.m_wLevel, m_wMapID = oCfg.m_wMapID, m_eDifficulty = oCfg.m_eDifficulty, m_dwStartTime = CSecTime.GetCurTime().GetTimeSec() };
+            m_oMapSummonBossMission[oMission.m_qwMissionID] = oMission;
+            return oMission;
+        }
+
+        private void OnGetMySummonBoss(uint dwProtocolID, object oProtocol, object oExtra)
+        {
+            MySummonBossInfo oInfo = m_oMapAccountInfo[CurAccountID()].m_oAccountMainData.m_oMySummonBossInfo;
+            Func<List<ulong>, List<MissionDetail>> fMissions = oIDs => oIDs.Select(id => (MissionDetail)m_oMapSummonBossMission[id].Clone()).ToList();
+            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_GetMySummonBoss { m_oStartMission = fMissions(oInfo.m_oStartMission), m_oEnterMission = fMissions(oInfo.m_oEnterMission) }, 0, true);
         }
     }
 }

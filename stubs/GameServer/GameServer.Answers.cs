@@ -62,7 +62,8 @@
 //                          PtcG2CNtf_UpdateBattleLevel), and the settings' drops; the mission is held won (its status:
 //                          best grade, today's count) and counts for the held tasks to pass its map
 //                          (PtcG2CNtf_TaskDataChange); the heroes that fought get its HeroExp, their levels raised by
-//                          HeroGrow (PtcG2CNtf_UpdateHeroLevel); a first win pays its FirstRewardYuanBao
+//                          HeroGrow (PtcG2CNtf_UpdateHeroLevel); a first win pays its FirstRewardYuanBao; a won
+//                          guard group (EMT_DEFEND_KAIFENG) gives its map's drops, the settings' drops
 //   tasks                  a new account holds the task table's tasks its level is in, sent at the login
 //                          (PtcG2CNtf_UpdateTaskList), a raised level those it reaches (PtcG2CNtf_TaskStateChange); a
 //                          finished one's prize is the table's gold and item, and it ends (PtcG2CNtf_TaskStateChange);
@@ -736,6 +737,9 @@ namespace GameServer
                     }
                     GainDrops(dwTcpLinkID, oAccount, oWon.m_wMapID, oArg.m_oFinishSceneInfo.m_dwGrade, 1);
                     PassGate(dwTcpLinkID, oAccount, oWon.m_wMapID);
+                    break;
+                case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_bIsWin && oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_DEFEND_KAIFENG:
+                    GiveDrop(dwTcpLinkID, oAccount, SettingsDrops(), 1);
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_HUNDREDS_TOWERS && oArg.m_oFinishSceneInfo.m_bIsWin:
                     // A won floor of the account's layer (the tower map's nine maps a layer from the base map) raises it.

@@ -185,6 +185,10 @@ namespace Game.Tests.Start
                     + "MessageHandler.Instance:RegisterLuaProtocolHandler(1260, function(p) local m = p.m_oInviteMission[0] invites = (invites or '') .. m.m_strOwnerName .. ':' .. tostring(m.m_bIsRead) .. ';' if not m.m_bIsRead then MongoliaWar.ReadSummonBossInvite(m.m_qwMissionID) end end)\n"
                     + "MongoliaWar.GetMyInvite()");
                 Assert.True(w.FramesUntil(() => "courier:false;courier:true;".Equals(w.Global("invites"))));
+                // The account's own summoned bosses list the one it started, and entered.
+                w.Lua("MessageHandler.Instance:RegisterLuaProtocolHandler(1257, function(p) local m = p.m_oStartMission[0] mine = p.m_oStartMission.Count .. ':' .. m.m_strOwnerName .. ':' .. m.m_wMapID .. ':' .. p.m_oEnterMission[0].m_qwMissionID end)\n"
+                    + "luanet.import_type('GameCore.MongoliaWarProcessor').GetMySummonBoss(false)", "mine");
+                Assert.Equal("1:tester:205:1", w.Global("mine"));
                 w.Leave();
 
                 // Team: joining an unknown account is refused; joining the courier makes its team, the rival invited joins
@@ -231,6 +235,7 @@ namespace Game.Tests.Start
                 // client AI), which the stand-in doesn't run.
                 Action<string, ushort> fEnter = (strAccept, wMapID) =>
                 {
+                    ulong qwGold = w.Core.Account.GetGold();
                     w.Lua(strAccept);
                     Assert.True(w.Host.Run(15f, () => w.Core.Scene != null && w.Core.Scene.MapID == wMapID && PVEState.Instance.BattleUI != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
                     if (w.Core.Scene.SceneController is CArenaSceneController oArena)
@@ -244,13 +249,15 @@ namespace Game.Tests.Start
                         UICamera.Notify(oAuto, "OnClick", null);
                     }
                     Assert.True(wMapID == 701 || w.Host.Run(30f, () => w.Core.Scene.SceneController is CArenaSceneController oEnd ? oEnd.m_bEnd && oEnd.IsAllEnemyDead() : ((CRoomSceneController)w.Core.Scene.SceneController).Win));
-                    if (wMapID == 702)
+                    if (wMapID == 702 || wMapID == 707)
                     {
-                        // PveFinishUI reports the guard's win with FinishGuard and shows the day's guild contribution
+                        // PveFinishUI reports the win (the guard's FinishGuard, the mission's FinishMission), and the
+                        // gold it shows, the map's drops, is given. The guard's shows the day's guild contribution
                         // (guild/DefendKaiFeng.txt) as currency 107.
                         Assert.True(w.Host.Run(10f, () => PveFinishUI.Instance != null));
                         Assert.True(PveFinishUI.Instance.IsSuccessed);
-                        Assert.True(w.Host.Run(10f, () => PveFinishUI.Instance.transform.Find("Loot_Item/Loot/Grid/Currency/number_have").GetComponent<UILabel>().text == "10"));
+                        Assert.True(w.Host.Run(10f, () => PveFinishUI.Instance.transform.Find("Loot_Item/Loot/Grid/Gold/number_have").GetComponent<UILabel>().text == "300" && w.Core.Account.GetGold() == qwGold + 300));
+                        Assert.True(wMapID == 707 || w.Host.Run(10f, () => PveFinishUI.Instance.transform.Find("Loot_Item/Loot/Grid/Currency/number_have").GetComponent<UILabel>().text == "10"));
                     }
                     w.Leave();
                 };
@@ -279,6 +286,7 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => w.Global("offer") != null));
                 Assert.Equal("tester", w.Core.GuardProcessor.groupInfo.groupMembers.Single().m_strAccountName);
                 fEnter("guard:GroupChallengeReady(true)", 702);
+                Assert.Equal(false, w.Lua("finished = guard:FinishGuard()", "finished"));
                 // Shen diao: no team for a map of no queue; the team found is joined, and its start enters its map.
                 strLua = "MessageHandler.Instance:RegisterLuaProtocolHandler(1081, function(p) found = p.m_oVecTeamData[0] end)\n"
                     + "sd = core.ShenDiaoProcessor\nmade = sd:CreateTeam(101)\nsd:FindMapCopyTeam(sd:GetAllShenDiaoMultiMapCopy()[0])";
@@ -288,6 +296,12 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => w.Core.RelationProcessor.GetTeamInfoMgr(ETeamType.ETT_MAP_COPY_TEAM).GetTeamInfoByRoleID(w.Core.Account.GetAccountID()) != null));
                 Assert.Equal("challenger", w.Core.ShenDiaoProcessor.GetPlayerName(90005));
                 fEnter("sd:StartMutiMapCopy(false)", 704);
+                // Single shen diao: Map.txt's single map is played as a mission; a second the same day is refused (its
+                // DailyLimit 1).
+                Assert.Equal(707, Convert.ToInt32(w.Lua("single = sd:GetAllShenDiaoSingleMapID()[0]\nteam = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nteam:Add(1001)", "single")));
+                fEnter("core:GetCampaign():StartMission(single, team)", 707);
+                Assert.True(w.FramesUntil(() => w.Core.GetCampaign().HasAccomplished(707)));
+                Assert.Equal(false, w.Lua("again = core:GetCampaign():CanStartMission(single, team)", "again"));
                 // 2v2: a hero selected in a new match's pick is deselected.
                 w.Lua("pk:ApplyPK2V2Queue(5)");
                 Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_oBlueHeroList1.Count == 0 && w.Core.PK2V2Processor.CurBPStatus.m_oStartPickAccountID.Count == 1));

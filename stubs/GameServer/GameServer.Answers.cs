@@ -730,9 +730,7 @@ namespace GameServer
                     if (!oAccount.m_oAccountMainData.m_oCampaignMissionInfo.m_oMapCampaignMissionStatus.ContainsKey(oWon.m_wMapID) && oWon.m_dwFirstRewardYuanBao > 0)
                     {
                         // The first win's yuan bao, as the finish UI shows it for a mission with no status before.
-                        YuanBao oFirst = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
-                        oFirst.m_qwSystemPresentYuanBao += oWon.m_dwFirstRewardYuanBao;
-                        m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_YuanBaoChange { m_oYuanBao = (YuanBao)oFirst.Clone(), m_nYuanBaoDelta = (int)oWon.m_dwFirstRewardYuanBao }, 0, true);
+                        GainYuanBao(dwTcpLinkID, oAccount, oWon.m_dwFirstRewardYuanBao);
                     }
                     GainDrops(dwTcpLinkID, oAccount, oWon.m_wMapID, oArg.m_oFinishSceneInfo.m_dwGrade, 1);
                     PassGate(dwTcpLinkID, oAccount, oWon.m_wMapID);
@@ -999,7 +997,6 @@ namespace GameServer
             return ECliRetCode.ECRC_SUCCESS;
         }
 
-        // Gold given to the account, told in PtcG2CNtf_GoldChange.
         // A drop of battle/Drop.txt: its gold and items.
         private BattleDropInfo DropInfo(ushort wDropID)
         {
@@ -1024,11 +1021,20 @@ namespace GameServer
             ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint>(oDrop.m_oItems.ToDictionary(i => i.m_dwItemID, i => i.m_wItemDelta * dwTimes)), true);
         }
 
+        // Gold given to the account, told in PtcG2CNtf_GoldChange.
         private void GainGold(uint dwTcpLinkID, AccountInfo oAccount, int nGold)
         {
             AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
             oSummary.m_qwGold += (ulong)nGold;
             m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_GoldChange { m_qwCurGold = oSummary.m_qwGold, m_nGoldDelta = nGold }, 0, true);
+        }
+
+        // Yuan bao given to the account, told in PtcG2CNtf_YuanBaoChange.
+        private void GainYuanBao(uint dwTcpLinkID, AccountInfo oAccount, uint dwYuanBao)
+        {
+            YuanBao oYuanBao = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
+            oYuanBao.m_qwSystemPresentYuanBao += dwYuanBao;
+            m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_YuanBaoChange { m_oYuanBao = (YuanBao)oYuanBao.Clone(), m_nYuanBaoDelta = (int)dwYuanBao }, 0, true);
         }
 
         // Gold taken from the account, told in PtcG2CNtf_GoldChange; ECRC_NOT_ENOUGH_GOLD, and nothing taken, where it

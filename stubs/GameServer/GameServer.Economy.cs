@@ -336,9 +336,7 @@ namespace GameServer
             }
             if (dwYuanBao != 0)
             {
-                YuanBao oYuanBao = oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_oYuanBao;
-                oYuanBao.m_qwSystemPresentYuanBao += dwYuanBao;
-                m_pNetServerProcessor.Send(dwLink, new PtcG2CNtf_YuanBaoChange { m_oYuanBao = (YuanBao)oYuanBao.Clone(), m_nYuanBaoDelta = (int)dwYuanBao }, 0, true);
+                GainYuanBao(dwLink, oAccount, dwYuanBao);
             }
             SortedDictionary<uint, uint> oGiven = new SortedDictionary<uint, uint>();
             foreach (ItemChangeInfo oItem in oItems.Where(i => i.m_dwItemID != 0 && i.m_wItemDelta != 0))

@@ -57,9 +57,7 @@ namespace GameServer
         private void RegisterElite(CServerProtocolCfgMgr oCfgMgr)
         {
             SecurityElement oOpponent = SecurityParser.FirstChildElement(SecurityParser.FirstChildElement(m_oSettings, "champion"), "opponent");
-            m_oChampionOpponent = new AccountInfo { m_qwAccountID = ulong.Parse(oOpponent.Attribute("account")) };
-            m_oChampionOpponent.m_oAccountSummary.m_oAccountSummaryInfo.m_strName = oOpponent.Attribute("name");
-            AddHeroes(m_oChampionOpponent, oOpponent);
+            m_oChampionOpponent = SettingsAccount(oOpponent);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_FollowMatch.PROTOCOL_TYPE, OnFollowMatch);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_ParticipateChampion.PROTOCOL_TYPE, OnParticipateChampion);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_PickHero.PROTOCOL_TYPE, OnPickChampionHero);

@@ -41,9 +41,7 @@ namespace GameServer
         private void RegisterEscort(CServerProtocolCfgMgr oCfgMgr)
         {
             SecurityElement oRival = SecurityParser.FirstChildElement(m_oSettings, "escort");
-            m_oEscortRival = new AccountInfo { m_qwAccountID = ulong.Parse(oRival.Attribute("account")) };
-            m_oEscortRival.m_oAccountSummary.m_oAccountSummaryInfo.m_strName = oRival.Attribute("name");
-            AddHeroes(m_oEscortRival, oRival);
+            m_oEscortRival = SettingsAccount(oRival);
             m_oEscortRival.m_oAccountSummary.m_oYaBiaoData.m_oBiaoChe[0] = NewBiaoChe(m_oEscortRival, 0, byte.Parse(oRival.Attribute("level")), 1, m_oEscortRival.m_oAccountSummary.m_oHeroList.Keys.ToList());
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_StartYaBiao.PROTOCOL_TYPE, OnStartYaBiao);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2GReq_NewJieBiaoTarget.PROTOCOL_TYPE, OnNewJieBiaoTarget);

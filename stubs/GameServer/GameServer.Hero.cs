@@ -91,8 +91,7 @@ namespace GameServer
             }
             oRes.m_wSkillLevel = ++oSkill.m_wSkillLevel;
             oBasic.m_wSkillPoint--;
-            m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateSkillPoint { m_wSkillPoint = oBasic.m_wSkillPoint, m_dwAddPointTime = oBasic.m_dwAddSkillPointTime,
-                m_wBuySkillPointTimes = oBasic.m_wBuySkillPointTimes }, 0, true);
+            SendSkillPoint(dwTcpLinkID, oBasic);
             return true;
         }
 
@@ -111,10 +110,16 @@ namespace GameServer
             {
                 oAck.m_wBuySkillPointTimes = ++oBasic.m_wBuySkillPointTimes;
                 oBasic.m_wSkillPoint = m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_wMaxSkillPoint;
-                m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateSkillPoint { m_wSkillPoint = oBasic.m_wSkillPoint, m_dwAddPointTime = oBasic.m_dwAddSkillPointTime,
-                    m_wBuySkillPointTimes = oBasic.m_wBuySkillPointTimes }, 0, true);
+                SendSkillPoint(dwTcpLinkID, oBasic);
             }
             return eResult;
+        }
+
+        // The account's skill points told in PtcG2CNtf_UpdateSkillPoint.
+        private void SendSkillPoint(uint dwTcpLinkID, PlayerBasicInfo oBasic)
+        {
+            m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_UpdateSkillPoint { m_wSkillPoint = oBasic.m_wSkillPoint, m_dwAddPointTime = oBasic.m_dwAddSkillPointTime,
+                m_wBuySkillPointTimes = oBasic.m_wBuySkillPointTimes }, 0, true);
         }
 
         // A weapon of the account's store held on the hero (0: none), taken off the hero that held it, as WeaponMgr does.

@@ -56,9 +56,7 @@ namespace GameServer
         private void RegisterQueueHandlers(CServerProtocolCfgMgr oCfgMgr)
         {
             SecurityElement oOpponent = SecurityParser.FirstChildElement(SecurityParser.FirstChildElement(m_oSettings, "queue"), "opponent");
-            m_oQueueOpponent = new AccountInfo { m_qwAccountID = ulong.Parse(oOpponent.Attribute("account")) };
-            m_oQueueOpponent.m_oAccountSummary.m_oAccountSummaryInfo.m_strName = oOpponent.Attribute("name");
-            AddHeroes(m_oQueueOpponent, oOpponent);
+            m_oQueueOpponent = SettingsAccount(oOpponent);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MAck_QueueEnterSceneConfirm.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2MAck_QueueEnterSceneConfirm)p).m_bAccepted));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_GroupChallengeReady.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2MReq_GroupChallengeReady)p).m_bIsReady));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_TeamReady.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2BReq_TeamReady)p).m_bReady));
@@ -264,22 +262,16 @@ namespace GameServer
         {
             TeamData oTeam = new TeamData { m_dwTeamID = (uint)m_oQueueOpponent.m_qwAccountID, m_qwTeamLeaderID = m_oQueueOpponent.m_qwAccountID, m_oTeamSetting = new TeamSetting { m_wQueueCfgID = wQueueCfgID } };
             oTeam.m_strTeamName = m_oQueueOpponent.m_oAccountSummary.m_oAccountSummaryInfo.m_strName;
-            oTeam.m_oAllMemberInfo.Add(MapCopyMember(m_oQueueOpponent));
+            oTeam.m_oAllMemberInfo.Add(TeamMember(m_oQueueOpponent));
             oTeam.m_oTeamLeaderMemberData = oTeam.m_oAllMemberInfo[0];
             return oTeam;
-        }
-
-        private static TeamMemberData MapCopyMember(AccountInfo oAccount)
-        {
-            AccountSummaryInfo oSummary = oAccount.m_oAccountSummary.m_oAccountSummaryInfo;
-            return new TeamMemberData { m_qwRoleID = oAccount.m_qwAccountID, m_strRoleName = oSummary.m_strName, m_bIsOnline = true, m_wLevel = oSummary.m_wLevel, m_wShenLevel = oSummary.m_wShenLevel };
         }
 
         // The account joins the map copy team (told in PtcM2CNtf_TeamFullData).
         private void JoinMapCopyTeam(TeamData oTeam)
         {
             ulong qwAccountID = CurAccountID();
-            oTeam.m_oAllMemberInfo.Add(MapCopyMember(m_oMapAccountInfo[qwAccountID]));
+            oTeam.m_oAllMemberInfo.Add(TeamMember(m_oMapAccountInfo[qwAccountID]));
             foreach (TeamMemberData oMember in oTeam.m_oAllMemberInfo)
             {
                 oTeam.m_oTeamSetting.m_oMapAccountTeamSetting[oMember.m_qwRoleID] = new AccountTeamSetting { m_wMaxQueueCfgID = oTeam.m_oTeamSetting.m_wQueueCfgID };

@@ -53,10 +53,8 @@ namespace GameServer
             m_oSettings = oParser.ToXml();
             foreach (SecurityElement oOpponent in SecurityParser.GetAllChildElement(SecurityParser.FirstChildElement(m_oSettings, "arena"), "opponent"))
             {
-                AccountInfo oInfo = new AccountInfo { m_qwAccountID = ulong.Parse(oOpponent.Attribute("account")) };
-                oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_strName = oOpponent.Attribute("name");
+                AccountInfo oInfo = SettingsAccount(oOpponent);
                 oInfo.m_oAccountSummary.m_oArenaData.m_dwArenaRank = (uint)m_oArenaOpponents.Count + 1;
-                AddHeroes(oInfo, oOpponent);
                 m_oArenaOpponents.Add(oInfo);
             }
             RegisterQueueHandlers(oCfgMgr);
@@ -131,6 +129,15 @@ namespace GameServer
                     oSummary.m_oOpenFeature.Add(oCfg.m_eFeatureType);
                 }
             }
+            return oInfo;
+        }
+
+        // An account a settings element names: its id, name and heroes.
+        private static AccountInfo SettingsAccount(SecurityElement oElement)
+        {
+            AccountInfo oInfo = new AccountInfo { m_qwAccountID = ulong.Parse(oElement.Attribute("account")) };
+            oInfo.m_oAccountSummary.m_oAccountSummaryInfo.m_strName = oElement.Attribute("name");
+            AddHeroes(oInfo, oElement);
             return oInfo;
         }
 

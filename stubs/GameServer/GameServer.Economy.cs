@@ -61,14 +61,14 @@ namespace GameServer
         private Dictionary<ulong, uint> m_oMapEconomyDay = new Dictionary<ulong, uint>();
         private Dictionary<ulong, uint> m_oMapDailyOpenBox = new Dictionary<ulong, uint>();
 
-        // The request protocols answered here, registered before the answers of the same name (by id: the stamina
-        // history, national welfare, charge reward, collection, hide VIP, god-bless touch, revive, challenge yuan bao
-        // and watching battle info requests).
+        // The request protocols answered here, registered before the answers of the same name.
         private void RegisterEconomy(CServerProtocolCfgMgr oCfgMgr)
         {
             foreach (uint dwID in new uint[] { PtcC2GReq_Sign.PROTOCOL_TYPE, PtcC2GReq_ActivityReceive.PROTOCOL_TYPE, PtcC2GReq_ActivityPackage.PROTOCOL_TYPE,
                 PtcC2GReq_Lottery.PROTOCOL_TYPE, PtcC2GReq_TiliReceive.PROTOCOL_TYPE, PtcC2GReq_ReBuyTiLi.PROTOCOL_TYPE, PtcC2GReq_DrawBoxPrize.PROTOCOL_TYPE,
-                PtcC2BReq_GetCrazyOpenBoxGlobalReward.PROTOCOL_TYPE, 1231, 566, 434, 727, 654, 1399, 1013, 992, 1227 })
+                PtcC2BReq_GetCrazyOpenBoxGlobalReward.PROTOCOL_TYPE, PtcC2GReq_GetHistoryBuyInfo.PROTOCOL_TYPE, PtcC2MReq_GetNationalWelfare.PROTOCOL_TYPE,
+                PtcC2GReq_ChargeReward.PROTOCOL_TYPE, PtcC2MReq_GetMyCollection.PROTOCOL_TYPE, PtcC2GReq_HideVip.PROTOCOL_TYPE, PtcC2GReq_TouchGodblessItem.PROTOCOL_TYPE,
+                PtcC2GReq_ReviveGuildWarHeroOutside.PROTOCOL_TYPE, PtcC2GReq_AddChallengeYuanBao.PROTOCOL_TYPE, PtcC2GReq_WatchingBattleInfo.PROTOCOL_TYPE })
             {
                 oCfgMgr.AddProtocolHandlerDelegate(dwID, OnEconomy);
             }

@@ -6,10 +6,10 @@
 -- gets the map and the loading screen changes the scene (it tells the server the load is done and waits for the
 -- scene's start); after the enter PVEState gets the battle UI; when the scene starts it is entered, then updated each
 -- frame and left when the scene is. The home map's level is loaded too when it is entered, which drops all that the
--- battle's level held. The globals the battle and finish UI call (gSetHeroInfo2, gSetItemInfo) hand on to
--- Client.UIProxy (the team's level-up, gShowTeamLevelUpUI, is logged); the story player, which plays the rooms' story
--- chats, the icon table (a dropped chest shows its item's icon) and the attribute table (the hero screen's attributes)
--- are started with the core.
+-- battle's level held. The globals the battle and finish UI call (gSetHeroInfo2, gSetItemInfo) and the refusal's tip
+-- (ShowErrorCodeTip) hand on to Client.UIProxy (the team's level-up, gShowTeamLevelUpUI, is logged); the story
+-- player, which plays the rooms' story chats, the icon table (a dropped chest shows its item's icon) and the attribute
+-- table (the hero screen's attributes) are started with the core.
 import('UnityEngine')
 import('BRAVANIA', 'BRAVANIA')
 import('BRAVANIA', 'BRAVANIA.Data')
@@ -98,7 +98,7 @@ function gShowTeamLevelUpUI(teamName, preLevel, curLevel, preTili, curTili, preM
 end
 
 function ShowErrorCodeTip(code, showType)
-    Log('server refuses: ' .. tostring(code))
+    Client.UIProxy:ShowErrorCodeTip(code, 3)
 end
 
 function gSetItemInfo(attach, itemID, count, isItem)

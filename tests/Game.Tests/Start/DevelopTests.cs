@@ -59,10 +59,11 @@ namespace Game.Tests.Start
             using (StartWorld w = new StartWorld())
             {
                 w.LogIn();
-                // No slot enchanted: no sublimate; the enchant material is bought from shop 4.
-                w.Lua(StartWorld.LuaUI + "unenchanted = acc.HeroDevelop:CanSublimate(1001, true)\nacc.ShopBag:SendShopBuyGoodsReq(4, 5, 1, 1)", "unenchanted");
+                // No slot enchanted: no sublimate, its refusal shown as the tip; the enchant material is bought from shop 4.
+                w.Lua(StartWorld.LuaUI + "unenchanted = acc.HeroDevelop:CanSublimate(1001, true)\nacc.HeroDevelop:DoSublimate(1001)\nacc.ShopBag:SendShopBuyGoodsReq(4, 5, 1, 1)", "unenchanted");
                 Assert.Equal(ECliRetCode.ECRC_ENCHANT_CAN_NOT_SUBLIMATE, w.Global("unenchanted"));
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(39997) == 18));
+                Assert.Equal(BRAVANIA.MultiLang.GetText("ECRC_ENCHANT_CAN_NOT_SUBLIMATE"), ClientJobs.JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
                 // Each slot is fed three (10 each): white's 10 and green's 20, so each is green.
                 w.Lua("local List = luanet.import_type('System.Type').GetType('System.Collections.Generic.List`1[[ItemChangeInfo, Core]]')\n"
                     + "for pos = 1, 6 do\nlocal items = luanet.import_type('System.Activator').CreateInstance(List)\nlocal m = luanet.import_type('ItemChangeInfo')()\n"

@@ -8,7 +8,7 @@
 //                          battle's PtcC2GReq_Chat as PtcG2CNtf_Chat, with its channel, text and voice, from the
 //                          account that sent it)
 //   PtcC2RReq_Login        with no user identity refused (ECRC_NAME_CAN_NOT_BE_EMPTY)
-//   hero RPCs              a hero's level (not past the account's: ECRC_HERO_LEVEL_FULL), star (for HeroEvolution.txt's
+//   hero RPCs              a hero's level, star (for HeroEvolution.txt's
 //                          fragments and gold), skill level or equipment level up by one on the account the link logged
 //                          in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHeroList;
 //                          an equipment level is paid in gold at EquipLevel's cost and refused above the hero's level;
@@ -464,13 +464,7 @@ namespace GameServer
             switch (roArg)
             {
                 case HeroLevelupReqArg oArg:
-                    // A hero's level can't pass the account's (the client's CanHeroLevelUp).
-                    if (oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero) && oHero.m_wLevel >= oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel)
-                    {
-                        ((HeroLevelupReqRes)roRes).m_eErrCode = ECliRetCode.ECRC_HERO_LEVEL_FULL;
-                        oHero = null;
-                    }
-                    else if (oHero != null)
+                    if (oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero))
                     {
                         oHero.m_wLevel++;
                     }

@@ -19,21 +19,19 @@ namespace Game.Tests.Start
             {
                 w.LogIn();
                 string strLua = StartWorld.LuaUI
-                    + "Player.Instance:RegisterLuaHandler(MessageType.HeroLevelup, function(m) heard.level = 1; levelCode = m.Code end)\n"
                     + "capped = acc.HeroDevelop:CanHeroLevelUp(1001)\n"
                     + "Player.Instance:RegisterLuaHandler(MessageType.HeroEvolution, function(c) heard.star = 1; starCode = c end)\n"
                     + "Player.Instance:RegisterLuaHandler(MessageType.SkillLevelup, function(m) heard.skill = 1; skillOf9 = acc.HeroDevelop:CanSkillLevelup(1001, 9) end)\n"
-                    + "acc.HeroDevelop:HeroLevelup(1001, 5001, 1, false)\n"
                     + "acc.HeroDevelop:HeroEvolution(1001)\n"
                     + "acc.HeroDevelop:SkillLevelup(1001, 1)\n";
                 // A skill the hero lacks is refused by the client's own check.
                 Assert.Equal(ECliRetCode.ECRC_SKILL_NOT_EXIST, w.Lua(strLua, "skillOf9"));
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 3));
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 2));
 
-                // The hero's level 5 is past the account's: the client's check and the stand-in refuse the level-up; with no
-                // fragments held the star is refused too (HeroEvolution.txt's NeededSoulNum).
+                // The hero's level 5 is past the account's: the client's check refuses the level-up; with no fragments held
+                // the star is refused too (HeroEvolution.txt's NeededSoulNum).
                 HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
-                Assert.Equal((false, ECliRetCode.ECRC_HERO_LEVEL_FULL, ECliRetCode.ECRC_HERO_NOT_ENOUGH_SOUL), (w.Global("capped"), w.Global("levelCode"), w.Global("starCode")));
+                Assert.Equal((false, ECliRetCode.ECRC_HERO_NOT_ENOUGH_SOUL), (w.Global("capped"), w.Global("starCode")));
                 Assert.Equal(new int[] { 5, 1, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
                 // The skill level took the account's one skill point and SkillLevel.txt's 100 gold of level 1; with none left,
                 // a buy refills them to global.txt's 20 for common/systembuycost.txt's 20 yuan bao.

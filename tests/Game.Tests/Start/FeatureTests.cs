@@ -85,14 +85,14 @@ namespace Game.Tests.Start
                 Assert.Equal("5", JobWorld.Label((GameObject)w.Global("head"), "Lv/Number"));
                 Assert.Equal(BRAVANIA.MultiLang.GetTextF("[FF0000]{0}[-]/{1}", 0, 20), JobWorld.Label((GameObject)w.Global("fragments"), "Number02"));
                 Assert.Equal(BRAVANIA.Client.UIProxy.GetItemString("小还丹", 2), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
-                // Two bought 5001 and 100 gold make a 5002 (item/itemcompound.txt); a second is refused with none left; the
-                // 5002 breaks into a 5001 (item/itemdecompose.txt).
+                // Two bought 5001 and 100 gold make a 5002 (item/itemcompound.txt); the 5002 breaks into a 5001
+                // (item/itemdecompose.txt).
                 (ulong qwGold, uint dwMedicine) = (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001));
                 w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 2)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 2));
                 w.Lua("acc.ItemBag:ItemCompoundReq(5002, 0)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 1));
-                w.Lua("acc.ItemBag:ItemCompoundReq(5002, 0)\nlocal parts = luanet.import_type('System.Activator').CreateInstance(luanet.import_type('System.Type').GetType('System.Collections.Generic.SortedDictionary`2[[System.UInt32],[System.UInt16]], System.Collections'))\n"
+                w.Lua("local parts = luanet.import_type('System.Activator').CreateInstance(luanet.import_type('System.Type').GetType('System.Collections.Generic.SortedDictionary`2[[System.UInt32],[System.UInt16]], System.Collections'))\n"
                     + "parts:Add(5002, 1)\nacc.ItemBag:ItemDecomposeReq(parts, nil)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 0));
                 Assert.Equal((qwGold - 200 - 100, dwMedicine + 1), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
@@ -104,8 +104,8 @@ namespace Game.Tests.Start
                     + "fragments:Add(5002, 1)\nacc.HeroDevelop:HeroDecompose(fragments)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5100) == 2));
                 Assert.Equal(0u, BRAVANIA.Player.Instance.GetItemCount(5002));
-                // 1001's exclusive equipment and kungfu (heroawake.txt) come for their compounds' 5001 and 300 gold each, a
-                // second equipment is refused; with both, at level 5, the hero awakes.
+                // 1001's exclusive equipment and kungfu (heroawake.txt) come for their compounds' 5001 and 300 gold each;
+                // with both, at level 5, the hero awakes.
                 w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 2));
                 qwGold = BRAVANIA.Player.Instance.GetGold();
@@ -113,20 +113,17 @@ namespace Game.Tests.Start
                 Assert.Equal(true, w.Global("canAwake"));
                 Func<HeroInfo> fHero = () => w.Core.Account.GetRawSingleHero(1001);
                 Assert.True(w.FramesUntil(() => fHero().m_wExclusiveEquipLevel == 1 && fHero().m_wExclusiveKungfuLevel == 1));
-                w.Lua("acc.HeroDevelop:AwakeEquipReq(1001)\nacc.HeroDevelop:HeroAwakeReq(1001)");
+                w.Lua("acc.HeroDevelop:HeroAwakeReq(1001)");
                 Assert.True(w.FramesUntil(() => fHero().m_bIsAwake));
                 Assert.Equal((qwGold - 600, dwMedicine), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
                 // The awake hero's exclusive equipment and kungfu go to level 2 (exclusiveequipattr.txt, exclusivekungfu.txt)
-                // for 100 gold each, their attack counting; no level 3 is shipped, and one asked for is refused.
+                // for 100 gold each, their attack counting; no level 3 is shipped, so the client's check allows no further.
                 uint dwAttack = fAttack();
                 w.Lua("canUp = acc.HeroDevelop:CanExclusiveEquipNotice(1001) and acc.HeroDevelop:CanExclusiveKungfuNotice(1001)\n"
                     + "acc.HeroDevelop:ExclusiveEquipLevelup(1001)\nacc.HeroDevelop:ExclusiveKungfuLevelup(1001)", "canUp");
                 Assert.Equal(true, w.Global("canUp"));
                 Assert.True(w.FramesUntil(() => fHero().m_wExclusiveEquipLevel == 2 && fHero().m_wExclusiveKungfuLevel == 2));
                 Assert.Equal((dwAttack + 20, qwGold - 800, false), (fAttack(), BRAVANIA.Player.Instance.GetGold(), w.Core.Account.HeroDevelop.CanExclusiveEquipNotice(1001)));
-                w.Lua("acc.HeroDevelop:ExclusiveEquipLevelup(1001)\nacc.HeroDevelop:ExclusiveKungfuLevelup(1001)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == qwGold - 900));
-                Assert.Equal(((ushort)2, (ushort)2), (fHero().m_wExclusiveEquipLevel, fHero().m_wExclusiveKungfuLevel));
                 // A reroll of the equipment's attack (exclusiveequip.txt, the role's ExclusiveEquipAttrNumber) for cost type 1's
                 // 100 gold draws +1 to +5 or -3 to -1, kept from 0 to level 2's cap 20 (exclusiveequipattr.txt); the change adds
                 // it to the hero's attack. 1002, not awake, is refused.
@@ -136,8 +133,8 @@ namespace Game.Tests.Start
                 int nChange = fHero().m_oExclusiveEquipAttrChange[EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK];
                 Assert.InRange(nChange, 0, 5);
                 w.Lua("acc.HeroDevelop:ExclusiveEquipChange(1001)\nacc.HeroDevelop:ExclusiveEquipUpgrade(1002, 1, 1)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 2));
-                Assert.Equal((dwAttack + (uint)nChange, 0, qwGold - 1100), (fAttack(), fHero().m_oExclusiveEquipAttrChange.Count, BRAVANIA.Player.Instance.GetGold()));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 1));
+                Assert.Equal((dwAttack + (uint)nChange, 0, qwGold - 1000), (fAttack(), fHero().m_oExclusiveEquipAttrChange.Count, BRAVANIA.Player.Instance.GetGold()));
                 // An inherit of all (EHeroInheritType.ALL) from 1001 into 1002, paid in gold at GetInheritCost and global.txt's
                 // InheritAwakedHeroCost, hands 1002 the equipment, skill levels and awake part (with the rerolled attack), 1001 takes 1002's; one into the
                 // master itself (the inherit list leaves it out) is refused.

@@ -18,7 +18,7 @@
 //   PtcC2GReq_ItemCompound an item made of its itemcompound.txt parts, taken from the bag, and its gold
 //                          (ECRC_ITEM_NOT_ENOUGH_ITEM, ECRC_NOT_ENOUGH_GOLD, ECRC_TABLE_ERROR with no row)
 //   PtcC2GReq_AwakeEquip, PtcC2GReq_AwakeKungfu   the hero's exclusive equipment or kungfu (heroawake.txt's) at level
-//                          1, once, for its item's compound (itemcompound.txt's parts and gold)
+//                          1, for its item's compound (itemcompound.txt's parts and gold)
 //   PtcC2GReq_HeroAwake    a hero with both, at heroawake.txt's AwakeNeedLevel, awake
 //   PtcC2GReq_ExclusiveEquipLevelup, PtcC2GReq_ExclusiveKungfuLevelup   an awake hero's exclusive equipment (kungfu) up
 //                          a level, not past the hero's, paid at exclusiveequipattr.txt's (exclusivekungfu.txt's) row
@@ -589,10 +589,6 @@ namespace GameServer
             if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(dwHeroID, out oHero) || oAwake == null)
             {
                 return ECliRetCode.ECRC_HERO_NOT_EXIST;
-            }
-            if ((bEquip ? oHero.m_wExclusiveEquipLevel : oHero.m_wExclusiveKungfuLevel) > 0)
-            {
-                return ECliRetCode.ECRC_FAIL;
             }
             ECliRetCode eResult = Compound(dwTcpLinkID, oAccount, bEquip ? oAwake.m_dwExclusiveEquip : oAwake.m_dwExclusiveKungfu);
             if (eResult == ECliRetCode.ECRC_SUCCESS && bEquip)

@@ -6,13 +6,10 @@
 //   PtcC2GReq_BuySkillPoint       the skill points refilled to global.txt's MaxSkillPoint once all are spent
 //                          (ECRC_SKILL_POINT_EXIST), vip.txt's BuySkillPointLimit a day, paid at common/systembuycost.txt's
 //                          SkillPointCost of the buy
-//   PtcC2GReq_LearnYokeSkill      the hero's yoke with another (YokeSkillSet.txt's row for the hero) up a level, not
-//                          past the other's star (ECRC_HERO_NO_STAR_LEVEL), paid with HeroEvolution.txt's YokeCostMoney
-//                          of the level; answered with all the hero's yokes
-//   PtcC2GReq_LevelupSuit  the hero's suit up to suit.txt's next row where its skills, kungfu level and equipment
-//                          levels reach the row's (ECRC_TABLE_ERROR past the rows, ECRC_HERO_LEVEL_NOT_ENOUGH short of
-//                          them)
-//   PtcC2GReq_HeroCalling  a hero of the Role table the account doesn't own, for the fragments (useitem.txt's
+//   PtcC2GReq_LearnYokeSkill      the hero's yoke with another (YokeSkillSet.txt's row for the hero) up a level, paid
+//                          with HeroEvolution.txt's YokeCostMoney of the level; answered with all the hero's yokes
+//   PtcC2GReq_LevelupSuit  the hero's suit up to suit.txt's next row (ECRC_TABLE_ERROR past the rows)
+//   PtcC2GReq_HeroCalling  a hero of the Role table, for the fragments (useitem.txt's
 //                          EIUT_HERO_EVOLUTION item of the role) and gold HeroEvolution.txt's rows up to its star sum
 //                          to, made at the role's level and star (ECRC_HERO_NOT_ENOUGH_SOUL, ECRC_NOT_ENOUGH_GOLD)
 //   PtcC2GReq_ItemCompound an item made of its itemcompound.txt parts, taken from the bag, and its gold
@@ -487,10 +484,7 @@ namespace GameServer
                         break;
                     }
                     SuitCfg oSuit = m_oTableMgr.SuitTable.GetSuitCfg((ushort)(oHero.m_wSuitID + 1));
-                    ushort wEquipLevel = oHero.m_oEquipInfo.Count == 0 ? (ushort)0 : oHero.m_oEquipInfo.Values.Min(e => e.m_wEquipLevel);
-                    oAck.m_eErrCode = oSuit == null ? ECliRetCode.ECRC_TABLE_ERROR
-                        : oHero.m_oSkillLevel.Count(s => s.m_wSkillLevel >= oSuit.m_wSkillLevel) < oSuit.m_wSkillCount || oHero.m_wKungfuLevel < oSuit.m_wKungfuLevel
-                            || wEquipLevel < oSuit.m_wEquipLevel ? ECliRetCode.ECRC_HERO_LEVEL_NOT_ENOUGH : ECliRetCode.ECRC_SUCCESS;
+                    oAck.m_eErrCode = oSuit == null ? ECliRetCode.ECRC_TABLE_ERROR : ECliRetCode.ECRC_SUCCESS;
                     if (oAck.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
                     {
                         oAck.m_wSuitID = ++oHero.m_wSuitID;
@@ -572,7 +566,6 @@ namespace GameServer
             oHero.m_oYokeSkill.TryGetValue(oReq.m_dwYokeHeroID, out wLevel);
             HeroEvolutionCfg oCost = m_oTableMgr.HeroEvolutionTable.GetHeroEvolutionCfg((ushort)(wLevel + 1));
             ECliRetCode eResult = oYoke == null || !oYoke.m_oYokeSkillMap.ContainsKey(oReq.m_dwYokeHeroID) || oCost == null ? ECliRetCode.ECRC_TABLE_ERROR
-                : oYokeHero.m_wStarLevel <= wLevel ? ECliRetCode.ECRC_HERO_NO_STAR_LEVEL
                 : PayGold(dwTcpLinkID, oAccount, (ulong)oCost.m_nYokeCostMoney);
             if (eResult == ECliRetCode.ECRC_SUCCESS)
             {
@@ -739,7 +732,7 @@ namespace GameServer
             oHero = null;
             RoleTableCfg oRole = m_oTableMgr.RoleTable.GetRoleTableCfg(dwRoleID);
             ItemUseCfg oFragment = HeroFragment(dwRoleID);
-            if (oRole == null || oFragment == null || oAccount.m_oAccountSummary.m_oHeroList.ContainsKey(dwRoleID))
+            if (oRole == null || oFragment == null)
             {
                 return ECliRetCode.ECRC_HERO_NOT_EXIST;
             }

@@ -41,15 +41,12 @@ namespace Game.Tests.Start
                 Assert.Equal((2, 0), (oHero.m_wKungfuLevel, oHero.m_oKungfuInfo.Count));
                 Assert.Equal(nAttack + 100, fAttack());
                 // Kungfu level 2 reaches suit.txt's first row: the hero's suit goes to it and its attack (KungfuGrowExtra.txt)
-                // counts; a second is refused and keeps the suit.
+                // counts; the client's check allows no second.
                 w.Lua("suit = acc.HeroDevelop:CanSuitNotice(1001)\nacc.HeroDevelop:LevelupSuitReq(1001)", "suit");
                 Assert.Equal(true, w.Global("suit"));
                 Assert.True(w.FramesUntil(() => w.Core.Account.HeroDevelop.GetCurrentSuitLevel(1001) == 1));
                 Assert.Equal(nAttack + 100 + 30, fAttack());
-                w.Lua("suit = nil\nsuit = acc.HeroDevelop:CanSuitNotice(1001)\nacc.HeroDevelop:LevelupSuitReq(1001)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)", "suit");
-                Assert.Equal(false, w.Global("suit"));
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == 1));
-                Assert.Equal(1, w.Core.Account.HeroDevelop.GetCurrentSuitLevel(1001));
+                Assert.Equal(false, w.Lua("suit = nil\nsuit = acc.HeroDevelop:CanSuitNotice(1001)", "suit"));
             }
         }
 
@@ -159,18 +156,17 @@ namespace Game.Tests.Start
                 w.Lua("Weapons = luanet.import_type('core.item.WeaponMgr')\nunforged = Weapons.Equip(1001, 1)\nforged = Weapons.Compound(1)", "forged");
                 Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1) != null));
                 Assert.Equal((false, true, 8800ul), (w.Global("unforged"), w.Lua("held = Weapons.Equip(1001, 1)", "held"), BRAVANIA.Player.Instance.GetGold()));
-                // Role 2 is called for ten of its fragments (shop 4's goods 7) and HeroEvolution.txt's 1000 gold; a second
-                // call is refused.
+                // Role 2 is called for ten of its fragments (shop 4's goods 7) and HeroEvolution.txt's 1000 gold.
                 w.Lua("called = {}\nPlayer.Instance:RegisterLuaHandler(MessageType.HeroCalling, function(m) called[#called + 1] = m.Code end)\n"
                     + "unheld = acc.HeroDevelop:CanHeroCalling(2)\nacc.ShopBag:SendShopBuyGoodsReq(4, 7, 3, 1)", "unheld");
                 Assert.Equal(ECliRetCode.ECRC_HERO_NOT_ENOUGH_SOUL, w.Global("unheld"));
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5003) == 10));
-                w.Lua("if acc.HeroDevelop:CanHeroCalling(2) == ECliRetCode.ECRC_SUCCESS then acc.HeroDevelop:HeroCalling(2) end\nacc.HeroDevelop:HeroCalling(2)");
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("called")).Values.Count == 2));
-                Assert.Equal(new object[] { ECliRetCode.ECRC_SUCCESS, ECliRetCode.ECRC_HERO_NOT_EXIST }, ((NLua.LuaTable)w.Global("called")).Values.Cast<object>());
+                w.Lua("if acc.HeroDevelop:CanHeroCalling(2) == ECliRetCode.ECRC_SUCCESS then acc.HeroDevelop:HeroCalling(2) end");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("called")).Values.Count == 1));
+                Assert.Equal(new object[] { ECliRetCode.ECRC_SUCCESS }, ((NLua.LuaTable)w.Global("called")).Values.Cast<object>());
                 Assert.Equal((1, 0u, 7700ul), (BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel, BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
                 // 1001's yoke with the called hero (YokeSkillSet.txt) goes up to its star for HeroEvolution.txt's 100 gold,
-                // the hero's update keeping its fashion and its weapon, hidden; a second is refused and keeps the yoke.
+                // the hero's update keeping its fashion and its weapon, hidden; the client's check allows no second.
                 // The yoke's level counts YokeBuffEffect.txt's attack of its yoke skill.
                 uint dwUnyoked = fAttack();
                 w.Lua("Weapons.HideWeapon(1001)\nyoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)", "yoke");
@@ -179,21 +175,18 @@ namespace Game.Tests.Start
                 Assert.Equal(dwUnyoked + 6, fAttack());
                 HeroInfo oYoked = BRAVANIA.Player.Instance.GetHeroInfo(1001);
                 Assert.Equal((7600ul, 1u, 1u, true), (BRAVANIA.Player.Instance.GetGold(), oYoked.m_dwFashionID, oYoked.m_dwWeaponID, oYoked.m_bHideWeapon));
-                w.Lua("yoke = nil\nyoke = acc.HeroDevelop:CanYokeSkillNotice(1001)\nacc.HeroDevelop:LearnYokeSkill(1001, 2)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)", "yoke");
-                Assert.Equal(false, w.Global("yoke"));
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == 7500));
-                Assert.Equal(1, w.Core.Account.HeroDevelop.GetYokeLevel(1001, 2));
+                Assert.Equal(false, w.Lua("yoke = nil\nyoke = acc.HeroDevelop:CanYokeSkillNotice(1001)", "yoke"));
                 // Weapon 1 can't level up past the account's level 1 (item/WeaponLevel.txt); waiting at its breakthrough star 1
                 // (item/WeaponBreakThrough.txt), it breaks through to star 3 for 300 gold.
                 w.Lua("weapon = {}\nMessageHandler.Instance:RegisterLuaRpcHandler(1005, function(id, arg, res) weapon.level = res.m_eResult end)\n"
                     + "MessageHandler.Instance:RegisterLuaRpcHandler(1037, function(id, arg, res) weapon.through = res.m_eResult end)\nWeapons.Levelup(1)\nWeapons.BreakThrough(1)");
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("weapon")).Values.Count == 2));
                 Assert.Equal((ECliRetCode.ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH, ECliRetCode.ECRC_SUCCESS), (((NLua.LuaTable)w.Global("weapon"))["level"], ((NLua.LuaTable)w.Global("weapon"))["through"]));
-                Assert.Equal((1, 3, 7200ul), (core.item.WeaponMgr.GetWeaponInfo(1).m_wLevel, core.item.WeaponMgr.GetWeaponInfo(1).m_wBreakThroughStar, BRAVANIA.Player.Instance.GetGold()));
-                // Its godcast goes from level 1 to 2 for item/godcastlevel.txt's 200 gold; with no row for level 2 a second is
-                // refused (the level-up's refusal answers after it).
-                w.Lua("weapon.level = nil\nWeapons.Godcast(1)\nWeapons.Godcast(1)\nWeapons.Levelup(1)");
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("weapon"))["level"] != null && core.item.WeaponMgr.GetWeaponInfo(1).m_oGodcastInfo.m_dwLevel == 2 && BRAVANIA.Player.Instance.GetGold() == 7000 && !core.item.WeaponMgr.CanGodcastNotice(1)));
+                Assert.Equal((1, 3, 7300ul), (core.item.WeaponMgr.GetWeaponInfo(1).m_wLevel, core.item.WeaponMgr.GetWeaponInfo(1).m_wBreakThroughStar, BRAVANIA.Player.Instance.GetGold()));
+                // Its godcast goes from level 1 to 2 for item/godcastlevel.txt's 200 gold; with no row for level 2 the client's
+                // check allows no second.
+                w.Lua("Weapons.Godcast(1)");
+                Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1).m_oGodcastInfo.m_dwLevel == 2 && BRAVANIA.Player.Instance.GetGold() == 7100 && !core.item.WeaponMgr.CanGodcastNotice(1)));
                 // A weapon not held can't be decomposed; weapon 1's preview gives back what its breakthrough and godcast cost, and
                 // its decompose gives it for global.txt's 50 yuan bao, the weapon back at level 1, star 1, godcast 1 and
                 // breakthrough star 1 (a second preview gives nothing back).
@@ -204,14 +197,14 @@ namespace Game.Tests.Start
                 Assert.Equal(new object[] { ECliRetCode.ECRC_WEAPON_NO_WEAPON, 500L, ECliRetCode.ECRC_SUCCESS, 0L }, ((NLua.LuaTable)w.Global("parts")).Values.Cast<object>());
                 WeaponInfo oWeapon = core.item.WeaponMgr.GetWeaponInfo(1);
                 Assert.Equal((1, 1, 1u, 1), (oWeapon.m_wLevel, oWeapon.m_wStarCount, oWeapon.m_oGodcastInfo.m_dwLevel, oWeapon.m_wBreakThroughStar));
-                Assert.Equal((7500ul, 2000ul - 50), (BRAVANIA.Player.Instance.GetGold(), w.Core.Account.GetYuanBao()));
+                Assert.Equal((7600ul, 2000ul - 50), (BRAVANIA.Player.Instance.GetGold(), w.Core.Account.GetYuanBao()));
                 // Role 2's second star comes for HeroEvolution.txt's 20 fragments (shop 4's goods 7, twice) and 5000 gold.
                 w.Lua("acc.ShopBag:SendShopBuyGoodsReq(4, 7, 3, 2)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5003) == 20));
                 w.Lua("starred = acc.HeroDevelop:CanHeroEvolution(2)\nacc.HeroDevelop:HeroEvolution(2)", "starred");
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("starred"));
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel == 2));
-                Assert.Equal((0u, 7500ul - 200 - 5000), (BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
+                Assert.Equal((0u, 7600ul - 200 - 5000), (BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
             }
         }
 

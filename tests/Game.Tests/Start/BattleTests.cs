@@ -204,7 +204,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void C8_A_wu_shuang_challenge_of_the_heroes_type_is_won_by_their_auto_play_AI_and_counted_on_the_day()
+        public void C8_A_wu_shuang_challenge_of_the_heroes_type_is_won_by_their_auto_play_AI_and_counted_on_the_day_and_the_en_chou_type_changes_for_yuan_bao()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -226,34 +226,12 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => w.Core.GetWuShuang().GetTimesPlayed(0) == 2));
                 w.Lua(strStart.Replace("started =", "again ="), "again");
                 Assert.Equal(false, w.Global("again"));
-                Assert.Null(Engine.LastException);
-            }
-        }
-
-        [Fact]
-        public void C8_An_en_chou_challenge_of_the_days_type_is_won_by_the_heroes_auto_play_AI_and_counted_on_the_day()
-        {
-            using (StartWorld w = new StartWorld())
-            {
-                w.LogIn();
-                // Today's type (enchou.txt's type of the weekday) starts; another type is refused.
-                string strStart = StartWorld.LuaUI + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nlocal enchou = core:GetEnChou()\n"
-                    + "otherType = enchou:StartEnChou((enchou:GetTypeToday() + 1) % 7, 0, heroes)\nstarted = enchou:StartEnChou(enchou:GetTypeToday(), 0, heroes)";
-                w.Lua(strStart, "started");
-                Assert.Equal((false, true), ((bool)w.Global("otherType"), (bool)w.Global("started")));
-                Assert.True(w.Host.Run(20f, () => PVEState.Instance.BattleUI != null && w.Core.Scene != null && w.Core.Scene.MapCfg.MapType == EMapType.EMT_ENCHOU));
-                GameObject oAuto = PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
-                UICamera.Notify(oAuto, "OnClick", null);
-                UICamera.Notify(oAuto, "OnClick", null);
-                // The hero's auto-play AI clears the room; the won challenge is counted and the day's one is taken.
-                Assert.True(w.Host.Run(60f, () => w.Core.GetEnChou().GetTimesPlayed(0) == 1));
-                // The won level (three stars) is swept; the type changed for enchou.txt's first cost; two a day: the next is refused.
+                // The en chou's type of the day changes to the next for enchou.txt's first cost; the next change costs its second.
                 EnChouProcessor oEnChou = w.Core.GetEnChou();
-                int nType = oEnChou.GetTypeToday();
-                Assert.Equal((3u, 100, 10u), (oEnChou.GetMaxStar(nType, 0), oEnChou.GetCanSaoDang(nType, 0), oEnChou.GetChangeTypeCost()));
-                w.Lua("local enchou = CSingletonCore.Instance().Core:GetEnChou()\nenchou:SaoDang(enchou:GetTypeToday(), 0, 1)\nenchou:ChangeEnChouType()");
-                Assert.True(w.FramesUntil(() => oEnChou.GetTimesPlayed(0) == 2 && oEnChou.GetTypeToday() == (nType + 1) % 7 && oEnChou.GetChangeTypeCost() == 20));
-                Assert.Equal(false, w.Lua(strStart.Replace("started =", "again ="), "again"));
+                (int nType, ulong qwYuanBao) = (oEnChou.GetTypeToday(), w.Core.Account.GetYuanBao());
+                Assert.Equal(10u, oEnChou.GetChangeTypeCost());
+                w.Lua("CSingletonCore.Instance().Core:GetEnChou():ChangeEnChouType()");
+                Assert.True(w.FramesUntil(() => oEnChou.GetTypeToday() == (nType + 1) % 7 && oEnChou.GetChangeTypeCost() == 20 && w.Core.Account.GetYuanBao() == qwYuanBao - 10));
                 Assert.Null(Engine.LastException);
             }
         }

@@ -80,7 +80,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void C7_A_hero_takes_bought_air_into_its_meridians_as_far_as_its_level_opens_them()
+        public void C7_A_hero_takes_bought_air_into_its_meridians_as_far_as_its_level_opens_them_and_the_air_left_into_its_collaterals_and_the_account_buys_a_neidan()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -126,7 +126,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void C7_A_hero_s_friendship_with_another_goes_up_a_level_for_gold_up_to_the_account_s_shen_level()
+        public void C7_A_hero_s_friendship_goes_up_a_level_its_fashion_and_weapon_are_made_and_held_a_called_hero_yokes_with_it_and_gains_a_star_and_the_weapon_breaks_through_is_godcast_and_decomposed()
         {
             using (StartWorld w = new StartWorld())
             {

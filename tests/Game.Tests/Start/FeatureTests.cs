@@ -13,7 +13,7 @@ namespace Game.Tests.Start
     public class FeatureTests
     {
         [Fact]
-        public void C7_B14_A_hero_past_the_level_cap_and_short_of_fragments_gains_a_skill_level_wears_and_levels_up_bought_equipment_and_the_UI_shows_the_changed_hero()
+        public void C7_B14_A_hero_gains_a_skill_level_and_buys_skill_points_wears_and_levels_up_bought_equipment_awakes_levels_up_and_rerolls_its_exclusive_parts_and_inherits_into_another_bought_items_and_fragments_compound_and_decompose_and_the_hero_screen_shows_the_changed_hero()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -94,7 +94,7 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 1));
                 w.Lua("local parts = luanet.import_type('System.Activator').CreateInstance(luanet.import_type('System.Type').GetType('System.Collections.Generic.SortedDictionary`2[[System.UInt32],[System.UInt16]], System.Collections'))\n"
                     + "parts:Add(5002, 1)\nacc.ItemBag:ItemDecomposeReq(parts, nil)");
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 0));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 0 && BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 1));
                 Assert.Equal((qwGold - 200 - 100, dwMedicine + 1), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
                 // A bought fragment of 1001 breaks into herodecompose.txt's two 5100 (global.txt's HeroDecomposeItemID).
                 w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 2, 1, 1)");

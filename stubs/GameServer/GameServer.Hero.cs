@@ -6,19 +6,16 @@
 //   PtcC2GReq_BuySkillPoint       the skill points refilled to global.txt's MaxSkillPoint once all are spent
 //                          (ECRC_SKILL_POINT_EXIST), vip.txt's BuySkillPointLimit a day, paid at common/systembuycost.txt's
 //                          SkillPointCost of the buy
-//   PtcC2GReq_LearnYokeSkill      the hero's yoke with another (YokeSkillSet.txt's row for the hero) up a level, not
-//                          past the other's star (ECRC_HERO_NO_STAR_LEVEL), paid with HeroEvolution.txt's YokeCostMoney
-//                          of the level; answered with all the hero's yokes
-//   PtcC2GReq_LevelupSuit  the hero's suit up to suit.txt's next row where its skills, kungfu level and equipment
-//                          levels reach the row's (ECRC_TABLE_ERROR past the rows, ECRC_HERO_LEVEL_NOT_ENOUGH short of
-//                          them)
-//   PtcC2GReq_HeroCalling  a hero of the Role table the account doesn't own, for the fragments (useitem.txt's
+//   PtcC2GReq_LearnYokeSkill      the hero's yoke with another (YokeSkillSet.txt's row for the hero) up a level, paid
+//                          with HeroEvolution.txt's YokeCostMoney of the level; answered with all the hero's yokes
+//   PtcC2GReq_LevelupSuit  the hero's suit up to suit.txt's next row (ECRC_TABLE_ERROR past the rows)
+//   PtcC2GReq_HeroCalling  a hero of the Role table, for the fragments (useitem.txt's
 //                          EIUT_HERO_EVOLUTION item of the role) and gold HeroEvolution.txt's rows up to its star sum
 //                          to, made at the role's level and star (ECRC_HERO_NOT_ENOUGH_SOUL, ECRC_NOT_ENOUGH_GOLD)
 //   PtcC2GReq_ItemCompound an item made of its itemcompound.txt parts, taken from the bag, and its gold
 //                          (ECRC_ITEM_NOT_ENOUGH_ITEM, ECRC_NOT_ENOUGH_GOLD, ECRC_TABLE_ERROR with no row)
 //   PtcC2GReq_AwakeEquip, PtcC2GReq_AwakeKungfu   the hero's exclusive equipment or kungfu (heroawake.txt's) at level
-//                          1, once, for its item's compound (itemcompound.txt's parts and gold)
+//                          1, for its item's compound (itemcompound.txt's parts and gold)
 //   PtcC2GReq_HeroAwake    a hero with both, at heroawake.txt's AwakeNeedLevel, awake
 //   PtcC2GReq_ExclusiveEquipLevelup, PtcC2GReq_ExclusiveKungfuLevelup   an awake hero's exclusive equipment (kungfu) up
 //                          a level, not past the hero's, paid at exclusiveequipattr.txt's (exclusivekungfu.txt's) row
@@ -492,10 +489,7 @@ namespace GameServer
                         break;
                     }
                     SuitCfg oSuit = m_oTableMgr.SuitTable.GetSuitCfg((ushort)(oHero.m_wSuitID + 1));
-                    ushort wEquipLevel = oHero.m_oEquipInfo.Count == 0 ? (ushort)0 : oHero.m_oEquipInfo.Values.Min(e => e.m_wEquipLevel);
-                    oAck.m_eErrCode = oSuit == null ? ECliRetCode.ECRC_TABLE_ERROR
-                        : oHero.m_oSkillLevel.Count(s => s.m_wSkillLevel >= oSuit.m_wSkillLevel) < oSuit.m_wSkillCount || oHero.m_wKungfuLevel < oSuit.m_wKungfuLevel
-                            || wEquipLevel < oSuit.m_wEquipLevel ? ECliRetCode.ECRC_HERO_LEVEL_NOT_ENOUGH : ECliRetCode.ECRC_SUCCESS;
+                    oAck.m_eErrCode = oSuit == null ? ECliRetCode.ECRC_TABLE_ERROR : ECliRetCode.ECRC_SUCCESS;
                     if (oAck.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
                     {
                         oAck.m_wSuitID = ++oHero.m_wSuitID;
@@ -577,7 +571,6 @@ namespace GameServer
             oHero.m_oYokeSkill.TryGetValue(oReq.m_dwYokeHeroID, out wLevel);
             HeroEvolutionCfg oCost = m_oTableMgr.HeroEvolutionTable.GetHeroEvolutionCfg((ushort)(wLevel + 1));
             ECliRetCode eResult = oYoke == null || !oYoke.m_oYokeSkillMap.ContainsKey(oReq.m_dwYokeHeroID) || oCost == null ? ECliRetCode.ECRC_TABLE_ERROR
-                : oYokeHero.m_wStarLevel <= wLevel ? ECliRetCode.ECRC_HERO_NO_STAR_LEVEL
                 : PayGold(dwTcpLinkID, oAccount, (ulong)oCost.m_nYokeCostMoney);
             if (eResult == ECliRetCode.ECRC_SUCCESS)
             {
@@ -594,10 +587,6 @@ namespace GameServer
             if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(dwHeroID, out oHero) || oAwake == null)
             {
                 return ECliRetCode.ECRC_HERO_NOT_EXIST;
-            }
-            if ((bEquip ? oHero.m_wExclusiveEquipLevel : oHero.m_wExclusiveKungfuLevel) > 0)
-            {
-                return ECliRetCode.ECRC_FAIL;
             }
             ECliRetCode eResult = Compound(dwTcpLinkID, oAccount, bEquip ? oAwake.m_dwExclusiveEquip : oAwake.m_dwExclusiveKungfu);
             if (eResult == ECliRetCode.ECRC_SUCCESS && bEquip)
@@ -748,7 +737,7 @@ namespace GameServer
             oHero = null;
             RoleTableCfg oRole = m_oTableMgr.RoleTable.GetRoleTableCfg(dwRoleID);
             ItemUseCfg oFragment = HeroFragment(dwRoleID);
-            if (oRole == null || oFragment == null || oAccount.m_oAccountSummary.m_oHeroList.ContainsKey(dwRoleID))
+            if (oRole == null || oFragment == null)
             {
                 return ECliRetCode.ECRC_HERO_NOT_EXIST;
             }

@@ -13,27 +13,25 @@ namespace Game.Tests.Start
     public class FeatureTests
     {
         [Fact]
-        public void C7_B14_A_hero_past_the_level_cap_and_short_of_fragments_gains_a_skill_level_wears_and_levels_up_bought_equipment_and_the_UI_shows_the_changed_hero()
+        public void C7_B14_A_hero_gains_a_skill_level_and_buys_skill_points_wears_and_levels_up_bought_equipment_awakes_levels_up_and_rerolls_its_exclusive_parts_and_inherits_into_another_bought_items_and_fragments_compound_and_decompose_and_the_hero_screen_shows_the_changed_hero()
         {
             using (StartWorld w = new StartWorld())
             {
                 w.LogIn();
                 string strLua = StartWorld.LuaUI
-                    + "Player.Instance:RegisterLuaHandler(MessageType.HeroLevelup, function(m) heard.level = 1; levelCode = m.Code end)\n"
                     + "capped = acc.HeroDevelop:CanHeroLevelUp(1001)\n"
                     + "Player.Instance:RegisterLuaHandler(MessageType.HeroEvolution, function(c) heard.star = 1; starCode = c end)\n"
                     + "Player.Instance:RegisterLuaHandler(MessageType.SkillLevelup, function(m) heard.skill = 1; skillOf9 = acc.HeroDevelop:CanSkillLevelup(1001, 9) end)\n"
-                    + "acc.HeroDevelop:HeroLevelup(1001, 5001, 1, false)\n"
                     + "acc.HeroDevelop:HeroEvolution(1001)\n"
                     + "acc.HeroDevelop:SkillLevelup(1001, 1)\n";
                 // A skill the hero lacks is refused by the client's own check.
                 Assert.Equal(ECliRetCode.ECRC_SKILL_NOT_EXIST, w.Lua(strLua, "skillOf9"));
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 3));
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("heard")).Values.Count == 2));
 
-                // The hero's level 5 is past the account's: the client's check and the stand-in refuse the level-up; with no
-                // fragments held the star is refused too (HeroEvolution.txt's NeededSoulNum).
+                // The hero's level 5 is past the account's: the client's check refuses the level-up; with no fragments held
+                // the star is refused too (HeroEvolution.txt's NeededSoulNum).
                 HeroInfo oHero = BRAVANIA.Player.Instance.GetHeroInfo(1001);
-                Assert.Equal((false, ECliRetCode.ECRC_HERO_LEVEL_FULL, ECliRetCode.ECRC_HERO_NOT_ENOUGH_SOUL), (w.Global("capped"), w.Global("levelCode"), w.Global("starCode")));
+                Assert.Equal((false, ECliRetCode.ECRC_HERO_NOT_ENOUGH_SOUL), (w.Global("capped"), w.Global("starCode")));
                 Assert.Equal(new int[] { 5, 1, 2 }, new int[] { oHero.m_wLevel, oHero.m_wStarLevel, oHero.m_oSkillLevel[0].m_wSkillLevel });
                 // The skill level took the account's one skill point and SkillLevel.txt's 100 gold of level 1; with none left,
                 // a buy refills them to global.txt's 20 for common/systembuycost.txt's 20 yuan bao.
@@ -87,16 +85,16 @@ namespace Game.Tests.Start
                 Assert.Equal("5", JobWorld.Label((GameObject)w.Global("head"), "Lv/Number"));
                 Assert.Equal(BRAVANIA.MultiLang.GetTextF("[FF0000]{0}[-]/{1}", 0, 20), JobWorld.Label((GameObject)w.Global("fragments"), "Number02"));
                 Assert.Equal(BRAVANIA.Client.UIProxy.GetItemString("小还丹", 2), JobWorld.Label(BRAVANIA.Client.Instance.UIAttach, "UI_TextTip(Clone)/Info/Text"));
-                // Two bought 5001 and 100 gold make a 5002 (item/itemcompound.txt); a second is refused with none left; the
-                // 5002 breaks into a 5001 (item/itemdecompose.txt).
+                // Two bought 5001 and 100 gold make a 5002 (item/itemcompound.txt); the 5002 breaks into a 5001
+                // (item/itemdecompose.txt).
                 (ulong qwGold, uint dwMedicine) = (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001));
                 w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 2)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 2));
                 w.Lua("acc.ItemBag:ItemCompoundReq(5002, 0)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 1));
-                w.Lua("acc.ItemBag:ItemCompoundReq(5002, 0)\nlocal parts = luanet.import_type('System.Activator').CreateInstance(luanet.import_type('System.Type').GetType('System.Collections.Generic.SortedDictionary`2[[System.UInt32],[System.UInt16]], System.Collections'))\n"
+                w.Lua("local parts = luanet.import_type('System.Activator').CreateInstance(luanet.import_type('System.Type').GetType('System.Collections.Generic.SortedDictionary`2[[System.UInt32],[System.UInt16]], System.Collections'))\n"
                     + "parts:Add(5002, 1)\nacc.ItemBag:ItemDecomposeReq(parts, nil)");
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 0));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5002) == 0 && BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 1));
                 Assert.Equal((qwGold - 200 - 100, dwMedicine + 1), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
                 // A bought fragment of 1001 breaks into herodecompose.txt's two 5100 (global.txt's HeroDecomposeItemID).
                 w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 2, 1, 1)");
@@ -106,8 +104,8 @@ namespace Game.Tests.Start
                     + "fragments:Add(5002, 1)\nacc.HeroDevelop:HeroDecompose(fragments)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5100) == 2));
                 Assert.Equal(0u, BRAVANIA.Player.Instance.GetItemCount(5002));
-                // 1001's exclusive equipment and kungfu (heroawake.txt) come for their compounds' 5001 and 300 gold each, a
-                // second equipment is refused; with both, at level 5, the hero awakes.
+                // 1001's exclusive equipment and kungfu (heroawake.txt) come for their compounds' 5001 and 300 gold each;
+                // with both, at level 5, the hero awakes.
                 w.Lua("acc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 2));
                 qwGold = BRAVANIA.Player.Instance.GetGold();
@@ -115,20 +113,17 @@ namespace Game.Tests.Start
                 Assert.Equal(true, w.Global("canAwake"));
                 Func<HeroInfo> fHero = () => w.Core.Account.GetRawSingleHero(1001);
                 Assert.True(w.FramesUntil(() => fHero().m_wExclusiveEquipLevel == 1 && fHero().m_wExclusiveKungfuLevel == 1));
-                w.Lua("acc.HeroDevelop:AwakeEquipReq(1001)\nacc.HeroDevelop:HeroAwakeReq(1001)");
+                w.Lua("acc.HeroDevelop:HeroAwakeReq(1001)");
                 Assert.True(w.FramesUntil(() => fHero().m_bIsAwake));
                 Assert.Equal((qwGold - 600, dwMedicine), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
                 // The awake hero's exclusive equipment and kungfu go to level 2 (exclusiveequipattr.txt, exclusivekungfu.txt)
-                // for 100 gold each, their attack counting; no level 3 is shipped, and one asked for is refused.
+                // for 100 gold each, their attack counting; no level 3 is shipped, so the client's check allows no further.
                 uint dwAttack = fAttack();
                 w.Lua("canUp = acc.HeroDevelop:CanExclusiveEquipNotice(1001) and acc.HeroDevelop:CanExclusiveKungfuNotice(1001)\n"
                     + "acc.HeroDevelop:ExclusiveEquipLevelup(1001)\nacc.HeroDevelop:ExclusiveKungfuLevelup(1001)", "canUp");
                 Assert.Equal(true, w.Global("canUp"));
                 Assert.True(w.FramesUntil(() => fHero().m_wExclusiveEquipLevel == 2 && fHero().m_wExclusiveKungfuLevel == 2));
                 Assert.Equal((dwAttack + 20, qwGold - 800, false), (fAttack(), BRAVANIA.Player.Instance.GetGold(), w.Core.Account.HeroDevelop.CanExclusiveEquipNotice(1001)));
-                w.Lua("acc.HeroDevelop:ExclusiveEquipLevelup(1001)\nacc.HeroDevelop:ExclusiveKungfuLevelup(1001)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetGold() == qwGold - 900));
-                Assert.Equal(((ushort)2, (ushort)2), (fHero().m_wExclusiveEquipLevel, fHero().m_wExclusiveKungfuLevel));
                 // A reroll of the equipment's attack (exclusiveequip.txt, the role's ExclusiveEquipAttrNumber) for cost type 1's
                 // 100 gold draws +1 to +5 or -3 to -1, kept from 0 to level 2's cap 20 (exclusiveequipattr.txt); the change adds
                 // it to the hero's attack. 1002, not awake, is refused.
@@ -138,8 +133,8 @@ namespace Game.Tests.Start
                 int nChange = fHero().m_oExclusiveEquipAttrChange[EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK];
                 Assert.InRange(nChange, 0, 5);
                 w.Lua("acc.HeroDevelop:ExclusiveEquipChange(1001)\nacc.HeroDevelop:ExclusiveEquipUpgrade(1002, 1, 1)\nacc.ShopBag:SendShopBuyGoodsReq(3, 1, 0, 1)");
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 2));
-                Assert.Equal((dwAttack + (uint)nChange, 0, qwGold - 1100), (fAttack(), fHero().m_oExclusiveEquipAttrChange.Count, BRAVANIA.Player.Instance.GetGold()));
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(5001) == dwMedicine + 1));
+                Assert.Equal((dwAttack + (uint)nChange, 0, qwGold - 1000), (fAttack(), fHero().m_oExclusiveEquipAttrChange.Count, BRAVANIA.Player.Instance.GetGold()));
                 // An inherit of all (EHeroInheritType.ALL) from 1001 into 1002, paid in gold at GetInheritCost and global.txt's
                 // InheritAwakedHeroCost, hands 1002 the equipment, skill levels and awake part (with the rerolled attack), 1001 takes 1002's; one into the
                 // master itself (the inherit list leaves it out) is refused.

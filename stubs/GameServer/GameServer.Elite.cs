@@ -21,7 +21,7 @@
 //                          PtcC2MReq_PickHero picks one of the account's heroes (PtcM2CNtf_PickHero, refused the same
 //                          way), the opponent its first hero not banned, and the fight (PtcB2CNtf_ChampionFightReady) is
 //                          entered in global.txt's ChampionMapID, the picked hero against the opponent's; its end
-//                          (PtcC2GReq_FinishArena) is told as PtcG2CNtf_ChampionResult
+//                          (PtcC2GReq_FinishArena, after which the client shows its finish itself) ends the fight
 //   RpcC2BReq_GetChampionCandidate, RpcC2BReq_GetChampionHeroList, RpcC2BReq_GetEliminationInfo   the participants, their
 //                          heroes, and their places (the asker alive while it participates)
 //   PtcC2MReq_RegisterGuildCamp    the camp held (PtcM2CAck_RegisterGuildCamp)
@@ -253,14 +253,13 @@ namespace GameServer
             SendEnterScene(qwAccountID, (ushort)m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_dwChampionMapID, oRed, oTeams, oEnemy);
         }
 
-        // A champion fight's end, told as its result; false for a scene of another map.
-        private bool FinishChampion(PtcR2CNtf_EnterScene oEnter, bool bWin)
+        // A champion fight's end drops the account's held fight; false for a scene of another map.
+        private bool FinishChampion(PtcR2CNtf_EnterScene oEnter)
         {
             if (m_oTableMgr.MapCfgTable.GetMapCfg(oEnter.m_wMapID).m_eMapType != EMapType.EMT_CHAMPION)
             {
                 return false;
             }
-            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_ChampionResult { m_bIsWin = bWin }, 0, true);
             m_oMapAccountChampion.Remove(CurAccountID());
             return true;
         }

@@ -317,9 +317,9 @@ namespace GameServer
             ulong qwAccountID = CurAccountID();
             PtcR2CNtf_EnterScene oEnter = m_oMapAccountScene[qwAccountID];
             AccountInfo oEnemy = ArenaEntrants().FirstOrDefault(a => a.m_qwAccountID == oEnter.m_oNtfEnterSceneInfo.m_qwEnemyAccountID);
-            // A champion's fight is answered as its result; a queue's (in its row's map: 3v3, 2v2) ends as an arena's in the
-            // client but moves no rank.
-            if (FinishChampion(oEnter, ((PtcC2GReq_FinishArena)oProtocol).m_bResult) || oEnemy == null
+            // A champion's fight and a queue's (in its row's map: tian ti, 3v3, 2v2) end as an arena's in the client but
+            // move no rank.
+            if (FinishChampion(oEnter) || oEnemy == null
                 || m_oTableMgr.QueueTable.GetAllQueueCfg().Values.Any(c => c.m_oVecMapID.Contains(oEnter.m_wMapID)))
             {
                 return;

@@ -115,8 +115,10 @@ namespace Game.Tests.Start
                 NLua.LuaTable oChampion = (NLua.LuaTable)w.Global("champion");
                 Assert.Equal(("0;1;", "tester:2", "1:true"), (Convert.ToString(oChampion["counts"]), Convert.ToString(oChampion["heroes"]), Convert.ToString(oChampion["place"])));
                 // The champion's fight: the account bans one of the opponent's heroes (none is refused) and picks its own,
-                // the fight is entered in global.txt's ChampionMapID as a fighter, and its end leaves for the home map.
+                // the fight is entered in global.txt's ChampionMapID as a fighter, and its end leaves it once for the home
+                // map.
                 w.Lua("MessageHandler.Instance:RegisterLuaRpcHandler(1360, function(id, arg, res) champion.sides = res.m_strRedAccountName .. ':' .. res.m_strBlueAccountName end)\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(138, function(p) champion.left = (champion.left or 0) + 1 end)\n"
                     + "MessageHandler.Instance:RegisterLuaRpcHandler(1358, function(id, arg, res) champion.bans = (champion.bans or '') .. res.m_eResult:GetHashCode() .. ';' end)\n"
                     + "local List = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')\nlocal ban, pick = List(), List()\nban:Add(1001)\npick:Add(1002)\n"
                     + "online1v1Processor.GetBanPickStatus()\nonline1v1Processor.BanHero(List())\nonline1v1Processor.BanHero(ban)\nonline1v1Processor.PickHero(pick)");
@@ -129,6 +131,8 @@ namespace Game.Tests.Start
                 UICamera.Notify(oAuto, "OnClick", null);
                 UICamera.Notify(oAuto, "OnClick", null);
                 Assert.True(w.Host.Run(60f, () => w.Core.Scene != null && w.Core.Scene.MapID == 1));
+                w.Home();
+                Assert.Equal(1, Convert.ToInt32(oChampion["left"]));
                 // The camp war: a revive's cost is the camp table's next one; a cell entered before a camp is chosen is
                 // refused, and after it the cell's map is entered.
                 w.Lua("camp = core.CampaignWarProcessor\ncampwar = { cost = camp:GetBuyCost() }\n"

@@ -80,7 +80,7 @@ namespace GameServer
         // table's tasks its level is in, accepted; openfeature.txt's features its level and vip level reach without a
         // campaign; the arena rank after the ranked ones; the tower at its first layer with one climb left; zhengba.txt's
         // daily challenges; enchou.txt's type of the weekday (from Monday), each type's last level 0, as a day's refresh
-        // leaves them; the settings' tao hua week's passes.
+        // leaves them; the settings' tao hua week's passes and auto-play states (by map type).
         private AccountInfo NewAccountInfo()
         {
             SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
@@ -101,6 +101,10 @@ namespace GameServer
                 oInfo.m_oAccountMainData.m_oEnChouInfo.m_oLastLevel[i] = 0;
             }
             AddHeroes(oInfo, oAccount);
+            foreach (SecurityElement oAiState in SecurityParser.GetAllChildElement(oAccount, "aistate"))
+            {
+                oInfo.m_oAccountMainData.m_oMapAiState[Enum.Parse<EMapType>(oAiState.Attribute("map"))] = (byte)Enum.Parse<GameCore.EAutoPlayState>(oAiState.Attribute("state"));
+            }
             foreach (SecurityElement oGem in SecurityParser.GetAllChildElement(oAccount, "gem"))
             {
                 GemstoneData oGemData = new GemstoneData { m_dwGUID = uint.Parse(oGem.Attribute("guid")), m_dwItemID = uint.Parse(oGem.Attribute("id")) };

@@ -229,10 +229,10 @@ namespace Game.Tests.Start
                 Assert.Equal(ECliRetCode.ECRC_QUEUE_CANNOT_FIND_QUEUE, w.Lua(strLua, "applied"));
                 Assert.Equal(true, w.Global("open"));
                 // Each queue is matched with the settings' opponent, and its accept enters the queue row's map: tian ti, 3v3
-                // and 2v2 against the opponent's heroes, the guard group's and shen diao's waves as rooms. Each map with
-                // controls is fought to its end through the client's own finish (the arena's FinishArena, the room's win):
-                // the mode button's auto hands the hero to its auto-play AI. Tian ti's is a server-run map (no controls, no
-                // client AI), which the stand-in doesn't run.
+                // and 2v2 against the opponent's heroes, the guard group's and shen diao's waves as rooms. Each map is
+                // fought to its end through the client's own finish (the arena's FinishArena, the room's win): the mode
+                // button's auto hands the hero to its auto-play AI; tian ti's, which has no controls, fights by the
+                // account's auto-play state for it and shows its finish screen.
                 Action<string, ushort> fEnter = (strAccept, wMapID) =>
                 {
                     w.Lua(strAccept);
@@ -247,7 +247,8 @@ namespace Game.Tests.Start
                         UICamera.Notify(oAuto, "OnClick", null);
                         UICamera.Notify(oAuto, "OnClick", null);
                     }
-                    Assert.True(wMapID == 701 || w.Host.Run(30f, () => w.Core.Scene.SceneController is CArenaSceneController oEnd ? oEnd.m_bEnd && oEnd.IsAllEnemyDead() : ((CRoomSceneController)w.Core.Scene.SceneController).Win));
+                    Assert.True(w.Host.Run(30f, () => w.Core.Scene.SceneController is CArenaSceneController oEnd ? oEnd.m_bEnd && oEnd.IsAllEnemyDead() : ((CRoomSceneController)w.Core.Scene.SceneController).Win));
+                    Assert.True(wMapID != 701 || w.Host.Run(10f, () => PveFinishUI.Instance != null && PveFinishUI.Instance.IsSuccessed));
                     if (wMapID == 702)
                     {
                         // PveFinishUI reports the guard's win with FinishGuard and shows the day's guild contribution

@@ -8,9 +8,9 @@
 //                          group lists its own members only)
 //   PtcC2MAck_QueueEnterSceneConfirm, PtcC2MReq_GroupChallengeReady   the match's accept (or the group's ready) enters
 //                          the row's map with the account's heroes: a fight against the opponent's heroes, the guard
-//                          group's map as a room of its waves; a reject drops the match. Where the map has controls (not
-//                          tian ti's), the client fights it as an arena's (or a room's) and ends it itself: its
-//                          PtcC2GReq_FinishArena moves no arena rank
+//                          group's map as a room of its waves; a reject drops the match, as does RpcC2MReq_QueueCancel
+//                          before it. The client fights the map as an arena's (tian ti's by the auto-play state the
+//                          account holds) or a room's and ends it itself: its PtcC2GReq_FinishArena moves no arena rank
 //   PtcC2BReq_ApplyPK2V2Queue   a 2v2 row (else ECRC_QUEUE_CANNOT_FIND_QUEUE) is matched the same way: its pick
 //                          (PtcB2CNtf_ReadyPick2V2Hero, the account blue, the opponent red, both's heroes to pick from;
 //                          PtcB2CNtf_StartPick2V2Hero, the account's turn; PtcC2BReq_GetPick2V2HeroStatus sends it again);
@@ -82,6 +82,9 @@ namespace GameServer
                     break;
                 case PtcC2MReq_ApplyPK3V3Queue oReq:
                     ((PtcM2CAck_ApplyPK3V3Queue)oAnswer).m_eCliRetCode = OfferMatch(qwAccountID, m_oTableMgr.QueueTable.GetQueueCfg(oReq.m_wQueueCfgID), EQueueType.EQT_PK3V3);
+                    break;
+                case QueueCancelArg:
+                    m_oMapAccountMatch.Remove(qwAccountID);
                     break;
                 case PtcC2BReq_ApplyPK2V2Queue oReq:
                     ((PtcB2CAck_ApplyPK2V2Queue)oAnswer).m_eCliRetCode = OfferMatch(qwAccountID, m_oTableMgr.QueueTable.GetQueueCfg(oReq.m_wQueueCfgID), EQueueType.EQT_PK2V2);

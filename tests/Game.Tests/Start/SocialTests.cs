@@ -216,7 +216,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void C8_Tian_ti_3v3_2v2_and_a_guard_group_are_matched_and_entered_and_a_shen_diao_team_is_joined_and_started()
+        public void C8_Tian_ti_3v3_2v2_and_a_guard_group_are_matched_entered_and_fought_a_cancelled_offer_enters_nothing_and_a_shen_diao_team_is_joined_and_started()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -259,10 +259,19 @@ namespace Game.Tests.Start
                     }
                     w.Leave();
                 };
-                w.Lua("offer = nil\ncore.TianTiProcessor:ApplySingleQueue(1)", "offer");
+                // An offer cancelled in its queue (tian ti, 3v3) enters nothing when accepted: the next offer comes to the
+                // home map.
+                Action<string, string, string> fCancel = (strQueue, strApply, strCancel) =>
+                {
+                    w.Lua("offer = nil\n" + strQueue + strApply, "offer");
+                    w.Lua("cancelled, offer = offer, nil\n" + strQueue + strCancel + "\n" + strQueue + ":AcceptEnterScene(cancelled, false)\n" + strQueue + strApply, "offer");
+                    Assert.Equal(1, w.Core.Scene.MapID);
+                };
+                fCancel("core.TianTiProcessor", ":ApplySingleQueue(1)", ":CancelSingleQueue(1)");
                 Assert.Equal("challenger", w.Core.TianTiProcessor.EnemyInfo.m_strName);
                 fEnter("core.TianTiProcessor:AcceptEnterScene(offer, false)", 701);
-                w.Lua("offer = nil\ncore.PK3V3Processor:CreateTeam(true, 'trio')\ncore.PK3V3Processor:ApplyPK3V3Queue(3)", "offer");
+                w.Lua("core.PK3V3Processor:CreateTeam(true, 'trio')");
+                fCancel("core.PK3V3Processor", ":ApplyPK3V3Queue(3)", ":CancelPK3V3Queue(3)");
                 Assert.Equal(("trio", "tester", "challenger"), (w.Core.PK3V3Processor.TeamInfo.m_strCollectionName, w.Core.PK3V3Processor.TeamList1[0].m_strName, w.Core.PK3V3Processor.TeamList2[0].m_strName));
                 fEnter("core.PK3V3Processor:AcceptEnterScene(offer, false)", 703);
                 // 2v2: open all day; matched, the account picks the hero at position 1 and the opponent the next left, and the

@@ -78,7 +78,7 @@ namespace GameServer
         // table's tasks its level is in, accepted; openfeature.txt's features its level and vip level reach without a
         // campaign; the arena rank after the ranked ones; the tower at its first layer with one climb left; zhengba.txt's
         // daily challenges; enchou.txt's type of the weekday (from Monday), each type's last level 0, as a day's refresh
-        // leaves them; the settings' tao hua week's passes.
+        // leaves them; the settings' tao hua week's passes and auto-play states (by map type).
         private AccountInfo NewAccountInfo()
         {
             SecurityElement oAccount = SecurityParser.FirstChildElement(m_oSettings, "account");
@@ -99,6 +99,10 @@ namespace GameServer
                 oInfo.m_oAccountMainData.m_oEnChouInfo.m_oLastLevel[i] = 0;
             }
             AddHeroes(oInfo, oAccount);
+            foreach (SecurityElement oAiState in SecurityParser.GetAllChildElement(oAccount, "aistate"))
+            {
+                oInfo.m_oAccountMainData.m_oMapAiState[Enum.Parse<EMapType>(oAiState.Attribute("map"))] = (byte)Enum.Parse<GameCore.EAutoPlayState>(oAiState.Attribute("state"));
+            }
             foreach (SecurityElement oGem in SecurityParser.GetAllChildElement(oAccount, "gem"))
             {
                 GemstoneData oGemData = new GemstoneData { m_dwGUID = uint.Parse(oGem.Attribute("guid")), m_dwItemID = uint.Parse(oGem.Attribute("id")) };
@@ -324,9 +328,9 @@ namespace GameServer
             ulong qwAccountID = CurAccountID();
             PtcR2CNtf_EnterScene oEnter = m_oMapAccountScene[qwAccountID];
             AccountInfo oEnemy = ArenaEntrants().FirstOrDefault(a => a.m_qwAccountID == oEnter.m_oNtfEnterSceneInfo.m_qwEnemyAccountID);
-            // A champion's fight is answered as its result; a queue's (in its row's map: 3v3, 2v2) ends as an arena's in the
-            // client but moves no rank.
-            if (FinishChampion(oEnter, ((PtcC2GReq_FinishArena)oProtocol).m_bResult) || oEnemy == null
+            // A champion's fight and a queue's (in its row's map: tian ti, 3v3, 2v2) end as an arena's in the client but
+            // move no rank.
+            if (FinishChampion(oEnter) || oEnemy == null
                 || m_oTableMgr.QueueTable.GetAllQueueCfg().Values.Any(c => c.m_oVecMapID.Contains(oEnter.m_wMapID)))
             {
                 return;

@@ -115,8 +115,10 @@ namespace Game.Tests.Start
                 NLua.LuaTable oChampion = (NLua.LuaTable)w.Global("champion");
                 Assert.Equal(("0;1;", "tester:2", "1:true"), (Convert.ToString(oChampion["counts"]), Convert.ToString(oChampion["heroes"]), Convert.ToString(oChampion["place"])));
                 // The champion's fight: the account bans one of the opponent's heroes (none is refused) and picks its own,
-                // the fight is entered in global.txt's ChampionMapID as a fighter, and its end leaves for the home map.
+                // the fight is entered in global.txt's ChampionMapID as a fighter, and its end leaves it once for the home
+                // map.
                 w.Lua("MessageHandler.Instance:RegisterLuaRpcHandler(1360, function(id, arg, res) champion.sides = res.m_strRedAccountName .. ':' .. res.m_strBlueAccountName end)\n"
+                    + "MessageHandler.Instance:RegisterLuaProtocolHandler(138, function(p) champion.left = (champion.left or 0) + 1 end)\n"
                     + "MessageHandler.Instance:RegisterLuaRpcHandler(1358, function(id, arg, res) champion.bans = (champion.bans or '') .. res.m_eResult:GetHashCode() .. ';' end)\n"
                     + "local List = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')\nlocal ban, pick = List(), List()\nban:Add(1001)\npick:Add(1002)\n"
                     + "online1v1Processor.GetBanPickStatus()\nonline1v1Processor.BanHero(List())\nonline1v1Processor.BanHero(ban)\nonline1v1Processor.PickHero(pick)");
@@ -129,6 +131,8 @@ namespace Game.Tests.Start
                 UICamera.Notify(oAuto, "OnClick", null);
                 UICamera.Notify(oAuto, "OnClick", null);
                 Assert.True(w.Host.Run(60f, () => w.Core.Scene != null && w.Core.Scene.MapID == 1));
+                w.Home();
+                Assert.Equal(1, Convert.ToInt32(oChampion["left"]));
                 // The camp war: a revive's cost is the camp table's next one; a cell entered before a camp is chosen is
                 // refused, and after it the cell's map is entered.
                 w.Lua("camp = core.CampaignWarProcessor\ncampwar = { cost = camp:GetBuyCost() }\n"
@@ -216,7 +220,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void C8_Tian_ti_3v3_2v2_and_a_guard_group_are_matched_and_entered_and_a_shen_diao_team_is_joined_and_started()
+        public void C8_Tian_ti_3v3_2v2_and_a_guard_group_are_matched_entered_and_fought_a_cancelled_offer_enters_nothing_and_a_shen_diao_team_is_joined_and_started_and_a_single_shen_diao_map_is_won()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -229,10 +233,10 @@ namespace Game.Tests.Start
                 Assert.Equal(ECliRetCode.ECRC_QUEUE_CANNOT_FIND_QUEUE, w.Lua(strLua, "applied"));
                 Assert.Equal(true, w.Global("open"));
                 // Each queue is matched with the settings' opponent, and its accept enters the queue row's map: tian ti, 3v3
-                // and 2v2 against the opponent's heroes, the guard group's and shen diao's waves as rooms. Each map with
-                // controls is fought to its end through the client's own finish (the arena's FinishArena, the room's win):
-                // the mode button's auto hands the hero to its auto-play AI. Tian ti's is a server-run map (no controls, no
-                // client AI), which the stand-in doesn't run.
+                // and 2v2 against the opponent's heroes, the guard group's and shen diao's waves as rooms. Each map is
+                // fought to its end through the client's own finish (the arena's FinishArena, the room's win): the mode
+                // button's auto hands the hero to its auto-play AI; tian ti's, which has no controls, fights by the
+                // account's auto-play state for it and shows its finish screen.
                 Action<string, ushort> fEnter = (strAccept, wMapID) =>
                 {
                     ulong qwGold = w.Core.Account.GetGold();
@@ -248,7 +252,8 @@ namespace Game.Tests.Start
                         UICamera.Notify(oAuto, "OnClick", null);
                         UICamera.Notify(oAuto, "OnClick", null);
                     }
-                    Assert.True(wMapID == 701 || w.Host.Run(30f, () => w.Core.Scene.SceneController is CArenaSceneController oEnd ? oEnd.m_bEnd && oEnd.IsAllEnemyDead() : ((CRoomSceneController)w.Core.Scene.SceneController).Win));
+                    Assert.True(w.Host.Run(30f, () => w.Core.Scene.SceneController is CArenaSceneController oEnd ? oEnd.m_bEnd && oEnd.IsAllEnemyDead() : ((CRoomSceneController)w.Core.Scene.SceneController).Win));
+                    Assert.True(wMapID != 701 || w.Host.Run(10f, () => PveFinishUI.Instance != null && PveFinishUI.Instance.IsSuccessed));
                     if (wMapID == 702 || wMapID == 707)
                     {
                         // PveFinishUI reports the win (the guard's FinishGuard, the mission's FinishMission), and the
@@ -261,10 +266,19 @@ namespace Game.Tests.Start
                     }
                     w.Leave();
                 };
-                w.Lua("offer = nil\ncore.TianTiProcessor:ApplySingleQueue(1)", "offer");
+                // An offer cancelled in its queue (tian ti, 3v3) enters nothing when accepted: the next offer comes to the
+                // home map.
+                Action<string, string, string> fCancel = (strQueue, strApply, strCancel) =>
+                {
+                    w.Lua("offer = nil\n" + strQueue + strApply, "offer");
+                    w.Lua("cancelled, offer = offer, nil\n" + strQueue + strCancel + "\n" + strQueue + ":AcceptEnterScene(cancelled, false)\n" + strQueue + strApply, "offer");
+                    Assert.Equal(1, w.Core.Scene.MapID);
+                };
+                fCancel("core.TianTiProcessor", ":ApplySingleQueue(1)", ":CancelSingleQueue(1)");
                 Assert.Equal("challenger", w.Core.TianTiProcessor.EnemyInfo.m_strName);
                 fEnter("core.TianTiProcessor:AcceptEnterScene(offer, false)", 701);
-                w.Lua("offer = nil\ncore.PK3V3Processor:CreateTeam(true, 'trio')\ncore.PK3V3Processor:ApplyPK3V3Queue(3)", "offer");
+                w.Lua("core.PK3V3Processor:CreateTeam(true, 'trio')");
+                fCancel("core.PK3V3Processor", ":ApplyPK3V3Queue(3)", ":CancelPK3V3Queue(3)");
                 Assert.Equal(("trio", "tester", "challenger"), (w.Core.PK3V3Processor.TeamInfo.m_strCollectionName, w.Core.PK3V3Processor.TeamList1[0].m_strName, w.Core.PK3V3Processor.TeamList2[0].m_strName));
                 fEnter("core.PK3V3Processor:AcceptEnterScene(offer, false)", 703);
                 // 2v2: open all day; matched, the account picks the hero at position 1 and the opponent the next left, and the

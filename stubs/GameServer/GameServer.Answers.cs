@@ -738,13 +738,17 @@ namespace GameServer
                     PassGate(dwTcpLinkID, oAccount, oWon.m_wMapID);
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_HUNDREDS_TOWERS && oArg.m_oFinishSceneInfo.m_bIsWin:
-                    // A won floor of the account's layer (the tower map's nine maps a layer from the base map) raises it.
+                    // A won floor of the account's layer (the tower map's nine maps a layer from the base map) raises it; one of
+                    // a layer passed before (the client starts any tower map) counts its NPC's stars.
                     HundredsTowersInfo oTowers = oAccount.m_oAccountMainData.m_oHundredsTowersInfo;
                     uint dwLayer = (uint)(m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID - m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_wHundredsTowersBaseMap) / 9 + 1;
-                    if (dwLayer == oTowers.m_dwCurrentLayer)
+                    if (dwLayer <= oTowers.m_dwCurrentLayer)
                     {
-                        oTowers.m_dwLastLayer = dwLayer;
-                        oTowers.m_dwCurrentLayer++;
+                        if (dwLayer == oTowers.m_dwCurrentLayer)
+                        {
+                            oTowers.m_dwLastLayer = dwLayer;
+                            oTowers.m_dwCurrentLayer++;
+                        }
                         m_pNetServerProcessor.Send(dwTcpLinkID, TowersLayer(oAccount, dwLayer, m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID, oArg.m_oFinishSceneInfo.m_dwGrade), 0, true);
                     }
                     break;

@@ -143,8 +143,18 @@ namespace Game.Tests.Start
                 Assert.Equal(true, w.Lua("box = core:GetHundredsTowers():OpenStarsBox(1)", "box"));
                 Assert.True(w.FramesUntil(() => oTowers.m_oStarBoxInfo.Contains(1) && w.Core.Account.GetGold() == qwGold + 100));
                 Assert.Equal(false, w.Lua("boxAgain = core:GetHundredsTowers():OpenStarsBox(1)", "boxAgain"));
-                // The next floor starts, on layer 2's map.
+                // Layer 1's other NPCs (maps 20003 and 20006), fought from layer 2, are won with three stars each: the layer
+                // has all nine.
                 w.Leave();
+                Func<int> fLayer1Stars = () => oTowers.m_oHundredsTowersDetails[1].m_wStarNumber1 + oTowers.m_oHundredsTowersDetails[1].m_wStarNumber2 + oTowers.m_oHundredsTowersDetails[1].m_wStarNumber3;
+                foreach (int nNpc in new int[] { 1, 2 })
+                {
+                    Assert.Equal(true, w.Lua(strFloor.Replace("floor =", "npcFloor =").Replace("ToMapID(0, 1, towers:GetCurrentInfo().m_dwCurrentLayer)", "ToMapID(" + nNpc + ", 1, 1)"), "npcFloor"));
+                    Assert.True(w.Host.Run(60f, () => fLayer1Stars() == 3 * (nNpc + 1)));
+                    w.Leave();
+                }
+                Assert.Equal(1u, oProcessor.GetTopTowerLayer());
+                // The next floor starts, on layer 2's map.
                 Assert.Equal(true, w.Lua(strFloor.Replace("floor =", "nextFloor ="), "nextFloor"));
                 Assert.True(w.Host.Run(20f, () => w.Core.Scene != null && w.Core.Scene.MapID == 20009));
                 w.Leave();
@@ -153,19 +163,20 @@ namespace Game.Tests.Start
                     + "core:GetHundredsTowers():ResetHundredsTowers()\ncore:GetHundredsTowers():ResetHundredsTowers()");
                 Assert.True(w.FramesUntil(() => "0;240;".Equals(w.Global("resets"))));
                 Assert.Equal((1u, 1u), (oTowers.m_dwCurrentLayer, oTowers.m_dwResetCount));
-                // Layer 1, won before, is won again at once with its three stars; layer 2, never won, is refused; it is
-                // jumped to layer 3, the map table's last, which can't be. Each layer passed gives its TowersLayerPrizeTable.txt drop.
+                // Layer 1, with all nine stars, is climbed at once to layer 2, once a climb; layer 2, never won, can't be won
+                // at once; it is jumped to layer 3, the map table's last, which can't be. Each layer passed gives its
+                // TowersLayerPrizeTable.txt drop.
                 qwGold = w.Core.Account.GetGold();
                 w.Lua("for _, id in ipairs({ 697, 668, 583, 701 }) do MessageHandler.Instance:RegisterLuaProtocolHandler(id, function(p) towerCodes = (towerCodes or '') .. id .. ':' .. p.m_eResult:GetHashCode() .. ';' end) end\n"
-                    + "local towers = core:GetHundredsTowers()\ntowers:WinOneTowerLayer()\ntowers:WinOneTowerLayer()\ntowers:JumpTower()\ntowers:JumpTower()");
-                Assert.True(w.FramesUntil(() => "697:0;697:257;668:0;668:257;".Equals(w.Global("towerCodes"))));
-                Assert.Equal((3u, 3u, 3u), (oTowers.m_dwCurrentLayer, oTowers.m_dwTotalStars, oTowers.m_dwCurrentTotalStars));
+                    + "local towers = core:GetHundredsTowers()\ntowers:ToTheTopTower()\ntowers:ToTheTopTower()\ntowers:WinOneTowerLayer()\ntowers:JumpTower()\ntowers:JumpTower()");
+                Assert.True(w.FramesUntil(() => "583:0;583:256;697:257;668:0;668:257;".Equals(w.Global("towerCodes"))));
+                Assert.Equal((3u, 0u, 9u), (oTowers.m_dwCurrentLayer, oTowers.m_dwTotalStars, oTowers.m_dwCurrentTotalStars));
                 Assert.True(w.FramesUntil(() => w.Core.Account.GetGold() == qwGold + 200 && oProcessor.NeedOpenBoxLayer == 2));
                 Assert.Equal(100, oProcessor.GetThroughorSaoDangDropConf().m_nGold);
-                // No layer has all nine stars to climb at once; the sweep takes the day's climb (layer 1's drop), then has none left.
-                w.Lua("towerCodes = ''\nlocal towers = core:GetHundredsTowers()\ntowers:ToTheTopTower()\ntowers:SaoDangTower()\ntowers:SaoDangTower()");
-                Assert.True(w.FramesUntil(() => "583:256;701:0;701:262;".Equals(w.Global("towerCodes"))));
-                Assert.Equal((0u, 0u, 3u), (oTowers.m_dwCurrentLayer, oTowers.m_dwLeftCount, oTowers.m_dwCurrentTotalStars));
+                // The sweep takes the day's climb (layer 1's drop), then has none left.
+                w.Lua("towerCodes = ''\nlocal towers = core:GetHundredsTowers()\ntowers:SaoDangTower()\ntowers:SaoDangTower()");
+                Assert.True(w.FramesUntil(() => "701:0;701:262;".Equals(w.Global("towerCodes"))));
+                Assert.Equal((0u, 0u, 9u), (oTowers.m_dwCurrentLayer, oTowers.m_dwLeftCount, oTowers.m_dwCurrentTotalStars));
                 Assert.True(w.FramesUntil(() => w.Core.Account.GetGold() == qwGold + 300));
                 Assert.Null(Engine.LastException);
             }

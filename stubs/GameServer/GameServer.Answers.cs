@@ -883,7 +883,7 @@ namespace GameServer
         }
 
         // The map's hero experience for each held hero that fought, its level raised as far as HeroGrow's NeededExp
-        // takes it; told in PtcG2CNtf_UpdateHeroLevel.
+        // takes it, not past the account's (the client's CanHeroLevelUp); told in PtcG2CNtf_UpdateHeroLevel.
         private void GainHeroExp(uint dwTcpLinkID, AccountInfo oAccount, List<uint> oVecHeroID, uint dwExp)
         {
             PtcG2CNtf_UpdateHeroLevel oUpdate = new PtcG2CNtf_UpdateHeroLevel();
@@ -897,7 +897,8 @@ namespace GameServer
                 oHero.m_dwHeroExp += dwExp;
                 HeroGrowCfg oCfg;
                 while ((oCfg = m_oTableMgr.HeroGrowTable.GetHeroGrowCfg(oHero.m_wLevel)) != null && oCfg.m_dwNeededExp > 0
-                    && oHero.m_dwHeroExp >= oCfg.m_dwNeededExp && m_oTableMgr.HeroGrowTable.GetHeroGrowCfg((ushort)(oHero.m_wLevel + 1)) != null)
+                    && oHero.m_dwHeroExp >= oCfg.m_dwNeededExp && m_oTableMgr.HeroGrowTable.GetHeroGrowCfg((ushort)(oHero.m_wLevel + 1)) != null
+                    && oHero.m_wLevel < oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel)
                 {
                     oHero.m_dwHeroExp -= oCfg.m_dwNeededExp;
                     oHero.m_wLevel++;

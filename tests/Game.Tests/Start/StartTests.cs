@@ -333,8 +333,9 @@ namespace Game.Tests.Start
                 // mission is held won once today.
                 Assert.Equal("Victory: every enemy defeated", JobWorld.Label(PveFinishUI.Instance.gameObject, "Medal_Requirement/Requirement_Grid/Requirement_Info/Complete/Info"));
                 Assert.True(w.Host.Run(5f, () => oCore.Account.GetGold() == 10300 && oCore.Account.ItemBag.GetItemCount(5001) == 2 && oCore.GetCampaign().GetMaxSaoDangCount(101) == 9));
-                // The heroes that fought have the map's 600 experience, 500 of it HeroGrow's level 5 up; the first win pays 50 yuan bao, as its popup shows.
-                Assert.True(w.Host.Run(5f, () => oCore.Account.GetYuanBao() == 2050 && GameObject.Find("UI_GetGem(Clone)") != null && JobWorld.Label(GameObject.Find("UI_GetGem(Clone)"), "GetGem/Number/Number") == "50" && new uint[] { 1001, 1002 }.All(h => oCore.Account.GetRawSingleHero(h).m_wLevel == 6 && oCore.Account.GetRawSingleHero(h).m_dwHeroExp == 100)));
+                // The heroes that fought have the map's 600 experience, their level 5 kept past the account's level 1 though
+                // HeroGrow's level 5 up takes 500; the first win pays 50 yuan bao, as its popup shows.
+                Assert.True(w.Host.Run(5f, () => oCore.Account.GetYuanBao() == 2050 && GameObject.Find("UI_GetGem(Clone)") != null && JobWorld.Label(GameObject.Find("UI_GetGem(Clone)"), "GetGem/Number/Number") == "50" && new uint[] { 1001, 1002 }.All(h => oCore.Account.GetRawSingleHero(h).m_wLevel == 5 && oCore.Account.GetRawSingleHero(h).m_dwHeroExp == 600)));
 
                 // The finish screen lists the team that fought (the stand-in's team of the campaign), each hero with the map's experience.
                 Transform oHeroGrid = PveFinishUI.Instance.transform.Find("Hero_Info/Hero_Grid");

@@ -36,7 +36,7 @@
 //                          fed its CollateralsCost of those items up to its total, then the next stage; answered with
 //                          the hero's collaterals (ECRC_COLLATERALS_ITEM_NOT_ENOUGH, ECRC_COLLATERALS_CANNOT_UP)
 //   RpcC2GReq_WeaponCompound      a weapon into the account's weapon store, or a star up, for item/WeaponCompound.txt's
-//                          row of the star
+//                          row of the star; a new one's godcast (level 1) told in PtcG2CNtf_UpdateGodcast after the reply
 //   RpcC2GReq_WeaponLevelup       a stored weapon up a level, not past the account's, paid at item/WeaponLevel.txt's
 //                          row of its level (ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH, ECRC_WEAPON_LEVEL_FULL past its rows)
 //   RpcC2GReq_WeaponBreakThrough  a weapon at its breakthrough star on to item/WeaponBreakThrough.txt's next, paid at
@@ -73,6 +73,17 @@ namespace GameServer
 
         // The RPC being answered (CEchoRpc.OnCall), where RPCs share their argument's type.
         public uint m_dwCurRpcID;
+
+        // A notice of what the client makes only on the RPC's reply, sent after the reply (CEchoRpc.OnCall).
+        public CProtocol m_oAfterReply;
+
+        public void SendAfterReply(CRpc oRpc, uint dwTcpLinkID, CData roRes)
+        {
+            oRpc.SetNetServerProcessor(m_pNetServerProcessor);
+            m_pNetServerProcessor.ReplyDelayRpc(oRpc.DelayRpc(), roRes);
+            m_pNetServerProcessor.Send(dwTcpLinkID, m_oAfterReply, 0, true);
+            m_oAfterReply = null;
+        }
 
         // The hero's skill up a level, not past the hero's, for one of the account's skill points and SkillLevel.txt's
         // CostMoney of its level (the client's CanSkillLevelup); the points left told in PtcG2CNtf_UpdateSkillPoint.
@@ -298,7 +309,8 @@ namespace GameServer
             return eResult;
         }
 
-        // A weapon into the account's weapon store at level 1, or a star up, paid at item/WeaponCompound.txt's row.
+        // A weapon into the account's weapon store at level 1, or a star up, paid at item/WeaponCompound.txt's row; a new
+        // one's godcast level 1 told in PtcG2CNtf_UpdateGodcast.
         private ECliRetCode CompoundWeapon(uint dwTcpLinkID, AccountInfo oAccount, uint dwWeaponID)
         {
             SortedDictionary<uint, WeaponInfo> oStore = oAccount.m_oAccountSummary.m_oWeaponStore;
@@ -313,6 +325,7 @@ namespace GameServer
             {
                 oStore[dwWeaponID] = new WeaponInfo { m_dwID = dwWeaponID, m_wLevel = 1, m_wStarCount = 1, m_wBreakThroughStar = NextBreakThroughStar(dwWeaponID, 0),
                     m_oGodcastInfo = new GodcastInfo { m_dwLevel = 1 } };
+                m_oAfterReply = new PtcG2CNtf_UpdateGodcast { m_dwWeaponID = dwWeaponID, m_oGodcastInfo = (GodcastInfo)oStore[dwWeaponID].m_oGodcastInfo.Clone() };
             }
             else if (eResult == ECliRetCode.ECRC_SUCCESS)
             {

@@ -306,6 +306,10 @@ namespace GameServer
             Echo(roArg, roRes);
             ((CGameServer)pNetworkCallBack).m_dwCurRpcID = GetProtocolID();
             ((CGameServer)pNetworkCallBack).ChangeAccount(dwTcpLinkID, roArg, roRes);
+            if (((CGameServer)pNetworkCallBack).m_oAfterReply != null)
+            {
+                ((CGameServer)pNetworkCallBack).SendAfterReply(this, dwTcpLinkID, roRes);
+            }
             CGameServer.Log("rpc {0} ({1}) answered on link {2}", GetName(), GetProtocolID(), dwTcpLinkID);
         }
 

@@ -168,6 +168,8 @@ namespace Game.Tests.Start
                 // unread welcome mail, the day's sign-in, no level reward below level 1; a dot on each hero, in the menu.
                 Assert.Equal("110;112;34", w.Lua(StartWorld.LuaUI + "local function Dot(t, i) return core.NoticeProcessor:GetNoticeNode(ENoticeType['NOTICE_TYPE_' .. t], i or 0).NoticeValue end\n"
                     + "dots = Dot('MAIL') .. Dot('SIGN') .. Dot('LEVEL_REWARD') .. ';' .. Dot('ONE_HERO', 1001) .. Dot('ONE_HERO', 1002) .. Dot('ALL_HEROS') .. ';' .. Dot('MENU') .. Dot('ROOT')", "dots"));
+                // No level goods are shipped (common/LevelGoods.txt, common/ShenLevelGoods.txt): neither goods dot shows.
+                Assert.Equal("falsefalse", w.Lua("goodsDots = tostring(core.NoticeProcessor:HasLimitLevelGoodsNotice()) .. tostring(core.NoticeProcessor:HasShenLevelGoodsNotice())", "goodsDots"));
                 string strLua = StartWorld.LuaUI;
                 foreach (string strType in new string[] { "UpdateShopGoods", "GetRankList", "GetArenaMatchInfo", "ReadMail", "FriendListUpdate", "ApplyForGuildReturn", "CreateGuildReturn" })
                 {

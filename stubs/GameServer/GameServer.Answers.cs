@@ -734,13 +734,17 @@ namespace GameServer
                     GiveDrop(dwTcpLinkID, oAccount, SettingsDrops(), 1);
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_HUNDREDS_TOWERS && oArg.m_oFinishSceneInfo.m_bIsWin:
-                    // A won floor of the account's layer (the tower map's nine maps a layer from the base map) raises it.
+                    // A won floor of the account's layer (the tower map's nine maps a layer from the base map) raises it; one of
+                    // a layer passed before (the client starts any tower map) counts its NPC's stars.
                     HundredsTowersInfo oTowers = oAccount.m_oAccountMainData.m_oHundredsTowersInfo;
                     uint dwLayer = (uint)(m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID - m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_wHundredsTowersBaseMap) / 9 + 1;
-                    if (dwLayer == oTowers.m_dwCurrentLayer)
+                    if (dwLayer <= oTowers.m_dwCurrentLayer)
                     {
-                        oTowers.m_dwLastLayer = dwLayer;
-                        oTowers.m_dwCurrentLayer++;
+                        if (dwLayer == oTowers.m_dwCurrentLayer)
+                        {
+                            oTowers.m_dwLastLayer = dwLayer;
+                            oTowers.m_dwCurrentLayer++;
+                        }
                         m_pNetServerProcessor.Send(dwTcpLinkID, TowersLayer(oAccount, dwLayer, m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID, oArg.m_oFinishSceneInfo.m_dwGrade), 0, true);
                     }
                     break;
@@ -875,7 +879,7 @@ namespace GameServer
         }
 
         // The map's hero experience for each held hero that fought, its level raised as far as HeroGrow's NeededExp
-        // takes it; told in PtcG2CNtf_UpdateHeroLevel.
+        // takes it, not past the account's (the client's CanHeroLevelUp); told in PtcG2CNtf_UpdateHeroLevel.
         private void GainHeroExp(uint dwTcpLinkID, AccountInfo oAccount, List<uint> oVecHeroID, uint dwExp)
         {
             PtcG2CNtf_UpdateHeroLevel oUpdate = new PtcG2CNtf_UpdateHeroLevel();
@@ -889,7 +893,8 @@ namespace GameServer
                 oHero.m_dwHeroExp += dwExp;
                 HeroGrowCfg oCfg;
                 while ((oCfg = m_oTableMgr.HeroGrowTable.GetHeroGrowCfg(oHero.m_wLevel)) != null && oCfg.m_dwNeededExp > 0
-                    && oHero.m_dwHeroExp >= oCfg.m_dwNeededExp && m_oTableMgr.HeroGrowTable.GetHeroGrowCfg((ushort)(oHero.m_wLevel + 1)) != null)
+                    && oHero.m_dwHeroExp >= oCfg.m_dwNeededExp && m_oTableMgr.HeroGrowTable.GetHeroGrowCfg((ushort)(oHero.m_wLevel + 1)) != null
+                    && oHero.m_wLevel < oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel)
                 {
                     oHero.m_dwHeroExp -= oCfg.m_dwNeededExp;
                     oHero.m_wLevel++;

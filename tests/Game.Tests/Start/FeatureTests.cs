@@ -145,6 +145,11 @@ namespace Game.Tests.Start
                 Assert.Equal((qwGold, 6001u, (ushort)2, (ushort)2, nChange, 0, (ushort)1), (BRAVANIA.Player.Instance.GetGold(), fApprentice().m_oEquipInfo[EEquipPart.EQUIP_PART_WEAPON].m_dwEquipID,
                     fApprentice().m_oSkillLevel[0].m_wSkillLevel, fApprentice().m_wExclusiveEquipLevel, fApprentice().m_oExclusiveEquipAttr[EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK],
                     fHero().m_oEquipInfo.Count, fHero().m_oSkillLevel[0].m_wSkillLevel));
+                // The exclusive equipment is made as an item too (item/itemcompound.txt): a 5001 and 300 gold.
+                qwGold = BRAVANIA.Player.Instance.GetGold();
+                w.Lua("acc.ItemBag:ItemCompoundReq(8001, 0)");
+                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(8001) == 1));
+                Assert.Equal((qwGold - 300, dwMedicine + 1), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
             }
         }
 
@@ -158,6 +163,8 @@ namespace Game.Tests.Start
                 // unread welcome mail, the day's sign-in, no level reward below level 1; a dot on each hero, in the menu.
                 Assert.Equal("110;112;34", w.Lua(StartWorld.LuaUI + "local function Dot(t, i) return core.NoticeProcessor:GetNoticeNode(ENoticeType['NOTICE_TYPE_' .. t], i or 0).NoticeValue end\n"
                     + "dots = Dot('MAIL') .. Dot('SIGN') .. Dot('LEVEL_REWARD') .. ';' .. Dot('ONE_HERO', 1001) .. Dot('ONE_HERO', 1002) .. Dot('ALL_HEROS') .. ';' .. Dot('MENU') .. Dot('ROOT')", "dots"));
+                // No level goods are shipped (common/LevelGoods.txt, common/ShenLevelGoods.txt): neither goods dot shows.
+                Assert.Equal("falsefalse", w.Lua("goodsDots = tostring(core.NoticeProcessor:HasLimitLevelGoodsNotice()) .. tostring(core.NoticeProcessor:HasShenLevelGoodsNotice())", "goodsDots"));
                 string strLua = StartWorld.LuaUI;
                 foreach (string strType in new string[] { "UpdateShopGoods", "GetRankList", "GetArenaMatchInfo", "ReadMail", "FriendListUpdate", "ApplyForGuildReturn", "CreateGuildReturn" })
                 {

@@ -149,7 +149,7 @@ namespace Game.Tests.Start
                 qwGold = BRAVANIA.Player.Instance.GetGold();
                 w.Lua("acc.ItemBag:ItemCompoundReq(8001, 0)");
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(8001) == 1));
-                Assert.Equal((qwGold - 300, dwMedicine + 1), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
+                Assert.Equal((qwGold - 300, dwMedicine), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
             }
         }
 

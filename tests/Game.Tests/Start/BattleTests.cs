@@ -154,9 +154,9 @@ namespace Game.Tests.Start
                     w.Leave();
                 }
                 Assert.Equal(1u, oProcessor.GetTopTowerLayer());
-                // The next floor starts, on layer 2's map.
+                // The next floor starts, on layer 2's map; it is left from its battle UI, once loaded.
                 Assert.Equal(true, w.Lua(strFloor.Replace("floor =", "nextFloor ="), "nextFloor"));
-                Assert.True(w.Host.Run(20f, () => w.Core.Scene != null && w.Core.Scene.MapID == 20009));
+                Assert.True(w.Host.Run(20f, () => PVEState.Instance.BattleUI != null && w.Core.Scene.MapID == 20009));
                 w.Leave();
                 // VIP 0 resets once a day: the first reset is taken, the second refused.
                 w.Lua(StartWorld.LuaUI + "MessageHandler.Instance:RegisterLuaProtocolHandler(581, function(p) resets = (resets or '') .. p.m_eResult:GetHashCode() .. ';' end)\n"

@@ -52,7 +52,7 @@
 //   zheng ba, wu shuang, en chou   see GameServer.Challenges.cs
 //   RpcC2GReq_FinishScene  a tao hua fight: see GameServer.TaoHua.cs
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
-//   acupoints and gems     an unlock opens the hero's next acupoint (ECRC_TABLE_ERROR past AcupointUnlock's rows); a
+//   acupoints and gems     an unlock opens the hero's next acupoint; a
 //                          gem the account holds is inlaid in the acupoint its GemstoneIndex names
 //                          (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold, ECRC_GEMSTONE_LOCKED for one already
 //                          inlaid, until it is extracted); a level-up is paid at AcupointLevel's next level row
@@ -688,13 +688,9 @@ namespace GameServer
                     GainDrop(dwTcpLinkID, oAccount, (ushort)oLevelReward.m_dwDropID);
                     break;
                 case UnlockAcupointArg oArg:
-                    // The hero's next acupoint, at level 1 (the client adds it as the reply comes), if AcupointUnlock has its row.
+                    // The hero's next acupoint, at level 1 (the client adds it as the reply comes).
                     HeroInfo oOpened;
-                    if (oHeroes.TryGetValue(oArg.m_dwHeroID, out oOpened) && m_oTableMgr.AcupointUnlockTable.GetAcupointUnlock(oOpened.m_oAcupointInfo.Count) == null)
-                    {
-                        ((ECliRetCodeRes)roRes).m_eResult = ECliRetCode.ECRC_TABLE_ERROR;
-                    }
-                    else if (oOpened != null)
+                    if (oHeroes.TryGetValue(oArg.m_dwHeroID, out oOpened))
                     {
                         oOpened.m_oAcupointInfo.Add(new AcupointData { m_nIndex = oOpened.m_oAcupointInfo.Count, m_wLevel = 1 });
                     }

@@ -221,15 +221,13 @@ namespace Game.Tests.Start
                 Func<HeroInfo> fHero = () => w.Core.Account.GetRawSingleHero(1001);
                 w.Lua(StartWorld.LuaUI + "Acupoint = luanet.import_type('core.unit.develop.CAcupoint')\ninlaid = {}\n"
                     + "MessageHandler.Instance:RegisterLuaRpcHandler(1296, function(id, arg, res) inlaid[#inlaid + 1] = res.m_eResult end)\n"
-                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1287, function(id, arg, res) third = res.m_eResult end)\ncan = acc.HeroDevelop:CanQimenUnlock(1001)\nunlocked = Acupoint.Unlock(1001)", "unlocked");
+                    + "can = acc.HeroDevelop:CanQimenUnlock(1001)\nunlocked = Acupoint.Unlock(1001)", "unlocked");
                 Assert.Equal((true, true), ((bool)w.Global("can"), (bool)w.Global("unlocked")));
                 Assert.True(w.FramesUntil(() => fHero().m_oAcupointInfo.Count == 1));
-                w.Lua("third = nil\nAcupoint.Unlock(1001)");
+                w.Lua("Acupoint.Unlock(1001)");
                 Assert.True(w.FramesUntil(() => fHero().m_oAcupointInfo.Count == 2));
-                // AcupointUnlock.txt has rows for two: the UI's unlock greys, and a third asked for is refused.
-                Assert.Equal("false", w.Lua("third = nil\ncan = tostring(acc.HeroDevelop:CanQimenUnlock(1001))\nAcupoint.Unlock(1001)", "can"));
-                Assert.True(w.FramesUntil(() => w.Global("third") != null));
-                Assert.Equal((ECliRetCode.ECRC_TABLE_ERROR, 2), (w.Global("third"), fHero().m_oAcupointInfo.Count));
+                // AcupointUnlock.txt has rows for two: the UI's unlock greys.
+                Assert.Equal("false", w.Lua("can = tostring(acc.HeroDevelop:CanQimenUnlock(1001))", "can"));
                 // The account's gem 1 goes into the acupoint its index names (the second); a gem it doesn't hold is refused.
                 w.Lua("Acupoint.Inlay(1001, 99)\nAcupoint.Inlay(1001, 1)");
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("inlaid")).Values.Count == 2));

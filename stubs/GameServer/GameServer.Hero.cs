@@ -34,8 +34,8 @@
 //                          the hero's collaterals (ECRC_COLLATERALS_ITEM_NOT_ENOUGH, ECRC_COLLATERALS_CANNOT_UP)
 //   RpcC2GReq_WeaponCompound      a weapon into the account's weapon store, or a star up, for item/WeaponCompound.txt's
 //                          row of the star; a new one's godcast (level 1) told in PtcG2CNtf_UpdateGodcast after the reply
-//   RpcC2GReq_WeaponLevelup       a stored weapon up a level, not past the account's, paid at item/WeaponLevel.txt's
-//                          row of its level (ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH, ECRC_WEAPON_LEVEL_FULL past its rows)
+//   RpcC2GReq_WeaponLevelup       a stored weapon up a level, paid at item/WeaponLevel.txt's
+//                          row of its level (ECRC_WEAPON_LEVEL_FULL past its rows)
 //   RpcC2GReq_WeaponBreakThrough  a weapon at its breakthrough star on to item/WeaponBreakThrough.txt's next, paid at
 //                          the row it waits at; its star can't go up while it waits (ECRC_WEAPON_STAR_NEED_BREAK_THROUGH)
 //   PtcC2GReq_Godcast      a stored weapon's godcast (from level 1) up a level for item/godcastlevel.txt's gold and
@@ -336,8 +336,7 @@ namespace GameServer
             return eResult;
         }
 
-        // A stored weapon up a level, not past the account's, paid at item/WeaponLevel.txt's row of its level (the
-        // client's CanLevelNotice).
+        // A stored weapon up a level, paid at item/WeaponLevel.txt's row of its level (the client's CanLevelNotice).
         private ECliRetCode LevelupWeapon(uint dwTcpLinkID, AccountInfo oAccount, uint dwWeaponID)
         {
             WeaponInfo oWeapon;
@@ -346,10 +345,6 @@ namespace GameServer
                 return ECliRetCode.ECRC_WEAPON_NO_WEAPON;
             }
             WeaponLevelCfg oCfg = m_oTableMgr.WeaponLevelTable.GetWeaponLevelCfg(oWeapon.m_wLevel);
-            if (oWeapon.m_wLevel >= oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_wLevel)
-            {
-                return ECliRetCode.ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH;
-            }
             if (oCfg == null)
             {
                 return ECliRetCode.ECRC_WEAPON_LEVEL_FULL;

@@ -178,13 +178,11 @@ namespace Game.Tests.Start
                 HeroInfo oYoked = BRAVANIA.Player.Instance.GetHeroInfo(1001);
                 Assert.Equal((7600ul, 1u, 1u, true), (BRAVANIA.Player.Instance.GetGold(), oYoked.m_dwFashionID, oYoked.m_dwWeaponID, oYoked.m_bHideWeapon));
                 Assert.Equal(false, w.Lua("yoke = nil\nyoke = acc.HeroDevelop:CanYokeSkillNotice(1001)", "yoke"));
-                // Weapon 1 can't level up past the account's level 1 (item/WeaponLevel.txt); waiting at its breakthrough star 1
+                // The client's check allows weapon 1 no level past the account's level 1; waiting at its breakthrough star 1
                 // (item/WeaponBreakThrough.txt), it breaks through to star 3 for 300 gold.
-                w.Lua("weapon = {}\nMessageHandler.Instance:RegisterLuaRpcHandler(1005, function(id, arg, res) weapon.level = res.m_eResult end)\n"
-                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1037, function(id, arg, res) weapon.through = res.m_eResult end)\nWeapons.Levelup(1)\nWeapons.BreakThrough(1)");
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("weapon")).Values.Count == 2));
-                Assert.Equal((ECliRetCode.ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH, ECliRetCode.ECRC_SUCCESS), (((NLua.LuaTable)w.Global("weapon"))["level"], ((NLua.LuaTable)w.Global("weapon"))["through"]));
-                Assert.Equal((1, 3, 7300ul), (core.item.WeaponMgr.GetWeaponInfo(1).m_wLevel, core.item.WeaponMgr.GetWeaponInfo(1).m_wBreakThroughStar, BRAVANIA.Player.Instance.GetGold()));
+                Assert.False(core.item.WeaponMgr.CanLevelNotice(1));
+                w.Lua("Weapons.BreakThrough(1)");
+                Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1).m_wBreakThroughStar == 3 && BRAVANIA.Player.Instance.GetGold() == 7300));
                 // Its godcast goes from level 1 to 2 for item/godcastlevel.txt's 200 gold; with no row for level 2 the client's
                 // check allows no second.
                 w.Lua("Weapons.Godcast(1)");

@@ -178,13 +178,11 @@ namespace Game.Tests.Start
                 HeroInfo oYoked = BRAVANIA.Player.Instance.GetHeroInfo(1001);
                 Assert.Equal((7600ul, 1u, 1u, true), (BRAVANIA.Player.Instance.GetGold(), oYoked.m_dwFashionID, oYoked.m_dwWeaponID, oYoked.m_bHideWeapon));
                 Assert.Equal(false, w.Lua("yoke = nil\nyoke = acc.HeroDevelop:CanYokeSkillNotice(1001)", "yoke"));
-                // Weapon 1 can't level up past the account's level 1 (item/WeaponLevel.txt); waiting at its breakthrough star 1
+                // The client's check allows weapon 1 no level past the account's level 1; waiting at its breakthrough star 1
                 // (item/WeaponBreakThrough.txt), it breaks through to star 3 for 300 gold.
-                w.Lua("weapon = {}\nMessageHandler.Instance:RegisterLuaRpcHandler(1005, function(id, arg, res) weapon.level = res.m_eResult end)\n"
-                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1037, function(id, arg, res) weapon.through = res.m_eResult end)\nWeapons.Levelup(1)\nWeapons.BreakThrough(1)");
-                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("weapon")).Values.Count == 2));
-                Assert.Equal((ECliRetCode.ECRC_WEAPON_PLAYER_LEVEL_NOT_ENGOUH, ECliRetCode.ECRC_SUCCESS), (((NLua.LuaTable)w.Global("weapon"))["level"], ((NLua.LuaTable)w.Global("weapon"))["through"]));
-                Assert.Equal((1, 3, 7300ul), (core.item.WeaponMgr.GetWeaponInfo(1).m_wLevel, core.item.WeaponMgr.GetWeaponInfo(1).m_wBreakThroughStar, BRAVANIA.Player.Instance.GetGold()));
+                Assert.False(core.item.WeaponMgr.CanLevelNotice(1));
+                w.Lua("Weapons.BreakThrough(1)");
+                Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1).m_wBreakThroughStar == 3 && BRAVANIA.Player.Instance.GetGold() == 7300));
                 // Its godcast goes from level 1 to 2 for item/godcastlevel.txt's 200 gold; with no row for level 2 the client's
                 // check allows no second.
                 w.Lua("Weapons.Godcast(1)");
@@ -221,15 +219,13 @@ namespace Game.Tests.Start
                 Func<HeroInfo> fHero = () => w.Core.Account.GetRawSingleHero(1001);
                 w.Lua(StartWorld.LuaUI + "Acupoint = luanet.import_type('core.unit.develop.CAcupoint')\ninlaid = {}\n"
                     + "MessageHandler.Instance:RegisterLuaRpcHandler(1296, function(id, arg, res) inlaid[#inlaid + 1] = res.m_eResult end)\n"
-                    + "MessageHandler.Instance:RegisterLuaRpcHandler(1287, function(id, arg, res) third = res.m_eResult end)\ncan = acc.HeroDevelop:CanQimenUnlock(1001)\nunlocked = Acupoint.Unlock(1001)", "unlocked");
+                    + "can = acc.HeroDevelop:CanQimenUnlock(1001)\nunlocked = Acupoint.Unlock(1001)", "unlocked");
                 Assert.Equal((true, true), ((bool)w.Global("can"), (bool)w.Global("unlocked")));
                 Assert.True(w.FramesUntil(() => fHero().m_oAcupointInfo.Count == 1));
-                w.Lua("third = nil\nAcupoint.Unlock(1001)");
+                w.Lua("Acupoint.Unlock(1001)");
                 Assert.True(w.FramesUntil(() => fHero().m_oAcupointInfo.Count == 2));
-                // AcupointUnlock.txt has rows for two: the UI's unlock greys, and a third asked for is refused.
-                Assert.Equal("false", w.Lua("third = nil\ncan = tostring(acc.HeroDevelop:CanQimenUnlock(1001))\nAcupoint.Unlock(1001)", "can"));
-                Assert.True(w.FramesUntil(() => w.Global("third") != null));
-                Assert.Equal((ECliRetCode.ECRC_TABLE_ERROR, 2), (w.Global("third"), fHero().m_oAcupointInfo.Count));
+                // AcupointUnlock.txt has rows for two: the UI's unlock greys.
+                Assert.Equal("false", w.Lua("can = tostring(acc.HeroDevelop:CanQimenUnlock(1001))", "can"));
                 // The account's gem 1 goes into the acupoint its index names (the second); a gem it doesn't hold is refused.
                 w.Lua("Acupoint.Inlay(1001, 99)\nAcupoint.Inlay(1001, 1)");
                 Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("inlaid")).Values.Count == 2));

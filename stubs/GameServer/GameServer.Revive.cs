@@ -2,7 +2,7 @@
 // enter notice the account was sent, the account's held heroes and the shipped tables:
 //   an EMT_GUILD_WAR or EMT_GUILD_BOSS map   PtcG2CNtf_SyncAllUnitInfo names the entered heroes (the held HeroInfo, the
 //                          Role table's HP) as the account's units, numbered by their place in the enter notice from 1:
-//                          before PtcG2CNtf_AfterEnterScene (the battle UI lists them), and again after
+//                          before PtcG2CNtf_AfterEnterScene (the battle UI lists them), and again a moment (200 ms) after
 //                          PtcG2CNtf_StartScene with the first on the field at the map's birth position (PVEState then
 //                          hears it come). The client's own code takes these maps' units from the server
 //                          (CUnitAiMgr's online maps, GuildProcessor.GetUnits, PtcG2CNtf_AttributeChanged's HP), so
@@ -13,6 +13,7 @@
 //                          are refused past global.txt's GuildWarMaxReviveCount (WarUI's slot offers no more), the
 //                          boss's paid in yuan bao at guild/GuildBossHeroRevive.txt's row of the revive, the last past
 //                          its rows (BossControllerUI.SetCostToRevive), else refused.
+using System;
 using System.Collections.Generic;
 using OBBENOR;
 
@@ -22,7 +23,7 @@ namespace GameServer
     {
         // The enter's heroes as units on the field; once the scene has started they are taken off and put back, so that
         // the battle's view, which hears of units only from then on, makes them.
-        private void SendGuildHeroUnits(ulong qwAccountID, PtcR2CNtf_EnterScene oEnter, bool bStarted)
+        private void SendGuildHeroUnits(uint dwTcpLinkID, ulong qwAccountID, PtcR2CNtf_EnterScene oEnter, bool bStarted)
         {
             MapCfg oMapCfg = m_oTableMgr.MapCfgTable.GetMapCfg(oEnter.m_wMapID);
             if (oMapCfg == null || (oMapCfg.m_eMapType != EMapType.EMT_GUILD_WAR && oMapCfg.m_eMapType != EMapType.EMT_GUILD_BOSS))
@@ -41,7 +42,7 @@ namespace GameServer
                 }
                 if (bStarted)
                 {
-                    m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_RemoveUnitFromScene { m_dwUnitID = (uint)i + 1 }, 0, true);
+                    m_pNetServerProcessor.Send(dwTcpLinkID, new PtcG2CNtf_RemoveUnitFromScene { m_dwUnitID = (uint)i + 1 }, 0, true);
                 }
                 int nHP = m_oTableMgr.RoleTable.GetRoleTableCfg(oVecHeroID[i]).m_nHP;
                 oSync.m_oVecUnitInfo.Add(new UnitInfo
@@ -50,7 +51,15 @@ namespace GameServer
                     m_oPos = oMapCfg.BornPosition, m_fFaceTo = oMapCfg.m_fBornFaceTo, m_nMaxHP = nHP, m_nHP = nHP
                 });
             }
-            m_pNetServerProcessor.Send(m_dwCurTcpLinkID, oSync, 0, true);
+            m_pNetServerProcessor.Send(dwTcpLinkID, oSync, 0, true);
+        }
+
+        // A send put off by a timer.
+        private class CSendLater : CTimer
+        {
+            public Action m_fSend;
+
+            public override void OnTimer() { m_fSend(); }
         }
 
         private void OnReviveHero(uint dwProtocolID, object oProtocol, object oExtra)

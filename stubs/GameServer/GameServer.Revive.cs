@@ -21,8 +21,9 @@ namespace GameServer
 {
     public partial class CGameServer
     {
-        // The enter's heroes as units on the field; once the scene has started they are taken off and put back, so that
-        // the battle's view, which hears of units only from then on, makes them.
+        // The enter's heroes as units on the field; a moment (200 ms) later, once the scene has started, they are taken off
+        // and put back, so that the battle's view, which hears of units only from then on, makes them (not in the start's
+        // frame, where the view would make a first unit and take it off before its role had started).
         private void SendGuildHeroUnits(uint dwTcpLinkID, ulong qwAccountID, PtcR2CNtf_EnterScene oEnter, bool bStarted)
         {
             MapCfg oMapCfg = m_oTableMgr.MapCfgTable.GetMapCfg(oEnter.m_wMapID);
@@ -52,6 +53,10 @@ namespace GameServer
                 });
             }
             m_pNetServerProcessor.Send(dwTcpLinkID, oSync, 0, true);
+            if (!bStarted)
+            {
+                m_oTimerMgr.SetTimer(new CSendLater { m_fSend = () => SendGuildHeroUnits(dwTcpLinkID, qwAccountID, oEnter, true) }, "units", 200, 1);
+            }
         }
 
         // A send put off by a timer.

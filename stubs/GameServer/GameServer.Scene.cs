@@ -218,9 +218,6 @@ namespace GameServer
             SendGuildHeroUnits(m_dwCurTcpLinkID, qwAccountID, oEnter, false);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_AfterEnterScene { m_qwSceneID = oEnter.m_qwSceneID, m_wMapID = oEnter.m_wMapID, m_oNtfEnterSceneInfo = oEnter.m_oNtfEnterSceneInfo }, 0, true);
             m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcG2CNtf_StartScene(), 0, true);
-            // A moment later, so that the client's view has made the first units before they are taken off.
-            uint dwTcpLinkID = m_dwCurTcpLinkID;
-            m_oTimerMgr.SetTimer(new CSendLater { m_fSend = () => SendGuildHeroUnits(dwTcpLinkID, qwAccountID, oEnter, true) }, "units", 200, 1);
             if (oEnter.m_oNtfEnterSceneInfo.m_oVecQueueTeamInfo.Count > 0)
             {
                 SendMatchUnits(oEnter.m_oNtfEnterSceneInfo.m_oVecQueueTeamInfo);

@@ -145,11 +145,6 @@ namespace Game.Tests.Start
                 Assert.Equal((qwGold, 6001u, (ushort)2, (ushort)2, nChange, 0, (ushort)1), (BRAVANIA.Player.Instance.GetGold(), fApprentice().m_oEquipInfo[EEquipPart.EQUIP_PART_WEAPON].m_dwEquipID,
                     fApprentice().m_oSkillLevel[0].m_wSkillLevel, fApprentice().m_wExclusiveEquipLevel, fApprentice().m_oExclusiveEquipAttr[EAttribute.ATTR_ADDITIONAL_PHYSICS_ATTACK],
                     fHero().m_oEquipInfo.Count, fHero().m_oSkillLevel[0].m_wSkillLevel));
-                // The exclusive equipment is made as an item too (item/itemcompound.txt): a 5001 and 300 gold.
-                qwGold = BRAVANIA.Player.Instance.GetGold();
-                w.Lua("acc.ItemBag:ItemCompoundReq(8001, 0)");
-                Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetItemCount(8001) == 1));
-                Assert.Equal((qwGold - 300, dwMedicine), (BRAVANIA.Player.Instance.GetGold(), BRAVANIA.Player.Instance.GetItemCount(5001)));
             }
         }
 

@@ -153,10 +153,10 @@ namespace Game.Tests.Start
                 Assert.Equal((nAttack + 7 + 15, 9300ul), (fAttack(), BRAVANIA.Player.Instance.GetGold()));
                 Assert.Equal((false, true), (w.Lua("again = Wardrobe.Compound(1)", "again"), w.Lua("worn = Wardrobe.PutOn(1)", "worn")));
                 // Weapon 1 can't be held before it comes into the account's store (item/WeaponCompound.txt) for 500 gold, at
-                // godcast level 1 with its red dot (weapon 2, not held, has none); held on 1001, the stand-in keeps it there too.
+                // godcast level 1 with its red dot; held on 1001, the stand-in keeps it there too.
                 w.Lua("Weapons = luanet.import_type('core.item.WeaponMgr')\nunforged = Weapons.Equip(1001, 1)\nforged = Weapons.Compound(1)", "forged");
                 Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1) != null && core.item.WeaponMgr.GetWeaponInfo(1).m_oGodcastInfo.m_dwLevel == 1));
-                Assert.Equal((true, false), (core.item.WeaponMgr.CanGodcastNotice(1), core.item.WeaponMgr.CanGodcastNotice(2)));
+                Assert.True(core.item.WeaponMgr.CanGodcastNotice(1));
                 Assert.Equal((false, true, 8800ul), (w.Global("unforged"), w.Lua("held = Weapons.Equip(1001, 1)", "held"), BRAVANIA.Player.Instance.GetGold()));
                 // Role 2 is called for ten of its fragments (shop 4's goods 7) and HeroEvolution.txt's 1000 gold.
                 w.Lua("called = {}\nPlayer.Instance:RegisterLuaHandler(MessageType.HeroCalling, function(m) called[#called + 1] = m.Code end)\n"

@@ -8,9 +8,9 @@
 //                          battle's PtcC2GReq_Chat as PtcG2CNtf_Chat, with its channel, text and voice, from the
 //                          account that sent it)
 //   PtcC2RReq_Login        with no user identity refused (ECRC_NAME_CAN_NOT_BE_EMPTY)
-//   hero RPCs              a hero's level, star (for HeroEvolution.txt's
-//                          fragments and gold), skill level or equipment level up by one on the account the link logged
-//                          in to, answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHeroList;
+//   hero RPCs              a hero's level, star (for HeroEvolution.txt's fragments and gold), skill level or equipment
+//                          level up by one on the account the link logged in to, answered in the RPC's result, and the
+//                          hero sent back in PtcG2CNtf_UpdateHeroList;
 //                          an equipment level is paid in gold at EquipLevel's cost and refused above the hero's level;
 //                          kungfu fed to an enchant slot (DoEnchant) is taken from the bag and its enchant value added;
 //                          meridian air (item 1100, from the bag) goes into the acupoints Meridian.txt lists, in order,
@@ -52,11 +52,10 @@
 //   zheng ba, wu shuang, en chou   see GameServer.Challenges.cs
 //   RpcC2GReq_FinishScene  a tao hua fight: see GameServer.TaoHua.cs
 //   PtcC2GReq_ReFreshYaBiaoData   PtcG2CNtf_UpdateYaBiaoData with the account's escort data
-//   acupoints and gems     an unlock opens the hero's next acupoint; a
-//                          gem the account holds is inlaid in the acupoint its GemstoneIndex names
-//                          (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold, ECRC_GEMSTONE_LOCKED for one already
-//                          inlaid, until it is extracted); a level-up is paid at AcupointLevel's next level row
-//                          (ECRC_ACUPOINT_LEVEL_FULL past its rows)
+//   acupoints and gems     an unlock opens the hero's next acupoint; a gem the account holds is inlaid in the acupoint
+//                          its GemstoneIndex names (ECRC_GEMSTONE_NOT_FOUND for one it doesn't hold,
+//                          ECRC_GEMSTONE_LOCKED for one already inlaid, until it is extracted); a level-up is paid at
+//                          AcupointLevel's next level row (ECRC_ACUPOINT_LEVEL_FULL past its rows)
 //   RpcC2GReq_FinishScene  a won mission gives its map's stamina costs (enter and finish) as experience, as the finish
 //                          UI shows it, the level raised by the player level table (PtcG2CNtf_PlayerExpChange,
 //                          PtcG2CNtf_UpdateBattleLevel), and the settings' drops; the mission is held won (its status:

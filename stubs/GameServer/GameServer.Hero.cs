@@ -9,9 +9,9 @@
 //   PtcC2GReq_LearnYokeSkill      the hero's yoke with another (YokeSkillSet.txt's row for the hero) up a level, paid
 //                          with HeroEvolution.txt's YokeCostMoney of the level; answered with all the hero's yokes
 //   PtcC2GReq_LevelupSuit  the hero's suit up to suit.txt's next row (ECRC_TABLE_ERROR past the rows)
-//   PtcC2GReq_HeroCalling  a hero of the Role table, for the fragments (useitem.txt's
-//                          EIUT_HERO_EVOLUTION item of the role) and gold HeroEvolution.txt's rows up to its star sum
-//                          to, made at the role's level and star (ECRC_HERO_NOT_ENOUGH_SOUL, ECRC_NOT_ENOUGH_GOLD)
+//   PtcC2GReq_HeroCalling  a hero of the Role table, for the fragments (useitem.txt's EIUT_HERO_EVOLUTION item of the
+//                          role) and gold HeroEvolution.txt's rows up to its star sum to, made at the role's level and
+//                          star (ECRC_HERO_NOT_ENOUGH_SOUL, ECRC_NOT_ENOUGH_GOLD)
 //   PtcC2GReq_ItemCompound an item made of its itemcompound.txt parts, taken from the bag, and its gold
 //                          (ECRC_ITEM_NOT_ENOUGH_ITEM, ECRC_NOT_ENOUGH_GOLD, ECRC_TABLE_ERROR with no row)
 //   PtcC2GReq_AwakeEquip, PtcC2GReq_AwakeKungfu   the hero's exclusive equipment or kungfu (heroawake.txt's) at level
@@ -34,8 +34,8 @@
 //                          the hero's collaterals (ECRC_COLLATERALS_ITEM_NOT_ENOUGH, ECRC_COLLATERALS_CANNOT_UP)
 //   RpcC2GReq_WeaponCompound      a weapon into the account's weapon store, or a star up, for item/WeaponCompound.txt's
 //                          row of the star; a new one's godcast (level 1) told in PtcG2CNtf_UpdateGodcast after the reply
-//   RpcC2GReq_WeaponLevelup       a stored weapon up a level, paid at item/WeaponLevel.txt's
-//                          row of its level (ECRC_WEAPON_LEVEL_FULL past its rows)
+//   RpcC2GReq_WeaponLevelup       a stored weapon up a level, paid at item/WeaponLevel.txt's row of its level
+//                          (ECRC_WEAPON_LEVEL_FULL past its rows)
 //   RpcC2GReq_WeaponBreakThrough  a weapon at its breakthrough star on to item/WeaponBreakThrough.txt's next, paid at
 //                          the row it waits at; its star can't go up while it waits (ECRC_WEAPON_STAR_NEED_BREAK_THROUGH)
 //   PtcC2GReq_Godcast      a stored weapon's godcast (from level 1) up a level for item/godcastlevel.txt's gold and

@@ -71,17 +71,6 @@ namespace GameServer
         // The RPC being answered (CEchoRpc.OnCall), where RPCs share their argument's type.
         public uint m_dwCurRpcID;
 
-        // A notice of what the client makes only on the RPC's reply, sent after the reply (CEchoRpc.OnCall).
-        public CProtocol m_oAfterReply;
-
-        public void SendAfterReply(CRpc oRpc, uint dwTcpLinkID, CData roRes)
-        {
-            oRpc.SetNetServerProcessor(m_pNetServerProcessor);
-            m_pNetServerProcessor.ReplyDelayRpc(oRpc.DelayRpc(), roRes);
-            m_pNetServerProcessor.Send(dwTcpLinkID, m_oAfterReply, 0, true);
-            m_oAfterReply = null;
-        }
-
         // The hero's skill up a level, not past the hero's, for one of the account's skill points and SkillLevel.txt's
         // CostMoney of its level (the client's CanSkillLevelup); the points left told in PtcG2CNtf_UpdateSkillPoint.
         private bool SkillLevelup(uint dwTcpLinkID, AccountInfo oAccount, HeroInfo oHero, ushort wSkillGroupID, SkillLevelupReqRes oRes)

@@ -247,6 +247,17 @@ namespace GameServer
         public void OnSessionClose(uint dwTcpLinkID, ulong qwSessionID) { }
         public void OnSessionConnect(uint dwTcpLinkID, ulong qwSessionID) { }
         public void OnSessionReConnect(uint dwTcpLinkID, IPAddress dwIP, ushort wPort) { }
+
+        // CEchoRpc.OnCall's: a notice of what the client makes only on the RPC's reply, and its send after the reply.
+        public CProtocol m_oAfterReply;
+
+        public void SendAfterReply(CRpc oRpc, uint dwTcpLinkID, CData roRes)
+        {
+            oRpc.SetNetServerProcessor(m_pNetServerProcessor);
+            m_pNetServerProcessor.ReplyDelayRpc(oRpc.DelayRpc(), roRes);
+            m_pNetServerProcessor.Send(dwTcpLinkID, m_oAfterReply, 0, true);
+            m_oAfterReply = null;
+        }
     }
 
     // 002_core's protocol set from the other end: what the client sends, the server receives, and the reverse. RPCs

@@ -464,10 +464,17 @@ namespace GameServer
             HeroInfo oHero = null;
             switch (roArg)
             {
-                case HeroLevelupReqArg oArg:
-                    if (oHeroes.TryGetValue(oArg.m_dwRoleID, out oHero))
+                case HeroLevelupReqArg oArg when oHeroes.ContainsKey(oArg.m_dwRoleID):
+                    // The count of the medicine taken from the bag for count times its item/useitem.txt EIUT_HERO_EXP experience,
+                    // given as a mission's (GainHeroExp: not past the account's level).
+                    ItemUseCfg oMedicine = m_oTableMgr.ItemUseTable.GetItemUseCfg(oArg.m_dwItemID);
+                    HeroLevelupReqRes oLevelupRes = (HeroLevelupReqRes)roRes;
+                    oLevelupRes.m_eErrCode = oMedicine == null || oMedicine.m_eUseType != EItemUseType.EIUT_HERO_EXP ? ECliRetCode.ECRC_NO_EXP_MEDICINE
+                        : !ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oArg.m_dwItemID, oArg.m_wCount } }, false) ? ECliRetCode.ECRC_EXP_MEDICINE_NOT_ENOUGH
+                        : ECliRetCode.ECRC_SUCCESS;
+                    if (oLevelupRes.m_eErrCode == ECliRetCode.ECRC_SUCCESS)
                     {
-                        oHero.m_wLevel++;
+                        GainHeroExp(dwTcpLinkID, oAccount, new List<uint> { oArg.m_dwRoleID }, oMedicine.m_dwNumerical * oArg.m_wCount);
                     }
                     break;
                 case HeroEvolutionReqArg oArg:

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using GameCore;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Start
@@ -127,7 +128,7 @@ namespace Game.Tests.Start
         }
 
         [Fact]
-        public void C7_A_hero_s_friendship_goes_up_a_level_its_fashion_and_weapon_are_made_and_held_a_called_hero_yokes_with_it_and_gains_a_star_and_the_weapon_breaks_through_is_godcast_and_decomposed()
+        public void C7_A_hero_s_friendship_goes_up_a_level_its_fashion_and_weapon_are_made_and_held_a_called_hero_yokes_with_it_and_gains_a_star_and_the_weapon_breaks_through_is_godcast_decomposed_and_after_two_won_missions_levelled_up_as_medicine_levels_the_called_hero()
         {
             using (StartWorld w = new StartWorld())
             {
@@ -205,6 +206,39 @@ namespace Game.Tests.Start
                 Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Global("starred"));
                 Assert.True(w.FramesUntil(() => BRAVANIA.Player.Instance.GetHeroInfo(2).m_wStarLevel == 2));
                 Assert.Equal((0u, 7600ul - 200 - 5000), (BRAVANIA.Player.Instance.GetItemCount(5003), BRAVANIA.Player.Instance.GetGold()));
+                // Two won missions (the battle UI's auto mode fights them) take the account to level 2 with 4 medicines (5001).
+                for (int i = 0; i < 2; i++)
+                {
+                    w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nheroes:Add(1002)\nCoreProxy.GetGameCore():GetCampaign():StartMission(101, heroes)");
+                    Assert.True(w.Host.Run(20f, () => BRAVANIA.PVEState.Instance.GetSkillButton() != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                    GameObject oAuto = BRAVANIA.PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
+                    for (int n = 0; n < 2 && w.Core.GetCurAiState() != EAutoPlayState.EAPS_WITHSKILL; n++)
+                    {
+                        UICamera.Notify(oAuto, "OnClick", null);
+                    }
+                    Assert.True(w.Host.Run(60f, () =>
+                    {
+                        GameObject oStory = GameObject.Find("UI_Story(Clone)");
+                        if (oStory != null)
+                        {
+                            UICamera.Notify(oStory.transform.Find("ClickableArea").gameObject, "OnClick", null);
+                        }
+                        return BRAVANIA.PveFinishUI.Instance != null && ClientJobs.JobWorld.Label(BRAVANIA.PveFinishUI.Instance.gameObject, "Loot_Item/Loot/Grid/Gold/number_have") == "300";
+                    }));
+                    w.Leave();
+                }
+                Assert.Equal((2, 4u), (w.Core.Account.GetLevel(), BRAVANIA.Player.Instance.GetItemCount(5001)));
+                // The called hero 2 (level 1) takes three for HeroGrow.txt's 100 and 200: level 2, no further than the account's;
+                // five are refused.
+                w.Lua("medicine = {}\nPlayer.Instance:RegisterLuaHandler(MessageType.HeroLevelup, function(m) medicine[#medicine + 1] = m.Code end)\n"
+                    + "acc.HeroDevelop:HeroLevelup(2, 5001, 5, false)\nacc.HeroDevelop:HeroLevelup(2, 5001, 3, false)");
+                Assert.True(w.FramesUntil(() => ((NLua.LuaTable)w.Global("medicine")).Values.Count == 2 && BRAVANIA.Player.Instance.GetHeroInfo(2).m_wLevel == 2));
+                Assert.Equal(new object[] { ECliRetCode.ECRC_EXP_MEDICINE_NOT_ENOUGH, ECliRetCode.ECRC_SUCCESS }, ((NLua.LuaTable)w.Global("medicine")).Values.Cast<object>());
+                Assert.Equal((200u, 1u), (BRAVANIA.Player.Instance.GetHeroInfo(2).m_dwHeroExp, BRAVANIA.Player.Instance.GetItemCount(5001)));
+                // The account's level 2 lets weapon 1 up to level 2 for item/WeaponLevel.txt's 100 gold.
+                ulong qwGold = BRAVANIA.Player.Instance.GetGold();
+                Assert.Equal(true, w.Lua("levelled = Weapons.CanLevelNotice(1) and Weapons.Levelup(1)", "levelled"));
+                Assert.True(w.FramesUntil(() => core.item.WeaponMgr.GetWeaponInfo(1).m_wLevel == 2 && BRAVANIA.Player.Instance.GetGold() == qwGold - 100));
             }
         }
 

@@ -8,7 +8,7 @@
 //                          group lists its own members only)
 //   PtcC2MAck_QueueEnterSceneConfirm, PtcC2MReq_GroupChallengeReady   the match's accept (or the group's ready) enters
 //                          the row's map with the account's heroes: a fight against the opponent's heroes, the guard
-//                          group's map as a room of its waves; a reject drops the match, as does RpcC2MReq_QueueCancel
+//                          group's map as a room of its waves; a reject drops the match, as does a QueueCancel (289, 275)
 //                          before it. The client fights the map as an arena's (tian ti's by the auto-play state the
 //                          account holds) or a room's and ends it itself: its PtcC2GReq_FinishArena moves no arena rank
 //   PtcC2BReq_ApplyPK2V2Queue   a 2v2 row (else ECRC_QUEUE_CANNOT_FIND_QUEUE) is matched the same way: its pick
@@ -58,6 +58,7 @@ namespace GameServer
             SecurityElement oOpponent = SecurityParser.FirstChildElement(SecurityParser.FirstChildElement(m_oSettings, "queue"), "opponent");
             m_oQueueOpponent = SettingsAccount(oOpponent);
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MAck_QueueEnterSceneConfirm.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2MAck_QueueEnterSceneConfirm)p).m_bAccepted));
+            oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_QueueCancel.PROTOCOL_TYPE, (id, p, r) => AnswerQueue((CData)p, null));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2MReq_GroupChallengeReady.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2MReq_GroupChallengeReady)p).m_bIsReady));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_TeamReady.PROTOCOL_TYPE, (id, p, r) => ConfirmMatch(((PtcC2BReq_TeamReady)p).m_bReady));
             oCfgMgr.AddProtocolHandlerDelegate(PtcC2BReq_Deselect2V2Hero.PROTOCOL_TYPE, (id, p, r) => m_pNetServerProcessor.Send(m_dwCurTcpLinkID, new PtcB2CNtf_Deselect2v2Hero { m_qwAccountID = CurAccountID() }, 0, true));
@@ -82,6 +83,7 @@ namespace GameServer
                     ((PtcM2CAck_ApplyPK3V3Queue)oAnswer).m_eCliRetCode = OfferMatch(qwAccountID, m_oTableMgr.QueueTable.GetQueueCfg(oReq.m_wQueueCfgID), EQueueType.EQT_PK3V3);
                     break;
                 case QueueCancelArg:
+                case PtcC2MReq_QueueCancel:
                     m_oMapAccountMatch.Remove(qwAccountID);
                     break;
                 case PtcC2BReq_ApplyPK2V2Queue oReq:

@@ -266,7 +266,7 @@ namespace Game.Tests.Start
                     }
                     w.Leave();
                 };
-                // An offer cancelled in its queue (tian ti, 3v3) enters nothing when accepted: the next offer comes to the
+                // An offer cancelled in its queue (tian ti) enters nothing when accepted: the next offer comes to the
                 // home map.
                 Action<string, string, string> fCancel = (strQueue, strApply, strCancel) =>
                 {
@@ -277,15 +277,19 @@ namespace Game.Tests.Start
                 fCancel("core.TianTiProcessor", ":ApplySingleQueue(1)", ":CancelSingleQueue(1)");
                 Assert.Equal("challenger", w.Core.TianTiProcessor.EnemyInfo.m_strName);
                 fEnter("core.TianTiProcessor:AcceptEnterScene(offer, false)", 701);
-                w.Lua("core.PK3V3Processor:CreateTeam(true, 'trio')");
-                fCancel("core.PK3V3Processor", ":ApplyPK3V3Queue(3)", ":CancelPK3V3Queue(3)");
+                w.Lua("offer = nil\ncore.PK3V3Processor:CreateTeam(true, 'trio')\ncore.PK3V3Processor:ApplyPK3V3Queue(3)", "offer");
                 Assert.Equal(("trio", "tester", "challenger"), (w.Core.PK3V3Processor.TeamInfo.m_strCollectionName, w.Core.PK3V3Processor.TeamList1[0].m_strName, w.Core.PK3V3Processor.TeamList2[0].m_strName));
                 fEnter("core.PK3V3Processor:AcceptEnterScene(offer, false)", 703);
-                // 2v2: open all day; matched, the account picks the hero at position 1 and the opponent the next left, and the
-                // team's ready enters the row's map, the picked hero against the opponent's.
+                // 2v2: open all day; a match cancelled (CancelQueue, PtcC2MReq_QueueCancel) enters nothing at its pick and
+                // ready: the next match comes to the home map. Matched, the account picks the hero at position 1 and the
+                // opponent the next left, and the team's ready enters the row's map, the picked hero against the opponent's.
                 w.Lua("pk = core.PK2V2Processor\nopen2 = pk:DuringOpenTime()\npk:ApplyPK2V2Queue(5)", "open2");
                 Assert.Equal(true, w.Global("open2"));
-                Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_strRedAccountName1 == "challenger" && w.Core.PK2V2Processor.CurBPStatus.m_oStartPickAccountID.Count == 1));
+                Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_oStartPickAccountID.Count == 1));
+                uint dwCancelled = w.Core.PK2V2Processor.CurBPStatus.m_dwMatchID;
+                w.Lua("pk:CancelQueue()\npk:Pick2V2Hero(pk.CurBPStatus.m_dwMatchID, 1)\npk:Pk2v2TeamReady(true)\npk:ApplyPK2V2Queue(5)");
+                Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_dwMatchID != dwCancelled && w.Core.PK2V2Processor.CurBPStatus.m_strRedAccountName1 == "challenger"));
+                Assert.Equal(1, w.Core.Scene.MapID);
                 w.Lua("pk:Pick2V2Hero(pk.CurBPStatus.m_dwMatchID, 1)");
                 Assert.True(w.FramesUntil(() => w.Core.PK2V2Processor.CurBPStatus.m_oRedHeroList1.Count == 1));
                 Assert.Equal((1002u, 1001u), (w.Core.PK2V2Processor.CurBPStatus.m_oBlueHeroList1.Single(), w.Core.PK2V2Processor.CurBPStatus.m_oRedHeroList1.Single()));

@@ -153,11 +153,12 @@ namespace GameCore
         }
 
         /// <summary>
-        /// Told of both sides' dead heroes; the fight ends when one side has none left.
+        /// Told of both sides' dead heroes; the fight ends when one side has none left, except on a map whose
+        /// MapLogic row lets heroes revive (guild war, guild boss), which the player leaves by the pause menu.
         /// </summary>
         public override void OnHeroDead(CUnit pUnit)
         {
-            if (IsAllEnemyDead() || m_pCore.Account.IsAllHeroDead())
+            if (!m_pScene.MapLogic.m_bCanRevive && (IsAllEnemyDead() || m_pCore.Account.IsAllHeroDead()))
             {
                 OnEndOfflineArena();
             }

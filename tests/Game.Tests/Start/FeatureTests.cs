@@ -380,12 +380,25 @@ namespace Game.Tests.Start
                 // Past the second after its death (its dead timer run), the revived hero is in the scene and controlled.
                 Func<bool> fOnField = () => !oUnit.m_oDeadTimer.HasWait() && oUnit.Scene != null && oUnit.ClientRole != null
                     && BRAVANIA.UserControl.Instance.CurrentHero == oUnit.ClientRole;
+                // A death doesn't end the fight: the battle UI is still up and a joystick drag (as B8's) moves the revived hero.
+                Func<bool> fDrag = () =>
+                {
+                    BRAVANIA.Role oRole = BRAVANIA.UserControl.Instance.CurrentHero;
+                    Vector2 vFrom = oRole.GetHorizontalPosition();
+                    w.Lua("Engine.PressMouse(200, 300)");
+                    Assert.True(w.Host.Run(1f, () => Input.GetMouseButton(0)));
+                    w.Lua("Engine.MoveMouse(400, 300)");
+                    bool bMoved = w.Host.Run(5f, () => Vector2.Distance(vFrom, oRole.GetHorizontalPosition()) > 1f);
+                    w.Lua("Engine.ReleaseMouse()");
+                    return bMoved && BRAVANIA.PVEState.Instance.BattleUI.activeSelf;
+                };
                 for (int i = 0; i < 3; i++)
                 {
                     Assert.True(fKill());
                     w.Lua("core.GuildProcessor:ReviveHero(1001)");
                     Assert.True(w.FramesUntil(() => !oTeam.gameObject.activeSelf && !oHP.IsDead && oTeam.Find("HeroGrid").GetChild(0).Find("HP_pr").gameObject.activeSelf && fOnField()));
                 }
+                Assert.True(fDrag());
                 Assert.True(fKill());
                 w.Lua("core.GuildProcessor:ReviveHero(1001)");
                 Assert.False(w.Host.Run(1f, () => !oHP.IsDead));
@@ -393,17 +406,19 @@ namespace Game.Tests.Start
                 Assert.Equal(3, w.Core.Account.AccountInfo.m_oAccountMainData.m_oGuildWarHeroList.m_oReviveCount[1001]);
                 w.Leave();
                 Assert.True(fEnter("core.GuildProcessor:RequestEnterBossMap(1, heroes)", () => BRAVANIA.PVEState.Instance.IsGuildBoss() && fHeard("r740")));
-                // The boss's dead hero (once on the field) revived, as its revive button sends it, for
+                // The boss's dead hero (once on the field) revived by its revive button, for
                 // guild/GuildBossHeroRevive.txt's 10 yuan bao.
                 Assert.True(w.FramesUntil(() => w.Core.Account.BattleHeros.Single().ClientRole != null));
                 ulong qwYuanBao = w.Core.Account.GetYuanBao();
                 oUnit = w.Core.Account.BattleHeros.Single();
                 oHP = (core.unit.IAttributes)oUnit.GetComponent(core.unit.EUnitComponentType.Attribute);
                 oHP[EAttribute.ATTR_HP] = 0;
-                Assert.True(w.FramesUntil(() => oHP.IsDead));
-                w.Lua("core.GuildProcessor:ReviveHero(1001)");
+                GameObject oRevive = BRAVANIA.PVEState.Instance.BattleUI.transform.Find("UI_pause02(Clone)").gameObject;
+                Assert.True(w.FramesUntil(() => oHP.IsDead && oRevive.activeSelf));
+                UICamera.Notify(oRevive.transform.Find("Return_bn").gameObject, "OnClick", null);
                 Assert.True(w.FramesUntil(() => !oHP.IsDead && w.Core.Account.GetYuanBao() == qwYuanBao - 10
                     && w.Core.Account.AccountInfo.m_oAccountMainData.m_oGuildBossHeroList.m_oReviveCount[1001] == 1 && fOnField()));
+                Assert.True(fDrag());
                 w.Leave();
                 Assert.True(fEnter("core.GuardProcessor:SingleChallengeEnterScene(204, heroes)", () => Screen<BRAVANIA.GuardUI>() != null && fHeard("r910")));
                 w.Leave();

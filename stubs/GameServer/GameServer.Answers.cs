@@ -66,7 +66,8 @@
 //                          guard group (EMT_DEFEND_KAIFENG) gives its map's drops, the settings' drops
 //   tasks                  a new account holds the task table's tasks its level is in, sent at the login
 //                          (PtcG2CNtf_UpdateTaskList), a raised level those it reaches (PtcG2CNtf_TaskStateChange); a
-//                          finished one's prize is the table's gold and item, and it ends (PtcG2CNtf_TaskStateChange);
+//                          finished one's prize is the table's gold and item, and it ends (PtcG2CNtf_TaskStateChange)
+//                          with its finish bit held for the next login;
 //                          one not finished is refused (ECRC_TASK_NOT_FINISH)
 //   the guild camp's quiz  see GameServer.Quiz.cs
 //   queues, groups, teams  see GameServer.Queue.cs
@@ -649,6 +650,10 @@ namespace GameServer
                     // itself as the reply comes).
                     TaskTableCfg oTask = m_oTableMgr.TaskTable.GetTaskTableCfg(oArg.m_wTaskID);
                     oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask.Remove(oArg.m_wTaskID);
+                    // Its bit in the finish flags the login carries, as CTaskBag sets it: word ID / 64, bit ID % 64 - 1 (63 for 0).
+                    SortedDictionary<byte, ulong> oFinished = oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oTaskFinishState;
+                    oFinished.TryGetValue((byte)(oArg.m_wTaskID / 64), out ulong qwFinished);
+                    oFinished[(byte)(oArg.m_wTaskID / 64)] = qwFinished | 1ul << (oArg.m_wTaskID % 64 + 63) % 64;
                     GainGold(dwTcpLinkID, oAccount, oTask.m_nGold);
                     ChangeItems(dwTcpLinkID, oAccount, new SortedDictionary<uint, uint> { { oTask.m_dwItemID, oTask.m_wItemCount } }, true);
                     if (oTask.m_eTaskType != ETaskType.TASK_TYPE_DAILY)

@@ -72,6 +72,10 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => oCore.Account.LevelRewards.CanBuy(1) == core.ativity.LevelRewards.ErrorCode.HasBought));
                 Assert.Equal((qwYuanBao - 100, qwGold + 900, dwItems + 1), (oCore.Account.GetYuanBao(), Player.Instance.GetGold(), Player.Instance.GetItemCount(5001)));
                 Assert.Equal(false, w.Lua("again = acc.LevelRewards:Buy(1)", "again"));
+                // After a new login the drawn tasks read finished: the login's account data carries them.
+                Assert.Equal(ECliRetCode.ECRC_SUCCESS, w.Lua("local function Nop() end\nCoreCallBack.Instance:RegisterLoginCallback(Nop, Nop, Nop, Nop, function(nRetCode) loginCode = nRetCode end, "
+                    + "function(oInfo) CoreProxy.RequestLoginAccount(ServerManager.Instance:GetDefaultServer().m_wZoneID, 'tester', '', '') end)\ncore:Logout()", "loginCode"));
+                Assert.True(w.Core.Account.TaskBag.IsTaskFinish(1) && w.Core.Account.TaskBag.IsTaskFinish(2));
                 Assert.Null(Engine.LastException);
             }
         }

@@ -741,12 +741,13 @@ namespace GameServer
                     uint dwLayer = (uint)(m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID - m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_wHundredsTowersBaseMap) / 9 + 1;
                     if (dwLayer <= oTowers.m_dwCurrentLayer)
                     {
+                        bool bPassed = dwLayer < oTowers.m_dwCurrentLayer;
                         if (dwLayer == oTowers.m_dwCurrentLayer)
                         {
                             oTowers.m_dwLastLayer = dwLayer;
                             oTowers.m_dwCurrentLayer++;
                         }
-                        m_pNetServerProcessor.Send(dwTcpLinkID, TowersLayer(oAccount, dwLayer, m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID, oArg.m_oFinishSceneInfo.m_dwGrade), 0, true);
+                        m_pNetServerProcessor.Send(dwTcpLinkID, TowersLayer(oAccount, dwLayer, m_oMapAccountScene[oAccount.m_qwAccountID].m_wMapID, oArg.m_oFinishSceneInfo.m_dwGrade, bPassed), 0, true);
                     }
                     break;
                 case FinishSceneArg oArg when oArg.m_oFinishSceneInfo.m_eMapType == EMapType.EMT_TAOHUA:

@@ -1,6 +1,7 @@
 // Part of the game-server stand-in: the tower's other calls, answered from the account's held tower (its layer, climbs
 // left, stars and the stars each layer's NPCs were won with):
-//   a won floor            its grade in stars: for buying buffs, the climb's and the ranking's, the layer's NPC's; the
+//   a won floor            its grade in stars: for buying buffs, the climb's and the ranking's (a layer passed before: the
+//                          rise over its NPC's best), the layer's NPC's; the
 //                          next layer's buffs to buy, TowersBuffTable.txt's rows at the three prices (3, 6 and 9 stars);
 //                          told in PtcG2CNtf_UpdateTowersLayer (ECRC_TOWERS_REACH_TOP past the map table's last layer)
 //   PtcC2GReq_GetRandomBuffList   the layer's buffs to buy
@@ -54,7 +55,7 @@ namespace GameServer
 
         // The held tower after a layer dwLayer is passed (the layer already raised) with dwStars on the map's NPC, as the
         // client reads it; its next layer's buffs to buy.
-        private PtcG2CNtf_UpdateTowersLayer TowersLayer(AccountInfo oAccount, uint dwLayer, ushort wMapID, uint dwStars)
+        private PtcG2CNtf_UpdateTowersLayer TowersLayer(AccountInfo oAccount, uint dwLayer, ushort wMapID, uint dwStars, bool bPassed = false)
         {
             HundredsTowersInfo oTowers = oAccount.m_oAccountMainData.m_oHundredsTowersInfo;
             HundredsTowersDetailInfo oDetail;
@@ -66,6 +67,7 @@ namespace GameServer
             // The NPC's best stars and the time it was last won.
             ushort wStars = (ushort)dwStars;
             uint dwTime = CSecTime.GetCurTime().GetTimeSec();
+            uint dwBefore = LayerStars(oDetail);
             if (nNpc == 0 && wStars >= oDetail.m_wStarNumber1)
             {
                 oDetail.m_wStarNumber1 = wStars;
@@ -81,7 +83,8 @@ namespace GameServer
                 oDetail.m_wStarNumber3 = wStars;
                 oDetail.m_dwLastChallengeTime3 = dwTime;
             }
-            // The stars for buying buffs, the climb's and the ranking's.
+            // The stars for buying buffs, the climb's and the ranking's; a layer passed before adds the rise over its NPC's best.
+            dwStars = bPassed ? LayerStars(oDetail) - dwBefore : dwStars;
             oTowers.m_dwTotalStars += dwStars;
             oTowers.m_dwCurrentTotalStars += dwStars;
             oAccount.m_oAccountSummary.m_oAccountSummaryInfo.m_dwHundredsTowersStars += dwStars;

@@ -157,7 +157,7 @@ namespace Game.Tests.Start
                     Assert.True(w.Host.Run(60f, () => fLayer1Stars() == 3 * (nNpc + 1)));
                     w.Leave();
                 }
-                Assert.Equal(1u, oProcessor.GetTopTowerLayer());
+                Assert.Equal((1u, 6u, 9u, 9u), (oProcessor.GetTopTowerLayer(), oTowers.m_dwTotalStars, oTowers.m_dwCurrentTotalStars, oProcessor.GetStarsForAward()));
                 // The next floor starts, on layer 2's map; it is left from its battle UI, once loaded.
                 Assert.Equal(true, w.Lua(strFloor.Replace("floor =", "nextFloor ="), "nextFloor"));
                 Assert.True(w.Host.Run(20f, () => PVEState.Instance.BattleUI != null && w.Core.Scene.MapID == 20009));

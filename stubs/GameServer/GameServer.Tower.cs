@@ -1,9 +1,9 @@
 // Part of the game-server stand-in: the tower's other calls, answered from the account's held tower (its layer, climbs
 // left, stars and the stars each layer's NPCs were won with):
-//   a won floor            its grade in stars: for buying buffs, the climb's and the ranking's (a layer passed before: the
-//                          rise over its NPC's best), the layer's NPC's; the
-//                          next layer's buffs to buy, TowersBuffTable.txt's rows at the three prices (3, 6 and 9 stars);
-//                          told in PtcG2CNtf_UpdateTowersLayer (ECRC_TOWERS_REACH_TOP past the map table's last layer)
+//   a won floor            its grade in stars: for buying buffs, the climb's and the ranking's (a layer passed before:
+//                          the rise over its NPC's best), the layer's NPC's; the next layer's buffs to buy,
+//                          TowersBuffTable.txt's rows at the three prices (3, 6 and 9 stars); told in
+//                          PtcG2CNtf_UpdateTowersLayer (ECRC_TOWERS_REACH_TOP past the map table's last layer)
 //   PtcC2GReq_GetRandomBuffList   the layer's buffs to buy
 //   PtcC2GReq_BuyAttrForTowers    the buff at the index, paid with its stars, once a layer (ECRC_TOWERS_ALREADY_BUY_BUFF)
 //   PtcC2GReq_OpenTowersStarBox   TowersStarsPrizeTable.txt's box of the level once the ranking's stars reach it, its

@@ -158,6 +158,12 @@ namespace Game.Tests.Start
                     w.Leave();
                 }
                 Assert.Equal((1u, 6u, 9u, 9u), (oProcessor.GetTopTowerLayer(), oTowers.m_dwTotalStars, oTowers.m_dwCurrentTotalStars, oProcessor.GetStarsForAward()));
+                // NPC 1 won again at its best adds no stars.
+                uint dwWonAt = oTowers.m_oHundredsTowersDetails[1].m_dwLastChallengeTime2;
+                Assert.Equal(true, w.Lua(strFloor.Replace("floor =", "againFloor =").Replace("ToMapID(0, 1, towers:GetCurrentInfo().m_dwCurrentLayer)", "ToMapID(1, 1, 1)"), "againFloor"));
+                Assert.True(w.Host.Run(60f, () => oTowers.m_oHundredsTowersDetails[1].m_dwLastChallengeTime2 != dwWonAt));
+                w.Leave();
+                Assert.Equal((6u, 9u, 9u), (oTowers.m_dwTotalStars, oTowers.m_dwCurrentTotalStars, oProcessor.GetStarsForAward()));
                 // The next floor starts, on layer 2's map; it is left from its battle UI, once loaded.
                 Assert.Equal(true, w.Lua(strFloor.Replace("floor =", "nextFloor ="), "nextFloor"));
                 Assert.True(w.Host.Run(20f, () => PVEState.Instance.BattleUI != null && w.Core.Scene.MapID == 20009));

@@ -8,9 +8,10 @@
 //                          battle's PtcC2GReq_Chat as PtcG2CNtf_Chat, with its channel, text and voice, from the
 //                          account that sent it)
 //   PtcC2RReq_Login        with no user identity refused (ECRC_NAME_CAN_NOT_BE_EMPTY)
-//   hero RPCs              a hero's level, star (for HeroEvolution.txt's fragments and gold), skill level or equipment
-//                          level up by one on the account the link logged in to, answered in the RPC's result, and the
-//                          hero sent back in PtcG2CNtf_UpdateHeroList;
+//   hero RPCs              a hero's star (for HeroEvolution.txt's fragments and gold), skill level or equipment level
+//                          up by one, its level by the medicines' item/useitem.txt experience
+//                          (ECRC_EXP_MEDICINE_NOT_ENOUGH, ECRC_NO_EXP_MEDICINE), on the account the link logged in to,
+//                          answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHeroList;
 //                          an equipment level is paid in gold at EquipLevel's cost and refused above the hero's level;
 //                          kungfu fed to an enchant slot (DoEnchant) is taken from the bag and its enchant value added;
 //                          meridian air (item 1100, from the bag) goes into the acupoints Meridian.txt lists, in order,
@@ -66,8 +67,8 @@
 //   tasks                  a new account holds the task table's tasks its level is in, sent at the login
 //                          (PtcG2CNtf_UpdateTaskList), a raised level those it reaches (PtcG2CNtf_TaskStateChange); a
 //                          finished one's prize is the table's gold and item, and it ends (PtcG2CNtf_TaskStateChange)
-//                          with its finish bit held for the next login;
-//                          one not finished is refused (ECRC_TASK_NOT_FINISH)
+//                          with its finish bit held for the next login; one not finished is refused
+//                          (ECRC_TASK_NOT_FINISH)
 //   the guild camp's quiz  see GameServer.Quiz.cs
 //   queues, groups, teams  see GameServer.Queue.cs
 using System;

@@ -211,11 +211,9 @@ namespace Game.Tests.Start
                 {
                     w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nheroes:Add(1002)\nCoreProxy.GetGameCore():GetCampaign():StartMission(101, heroes)");
                     Assert.True(w.Host.Run(20f, () => BRAVANIA.PVEState.Instance.GetSkillButton() != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                    // The story clicked away, the mode button is clicked until the hero's auto-play AI runs.
                     GameObject oAuto = BRAVANIA.PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
-                    for (int n = 0; n < 2 && w.Core.GetCurAiState() != EAutoPlayState.EAPS_WITHSKILL; n++)
-                    {
-                        UICamera.Notify(oAuto, "OnClick", null);
-                    }
+                    bool bAuto = false;
                     Assert.True(w.Host.Run(60f, () =>
                     {
                         GameObject oStory = GameObject.Find("UI_Story(Clone)");
@@ -223,8 +221,12 @@ namespace Game.Tests.Start
                         {
                             UICamera.Notify(oStory.transform.Find("ClickableArea").gameObject, "OnClick", null);
                         }
+                        else if (w.Core.Account.CurHero != null && !(bAuto = bAuto || w.Core.GetCurAiState() == EAutoPlayState.EAPS_WITHSKILL && w.Core.Account.CurHero.UnitAiMgr.AiType == EAiType.EAT_AUTOPLAY))
+                        {
+                            UICamera.Notify(oAuto, "OnClick", null);
+                        }
                         return BRAVANIA.PveFinishUI.Instance != null && ClientJobs.JobWorld.Label(BRAVANIA.PveFinishUI.Instance.gameObject, "Loot_Item/Loot/Grid/Gold/number_have") == "300";
-                    }));
+                    }), "mission " + i + ": " + w.Core.GetCurAiState() + ", " + (w.Core.Account.CurHero == null ? "no hero" : w.Core.Account.CurHero.UnitAiMgr.AiType) + ", " + (BRAVANIA.PveFinishUI.Instance == null ? "no finish" : ClientJobs.JobWorld.Label(BRAVANIA.PveFinishUI.Instance.gameObject, "Loot_Item/Loot/Grid/Gold/number_have")));
                     w.Leave();
                 }
                 Assert.Equal((2, 4u), (w.Core.Account.GetLevel(), BRAVANIA.Player.Instance.GetItemCount(5001)));

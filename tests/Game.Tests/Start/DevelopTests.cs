@@ -209,8 +209,10 @@ namespace Game.Tests.Start
                 // Two won missions (the battle UI's auto mode fights them) take the account to level 2 with 4 medicines (5001).
                 for (int i = 0; i < 2; i++)
                 {
+                    // A test that ends in a battle leaves PVEState its skill buttons: the mission's are new ones.
+                    BRAVANIA.SkillButton oLast = BRAVANIA.PVEState.Instance.GetSkillButton();
                     w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nheroes:Add(1002)\nCoreProxy.GetGameCore():GetCampaign():StartMission(101, heroes)");
-                    Assert.True(w.Host.Run(20f, () => BRAVANIA.PVEState.Instance.GetSkillButton() != null && GameObject.Find("UI_Loading_Fade(Clone)") == null));
+                    Assert.True(w.Host.Run(20f, () => BRAVANIA.PVEState.Instance.GetSkillButton() != null && BRAVANIA.PVEState.Instance.GetSkillButton() != oLast && GameObject.Find("UI_Loading_Fade(Clone)") == null));
                     // The story clicked away, the mode button is clicked until the hero's auto-play AI runs.
                     GameObject oAuto = BRAVANIA.PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
                     bool bAuto = false;
@@ -226,7 +228,7 @@ namespace Game.Tests.Start
                             UICamera.Notify(oAuto, "OnClick", null);
                         }
                         return BRAVANIA.PveFinishUI.Instance != null && ClientJobs.JobWorld.Label(BRAVANIA.PveFinishUI.Instance.gameObject, "Loot_Item/Loot/Grid/Gold/number_have") == "300";
-                    }), "mission " + i + ": " + w.Core.GetCurAiState() + ", " + (w.Core.Account.CurHero == null ? "no hero" : w.Core.Account.CurHero.UnitAiMgr.AiType) + ", " + (BRAVANIA.PveFinishUI.Instance == null ? "no finish" : ClientJobs.JobWorld.Label(BRAVANIA.PveFinishUI.Instance.gameObject, "Loot_Item/Loot/Grid/Gold/number_have")));
+                    }));
                     w.Leave();
                 }
                 Assert.Equal((2, 4u), (w.Core.Account.GetLevel(), BRAVANIA.Player.Instance.GetItemCount(5001)));

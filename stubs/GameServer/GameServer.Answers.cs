@@ -11,7 +11,8 @@
 //   hero RPCs              a hero's star (for HeroEvolution.txt's fragments and gold), skill level or equipment level
 //                          up by one, its level by the medicines' item/useitem.txt experience
 //                          (ECRC_EXP_MEDICINE_NOT_ENOUGH, ECRC_NO_EXP_MEDICINE), on the account the link logged in to,
-//                          answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHeroList;
+//                          answered in the RPC's result, and the hero sent back in PtcG2CNtf_UpdateHeroList (a
+//                          medicine's new level told in PtcG2CNtf_UpdateHeroLevel, GainHeroExp's);
 //                          an equipment level is paid in gold at EquipLevel's cost and refused above the hero's level;
 //                          kungfu fed to an enchant slot (DoEnchant) is taken from the bag and its enchant value added;
 //                          meridian air (item 1100, from the bag) goes into the acupoints Meridian.txt lists, in order,
@@ -466,8 +467,8 @@ namespace GameServer
             switch (roArg)
             {
                 case HeroLevelupReqArg oArg when oHeroes.ContainsKey(oArg.m_dwRoleID):
-                    // The count of the medicine taken from the bag for count times its item/useitem.txt EIUT_HERO_EXP experience,
-                    // given as a mission's (GainHeroExp: not past the account's level).
+                    // The count of the medicine taken from the bag for count times its item/useitem.txt EIUT_HERO_EXP
+                    // experience, given as a mission's (GainHeroExp: not past the account's level).
                     ItemUseCfg oMedicine = m_oTableMgr.ItemUseTable.GetItemUseCfg(oArg.m_dwItemID);
                     HeroLevelupReqRes oLevelupRes = (HeroLevelupReqRes)roRes;
                     oLevelupRes.m_eErrCode = oMedicine == null || oMedicine.m_eUseType != EItemUseType.EIUT_HERO_EXP ? ECliRetCode.ECRC_NO_EXP_MEDICINE
@@ -657,7 +658,8 @@ namespace GameServer
                     // itself as the reply comes).
                     TaskTableCfg oTask = m_oTableMgr.TaskTable.GetTaskTableCfg(oArg.m_wTaskID);
                     oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oCurTask.Remove(oArg.m_wTaskID);
-                    // Its bit in the finish flags the login carries, as CTaskBag sets it: word ID / 64, bit ID % 64 - 1 (63 for 0).
+                    // Its bit in the finish flags the login carries, as CTaskBag sets it: word ID / 64, bit ID % 64 - 1
+                    // (63 for 0).
                     SortedDictionary<byte, ulong> oFinished = oAccount.m_oAccountMainData.m_oTaskBagDBData.m_oTaskFinishState;
                     oFinished.TryGetValue((byte)(oArg.m_wTaskID / 64), out ulong qwFinished);
                     oFinished[(byte)(oArg.m_wTaskID / 64)] = qwFinished | 1ul << (oArg.m_wTaskID % 64 + 63) % 64;

@@ -83,7 +83,8 @@ namespace GameServer
                 oDetail.m_wStarNumber3 = wStars;
                 oDetail.m_dwLastChallengeTime3 = dwTime;
             }
-            // The stars for buying buffs, the climb's and the ranking's; a layer passed before adds the rise over its NPC's best.
+            // The stars for buying buffs, the climb's and the ranking's; a layer passed before adds the rise over its
+            // NPC's best.
             dwStars = bPassed ? LayerStars(oDetail) - dwBefore : dwStars;
             oTowers.m_dwTotalStars += dwStars;
             oTowers.m_dwCurrentTotalStars += dwStars;

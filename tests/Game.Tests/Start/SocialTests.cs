@@ -268,13 +268,9 @@ namespace Game.Tests.Start
                 };
                 // An offer cancelled in its queue (tian ti) enters nothing when accepted: the next offer comes to the
                 // home map.
-                Action<string, string, string> fCancel = (strQueue, strApply, strCancel) =>
-                {
-                    w.Lua("offer = nil\n" + strQueue + strApply, "offer");
-                    w.Lua("cancelled, offer = offer, nil\n" + strQueue + strCancel + "\n" + strQueue + ":AcceptEnterScene(cancelled, false)\n" + strQueue + strApply, "offer");
-                    Assert.Equal(1, w.Core.Scene.MapID);
-                };
-                fCancel("core.TianTiProcessor", ":ApplySingleQueue(1)", ":CancelSingleQueue(1)");
+                w.Lua("offer = nil\ncore.TianTiProcessor:ApplySingleQueue(1)", "offer");
+                w.Lua("cancelled, offer = offer, nil\ncore.TianTiProcessor:CancelSingleQueue(1)\ncore.TianTiProcessor:AcceptEnterScene(cancelled, false)\ncore.TianTiProcessor:ApplySingleQueue(1)", "offer");
+                Assert.Equal(1, w.Core.Scene.MapID);
                 Assert.Equal("challenger", w.Core.TianTiProcessor.EnemyInfo.m_strName);
                 fEnter("core.TianTiProcessor:AcceptEnterScene(offer, false)", 701);
                 w.Lua("offer = nil\ncore.PK3V3Processor:CreateTeam(true, 'trio')\ncore.PK3V3Processor:ApplyPK3V3Queue(3)", "offer");

@@ -82,7 +82,7 @@ public class ArcPosition : MonoBehaviour
                 {
                     case MoveSide.Top: 
                     case MoveSide.Bottom: 
-                        x = startPosition.x + radius * (1 - Mathf.Cos(ratio)) * cx; y = startPosition.y + radius * Mathf.Sin(ratio) * cy;
+                        x = startPosition.x + (Target.x - startPosition.x) * (1 - Mathf.Cos(ratio)) / 2 - (Target.y - startPosition.y) / 2 * Mathf.Sin(ratio) * cx * cy; y = startPosition.y + (Target.y - startPosition.y) * (1 - Mathf.Cos(ratio)) / 2 + (Target.x - startPosition.x) / 2 * Mathf.Sin(ratio) * cx * cy;
                         break;
                     case MoveSide.Left:
                     case MoveSide.Right:
@@ -114,7 +114,7 @@ public class ArcPosition : MonoBehaviour
                 {
                     case MoveSide.Top:
                     case MoveSide.Bottom:
-                        x = startPosition.x + radius * (1 - Mathf.Cos(ratio)) * cx; y = startPosition.y + radius * Mathf.Sin(ratio) * cy; 
+                        x = startPosition.x + (Target.x - startPosition.x) * (1 - Mathf.Cos(ratio)) / 2 - (Target.y - startPosition.y) / 2 * Mathf.Sin(ratio) * cx * cy; y = startPosition.y + (Target.y - startPosition.y) * (1 - Mathf.Cos(ratio)) / 2 + (Target.x - startPosition.x) / 2 * Mathf.Sin(ratio) * cx * cy; 
                         break;
                     case MoveSide.Left:
                     case MoveSide.Right:

@@ -548,7 +548,7 @@ namespace BRAVANIA
         private void PurgeFx(GameObject fx, float duration)
         {
             // 特效与动作播放器可能比所在对象更早销毁(例如对象播放一个死亡效果，然后就此销毁)，则特效将永不被回收
-            if (this != null && enabled == false)
+            if (this == null || enabled == false)
             {
                 Destroy(fx);
                 return;

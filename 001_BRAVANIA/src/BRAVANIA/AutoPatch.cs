@@ -373,7 +373,14 @@ namespace BRAVANIA
             }
 
             Client.ResVersion = version;
+            m_errMsgWhenCheckRes = string.Empty;
             yield return StartCoroutine(CheckTable());
+            if (m_errMsgWhenCheckRes != string.Empty)
+            {
+                DestroyUI();
+                callback(false, false, m_errMsgWhenCheckRes);
+                yield break;
+            }
 
             if (!UseAbMode)
             {

@@ -163,6 +163,7 @@ namespace BRAVANIA
         public void ChangeToNextHero(GameObject reviveSafelyBtn)
         {
             ++m_currentHeroIndex;
+            m_currentDeadUnit = null;
             if (m_currentHeroIndex >= m_unitTeam.Count)
             {
                 CoreProxy.FailGuildBoss();

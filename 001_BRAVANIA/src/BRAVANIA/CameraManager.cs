@@ -22,6 +22,8 @@ namespace BRAVANIA
         private bool m_isSpiral;
         // 场景状态
         private bool m_isDarkScene;
+        // 隐藏怪物状态
+        private bool m_isHideMonster;
 
         //单位被击飞抖动用的
         private float m_delayShake;
@@ -40,6 +42,12 @@ namespace BRAVANIA
         {
             CancelInvoke();
             StopAllCoroutines();
+            if (m_isHideMonster)
+            {
+                m_isHideMonster = false;
+                SetCullingMask("Monster", true);
+                Client.Instance.UIHUD.SetActive(true);
+            }
             m_distanceOffset = 0.0f;
             m_rotationOffset = Vector2.zero;
             m_positionOffset = Vector3.zero;
@@ -286,12 +294,14 @@ namespace BRAVANIA
 		        // which Max does not turn into 0.
 		        float scale = Mathf.Max(0.0f, time / duration);
 		        scale = 1.0f - scale;
-		        // The push offset is not stored in m_distanceOffset, so a later shake writes the
-		        // spiral offsets back over it.
+		        // The push offset is stored in m_distanceOffset and m_rotationOffset, so a later
+		        // shake keeps it.
 		        distanceOffset = (distance - m_cameraDistance) * scale;
 		        rotateOffset.x = (angleX - m_cameraRotation.x) * scale;
 		        rotateOffset.y = (0.0f - m_cameraRotation.y) * scale;
-		        SetCameraTransform(distanceOffset, rotateOffset, Vector3.zero);
+		        m_distanceOffset = distanceOffset;
+		        m_rotationOffset = rotateOffset;
+		        SetCameraTransform(distanceOffset, rotateOffset, m_positionOffset);
 		        yield return null;
 	        }
         }
@@ -364,11 +374,13 @@ namespace BRAVANIA
             {
                 yield break;
             }
-            // Hides monsters and the HUD together; if this coroutine is stopped midway, neither is
-            // restored here.
+            // Hides monsters and the HUD together; if this coroutine is stopped midway, Reset
+            // restores both.
             SetCullingMask("Monster", false);
             Client.Instance.UIHUD.SetActive(false);
+            m_isHideMonster = true;
             yield return new WaitForSeconds(duration);
+            m_isHideMonster = false;
             SetCullingMask("Monster", true);
             Client.Instance.UIHUD.SetActive(true);
         }

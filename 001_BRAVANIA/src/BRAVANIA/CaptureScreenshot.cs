@@ -119,7 +119,7 @@ namespace BRAVANIA
                 {
                     byte[] bytes = screenShot.EncodeToPNG();
 
-                    string path = Application.dataPath + "/Screenshot.png";
+                    string path = Application.persistentDataPath + "/Screenshot.png";
                     File.WriteAllBytes(path, bytes);
 
                     OnCancel();
@@ -130,7 +130,7 @@ namespace BRAVANIA
                 {
                     byte[] bytes = screenShot.EncodeToPNG();
 
-                    string path = Application.dataPath + "/Screenshot.png";
+                    string path = Application.persistentDataPath + "/Screenshot.png";
                     File.WriteAllBytes(path, bytes);
 
                     OnCancel();
@@ -141,7 +141,7 @@ namespace BRAVANIA
                 {
                     byte[] bytes = screenShot.EncodeToPNG();
 
-                    string path = Application.dataPath + "/Screenshot.png";
+                    string path = Application.persistentDataPath + "/Screenshot.png";
                     File.WriteAllBytes(path, bytes);
 
                     OnCancel();

@@ -25,8 +25,8 @@ namespace Game.Tests.ClientJobs
                 GameObject oShare = GameObject.Find("UI_Share(Clone)");
                 Assert.Null(GameObject.Find("UI_GameInfo(Clone)"));
                 UICamera.Notify(oShare.transform.Find("Grid/Share_bn02").gameObject, "OnClick", null);
-                // The picture is written in the app's folder and handed to the device.
-                Assert.True(File.Exists(Path.Combine(Application.dataPath, "Screenshot.png")));
+                // The picture is written in the app's writable data folder and handed to the device.
+                Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Screenshot.png")));
                 Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.ShareToFacebook", AndroidJavaObject.Calls);
                 w.Frames(1);
                 Assert.Null(GameObject.Find("UI_Share(Clone)"));

@@ -144,9 +144,10 @@ namespace BRAVANIA
                             return false;
                         }
                         var sb = new StringBuilder();
-                        // Parts are joined with no separator, so spaces in the Lua code are lost.
+                        // Parts are joined with single spaces to rebuild the Lua code.
                         for (int i = 1; i < parameters.Length; i++)
                         {
+                            if (i > 1) sb.Append(' ');
                             sb.Append(parameters[i]);
                         }
                         LuaScriptMgr.Instance.DoString(sb.ToString());

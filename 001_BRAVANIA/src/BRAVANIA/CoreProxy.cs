@@ -274,6 +274,7 @@ namespace BRAVANIA
                     result.Add(new Vector2((float)pt.x, (float)pt.y));
                 }
             }
+            CBlockResMgr.Instance.ClearTop();
             return result;
         }
 
@@ -317,7 +318,7 @@ namespace BRAVANIA
                 }
             }
             // ClearTop releases the point list taken from CBlockResMgr at the start, so it must
-            // follow copying the points into result; FindDirectPath never calls it.
+            // follow copying the points into result, as in FindDirectPath.
             CBlockResMgr.Instance.ClearTop();
             return result;
         }
@@ -389,9 +390,8 @@ namespace BRAVANIA
             }
             // Each output rect covers a rate x rate block of pixels, 4 x 4 here.
             int rate = 4;
-            // Integer division happens before the float conversion, so gridNumPerMeter 10 gives
-            // mul 2, not 2.5, and a value below 4 gives 0, which makes every rect edge infinite.
-            float mul = gridNumPerMeter / rate;
+            // The division is done in float, so gridNumPerMeter 10 gives mul 2.5.
+            float mul = gridNumPerMeter / (float)rate;
             int width = 0, height = 0;
             height = arrRet.GetLength(1);
             width = arrRet.GetLength(0);
@@ -401,14 +401,13 @@ namespace BRAVANIA
             // Trailing pixels beyond a multiple of rate are dropped: a 130-pixel-wide texture
             // yields 32 columns and the last 2 pixels are ignored.
             ushort[,] num = new ushort[width / rate, height / rate];
-            for (int i = 0; i < width; i++)
+            for (int i = 0; i < width / rate * rate; i++)
             {
-                for (int j = 0; j < height; j++)
+                for (int j = 0; j < height / rate * rate; j++)
                 {
                     if (arrRet[i, j] == false)
                     {
-                        // A pixel in a dropped trailing row or column maps to x == width / rate
-                        // and indexes past the end of num.
+                        // Only pixels in the kept columns and rows are counted into num.
                         int x = (int)i / rate;
                         int y = (int)j / rate;
                         num[x, y]++;

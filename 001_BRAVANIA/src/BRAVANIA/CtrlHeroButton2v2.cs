@@ -74,6 +74,7 @@ namespace BRAVANIA
             {
                 Client.UIProxy.SetTextureGrey(m_headImage.gameObject, grey);
             }
+            m_isGrey = grey;
             TransparentHead(false);
         }
 
@@ -96,7 +97,6 @@ namespace BRAVANIA
             if (m_isGrey != sholdGrey)
             {
                 GreyHead(sholdGrey);
-                m_isGrey = sholdGrey;
             }
 
             if (attr.IsDead)

@@ -1593,16 +1593,15 @@ namespace BRAVANIA
 
                 m_KungfuMaterials = materials;
 
-                KungfuUseMaterials.Clear();
+                KungfuUseMaterials = new Dictionary<uint, uint>();
             }
 
             public void EndCalculateKungfu()
             {
                 m_InitKungfuExchangValue = 0;
                 m_KungfuMaterials = null;
-                // After this, KungfuUseMaterials is null until BeginCalculateKungfu. Begin only
-                // calls Clear, so it also throws on the null left here; the field must be
-                // reassigned before the next session.
+                // After this, KungfuUseMaterials is null until BeginCalculateKungfu, which
+                // assigns a new dictionary for the next session.
                 KungfuUseMaterials = null;
             }
 
@@ -1620,8 +1619,8 @@ namespace BRAVANIA
                 }
 
                 // Accumulates the material use across calls, keyed by material ID. Begin must run
-                // first, because End sets this dictionary to null and a Clear or add on it would
-                // then throw.
+                // first, because End sets this dictionary to null and an add on it would then
+                // throw.
                 for (int i = 0; i < kungfus.Count; ++i)
                 {
                     KeyValuePair<uint, uint> pair = kungfus[i];

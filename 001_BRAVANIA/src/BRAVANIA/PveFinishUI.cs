@@ -426,7 +426,7 @@ namespace BRAVANIA
             }
             else
             {
-                transform.Find("Loot").gameObject.SetActive(false);
+                transform.Find("2v2/Loot").gameObject.SetActive(false);
             }
            
 
@@ -1412,8 +1412,12 @@ namespace BRAVANIA
             for (int i = 0; i < CoreProxy.GetGameCore().PK2V2Processor.DamageDatas.Count; i++)
             {
                 DamageData data = CoreProxy.GetGameCore().PK2V2Processor.DamageDatas[i];
-                // Each row's hero is looked up by turn with no bounds check on m_oHeroSort. Grid
-                // rows follow the order of DamageDatas, not the order of the arguments.
+                // Each row's hero is looked up by turn, and a row with no hero for that turn stays
+                // hidden. Grid rows follow the order of DamageDatas, not the order of the arguments.
+                if (turn >= data.m_oHeroSort.Count)
+                {
+                    continue;
+                }
                 uint heroID = data.m_oHeroSort[turn];
 
                 uint heroDamage = 0;

@@ -494,7 +494,7 @@ namespace BRAVANIA
 			// are searched, provided there are at least two.
 			if ((int)curTime.DayOfWeek <= 2)
 			{
-				count = 2;
+				count = Mathf.Min(2, count);
 			}
 
 			int idx = -1;

@@ -351,11 +351,23 @@ namespace BRAVANIA
 
         public void ClearResObjCache()
         {
-            foreach (ResObjRef resObjRef in m_ResObjList.Values)
+            List<KeyValuePair<string, ResObjRef>> loading = new List<KeyValuePair<string, ResObjRef>>();
+            foreach (KeyValuePair<string, ResObjRef> keyValuePair in m_ResObjList)
             {
-                resObjRef.ResObj = null;
+                if (keyValuePair.Value.IsLoading)
+                {
+                    loading.Add(keyValuePair);
+                }
+                else
+                {
+                    keyValuePair.Value.ResObj = null;
+                }
             }
             m_ResObjList.Clear();
+            foreach (KeyValuePair<string, ResObjRef> keyValuePair in loading)
+            {
+                m_ResObjList.Add(keyValuePair.Key, keyValuePair.Value);
+            }
         }
 
         public void ClearDelABList()
@@ -1017,6 +1029,12 @@ namespace BRAVANIA
                         if (bundle == null)
                         {
                             Logger.LogError(string.Format("Load bundle failed. {0}", resName));
+                            CacheResObj(key, null, HoldTime);
+                            if (onLoadFinished != null)
+                            {
+                                onLoadFinished(null);
+                            }
+                            yield break;
                         }
                         // Only the part after the last '/' names the asset inside the bundle, e.g.
                         // "Char/Hero" loads "Hero". A name ending in '/' or with no '/' is left

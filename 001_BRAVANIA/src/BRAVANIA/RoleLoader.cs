@@ -67,7 +67,7 @@ namespace BRAVANIA
 
             // role comes from the callback, so this relies on DoLoad finishing synchronously with
             // forceImmediate; if "Char/Role" fails to load, role stays null here.
-            return role.GetComponent<Role>();
+            return role != null ? role.GetComponent<Role>() : null;
         }
 
         //请将玩家对象隐藏
@@ -171,6 +171,12 @@ namespace BRAVANIA
                 UnityEngine.Object.Destroy(model);
                 yield break;
             }
+            if (model == null)
+            {
+                UnityEngine.Object.Destroy(role);
+                if (weapon != null) UnityEngine.Object.Destroy(weapon);
+                yield break;
+            }
             role.name = "role" + item.ID;
 
             role.transform.position = SceneUtility.Instance.GetGroundPosition(position.x,position.y);
@@ -233,7 +239,7 @@ namespace BRAVANIA
                     skin = obj as GameObject;
 					// The skin stays inactive while the rig loads and is switched on again only in
 					// the asset bundle branch.
-					skin.SetActive(false);
+					if (skin != null) skin.SetActive(false);
                     isLoading = false;
                 });
                 while (isLoading == true) yield return null;
@@ -276,6 +282,7 @@ namespace BRAVANIA
             if (skin == null)
             {
                 Logger.LogError(string.Format("skin mesh({0}) can't be found", skinnedMesh));
+                onLoadFinished.Invoke(null);
                 yield break;
             }
 

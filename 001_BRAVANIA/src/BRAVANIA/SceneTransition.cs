@@ -338,12 +338,11 @@ namespace BRAVANIA
                     int rightCount = 0;
                     foreach (KeyValuePair<ulong, WaitStartSceneInfo> kV in oNtf.m_oMapWaitStartSceneInfo)
                     {
-                        // Once either side holds 4 players the loop stops, and any later players
-                        // get no slot.
-                        if (leftCount == 4 || rightCount == 4)
+                        // A player whose side already holds 4 players gets no slot.
+                        if ((kV.Value.m_dwTeamID == 102 && leftCount == 4) || (kV.Value.m_dwTeamID == 101 && rightCount == 4))
                         {
                             Logger.LogError("Team count is invalid: " + oNtf.m_oMapWaitStartSceneInfo.Count);
-                            break;
+                            continue;
                         }
 
                         string strIndex = null;
@@ -538,7 +537,7 @@ namespace BRAVANIA
         // Use this for initialization
         void Start()
         {
-            StartCoroutine(DoTransition());
+            BaseStart();
         }
 
         /// <summary>

@@ -369,6 +369,7 @@ namespace BRAVANIA
                 }
                 if (skillID == 0)
                 {
+                    m_skillIdList.Add(0);
                     skillUI.SkillButton.SetActive(false);
                     continue;
                 }
@@ -377,6 +378,7 @@ namespace BRAVANIA
 
                 if (pSkillGroupConf == null)
                 {
+                    m_skillIdList.Add(0);
                     skillUI.SkillButton.SetActive(false);
                     continue;
                 }
@@ -386,6 +388,7 @@ namespace BRAVANIA
                 if (!learnedSkill.HasLearnedSkill(pSkillGroupConf.m_wShowID) && i == m_skillUI.Count - 1)
                 {
                     // 未解锁技能则不显示该位置
+                    m_skillIdList.Add(0);
                     skillUI.SkillButton.SetActive(false);
                     continue;
                 }
@@ -393,7 +396,7 @@ namespace BRAVANIA
                 skillUI.SkillButton.SetActive(true);
 
                 ushort unShowItemID = pSkillGroupConf.m_wShowID;
-                // Ids are added only for slots that are shown. Hidden slots add nothing here.
+                // Shown slots add their id here. Hidden slots add zero above, so indices stay aligned.
                 m_skillIdList.Add(unShowItemID);
 
                 //技能下方显示“+”的按钮，当技能存在强化等级的时候显示

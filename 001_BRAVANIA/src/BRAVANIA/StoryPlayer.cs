@@ -1048,6 +1048,7 @@ namespace BRAVANIA
             AnimationState animationState = null;
 
             _animation.enabled = true;
+            _xAnimationEvent.animation = _animation;
             animationState = _animation[_xAnimationEvent.animationClip];
 
 
@@ -1066,7 +1067,6 @@ namespace BRAVANIA
             animationState.speed = _xAnimationEvent.speed;
             animationState.blendMode = AnimationBlendMode.Blend;
 
-            _xAnimationEvent.animation = _animation;
             _xAnimationEvent.animationState = animationState;
         }
 
@@ -1076,7 +1076,7 @@ namespace BRAVANIA
 
             // A role target loads its model asynchronously, so the animation is not assigned until
             // the load finishes. Until then the event reports that it is still running.
-            if ( xAnimationEvent.targetType == XAnimationEvent.targetTypes[0] && xAnimationEvent.animation == null )
+            if ( xAnimationEvent.targetType == XAnimationEvent.targetTypes[0] && xAnimationEvent.roleID > 0 && xAnimationEvent.animation == null )
             {
                 return true;
             }
@@ -1097,7 +1097,10 @@ namespace BRAVANIA
         private bool OnXAnimationEventEnd( Element _element )
         {
             XAnimationEvent xAnimationEvent = _element as XAnimationEvent;
-            xAnimationEvent.animation.enabled = false;
+            if ( xAnimationEvent.animation != null )
+            {
+                xAnimationEvent.animation.enabled = false;
+            }
             return true;
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using System.Globalization;
 using UnityEngine;
 
 namespace BRAVANIA
@@ -36,17 +37,17 @@ namespace BRAVANIA
             string[] ss = str.Split(',');
             if (ss.Length >= 3)
             {
-                // Single.Parse uses the current culture, so the decimal separator must match the
+                // Single.Parse uses the invariant culture, so the decimal separator matches the
                 // one ToString wrote.
-                v.x = Single.Parse(ss[0]);
-                v.y = Single.Parse(ss[1]);
-                v.z = Single.Parse(ss[2]);
+                v.x = Single.Parse(ss[0], CultureInfo.InvariantCulture);
+                v.y = Single.Parse(ss[1], CultureInfo.InvariantCulture);
+                v.z = Single.Parse(ss[2], CultureInfo.InvariantCulture);
             }
             return v;
         }
         public override string ToString()
         {
-            return string.Format("{0},{1},{2}", x, y, z);
+            return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", x, y, z);
         }
 
         /*可以被序列化*/

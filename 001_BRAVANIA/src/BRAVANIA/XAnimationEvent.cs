@@ -55,7 +55,7 @@ namespace BRAVANIA
         }
 
         /// <summary>
-        /// roleID is not among the copied fields, so a clone keeps the value its constructor sets.
+        /// roleID is among the copied fields, so a clone creates the same role.
         /// </summary>
         public override bool CopyTo(Element element)
         {
@@ -65,6 +65,7 @@ namespace BRAVANIA
                 return false;
             e.targetType = this.targetType;
             e.isLeftOne = this.isLeftOne;
+            e.roleID = this.roleID;
             e.animationClip = this.animationClip;
             e.speed = this.speed;
             return true;

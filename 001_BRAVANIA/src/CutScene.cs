@@ -48,6 +48,7 @@ public class CutScene : MonoBehaviour
         m_introCSCallback = BRAVANIA.PVEState.Instance.GetIntroCSCallback();
         if (m_introCSCallback != null && sequenceToPlay != null)
         {
+            m_curChat = -1;
             sequenceToPlay.Play();
         }
         else

@@ -34,7 +34,7 @@ public class RealTimeAnimationPlayer : MonoBehaviour
 		_currState.normalizedTime = _accumTime / _currState.length;
 		
 		// Only Once clips stop; every other mode keeps advancing.
-		if(_accumTime >= _currState.length && mode == WrapMode.Once)
+		if(_accumTime >= _currState.length && _currState.wrapMode == WrapMode.Once)
 		{
 			OnAnimationCompleted();
 			_currState.enabled = false;

@@ -16,6 +16,7 @@ public class UIProxy : MonoBehaviour, BRAVANIA.UI.IUIProxy
 
     private List<object> cachedLuaFuncs = new List<object>();
     private bool cachedLuaFuncsCancelFlag = false;
+    private Coroutine cachedLuaFuncsCoroutine = null;
 
     bool enableTextureAsync = false;
 
@@ -466,14 +467,14 @@ public class UIProxy : MonoBehaviour, BRAVANIA.UI.IUIProxy
         // convert hierarchy name to relative path
         if (!string.IsNullOrEmpty(name))
         {
-            // For "UIRoot/Panel/Btn", the root lookup uses "UIRoot/" and the child lookup uses
+            // For "UIRoot/Panel/Btn", the root lookup uses "UIRoot" and the child lookup uses
             // "Panel/Btn". Without a '/', idx is -1 and only the root lookup is made. A leading
             // '/' (idx 0) leaves basePath as the whole name and searches "" below it.
             string basePath = name;
             int idx = name.IndexOf('/');
             if (idx > 0)
             {
-                basePath = name.Substring(0, idx + 1);
+                basePath = name.Substring(0, idx);
             }
             GameObject baseGo = GameObject.Find(basePath);
             if (baseGo != null)
@@ -1568,8 +1569,10 @@ public class UIProxy : MonoBehaviour, BRAVANIA.UI.IUIProxy
 
             storyName = cut.GetNextChatName();
 
-            if (string.IsNullOrEmpty(storyName))
+            if (!string.IsNullOrEmpty(storyName))
                 break;
+
+            currentCutSceneIndex++;
         }
         return storyName;
     }
@@ -1870,9 +1873,14 @@ public class UIProxy : MonoBehaviour, BRAVANIA.UI.IUIProxy
     /// </summary>
     public void BeginCacheLuaFunction()
     {
-        // Raising the cancel flag here also stops any earlier batch still running in
-        // _CallLuaFunctionsFramely, because every batch shares this flag and this list.
+        // Raising the cancel flag and stopping the last started batch here stops any earlier
+        // batch still running in _CallLuaFunctionsFramely, because every batch shares this list.
         cachedLuaFuncsCancelFlag = true;
+        if (cachedLuaFuncsCoroutine != null)
+        {
+            StopCoroutine(cachedLuaFuncsCoroutine);
+            cachedLuaFuncsCoroutine = null;
+        }
         cachedLuaFuncs.Clear();
     }
 
@@ -1893,7 +1901,7 @@ public class UIProxy : MonoBehaviour, BRAVANIA.UI.IUIProxy
         // The flag must be cleared before the coroutine starts, because the coroutine checks it
         // before its first call.
         cachedLuaFuncsCancelFlag = false;
-        CallLuaFunctionsFramely(cachedLuaFuncs, interval);
+        cachedLuaFuncsCoroutine = StartCoroutine(_CallLuaFunctionsFramely(cachedLuaFuncs, interval));
     }
 
 
@@ -2927,7 +2935,7 @@ public class UIProxy : MonoBehaviour, BRAVANIA.UI.IUIProxy
         int iChildCnt = kInObj.transform.childCount;
         while (iChildCnt > iMaxCnt)
         {
-            GameObject kObj = kInObj.transform.GetChild(iChildCnt - iMaxCnt + 2).gameObject;
+            GameObject kObj = kInObj.transform.GetChild(iChildCnt - iMaxCnt - 1).gameObject;
             if (null != kObj){
                 UnityEngine.Object.Destroy(kObj);
             }

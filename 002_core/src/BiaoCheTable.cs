@@ -542,6 +542,8 @@ public class BiaoCheTable
             if (m_pFileReader.ReadFile(m_oFileStream, (int)offset, os.Data(), 0, 4) != 4)
             {
                 CLogProcessor.Instance().LOG_CRI("BiaoCheTable::_LoadTableAbstract4, Load file '{0}' fail", strFilePath);
+                m_pFileReader.CloseFile(m_oFileStream);
+                m_oFileStream = null;
                 return false;
             }
             uint dwSize = 0;
@@ -554,6 +556,8 @@ public class BiaoCheTable
             if (m_pFileReader.ReadFile(m_oFileStream, (int)offset + 4, os.Data(), 0, (int)dwSize) != dwSize)
             {
                 CLogProcessor.Instance().LOG_CRI("BiaoCheTable::_LoadTableAbstract5, Load file '{0}' fail", strFilePath);
+                m_pFileReader.CloseFile(m_oFileStream);
+                m_oFileStream = null;
                 return false;
             }
 
@@ -580,6 +584,11 @@ public class BiaoCheTable
         catch (System.Exception)
         {
             CLogProcessor.Instance().LOG_CRI("BiaoCheTable::_LoadTableAbstract6, Load file '{0}' fail, UnMarshal Error", strFilePath);
+            if (m_oFileStream != null)
+            {
+                m_pFileReader.CloseFile(m_oFileStream);
+                m_oFileStream = null;
+            }
             return false;
         }
         return true;

@@ -7,7 +7,7 @@ using GameCore;
 public class GM_TimerInfo : CGMFunc
 {
 	/// <summary>
-	/// Builds the timer and AI summaries but returns neither in strReturnMessage.
+	/// Builds the timer and AI summaries and returns both in strReturnMessage.
 	/// </summary>
 	protected override bool _Execute( object pUserData, string strParam, string[] oVecStringParam, out string strReturnMessage )
 	{
@@ -17,6 +17,7 @@ public class GM_TimerInfo : CGMFunc
 		string strTimer = pCore.TimerMgr.ToString();
 
 		string strAi = pCore.AiController.ToString();
+		strReturnMessage = strTimer + "\n" + strAi;
 		return true;
 	}
 

@@ -98,12 +98,12 @@ namespace GameCore
                     else
                     {
                         // 构建等级配置
-                        if (acupointCfg.Count < level)
+                        while (acupointCfg.Count < level)
                         {
                             acupointCfg.Add(new LevelUpCfg());
                         }
-                        // If the first level of an index is above 1, the list is still short and
-                        // this indexing throws.
+                        // If the first level of an index is above 1, the lower slots are filled
+                        // with blank entries first.
                         curLevelCfg = acupointCfg[level - 1];
                         curLevelCfg.level = level;
                         tabFile.GetValue(i, "Gold", gold, out gold);

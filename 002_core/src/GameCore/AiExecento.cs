@@ -1082,8 +1082,8 @@ namespace GameCore
         }
 
         /// <summary>
-        /// Mode 0 tests equality, mode 1 tests configured value &gt;= scene value, and any other
-        /// mode tests configured value &gt; scene value.
+        /// Mode 0 tests equality, mode 1 tests scene value &gt;= configured value, and any other
+        /// mode tests scene value &gt; configured value.
         /// </summary>
         public override bool Check(CUnit pUnit)
         {
@@ -1100,11 +1100,11 @@ namespace GameCore
             }
             else if (isGreater == 1)
             {
-                return countV >= sceneValue;
+                return sceneValue >= countV;
             }
 
             // Every mode other than 0 and 1 falls through to here.
-            return countV > sceneValue;
+            return sceneValue > countV;
 
         }
 

@@ -100,7 +100,7 @@ namespace GameCore
         /// </summary>
         public static int CalcFinalAttributeValue(int basicValue, int percentValue)
         {
-            return (int)(basicValue * (double)(1.0f + (percentValue * 1.0f / 10000)));
+            return (int)((long)basicValue * (10000L + percentValue) / 10000);
         }
     }
 }

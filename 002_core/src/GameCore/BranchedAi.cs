@@ -48,8 +48,10 @@ namespace GameCore
             if( CSingletonCore.Instance().Core.Account != null &&
                 CSingletonCore.Instance().Core.Account.CurHero != null &&CSingletonCore.Instance().Core.Account.CurHero.UnitAiMgr != null)
                 CSingletonCore.Instance().Core.Account.CurHero.UnitAiMgr.StopSkillImmediately();
-            // This line runs without the Account and CurHero tests that guard the line above.
-            CSingletonCore.Instance().Core.PathMgr.StopMove( CSingletonCore.Instance().Core.Account.CurHero, true);
+            // This line runs only when the Account and CurHero are set.
+            if( CSingletonCore.Instance().Core.Account != null &&
+                CSingletonCore.Instance().Core.Account.CurHero != null)
+                CSingletonCore.Instance().Core.PathMgr.StopMove( CSingletonCore.Instance().Core.Account.CurHero, true);
             //然后postMessage，触发新地图的load
             CSingletonCore.Instance().Core.MessageDispatcher.PostMessage(msg);
 

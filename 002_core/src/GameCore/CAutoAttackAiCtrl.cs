@@ -313,7 +313,10 @@ namespace GameCore
 			
 			//not check so many thing
 			LearnedSkill learned = m_pUnit.GetComponent(EUnitComponentType.LearnedSkill) as LearnedSkill;
-			learned.CanCast((ushort)this.m_pUnit.RoleItem.RegularSkill);
+			if(learned != null && !learned.CanCast((ushort)this.m_pUnit.RoleItem.RegularSkill))
+			{
+				return false;
+			}
 			
 			// A running exclusive skill blocks casting even when the unit can move.
 			if(learned != null && learned.ExclusiveSkill != null)

@@ -14,8 +14,8 @@ using OBBENOR;
 namespace GameCore
 {
     /// <summary>
-    /// A repeating timer. Whenever the unit is standing, it asks for a walk to the buffered start
-    /// point and reports it as a player walk.
+    /// A check timer. Once the unit is standing, it asks for a walk to the buffered start
+    /// point, reports it as a player walk and stops itself.
     /// </summary>
     internal class CAutoPlayCheckStandTimer : OBBENOR.CTimer
     {
@@ -44,6 +44,7 @@ namespace GameCore
             m_pAutoPlayAiCtrl.Core.PathMgr.RequestStartMove(m_pAutoPlayAiCtrl.Unit, (float)m_pAutoPlayAiCtrl.StartMovePoint.x, (float)m_pAutoPlayAiCtrl.StartMovePoint.y, EMoveState.MOVE_STATE_WALK, null, false);
             // debug: 摇杆
             m_pAutoPlayAiCtrl.OnPlayerOperate(EMoveState.MOVE_STATE_WALK);
+            m_pAutoPlayAiCtrl.Core.TimerMgr.KillTimer(this);
         }
 
         //自动挂机控制指针
@@ -359,9 +360,8 @@ namespace GameCore
             this.CancleSkill();
             Core.PathMgr.StopMove(m_pUnit, true);
             this.HasStartMovePoint = false;
-            // Starts the stand-check timer. Each time it fires while the unit is standing, the
-            // walk to StartMovePoint is requested again; the timer keeps running until UnInit
-            // kills it.
+            // Starts the stand-check timer. The first time it fires while the unit is standing,
+            // the walk to StartMovePoint is requested and the timer kills itself.
             Core.TimerMgr.SetTimer(m_pCheckTimer, "CAutoAttackAiCtrl::DoBufferStartMove, CheckStartMove timer", 10u, 25u, 0u);
         }
 

@@ -61,10 +61,26 @@ namespace GameCore
         public int GridNumPerMeter { get { return m_nGridNumPerMeter; } }
         public object DeepCopy()
         {
-            return new CBlockInfo()
+            CBlockInfo copy = new CBlockInfo()
             {
-                m_oMapDataInfo = (CMapDataInfo)m_oMapDataInfo.DeepCopy()
+                m_oMapDataInfo = (CMapDataInfo)m_oMapDataInfo.DeepCopy(),
+                m_nWidth = m_nWidth,
+                m_nHeight = m_nHeight,
+                m_bCrossable = m_bCrossable == null ? null : (ushort[,])m_bCrossable.Clone(),
+                m_pNavi = m_pNavi,
+                m_fGroundStartX = m_fGroundStartX,
+                m_fGroundStartZ = m_fGroundStartZ,
+                m_fGroundLevelY = m_fGroundLevelY,
+                m_fCoordXiShu = m_fCoordXiShu,
+                m_nRectNumX = m_nRectNumX,
+                m_nRectNumY = m_nRectNumY,
+                m_nGridNumPerMeter = m_nGridNumPerMeter
             };
+            for (int i = 0; i < copy.oRectLine.Length; ++i)
+            {
+                copy.oRectLine[i] = new CGeometry2D.CLine();
+            }
+            return copy;
         }
         /// <summary>
         /// 获取当前点是否可以行走
@@ -123,9 +139,8 @@ namespace GameCore
             // MIDU is static and overwritten here, so every CBlockInfo shares it; it must be set
             // before the cell counts below are computed.
             MIDU = 4;
-            // Integer division: gridNumPerMeter 10 with MIDU 4 gives 2, not 2.5, so cells per
-            // metre are truncated.
-            m_fCoordXiShu = gridNumPerMeter / MIDU;
+            // Floating division: gridNumPerMeter 10 with MIDU 4 gives 2.5 cells per metre.
+            m_fCoordXiShu = (float)gridNumPerMeter / MIDU;
             m_nGridNumPerMeter = gridNumPerMeter;
 
             m_fGroundStartX = groundStartX;
@@ -962,10 +977,10 @@ namespace GameCore
                 return true;
             }
 
-            // Map extent in scaled units; both dimensions cast CoordXiShu to long, so a fractional
-            // factor is truncated.
-            long totalWidth = GetRectNumX() * (long)cd / (long)CoordXiShu;
-            long totalHeight = GetRectNumY() * (long)cd / (long)CoordXiShu;
+            // Map extent in scaled units; both dimensions divide by the full CoordXiShu, so a
+            // fractional factor is kept.
+            long totalWidth = (long)(GetRectNumX() * (long)cd / (double)CoordXiShu);
+            long totalHeight = (long)(GetRectNumY() * (long)cd / (double)CoordXiShu);
             long sx1 = (long)(cd * dPosXFrom);
             long sy1 = (long)(cd * dPosYFrom);
             // The start is clamped into the map; the end is clamped only when its cell is in

@@ -323,7 +323,15 @@ namespace GameCore
             }
             catch (Exception ex)
             {
-                IPAddress[] strIpAddress = Dns.GetHostAddresses(strIP);
+                IPAddress[] strIpAddress = null;
+                try
+                {
+                    strIpAddress = Dns.GetHostAddresses(strIP);
+                }
+                catch (Exception)
+                {
+                    strIpAddress = null;
+                }
                 if (strIpAddress == null || strIpAddress.Length == 0)
                 {
                     m_bConnecting = false;
@@ -1061,8 +1069,8 @@ namespace GameCore
         }
 
         /// <summary>
-        /// CoolDownManager is checked for null because the small client never creates it.
-        /// m_pPlayerAiTimer has no such check.
+        /// CoolDownManager and m_pPlayerAiTimer are checked for null because the small client
+        /// never creates them.
         /// </summary>
         public void UnInit()
         {
@@ -1070,7 +1078,10 @@ namespace GameCore
             {
                 CoolDownManager.UnInit();
             }
-            m_pPlayerAiTimer.UnInit();
+            if (m_pPlayerAiTimer != null)
+            {
+                m_pPlayerAiTimer.UnInit();
+            }
             CUnit.EndRemoveHandle();
             if (null != m_pNetServerProcessor)
             {

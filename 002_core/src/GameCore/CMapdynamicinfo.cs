@@ -255,6 +255,7 @@ namespace GameCore
                     //无数据
                     ReleaseChunkDynamicInfo(dwChunkIndex);
                 }
+                ReleaseGridDynamicBlock(qwDynamicBlockID);
 
             return true;
         }

@@ -137,8 +137,8 @@ namespace GameCore
                 {
                     sPK3V3levels.Add(item.Key, item.Value);
                 }
-                // If the first tier also has a drop, Add runs again with the same key and throws.
-                if (item.Value.m_dwLevelUpRewardDropID > 0)
+                // The first tier is always added once; later tiers are added only if they have a drop.
+                else if (item.Value.m_dwLevelUpRewardDropID > 0)
                 {
                     sPK3V3levels.Add(item.Key, item.Value);
                 }

@@ -597,8 +597,8 @@ namespace GameCore
         }
 
         /// <summary>
-        /// Only acts on a locked unit. An ELR_STOP during a knock state past the end-rush tick also
-        /// forces a stand through StopMove, which re-enters this method and clears the lock first.
+        /// Only acts on a locked unit. An ELR_STOP during a knock state past the end-rush tick first
+        /// clears the lock, then forces a stand through StopMove, which re-enters this method.
         /// </summary>
         public void UnlockUnitMove(uint unitID, ELockReason reason)
         {
@@ -617,6 +617,7 @@ namespace GameCore
                                 {
                                     if (Environment.TickCount > unit.m_nUnityEndRushTick)
                                     {
+                                        unit.CanMove = true;
                                         this.Core.PathMgr.StopMove(unit, true);
                                         unit.SetMoveState(EMoveState.MOVE_STATE_STAND);
                                     }

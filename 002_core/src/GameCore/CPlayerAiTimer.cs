@@ -149,12 +149,15 @@ namespace GameCore
 
         public override void OnTimer()
         {
-            // Missing state ends the timer only on the 10th tick. Earlier ticks fall through to
-            // the next checks.
+            // Missing state ends the timer only on the 10th tick. Earlier ticks return and wait
+            // for the next tick.
             m_dwCount++;
-            if (m_pCore.Scene == null && m_dwCount == 10)
+            if (m_pCore.Scene == null)
             {
-                LastTimer();
+                if (m_dwCount == 10)
+                {
+                    LastTimer();
+                }
                 return;
             }
 
@@ -164,28 +167,40 @@ namespace GameCore
                 return;
             }
 
-            if (m_pCore.Account == null && m_dwCount == 10)
+            if (m_pCore.Account == null)
             {
-                LastTimer();
+                if (m_dwCount == 10)
+                {
+                    LastTimer();
+                }
                 return;
             }
 
-            if (m_pCore.Account.CurHero == null && m_dwCount == 10)
+            if (m_pCore.Account.CurHero == null)
             {
-                LastTimer();
+                if (m_dwCount == 10)
+                {
+                    LastTimer();
+                }
                 return;
             }
 
-            if (m_pCore.Account.CurHero.UnitAiMgr == null && m_dwCount == 10)
+            if (m_pCore.Account.CurHero.UnitAiMgr == null)
             {
-                LastTimer();
+                if (m_dwCount == 10)
+                {
+                    LastTimer();
+                }
                 return;
             }
 
             Skill pSkill = m_pCore.Account.CurHero.GetRealSkill((ushort)m_dwSkillID);
-            if (pSkill == null && m_dwCount == 10)
+            if (pSkill == null)
             {
-                LastTimer();
+                if (m_dwCount == 10)
+                {
+                    LastTimer();
+                }
                 return;
             }
 

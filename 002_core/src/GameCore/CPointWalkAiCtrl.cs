@@ -88,6 +88,7 @@ namespace GameCore
 
         public void UnInit()
         {
+            Core.TimerMgr.KillTimer(m_pCheckTimer);
             m_pUnit.UnitAiMgr.RemoveAi();
         }
 
@@ -95,6 +96,7 @@ namespace GameCore
         {
             // OnDead is fired before the unit is removed so scripts still see the unit.
             m_pUnit.UnitAiMgr.FireEvent("OnDead");
+            Core.TimerMgr.KillTimer(m_pCheckTimer);
             if (Core.Scene != null)
             {
                 Core.Scene.RemoveUnit(m_pUnit.UnitID, -500);

@@ -552,10 +552,11 @@ namespace GameCore
             for (int j = 0; j < pGroup.Npcs.Count; ++j)
             {
                 RoomMapNpcInfo pNpcInfo = pGroup.Npcs[j];
-                // Unlike the static and group checks, there is no null test on Unit here. A
-                // pre-group entry whose creation failed would be dereferenced.
-                if (m_pCore.Account.CurHero.GetRelation(pNpcInfo.Unit) == EBattleRelation.BATTLE_RELATION_OPPOSITE ||
-                    (pNpcInfo.Unit.HasBecomeEnemy && m_pCore.Account.CurHero.GetRelation(pNpcInfo.Unit) == default(EBattleRelation)))
+                // As in the static and group checks, a pre-group entry whose creation failed has
+                // a null Unit and is skipped.
+                if (pNpcInfo.Unit != null &&
+                    (m_pCore.Account.CurHero.GetRelation(pNpcInfo.Unit) == EBattleRelation.BATTLE_RELATION_OPPOSITE ||
+                    (pNpcInfo.Unit.HasBecomeEnemy && m_pCore.Account.CurHero.GetRelation(pNpcInfo.Unit) == default(EBattleRelation))))
                 {
                     pNpcInfo.Unit.HasBecomeEnemy = true;
 

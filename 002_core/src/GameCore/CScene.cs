@@ -763,9 +763,9 @@ namespace GameCore
             }
             else
             {
-                // A template seen for the first time is stored as 0, so the count is one less than
-                // the arrivals: three arrivals read back as 2.
-                m_oFollowPointArrivalRecord.Add(unit.UnitTemplate.ID, 0);
+                // A template seen for the first time is stored as 1, so the count matches the
+                // arrivals: three arrivals read back as 3.
+                m_oFollowPointArrivalRecord.Add(unit.UnitTemplate.ID, 1);
             }
             return true;
         }
@@ -951,13 +951,14 @@ namespace GameCore
             // 移除角色之前停止移动
             pUnit.Core.PathMgr.StopMove(pUnit, true);
             IAttributes pAttr = pUnit.GetComponent(EUnitComponentType.Attribute) as IAttributes;
-            // A unit at 0 HP or below has its whole AI stopped; every removed unit has its current
-            // skill cut off.
-            if (pAttr[EAttribute.ATTR_HP] <= 0)
+            // A unit at 0 HP or below has its whole AI stopped; every removed unit with AI has its
+            // current skill cut off.
+            if (pAttr[EAttribute.ATTR_HP] <= 0 && pUnit.UnitAiMgr != null)
             {
                 pUnit.UnitAiMgr.StopAnything();
             }
-            pUnit.UnitAiMgr.StopSkillImmediately();
+            if (pUnit.UnitAiMgr != null)
+                pUnit.UnitAiMgr.StopSkillImmediately();
             if (pUnit.UnitType == EUnitType.EUT_HERO)
             {
                 m_oMapAccountID2HeroUnit.Remove(pUnit.AccountID);

@@ -435,9 +435,8 @@ namespace GameCore
 
         /// <summary>
         /// Seconds left before the shop expires: living time in minutes times 60, minus the seconds
-        /// since its last auto update. For 30 minutes with 600 s elapsed this gives 1200. The
-        /// arithmetic is unsigned, so once expired it wraps to a large value rather than going
-        /// negative.
+        /// since its last auto update. For 30 minutes with 600 s elapsed this gives 1200. Once
+        /// expired it returns 0.
         /// </summary>
         public UInt32 GetShopLastTime(UInt16 wShopID)
         {
@@ -454,7 +453,9 @@ namespace GameCore
                 return 0;
             }
 
-            return oShopTypeConf.m_wLivingTime * 60u - (m_roCore.GetRoughCurrentServerTime() - oShopTypeData.m_dwLastAutoUpdateTime);
+            UInt32 dwLivingSec = oShopTypeConf.m_wLivingTime * 60u;
+            UInt32 dwElapsedSec = m_roCore.GetRoughCurrentServerTime() - oShopTypeData.m_dwLastAutoUpdateTime;
+            return dwElapsedSec >= dwLivingSec ? 0u : dwLivingSec - dwElapsedSec;
         }
 
         public void UpdateLastOpenThemeShop(UInt16 wShopID, UInt32 dwLastOpenShop)

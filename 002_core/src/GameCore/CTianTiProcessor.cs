@@ -129,8 +129,8 @@ namespace GameCore
                 {
                     sTianTilevels.Add(item.Key, item.Value);
                 }
-                // If the first tier also has a drop, Add runs again with the same key and throws.
-                if (item.Value.m_dwLevelUpRewardDropID > 0)
+                // The first tier is always kept; later tiers are kept only when they have a drop.
+                else if (item.Value.m_dwLevelUpRewardDropID > 0)
                 {
                     sTianTilevels.Add(item.Key, item.Value);
                 }

@@ -3277,7 +3277,7 @@ namespace GameCore
                 else
                 {
                     if (EAutoPlayState.EAPS_NOAI != Core.GetAiState(CSingletonCore.Instance().Core.Scene.MapCfg.MapType) &&
-                        (m_pUnit.UnitID == Core.Account.CurHero.UnitID || CSingletonCore.Instance().Core.Scene.IsOnlineScene == false))
+                        ((Core.Account.CurHero != null && m_pUnit.UnitID == Core.Account.CurHero.UnitID) || CSingletonCore.Instance().Core.Scene.IsOnlineScene == false))
                     {
                         if (Core.GetAiState(CSingletonCore.Instance().Core.Scene.MapCfg.MapType) == EAutoPlayState.EAPS_NOSKILL)
                         {
@@ -3307,7 +3307,7 @@ namespace GameCore
                         this.m_pAutoPlayAiCtrl.Init();
                         m_nAiType = EAiType.EAT_AUTOPLAY;
                     }
-                    else if (m_bIsArenaAI == true && m_pUnit.UnitID != Core.Account.CurHero.UnitID)
+                    else if (m_bIsArenaAI == true && (Core.Account.CurHero == null || m_pUnit.UnitID != Core.Account.CurHero.UnitID))
                     {
                         if (this.m_pArenaAutoAiCtrl == null)
                         {

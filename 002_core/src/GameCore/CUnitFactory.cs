@@ -109,6 +109,7 @@ namespace GameCore
             }
             if (unit != null)
             {
+                unit.Owner = owner;
                 BuffList buffList = unit.GetComponent(EUnitComponentType.BuffList) as BuffList;
                 if (buffList != null)
                 {

@@ -382,7 +382,9 @@ namespace GameCore
         */
         public bool HasAccomplished(ushort wMapID)
         {
-            return m_oCampaignMissionInfo.m_oMapCampaignMissionStatus.ContainsKey(wMapID);
+            CampaignMissionStatus pCampaignMissionStatus;
+            return m_oCampaignMissionInfo.m_oMapCampaignMissionStatus.TryGetValue(wMapID, out pCampaignMissionStatus)
+                && pCampaignMissionStatus != null && pCampaignMissionStatus.m_btAccomplished != 0;
         }
 
         /** Has a campaign chapter been finished, so that the upper level chapter can be opend.
@@ -515,6 +517,7 @@ namespace GameCore
                 if (pCampaignChapter.ID > pCurChapterInfo.m_wCurChapterID)
                 {
                     pCurChapterInfo.m_wCurChapterID = (ushort)pCampaignChapter.ID;
+                    pCurChapterInfo.m_wCurrentIndexInChapter = 0;
                 }
                 if (pCampaignChapter.ID == pCurChapterInfo.m_wCurChapterID)
                 {

@@ -748,7 +748,7 @@ namespace GameCore
 					{
 						HighBuffHeros.Add(allHeros[i]);
 						// Keys are list indices, not template IDs. A template in both buff lists
-						// would be added twice and throw here.
+						// stays in the high group only.
 						usedHashSet.Add((uint)i, true);
 						break;
 					}
@@ -760,6 +760,7 @@ namespace GameCore
 			List<HeroInfo> LowBuffHeros = new List<HeroInfo>();
 			for (int i = 0; i < allHeros.Count; ++i)
 			{
+				if (usedHashSet.ContainsKey((uint)i)) continue;
 				uint heroID = allHeros[i].m_dwTemplateID;
 				for (int j = 0; j < lowBuffHeroIDs.Count; ++j)
 				{

@@ -64,7 +64,7 @@ namespace GameCore
             for (int i = 0; i < table.GetRowCount(); ++i)
             {
                 ushort level = 0;
-                if (!table.GetValue<ushort>(i, "Level", 0, out level) || level - lastLevel != 1)
+                if (!table.GetValue<ushort>(i, "Level", 0, out level) || level - lastLevel != 1 || attributePackageMap.ContainsKey(level))
                 {
                     CLogProcessor.Instance().LOG_CRI("Invalid Level {0} at line {1}", level, i + 3);
                     errorCount++;
@@ -72,7 +72,7 @@ namespace GameCore
                     continue;
                 }
                 AttrCfg src = new AttrCfg();
-                // Add throws on a duplicate level; the step check above rules that out for rows
+                // Add throws on a duplicate level; the check above rules that out for rows
                 // that pass it.
                 attributePackageMap.Add(level, src);
                 Action<List<SAttrPair>, List<SAttrPair>> action = delegate(List<SAttrPair> cfg, List<SAttrPair> container)

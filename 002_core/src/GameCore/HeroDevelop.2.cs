@@ -631,7 +631,7 @@ namespace GameCore
                 return new List<SkillInfo>();
 
             List<SkillInfo> oSkillList = new List<SkillInfo>();
-            // A single SkillInfo instance is filled in and added for each group.
+            // A new SkillInfo instance is filled in and added for each group.
             SkillInfo oSkillInfo = new SkillInfo();
 
             // 之所这里做这样的判断，是由于策划在武将表中填写技能Id的方式是例如 1 0 0 这种，这样的表述为该武将只有一个技能，
@@ -645,12 +645,14 @@ namespace GameCore
             }
             if (oSkillUnlockCfg.m_oSkillUnlockMap[wKungfuLevel].m_dwSkillGroupID2 > 0)
             {
+                oSkillInfo = new SkillInfo();
                 oSkillInfo.m_wSkillGroupID = (ushort)oSkillUnlockCfg.m_oSkillUnlockMap[wKungfuLevel].m_dwSkillGroupID2;
                 oSkillInfo.m_wSkillLevel = 1;
                 oSkillList.Add(oSkillInfo);
             }
             if (oSkillUnlockCfg.m_oSkillUnlockMap[wKungfuLevel].m_dwSkillGroupID3 > 0)
             {
+                oSkillInfo = new SkillInfo();
                 oSkillInfo.m_wSkillGroupID = (ushort)oSkillUnlockCfg.m_oSkillUnlockMap[wKungfuLevel].m_dwSkillGroupID3;
                 oSkillInfo.m_wSkillLevel = 1;
                 oSkillList.Add(oSkillInfo);

@@ -676,8 +676,8 @@ namespace GameCore
             bool isNeedCheckAwake = true;
             HeroAwakeCfg stHeroAwakeCfg = m_poCore.TableMgr.HeroAwakeTable.GetHeroAwakeCfg(oHeroInfo.m_dwTemplateID);
             // Awake requirements are checked only when the hero has an awake config and the caller
-            // passes EIgnoreAwake.Yes.
-            if (null == stHeroAwakeCfg || ignoreAwake == EIgnoreAwake.No)
+            // does not pass EIgnoreAwake.Yes.
+            if (null == stHeroAwakeCfg || ignoreAwake == EIgnoreAwake.Yes)
                 isNeedCheckAwake = false;
 
             int nExclusiveEquipHP = 0;

@@ -68,7 +68,8 @@ namespace GameCore
                             num2 -= num3;
                             foreach (KeyValuePair<EAttribute, int> current2 in enchantInfo.m_oEnchantDetailsInfoDic[(EQuality)i].m_oAddedAttrDict)
                             {
-                                this._AddAttr(oAttrDict, current2.Key, (uint)current2.Value, num);
+                                if (current2.Value >= 0)
+                                    this._AddAttr(oAttrDict, current2.Key, (uint)current2.Value, num);
                             }
                         }
                     }

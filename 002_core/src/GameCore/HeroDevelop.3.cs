@@ -659,16 +659,16 @@ namespace GameCore
                     wEquipQualityDetailCount = (ushort)stEquipCfg.m_eEquipQuality;
             }
 
-            // Enchant level stays 1 unless every kungfu position has an enchant entry; 1 also
-            // serves as the unset marker, so a minimum of 1 can be replaced by a later higher
-            // value.
+            // Enchant level stays 1 unless every kungfu position has an enchant entry; then it is
+            // the lowest enchant level among them.
             ushort wEnchantLevel = 1;
             if (oHeroInfo.m_oEnchantInfo.Count == (ushort)EKungfuPos.KUNGFU_POS_END - 1)
             {
+                wEnchantLevel = ushort.MaxValue;
                 foreach (KeyValuePair<EKungfuPos, uint> kp in oHeroInfo.m_oEnchantInfo)
                 {
                     EQuality eQuality = CalcEnchantLevel(oHeroInfo, kp.Key);
-                    if (1 == wEnchantLevel || wEnchantLevel > (ushort)eQuality)
+                    if (wEnchantLevel > (ushort)eQuality)
                         wEnchantLevel = (ushort)eQuality;
                 }
             }

@@ -983,14 +983,13 @@ namespace GameCore
                 return 1;
             }
 
-            UInt16 equipQuality = 1;
+            UInt16 equipQuality = UInt16.MaxValue;
 
             foreach (KeyValuePair<EKungfuPos, UInt32> oEnchantInfo in heroInfo.m_oEnchantInfo)
             {
                 UInt16 wQuality = (UInt16)CalcEnchantLevel(dwTemplateID, oEnchantInfo.Key);
-                // The value 1 doubles as "not set yet", so a slot with quality 1 does not stop a
-                // later, higher slot from replacing it.
-                if (1 == equipQuality || equipQuality > wQuality)
+                // The start value is above any quality, so the first slot always replaces it.
+                if (equipQuality > wQuality)
                 {
                     equipQuality = (UInt16)wQuality;
                 }

@@ -260,10 +260,10 @@ namespace GameCore
                     }
                 }
 
-                // The awake skill pair is added according to the input hero's awake flag, not the
-                // flag set by the hero-awake step above. Both skills use the config skill level.
+                // The awake skill pair is added according to the balanced awake flag set by the
+                // hero-awake step above. Both skills use the config skill level.
                 HeroAwakeCfg cfg = m_poCore.TableMgr.HeroAwakeTable.GetHeroAwakeCfg(oldHeroInfo.m_dwTemplateID);
-                if (cfg != null && oldHeroInfo.m_bIsAwake)
+                if (cfg != null && heroInfo.m_bIsAwake)
                 {
                     SkillInfo skillInfo = new SkillInfo();
                     skillInfo.m_wSkillLevel = heroAttrCfg.m_wSkillLevel;

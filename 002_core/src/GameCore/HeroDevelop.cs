@@ -497,12 +497,14 @@ namespace GameCore
             {
                 NeidanVeinCfg neidanVeinCfg = this.m_poCore.TableMgr.NeidanVeinTable.GetNeidanVeinCfg(num);
                 NeidanVeinValueCfg neidanVeinValueCfg = null;
-                neidanVeinCfg.m_oCurrentVeinCfg.TryGetValue(current.m_dwVeinValue, out neidanVeinValueCfg);
-                foreach (KeyValuePair<EAttribute, uint> current2 in neidanVeinCfg.m_oAttrOnce)
+                if (neidanVeinCfg.m_oCurrentVeinCfg.TryGetValue(current.m_dwVeinValue, out neidanVeinValueCfg) && neidanVeinValueCfg != null)
                 {
-                    // The vein's one-time attributes are multiplied by the multiplier for the
-                    // vein's current value before scaling.
-                    this._AddAttr(oAttrDict, current2.Key, current2.Value * neidanVeinValueCfg.m_dwAttrMulti, percent);
+                    foreach (KeyValuePair<EAttribute, uint> current2 in neidanVeinCfg.m_oAttrOnce)
+                    {
+                        // The vein's one-time attributes are multiplied by the multiplier for the
+                        // vein's current value before scaling.
+                        this._AddAttr(oAttrDict, current2.Key, current2.Value * neidanVeinValueCfg.m_dwAttrMulti, percent);
+                    }
                 }
                 foreach (NDHoleData current3 in current.m_oHole)
                 {

@@ -305,6 +305,11 @@ namespace GameCore
 		{
 			StopPoll(nIndex);
 			
+			if(nIndex < m_oVecAiPollCtrl.Count)
+			{
+				m_oVecAiPollCtrl[nIndex] = new CAiPollCtrl(m_pAiCfg.m_oVecAiTimeInfo[nIndex], this);
+			}
+			
 			return StartPoll(nIndex);
 		}
 		

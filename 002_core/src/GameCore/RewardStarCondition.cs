@@ -244,8 +244,7 @@ namespace GameCore
             if( Args.Length != 1 )
                 return false;
             uint dwMapCfgID = UInt32.Parse( Args[0] );
-            pRoomSceneController.Scene.CheckNpcKilledByPlayer(dwMapCfgID);
-            return true;
+            return pRoomSceneController.Scene.CheckNpcKilledByPlayer(dwMapCfgID);
         }
     }
 

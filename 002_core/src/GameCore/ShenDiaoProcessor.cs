@@ -270,7 +270,11 @@ namespace GameCore
         public string GetPlayerName(ulong accountID)
         {
             CTeamInfo oTeamInfo = m_pCore.RelationProcessor.GetTeamInfoMgr(ETeamType.ETT_MAP_COPY_TEAM).GetTeamInfoByRoleID(m_pCore.Account.GetAccountID());
-            // Throws when the player is not in a team.
+            // Returns an empty name when the player is not in a team.
+            if (oTeamInfo == null)
+            {
+                return string.Empty;
+            }
             List<TeamMemberData> oTeam = oTeamInfo.GetAllTeamMemberData();
             for (int i = 0; i < oTeam.Count; i++)
             {

@@ -70,7 +70,7 @@ namespace GameCore
             {
                 if (dwSupport < buff.Value.m_wSupport)
                 {
-                    buffID = buff.Value.m_wSupport;
+                    buffID = buff.Value.m_wID;
                     break;
                 }
             }

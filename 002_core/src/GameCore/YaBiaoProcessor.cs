@@ -905,13 +905,14 @@ namespace GameCore
             // Each full 3600 seconds past the start restores one rob. For example, 7300 seconds
             // gives two restores and 100 seconds into the next hour, so 3500 seconds remain.
             uint raw = now - m_pData.m_dwStartAddSecond;
-            while(raw > 3600)
+            while(raw > 3600 && m_pData.m_btRobTimes > 0)
             {
                 raw -= 3600;
                 // This changes the cached data locally, without a server round trip.
+                m_pData.m_dwStartAddSecond += 3600;
                 --m_pData.m_btRobTimes;
             }
-            return 3600 - raw;
+            return m_pData.m_btRobTimes == 0 ? 0 : 3600 - raw;
         }
 
         public int GetItemCountTotal(BiaoChe bc)

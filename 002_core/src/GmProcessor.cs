@@ -569,6 +569,7 @@ public class GM_ShowAttr : OBBENOR.CGMFunc
 			}
 
 			sb.Append("\n");
+			strReturnMessage = sb.ToString();
 		}
 
 		return true;

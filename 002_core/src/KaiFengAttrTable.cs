@@ -264,10 +264,10 @@ public class KaiFengAttrTable
                 pRowRecord = null;
 
                
-                // A new record starts only when the ID cell is filled, or on the first row, and
-                // differs from the previous row's key. A row with an empty ID, or with the same ID
+                // A new record always starts on the first row, and otherwise only when the ID cell
+                // is filled and differs from the previous row's key. A row with an empty ID, or with the same ID
                 // as the row above, continues the previous record and adds nothing.
-                if ((strIDTemp != "" || nLine == 0) && dwKeyTemp != dwIDTemp)
+                if (nLine == 0 || (strIDTemp != "" && dwKeyTemp != dwIDTemp))
                 {
                     if (_GetKaiFengAttrCfg(dwIDTemp) != null)
                     {

@@ -179,7 +179,11 @@ public class MapCfg : CData
 	}
 	public List<uint> EnemySkillList
 	{
-		get { return NpcWaves.GetEnemySkillList(); }
+		get
+		{
+			RoomMapNpcWaves lWaves = NpcWaves;
+			return lWaves == null ? new List<uint>() : lWaves.GetEnemySkillList();
+		}
 	}
 	/// <summary>
 	/// Always the process-wide core from the singleton. The wave loading and the chapter index both
@@ -296,6 +300,7 @@ public class MapCfg : CData
 	/// </summary>
 	public override void Clear()
 	{
+		m_NpcWaves = null;
 		m_wMapID = 0;
 		m_eMapType = EMapType.EMT_HOME;
 		m_strMapName = "";

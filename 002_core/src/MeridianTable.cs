@@ -271,7 +271,7 @@ public class MeridianTable
                 tabFile.GetInt32(i, "PhysicsDefence_award", 0, out stMer.m_nPhysicsDefence_award);
                 tabFile.GetInt32(i, "MagicalAttack_award", 0, out stMer.m_nMagicalAttack_award);
                 tabFile.GetInt32(i, "MagicalDefence_award", 0, out stMer.m_nMagicalDefence_award);
-                tabFile.GetInt32(i, "MortalRate_award_award", 0, out stMer.m_nMortalRate_award);
+                tabFile.GetInt32(i, "MortalRate_award", 0, out stMer.m_nMortalRate_award);
                 tabFile.GetInt32(i, "MortalResistRate_award", 0, out stMer.m_nMortalResistRate_award);
                 tabFile.GetInt32(i, "MortalAmplify_award", 0, out stMer.m_nMortalAmplify_award);
                 tabFile.GetInt32(i, "MortalReduction_award", 0, out stMer.m_nMortalReduction_award);

@@ -32,12 +32,11 @@ public class PtcG2CNtf_AddCoolDownCoef : CProtocol
 		// An unknown unit ID is ignored without error.
 		if (unit != null)
 		{
-			// The result of the cast is used without a null check, so every unit found must carry
-			// a CoolDownList component.
 			CoolDownList list = unit.GetComponent(EUnitComponentType.CoolDownList) as CoolDownList;
 			// Both the coefficient and its minimum go to AddCoolDownCoef; how they combine is
-			// decided there.
-			list.AddCoolDownCoef(m_fCoolDownCoef, m_fMinCoolDownCoef);
+			// decided there. Units without the component are skipped.
+			if (list != null)
+				list.AddCoolDownCoef(m_fCoolDownCoef, m_fMinCoolDownCoef);
 		}
 
 	}

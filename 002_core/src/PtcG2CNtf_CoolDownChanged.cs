@@ -56,8 +56,9 @@ public class PtcG2CNtf_CoolDownChanged : CProtocol
         {
             CoolDownList pxCoolDownList = (pxUnit.GetComponent(EUnitComponentType.CoolDownList) 
                 as CoolDownList);
-            // The component is used without a null check, unlike in the left-time handler.
-            pxCoolDownList.SetCoolDown(m_nCoolDownID, m_nTotalTime, m_nMinTime);
+            // The component is null-checked, as in the left-time handler.
+            if (pxCoolDownList != null)
+                pxCoolDownList.SetCoolDown(m_nCoolDownID, m_nTotalTime, m_nMinTime);
         }
     }
 

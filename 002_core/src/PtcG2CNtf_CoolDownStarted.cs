@@ -60,8 +60,9 @@ public class PtcG2CNtf_CoolDownStarted : CProtocol
             CoolDownList pxCoolDownList = (pxUnit.GetComponent(EUnitComponentType.CoolDownList) 
                 as CoolDownList);
             // The time left is passed apart from the total, so a cooldown can start already partly
-            // elapsed. The component is used without a null check.
-            pxCoolDownList.StartCoolDown(m_nCoolDownID, m_nTotalTime, m_nLeftTime);
+            // elapsed. Units without the component are skipped.
+            if (pxCoolDownList != null)
+                pxCoolDownList.StartCoolDown(m_nCoolDownID, m_nTotalTime, m_nLeftTime);
         }
     }
 

@@ -58,9 +58,10 @@ public class PtcG2CNtf_CoolDownSpeedChanged : CProtocol
         {
             CoolDownList pxCoolDownList = (pxUnit.GetComponent(EUnitComponentType.CoolDownList) 
                 as CoolDownList);
-            // The speed and undo flag go to SpeedCoolDown as a pair. The component result is used
-            // without a null check.
-            pxCoolDownList.SpeedCoolDown(m_nCoolDownID, m_fSpeed, m_bUndo);
+            // The speed and undo flag go to SpeedCoolDown as a pair. Units without the component
+            // are skipped.
+            if (pxCoolDownList != null)
+                pxCoolDownList.SpeedCoolDown(m_nCoolDownID, m_fSpeed, m_bUndo);
         }
     }
 

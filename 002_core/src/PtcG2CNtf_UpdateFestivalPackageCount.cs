@@ -14,10 +14,9 @@ public class PtcG2CNtf_UpdateFestivalPackageCount : CProtocol
     public override void Process(INetworkCallBack pNetworkCallBack, UInt32 dwTcpLinkID)
     {
         CCore pCore = (CCore)pNetworkCallBack;
-        // Assigns the message's own dictionary rather than a copy, so the account and this
-        // protocol object share one instance; Clear on this object would also empty the account's
-        // map.
-        pCore.Account.AccountInfo.m_oAccountMainData.m_oFestivalPackageCount = m_oFestivalPackageCount;
+        // Assigns a copy of the message's dictionary, so the account keeps its own instance and
+        // is unaffected when this protocol object is cleared or reused.
+        pCore.Account.AccountInfo.m_oAccountMainData.m_oFestivalPackageCount = new SortedDictionary<ushort, ushort>(m_oFestivalPackageCount);
     }
     public PtcG2CNtf_UpdateFestivalPackageCount()
         : base(PROTOCOL_TYPE)

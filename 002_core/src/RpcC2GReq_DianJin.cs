@@ -33,7 +33,7 @@ using OBBENOR;
                 // dropped from the front until there is room for one more. For example, with a
                 // maximum of 10 and 10 records, one is removed before the new one is added. A
                 // maximum of 0 would empty the list and the new result would still be added.
-                while (record.Count >= ((CCore)pNetworkCallBack).DianJinProcessor.m_dwDianJinMaxCount)
+                while (record.Count > 0 && record.Count >= ((CCore)pNetworkCallBack).DianJinProcessor.m_dwDianJinMaxCount)
                 {
                     record.RemoveAt(0);
                 }

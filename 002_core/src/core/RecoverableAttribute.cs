@@ -46,6 +46,7 @@ namespace core
             }
             public void UnInit()
             {
+                attributes.OnAttributeChanged -= new AttributeChangedHandler(attr_OnAttributeChanged);
                 attributes.Owner.Core.TimerMgr.KillTimer(this.timer);
                 this.currentState = State.Wait;
             }

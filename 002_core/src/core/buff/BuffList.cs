@@ -280,8 +280,11 @@ namespace core.buff
                     bw.Stop();
                 else
                 {
-                    buffs.Remove(bw.Buff.ID);
-                    buffTypeMap.Remove(bw.Buff.Type);
+                    IBuffWrapper cur;
+                    if (buffs.TryGetValue(bw.Buff.ID, out cur) && ReferenceEquals(cur, bw))
+                        buffs.Remove(bw.Buff.ID);
+                    if (buffTypeMap.TryGetValue(bw.Buff.Type, out cur) && ReferenceEquals(cur, bw))
+                        buffTypeMap.Remove(bw.Buff.Type);
                 }
                 return true;
             }

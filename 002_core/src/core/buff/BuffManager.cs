@@ -25,9 +25,6 @@ namespace core.buff
         string buffScriptFile;
         string buffBinaryFile;
 
-        const string binaryExt = ".z.bytes";
-        const string textExt = ".zero.txt";
-
         private CCore core;
 
         ScriptParser Parser { get; set; }
@@ -53,7 +50,7 @@ namespace core.buff
             buffFile = Path.Combine(path, "Buff.txt");
             buffEffectFile = Path.Combine(path, "BuffEffect.txt");
             yokeBuffEffectFile = Path.Combine(path, "YokeBuffEffect.txt");
-            skillFunctionFile = Path.Combine(path, "skill/SkillFunction" + binaryExt);
+            skillFunctionFile = Path.Combine(path, "SkillFunction.txt");
             buffScriptFile = Path.Combine(path, "BuffScript.txt");
             buffBinaryFile = Path.Combine(path, "BuffBinary.bytes");
             return Reload();
@@ -374,7 +371,7 @@ namespace core.buff
             }
 
             // The last group is never closed inside the loop, so it is written out here.
-            if (lastID != 0)
+            if (lastID != 0 && buff != null)
             {
                 buffScript.AppendLine("    }");
                 buffBuilder.AppendFormat("CreateBuff({0}, {1}, {2});\n\n",
@@ -415,11 +412,14 @@ namespace core.buff
                 // so the next buff does not inherit it.
                 if (lastID != 0)
                 {
-                    buffScript.AppendLine("    }");
-                    buffBuilder.AppendFormat("CreateBuff({0}, {1}, {2});\n\n",
-                        buff.ID,
-                        string.Format("\r\n    <>(var $buff, var $caster, var $target)\r\n    {{\r\n        return {0};\r\n    }}", duration),
-                        buffScript.ToString());
+                    if (buff != null)
+                    {
+                        buffScript.AppendLine("    }");
+                        buffBuilder.AppendFormat("CreateBuff({0}, {1}, {2});\n\n",
+                            buff.ID,
+                            string.Format("\r\n    <>(var $buff, var $caster, var $target)\r\n    {{\r\n        return {0};\r\n    }}", duration),
+                            buffScript.ToString());
+                    }
 
                     duration = uint.MaxValue.ToString();
                 }
@@ -547,9 +547,9 @@ namespace core.buff
                 }
             }
 
-            // After errors no lookup is done, so buff may still be the previous one when the group
-            // is written out.
-            if (errorCount == 0 && id != lastID)
+            // Each new group looks up its buff; buff is null when the ID is not in the table, and
+            // that group is not written out.
+            if (id != 0 && id != lastID)
             {
                 bool exist = buffMap.TryGetValue(id, out buff);
                 if (!exist)

@@ -94,6 +94,7 @@ namespace core.common.skill
         public bool Reload()
         {
             skills.Clear();
+            lastFindSkill = null;
             return LoadSkillFile() && LoadSkillEffect();
         }
 
@@ -113,8 +114,8 @@ namespace core.common.skill
         /// <returns>如果找到则返回指定技能,否则返回null</returns>
         public Skill Find(ushort id)
         {
-            // One-entry cache for repeated lookups of the same id. Reload clears skills but not
-            // this field, so it can still return a skill from before the reload.
+            // One-entry cache for repeated lookups of the same id. Reload clears skills and
+            // this field together.
             if (lastFindSkill != null && lastFindSkill.ID == id)
             {
                 return lastFindSkill;

@@ -1439,17 +1439,19 @@ namespace core.guild
 
             UInt64 myGID = GetGuildData().m_qwGuildID;
 
-            // The own guild counts as still in the running if any filled slot in either bracket
+            // The own guild counts as still in the running if any slot it holds in either bracket
             // has not fought yet. Only indices 0-14 are scanned, so winner is not included.
             for (int i = 0; i < 15; ++i)
             {
-                if (guildWarInfoMessage.rec1[i] != null && guildWarInfoMessage.rec1[i].isFighted == false)
+                if (guildWarInfoMessage.rec1[i] != null && guildWarInfoMessage.rec1[i].isFighted == false
+                    && guildWarInfoMessage.rec1[i].rec.m_qwGuildID == myGID)
                 {
                     isSelfInCandidate = true;
                     break;
                 }
 
-                if (guildWarInfoMessage.rec2[i] != null && guildWarInfoMessage.rec2[i].isFighted == false)
+                if (guildWarInfoMessage.rec2[i] != null && guildWarInfoMessage.rec2[i].isFighted == false
+                    && guildWarInfoMessage.rec2[i].rec.m_qwGuildID == myGID)
                 {
                     isSelfInCandidate = true;
                     break;

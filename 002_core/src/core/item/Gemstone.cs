@@ -113,8 +113,7 @@ namespace core.item
         /// <summary>
         /// Builds the hero-to-suit map lazily on the first call and never refreshes it. When a hero
         /// is listed under several suits, the first one seen wins and a conflict is logged. The
-        /// result is -1 only when the map has no entry for the hero; TryGetValue sets ret to 0 on a
-        /// miss.
+        /// result is -1 when the map has no entry for the hero.
         /// </summary>
         public static int GetHeroSuitID(uint heroID)
         {
@@ -143,7 +142,10 @@ namespace core.item
                 }
             }
             int ret = -1;
-            heroSuitMap.TryGetValue(heroID, out ret);
+            if (!heroSuitMap.TryGetValue(heroID, out ret))
+            {
+                ret = -1;
+            }
             return ret;
         }
 

@@ -80,6 +80,7 @@ namespace core.message
 
         public void AddHandler(MessageType type, MessageHandlerDelegate handler)
         {
+            handlersToRemoved[(int)type].Remove(handler);
             if (!handlers[(int)type].Contains(handler))
             {
                 handlers[(int)type].Add(handler);
@@ -108,6 +109,7 @@ namespace core.message
         /// </summary>
         public void InsertHandler(MessageType type, MessageHandlerDelegate handler, int index)
         {
+            handlersToRemoved[(int)type].Remove(handler);
             if (!handlers[(int)type].Contains(handler))
             {
                 handlers[(int)type].Insert(index, handler);

@@ -60,14 +60,15 @@ namespace core.process
         }
 
         /// <summary>
-        /// Server-driven cast that takes acceleration as given. It leaves Runtime unset, so
-        /// Update's section calls get a null runtime.
+        /// Server-driven cast that takes acceleration as given, with its own copy of the skill
+        /// runtime.
         /// </summary>
         public CastSkillProcess(CUnit caster, Skill skill, ushort level, float acceleration)
         {
             this.Caster = caster;
             this.Skill = skill;
             this.SkillLevel = level;
+            this.Runtime = this.Caster.Core.SkillManager.Runtime.Clone() as Runtime;
             this.CurrentSection = 0;
             this.Acceleration = acceleration;
             this.UnmappedSkillID = skill.ID;

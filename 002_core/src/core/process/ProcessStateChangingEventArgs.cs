@@ -3,8 +3,8 @@ using System;
 namespace core.process
 {
     /// <summary>
-    /// Old and new state for a pending change. Cancel starts false and can only be set from inside
-    /// this class.
+    /// Old and new state for a pending change. Cancel starts false and can be set by handlers
+    /// to veto the change.
     /// </summary>
     public class ProcessStateChangingEventArgs : EventArgs
     {
@@ -19,6 +19,6 @@ namespace core.process
 
         public ProcessState NewState { get; private set; }
 
-        public bool Cancel { get; private set; }
+        public bool Cancel { get; set; }
     }
 }

@@ -475,7 +475,7 @@ namespace core.script
         public object Clone()
         {
             // Both arrays are copied shallowly, so objects stored in variables are shared with the
-            // original. bp and the trace levels come fresh from the constructor.
+            // original. bp is copied and the trace levels come fresh from the constructor.
             return new Runtime()
             {
                 Break = this.Break,
@@ -486,6 +486,7 @@ namespace core.script
                 sp = this.sp,
                 globalSP = this.globalSP,
                 depth = this.depth,
+                bp = new List<int>(this.bp),
                 stack = this.stack.Clone() as object[],
                 globalStack = this.globalStack.Clone() as object[]
             };

@@ -14,8 +14,7 @@ namespace core.script.expression
         /// </summary>
         private List<IExpression> array = new List<IExpression>();
         /// <summary>
-        /// Rebuilt on every Execute. Holders of an earlier Value will see the list change under
-        /// them.
+        /// Replaced on every Execute. Holders of an earlier Value keep their own list.
         /// </summary>
         private List<object> values = new List<object>();
 
@@ -39,18 +38,19 @@ namespace core.script.expression
         }
 
         /// <summary>
-        /// Elements are evaluated in order. Clearing first keeps values from earlier runs out of
+        /// Elements are evaluated in order. A new list keeps values from earlier runs out of
         /// the result.
         /// </summary>
         public void Execute(Runtime rt)
         {
-            values.Clear();
+            List<object> result = new List<object>();
             foreach (IExpression expr in array)
             {
                 object temp;
                 rt.GetParam(expr, out temp);
-                values.Add(temp);
+                result.Add(temp);
             }
+            values = result;
         }
     }
 }

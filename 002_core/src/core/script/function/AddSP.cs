@@ -43,8 +43,12 @@ namespace core.script.function
             double value;
             rt.GetParam<double>(parameters[1], out value);
 
-            // A null unit throws here; bullet and trap energy goes to the owner, and without an
+            // A null unit adds nothing; bullet and trap energy goes to the owner, and without an
             // owner nothing is added.
+            if (unit == null)
+            {
+                return;
+            }
             if (unit.NpcType == ENpcType.ENT_BULLET || unit.NpcType == ENpcType.ENT_TRAP)
             {
                 if (unit.Owner == null)

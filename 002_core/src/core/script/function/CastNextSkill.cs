@@ -38,8 +38,12 @@ namespace core.script.function
             rt.GetParam<CUnit>(parameters[0], out this.caster);
             rt.GetParam<double>(parameters[1], out this.skillID);
 
-            // Units without a LearnedSkill component are skipped silently; a null caster would
-            // throw here.
+            // Units without a LearnedSkill component are skipped silently; a null caster is
+            // skipped as well.
+            if (caster == null)
+            {
+                return;
+            }
             LearnedSkill learnedSkill = caster.GetComponent(EUnitComponentType.LearnedSkill) as LearnedSkill;
             if (learnedSkill != null)
             {

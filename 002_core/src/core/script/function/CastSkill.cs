@@ -34,6 +34,10 @@ namespace core.script.function
             // 获取参数
             rt.GetParam<CUnit>(parameters[0], out this.caster);
             rt.GetParam<UInt16>(parameters[1], out this.skillID);
+            if (caster == null)
+            {
+                return;
+            }
 
             // If the caster has no LearnedSkill component nothing is cast and no error is
             // reported.

@@ -17,20 +17,10 @@ namespace core.script.function
         private core.trigger.Trigger trigger;
         private IExpression[] parameters;
         /// <summary>
-        /// Kept as fields because the Condition callback reads them long after Execute returns.
+        /// Hold the latest Execute's values; each trigger's callback keeps its own copy.
         /// </summary>
         private IFunction comparer;
         private core.buff.IBuffWrapper buff;
-        /// <summary>
-        /// The delegate is built once in the constructor, so every trigger from this instance
-        /// shares the same callback.
-        /// </summary>
-        private Func<int, int, bool> condition;
-
-        public CreateAttributeChangingTrigger()
-        {
-            condition = new Func<int, int, bool>(Condition);
-        }
 
         public void Clear()
         {
@@ -69,7 +59,9 @@ namespace core.script.function
                 // Captured here so Condition can call the comparer in the buff context that was
                 // current at build time.
                 buff = unit.Core.BuffManager.CurrentBuff;
-                trigger = new AttributeChangingTrigger(unit, attr, condition);
+                IFunction triggerComparer = comparer;
+                core.buff.IBuffWrapper triggerBuff = buff;
+                trigger = new AttributeChangingTrigger(unit, attr, (oldValue, newValue) => Condition(triggerComparer, triggerBuff, oldValue, newValue));
             }
         }
 
@@ -77,7 +69,7 @@ namespace core.script.function
         /// Receives the attribute's old and new values; a missing comparer lets every change
         /// through.
         /// </summary>
-        private bool Condition(int oldValue, int newValue)
+        private bool Condition(IFunction comparer, core.buff.IBuffWrapper buff, int oldValue, int newValue)
         {
             if (comparer == null)
             {

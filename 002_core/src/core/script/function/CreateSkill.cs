@@ -17,8 +17,8 @@ namespace core.script.function
         private GameCore.Skill skill;
 
         /// <summary>
-        /// The argument count is not checked here, yet Execute reads four arguments: sid, start
-        /// time, next-skill list and action.
+        /// The argument count is not checked here; Execute reads sid, start time and action, with an
+        /// optional next-skill list before the action when four arguments are given.
         /// </summary>
         public bool Init(IExpression[] parameters)
         {
@@ -48,11 +48,17 @@ namespace core.script.function
                 uint startTime;
                 rt.GetParam(parameters[1], out startTime);
 
-                List<object> nextSkillList;
-                rt.GetParam(parameters[2], out nextSkillList);
-
+                List<object> nextSkillList = new List<object>();
                 IFunction action;
-                rt.GetParam(parameters[3], out action);
+                if (parameters.Length > 3)
+                {
+                    rt.GetParam(parameters[2], out nextSkillList);
+                    rt.GetParam(parameters[3], out action);
+                }
+                else
+                {
+                    rt.GetParam(parameters[2], out action);
+                }
 
                 SkillSection section = new SkillSection();
                 section.StartTime = startTime;

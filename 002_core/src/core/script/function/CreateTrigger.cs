@@ -89,10 +89,11 @@ namespace core.script.function
 			// already has.
 			if (triggerCondition != null)
 			{
+				TriggerCallback conditionCallback = callback;
 				this.trigger.Condition = delegate(object data)
 				{
 					bool result = 
-						CSingletonCore.Instance().Core.BuffManager.CallFunction<bool>(callback.Buff, triggerCondition, data);
+						CSingletonCore.Instance().Core.BuffManager.CallFunction<bool>(conditionCallback.Buff, triggerCondition, data);
 					return result;
 				};
 			}

@@ -70,13 +70,13 @@ namespace core.script.function
                         if (casterid == 0 || buffWrapper.AddByUnitID == casterid)
                         {
                             DamageShield ds = buffWrapper.Owner.GetComponent(EUnitComponentType.DamageShield) as DamageShield;
+                            int unitDamage = damage;
 
                             if (ds != null)
                             {
-                                // The shield writes back into damage itself, so the next matched
-                                // unit starts from the already absorbed amount, not from the
-                                // script value.
-                                ds.AbsorbDamage(damageType, damage, out damage);
+                                // The shield writes into this unit's own copy, so every matched
+                                // unit starts from the script value.
+                                ds.AbsorbDamage(damageType, damage, out unitDamage);
                             }
 
                             IAttributes attr = buffWrapper.Owner.GetComponent(EUnitComponentType.Attribute) as IAttributes;
@@ -84,8 +84,8 @@ namespace core.script.function
                             {
                                 // Unlike DOT, BeDamaging is not called here; HP drops by the
                                 // shield-reduced value directly.
-                                attr[EAttribute.ATTR_HP] = attr[EAttribute.ATTR_HP] - damage;
-                                BuffDOTMessage bm = new BuffDOTMessage(buffWrapper, damage, damageType, (int)presentID, skillResult);
+                                attr[EAttribute.ATTR_HP] = attr[EAttribute.ATTR_HP] - unitDamage;
+                                BuffDOTMessage bm = new BuffDOTMessage(buffWrapper, unitDamage, damageType, (int)presentID, skillResult);
                                 buffWrapper.Owner.Core.MessageDispatcher.PostMessage(bm);
 
                                 CUnit caster = buffWrapper.AddByUnit;

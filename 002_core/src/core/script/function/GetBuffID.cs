@@ -38,8 +38,8 @@ namespace core.script.function
         {
             IBuffWrapper owner;
             rt.GetParam(parameters[0], out owner);
-            // No null check here: a null buff argument throws, unlike the other buff getters.
-            id = owner.Buff.ID;
+            // A null buff argument yields 0, like the other buff getters.
+            id = owner == null ? (ushort)0 : owner.Buff.ID;
         }
         #endregion
     }

@@ -113,7 +113,8 @@ namespace core.script.function
                 }
 
                 // 对方如果处于探险状态，那么UnitTemplate.ID为0
-                level = unit.HeroInfo.m_wStarLevel;
+                if (unit.HeroInfo != null)
+                    level = unit.HeroInfo.m_wStarLevel;
             }
         }
 

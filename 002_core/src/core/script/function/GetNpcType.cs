@@ -4,7 +4,7 @@ using GameCore;
 namespace core.script.function
 {
     /// <summary>
-    /// Returns the NPC type of any unit passed in; there is no null check, so a null unit throws in
+    /// Returns the NPC type of any unit passed in; a null unit yields ENT_INVALID_NPC in
     /// Execute.
     /// </summary>
     [Document(
@@ -43,8 +43,8 @@ namespace core.script.function
         {
             CUnit unit;
             rt.GetParam(parameters[0], out unit);
-            // Dereferences the unit directly; callers must pass a resolved unit.
-            unitType = unit.NpcType;
+            // Reads the unit's type; an unresolved unit yields the invalid type.
+            unitType = unit != null ? unit.NpcType : ENpcType.ENT_INVALID_NPC;
         }
 
         #endregion

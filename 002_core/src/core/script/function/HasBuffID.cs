@@ -43,8 +43,8 @@ namespace core.script.function
         {
             GameCore.CUnit unit;
             rt.GetParam(parameters[0], out unit);
-            // result is not reset: a null unit or missing BuffList leaves the previous call's
-            // answer in Value.
+            // result starts false: a null unit or missing BuffList gives false in Value.
+            result = false;
             if (unit != null)
             {
                 BuffList buffList = unit.GetComponent(EUnitComponentType.BuffList) as BuffList;

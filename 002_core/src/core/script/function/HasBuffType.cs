@@ -43,7 +43,8 @@ namespace core.script.function
         {
             GameCore.CUnit unit;
             rt.GetParam(parameters[0], out unit);
-            // result is not reset, so a null unit or missing BuffList keeps the earlier answer.
+            // A null unit or missing BuffList yields false.
+            result = false;
             if (unit != null)
             {
                 BuffList buffList = unit.GetComponent(EUnitComponentType.BuffList) as BuffList;

@@ -43,7 +43,8 @@ namespace core.script.function
         {
             GameCore.CUnit unit;
             rt.GetParam(parameters[0], out unit);
-            // result is not reset, so a null unit or missing component keeps the earlier answer.
+            // A null unit or missing component answers false.
+            result = false;
             if (unit != null)
             {
                 UnitStatus unitStatus = unit.GetComponent(EUnitComponentType.Status) as UnitStatus;

@@ -35,6 +35,14 @@ namespace core.script.function
 
         public override void Do(Runtime rt)
         {
+            // Arguments are read in the caller's scope before the new scope is entered.
+            object[] args = new object[paramNames.Length];
+            for (int i = 0; i < paramNames.Length; ++i)
+            {
+                paramValues[i].Execute(rt);
+                args[i] = paramValues[i].Value;
+            }
+
             rt.EnterScope();
 
             //加入被捕获的变量
@@ -51,11 +59,8 @@ namespace core.script.function
             //加入参数
             for (int i = 0; i < paramNames.Length; ++i)
             {
-                // Each argument is evaluated in the new scope before being bound, so later
-                // arguments can see earlier parameter names.
-                paramValues[i].Execute(rt);
                 paramNames[i].Execute(rt);
-                rt.AddVar(paramNames[i], paramValues[i].Value);
+                rt.AddVar(paramNames[i], args[i]);
             }
 
             stmt.Execute(rt);

@@ -41,8 +41,12 @@ namespace core.script.function
             }
 
             CUnit caster;
-            // The caster must be non-null, but a missing LearnedSkill component is ignored.
+            // A null caster or a missing LearnedSkill component is ignored.
             rt.GetParam(parameters[0], out caster);
+            if (caster == null)
+            {
+                return;
+            }
             ushort skillID;
             rt.GetParam(parameters[1], out skillID);
 

@@ -32,12 +32,12 @@ namespace core.script.function
 
         public override object Clone()
         {
-            // The saved level maps are copied so the clone's Undo does not share state; both maps
-            // must be set, which needs a completed Do.
+            // The saved level maps are copied so the clone's Undo does not share state; maps that
+            // are unset stay unset in the clone.
             return new ResetSkillLevel()
             {
-                oldSkillLevels = new SortedDictionary<ushort, ushort>(oldSkillLevels.ToDictionary(e => e.Key, e => e.Value)),
-                oldBuffLevels = new SortedDictionary<ushort, ushort>(oldBuffLevels.ToDictionary(e => e.Key, e => e.Value)),
+                oldSkillLevels = oldSkillLevels == null ? null : new SortedDictionary<ushort, ushort>(oldSkillLevels.ToDictionary(e => e.Key, e => e.Value)),
+                oldBuffLevels = oldBuffLevels == null ? null : new SortedDictionary<ushort, ushort>(oldBuffLevels.ToDictionary(e => e.Key, e => e.Value)),
                 unit = this.unit,
             };
         }
@@ -48,9 +48,10 @@ namespace core.script.function
             this.unit = null;
             ushort level = 1;
             rt.GetParams(parameters, ref unit, ref level);
-            // Level zero leaves the unit set but the saved maps unset.
+            // Level zero clears the unit so Undo does nothing.
             if (level == 0)
             {
+                this.unit = null;
                 return;
             }
 

@@ -32,6 +32,10 @@ namespace core.script.function
         public void Execute(Runtime rt)
         {
             rt.GetParam<CUnit>(parameters[0], out this.caster);
+            if (caster == null)
+            {
+                return;
+            }
 
             CastSkillProcess csProc = caster.Core.ProcessManager.CurrentProcess as CastSkillProcess;
             if (csProc == null)

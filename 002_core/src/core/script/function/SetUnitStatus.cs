@@ -20,7 +20,7 @@ namespace core.script.function
 	{
 		#region IExpression 成员
 		/// <summary>
-		/// Skipped during the Server stage of a cast. Unlike the other functions, unit is not
+		/// Skipped during the Server stage of a cast. Like the other functions, unit is
 		/// checked for null here before GetComponent.
 		/// </summary>
 		public override void Do(Runtime rt)
@@ -33,7 +33,7 @@ namespace core.script.function
 			rt.GetParam(parameters[0], out unit);
 			rt.GetParam(parameters[1], out status);
 			rt.GetParam(parameters[2], out changerID);
-			unitStatus = unit.GetComponent(EUnitComponentType.Status) as UnitStatus;
+			unitStatus = unit != null ? unit.GetComponent(EUnitComponentType.Status) as UnitStatus : null;
 			if (unitStatus != null)
 			{
 				value = true;

@@ -41,7 +41,7 @@ namespace core.script.function
 			bool isBlue = false;
 			// isBlue defaults to false, which shows red. The text itself is returned as Value.
 			rt.GetParams(parameters, ref unit, ref msg, ref isBlue);
-			if (unit != null)
+			if (unit != null && unit.UnitAiMgr != null)
 			{
 				unit.UnitAiMgr.PlayTextOnScreen(msg, isBlue);
 			}

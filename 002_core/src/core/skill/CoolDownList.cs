@@ -359,16 +359,21 @@ namespace core.skill
             {
                 return false;
             }
+            CoolDownInfo config = Owner != null ? Owner.Core.CoolDownManager.GetCoolDownInfo(id) : null;
+            if (config == null)
+            {
+                config = info;
+            }
 
             // A negative totalTime keeps the configured time, and a positive minTime keeps the
             // configured minimum. Only a value of zero or less actually sets the minimum.
             if (time < 0)
             {
-                time = info.Time;
+                time = config.Time;
             }
             if (min > 0)
             {
-                min = info.MinTime;
+                min = config.MinTime;
             }
 
             bool modified = true;
@@ -570,7 +575,7 @@ namespace core.skill
                 cd.Process.LeftTime = leftTime;
 
                 // True means the process died from this change, so its entry should be removed.
-                return cd.Process == null || cd.Process.IsDead;
+                return cd.Process != null && cd.Process.IsDead;
             }
             return false;
         }

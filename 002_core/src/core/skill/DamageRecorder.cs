@@ -219,15 +219,15 @@ namespace core.skill
             buff.BuffDOTMessage msg = obj as buff.BuffDOTMessage;
             if (msg != null && msg.Damage > 0)
             {
-                // The buff's owner is the unit taking the damage, and the output walk below also
-                // starts from that unit, not from AddByUnitID.
+                // The buff's owner is the unit taking the damage, and the output walk below
+                // starts from the unit named by AddByUnitID.
                 DamageRecorder recorder = msg.BuffWrapper.Owner.GetComponent(core.unit.EUnitComponentType.DamageRecorder) as DamageRecorder;
                 if (recorder != null)
                 {
                     recorder.TotalDamageTaken += (uint)msg.Damage;
                     recorder._SetAttacker(msg.BuffWrapper.AddByUnitID);
                 }
-                GameCore.CUnit unit = msg.BuffWrapper.Owner;
+                GameCore.CUnit unit = msg.BuffWrapper.AddByUnit;
                 int times = 0;
                 while (unit != null && ++times < 10)
                 {

@@ -417,13 +417,13 @@ namespace core.skill
         {
             SkillInfo info;
             // -1 means unlimited: the skill is unknown, has no CastLimits, or is not in skillMap.
-            // Only a result of exactly 0 blocks a cast in _CanCastNext. The result can be negative
-            // if a loaded CastCount exceeds the limit.
+            // Only a result of exactly 0 blocks a cast in _CanCastNext. A CastCount at or above
+            // the limit gives 0.
             if (skill !=null && skill.CastLimits > 0 && this.skillMap.TryGetValue(skill.ID, out info))
             {
                 // For example, CastLimits 3 with CastCount 1 leaves 2.
                 int leftCount = skill.CastLimits - info.CastCount;
-                return leftCount;
+                return leftCount < 0 ? 0 : leftCount;
             }
             return -1;
         }

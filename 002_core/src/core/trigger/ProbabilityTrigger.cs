@@ -40,7 +40,7 @@ namespace core.trigger
             {
                 this.timer = new GeneralTimer(CSingletonCore.Instance().Core,
                     () => CheckProbability(), this.TriggerInterval,
-                    (uint)this.MaxTriggeredCount, 0);
+                    uint.MaxValue, 0);
                 this.timer.Install();
             }
             return true;

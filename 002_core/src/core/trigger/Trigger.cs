@@ -230,7 +230,7 @@ namespace core.trigger
         /// <param name="data"></param>
         protected bool Activate(object data)
         {
-            if (!IsInstalled)
+            if (!IsInstalled && !installing)
             {
                 return false;
             }

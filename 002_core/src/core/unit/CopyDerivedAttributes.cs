@@ -260,6 +260,7 @@ namespace core.unit
             InitValue(EAttribute.ATTR_ADDITIONAL_PHYSICS_DEFENCE, baseAttributes[EAttribute.ATTR_ADDITIONAL_PHYSICS_DEFENCE]);
             InitValue(EAttribute.ATTR_PHYSICS_DEFENCE_PERCENT, baseAttributes[EAttribute.ATTR_PHYSICS_DEFENCE_PERCENT]);
             InitValue(EAttribute.ATTR_ADDITIONAL_MAGICAL_DEFENCE, baseAttributes[EAttribute.ATTR_ADDITIONAL_MAGICAL_DEFENCE]);
+            InitValue(EAttribute.ATTR_MAGICAL_DEFENCE_PERCENT, baseAttributes[EAttribute.ATTR_MAGICAL_DEFENCE_PERCENT]);
             InitValue(EAttribute.ATTR_MAX_TOLERANCE, baseAttributes[EAttribute.ATTR_MAX_TOLERANCE]);
             InitValue(EAttribute.ATTR_TOLERANCE, baseAttributes[EAttribute.ATTR_TOLERANCE]);
             InitValue(EAttribute.ATTR_MORTAL_RATE, baseAttributes[EAttribute.ATTR_MORTAL_RATE]);

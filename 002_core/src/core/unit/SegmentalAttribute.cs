@@ -42,7 +42,7 @@ namespace core.unit
 				if (this.Fences != null)
 				{
 					int value = this.attributes[this.type];
-					// Scans from the highest fence down. With fences [100,200] a value of 150
+					// Scans from the highest fence down. With fences [0,100,200] a value of 150
 					// gives 2, 250 gives 3, and 50 gives 1.
 					for (int i = this.Fences.Count - 1; i >= 0; i--)
 					{
@@ -78,14 +78,19 @@ namespace core.unit
                         return 0.0f;
                     }
                     // The top segment counts as full.
-                    if (currentSegment == fences.Count)
+                    if (currentSegment >= fences.Count)
                     {
                         return 1.0f;
                     }
                     int nextFence = fences[currentSegment];
                     int value = attributes[type];
                     int prvFence = fences[currentSegment - 1];
-                    // Progress between the enclosing fences. With fences [100,200] and value 150,
+                    // A positive value below every fence has no progress yet.
+                    if (value < prvFence)
+                    {
+                        return 0.0f;
+                    }
+                    // Progress between the enclosing fences. With fences [0,100,200] and value 150,
                     // segment 2 gives (150-100)/(200-100) = 0.5.
                     return ((float)(value - prvFence)) / (float)(nextFence - prvFence);
                 }

@@ -209,9 +209,10 @@ namespace core.unit.develop
                 }
                 for (int i = 0; i < lst.growthAttrs.Count; i++)
                 {
-                    // A growth type with no base entry starts from 0 through += on the indexer,
-                    // which throws KeyNotFoundException for a missing key.
-                    attrDict[lst.growthAttrs[i].type] += (uint)(lst.growthAttrs[i].value * level);
+                    // A growth type with no base entry starts from 0.
+                    uint baseValue = 0;
+                    attrDict.TryGetValue(lst.growthAttrs[i].type, out baseValue);
+                    attrDict[lst.growthAttrs[i].type] = baseValue + (uint)(lst.growthAttrs[i].value * level);
                 }
             }
 

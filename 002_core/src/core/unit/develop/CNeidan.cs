@@ -617,9 +617,10 @@ namespace core.unit.develop
             }
 
             //开启穴位
-            uint k = 1;
+            uint k = 0;
             foreach (NDHoleData oHole in oNDVeinData.m_oHole)
             {
+                ++k;
                 if (!oHole.m_bOpen)
                 {
                     var temp = m_poCore.TableMgr.NeidanHoleTable.GetNeidanHoleCfg(dwVeinID * 100 + k);
@@ -631,7 +632,6 @@ namespace core.unit.develop
                         {
                             oHole.m_bOpen = true;
                         }
-                        ++k;
                     }                    
                 }
             }
@@ -750,8 +750,10 @@ namespace core.unit.develop
             bool bAllAttrMax = true;
             foreach (KeyValuePair<EAttribute, uint> kv in oAttrMaxValue)
             {
-                // The indexer assumes m_oAttr holds every attribute listed in m_oAttrMaxOnce.
-                if (oNDHoleData.m_oAttr[kv.Key] < (int)kv.Value)
+                // An attribute missing from m_oAttr counts as 0.
+                int nAttrValue = 0;
+                oNDHoleData.m_oAttr.TryGetValue(kv.Key, out nAttrValue);
+                if (nAttrValue < (int)kv.Value)
                 {
                     bAllAttrMax = false;
                     break;
@@ -1225,7 +1227,7 @@ namespace core.unit.develop
                 return;
             }
 
-            foreach (KeyValuePair<EAttribute, int> kv in oNDHoleData.m_oAttrChange)
+            foreach (KeyValuePair<EAttribute, int> kv in oNDHoleData.m_oAttrChange.ToList())
             {
                 if (bSave)
                 {

@@ -247,6 +247,7 @@ namespace core.utility
                     builder.AppendLine();
                 }
             }
+            CLogProcessor.Instance().LOG_CRI("{0}", builder.ToString());
         }
 
         public static void StartCD(ushort id)

@@ -11,7 +11,7 @@ public class GM_ApplySingleQueue : CGMFunc
 		strReturnMessage = "";
 		GameCore.CCore pTheCore = pUserData as GameCore.CCore;
 
-		pTheCore.TianTiProcessor.ApplySingleQueue(1);
+		pTheCore.TianTiProcessor.ApplySingleQueue(m_wQueueCfgID);
 		return true;
 	}
 	

@@ -126,8 +126,8 @@ namespace OBBENOR
                     }
                 case ECtrlStatementType.ECST_BREAK:
                     {
-                        // Climbs father links to the nearest enclosing while loop. If there is
-                        // none, pTopStatementBlock is null on the next line.
+                        // Climbs father links to the nearest enclosing while loop. A break with
+                        // none is an error.
                         pTopStatementBlock = m_pCurStatementBlock.GetFatherStatement();
 
                         while (null != pTopStatementBlock)
@@ -138,6 +138,12 @@ namespace OBBENOR
                             }
 
                             pTopStatementBlock = pTopStatementBlock.GetCurStatementBlock().GetFatherStatement();
+                        }
+
+                        if (null == pTopStatementBlock)
+                        {
+                            CLogProcessor.Instance().LOG_CRI("CActionStatement::Execute error6!");
+                            return false;
                         }
 
                         rpNextStatement = pTopStatementBlock.GetNextExecuteStatement(true);

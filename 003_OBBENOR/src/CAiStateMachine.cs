@@ -1596,7 +1596,7 @@ namespace OBBENOR
 				{
 					if (rstrConditionExpress[i + 1] == 'o' || rstrConditionExpress[i + 1] == 'O')
 					{
-						if (rstrConditionExpress[i + 2] == 't' || rstrConditionExpress[i + 2] == 'T')
+						if ((rstrConditionExpress[i + 2] == 't' || rstrConditionExpress[i + 2] == 'T') && (i + 3 >= rstrConditionExpress.Length || !(char.IsLetterOrDigit(rstrConditionExpress[i + 3]) || rstrConditionExpress[i + 3] == '_' || rstrConditionExpress[i + 3] == '-' || rstrConditionExpress[i + 3] == '.')))
 						{
 							rnEnd = i + 2;
 							result = true;

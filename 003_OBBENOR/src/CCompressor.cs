@@ -126,7 +126,7 @@ namespace OBBENOR
             m_oZipStream.avail_in = dwCount;
             m_oZipStream.next_in_index = dwBegin;
             m_oZipStream.next_in = input;
-            m_oZipStream.avail_out = output.Length;
+            m_oZipStream.avail_out = output.Length - dwOutPutBegin;
             m_oZipStream.next_out = output;
             m_oZipStream.next_out_index = dwOutPutBegin;
             // Sync flush makes each call emit all pending output, ending on a byte boundary, so
@@ -143,7 +143,7 @@ namespace OBBENOR
             {
                 return -1;
             }
-            return output.Length - m_oZipStream.avail_out;
+            return output.Length - dwOutPutBegin - m_oZipStream.avail_out;
         }
         
         /// <summary>
@@ -214,7 +214,7 @@ namespace OBBENOR
             m_oUnZipStream.avail_in = dwCount;
             m_oUnZipStream.next_in_index = dwBegin;
             m_oUnZipStream.next_in = input;
-            m_oUnZipStream.avail_out = output.Length;
+            m_oUnZipStream.avail_out = output.Length - dwOutputBegin;
             m_oUnZipStream.next_out = output;
             m_oUnZipStream.next_out_index = dwOutputBegin;
             // Only Z_OK counts as success. Any other result, including the end-of-stream code,
@@ -230,7 +230,7 @@ namespace OBBENOR
             {
                 return -1;
             }
-            return output.Length - m_oUnZipStream.avail_out;
+            return output.Length - dwOutputBegin - m_oUnZipStream.avail_out;
         }
     }
 

@@ -307,6 +307,7 @@ namespace OBBENOR
             else
             {
                 _RemoveSession(dwTcpLinkID, qwSessionID);
+                _RemoveSessionReconnectTimer(qwSessionID);
             }
             return true;
         }

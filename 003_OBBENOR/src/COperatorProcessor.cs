@@ -96,7 +96,11 @@ namespace OBBENOR
 				break;
 			case EOperatorID.EO_MOD:
 				// Operands are truncated to whole numbers first: 7.9 % 3.2 is 7 % 3 = 1; a zero
-				// divisor throws.
+				// divisor returns false.
+				if ((long)dParam2 == 0)
+				{
+					return false;
+				}
 				rdResult = ((long)dParam1) % ((long)dParam2);
 				break;
 			case EOperatorID.EO_AND:

@@ -52,7 +52,7 @@ namespace OBBENOR
 
         /// <summary>
         /// Explicit teardown that must be called before the link is dropped, otherwise the timer
-        /// manager keeps firing into this object. The check-link timer is not killed here.
+        /// manager keeps firing into this object. All three timers are killed here.
         /// </summary>
         public void Destructor()
         {
@@ -61,6 +61,8 @@ namespace OBBENOR
             m_pKeepLiveTimer = null;
             m_pNetServerProcessor.GetTimerMgr().KillTimer(m_pSendKeepLiveTimer);
             m_pSendKeepLiveTimer = null;
+            m_pNetServerProcessor.GetTimerMgr().KillTimer(m_pCheckLinkTimer);
+            m_pCheckLinkTimer = null;
             m_pProtocolProcessor.UnInit();
         }
 

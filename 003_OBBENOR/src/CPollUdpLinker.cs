@@ -612,6 +612,17 @@ public class CPollUdpLinker : CTcpLinker
 			}
 			m_oSocket2 = null;
 		}
+		if( m_oSocket != null )
+		{
+			try
+			{
+				m_oSocket.Close();
+			}
+			catch( System.Exception )
+			{
+			}
+			m_oSocket = null;
+		}
 		if( !m_bHasOnClose )
 		{
 			m_pTcpProcessor.OnClose( m_dwTcpLinkID );

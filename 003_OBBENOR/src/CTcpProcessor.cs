@@ -751,6 +751,12 @@ namespace OBBENOR
 				m_bSending = false;
 				m_pReadSendBufLock.UnLock();
 			}
+			else
+			{
+				m_pReadSendBufLock.Lock();
+				m_bSending = false;
+				m_pReadSendBufLock.UnLock();
+			}
 
 			// Data written while the send was in flight is flushed here; Send only posts when no
 			// send is running.

@@ -93,7 +93,7 @@ namespace OBBENOR
         }
         public bool Init()
         {
-            return Init((ulong)System.Environment.TickCount);
+            return Init((ulong)unchecked((uint)System.Environment.TickCount));
         }
         public bool Init(ulong qwCurTickCount)
         {
@@ -165,7 +165,8 @@ namespace OBBENOR
         }
         public void Update()
         {
-            ulong qwCurrentTime = (ulong)System.Environment.TickCount;
+            uint dwNow = unchecked((uint)System.Environment.TickCount);
+            ulong qwCurrentTime = m_qwLastUpdateTime + unchecked(dwNow - (uint)m_qwLastUpdateTime);
             Update(qwCurrentTime);
         }
         public override string ToString()

@@ -41,7 +41,7 @@ namespace OBBENOR
 			if (_CurFull())
 			{
 				int size = Size();
-				int newSize = 2 * size;
+				int newSize = size > 0 ? 2 * size : 1;
 				if (newSize > m_nMaxSize)
 				{
 					newSize = m_nMaxSize;

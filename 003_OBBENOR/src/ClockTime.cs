@@ -295,6 +295,18 @@ namespace OBBENOR
                         nExactYear -= 1;
                     }
                 }
+                else if (-1 == Day && nTimeMonth == Month && (nTimeHour < Hour || (nTimeHour == Hour && nTimeMinute < Minute)))
+                {
+                    nExactDay -= 1;
+                }
+                if (-1 == Day && (nTimeMonth != Month || nExactDay == 0))
+                {
+                    if (nExactDay == 0)
+                    { nExactYear -= 1; }
+                    nExactDay = sm_abtDays[Month - 1];
+                    if (ClockTime.IsLeapYear(nExactYear) && Month == 2)
+                    { ++nExactDay; }
+                }
 
                 if (-1 != Year)
                 {
@@ -316,7 +328,7 @@ namespace OBBENOR
                         if (nExactDay == 1)
                         {
                             int day = sm_abtDays[Month - 1];
-                            if (ClockTime.IsLeapYear(nExactYear) && Month == 2)
+                            if (ClockTime.IsLeapYear(nExactYear - 1) && Month == 2)
                             { ++day; }
                             nExactDay = day;
                             nExactYear -= 1;
@@ -345,7 +357,7 @@ namespace OBBENOR
                         }
                         nExactDay -= 1;
                     }
-                    nExactYear -= 1;
+                    nExactDay = (-1 == Day) ? 1 : Day;
                 }
                 return false;
             }
@@ -444,7 +456,7 @@ namespace OBBENOR
 
                 // Going back past day 1 borrows from the previous month's length. For example, day
                 // 2 minus 4 in March of a common year gives 28-(4-2)=26 February.
-                if (nExactDay < daySeek)
+                if (nExactDay <= daySeek)
                 {
                     if (nExactMonth == 1)
                     {
@@ -618,6 +630,10 @@ namespace OBBENOR
                         nExactYear += 1;
                     }
                 }
+                if (-1 == Day && nTimeMonth != Month)
+                {
+                    nExactDay = 1;
+                }
 
                 if (-1 != Year)
                 {
@@ -664,7 +680,6 @@ namespace OBBENOR
                         {
                             return true;
                         }
-                        nExactYear = nExactYear + 1;
 
                         if (nExactYear >= nTimeYear + 10)
                         {

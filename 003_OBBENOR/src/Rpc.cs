@@ -128,6 +128,7 @@ namespace OBBENOR
             }
             if (m_oOctetsStream != null)
             {
+                pProtocol.m_oOctetsStream = m_oOctetsStream.Create();
                 pProtocol.m_oOctetsStream.PushBack(m_oOctetsStream.Data(), m_oOctetsStream.Size());
             }
             return pProtocol;

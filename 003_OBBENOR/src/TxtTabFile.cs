@@ -206,8 +206,7 @@ namespace OBBENOR
                         oCellValue.m_dwLen = i - oCellValue.m_dwOffset;
                     }
 
-                    // A row is created only when its first cell is stored, so text after the last
-                    // terminator adds no row.
+                    // A row is created only when its first cell is stored.
                     if (bNewLine)
                     {
                         oRows.Add(new List<SCellValue>());
@@ -278,6 +277,21 @@ namespace OBBENOR
                         oCellValue.m_dwOffset = i + 1;
                     }
                 }
+            }
+
+            // 末尾没有换行时保存最后一个单元格
+            if (!bNewLine || oCellValue.m_dwOffset < strBuffer.Length)
+            {
+                oCellValue.m_dwLen = strBuffer.Length - oCellValue.m_dwOffset;
+                if (oCellValue.m_dwLen > 0 && strBuffer[strBuffer.Length - 1] == '"')
+                {
+                    oCellValue.m_dwLen--;
+                }
+                if (bNewLine)
+                {
+                    oRows.Add(new List<SCellValue>());
+                }
+                oRows[oRows.Count - 1].Add(new SCellValue(oCellValue));
             }
 
             // 按列取标题时转置
@@ -890,8 +904,16 @@ namespace OBBENOR
             if (GetValue(dwRow, strTitle, oInternalValue, out oInternalValue))
             {
                 // Enum.Parse is case-sensitive and accepts member names or numbers. Unknown text
-                // throws instead of returning false.
-                value = (T)Enum.Parse(typeof(T), oInternalValue);
+                // returns false with the default.
+                try
+                {
+                    value = (T)Enum.Parse(typeof(T), oInternalValue);
+                }
+                catch
+                {
+                    value = defaultValue;
+                    return false;
+                }
                 return true;
             }
             return false;

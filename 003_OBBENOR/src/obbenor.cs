@@ -145,6 +145,7 @@ namespace OBBENOR
 				}
 			}
 
+			CLogProcessor.Instance().LOG_CRI( "{0}", pStr.ToString() );
 			return true;
 		}
 

@@ -24,6 +24,9 @@ namespace Game.Tests.Client
                 Assert.Equal(14, TutorialManager.Instance.clickDelayFrame);
                 // A key the string table lacks comes back as it went in.
                 Assert.Equal("一朵桃花", lua.lua["text"]);
+                // Lua code given to dostring keeps its spaces.
+                Assert.True(commands.ParseCommand("lua dostring local n = 7 shown = n * 2"));
+                Assert.Equal(14d, lua.lua["shown"]);
                 lua.Destroy();
 
                 // The client's own Lua reruns a file on each reload.

@@ -210,6 +210,13 @@ namespace Game.Tests.Start
                 Assert.Equal(("Bandit", "Halt!"), (JobWorld.Label(oDialog.gameObject, "Textwidget/title/text"), JobWorld.Label(oDialog.gameObject, "Textwidget/Text")));
                 UICamera.Notify(oStory.Find("ClickableArea").gameObject, "OnClick", null);
                 Assert.True(w.FramesUntil(() => !StoryPlayer.Instance.IsPlaying()));
+
+                // A role animation that creates no role (role id 0) sets up nothing and ends, and the line after it shows.
+                File.WriteAllText(strStories, File.ReadAllText(strStories).Replace("StorySystem\tend", string.Join("\r\n", "Story\tbegin", "\tname\twave",
+                    "\tGroup\tbegin", "\t\tTrace\tbegin", "\t\t\tXAnimationEvent\tbegin", "\t\t\t\ttargetType\trole", "\t\t\t\tanimationClip\tidle", "\t\t\tXAnimationEvent\tend",
+                    "\t\t\tLineEvent\tbegin", "\t\t\t\tspeakerName\tBandit", "\t\t\t\tline\tBegone!", "\t\t\tLineEvent\tend", "\t\tTrace\tend", "\tGroup\tend", "Story\tend", "StorySystem\tend")));
+                Assert.Equal(true, w.Lua("StoryPlayer.Instance:ReloadStoryFile()\nplayed = StoryPlayer.Instance:Play('wave', false)", "played"));
+                Assert.True(w.FramesUntil(() => (oStory = GameObject.Find("UI_Story(Clone)")?.transform) != null && JobWorld.Label(oStory.Find("Foreground/Dialog/NPC_01").gameObject, "Textwidget/Text") == "Begone!"));
             }
         }
 

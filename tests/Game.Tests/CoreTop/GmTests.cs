@@ -37,6 +37,10 @@ namespace Game.Tests.CoreTop
                 string strRes;
                 Assert.False(w.Core.GmProcessor.Execute(w.Core, "SetHP 999 20", out strRes));
                 Assert.Equal(nHalf, Hp(pHero));
+
+                // The timer info answers with the running timers.
+                Assert.True(w.Core.GmProcessor.Execute(w.Core, "TimerInfo", out strRes));
+                Assert.Contains("m_oAckSendDataTimer", strRes);
             }
         }
 

@@ -81,9 +81,12 @@ namespace Game.Tests.CoreJobs
         [Fact]
         public void C4_A_refused_login_reports_its_code_and_a_login_answered_on_the_same_link_fills_the_account()
         {
-            using (CoreLink l = new CoreLink())
+            using (CoreLink l = new CoreLink(w => w.Write("serverlist.xml", System.IO.File.ReadAllText(System.IO.Path.Combine(w.m_strRoot, "Tables", "serverlist.xml"))
+                .Replace("</serverlist>", "<server name=\"lost\" zoneid=\"3\" order=\"3\" ip=\"" + new string('h', 256) + "\" port=\"1\"/></serverlist>"))))
             {
                 CCore pCore = l.w.Core;
+                // A zone whose host name can't be looked up (longer than a name may be) is not reached, and the next login still connects.
+                Assert.False(pCore.LoginAccount(3, "tester", "bad", "", "android", "mac", 2));
                 Assert.True(pCore.LoginAccount(1, "tester", "bad", "", "android", "mac", 2));
                 CorePeer oPeer = new CorePeer(l.w, l.m_oListener);
                 oPeer.Send(new CPtcNewSessionSuccess(77));

@@ -10,10 +10,12 @@ namespace Game.Tests.CoreJobs
         [Fact]
         public void C8_Tian_ti_matching_and_box_opening_run_their_request_and_answer()
         {
-            using (CoreLink l = new CoreLink())
+            using (CoreLink l = new CoreLink(w => w.Write("common/tiantiscorelevel.txt", "MinScore\tLevelUpRewardDropID\nMinScore\tLevelUpRewardDropID\n0\t1\n100\t2\n")))
             {
                 CorePeer oPeer = l.LogIn();
                 CCore pCore = l.w.Core;
+                // The level-up rewards list the lowest tier and each tier with a drop.
+                Assert.Equal(new uint[] { 0, 100 }, pCore.TianTiProcessor.GetAllTianTiLevelupRewardCfg().Keys);
 
                 // Tian-ti queues by the queue id's high word (1); the match names this account and its enemy.
                 pCore.TianTiProcessor.ApplySingleQueue(5);

@@ -41,6 +41,10 @@ namespace Game.Tests.CoreTop
                 // The timer info answers with the running timers.
                 Assert.True(w.Core.GmProcessor.Execute(w.Core, "TimerInfo", out strRes));
                 Assert.Contains("m_oAckSendDataTimer", strRes);
+
+                // ShowAttr answers with the unit's attributes.
+                Assert.True(w.Core.GmProcessor.Execute(w.Core, "ShowAttr " + pHero.UnitID, out strRes));
+                Assert.Contains("ATTR_HP:" + nHalf + "\n", strRes);
             }
         }
 

@@ -45,6 +45,10 @@ namespace Game.Tests.CoreTop
             Assert.Equal(40u, oConf.m_dwArenaRevengeCost);
             Assert.Equal(2u, oMgr.ArenaPurchaseTable.GetCount());
             Assert.Null(oMgr.ArenaPurchaseTable.GetArenaPurchaseConf(3));
+
+            // Meridian.txt's award columns are read by their titles.
+            Write("Meridian.txt", "RoleID\tMeridianIndex\tAcupointIndex\tMortalRate_award", "1\t1\t1\t7");
+            Assert.Equal(7, Init().MeridianTable.GetMeridianCfg(1).m_oMeridiansVector[0].m_nMortalRate_award);
         }
 
         [Fact]

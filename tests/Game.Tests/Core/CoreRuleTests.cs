@@ -38,6 +38,26 @@ namespace Game.Tests.Core
         }
 
         [Fact]
+        public void C5_A_handler_taken_off_and_put_back_while_messages_are_handled_gets_the_next_message()
+        {
+            core.message.Dispatcher oDispatcher = new core.message.Dispatcher();
+            int nRanks = 0;
+            core.message.MessageHandlerDelegate fRank = m => ++nRanks;
+            oDispatcher.AddHandler(core.message.MessageType.GetTheFirstRank, fRank);
+            // A screen refreshed on an arena message takes its handlers off and puts them back.
+            oDispatcher.AddHandler(core.message.MessageType.SetArenaTeam, m =>
+            {
+                oDispatcher.RemoveHandler(core.message.MessageType.GetTheFirstRank, fRank);
+                oDispatcher.AddHandler(core.message.MessageType.GetTheFirstRank, fRank);
+            });
+            oDispatcher.PostMessage(new SetArenaTeamMessage());
+            oDispatcher.Update();
+            oDispatcher.PostMessage(new GetTheFirstRankMessage());
+            oDispatcher.Update();
+            Assert.Equal(1, nRanks);
+        }
+
+        [Fact]
         public void A_closed_door_blocks_its_cells_until_opened()
         {
             using (CoreWorld w = new CoreWorld())

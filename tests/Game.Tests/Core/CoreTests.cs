@@ -45,7 +45,8 @@ namespace Game.Tests.Core
         [Fact]
         public void C6_A_skill_script_the_parser_tokenized_is_parsed_and_run()
         {
-            string strCode = "var $base := 3;\nfunction Hit(var $a, var $b) { if ($a > $b) { return $a * $base; } return $b - $a; }\n";
+            string strCode = "var $base := 3;\nfunction Hit(var $a, var $b) { if ($a > $b) { return $a * $base; } return $b - $a; }\n"
+                + "function Scale(var $x, var $k) { var $f := <$k>(var $a) { return $a * $k; }; return $f($x); }\n";
             COctetsStream os = new COctetsStream();
             Assert.True(new global::core.script.ScriptParser().Tokenize(strCode, os));
 
@@ -55,6 +56,8 @@ namespace Game.Tests.Core
             oParser.Parse(os).Execute(oRuntime);
             Assert.Equal(12.0, oParser.CallFunction<double>("Hit", oRuntime, 4.0, 2.0));
             Assert.Equal(3.0, oParser.CallFunction<double>("Hit", oRuntime, 2.0, 5.0));
+            // A lambda called with a variable gets the caller's value.
+            Assert.Equal(40.0, oParser.CallFunction<double>("Scale", oRuntime, 4.0, 10.0));
         }
     }
 }

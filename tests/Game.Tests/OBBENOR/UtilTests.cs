@@ -89,6 +89,11 @@ namespace Game.Tests.Obbenor
             Assert.Equal(2, oFile.GetRowCount());
             Assert.Equal(7, oFile.GetInt32(0, "ID", 0));
             Assert.Equal(-3, oFile.GetInt32(1, "ID", 0));
+
+            // A last line with no line break is kept.
+            TxtTabFile oNoBreak = new TxtTabFile();
+            Assert.True(oNoBreak.LoadContent("c\nID\n7\n-3"));
+            Assert.Equal(-3, oNoBreak.GetInt32(1, "ID", 0));
         }
 
         [Fact]
@@ -189,6 +194,11 @@ namespace Game.Tests.Obbenor
             CSecTime oLast;
             Assert.True(oClock.GetLastClockTime(oTime, out oLast, ClockTime.EClockRange.CLOCK_CLOSE_RANGE));
             Assert.Equal(new DateTime(2024, 5, 1, 8, 30, 0), oLast.ToDateTime());
+
+            // Any day of February: from May the last one is its last day.
+            Assert.True(ClockTime.Parse("M2H8m30", out oClock));
+            Assert.True(oClock.GetLastClockTime(oTime, out oLast, ClockTime.EClockRange.CLOCK_CLOSE_RANGE));
+            Assert.Equal(new DateTime(2024, 2, 29, 8, 30, 0), oLast.ToDateTime());
         }
     }
 }

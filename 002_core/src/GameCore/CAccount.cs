@@ -10,7 +10,7 @@ namespace GameCore
     /// <summary>
     /// The logged-in player's account as the core keeps it: the AccountInfo the server sends, the
     /// bags and managers built on it, and the heroes the account fights with in the current scene.
-    /// CAccount.2.cs holds the values, packages and notices.
+    /// CAccount.ValuesAndNotices.cs holds the values, packages and notices.
     /// </summary>
     public partial class CAccount
     {

@@ -375,7 +375,7 @@ namespace Game.Tests.Start
                 // Past the second after its death (its dead timer run), the revived hero is in the scene and controlled.
                 Func<bool> fOnField = () => !oUnit.m_oDeadTimer.HasWait() && oUnit.Scene != null && oUnit.ClientRole != null
                     && BRAVANIA.UserControl.Instance.CurrentHero == oUnit.ClientRole;
-                // A death doesn't end the fight: the battle UI is still up and a joystick drag (as B8's) moves the revived hero.
+                // A death doesn't end the fight: the battle UI is still up and a joystick drag (as in a mission) moves the revived hero.
                 Func<bool> fDrag = () =>
                 {
                     BRAVANIA.Role oRole = BRAVANIA.UserControl.Instance.CurrentHero;

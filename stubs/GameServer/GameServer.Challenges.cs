@@ -180,7 +180,7 @@ namespace GameServer
             }
             List<ZhengBaData> oDays = m_oMapAccountInfo.Values.Select(a => a.m_oAccountSummary.m_oZhengBaData).ToList();
             ZhengBaData oData = oAccount.m_oAccountSummary.m_oZhengBaData;
-            long lDamage = oDays.Sum(d => (long)d.m_dwDayAllDamage);
+            long lDamage = oDays.Sum(d => d.m_dwDayAllDamage);
             ZhengBaBossCfg oBoss = m_oTableMgr.ZhengBaBossTable.GetZhengBaBossCfg(1);
             oInfo.m_dwCurBoss = 1;
             oInfo.m_dwBossMaxHP = m_oTableMgr.ZhengBaTable.GetZhengBaConf(1).m_dwBossBaseHP * (oBoss == null ? 1u : oBoss.m_wLifeCoef);

@@ -417,7 +417,7 @@ namespace GameServer
                     SortedDictionary<ushort, SystemBuyCostCfg> oCosts = m_oTableMgr.SystemBuyCostTable.GetAllSystemBuyCostCfg();
                     List<uint> oPrices = Enumerable.Range(1, (int)dwCount).Select(i => (m_oTableMgr.SystemBuyCostTable.GetSystemBuyCostCfg((ushort)(oDianJin.m_dwDianJinCount + i)) ?? oCosts.Last().Value).m_dwDianJinSpendYuanBao).ToList();
                     DianJinCfg oRate = m_oTableMgr.DianJinCfgTable.GetAllDianJinCfg().Where(kv => kv.Key <= oSummary.m_wLevel).Select(kv => kv.Value).LastOrDefault();
-                    oRes.m_eResult = oRate == null ? ECliRetCode.ECRC_TABLE_ERROR : PayYuanBao(dwLink, oAccount, (ulong)oPrices.Sum(p => (long)p));
+                    oRes.m_eResult = oRate == null ? ECliRetCode.ECRC_TABLE_ERROR : PayYuanBao(dwLink, oAccount, (ulong)oPrices.Sum(p => p));
                     if (oRes.m_eResult != ECliRetCode.ECRC_SUCCESS)
                     {
                         break;

@@ -98,7 +98,7 @@ namespace GameServer
                 long nChange = 0;
                 for (ulong i = 0; i < qwTimes; i++)
                 {
-                    long nPick = Random.Shared.NextInt64(Math.Max(1, oAttr.Item2.Values.Sum(c => (long)c.m_dwWeight)));
+                    long nPick = Random.Shared.NextInt64(Math.Max(1, oAttr.Item2.Values.Sum(c => c.m_dwWeight)));
                     AttrChange oDraw = oAttr.Item2.Values.SkipWhile(c => (nPick -= c.m_dwWeight) >= 0).FirstOrDefault() ?? oAttr.Item2.Values.Last();
                     nChange += Random.Shared.Next(Math.Min(oDraw.m_nOffset1, oDraw.m_nOffset2), Math.Max(oDraw.m_nOffset1, oDraw.m_nOffset2) + 1);
                 }

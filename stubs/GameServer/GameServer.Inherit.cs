@@ -84,8 +84,8 @@ namespace GameServer
             Func<ushort, InheritQualityConf> fQuality = m_oTableMgr.InheritQualityTable.GetInheritQualityConf;
             ulong qwCost = fLevel(oHero.m_wLevel).m_dwHeroCost + fQuality(oHero.m_wKungfuLevel).m_dwKungfuCost + fQuality(MeridianLevel(oHero)).m_dwMeridianCost
                 + (ulong)oHero.m_oEquipInfo.Values.Sum(e => (long)fLevel(e.m_wEquipLevel).m_dwEquipCost + fQuality((ushort)m_oTableMgr.EquipTable.GetEquipCfg(e.m_dwEquipID).m_eEquipQuality).m_dwEquipCost)
-                + (ulong)oHero.m_oSkillLevel.Where(s => !s.m_bAwakeSkill).Sum(s => (long)fLevel(s.m_wSkillLevel).m_dwSkillCost)
-                + (ulong)oHero.m_oEnchantInfo.Keys.Sum(p => (long)fQuality(EnchantTier(oHero, p)).m_dwEnchantCost);
+                + (ulong)oHero.m_oSkillLevel.Where(s => !s.m_bAwakeSkill).Sum(s => fLevel(s.m_wSkillLevel).m_dwSkillCost)
+                + (ulong)oHero.m_oEnchantInfo.Keys.Sum(p => fQuality(EnchantTier(oHero, p)).m_dwEnchantCost);
             uint dwMax = m_oTableMgr.GlobalTable.GetGlobalCfg(1).m_dwInheritHeroMaxCost;
             return dwMax > 0 ? Math.Min(qwCost, dwMax) : qwCost;
         }
@@ -115,7 +115,7 @@ namespace GameServer
                 dwLeft -= oTiers[(EQuality)nTier].m_dwNeededPurifyValue;
             }
             nTier -= dwCap > 0 && dwCap == dwHeld ? 1 : 0;
-            return (ushort)(dwHeld >= oTiers.Values.Sum(r => (long)r.m_dwNeededPurifyValue) ? (int)EQuality.QUALITY_58 : nTier);
+            return (ushort)(dwHeld >= oTiers.Values.Sum(r => r.m_dwNeededPurifyValue) ? (int)EQuality.QUALITY_58 : nTier);
         }
 
         // HeroDevelop.GetMeridianLevelByHeroInfo: one past the meridians (Meridian.txt's rows of the role's MeridianNumber

@@ -197,7 +197,7 @@ namespace GameServer
                     oTowers.m_dwTotalStars = 0;
                     oTowers.m_oBuffList.Clear();
                     oTowers.m_bAlreadyBuy = false;
-                    oTowers.m_dwCurrentTotalStars = (uint)oTowers.m_oHundredsTowersDetails.Where(kv => kv.Key <= dwBest).Sum(kv => (long)LayerStars(kv.Value));
+                    oTowers.m_dwCurrentTotalStars = (uint)oTowers.m_oHundredsTowersDetails.Where(kv => kv.Key <= dwBest).Sum(kv => LayerStars(kv.Value));
                     oAck.m_dwMaxWinLayer = dwBest;
                     oAck.m_dwCurrentLayer = dwBest + 1;
                     oAck.m_dwCurrentTotalStars = oTowers.m_dwCurrentTotalStars;

@@ -9,7 +9,7 @@ public class lzip
 {
     private static ZipArchive Open(string zipArchive, byte[] FileBuffer)
     {
-        Stream s = FileBuffer != null ? new MemoryStream(FileBuffer) : (Stream)File.OpenRead(zipArchive);
+        Stream s = FileBuffer != null ? new MemoryStream(FileBuffer) : File.OpenRead(zipArchive);
         try
         {
             return new ZipArchive(s, ZipArchiveMode.Read);

@@ -557,10 +557,9 @@ namespace GameServer
 
         private ECliRetCode LearnYoke(uint dwTcpLinkID, AccountInfo oAccount, PtcC2GReq_LearnYokeSkill oReq, out HeroInfo oHero)
         {
-            HeroInfo oYokeHero;
             YokeSkillCfg oYoke = m_oTableMgr.YokeSkillTable.GetYokeSkillCfg(oReq.m_dwHeroID);
             if (!oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oReq.m_dwHeroID, out oHero)
-                || !oAccount.m_oAccountSummary.m_oHeroList.TryGetValue(oReq.m_dwYokeHeroID, out oYokeHero))
+                || !oAccount.m_oAccountSummary.m_oHeroList.ContainsKey(oReq.m_dwYokeHeroID))
             {
                 return ECliRetCode.ECRC_HERO_NOT_EXIST;
             }

@@ -48,7 +48,7 @@ namespace GameServer
                 {
                     byte[] aData = File.ReadAllBytes(strPath);
                     string strRange = oContext.Request.Headers["Range"];
-                    int nFrom = 0;
+                    int nFrom;
                     if (strRange != null && strRange.StartsWith("bytes=") && strRange.EndsWith("-") && int.TryParse(strRange.Substring(6, strRange.Length - 7), out nFrom) && nFrom < aData.Length)
                     {
                         oResponse.StatusCode = 206;

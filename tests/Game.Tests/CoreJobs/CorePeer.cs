@@ -62,7 +62,7 @@ namespace Game.Tests.CoreJobs
             Assert(Pump(w, () => oListener.Pending()), "no dial");
             m_oTimerMgr.Init();
             m_pPeer.Init(new TestCallBack(), this, m_oTimerMgr, new COctetsStream(), new CStringBuilder(), true);
-            ((CNetServerProcessor)m_pPeer).TcpProcessor = new SocketTcpProcessor(oListener.AcceptSocket(), (CNetServerProcessor)m_pPeer);
+            m_pPeer.TcpProcessor = new SocketTcpProcessor(oListener.AcceptSocket(), m_pPeer);
             m_pPeer.Connect(false, IPAddress.Loopback, 0, uint.MaxValue, true, true, new COctets(Encoding.UTF8.GetBytes(CCore.sm_strEncryptKey)));
         }
 

@@ -108,7 +108,7 @@ namespace Game.Tests.CoreJobs
                 Assert.Equal(7ul, pAccount.GetAccountID());
                 Assert.Equal("tester", pAccount.GetPlayerName());
                 Assert.Equal(100ul, pAccount.GetGold());
-                Assert.Equal(5, (int)pAccount.GetSingleHero(1002).m_wLevel);
+                Assert.Equal(5, pAccount.GetSingleHero(1002).m_wLevel);
                 Assert.Equal(500u, pCore.StartServerTime.GetTimeSec());
                 Assert.NotNull(pCore.GetArena());
                 Assert.NotNull(pAccount.HeroDevelop);

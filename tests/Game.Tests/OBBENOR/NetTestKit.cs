@@ -199,7 +199,7 @@ namespace Game.Tests.Obbenor
         public static CNetServerProcessor Accept(TcpListener oListener, TestCallBack oCallBack, CTimerMgr oTimerMgr, bool bCompress, bool bEncrypt, COctets oKey)
         {
             CNetServerProcessor pPeer = NewProcessor(oCallBack, false, oTimerMgr);
-            ((CNetServerProcessor)pPeer).TcpProcessor = new SocketTcpProcessor(oListener.AcceptSocket(), (CNetServerProcessor)pPeer);
+            pPeer.TcpProcessor = new SocketTcpProcessor(oListener.AcceptSocket(), pPeer);
             pPeer.Connect(false, IPAddress.Loopback, 0, uint.MaxValue, bCompress, bEncrypt, oKey);
             return pPeer;
         }

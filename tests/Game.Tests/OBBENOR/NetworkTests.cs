@@ -95,8 +95,8 @@ namespace Game.Tests.Obbenor
             uint dwLink = m_pClient.Connect(false, IPAddress.Loopback, (ushort)((IPEndPoint)oUdp.Client.LocalEndPoint).Port, 3000);
             Pump(() => true, m_oTimerMgr, m_pClient);
             CNetServerProcessor pPeer = NewProcessor(m_oPeerCb, false, m_oTimerMgr);
-            UdpTcpProcessor oPeerUdp = new UdpTcpProcessor(oUdp, (CNetServerProcessor)pPeer);
-            ((CNetServerProcessor)pPeer).TcpProcessor = oPeerUdp;
+            UdpTcpProcessor oPeerUdp = new UdpTcpProcessor(oUdp, pPeer);
+            pPeer.TcpProcessor = oPeerUdp;
             pPeer.Connect(false, IPAddress.Loopback, 0, uint.MaxValue);
             oPeerUdp.AnswerConnect();
             Assert.True(Pump(() => m_oClientCb.m_oEvents.Contains("connect:" + dwLink + ":0:0"), m_oTimerMgr, m_pClient));

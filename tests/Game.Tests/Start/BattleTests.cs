@@ -217,7 +217,7 @@ namespace Game.Tests.Start
                     + "local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\nlocal zhengba = core:GetZhengBa()\nzhengba:OpenZhengBaReq()\nzhengba:StartZhengBa(heroes)\n"
                     + "cost = zhengba:GetBuyCost()\nzhengba:BuyZhengBaTimesReq()\nzhengba:BuyZhengBaTimesReq()", "cost");
                 Assert.True(w.FramesUntil(() => "0;188;".Equals(w.Global("buys")) && w.Global("refused") != null && w.Global("bossHP") != null));
-                Assert.Equal((10d, 187d, 100000d - oScene.AllDamage, 1, 1), ((double)w.Global("cost"), (double)w.Global("refused"), (double)w.Global("bossHP"), (int)oData.m_wRemainTimes, (int)oData.m_wBuyCount));
+                Assert.Equal((10d, 187d, 100000d - oScene.AllDamage, 1, 1), ((double)w.Global("cost"), (double)w.Global("refused"), (double)w.Global("bossHP"), oData.m_wRemainTimes, oData.m_wBuyCount));
                 w.Lua("CSingletonCore.Instance().Core:GetZhengBa():SaoDang()");
                 Assert.True(w.FramesUntil(() => oData.m_wRemainTimes == 0 && oData.m_dwDayAllDamage == 2 * oScene.AllDamage));
                 Assert.Null(Engine.LastException);

@@ -203,7 +203,7 @@ namespace Game.Tests.Start
                 Assert.True(w.Core.Account.CanBuyVipPackage(1));
                 // The VIP 0 package is recorded and paid at the VIP table's price; the account stays at VIP 0.
                 Assert.False(w.Core.Account.CanBuyVipPackage(0));
-                Assert.Equal((2000ul - 100, 0), (w.Core.Account.GetYuanBao(), (int)w.Core.Account.GetVipLevel()));
+                Assert.Equal((2000ul - 100, 0), (w.Core.Account.GetYuanBao(), w.Core.Account.GetVipLevel()));
                 Assert.Equal(true, w.Global("escortStarted"));
                 Assert.Equal(true, w.Global("removeRefused"));
                 // The one who left the team is the account.
@@ -490,7 +490,7 @@ namespace Game.Tests.Start
                 Assert.True(w.FramesUntil(() => fCodes("claim") == "0;218;" && fCodes("buy") == "0;71;" && fCodes("rebuy") == "1;" && fCodes("welfare") == "269;"
                     && fCodes("challenge") == "0;" && ((NLua.LuaTable)w.Global("heard")).Values.Count == 4));
                 // The stamina, the day's buys and the times claimed (bit 1: time 1) as the client keeps them.
-                Assert.Equal((120, 1, 2), ((int)oAccount.GetTili(), (int)oAccount.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo.m_wTodayBuyTiLiCount, (int)oAccount.AccountInfo.m_oAccountMainData.m_btTimeReceive));
+                Assert.Equal((120, 1, 2), (oAccount.GetTili(), oAccount.AccountInfo.m_oAccountMainData.m_oPlayerBasicInfo.m_wTodayBuyTiLiCount, oAccount.AccountInfo.m_oAccountMainData.m_btTimeReceive));
                 Assert.Equal((11800ul, 1760ul, 6u), fHeld());
                 Assert.Equal((1001u, 1), oAccount.AccountInfo.m_oAccountMainData.m_oGuildWarHeroList.m_oReviveCount.Select(kv => (kv.Key, (int)kv.Value)).Single());
                 Assert.Null(Engine.LastException);

@@ -1883,7 +1883,7 @@ namespace GameCore
 
                 // Example: leaving map 1 for map 1 gives no callback, while map 2 to map 1 or map
                 // 1 to map 2 does.
-                if (wMapID != 1 || m_wLastMapID != wMapID)
+                if (wMapID != (ushort)ECommonDefine.ECD_HOME_MAP_ID || m_wLastMapID != wMapID)
                 {
                     m_oClientCallBack.OnEnterScene(qwSceneID, wMapID);
                 }
@@ -1916,7 +1916,7 @@ namespace GameCore
             if (!m_oNtfEnterSceneInfo.m_bIsGameServerClose)
             {
                 m_oAccount.OnStartScene(m_oNtfEnterSceneInfo);
-                if (m_wMapID != 1 || m_wLastMapID != m_wMapID)
+                if (m_wMapID != (ushort)ECommonDefine.ECD_HOME_MAP_ID || m_wLastMapID != m_wMapID)
                 {
                     m_oClientCallBack.OnStartScene(m_qwSceneID, m_wMapID);
                 }
@@ -1944,7 +1944,7 @@ namespace GameCore
             if (!oNtfEnterSceneInfo.m_bIsGameServerClose)
             {
                 m_oAccount.OnAfterEnterScene(oNtfEnterSceneInfo);
-                if (wMapID != 1 || m_wLastMapID != wMapID)
+                if (wMapID != (ushort)ECommonDefine.ECD_HOME_MAP_ID || m_wLastMapID != wMapID)
                 {
                     m_oClientCallBack.OnAfterEnterScene(qwSceneID, wMapID);
                     OnBeforeGcCollect();
@@ -2000,7 +2000,7 @@ namespace GameCore
                 }
                 MessageDispatcher.ClearMessage();
                 m_oEventProcessor.ClearUnitEvent();
-                if (wMapID != 1)
+                if (wMapID != (ushort)ECommonDefine.ECD_HOME_MAP_ID)
                 {
                     if (bNeedCallBack)
                     {

@@ -114,7 +114,7 @@ namespace Game.Tests.Start
                     + "local function Nop() end\nCoreCallBack.Instance:RegisterLoginCallback(Nop, Nop, Nop, Nop, Nop, function(oInfo) CoreProxy.RequestLoginAccount(ServerManager.Instance:GetDefaultServer().m_wZoneID, 'tester2', '', '') end)\n"
                     + "MessageHandler.Instance:RegisterLuaHandler(MessageType.SetArenaTeam, function(m) core:Logout() end)");
                 ulong qwTester = w.Core.Account.GetAccountID();
-                Assert.True(w.Host.Run(30f, () => w.Core.Account.GetAccountID() != qwTester && w.Core.Scene != null && w.Core.Scene.MapID == 1));
+                Assert.True(w.Host.Run(30f, () => w.Core.Account.GetAccountID() != qwTester && w.Core.Scene != null && w.Core.Scene.MapID == (ushort)ECommonDefine.ECD_HOME_MAP_ID));
                 w.Lua("local heroes = luanet.import_type('System.Collections.Generic.List`1[System.UInt32]')()\nheroes:Add(1001)\ncore:GetArena():StartArena(1, heroes)");
                 Assert.True(w.Host.Run(20f, () => w.Core.Scene != null && w.Core.Scene.SceneController is CArenaSceneController c && c.GetHeroTeamInfo().Count > 0));
                 Assert.Equal(new uint[] { 1002 }, ((CArenaSceneController)w.Core.Scene.SceneController).GetHeroTeamInfo().Select(h => h.m_dwTemplateID));

@@ -130,7 +130,7 @@ namespace Game.Tests.Start
                 GameObject oAuto = PVEState.Instance.GetSkillButton().GetAttackButtonUI().transform.parent.parent.parent.parent.Find("Auto_bn01").gameObject;
                 UICamera.Notify(oAuto, "OnClick", null);
                 UICamera.Notify(oAuto, "OnClick", null);
-                Assert.True(w.Host.Run(60f, () => w.Core.Scene != null && w.Core.Scene.MapID == 1));
+                Assert.True(w.Host.Run(60f, () => w.Core.Scene != null && w.Core.Scene.MapID == (ushort)ECommonDefine.ECD_HOME_MAP_ID));
                 w.Home();
                 Assert.Equal(1, Convert.ToInt32(oChampion["left"]));
                 // The camp war: a revive's cost is the camp table's next one; a cell entered before a camp is chosen is

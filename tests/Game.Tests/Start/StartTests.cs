@@ -83,7 +83,7 @@ namespace Game.Tests.Start
         public void LogIn()
         {
             Assert.True(Host.Run(30f));
-            Assert.True(FramesUntil(() => Core.Scene != null && Core.Scene.MapID == 1 && GameObject.Find("Loading") == null));
+            Assert.True(FramesUntil(() => Core.Scene != null && Core.Scene.MapID == (ushort)ECommonDefine.ECD_HOME_MAP_ID && GameObject.Find("Loading") == null));
         }
 
         // Leaves the scene as the game's leave buttons do, until the home map's level is loaded: nothing the left
@@ -96,7 +96,7 @@ namespace Game.Tests.Start
 
         public void Home()
         {
-            Assert.True(Host.Run(15f, () => Core.Scene != null && Core.Scene.MapID == 1 && GameObject.Find("Loading") == null));
+            Assert.True(Host.Run(15f, () => Core.Scene != null && Core.Scene.MapID == (ushort)ECommonDefine.ECD_HOME_MAP_ID && GameObject.Find("Loading") == null));
             Assert.True(PVEState.Instance.BattleUI == null && PveFinishUI.Instance == null && SpectatorUI.Instance == null);
             Assert.Equal(0, BRAVANIA.Client.Instance.UIAttach.transform.childCount);
         }

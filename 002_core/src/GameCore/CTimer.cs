@@ -136,11 +136,11 @@ namespace GameCore
         }
     }
 
-    public class CCheckHandlerimer : CTimer
+    public class CCheckHandlerTimer : CTimer
     {
         private CUnitAiMgr m_pUnitAiMgr;
 
-        public CCheckHandlerimer()
+        public CCheckHandlerTimer()
         {
             m_pUnitAiMgr = null;
         }

@@ -422,7 +422,7 @@ namespace GameCore
         public int m_nBlockByDynamicTick = Environment.TickCount - 100000;
 
         // 检查事件处理器的定时器
-        public CCheckHandlerimer m_pCheckHandlerimer = null;
+        public CCheckHandlerTimer m_pCheckHandlerTimer = null;
 
         // 播放后摇动作时总是发送adjust协议矫正位置导致显示不正常 CUnitAiMgr增加m_bCanRotateInSkill开关 在技能后摇的时候打开
         // 一个unit有多个技能同时执行时，可能会有多个技能同时打开/关闭这个开关 目前能保证的是在关键帧使用时，同一时间只有一个技能在生效
@@ -2280,20 +2280,20 @@ namespace GameCore
         {
             if (m_pUnit.OnEventHandler == null && m_pUnit.Scene != null && m_pUnit.Scene.IsOnlineScene)
             {
-                if (m_pCheckHandlerimer != null)
+                if (m_pCheckHandlerTimer != null)
                 {
-                    Core.TimerMgr.KillTimer(m_pCheckHandlerimer);
-                    m_pCheckHandlerimer = null;
+                    Core.TimerMgr.KillTimer(m_pCheckHandlerTimer);
+                    m_pCheckHandlerTimer = null;
                 }
-                m_pCheckHandlerimer = new CCheckHandlerimer();
-                m_pCheckHandlerimer.Bind(this, MoveDestX, MoveDestZ);
-                Core.TimerMgr.SetTimer(m_pCheckHandlerimer, "CCheckHandlerimer", 50, 100);
+                m_pCheckHandlerTimer = new CCheckHandlerTimer();
+                m_pCheckHandlerTimer.Bind(this, MoveDestX, MoveDestZ);
+                Core.TimerMgr.SetTimer(m_pCheckHandlerTimer, "CCheckHandlerTimer", 50, 100);
                 return;
             }
-            if (m_pCheckHandlerimer != null)
+            if (m_pCheckHandlerTimer != null)
             {
-                Core.TimerMgr.KillTimer(m_pCheckHandlerimer);
-                m_pCheckHandlerimer = null;
+                Core.TimerMgr.KillTimer(m_pCheckHandlerTimer);
+                m_pCheckHandlerTimer = null;
             }
             FloatVector3 MoveDest = new FloatVector3();
             MoveDest.m_fX = MoveDestX;

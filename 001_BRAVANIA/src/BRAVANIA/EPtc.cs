@@ -5,7 +5,7 @@ namespace BRAVANIA
     /// </summary>
     public enum EPtc
     {
-        eCtoG_ReviveUnit = (int)PtcG2CNtf_ReviveUnit.PROTOCOL_TYPE,
+        eGtoC_ReviveUnit = (int)PtcG2CNtf_ReviveUnit.PROTOCOL_TYPE,
         eGtoC_AddGuildWarScore = (int)PtcG2CNtf_AddGuildWarScore.PROTOCOL_TYPE,
     }
 }

@@ -103,7 +103,7 @@ namespace BRAVANIA
 
             m_goDeadCountDown = missionTeamUI.transform.FindChild("Time/Number").gameObject;
 
-            core.AddProtocolHandlerDelegate((uint)EPtc.eCtoG_ReviveUnit, OnUnitRevive);
+            core.AddProtocolHandlerDelegate((uint)EPtc.eGtoC_ReviveUnit, OnUnitRevive);
             core.AddProtocolHandlerDelegate((uint)EPtc.eGtoC_AddGuildWarScore, OnAddGuildWarScore);
 
             // Kill labels are matched by index to the units from GuildProcessor.GetMyUnits.
@@ -133,7 +133,7 @@ namespace BRAVANIA
         void OnDestroy()
         {
             core.RemoveRpcHandlerDelegate((uint)ERpc.eGuild_WarPlayerList, OnGetReport);
-            core.RemoveProtocolHandlerDelegate((uint)EPtc.eCtoG_ReviveUnit, OnUnitRevive);
+            core.RemoveProtocolHandlerDelegate((uint)EPtc.eGtoC_ReviveUnit, OnUnitRevive);
             core.RemoveProtocolHandlerDelegate((uint)EPtc.eGtoC_AddGuildWarScore, OnAddGuildWarScore);
 
             core.message.Dispatcher dispatcher = core.MessageDispatcher;

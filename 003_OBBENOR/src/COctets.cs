@@ -130,13 +130,14 @@ namespace OBBENOR
         /// <returns>true：成功；false：失败</returns>
         public bool Copy(uint dwPos, byte[] pBeg, uint dwLen)
         {
-            // The bound is checked against the size before Clear, and Clear then sets size to
-            // zero, so afterwards the buffer holds dwPos + dwLen bytes whose first dwPos bytes are
-            // whatever the old array held there.
+            // The bound is checked against the size before Clear. Reserve runs while the size
+            // still counts the old bytes, so a reallocation carries them over; Clear then sets size
+            // to zero, so afterwards the buffer holds dwPos + dwLen bytes whose first dwPos bytes
+            // are the old ones.
             if (dwPos > m_dwSize)
                 return false;
-            Clear();
             Reserve(dwPos + dwLen);
+            Clear();
             Array.Copy(pBeg, 0, m_pData, dwPos, dwLen);
             if (dwPos + dwLen > m_dwSize)
                 m_dwSize = dwPos + dwLen;

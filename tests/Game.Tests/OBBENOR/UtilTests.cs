@@ -55,6 +55,15 @@ namespace Game.Tests.Obbenor
         }
 
         [Fact]
+        public void O3_Octets_copy_past_the_capacity_keeps_the_bytes_before_its_position()
+        {
+            COctets o = new COctets(new byte[] { 1, 2, 3 });
+            Assert.True(o.Copy(2, new byte[20], 20));
+            Assert.Equal(22u, o.Size());
+            Assert.Equal(new byte[] { 1, 2, 0 }, new[] { o.Data()[0], o.Data()[1], o.Data()[2] });
+        }
+
+        [Fact]
         public void O6_Tab_file_typed_getters()
         {
             string strPath = Path.Combine(Path.GetTempPath(), "obbenor_tab_" + Guid.NewGuid().ToString("N") + ".txt");

@@ -38,17 +38,17 @@ namespace GameCore
 
         public override void OnTimer()
         {
-            // The turn only advances when the current hero is arena-auto with a controller; if it
-            // is not, the index stays put and the rotation stops on that hero.
+            // The turn advances on every tick; a hero that is not arena-auto with a controller is
+            // neither held nor freed, and its turn passes to the next hero.
             if (m_oBattleHeros[m_nCurCastIndex].UnitAiMgr.AiType == EAiType.EAT_ARENAAUTO && m_oBattleHeros[m_nCurCastIndex].UnitAiMgr.ArenaAutoAiCtrl != null)
             {
                 m_oBattleHeros[m_nCurCastIndex].UnitAiMgr.ArenaAutoAiCtrl.OnlyCastGeneralSkill = true;
-                // Wraps around the list, e.g. with three heroes the index goes 0, 1, 2, 0.
-                m_nCurCastIndex = (m_nCurCastIndex + 1) % m_oBattleHeros.Count;
-                if (m_oBattleHeros[m_nCurCastIndex].UnitAiMgr.AiType == EAiType.EAT_ARENAAUTO && m_oBattleHeros[m_nCurCastIndex].UnitAiMgr.ArenaAutoAiCtrl != null)
-                {
-                    m_oBattleHeros[m_nCurCastIndex].UnitAiMgr.ArenaAutoAiCtrl.OnlyCastGeneralSkill = false;
-                }
+            }
+            // Wraps around the list, e.g. with three heroes the index goes 0, 1, 2, 0.
+            m_nCurCastIndex = (m_nCurCastIndex + 1) % m_oBattleHeros.Count;
+            if (m_oBattleHeros[m_nCurCastIndex].UnitAiMgr.AiType == EAiType.EAT_ARENAAUTO && m_oBattleHeros[m_nCurCastIndex].UnitAiMgr.ArenaAutoAiCtrl != null)
+            {
+                m_oBattleHeros[m_nCurCastIndex].UnitAiMgr.ArenaAutoAiCtrl.OnlyCastGeneralSkill = false;
             }
         }
 

@@ -27,9 +27,13 @@ namespace GameCore
                 CShopGoods stTemp = obj as CShopGoods;
                 if (m_stShopGoodsConf.m_btFixPosition > stTemp.m_stShopGoodsConf.m_btFixPosition)
                 {
-                    return 0;
+                    return 1;
                 }
-                return 1;
+                else if (m_stShopGoodsConf.m_btFixPosition < stTemp.m_stShopGoodsConf.m_btFixPosition)
+                {
+                    return -1;
+                }
+                return 0;
             }
             catch (Exception e)
             {

@@ -49,11 +49,11 @@ namespace BRAVANIA
             Head = retObj1[0] as GameObject;
             m_headImage = Head.transform.Find("HH");
 
-            // The name is set and the portrait flipped only on the first Init, so later Inits keep
-            // the first name and flip only that first portrait.
+            // The name is set on every Init, so a later Init shows the new unit's name. The portrait
+            // is flipped only on the first Init: SetHeroInfo reuses the same head, which stays flipped.
+            Client.UIProxy.SetLabelText(m_UIName, unit.AccountName);
             if (m_isFirstInit)
             {
-                Client.UIProxy.SetLabelText(m_UIName, unit.AccountName);
                 FlipHorizontal();
             }
             m_isFirstInit = false;

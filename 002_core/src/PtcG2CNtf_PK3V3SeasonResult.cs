@@ -41,15 +41,15 @@ public class PtcG2CNtf_PK3V3SeasonResult : CProtocol
 
  #region override
  /// <summary>
- /// Hands the whole message to the scene, then stops every AI there so no actor keeps acting after
- /// the result arrives.
+ /// When a scene is loaded, hands the whole message to it, then stops every AI there so no actor
+ /// keeps acting after the result arrives.
  /// </summary>
  public override void Process(OBBENOR.INetworkCallBack pNetworkCallBack,uint dwTcpLinkID)
  {
   CCore pCore = (CCore)pNetworkCallBack;
-  pCore.Scene.SetPK3V3Result(this);
   if(pCore.Scene != null)
   {
+   pCore.Scene.SetPK3V3Result(this);
    pCore.Scene.StopAllAi();
   }
  }

@@ -2,7 +2,7 @@ using System;
 using OBBENOR;
 
 /// <summary>
-/// Console command named for the guild apply list; takes no arguments.
+/// Console command that requests the list of guilds open to apply to; takes no arguments.
 /// </summary>
 public class GM_GetGuildListForApply : CGMFunc
 {
@@ -11,9 +11,7 @@ public class GM_GetGuildListForApply : CGMFunc
 		strReturnMessage = "";
 		GameCore.CCore pTheCore = pUserData as GameCore.CCore;
 
-		// Calls the same UpdateGuildMsgList refresh as GetGuildMsgList, so both commands trigger
-		// one request.
-		pTheCore.GuildProcessor.UpdateGuildMsgList();
+		pTheCore.GuildProcessor.UpdateGuildListForApply();
 		return true;
 	}
 	

@@ -1,6 +1,7 @@
 using System.Reflection;
 using Game.Tests.ClientJobs;
 using Game.Tests.Core;
+using Game.Tests.CoreJobs;
 using GameCore;
 using core.unit;
 using UnityEngine;
@@ -45,6 +46,19 @@ namespace Game.Tests.CoreTop
                 // ShowAttr answers with the unit's attributes.
                 Assert.True(w.Core.GmProcessor.Execute(w.Core, "ShowAttr " + pHero.UnitID, out strRes));
                 Assert.Contains("ATTR_HP:" + nHalf + "\n", strRes);
+            }
+        }
+
+        [Fact]
+        public void C9_The_guild_apply_list_command_asks_for_the_guilds_open_to_apply_to()
+        {
+            using (CoreLink l = new CoreLink())
+            {
+                CorePeer oPeer = l.LogIn();
+                l.w.Core.m_oGmProcessor = new CGmProcessor();
+                Assert.True(l.w.Core.m_oGmProcessor.Init());
+                l.w.Core.SendGMCmd("GetGuildListForApply");
+                oPeer.Recv<GetGuildListForApplyArg>(l.w);
             }
         }
 

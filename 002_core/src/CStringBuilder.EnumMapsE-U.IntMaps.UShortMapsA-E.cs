@@ -26,8 +26,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			// Each entry is braced as "{key,value}". The value formatter may itself append commas,
 			// and the braces keep a nested value inside its own entry.
 			base.Marshal("{");
@@ -56,8 +56,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			// A key that combines several flag members prints as a comma-joined list of names.
 			// That list sits inside the braces, so it cannot be split from the value by position
@@ -81,8 +81,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			// For a uint value, the count header and the number are both written through the base
 			// class's numeric overloads.
@@ -105,8 +105,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -127,8 +127,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -149,8 +149,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -173,8 +173,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -195,8 +195,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -217,8 +217,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -242,8 +242,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -264,8 +264,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -286,8 +286,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -308,8 +308,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -333,8 +333,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -355,8 +355,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -377,8 +377,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -399,8 +399,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			// For an int key, ToString uses the current culture. A negative key such as -5 is
 			// written with that culture's negative sign.
@@ -423,8 +423,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			// Integer keys come out in numeric order, not text order. For example, keys 2 and 10
 			// print as 2 then 10.
@@ -447,8 +447,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -469,8 +469,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -491,8 +491,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			// Both key and value are ints. The key goes through ToString and the string overload,
 			// while the value goes through the numeric overload, so culture handling can differ
@@ -516,8 +516,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -538,8 +538,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -560,8 +560,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -582,8 +582,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -604,8 +604,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -628,8 +628,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			// A ushort key ranges from 0 to 65535, and entries are written in that numeric order.
 			base.Marshal(element.Key.ToString());
@@ -651,8 +651,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -673,8 +673,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -695,8 +695,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -717,8 +717,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -739,8 +739,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -763,8 +763,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -785,8 +785,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -807,8 +807,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -829,8 +829,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -851,8 +851,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -873,8 +873,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -895,8 +895,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -917,8 +917,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -939,8 +939,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -961,8 +961,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -983,8 +983,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -1005,8 +1005,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -1027,8 +1027,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -1049,8 +1049,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -1071,8 +1071,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -1093,8 +1093,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -1115,8 +1115,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -1137,8 +1137,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -1159,8 +1159,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");
@@ -1181,8 +1181,8 @@ public partial class  CStringBuilder :  OBBENOR.IStringBuilder
 		{
 			if (_fc0 != 0) {
 				base.Marshal(",");
-				_fc0++;
 			}
+			_fc0++;
 			base.Marshal("{");
 			base.Marshal(element.Key.ToString());
 			base.Marshal(",");

@@ -25,8 +25,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             // The key is converted to text here instead of going through a numeric base overload.
             // A ushort prints as 1 to 5 decimal digits, from "0" to "65535".
@@ -56,8 +56,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -78,8 +78,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -100,8 +100,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -122,8 +122,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -144,8 +144,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -166,8 +166,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -188,8 +188,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -210,8 +210,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -232,8 +232,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -254,8 +254,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -276,8 +276,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -298,8 +298,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -320,8 +320,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -342,8 +342,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -369,8 +369,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -394,8 +394,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -416,8 +416,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -438,8 +438,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -464,8 +464,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -486,8 +486,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -508,8 +508,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -534,8 +534,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -563,8 +563,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -591,8 +591,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -616,8 +616,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -638,8 +638,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -660,8 +660,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -682,8 +682,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -704,8 +704,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -726,8 +726,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -748,8 +748,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -770,8 +770,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -792,8 +792,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -814,8 +814,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -836,8 +836,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -858,8 +858,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -880,8 +880,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -902,8 +902,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -924,8 +924,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -946,8 +946,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -968,8 +968,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -990,8 +990,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -1012,8 +1012,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -1034,8 +1034,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -1060,8 +1060,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -1082,8 +1082,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -1104,8 +1104,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -1126,8 +1126,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -1152,8 +1152,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");
@@ -1182,8 +1182,8 @@ public partial class CStringBuilder : OBBENOR.IStringBuilder
             if(pos > 0)
             {
                 base.Marshal(",");
-                pos++;
             }
+            pos++;
             base.Marshal("{");
             base.Marshal(it.Key.ToString());
             base.Marshal(",");

@@ -27,8 +27,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			// Ids are unsigned, so ToString never produces a minus sign. A ushort id becomes at
 			// most five digits, for example 65535.
@@ -56,8 +56,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -78,8 +78,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -100,8 +100,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -122,8 +122,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -144,8 +144,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -166,8 +166,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -188,8 +188,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -210,8 +210,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -232,8 +232,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -254,8 +254,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -276,8 +276,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -302,8 +302,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -328,8 +328,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -350,8 +350,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -372,8 +372,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -394,8 +394,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -421,8 +421,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -443,8 +443,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -465,8 +465,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -487,8 +487,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -509,8 +509,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -531,8 +531,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -553,8 +553,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -575,8 +575,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -597,8 +597,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -619,8 +619,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -641,8 +641,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -663,8 +663,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -685,8 +685,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -707,8 +707,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -729,8 +729,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -751,8 +751,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -773,8 +773,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -795,8 +795,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -817,8 +817,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -839,8 +839,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -861,8 +861,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -883,8 +883,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -905,8 +905,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -927,8 +927,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -949,8 +949,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -971,8 +971,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -993,8 +993,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -1021,8 +1021,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -1050,8 +1050,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -1076,8 +1076,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -1101,8 +1101,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -1126,8 +1126,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -1151,8 +1151,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -1176,8 +1176,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");
@@ -1202,8 +1202,8 @@ public partial class CStringBuilder : IStringBuilder
 			if (idx != 0)
 			{
 				Marshal(",");
-				idx++;
 			}
+			idx++;
 			Marshal("{");
 			Marshal(kv.Key.ToString());
 			Marshal(",");

@@ -112,6 +112,23 @@ namespace Game.Tests.CoreTop
         }
 
         [Fact]
+        public void C1_Marshal_string_puts_a_comma_between_map_entries()
+        {
+            PtcG2CNtf_UpdateFestivalPackageCount oCount = new PtcG2CNtf_UpdateFestivalPackageCount();
+            oCount.m_oFestivalPackageCount[1] = 5;
+            oCount.m_oFestivalPackageCount[2] = 6;
+            Assert.Contains("[2]({1,5},{2,6}", Text(oCount));
+            PtcM2CNtf_EliteMatchDivisionMap oDivision = new PtcM2CNtf_EliteMatchDivisionMap();
+            oDivision.m_oDivisionMap[1] = new List<ushort> { 5 };
+            oDivision.m_oDivisionMap[2] = new List<ushort> { 6 };
+            Assert.Contains("},{2,", Text(oDivision));
+            WuShuangInfo oWuShuang = new WuShuangInfo();
+            oWuShuang.m_oYCHGMaxStar[1] = 5;
+            oWuShuang.m_oYCHGMaxStar[2] = 6;
+            Assert.Contains("{1,5},{2,6}", Text(oWuShuang));
+        }
+
+        [Fact]
         public void C1_Registered_ids_match_the_classes_and_every_wire_id_has_a_template()
         {
             CProtocolCfgMgr oMgr = new CProtocolCfgMgr();

@@ -40,7 +40,7 @@ namespace OBBENOR
             datetime = datetime.AddSeconds(m_nUtcOffsetSecond);
             m_dwStartTime = (uint)(datetime - m_oStartDataTime).TotalSeconds;
 
-            m_qwStartTickCount = (ulong)Environment.TickCount; //没有任何时区关系。一个微不足道的代表着系统启动时间的时间戳，单位毫秒
+            m_qwStartTickCount = (ulong)Environment.TickCount64; //没有任何时区关系。一个微不足道的代表着系统启动时间的时间戳，单位毫秒
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace OBBENOR
             m_dwStartTime = dwStartTime;
             // This tick count is paired with dwStartTime. GetCurTime measures elapsed time from
             // this point.
-            m_qwStartTickCount = (ulong)Environment.TickCount;
+            m_qwStartTickCount = (ulong)Environment.TickCount64;
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace OBBENOR
             // Only whole elapsed seconds since Init are added. If the tick count is not above the
             // stored one, no time is added.
             uint adnTime = 0;
-            ulong tempDiff = (ulong)Environment.TickCount;
+            ulong tempDiff = (ulong)Environment.TickCount64;
             if (tempDiff > m_qwStartTickCount)
                 adnTime = (uint)((tempDiff - m_qwStartTickCount) / 1000);
 

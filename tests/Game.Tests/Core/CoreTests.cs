@@ -43,6 +43,28 @@ namespace Game.Tests.Core
         }
 
         [Fact]
+        public void C5_A_skill_whose_cooldown_stops_at_a_minimum_below_it_loads()
+        {
+            using (CoreWorld w = new CoreWorld())
+            {
+                w.Init();
+                // Skill.txt with a MinCoolDown column: skill 102's 5000 ms cooldown stops at 1000 ms.
+                string[] aRows = System.IO.File.ReadAllLines(System.IO.Path.Combine(w.m_strRoot, "Tables/Skill.txt"));
+                for (int i = 0; i < aRows.Length; i++)
+                {
+                    aRows[i] += i < 2 ? "\tMinCoolDown" : aRows[i].StartsWith("102\t") ? "\t1000" : "\t0";
+                }
+                // Packed as SkillManager.SaveSkillTable packs it, into the data folder.
+                COctetsStream os = new COctetsStream();
+                os.Marshalstring(string.Join("\n", aRows) + "\n");
+                byte[] aKey = (byte[])typeof(global::core.common.skill.SkillManager).GetField("key", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(w.Core.SkillManager);
+                System.IO.File.WriteAllBytes(System.IO.Path.Combine(w.m_strRoot, "Tables/skill/Skill.z.bytes"), global::core.utility.Extensions.EncryptedString(os, aKey));
+                Assert.True(w.Core.SkillManager.Reload());
+                Assert.Equal(1000, w.Core.SkillManager.Find(102).MinCoolDown);
+            }
+        }
+
+        [Fact]
         public void C6_A_skill_script_the_parser_tokenized_is_parsed_and_run()
         {
             string strCode = "var $base := 3;\nfunction Hit(var $a, var $b) { if ($a > $b) { return $a * $base; } return $b - $a; }\n"

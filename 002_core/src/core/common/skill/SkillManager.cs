@@ -327,10 +327,10 @@ namespace core.common.skill
                 {
                     skill.MinCoolDown = minCoolDown;
                 }
-                // Any positive minimum cooldown is reported as an error.
-                if (minCoolDown > 0)
+                // A minimum cooldown above the cooldown is reported as an error.
+                if (minCoolDown > coolDown)
                 {
-                    CLogProcessor.Instance().LOG_CRI("MinCoolDown > 0 in skill {0}", id);
+                    CLogProcessor.Instance().LOG_CRI("MinCoolDown > CoolDown in skill {0}", id);
                     errors++;
                 }
 

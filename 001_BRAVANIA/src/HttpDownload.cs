@@ -232,15 +232,23 @@ public class HttpDownload
             }     
 
             // Cuts the file at the last written byte, so leftovers from an older, longer file are
-            // dropped. If nothing was written, the length stays unchanged.
-            if (fs.Position > 0)
+            // dropped. If nothing was written, the length stays unchanged. Bytes that can't be
+            // written here (e.g. the disk is full) fail the download.
+            try
             {
-                fs.SetLength(fs.Position);
+                if (fs.Position > 0)
+                {
+                    fs.SetLength(fs.Position);
+                }
+                fs.Close();
             }
-            fs.Close();
+            catch (Exception ex)
+            {
+                DownloadFailed(ex);
+            }
 
-            // When a callback recorded a non-web exception, m_isDownloading stays true, so the
-            // next loop pass fetches the same file again.
+            // When a callback recorded a non-web exception, the download fails with its
+            // description as the error message, as a web exception's does.
             if (!m_isErrorOccurred)
             {
                 lock (m_lockObj)
@@ -251,6 +259,11 @@ public class HttpDownload
             else
             {
                 m_isErrorOccurred = false;
+                m_errMsg = m_errorDesc;
+                lock (m_lockObj)
+                {
+                    m_isDownloading = false;
+                }
             }
         }
     }

@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using BRAVANIA;
@@ -124,6 +126,51 @@ namespace Game.Tests.Client
                 Assert.Equal(new[] { "bytes=2500-" }, server.Ranges);
                 Assert.Equal(data, File.ReadAllBytes(file));
             }
+        }
+
+        [Fact]
+        public void HttpDownload_reports_a_body_cut_short_once_instead_of_fetching_it_again()
+        {
+            // Each request gets 3 of the 100 bytes its answer promises, then the connection ends.
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            int requests = 0;
+            new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        using (TcpClient c = server.AcceptTcpClient())
+                        {
+                            StreamReader r = new StreamReader(c.GetStream());
+                            while (!string.IsNullOrEmpty(r.ReadLine())) { }
+                            requests++;
+                            c.GetStream().Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 100\r\n\r\nabc"));
+                        }
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            string file = Path.Combine(Path.GetTempPath(), "cut-" + Guid.NewGuid().ToString("N"));
+            string url = string.Format("http://127.0.0.1:{0}/cut.bin", ((IPEndPoint)server.LocalEndpoint).Port);
+
+            HttpDownload.Instance.Enable = true;
+            bool? done = null;
+            string error = null;
+            for (int i = 0; i < 500 && !HttpDownload.Instance.Download(file, url, true, (ok, err) => { done = ok; error = err; }); i++)
+            {
+                System.Threading.Thread.Sleep(10);
+                HttpDownload.Instance.Update();
+            }
+            for (int i = 0; i < 300 && done == null; i++)
+            {
+                System.Threading.Thread.Sleep(10);
+                HttpDownload.Instance.Update();
+            }
+            server.Stop();
+
+            Assert.False(done);
+            Assert.Contains("IOException", error);
+            Assert.Equal(1, requests);
         }
     }
 }

@@ -44,13 +44,16 @@ public class PtcG2CNtf_TianTiSeasonResult : CProtocol
 
  #region override
  /// <summary>
- /// Unlike the PK3V3 result handler, this one only passes the result to the scene and does not stop
- /// the scene's AI.
+ /// Unlike the PK3V3 result handler, this one only passes the result to a loaded scene and does
+ /// not stop the scene's AI.
  /// </summary>
  public override void Process(OBBENOR.INetworkCallBack pNetworkCallBack,uint dwTcpLinkID)
  {
   CCore pCore = (CCore)pNetworkCallBack;
-  pCore.Scene.SetTianTiResult(this);
+  if(pCore.Scene != null)
+  {
+   pCore.Scene.SetTianTiResult(this);
+  }
  }
 
  public override ushort GetProfileLevel()

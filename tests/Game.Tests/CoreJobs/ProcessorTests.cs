@@ -14,9 +14,10 @@ namespace Game.Tests.CoreJobs
             {
                 CorePeer oPeer = l.LogIn();
                 CCore pCore = l.w.Core;
-                // A 3v3 season result that comes with no scene loaded is taken without a scene to give it to.
+                // 3v3 and tian ti season results that come with no scene loaded are taken without a scene to give them to.
                 Assert.Null(pCore.Scene);
                 new PtcG2CNtf_PK3V3SeasonResult { m_bIsWin = true }.Process(pCore, 0);
+                new PtcG2CNtf_TianTiSeasonResult().Process(pCore, 0);
                 // The level-up rewards list the lowest tier and each tier with a drop.
                 Assert.Equal(new uint[] { 0, 100 }, pCore.TianTiProcessor.GetAllTianTiLevelupRewardCfg().Keys);
 

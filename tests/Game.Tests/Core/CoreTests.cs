@@ -67,7 +67,8 @@ namespace Game.Tests.Core
         [Fact]
         public void C6_A_skill_script_the_parser_tokenized_is_parsed_and_run()
         {
-            string strCode = "var $base := 3;\nfunction Hit(var $a, var $b) { if ($a > $b) { return $a * $base; } return $b - $a; }\n"
+            // A block comment may hold a '*' and later a '/' before its end.
+            string strCode = "/* hit * 3 / 2 */ var $base := 3;\nfunction Hit(var $a, var $b) { if ($a > $b) { return $a * $base; } return $b - $a; }\n"
                 + "function Scale(var $x, var $k) { var $f := <$k>(var $a) { return $a * $k; }; return $f($x); }\n";
             COctetsStream os = new COctetsStream();
             Assert.True(new global::core.script.ScriptParser().Tokenize(strCode, os));

@@ -874,6 +874,10 @@ namespace core.script
                         {
                             state = State.Start;
                         }
+                        else if (c != '*')
+                        {
+                            state = State.BlockComment;
+                        }
                         break;
                     case State.BlockComment:
                         save = false;

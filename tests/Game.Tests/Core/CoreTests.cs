@@ -69,7 +69,8 @@ namespace Game.Tests.Core
         {
             // A block comment may hold a '*' and later a '/' before its end.
             string strCode = "/* hit * 3 / 2 */ var $base := 3;\nfunction Hit(var $a, var $b) { if ($a > $b) { return $a * $base; } return $b - $a; }\n"
-                + "function Scale(var $x, var $k) { var $f := <$k>(var $a) { return $a * $k; }; return $f($x); }\n";
+                + "function Scale(var $x, var $k) { var $f := <$k>(var $a) { return $a * $k; }; return $f($x); }\n"
+                + "function Cap(var $a) { if ($a > 9) $a := 9; return $a; }\n";
             COctetsStream os = new COctetsStream();
             Assert.True(new global::core.script.ScriptParser().Tokenize(strCode, os));
 
@@ -81,6 +82,8 @@ namespace Game.Tests.Core
             Assert.Equal(3.0, oParser.CallFunction<double>("Hit", oRuntime, 2.0, 5.0));
             // A lambda called with a variable gets the caller's value.
             Assert.Equal(40.0, oParser.CallFunction<double>("Scale", oRuntime, 4.0, 10.0));
+            // An if without braces or else, then the next statement.
+            Assert.Equal(9.0, oParser.CallFunction<double>("Cap", oRuntime, 12.0));
         }
     }
 }

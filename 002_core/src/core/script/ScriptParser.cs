@@ -1061,9 +1061,9 @@ namespace core.script
                     throw new ScriptError(line, column, functionStack.Peek(), currentLine,
                         "Compare expression found, do you want assignment?");
                 }
-                // A statement that ended with '}' needs no semicolon but may have one. Every other
-                // statement must be followed by ';'.
-                if(lastToken != Token.RBrace || currentToken == Token.Semi)
+                // A statement that ended with '}', or with the ';' an if's then-branch consumes,
+                // needs no semicolon but may have one. Every other statement must be followed by ';'.
+                if((lastToken != Token.RBrace && lastToken != Token.Semi) || currentToken == Token.Semi)
                 {
                     match(Token.Semi);
                 }
@@ -1102,7 +1102,7 @@ namespace core.script
             match(Token.RParen);
             IStatement stmt = createStatement();
             // The then-branch needs a ';' unless it ended with '}'. Because of this,
-            // createStatements does not also demand one before the else.
+            // createStatements does not also demand one before the else, nor after the if.
             if(lastToken != Token.RBrace)
             {
                 match(Token.Semi);

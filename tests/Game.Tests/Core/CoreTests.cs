@@ -70,7 +70,8 @@ namespace Game.Tests.Core
             // A block comment may hold a '*' and later a '/' before its end.
             string strCode = "/* hit * 3 / 2 */ var $base := 3;\nfunction Hit(var $a, var $b) { if ($a > $b) { return $a * $base; } return $b - $a; }\n"
                 + "function Scale(var $x, var $k) { var $f := <$k>(var $a) { return $a * $k; }; return $f($x); }\n"
-                + "function Cap(var $a) { if ($a > 9) $a := 9; return $a; }\n";
+                + "function Cap(var $a) { if ($a > 9) $a := 9; return $a; }\n"
+                + "function Find(var $n) { var $i := 0; while ($i < 9) { if ($i = $n) { return $i; } $i := $i + 1; } return -1; }\n";
             COctetsStream os = new COctetsStream();
             Assert.True(new global::core.script.ScriptParser().Tokenize(strCode, os));
 
@@ -84,6 +85,8 @@ namespace Game.Tests.Core
             Assert.Equal(40.0, oParser.CallFunction<double>("Scale", oRuntime, 4.0, 10.0));
             // An if without braces or else, then the next statement.
             Assert.Equal(9.0, oParser.CallFunction<double>("Cap", oRuntime, 12.0));
+            // A return inside a loop leaves the function.
+            Assert.Equal(4.0, oParser.CallFunction<double>("Find", oRuntime, 4.0));
         }
     }
 }

@@ -468,6 +468,10 @@ namespace core.script
         /// </summary>
         public bool Break { get; set; }
         public bool Continue { get; set; }
+        /// <summary>
+        /// Set with Break by a return, so loops keep Break on exit and the function call clears both.
+        /// </summary>
+        public bool Return { get; set; }
         public bool Restart { get; set; }
 
         #region ICloneable Members
@@ -480,6 +484,7 @@ namespace core.script
             {
                 Break = this.Break,
                 Continue = this.Continue,
+                Return = this.Return,
                 Restart = this.Restart,
                 ReturnValue = this.ReturnValue,
                 Parser = this.Parser,

@@ -64,9 +64,10 @@ namespace core.script.function
             }
 
             stmt.Execute(rt);
-            // Clearing Break stops a return inside the body from ending the caller's statements
-            // too.
+            // Clearing Break and Return stops a return inside the body from ending the caller's
+            // statements too.
             rt.Break = false;
+            rt.Return = false;
             result = rt.ReturnValue;
             rt.LeaveScope();
         }

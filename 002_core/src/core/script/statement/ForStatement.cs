@@ -51,8 +51,8 @@ namespace core.script.statement
                 rt.GetParam<bool>(endExpr, out end);
             }
             // Flags are reset on exit so that a break inside this loop does not also stop an
-            // enclosing loop.
-            rt.Break = false;
+            // enclosing loop; a return keeps Break so it leaves them too.
+            rt.Break = rt.Return;
             rt.Continue = false;
         }
     }

@@ -42,8 +42,8 @@ namespace core.script.statement
                 }
             }
             // Both flags are cleared on exit so an enclosing loop does not see this loop's break
-            // or continue.
-            rt.Break = false;
+            // or continue; a return keeps Break so it leaves the enclosing loops too.
+            rt.Break = rt.Return;
             rt.Continue = false;
         }
     }

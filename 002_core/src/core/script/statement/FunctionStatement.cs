@@ -48,6 +48,7 @@ namespace core.script.statement
             Value = rt.ReturnValue;
             rt.LeaveScope();
             rt.Break = false;
+            rt.Return = false;
         }
 
         #endregion

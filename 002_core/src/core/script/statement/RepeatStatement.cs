@@ -29,8 +29,8 @@ namespace core.script.statement
             } while (!cond);
 
             // Flags are reset so a break inside this loop does not also stop enclosing blocks or
-            // loops.
-            rt.Break = false;
+            // loops; a return keeps Break so it leaves them too.
+            rt.Break = rt.Return;
             rt.Continue = false;
         }
     }

@@ -24,9 +24,10 @@ namespace core.script.statement
             {
                 rt.ReturnValue = null;
             }
-            // Break is set so that enclosing loops stop after a return; a missing result
-            // expression yields a null return value.
+            // Break and Return are set so that enclosing loops stop after a return and the function
+            // is left; a missing result expression yields a null return value.
             rt.Break = true;
+            rt.Return = true;
         }
     }
 }

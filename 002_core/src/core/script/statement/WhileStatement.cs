@@ -30,8 +30,9 @@ namespace core.script.statement
                 rt.GetParam(condition, out cond);
             }
 
-            // Reset so break and continue affect only this loop, not its enclosing statements.
-            rt.Break = false;
+            // Reset so break and continue affect only this loop, not its enclosing statements; a
+            // return keeps Break so it leaves them too.
+            rt.Break = rt.Return;
             rt.Continue = false;
         }
     }

@@ -38,6 +38,28 @@ namespace Game.Tests.Core
         }
 
         [Fact]
+        public void C6_A_script_gets_each_units_own_selected_target()
+        {
+            using (CoreWorld w = new CoreWorld())
+            {
+                w.Init();
+                w.Login();
+                // The hero enters on auto-play, an AI that gives no selected target.
+                w.Core.SetAiState(EMapType.EMT_CAMPAIGN, EAutoPlayState.EAPS_WITHSKILL, null, true);
+                w.EnterScene();
+                CUnit pHero = w.Core.Account.CurHero;
+                CUnit pNpc = w.Core.Scene.GetAllBattleNpc()[0];
+                pNpc.UnitAiMgr.NpcAiCtrl.TargetUnitID = pHero.UnitID;
+                global::core.script.SkillScriptParser oParser = new global::core.script.SkillScriptParser(null);
+                global::core.script.Runtime oRuntime = new global::core.script.Runtime();
+                oRuntime.Parser = oParser;
+                oParser.Parse("function Selected(var $u) { return GetSelectedUnit($u); }").Execute(oRuntime);
+                Assert.Same(pHero, oParser.CallFunction<CUnit>("Selected", oRuntime, pNpc));
+                Assert.Null(oParser.CallFunction<CUnit>("Selected", oRuntime, pHero));
+            }
+        }
+
+        [Fact]
         public void C5_A_handler_taken_off_and_put_back_while_messages_are_handled_gets_the_next_message()
         {
             core.message.Dispatcher oDispatcher = new core.message.Dispatcher();

@@ -4,8 +4,7 @@ using GameCore;
 namespace core.script.function
 {
     /// <summary>
-    /// Returns the current target of the owner's auto-attack or NPC AI; other AI types leave the
-    /// previous target unchanged.
+    /// Returns the current target of the owner's auto-attack or NPC AI; other AI types give null.
     /// </summary>
     public class GetSelectedUnit : IFunction
     {
@@ -28,6 +27,7 @@ namespace core.script.function
         {
             CUnit owner;
             rt.GetParam(parameters[0], out owner);
+            target = null;
             // The owner must be non-null and have a UnitAiMgr, since both are dereferenced without
             // checks.
             if (owner.UnitAiMgr.AiType == EAiType.EAT_AUTOATTACK)

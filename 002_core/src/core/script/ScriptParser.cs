@@ -2071,9 +2071,9 @@ namespace core.script
         }
 
         /// <summary>
-        /// Parses "{ k, k := v, ... }". An entry without ':=' is treated as a value stored under an
-        /// automatic numeric key. For example, {a, 5 := b, c} stores a at 0, b at 5 and c at 6,
-        /// because a constant numeric value moves autoKey to value+1.
+        /// Parses "{ k, k := v, ... }". An entry without ':=' is a key whose value is the next
+        /// automatic number, as in an enum. For example, {"a", "b" := 5, "c"} maps "a" to 0, "b" to
+        /// 5 and "c" to 6, because a constant numeric value moves autoKey to value+1.
         /// </summary>
         private IExpression createTableExpr()
         {
@@ -2086,9 +2086,8 @@ namespace core.script
             while (currentToken != Token.RBrace)
             {
                 IExpression key = createTernaryExpr();
-                // For entries without ':=' the parsed "key" is really the value. The value slot
-                // holds the next automatic index, so the roles are swapped relative to the written
-                // order.
+                // For entries without ':=' the written expression is the key and its value is the
+                // next automatic number.
                 IExpression value = new ConstArithExpr(autoKey++); 
                 if(tbl.ContainsKey(key))
                 {
@@ -2106,8 +2105,8 @@ namespace core.script
                     value = createExpr();
                     if(value is ConstArithExpr)
                     {
-                        // Only a literal numeric value moves the auto counter. For {x := 3, y}
-                        // this means y is stored under key 4.
+                        // Only a literal numeric value moves the auto counter. For {x := 3, "y"}
+                        // this means "y" gets the value 4.
                         autoKey = (double)(value as ConstArithExpr).Value + 1;
                     }
                 }

@@ -130,7 +130,7 @@ public class PtcM2CNtf_ChooseEliteTitle : OBBENOR.CProtocol
     {
         COctetsStream stream = (COctetsStream)os;
 		stream.UnMarshal(ref this.m_qwAccountID);
-		// The name is read with out, which replaces the previous string.
+		// The name is read by ref, which replaces the previous string.
 		stream.UnMarshal(ref this.m_strAccountName);
 		stream.UnMarshal(ref this.m_wTitleID);
 
